@@ -1,0 +1,9 @@
+namespace Renvaren.Net
+{
+    class DebugTrace
+    {
+        public static void WriteLine(string s)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Sigma.Model.Data
+{
+    public enum AutotestMode 
+    {
+        AUTOTEST,
+        DEMO_PC,
+        DEMO_DEVICE,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Sigma.Model.Data
+{
+    public enum AutotestStatus
+    {
+        Pass,
+        Fail
+    }
+}

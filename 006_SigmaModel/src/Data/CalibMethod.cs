@@ -1,0 +1,9 @@
+namespace Sigma.Model.Data
+{
+    public enum CalibMethod
+    {
+        OneJumper,
+        TwoJumper,
+        ThreeJumper
+    }
+}

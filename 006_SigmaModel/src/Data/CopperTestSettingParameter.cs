@@ -1,0 +1,8 @@
+namespace Sigma.Model.Data
+{
+    public enum CopperTestSettingParameter
+    {
+        bLocator = 0,
+        b3db4db
+    }
+}

@@ -1,0 +1,8 @@
+namespace Sigma.Model.Data
+{
+    public enum DataViewResetEnum
+    {
+        DataViewField = 0,
+        AllTestTypePreviewList
+    }
+}

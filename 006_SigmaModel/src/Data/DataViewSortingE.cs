@@ -1,0 +1,14 @@
+using System;
+
+namespace Sigma.Model.Data
+{
+    public enum DataViewSortingE
+    {
+        NoSorting = 0,
+        DateTime,
+        CableLabel,
+        TestType,
+        OverallResults,
+        CategoryGrade
+    }
+}

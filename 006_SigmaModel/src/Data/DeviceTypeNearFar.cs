@@ -1,0 +1,8 @@
+namespace Sigma.Model.Data
+{
+    public enum DeviceTypeNearFar : byte
+    {
+        Near = 0,
+        Far = 1
+    }
+}

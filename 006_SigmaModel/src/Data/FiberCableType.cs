@@ -1,0 +1,8 @@
+namespace Sigma.Model.Data
+{
+    public enum FiberCableType
+    {
+        MMF = 0,
+        SMF
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sigma.Model.Data
+{
+    public interface IDeviceChanger
+    {
+        void PerformSwitchOperation(bool isLocal);
+    }
+}

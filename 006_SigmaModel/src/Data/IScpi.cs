@@ -1,0 +1,7 @@
+namespace Sigma.Model.Data
+{
+    public interface IScpi
+    {
+        ScpiData ParseString(string str);
+    }
+}

@@ -1,0 +1,13 @@
+namespace Sigma.Model.Data
+{
+    public interface IUnitInfo
+    {
+        UnitInfoData GetUnitInfoData();
+        bool IsLocal();
+        UnitInfoOnBootUp UnitTypeOnBootUp
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sigma.Model.Interfaces
+{
+	public interface IAutotestTimeoutController
+	{
+		void TimeoutFailureHandler();
+	}
+}

@@ -1,0 +1,10 @@
+namespace Sigma.Model.Interfaces
+{
+	public interface IViewCommonProcessAfterShow
+	{
+		/// <summary>
+		/// Runs after the view has been shown.
+		/// </summary>
+		void IViewCommonProcessAfterShow_ProcessAfterShow();
+	}
+}

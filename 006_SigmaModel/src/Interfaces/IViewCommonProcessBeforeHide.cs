@@ -1,0 +1,10 @@
+namespace Sigma.Model.Interfaces
+{
+	public interface IViewCommonProcessBeforeHide
+	{
+		/// <summary>
+		/// Runs before the view is hidden.
+		/// </summary>
+		void ProcessBeforeHide();
+	}
+}

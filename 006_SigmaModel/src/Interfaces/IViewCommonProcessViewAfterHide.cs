@@ -1,0 +1,10 @@
+namespace Sigma.Model.Interfaces
+{
+	public interface IViewCommonProcessViewAfterHide
+	{
+		/// <summary>
+		/// Runs after the view has been hidden.
+		/// </summary>
+		void ProcessViewAfterHide();
+	}
+}

@@ -1,0 +1,10 @@
+namespace Sigma.Model.Interfaces
+{
+	public interface IViewMPOReferenceUpdate
+	{
+		/// <summary>
+		/// Refreshes the MPO reference display.
+		/// </summary>
+		void updateReference();
+	}
+}

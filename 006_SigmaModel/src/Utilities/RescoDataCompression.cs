@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using Renvaren.IO.Zip;
+
+namespace Sigma.Model.Utilities {
+    /// <summary>
+    /// Single-entry zip stream; the entry name is fixed, so Compress and Decompress must use the
+    /// same name.
+    /// </summary>
+    public class RescoDataCompression : IDataCompression {
+        private const int BYTE_BUFFER = 500000;
+        const string ZIP_NAME = "j";
+        public byte[] Compress(byte[] dataToWrite, Object levelcompression) {
+            var level = ZipStream.BestCompression;
+            if (levelcompression != null)
+                level = (int)levelcompression;
+            // Initial capacity only; the MemoryStream still grows past 500000 bytes if needed.
+            MemoryStream ms = new MemoryStream(BYTE_BUFFER);
+            ZipStream compressionStream = new ZipStream(ms, ZIP_NAME, ZipStreamMode.Write, level);
+            compressionStream.Write(dataToWrite, 0, dataToWrite.Length);
+            // Close must come before ToArray so the zip trailer is written into ms.
+            compressionStream.Flush();
+            compressionStream.Close();
+            byte[] b = ms.ToArray();
+            ms.Close();
+            return b;
+        }
+
+        public byte[] Decompress(byte[] data) {
+            MemoryStream compressedms = new MemoryStream(data);
+            var zipStreadm = new ZipStream(compressedms, ZIP_NAME, ZipStreamMode.Read);
+            var buffer = new byte[BYTE_BUFFER];
+            // A single Read is made into a 500000-byte buffer, so output is capped at that size
+            // and may be shorter if the stream returns partial data.
+            int decompressedBytesRead = zipStreadm.Read(buffer, 0, buffer.Length);
+            if (decompressedBytesRead > buffer.Length)
+                throw new Exception("decompress error");
+            var rethandle = new byte[decompressedBytesRead];
+            Array.Copy(buffer, rethandle, decompressedBytesRead);
+            zipStreadm.Close();
+            compressedms.Close();
+            return rethandle;
+        }
+    }
+
+    /// <summary>
+    /// Compress only; Decompress always returns null, and levelcompression is ignored.
+    /// </summary>
+    public class MiniZCompression : IDataCompression {
+        public byte[] Compress(byte[] dataToWrite, Object levelcompression) {
+            return Talrevio.APIs.DatabaseModule.DataCompression.compressByteStream(dataToWrite);
+        }
+
+        public byte[] Decompress(byte[] data )  {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Sigma.Model.ViewMind
+{
+    public class GraphViewMindFactory
+    {
+        /// <summary>
+        /// Always returns a new copper graph view, whatever the unit type.
+        /// </summary>
+        public static IGraphViewMind GetDefaultGraphViewMind()
+        {
+            IGraphViewMind ret = new CopperGraphViewMind();
+
+            return ret;
+        }
+    }
+}

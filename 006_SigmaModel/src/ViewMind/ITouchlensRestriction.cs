@@ -1,0 +1,10 @@
+namespace Sigma.Model.ViewMind
+{
+    public interface ITouchlensRestriction
+    {
+        /// <summary>
+        /// Turns touch input on or off.
+        /// </summary>
+        void SetTouchlensEnableFlag(bool b);
+    }
+}

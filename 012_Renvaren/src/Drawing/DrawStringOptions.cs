@@ -1,0 +1,29 @@
+using System;
+
+namespace Renvaren.Drawing
+{
+    /// <summary>
+    /// Options used when drawing a string.
+    /// </summary>
+    [Flags]
+    public enum DrawStringOptions
+    {
+        /// <summary>No options.</summary>
+        None = 0,
+
+        /// <summary>Text is not clipped.</summary>
+        NoClip = 1,
+
+        /// <summary>Text is not wrapped.</summary>
+        NoWrap = 2,
+
+        /// <summary>Text is drawn from right to left.</summary>
+        RightToLeft = 4,
+
+        /// <summary>Ellipsis is drawn when the text does not fit.</summary>
+        DrawEllipsis = 8,
+
+        /// <summary>Selected text is restricted to the start.</summary>
+        RestrictSelectedTextToStart = 16
+    }
+}

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace BelnoLor.Base
+{
+    public partial class SplashScreen : Form
+    {
+        
+    }
+}

@@ -1,0 +1,188 @@
+namespace BelnoLor.Common
+{
+    partial class ListControlTypeB
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.uiElementPanelControl = new Renvaren.UIElements.Controls.UIElementPanelControl();
+            this.uiGridPanel = new Renvaren.UIElements.UIGridPanel();
+            this.uiGridPanelButtonFooter = new Renvaren.UIElements.UIGridPanel();
+            this.uiButtonBack = new Renvaren.UIElements.UIButton();
+            this.uibtnMiddle = new Renvaren.UIElements.UIButton();
+            this.uiButtonRight = new Renvaren.UIElements.UIButton();
+            this.uiPanelBody = new Renvaren.UIElements.UIPanel();
+            this.uilblTitle = new Renvaren.UIElements.UILabel();
+            this.muiOptionView = new Renvaren.UIElements.UIOptionView();
+            this.optionSectionList = new Renvaren.UIElements.OptionSection();
+            this.uiScrollBarOptionViewList = new Renvaren.UIElements.UIScrollBar();
+            this.uiElementPanelControl.SuspendElementLayout();
+            this.SuspendLayout();
+            // 
+            // uiElementPanelControl
+            // 
+            this.uiElementPanelControl.BackColor = System.Drawing.Color.DimGray;
+            this.uiElementPanelControl.Children.Add(this.uiGridPanel);
+            this.uiElementPanelControl.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.uiElementPanelControl.Name = "uiElementPanelControl";
+            this.uiElementPanelControl.Size = new System.Drawing.Size(272, 450);
+            // 
+            // uiGridPanel
+            // 
+            this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
+            this.uiGridPanel.Children.Add(this.uiPanelBody, 0, 0);
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
+            this.uiGridPanel.Name = "uiGridPanel";
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            // 
+            // uiGridPanelButtonFooter
+            // 
+            this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
+            this.uiGridPanelButtonFooter.Children.Add(this.uibtnMiddle, 1, 0);
+            this.uiGridPanelButtonFooter.Children.Add(this.uiButtonRight, 2, 0);
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
+            this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            // 
+            // uiButtonBack
+            // 
+            this.uiButtonBack.BackColor = System.Drawing.Color.DimGray;
+            this.uiButtonBack.BorderColor = System.Drawing.Color.DarkSlateGray;
+            this.uiButtonBack.ImageTransparentColor = System.Drawing.Color.Black;
+            this.uiButtonBack.IsFocusable = false;
+            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
+            this.uiButtonBack.Name = "uiButtonBack";
+            this.uiButtonBack.PressedBackground.BackColor = System.Drawing.Color.Transparent;
+            // 
+            // uibtnMiddle
+            // 
+            this.uibtnMiddle.BackColor = System.Drawing.Color.DimGray;
+            this.uibtnMiddle.BorderColor = System.Drawing.Color.DarkSlateGray;
+            this.uibtnMiddle.ForeColor = System.Drawing.Color.White;
+            this.uibtnMiddle.IsFocusable = false;
+            this.uibtnMiddle.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
+            this.uibtnMiddle.Name = "uibtnMiddle";
+            this.uibtnMiddle.PressedBackground.BackColor = System.Drawing.Color.Transparent;
+            this.uibtnMiddle.TabIndex = 1;
+            // 
+            // uiButtonRight
+            // 
+            this.uiButtonRight.BackColor = System.Drawing.Color.DimGray;
+            this.uiButtonRight.BorderColor = System.Drawing.Color.DarkSlateGray;
+            this.uiButtonRight.ForeColor = System.Drawing.Color.White;
+            this.uiButtonRight.ImageTransparentColor = System.Drawing.Color.Black;
+            this.uiButtonRight.IsFocusable = false;
+            this.uiButtonRight.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
+            this.uiButtonRight.Name = "uiButtonRight";
+            this.uiButtonRight.PressedBackground.BackColor = System.Drawing.Color.Transparent;
+            this.uiButtonRight.TabIndex = 2;
+            // 
+            // uiPanelBody
+            // 
+            this.uiPanelBody.BorderColor = System.Drawing.Color.Silver;
+            this.uiPanelBody.BorderThickness = 2;
+            this.uiPanelBody.Children.Add(this.uilblTitle);
+            this.uiPanelBody.Children.Add(this.muiOptionView);
+            this.uiPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
+            this.uiPanelBody.Name = "uiPanelBody";
+            this.uiPanelBody.Padding = new Renvaren.UIElements.Thickness(2);
+            this.uiPanelBody.RoundedCornerRadius = 10;
+            this.uiPanelBody.TabIndex = 1;
+            // 
+            // uilblTitle
+            // 
+            this.uilblTitle.Font = new System.Drawing.Font("Verdana", 12F, System.Drawing.FontStyle.Bold);
+            this.uilblTitle.ForeColor = System.Drawing.Color.Cyan;
+            this.uilblTitle.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 9, 0, 0, 151, 20);
+            this.uilblTitle.Name = "uilblTitle";
+            this.uilblTitle.Text = "Sites - Title Here";
+            // 
+            // muiOptionView
+            // 
+            this.muiOptionView.BorderColor = System.Drawing.Color.Silver;
+            this.muiOptionView.BorderThickness = 1;
+            this.muiOptionView.BounceMode = Renvaren.UIElements.BounceMode.Disable;
+            this.muiOptionView.ForeColor = System.Drawing.Color.White;
+            this.muiOptionView.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 40, 0, 0, 245, 327);
+            this.muiOptionView.Name = "muiOptionView";
+            this.muiOptionView.Padding = new Renvaren.UIElements.Thickness(1, 1, 30, 1);
+            this.muiOptionView.PageAnimationDelay = 0;
+            this.muiOptionView.RoundedCornerRadius = 5;
+            this.muiOptionView.RowColor = System.Drawing.Color.Transparent;
+            this.muiOptionView.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.ShowVertical;
+            this.muiOptionView.Sections.Add(this.optionSectionList);
+            this.muiOptionView.TabIndex = 4;
+            this.muiOptionView.VerticalScrollBarSize = 30;
+            this.muiOptionView.VerticalScroller = this.uiScrollBarOptionViewList;
+            // 
+            // optionSectionList
+            // 
+            this.optionSectionList.Name = "optionSectionList";
+            // 
+            // uiScrollBarOptionViewList
+            // 
+            this.uiScrollBarOptionViewList.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.BothAtBottom;
+            this.uiScrollBarOptionViewList.DownButton.Visible = false;
+            this.uiScrollBarOptionViewList.LargeChange = 300;
+            this.uiScrollBarOptionViewList.MinimalThumbSize = 40;
+            this.uiScrollBarOptionViewList.Name = "uiScrollBarOptionViewList";
+            this.uiScrollBarOptionViewList.Orientation = System.Windows.Forms.Orientation.Vertical;
+            this.uiScrollBarOptionViewList.SmallChange = 300;
+            this.uiScrollBarOptionViewList.UpButton.Visible = false;
+            // 
+            // ListControlTypeB
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.Controls.Add(this.uiElementPanelControl);
+            this.Name = "ListControlTypeB";
+            this.Size = new System.Drawing.Size(272, 450);
+            this.uiElementPanelControl.ResumeElementLayout(false);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private Renvaren.UIElements.Controls.UIElementPanelControl uiElementPanelControl;
+        private Renvaren.UIElements.UIGridPanel uiGridPanel;
+        private Renvaren.UIElements.UIGridPanel uiGridPanelButtonFooter;
+        private Renvaren.UIElements.UIButton uiButtonBack;
+        private Renvaren.UIElements.UIButton uibtnMiddle;
+        private Renvaren.UIElements.UIButton uiButtonRight;
+        private Renvaren.UIElements.UIPanel uiPanelBody;
+        private Renvaren.UIElements.UILabel uilblTitle;
+        private Renvaren.UIElements.UIOptionView muiOptionView;
+        private Renvaren.UIElements.OptionSection optionSectionList;
+        private Renvaren.UIElements.UIScrollBar uiScrollBarOptionViewList;
+
+    }
+}
