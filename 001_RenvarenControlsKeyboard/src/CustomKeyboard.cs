@@ -33,8 +33,8 @@ namespace Renvaren.Controls.Keyboard
 				KeyboardKeyUp(this, e);
 		}
 
-		public bool StretchImage { get { return Layout.m_StretchImage; } set { if (Layout.m_StretchImage != value) { Layout.m_StretchImage = value; Invalidate(); } } }
-		protected virtual bool ShouldSerializeStretchImage() { return Layout.m_StretchImage; }
+		public bool StretchImage { get { return Renvaren.Controls.Keyboard.Layout.m_StretchImage; } set { if (Renvaren.Controls.Keyboard.Layout.m_StretchImage != value) { Renvaren.Controls.Keyboard.Layout.m_StretchImage = value; Invalidate(); } } }
+		protected virtual bool ShouldSerializeStretchImage() { return Renvaren.Controls.Keyboard.Layout.m_StretchImage; }
 
 		/// <summary>
 		/// The offset is 2 on a VGA device and 1 otherwise. It is static, so it applies to every
@@ -85,11 +85,11 @@ namespace Renvaren.Controls.Keyboard
 		{
 			get
 			{
-				return Layout.DebugMode;
+				return Renvaren.Controls.Keyboard.Layout.DebugMode;
 			}
 			set
 			{
-				Layout.DebugMode = value;
+				Renvaren.Controls.Keyboard.Layout.DebugMode = value;
 				Invalidate();
 			}
 		}

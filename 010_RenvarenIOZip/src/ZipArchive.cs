@@ -350,7 +350,7 @@ namespace Renvaren.IO.Zip
 				path = path.Remove(path.Length - 1, 1);
 
 			if (path != "" && path != null)
-				path = System.IO.Path.GetDirectoryName(path);
+				path = System.IO.Path.GetDirectoryName(path)?.Replace('/', '\\'); // Mono with MONO_IOMAP gives '/'
 
 			// The result always ends in a backslash; a top-level name gives "\".
 			if (path == null || path == "" || !path.EndsWith(@"\"))

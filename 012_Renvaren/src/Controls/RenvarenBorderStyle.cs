@@ -2,7 +2,6 @@ using System;
 using Renvaren.Drawing.Imaging;
 using Renvaren.Drawing;
 using MathEx = System.Math;
-using RectangleEx = Renvaren.Drawing.RectangleEx;
 
 namespace Renvaren.Controls
 {
