@@ -1,0 +1,214 @@
+// Stand-in for OpenNETCF.Net (OpenNETCF Smart Device Framework), not the real library: the members
+// the program calls. Wired interfaces and their addresses come from System.Net.NetworkInformation;
+// the wireless radio is a device and is stood in for by a radio that finds no access points.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+
+namespace OpenNETCF.Net.NetworkInformation
+{
+    public interface INetworkInterface
+    {
+        string Name { get; }
+
+        /// <summary>
+        /// The interface's first IPv4 address, or 0.0.0.0 when it has none.
+        /// </summary>
+        IPAddress CurrentIpAddress { get; }
+    }
+
+    public class NetworkInterface : INetworkInterface
+    {
+        private readonly System.Net.NetworkInformation.NetworkInterface mAdapter;
+
+        internal NetworkInterface(System.Net.NetworkInformation.NetworkInterface adapter)
+        {
+            mAdapter = adapter;
+        }
+
+        public virtual string Name
+        {
+            get { return mAdapter.Name; }
+        }
+
+        public virtual IPAddress CurrentIpAddress
+        {
+            get
+            {
+                try
+                {
+                    foreach (System.Net.NetworkInformation.UnicastIPAddressInformation a in mAdapter.GetIPProperties().UnicastAddresses)
+                    {
+                        if (a.Address.AddressFamily == AddressFamily.InterNetwork)
+                        {
+                            return a.Address;
+                        }
+                    }
+                }
+                catch (System.Net.NetworkInformation.NetworkInformationException)
+                {
+                }
+                return IPAddress.Any;
+            }
+        }
+
+        /// <summary>
+        /// The machine's interfaces (loopback left out), then the wireless radio.
+        /// </summary>
+        public static INetworkInterface[] GetAllNetworkInterfaces()
+        {
+            List<INetworkInterface> list = new List<INetworkInterface>();
+            foreach (System.Net.NetworkInformation.NetworkInterface a in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+            {
+                if (a.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback)
+                {
+                    list.Add(new NetworkInterface(a));
+                }
+            }
+            list.Add(WirelessZeroConfigNetworkInterface.Radio);
+            return list.ToArray();
+        }
+    }
+
+    public interface IAccessPoint
+    {
+        string Name { get; }
+    }
+
+    public class AccessPoint : IAccessPoint
+    {
+        internal AccessPoint(string name, AuthenticationMode mode, WEPStatus privacy, EAPParameters eapolParams)
+        {
+            Name = name;
+            AuthenticationMode = mode;
+            Privacy = privacy;
+            EapolParams = eapolParams;
+        }
+
+        public string Name { get; private set; }
+
+        public AuthenticationMode AuthenticationMode { get; private set; }
+
+        public WEPStatus Privacy { get; private set; }
+
+        public EAPParameters EapolParams { get; private set; }
+    }
+
+    public class AccessPointCollection : IEnumerable<IAccessPoint>
+    {
+        private readonly List<AccessPoint> mList;
+
+        internal AccessPointCollection(List<AccessPoint> list)
+        {
+            mList = list;
+        }
+
+        public int Count
+        {
+            get { return mList.Count; }
+        }
+
+        /// <summary>
+        /// The access point with that network name; null when there is none.
+        /// </summary>
+        public AccessPoint FindBySSID(string ssid)
+        {
+            foreach (AccessPoint a in mList)
+            {
+                if (a.Name == ssid)
+                {
+                    return a;
+                }
+            }
+            return null;
+        }
+
+        public IEnumerator<IAccessPoint> GetEnumerator()
+        {
+            foreach (AccessPoint a in mList)
+            {
+                yield return a;
+            }
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    /// <summary>
+    /// The unit's wireless radio (Wireless Zero Config). The stand-in finds no access points and
+    /// never associates; preferred networks added to it are kept for the program's lifetime.
+    /// </summary>
+    public class WirelessZeroConfigNetworkInterface : INetworkInterface
+    {
+        internal static readonly WirelessZeroConfigNetworkInterface Radio = new WirelessZeroConfigNetworkInterface();
+
+        private readonly List<AccessPoint> mPreferred = new List<AccessPoint>();
+        private readonly object mLock = new object();
+
+        private WirelessZeroConfigNetworkInterface()
+        {
+        }
+
+        public string Name
+        {
+            get { return "WLAN1"; }
+        }
+
+        public IPAddress CurrentIpAddress
+        {
+            get { return IPAddress.Any; }
+        }
+
+        public AccessPointCollection NearbyAccessPoints
+        {
+            get { return new AccessPointCollection(new List<AccessPoint>()); }
+        }
+
+        public AccessPointCollection PreferredAccessPoints
+        {
+            get
+            {
+                lock (mLock)
+                {
+                    return new AccessPointCollection(new List<AccessPoint>(mPreferred));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The network the radio is associated with; null, as the stand-in never associates.
+        /// </summary>
+        public string AssociatedAccessPoint
+        {
+            get { return null; }
+        }
+
+        public bool AddPreferredNetwork(string ssid, bool infrastructure, string key, int keyIndex,
+            AuthenticationMode authMode, WEPStatus privacyMode, EAPParameters eapParams)
+        {
+            if (string.IsNullOrEmpty(ssid))
+            {
+                return false;
+            }
+            lock (mLock)
+            {
+                mPreferred.RemoveAll(delegate(AccessPoint a) { return a.Name == ssid; });
+                mPreferred.Add(new AccessPoint(ssid, authMode, privacyMode, eapParams));
+            }
+            return true;
+        }
+
+        public bool RemovePreferredNetwork(string ssid)
+        {
+            lock (mLock)
+            {
+                return mPreferred.RemoveAll(delegate(AccessPoint a) { return a.Name == ssid; }) > 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,426 @@
+/* Native stand-in for the instrument's fiber library FiberWeXDLL.dll (not the real device code):
+ * fiber loss (two fibers, two wavelengths each way), power meter and light source, MPO (12
+ * channels) and the inspection probe. Test n (from 0) of an even number passes; an odd one fails
+ * (fiber: fiber 1 at wavelength 1 loses too much; MPO: channel 7 loses too much). Values are in
+ * the units the program's structs hold: losses and margins in 0.01 dB, powers in 0.01 dBm, the
+ * fiber length in 0.01 m. */
+#include <math.h>
+#include <stdio.h>
+#include <string.h>
+#include <time.h>
+#include "wexcommon.h"
+#include "wex_fields.h"
+#include "wex_layout.h"
+
+const char *wex_lib_name = "FiberWeXDLL";
+
+/* A fiber or MPO unit's event thread reads this library. */
+int wex_reads_events(void) { return wex_unit() != WEX_UNIT_COPPER; }
+
+/* Events (DalrovoEventId). */
+#define EV_AUTOTEST_CANCELLED 2
+#define EV_AUTOTEST_COMPLETED 22
+#define EV_BIDISTEP2_DONE 79
+#define EV_SET_REF_START_FIBER 83
+#define EV_SET_REF_COMPLETE_FIBER 84
+#define EV_POWERMETER_UPDATE 101
+#define EV_POWERMETER_SETREF_DONE 102
+#define EV_POWERMETER_GETABSPOW_DONE 103
+#define EV_MPO_AUTOTEST_COMPLETED 112
+#define EV_MPO_POWER_METER_TEST_COMPLETED 113
+#define EV_MPO_TX_CH_STATE_CHANGED 114
+#define EV_MPO_SET_REF_COMPLETE 116
+#define EV_LENGTHTEST_COMPLETED 149
+#define EV_NVPTEST_COMPLETED 150
+
+#define R_PASS 0
+#define R_FAIL 1
+#define ERROR_DEVICE_NOT_CONNECTED 2
+
+#define TAG_POWERMETER 2
+#define TAG_MPO_POWERMETER 3
+
+#define FIBER_LENGTH_M 85.32
+#define REFRACTIVE_INDEX 1.4682
+
+static int fiber_tests, mpo_tests;
+static int lambda1_on, lambda2_on, light_on;
+static uint16_t mpo_tx_state = 0x0fff;
+static int polarity_check = 1;
+
+#define FT WX_FIELDS_FiberTier1TestResult
+#define MT WX_FIELDS_MpoTestResultUnmanaged
+
+static void *fiber_results(void)
+{
+    return wex_block("FiberTier1TestResult", WX_SIZE_FiberTier1TestResult);
+}
+
+static void *mpo_results(void)
+{
+    return wex_block("MpoTestResultUnmanaged", WX_SIZE_MpoTestResultUnmanaged);
+}
+
+static void stamp(void *r, const wx_field *t)
+{
+    time_t now = time(NULL);
+    char when[32];
+    strftime(when, sizeof when, "%m/%d/%Y %H:%M:%S", localtime(&now));
+    wx_set_str(r, t, "setRefTime", when);
+}
+
+/* Reference power levels, 0.01 dBm. */
+static void set_reference(void *r)
+{
+    wx_set(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0, -2050);
+    wx_set(r, FT, "caliData.dbm_Wavelength1_RemoteToLocal", 0, -2071);
+    wx_set(r, FT, "caliData.dbm_Wavelength2_LocalToRemote", 0, -2412);
+    wx_set(r, FT, "caliData.dbm_Wavelength2_RemoteToLocal", 0, -2430);
+    stamp(r, FT);
+}
+
+/* One loss result (0.01 dB) against its limit. */
+static int set_loss(void *r, const char *where, int loss, int limit, int *worst)
+{
+    char path[128];
+    int margin = limit - loss;
+    snprintf(path, sizeof path, "%s.resultData", where);
+    wx_set(r, FT, path, 0, loss);
+    snprintf(path, sizeof path, "%s.margin", where);
+    wx_set(r, FT, path, 0, margin);
+    snprintf(path, sizeof path, "%s.resultPassFailType", where);
+    wx_set(r, FT, path, 0, margin >= 0 ? R_PASS : R_FAIL);
+    if (margin < *worst)
+        *worst = margin;
+    return margin >= 0;
+}
+
+static void fiber_measure(void)
+{
+    void *r = fiber_results();
+    int k = fiber_tests++;
+    int bad = k % 2 == 1;
+    /* limits: 2 connectors, 85 m of multimode fiber: 850 nm 2.60 dB, 1300 nm 1.90 dB */
+    const int lim1 = 260, lim2 = 190;
+    int w1 = 1000, w2 = 1000, ok = 1;
+    wex_trace("fiber autotest %d: %s", k, bad ? "fiber 1 at wavelength 1 too lossy" : "good link");
+    ok &= set_loss(r, "fiber1.Wavelength1_LocalToRemote", bad ? 312 : 162 + k % 3, lim1, &w1);
+    ok &= set_loss(r, "fiber1.Wavelength1_RemoteToLocal", bad ? 318 : 165, lim1, &w1);
+    ok &= set_loss(r, "fiber1.Wavelength2_LocalToRemote", 95, lim2, &w2);
+    ok &= set_loss(r, "fiber1.Wavelength2_RemoteToLocal", 97, lim2, &w2);
+    ok &= set_loss(r, "fiber2.Wavelength1_LocalToRemote", 170, lim1, &w1);
+    ok &= set_loss(r, "fiber2.Wavelength1_RemoteToLocal", 173, lim1, &w1);
+    ok &= set_loss(r, "fiber2.Wavelength2_LocalToRemote", 101, lim2, &w2);
+    ok &= set_loss(r, "fiber2.Wavelength2_RemoteToLocal", 103, lim2, &w2);
+    wx_set(r, FT, "wavelength1_WorstMargin", 0, w1);
+    wx_set(r, FT, "wavelength2_WorstMargin", 0, w2);
+    wx_set(r, FT, "fiberLength", 0, (int)(FIBER_LENGTH_M * 100 + 0.5));
+    wx_set(r, FT, "resultPassFail_fiberLength", 0, R_PASS);
+    wx_set(r, FT, "propDelay", 0, (int)(FIBER_LENGTH_M * REFRACTIVE_INDEX / 0.299792458 + 0.5));
+    wx_set(r, FT, "fRefractiveIndex", 0, REFRACTIVE_INDEX);
+    wx_set(r, FT, "resultPassFail_networklimits", 0, ok ? R_PASS : R_FAIL);
+    wx_set(r, FT, "overallResult", 0, ok ? R_PASS : R_FAIL);
+    wx_set(r, FT, "updatedFiberLimit.lengthLimit", 0, 300);
+    wx_set(r, FT, "updatedFiberLimit.linkValidationLimitLambda1MM", 0, lim1);
+    wx_set(r, FT, "updatedFiberLimit.linkValidationLimitLambda2MM", 0, lim2);
+    if (wx_get(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0) == 0)
+        set_reference(r);
+}
+
+/* The power meter: what arrives at the receiver, 0.01 dB steps of drift from reading to reading. */
+static void power_reading(void)
+{
+    static int tick;
+    void *r = fiber_results();
+    double a1 = -20.43 - 0.01 * (tick % 7), a2 = -24.12 - 0.01 * ((tick + 3) % 5);
+    tick++;
+    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda1.AbsPowdBm", 0, a1);
+    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda2.AbsPowdBm", 0, a2);
+    double ref1 = wx_get(r, FT, "powerMeter.PowerMeterCalDatalamda1.refPowdBm", 0);
+    double ref2 = wx_get(r, FT, "powerMeter.PowerMeterCalDatalamda2.refPowdBm", 0);
+    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda1.RelPowdB", 0, ref1 != 0 ? a1 - ref1 : 0);
+    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda2.RelPowdB", 0, ref2 != 0 ? a2 - ref2 : 0);
+    wx_set(r, FT, "powerMeter.PowerMeterResultLambda1.resultData", 0, (int)floor(a1 * 100 + 0.5));
+    wx_set(r, FT, "powerMeter.PowerMeterResultLambda2.resultData", 0, (int)floor(a2 * 100 + 0.5));
+    wx_set(r, FT, "powerMeter.PowerMeterResultLambda1.resultPassFailType", 0, R_PASS);
+    wx_set(r, FT, "powerMeter.PowerMeterResultLambda2.resultPassFailType", 0, R_PASS);
+}
+
+/* MPO: 12 channels, straight through (method A), channel 7 too lossy on an odd test. */
+static void mpo_measure(int map_only)
+{
+    void *r = mpo_results();
+    int k = map_only ? mpo_tests : mpo_tests++;
+    int bad = k % 2 == 1, ch, ok = 1;
+    const int limit = 200; /* 2.00 dB */
+    wex_trace("MPO %s %d: %s", map_only ? "fiber map" : "autotest", k, bad ? "channel 7 too lossy" : "good link");
+    for (ch = 0; ch < 12; ch++) {
+        int loss = 62 + (ch * 7) % 23 + (bad && ch == 6 ? 240 : 0);
+        int margin = limit - loss;
+        int on = (mpo_tx_state >> ch) & 1;
+        wx_set(r, MT, "ConnectionMap", ch, ch + 1);
+        wx_set(r, MT, "connectMapResult", ch, R_PASS);
+        if (map_only)
+            continue;
+        wx_set(r, MT, "power", ch, on ? -2050 - loss : -6000);
+        wx_set(r, MT, "loss", ch, loss);
+        wx_set(r, MT, "margin", ch, margin);
+        wx_set(r, MT, "result", ch, margin >= 0 ? R_PASS : R_FAIL);
+        if (margin < 0)
+            ok = 0;
+    }
+    wx_set(r, MT, "ConnectionMethod", 0, 'A');
+    if (!map_only)
+        wx_set(r, MT, "overallResult", 0, ok ? R_PASS : R_FAIL);
+}
+
+/* ---- library and test-app lifetime ----------------------------------------------------- */
+
+extern int32_t Init(int32_t *context);
+
+WEXAPI int32_t FiberInit(int32_t *psi) { return Init(psi); }
+WEXAPI int32_t initDalrovoFiber(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t exitDalrovoFiber(void) { wex_cancel_pending(); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t initFiberDalrovoPts(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t initDalrovoFiberTestApp(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t exitDalrovoFiberTestApp(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t stopFiberThreads(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t resumeFiberThreads(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t initFiberTestMemory(void) { fiber_results(); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t freeFiberTestMemory(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t initFiberMemory(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t freeFiberMemory(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t VaakyaHousekeepingDone(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t saveFiberCalibration(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t exitFiberFactoryCalibration(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t SwitchToProperGui(void) { return 0; }
+WEXAPI int32_t PerformMPOFpgaInit(void) { return 0; }
+WEXAPI int32_t PerformFiberFpgaInit(void) { return 0; }
+WEXAPI int32_t refreshFiberProbeDetails_Wr(void) { wex_dual_device_info(); return 0; }
+WEXAPI void ReadCurrentTemp_Process(int32_t cfg) { (void)cfg; }
+
+/* ---- fiber autotest and set reference -------------------------------------------------- */
+
+WEXAPI int32_t performFiberAutotest(int32_t direction)
+{
+    (void)direction;
+    fiber_measure();
+    wex_post(EV_AUTOTEST_COMPLETED, 1500);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t performFiberAutotest_FarEndMode(int32_t direction) { return performFiberAutotest(direction); }
+WEXAPI int32_t performRemoteFiberAutotest(void) { return performFiberAutotest(0); }
+WEXAPI int32_t FiberAutotestDemo(int32_t id) { (void)id; return performFiberAutotest(0); }
+
+WEXAPI int32_t continueRemoteFiberAutotestStep2(void)
+{
+    wex_post(EV_BIDISTEP2_DONE, 1000);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t stopFiberAutotest(void)
+{
+    wex_cancel_pending();
+    wex_post(EV_AUTOTEST_CANCELLED, 100);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t resetFiberAutotest(void) { wex_cancel_pending(); return SYNELOR_NO_ERROR; }
+
+WEXAPI int32_t PerformFiberSetReference(int32_t direction)
+{
+    (void)direction;
+    set_reference(fiber_results());
+    wex_post(EV_SET_REF_START_FIBER, 200);
+    wex_post(EV_SET_REF_COMPLETE_FIBER, 1500);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t continueRemoteFiberSetReferenceStep2(void)
+{
+    wex_post(EV_SET_REF_COMPLETE_FIBER, 1000);
+    return SYNELOR_NO_ERROR;
+}
+
+/* Set reference at the far end: nothing between the two ends yet, so length and loss are 0. */
+WEXAPI int32_t BT_PerformFiberSetReference(int32_t *len, float *loss1, float *loss2)
+{
+    set_reference(fiber_results());
+    *len = 0;
+    *loss1 = 0;
+    *loss2 = 0;
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI void ProcessSetReferenceData(int32_t cfg, float *measured)
+{
+    (void)cfg;
+    *measured = -20.50f;
+}
+
+/* One measurement at once: length in 0.01 m, losses in dB. */
+WEXAPI void PerformActualTest_ext(int32_t *len, float *loss1, float *loss2)
+{
+    fiber_measure();
+    void *r = fiber_results();
+    *len = (int32_t)wx_get(r, FT, "fiberLength", 0);
+    *loss1 = (float)(wx_get(r, FT, "fiber1.Wavelength1_LocalToRemote.resultData", 0) / 100.0);
+    *loss2 = (float)(wx_get(r, FT, "fiber1.Wavelength2_LocalToRemote.resultData", 0) / 100.0);
+}
+
+/* ---- length and NVP -------------------------------------------------------------------- */
+
+WEXAPI int32_t Tools_Length_Delay(int32_t nvp)
+{
+    (void)nvp;
+    wx_set(fiber_results(), FT, "fiberLength", 0, (int)(FIBER_LENGTH_M * 100 + 0.5));
+    wex_post(EV_LENGTHTEST_COMPLETED, 600);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t Tools_Fiber_Length_Delay(int32_t nvp) { return Tools_Length_Delay(nvp); }
+
+/* The refractive index, in 1/10000, at which the fiber attached measures the length given. */
+WEXAPI int32_t Tools_Fiber_LearnNVP(int32_t length, int32_t *nvp)
+{
+    if (length > 0)
+        *nvp = (int32_t)(REFRACTIVE_INDEX * 10000 * FIBER_LENGTH_M / length + 0.5);
+    wex_post(EV_NVPTEST_COMPLETED, 600);
+    return SYNELOR_NO_ERROR;
+}
+
+/* ---- power meter, light source --------------------------------------------------------- */
+
+WEXAPI int32_t Tools_PowerMeter(void) { power_reading(); wex_post(EV_POWERMETER_UPDATE, 300); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t startPowerMeterPeriodicUpdate(void) { power_reading(); wex_post_repeating(EV_POWERMETER_UPDATE, 1000, TAG_POWERMETER); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t stopPowerMeterPeriodicUpdate(void) { wex_stop_repeating(TAG_POWERMETER); return SYNELOR_NO_ERROR; }
+
+WEXAPI int32_t getAbsoluteOpticalPowerLambda1(void) { power_reading(); wex_post(EV_POWERMETER_GETABSPOW_DONE, 200); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getAbsoluteOpticalPowerLambda2(void) { power_reading(); wex_post(EV_POWERMETER_GETABSPOW_DONE, 200); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getRelativePowerOpticalPowerLambda1(void) { power_reading(); wex_post(EV_POWERMETER_UPDATE, 200); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getRelativePowerOpticalPowerLambda2(void) { power_reading(); wex_post(EV_POWERMETER_UPDATE, 200); return SYNELOR_NO_ERROR; }
+
+static int32_t set_power_reference(const char *abs, const char *ref)
+{
+    void *r = fiber_results();
+    power_reading();
+    wx_set(r, FT, ref, 0, wx_get(r, FT, abs, 0));
+    wex_post(EV_POWERMETER_SETREF_DONE, 200);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t setRefPowerFiberPowerMeterLamda1(void)
+{
+    return set_power_reference("powerMeter.PowerMeterCalDatalamda1.AbsPowdBm", "powerMeter.PowerMeterCalDatalamda1.refPowdBm");
+}
+
+WEXAPI int32_t setRefPowerFiberPowerMeterLamda2(void)
+{
+    return set_power_reference("powerMeter.PowerMeterCalDatalamda2.AbsPowdBm", "powerMeter.PowerMeterCalDatalamda2.refPowdBm");
+}
+
+WEXAPI int32_t turnOnOpticaPowerLambda1(BOOL32 on) { lambda1_on = on != 0; wex_trace("lambda 1 %d", on); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t turnOnOpticaPowerLambda2(BOOL32 on) { lambda2_on = on != 0; wex_trace("lambda 2 %d", on); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t LightSourceTurnedON(void) { light_on = 1; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t LightSourceTurnedOFF(void) { light_on = 0; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t startVFLPeriodicUpdate(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t stopVFLPeriodicUpdate(void) { return SYNELOR_NO_ERROR; }
+
+/* The limit text is the program's own; the stand-in keeps nothing of it. */
+WEXAPI int32_t loadFiberLimit(const uint8_t *limit, int32_t active) { (void)limit; (void)active; return 0; }
+WEXAPI BOOL32 EraseFiberLimits(void) { return 1; }
+
+/* ---- memory blocks --------------------------------------------------------------------- */
+
+WEXAPI int32_t getFiberTestSettingsMem(void **p) { *p = wex_block("FiberTestSettings", WX_SIZE_FiberTestSettings); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getFiberTestResultsMem(void **p) { *p = fiber_results(); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getMPOTestSettingsMem(void **p) { *p = wex_block("MpoTestSettings", WX_SIZE_MpoTestSettingsUnmanaged); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getMPOTestResultsMem(void **p) { *p = mpo_results(); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getDolphinSettingsMem(void **p) { *p = wex_block("DolphinSettings", WX_SIZE_DolphinSettings); return SYNELOR_NO_ERROR; }
+/* Tip and profile name lists of the inspection probe: none (no probe attached). */
+WEXAPI int32_t getTipInfo(void **p) { *p = wex_block("TipNameList", WX_SIZE_TipNameList); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getProfileInfo(void **p) { *p = wex_block("ProfileNameList", WX_SIZE_ProfileNameList); return SYNELOR_NO_ERROR; }
+
+/* ---- MPO ------------------------------------------------------------------------------- */
+
+WEXAPI int32_t StartMPOAutotest(void) { mpo_measure(0); wex_post(EV_MPO_AUTOTEST_COMPLETED, 1500); return SYNELOR_NO_ERROR; }
+WEXAPI int32_t StopMPOAutotest(void) { wex_cancel_pending(); return 0; }
+
+WEXAPI int32_t PerformMPOSetReference(void)
+{
+    void *r = mpo_results();
+    int ch;
+    for (ch = 0; ch < 12; ch++)
+        wx_set(r, MT, "ReferenceMap", ch, ch + 1);
+    wx_set(r, MT, "ReferenceMethod", 0, 1);
+    stamp(r, MT);
+    wex_post(EV_MPO_SET_REF_COMPLETE, 1500);
+    return 0;
+}
+
+WEXAPI int32_t StartMPOPowerMeter(void)
+{
+    mpo_measure(0);
+    wex_post_repeating(EV_MPO_POWER_METER_TEST_COMPLETED, 1000, TAG_MPO_POWERMETER);
+    return 0;
+}
+
+WEXAPI int32_t StopMPOPowerMeter(void) { wex_stop_repeating(TAG_MPO_POWERMETER); return 0; }
+
+WEXAPI int32_t SetMPOTxChannelStatus(uint16_t state)
+{
+    mpo_tx_state = state;
+    wex_post(EV_MPO_TX_CH_STATE_CHANGED, 200);
+    return 0;
+}
+
+WEXAPI int32_t GetMPOTxChannelStatus(uint16_t *state) { *state = mpo_tx_state; return 0; }
+WEXAPI int32_t PerformMPOFiberMap(void) { mpo_measure(1); wex_post(EV_MPO_AUTOTEST_COMPLETED, 1200); return 0; }
+WEXAPI void enablePolarityCheck(int32_t on) { polarity_check = on; }
+
+/* ---- inspection probe: none is attached to the stand-in -------------------------------- */
+
+#define IPR_SIZE WX_SIZE_InspectionProbeTestResult
+
+WEXAPI int32_t initDolphinApplication(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t start_TestMode(void) { return ERROR_DEVICE_NOT_CONNECTED; }
+WEXAPI int32_t start_LiveMode(void) { return ERROR_DEVICE_NOT_CONNECTED; }
+WEXAPI int32_t start_FreezeMode(void) { return ERROR_DEVICE_NOT_CONNECTED; }
+WEXAPI int32_t stop_LiveMode(void) { return SYNELOR_NO_ERROR; }
+WEXAPI int32_t displayStillImage(BOOL32 magnified, BOOL32 overlayed) { (void)magnified; (void)overlayed; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t showResult(BOOL32 magnified, BOOL32 overlayed) { (void)magnified; (void)overlayed; return SYNELOR_NO_ERROR; }
+
+WEXAPI int32_t getResultData(void *res)
+{
+    void *saved = wex_block("InspectionProbeTestResult", IPR_SIZE);
+    if (res && IPR_SIZE > 0)
+        memcpy(res, saved, IPR_SIZE);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t setResultData(const void *res)
+{
+    void *saved = wex_block("InspectionProbeTestResult", IPR_SIZE);
+    if (res && IPR_SIZE > 0)
+        memcpy(saved, res, IPR_SIZE);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t getProbeFirmwareVersion(const char **p) { *p = ""; return ERROR_DEVICE_NOT_CONNECTED; }
+WEXAPI int32_t getProbeModelNumber(const char **p) { *p = ""; return ERROR_DEVICE_NOT_CONNECTED; }
+WEXAPI int32_t setTip(const uint8_t *name) { (void)name; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t setProfile(const char *name) { (void)name; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t setMagnification(int32_t on) { (void)on; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t setAutoCenter(int32_t on) { (void)on; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t setOverlay(int32_t on) { (void)on; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t setCaptureButtonMode(int32_t test) { (void)test; return SYNELOR_NO_ERROR; }
+
+WEXAPI int32_t getFocusStatus(int32_t *hw, int32_t *quality)
+{
+    *hw = 0;
+    *quality = 0;
+    return ERROR_DEVICE_NOT_CONNECTED;
+}
+
+WEXAPI int32_t LoadFont(uint8_t *name) { (void)name; return 0; }
