@@ -347,7 +347,7 @@ namespace Renvaren.Controls.SmartGrid {
                         options |= Renvaren.Drawing.DrawStringOptions.Balloon;
                 }
                 Rectangle boundingBox = Rectangle.Empty;
-                bool isDrawn = Renvaren.Drawing.GraphicsEx.DrawAlignedString(gr, text, style.Font, SmartGrid.GetBrush(foreColor), textBox, textAlignment, options, ref boundingBox);
+                bool isDrawn = Renvaren.Drawing.GraphicsEx.DrawAlignedString(gr, text, style.Font, SmartGrid.GetBrush(foreColor), textBox, (Renvaren.Drawing.Alignment)textAlignment, options, out boundingBox);
                 // When the text does not fit, a tooltip is drawn instead if the grid shows
                 // tooltips; a column weight of -1 means the default weight.
                 if (!isDrawn && Parent != null && Parent.ShowToolTips) {

@@ -23,6 +23,10 @@ namespace Renvaren.Controls.SmartGrid
         Manual,
         /// <summary>None</summary>
        None,
+        /// <summary>Takes the mode from the grid</summary>
+        Default,
+        /// <summary>Displayed cells</summary>
+        DisplayedCells,
     }
 
     /// <summary>

@@ -75,7 +75,7 @@ namespace Renvaren.Controls.SmartGrid
 					textAlignment = rtl ? Alignment.Right : Alignment.Left;
 
 				Renvaren.Drawing.DrawStringOptions options = Renvaren.Drawing.DrawStringOptions.IgnoreEllipsis;//never word wrap header cells, also don't scale
-				Renvaren.Drawing.GraphicsEx.DrawAlignedString(gr, text, style.Font, SmartGrid.GetBrush(foreColor), boundingBox, textAlignment, options);
+				Renvaren.Drawing.GraphicsEx.DrawAlignedString(gr, text, style.Font, SmartGrid.GetBrush(foreColor), boundingBox, (Renvaren.Drawing.Alignment)textAlignment, options);
 			}
 #endregion
 

@@ -884,7 +884,7 @@ namespace Renvaren.Controls.SmartGrid
 			if (!rtl || !RightToLeftWordWrap)
 				return Renvaren.Drawing.DrawStringOptions.None;
 			else
-				return Renvaren.Drawing.DrawStringOptions.Rtl;
+				return Renvaren.Drawing.DrawStringOptions.RightToLeft;
 		}
 
 		private bool m_rightToLeft = false;
@@ -2833,6 +2833,20 @@ namespace Renvaren.Controls.SmartGrid
 			Valid = 0,
 			Scrolled = 1,
 			Changed = 2
+		}
+
+		/// <summary>
+		/// Index into m_Colors: the background of a cell type, its text colour at NormalForeground
+		/// plus the type, and the colour of disabled text.
+		/// </summary>
+		internal enum CellType
+		{
+			Normal = 0,
+			Alternating = 1,
+			Selected = 2,
+			Header = 3,
+			NormalForeground = 4,
+			Disabled = 10
 		}
 		internal int TopmostRowIndexInternal
 		{
@@ -4858,7 +4872,7 @@ namespace Renvaren.Controls.SmartGrid
 						ReloadDataSource();
 						SetActiveHandlers();
 
-						int listSize = BindingContext.Count;
+						int listSize = ((ICollection)BindingContext).Count;
 					}
 				}
 				else

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
+using GradientColor = Renvaren.Drawing.GradientColor;
 
 namespace Renvaren.Controls.CommonControls
 {
@@ -189,11 +190,11 @@ namespace Renvaren.Controls.CommonControls
 					clipRegion.Exclude(imageRect);
 					gr.Clip = clipRegion;
 				}
-				if (m_gradientBackColor != null && m_gradientBackColor.CanDraw())
+				if (m_gradientBackColor != null && m_gradientBackColor.CanDraw)
 				{
 					imageRect = clientRect;
 					imageRect.Offset(-drawLocation.X, -drawLocation.Y);
-					m_gradientBackColor.DrawGradient(gr, imageRect);
+					m_gradientBackColor.Draw(gr, imageRect);
 				}
 				else
 				{
@@ -579,7 +580,7 @@ namespace Renvaren.Controls.CommonControls
 			{
 				return false;
 			}
-			if (GradientBackColor.FillDirection == FillDirection.None &&
+			if (GradientBackColor.FillDirection == new GradientColor().FillDirection &&
 				GradientBackColor.StartColor == Color.Transparent && GradientBackColor.EndColor == Color.Transparent)
 			{
 				return false;

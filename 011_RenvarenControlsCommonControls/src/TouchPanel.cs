@@ -4,6 +4,7 @@ namespace Renvaren.Controls.CommonControls {
 	using System.Drawing.Drawing2D;
 	using System.Windows.Forms;
     using System.Reflection;
+    using GradientColor = Renvaren.Drawing.GradientColor;
 
 
 	/// <summary>

@@ -12,6 +12,7 @@ namespace Renvaren.Controls
     {
         None = 0,
 		FixedSingle = 1,
-		Rounded = 3
+		Rounded = 3,
+		Flat = 2, NoBorder = 4, RoundedNoShadow = 5, Round = 6, Solid = 7, Fixed3D = 8, Sunken = 9
     }
 }

@@ -9,7 +9,13 @@ namespace Renvaren.Controls
         Triangle = 0,
 
         /// <summary>Three aligned dots.</summary>
-        Dots = 1
+        Dots = 1,
+
+        /// <summary>Only the first line of the text is shown.</summary>
+        FirstLineOnly = 2,
+
+        /// <summary>The whole text is shown in a balloon.</summary>
+        Balloon = 3
     }
 
 }

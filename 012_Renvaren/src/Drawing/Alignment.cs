@@ -30,7 +30,10 @@ namespace Renvaren.Drawing
         TopRight = 9,
 
         /// <summary>Aligned to the top and to the left.</summary>
-        TopLeft = 10
+        TopLeft = 10,
+
+        /// <summary>Single-axis values, combined with | : horizontally centered, right, left; vertically centered, bottom, top.</summary>
+        Center = 0, Right = 1, Left = 2, Middle = 0, Bottom = 4, Top = 8
     }
 
     /// <summary>

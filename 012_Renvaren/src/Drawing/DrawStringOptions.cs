@@ -24,6 +24,12 @@ namespace Renvaren.Drawing
         DrawEllipsis = 8,
 
         /// <summary>Selected text is restricted to the start.</summary>
-        RestrictSelectedTextToStart = 16
+        RestrictSelectedTextToStart = 16,
+
+        /// <summary>No ellipsis is drawn, even where the text does not fit.</summary>
+        IgnoreEllipsis = 32,
+
+        /// <summary>The text is drawn for a balloon tooltip.</summary>
+        Balloon = 64
     }
 }

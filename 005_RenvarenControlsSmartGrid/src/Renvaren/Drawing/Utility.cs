@@ -107,7 +107,7 @@ namespace Renvaren.Drawing
         /// Same alignment and clipping as DrawImage without resizing, but with no color key and no
         /// shared attributes.
         /// </summary>
-        internal static void DrawCheckBox(Graphics gr, Image img, Rectangle bounds, Alignment alignment)
+        internal static void DrawCheckBox(Graphics gr, Image img, Rectangle bounds, Renvaren.Controls.SmartGrid.Alignment alignment)
         {
             int x0 = 0;
             int y0 = 0;
