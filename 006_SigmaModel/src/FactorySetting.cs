@@ -4,8 +4,6 @@ using Sigma.Model.Mediator;
 using Sigma.Model.Utilities;
 using System.IO;
 using Sigma.Model.Data;
-using Sigma.Model.Database.Queries;
-using Sigma.Model.Data.Util;
 using System.Threading;
 
 namespace Sigma.Model

@@ -1,6 +1,5 @@
 namespace Sigma.Model.Calibration
 {
-    using Sigma.Core.Data.Static;
     using Sigma.Model;
     using Sigma.Model.Data;
     using Sigma.Model.Localization;

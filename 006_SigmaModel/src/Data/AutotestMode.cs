@@ -5,5 +5,6 @@ namespace Sigma.Model.Data
         AUTOTEST,
         DEMO_PC,
         DEMO_DEVICE,
+        Default = AUTOTEST,
     }
 }

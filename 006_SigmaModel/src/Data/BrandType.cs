@@ -11,5 +11,7 @@ namespace Sigma.Model.Data
         WX350,     //3
         JDSU500,   //4
         UNKNOWN,    //5
+        EVTARA = JDSU,
+        EVTARA500 = JDSU500,
     }
 }

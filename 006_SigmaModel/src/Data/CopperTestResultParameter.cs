@@ -37,6 +37,7 @@ namespace Sigma.Model.Data
         bP2PResistUnbal = 0x00800000,
         bCrossover = 0x01000000,
         bShieldtest = 0x02000000,
-        MPassFail = 0x04000000
+        MPassFail = 0x04000000,
+        COPPER_NEW_LENGTH_UNKNOWN = 0x08000000
     }
 }

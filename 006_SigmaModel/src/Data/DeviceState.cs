@@ -12,6 +12,7 @@ namespace Sigma.Model.Data
         ToolsLengthAndDelay,
         AtDataMenu = 5,
         MPOFiberMap,
+        DEVICE_ERROR,
     };
 
 }

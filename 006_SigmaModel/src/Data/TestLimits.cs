@@ -1,4 +1,3 @@
-using Sigma.Core.Utilities;
 using System.Runtime.InteropServices;
 namespace Sigma.Model.Data
 {

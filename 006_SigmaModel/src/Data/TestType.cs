@@ -1,4 +1,3 @@
-using Sigma.Core.Utilities;
 namespace Sigma.Model.Data
 {
     /// <summary>
@@ -17,6 +16,9 @@ namespace Sigma.Model.Data
         AXT = + 8, 
         OFDR = + 9, 
         MPO_POWER_METER = + 10, 
-        UNDEFINED = + 11, 
+        UNDEFINED = + 11,
+        FIBER_SMALL = FIBER_SM,
+        FIBER_LARGE = FIBER_MM,
+        PostInstallationInspection = INSPECTION_PROBE, 
     }
 }

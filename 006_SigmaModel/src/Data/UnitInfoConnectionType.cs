@@ -1,4 +1,3 @@
-using Sigma.Core.Utilities;
 namespace Sigma.Model.Data
 {
     /// <summary>
@@ -8,5 +7,7 @@ namespace Sigma.Model.Data
     {
         Demo = + 0, 
         Connected = + 1, 
+        DEVICE_TYPE_DEMO = Demo,
+        DEVICE_TYPE_CONNECTED = Connected,
     }
 }

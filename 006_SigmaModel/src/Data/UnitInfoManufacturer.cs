@@ -1,4 +1,3 @@
-using Sigma.Core.Utilities;
 namespace Sigma.Model.Data
 {
     /// <summary>

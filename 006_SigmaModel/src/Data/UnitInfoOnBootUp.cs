@@ -1,4 +1,3 @@
-using Sigma.Core.Utilities;
 namespace Sigma.Model.Data
 {
     /// <summary>
@@ -10,5 +9,6 @@ namespace Sigma.Model.Data
         Copper = + 1, 
         Fiber = + 2, 
         MPO = + 3, 
+        UnitIsReady = Undefined,
     }
 }

@@ -59,11 +59,11 @@ namespace Sigma.Model.FiberWare
                 FiberWarePinvoke.StopMPOAutotest();
         }
 
-        public void setTXChannel(Sigma.Model.Data.MPOChannel channel)
+        public void setTXChannel(ZALRONEX.MPO.MPOChannel channel)
         {
             // The mask is bit-inverted before it is sent. Channel 0x0001 becomes int ~1 =
             // 0xFFFFFFFE, and the ushort cast then sends 0xFFFE. Bits above 15 are dropped.
-            channel = (Sigma.Model.Data.MPOChannel)~((int)channel);
+            channel = (ZALRONEX.MPO.MPOChannel)~((int)channel);
             FiberWarePinvoke.SetMPOTxChannelStatus((ushort)channel);
         }
 
@@ -72,12 +72,12 @@ namespace Sigma.Model.FiberWare
             FiberWarePinvoke.PerformMPOFiberMap();
         }
 
-        public System.Drawing.Image getMPOFiberMap(short[] connection_map, short[] reference_map, Sigma.Model.Data.MPOChannel channel, Size size)
+        public System.Drawing.Image getMPOFiberMap(short[] connection_map, short[] reference_map, ZALRONEX.MPO.MPOChannel channel, Size size)
         {
             return mpo_img_processing.drawFiberMap(connection_map, reference_map, channel, size);
         }
 
-        public System.Drawing.Image getLossChart(short[] loss, short limit, Sigma.Model.Data.MPOChannel channel, Size size)
+        public System.Drawing.Image getLossChart(short[] loss, short limit, ZALRONEX.MPO.MPOChannel channel, Size size)
         {
             return mpo_img_processing.drawLossChart(loss, limit, channel, size);
         }

@@ -8,7 +8,6 @@ using Sigma.Model.Data;
 using Sigma.Model.Utilities;
 
 
-using OpenNETCF.ComponentModel;
 using OpenNETCF.Net;
 using OpenNETCF.Net.NetworkInformation;
 

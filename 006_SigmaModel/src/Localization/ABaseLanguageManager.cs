@@ -2,7 +2,6 @@ namespace Sigma.Model.Localization
 {
     using System.Resources;
 
-    using DataManager ;
     using Data;
 
     /// <summary>

@@ -12,11 +12,11 @@ namespace Sigma.Model.Mediator
         /// Creates DB/opens if exists based on Site Name
         /// </summary>
         /// <returns>Error Code</returns>
-        DatabaseModule.ErrorCodeDB CreateOrOpenIfExistDbBasedFromSiteName();
+        Talrevio.APIs.DatabaseModule.ErrorCodeDB CreateOrOpenIfExistDbBasedFromSiteName();
         /// <summary>
         /// Also returns an ErrorCodeDB, so this setup step reports failure through its return value
         /// as well.
         /// </summary>
-        DatabaseModule.ErrorCodeDB InitDps();
+        Talrevio.APIs.DatabaseModule.ErrorCodeDB InitDps();
     }
 }

@@ -1,7 +1,6 @@
 using Sigma.Model.Unmanaged;
 using Sigma.Model.Data;
 using Sigma.Model.State;
-using Sigma.Model.Device;
 using Sigma.Model.Mediator;
 using Sigma.Model.Utilities;
 

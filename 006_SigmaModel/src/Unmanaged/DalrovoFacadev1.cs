@@ -1,9 +1,6 @@
 using System;
 using Sigma.Model.Driver;
 using Sigma.Model.Data;
-using Sigma.Model.DalrovoDLLOperations.CF;
-using Sigma.Model.Photon;
-using Sigma.Model.Dalrovo;
 using Sigma.Model.Utilities;
 
 namespace Sigma.Model.Unmanaged

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using Sigma.Model.Utilities;
 using Sigma.Model.Data;
 using System.Collections.Generic;
-using Sigma.Model.Framework;
 
 
 namespace Sigma.Model.Unmanaged
@@ -124,7 +123,7 @@ namespace Sigma.Model.Unmanaged
 
         public override SynelorError AppIsReady()
         {
-            return DalrovoWarePinvoke.VaakyaBootupComplete();
+            return DalrovoWarePinvoke.TormefenBootupComplete();
         }
 
 
@@ -249,7 +248,7 @@ namespace Sigma.Model.Unmanaged
 
         public override void RebootDevice()
         {
-            DalrovoWarePinvoke.VaakyaRebootDevice();
+            DalrovoWarePinvoke.TormefenRebootDevice();
         }
 
         public override SynelorError SetSpeaker(bool isEnabled)

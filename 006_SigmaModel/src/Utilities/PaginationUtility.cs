@@ -1,4 +1,3 @@
-using Sigma.Model.Communicator;
 using System;
 
 namespace Sigma.Model.Utilities

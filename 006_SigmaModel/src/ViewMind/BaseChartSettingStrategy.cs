@@ -1,4 +1,3 @@
-using Sigma.Model.Data.Contracts;
 using System;
 
 namespace Sigma.Model.ViewMind

@@ -32,6 +32,7 @@ namespace Sigma.Model.ViewMind
         Zoom3x,
         Zoom4x,
         Zoom5x,
+        Zoom1x,
     }
 
     [Flags]
@@ -65,6 +66,7 @@ namespace Sigma.Model.ViewMind
         /// Worst-plot mode can be selected without the worst plot being drawn yet.
         /// </summary>
         WorstPlotModeButDontShowWorstPlotYet = (1 << 20),
+        Cal = Config,
     }
 
     /// <summary>

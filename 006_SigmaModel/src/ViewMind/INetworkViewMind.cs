@@ -8,7 +8,8 @@ namespace Sigma.Model.ViewMind
     /// </summary>
     public enum NetworkViewMindAuthT
     {
-        LBT, Site
+        LBT, Site,
+        LBT_FOLDER = LBT
     }
 
     /// <summary>

@@ -19,6 +19,7 @@ namespace Sigma.Model.ViewMind
         INetworkFileTransfer mINetworkFileTransfer = new RescoWebDav();
         public NetworkViewMindv1(SigmaModelMediatorFacade mediator) { mINetworkSetup = new WifiNetworkSetupv1(mediator); }
         public INetworkFileTransfer NetworkFileTransfer { get { return mINetworkFileTransfer; } }
+        public Sigma.Model.Interfaces.IViewTopBar TopBar { get; set; }
         public INetworkSetup NetworkSetup { get { return mINetworkSetup; } }
         public DataStorage<NetworkCredentialData> NetworkCredentialStorage { get { return dataStorageCloudCredentials; } }
         /// <summary>

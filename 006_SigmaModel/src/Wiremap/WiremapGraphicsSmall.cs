@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using Sigma.Model.Common;
 using Sigma.Model.Data;
 using Sigma.Model.Unmanaged;
 using Sigma.Model.Utilities;
@@ -140,7 +139,7 @@ namespace Sigma.Model.Wiremap
                 byte[] probeType = StringHelper.ConvertStringToUnAllocByteArray(strProbe);
                 int MeterorFt;
                 // 0 selects meters and 1 selects feet.
-                if (wmapInput.lengthUnit == LengthUnitType.Meter)
+                if (wmapInput.lengthUnit == LengthUnit.METER)
                     MeterorFt = ((1 == 1) ? 0 : 0);
                 else
                     MeterorFt = ((0 == 1) ? 0 : 1);

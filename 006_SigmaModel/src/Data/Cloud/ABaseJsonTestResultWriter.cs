@@ -4,7 +4,7 @@ namespace Sigma.Model.Data.Cloud
     public abstract class ABaseJsonTestResultWriter
     {
         public abstract string GetStringJsonTestResult(SigmaTestResult s,
-                                                      Sigma.Model.Data.OrioleDbDataElement orioleDbDataElem) ;
+                                                      Sigma.Model.Data.Cloud.OrioleDbDataElement orioleDbDataElem) ;
 
         protected string protGetLocalOrRemoteString(bool isLocal)
         {
@@ -17,7 +17,7 @@ namespace Sigma.Model.Data.Cloud
         /// </summary>
         protected void populateCommonInfo(JsonTestResultContainer.JsonAutotestInfoCommon jsonCommon,
                                           SigmaTestResult s, 
-                                          Sigma.Model.Data.OrioleDbDataElement orioleDbDataElem)
+                                          Sigma.Model.Data.Cloud.OrioleDbDataElement orioleDbDataElem)
         {
             jsonCommon.label = s.autotestInfoCommonManaged.CableLabel;
             jsonCommon.@operator = s.autotestInfoCommonManaged.chOperator;

@@ -1,7 +1,6 @@
 using Sigma.Model.Mediator;
 using Sigma.Model.Utilities;
 using Sigma.Model.ViewMind;
-using Sigma.Model.Repository;
 
 namespace Sigma.Model.Data.Cloud
 {
@@ -93,7 +92,7 @@ namespace Sigma.Model.Data.Cloud
                           
             jsonCopper.info.projectName = FileHelper.Decodestring(orioleDbDataElem.KeyName);
             string fullpath = OrioleUtility.GetJsonFullPath(orioleDbDataElem.KeyName, true);
-            string strWorkflowId = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath);
+            string strWorkflowId = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath).ToString();
             string jsonContent = FileHelper.ReadAllText(fullpath);
             var res = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.ParseJson(jsonContent);
             // The parsed set is either twisted pair or coax. If it is neither, the profile stays

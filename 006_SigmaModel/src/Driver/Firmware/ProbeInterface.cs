@@ -132,7 +132,7 @@ namespace Sigma.Model.Driver.Firmware
         /// <summary>
         /// Opened lazily by OpenProbeDevice and kept open for the life of the process.
         /// </summary>
-        protected static IntPtr hDevProbe = INVALID_HANDLE_VALUE; //photoprobe device handle
+        protected static IntPtr hDevProbe = (IntPtr)INVALID_HANDLE_VALUE; //photoprobe device handle
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct SYSTEMTIME
         {
@@ -290,12 +290,12 @@ namespace Sigma.Model.Driver.Firmware
         {
             string deviceName = "PRB1:";
             //Photoprobe
-            if (hDevProbe == INVALID_HANDLE_VALUE)
+            if (hDevProbe == (IntPtr)INVALID_HANDLE_VALUE)
             {
                 UInt32 dwDesiredAccess = GENERIC_READ | GENERIC_WRITE;
                 hDevProbe = CreateFile(deviceName, dwDesiredAccess, 0, IntPtr.Zero, OPEN_EXISTING, FILE_ATTRIBUTE_NORMAL, IntPtr.Zero);
 
-                if (hDevProbe == INVALID_HANDLE_VALUE)
+                if (hDevProbe == (IntPtr)INVALID_HANDLE_VALUE)
                 {
                     return 0;
                 }

@@ -58,7 +58,7 @@ namespace Talrevio.Structure
             public int totalLength;
             public short overallLoss;
             public short numEvents;
-            public CommonStructure.AutoTestInfoCommon autotest_info_common;
+            public AutoTestInfoCommon autotest_info_common;
         }
 
         public struct OFDRTestSettings

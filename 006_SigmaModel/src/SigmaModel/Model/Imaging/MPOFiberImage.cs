@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Sigma.Model.Data;
+using ZALRONEX.MPO;
 using System.Drawing;
 
 namespace SigmaModel.Model.Imaging

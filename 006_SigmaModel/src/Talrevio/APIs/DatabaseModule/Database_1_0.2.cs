@@ -5,7 +5,6 @@ using System.Data.SqlServerCe;
 using Talrevio.Structure;
 using Talrevio.APIs.PostProcessingModule;
 using Sigma.Model.Data;
-using Sigma.Model.Useful;
 using Sigma.Model.Utilities;
 namespace Talrevio.APIs.DatabaseModule
 {

@@ -6,7 +6,7 @@ using System.IO;
 using System.Collections.Generic;
 
 using Sigma.Model.Data;
-using Sigma.Model.Data.Test;
+using ZALRONEX.MPO;
 using Sigma.Model.Utilities;
 
 namespace Talrevio.APIs.DatabaseModule

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlServerCe;
 using Sigma.Model.Data;
-using Sigma.Model.Resources;
 using Sigma.Model.Utilities;
 
 namespace Talrevio.APIs.DatabaseModule

@@ -129,8 +129,8 @@ namespace Talrevio.APIs.DatabaseModule
                                             CoBinFormat.ParameterDataType.LOCATOR_RL_DATA);
                   }
                   
-                  DualDeviceInfoManaged tmsDevinDataNear = atCommonStored.dualDeviceInfoManaged.NearDeviceInfo;
-                  DualDeviceInfoManaged tmsDevinDataFar = atCommonStored.dualDeviceInfoManaged.FarDeviceInfo;
+                  SingleDeviceInfoManaged tmsDevinDataNear = atCommonStored.dualDeviceInfoManaged.NearDeviceInfo;
+                  SingleDeviceInfoManaged tmsDevinDataFar = atCommonStored.dualDeviceInfoManaged.FarDeviceInfo;
 
                   // The writer is disposed in the finally block on every path, including when
                   // InsertToDb returns or throws.
@@ -177,7 +177,7 @@ namespace Talrevio.APIs.DatabaseModule
                     // Phase plots are added to the binary stream only when the GACK_RL bit is set
                     // in copperResultParameters. This relies on binGen not yet having been
                     // serialized.
-                    if ((((int)tmSumStored.copperResultParameters) & (int)Sigma.Model.Data.CopperResultParameters.GACK_RL) > 0)
+                    if ((((int)tmSumStored.copperResultParameters) & (int)Sigma.Model.Data.CopperTestResultParameter.bPhaseData) > 0)
                     {
                       binGen.insertParamData(DataConversion.getBytesForPairWise(
                                      rfMesures.RLphase_SweepFreq.fpair_12,
@@ -295,7 +295,7 @@ namespace Talrevio.APIs.DatabaseModule
                     // When the length is flagged as unknown, zeros are stored instead of the
                     // measured lengths. The per-pair results in ResultLength are still written as
                     // they are.
-                    if ((((int)tmSumStored.copperResultParameters) & (int)Sigma.Model.Data.CopperResultParameters.COPPER_NEW_LENGTH_UNKNOWN) > 0)
+                    if ((((int)tmSumStored.copperResultParameters) & (int)Sigma.Model.Data.CopperTestResultParameter.COPPER_NEW_LENGTH_UNKNOWN) > 0)
                     {
                         insert_obj.writeTestResult(LENGTH_PAIR_12, DataConversion.roundOneDecimalToShort(0, 10));
                         insert_obj.writeTestResult(LENGTH_PAIR_36, DataConversion.roundOneDecimalToShort(0, 10));

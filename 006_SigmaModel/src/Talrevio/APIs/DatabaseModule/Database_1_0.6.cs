@@ -2,8 +2,6 @@ using System;
 using System.Data.SqlServerCe;
 using System.Data.Common;
 using Sigma.Model.Data;
-using Sigma.Model.Test;
-using Sigma.Model.Report;
 using Sigma.Model.Utilities;
 using System.Data;
 

@@ -1,13 +1,8 @@
 using System;
+using System.Data;
 using Sigma.Model.Data; 
 using System.Data.SqlServerCe;
-using Sigma.Executive;
-using Sigma.Executive.Utility;
-using NonSigmaModel.Utility;
 using Sigma.Model;
-using CoBin_Format;
-using PrinomexModel.Data;
-using PrinomexModel.Utililies;
 using Sigma.Model.Utilities;
 using Talrevio.APIs.PostProcessingModule;
 

@@ -5,14 +5,8 @@ using System.Data.SqlServerCe;
 
 
 
-using Talrevio.APIs.TestModule;
-using Talrevio.APIs.CalibrationModule;
-using Talrevio.APIs.ConfigurationModule;
-using Talrevio.APIs.ResultModule;
 
-using Talrevio.DataModel;
 using ProtoBuf;
-using Talrevio.UserInterface;
 
 namespace Talrevio.APIs.DatabaseModule
 {
