@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using Renvaren.IO.Zip;
+using Sigma.Model.Utilities;
 using Xunit;
 
 namespace BelnoLor.Tests
@@ -9,23 +10,13 @@ namespace BelnoLor.Tests
     public class ZipTests
     {
         [Fact]
-        public void ZipStreamWritesAnEntryAndReadsTheSameBytesBack()
+        public void TheModelsCompressionWritesAnEntryAndReadsTheSameBytesBack()
         {
             byte[] data = Encoding.ASCII.GetBytes(new string('x', 3000) + "result 42");
-            var ms = new MemoryStream();
-            var writer = new ZipStream(ms, "j", ZipStreamMode.Write, ZipStream.BestCompression);
-            writer.Write(data, 0, data.Length);
-            writer.Flush();
-            writer.Close();
-            byte[] packed = ms.ToArray();
+            var compression = new RescoDataCompression();
+            byte[] packed = compression.Compress(data, null);
             Assert.True(packed.Length < data.Length);
-
-            var reader = new ZipStream(new MemoryStream(packed), "j", ZipStreamMode.Read);
-            var back = new byte[10000];
-            int n = reader.Read(back, 0, back.Length);
-            Assert.Equal(data.Length, n);
-            Array.Resize(ref back, n);
-            Assert.Equal(data, back);
+            Assert.Equal(data, compression.Decompress(packed));
         }
 
         [Fact]
