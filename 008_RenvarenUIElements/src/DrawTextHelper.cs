@@ -224,7 +224,7 @@ namespace Renvaren.UIElements
 		/// <param name="rtl">If true, right to left direction is used.</param>
 		/// <param name="scaleFactor">The scale factor.</param>
 		/// <returns><see cref="DrawTextHelper.WrapTextData"/></returns>
-		public static WrapTextData WrapText(Graphics gr, string text, Font font, int maxWidth, bool rtl, SizeF? scaleFactor)
+		public static WrapTextData WrapText(Graphics gr, string text, Font font, int maxWidth, bool rtl, SizeF? scaleFactor = null)
 		{		
 			// With no Graphics nothing can be measured, so callers must handle a null result.
 			if (gr == null)
@@ -712,7 +712,7 @@ namespace Renvaren.UIElements
 				return true;
 
 			bool rightToLeft = (options & DrawStringOptions.RightToLeft) == DrawStringOptions.RightToLeft;
-			bool useEllipsis = (options & DrawStringOptions.Ellipsis) == DrawStringOptions.Ellipsis;
+			bool useEllipsis = (options & DrawStringOptions.DrawEllipsis) == DrawStringOptions.DrawEllipsis;
 			bool useWrapping = !((options & DrawStringOptions.NoWrap) == DrawStringOptions.NoWrap);
 			bool useClip = !((options & DrawStringOptions.NoClip) == DrawStringOptions.NoClip);
 

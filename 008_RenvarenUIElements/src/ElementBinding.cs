@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Globalization;
 using Renvaren.UIElements.Binding;
-using Renvaren.Xml.Serialization;
 
 
 namespace Renvaren.UIElements
@@ -1349,7 +1348,7 @@ namespace Renvaren.UIElements
 
 
         #region Serialization
-        public void WriteXml(Renvaren.Xml.Serialization.UIWriter writer, string name)
+        public void WriteXml(UIWriter writer, string name)
         {
             if (m_propertyName != null)
             {
@@ -1383,7 +1382,7 @@ namespace Renvaren.UIElements
             }
         }
 
-        public void ReadXml(Renvaren.Xml.Serialization.UIReader reader)
+        public void ReadXml(UIReader reader)
         {
             // Unknown attributes are ignored. Enum names are case-insensitive, and an unknown name
             // throws from Enum.Parse.

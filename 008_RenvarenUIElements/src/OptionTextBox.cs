@@ -20,7 +20,7 @@ namespace Renvaren.UIElements {
         [XmlIgnore]
         public bool EditMode {
             get {
-                return (GetFlags() & InternalOptionItemFlags.EditMode) == InternalOptionItemFlags.EditMode;
+                return (m_flags & InternalOptionItemFlags.EditMode) == InternalOptionItemFlags.EditMode;
             }
             // Entering edit mode needs Enabled; setting true on a disabled item goes to the else
             // branch, which only clears the flag.
@@ -28,7 +28,7 @@ namespace Renvaren.UIElements {
                 if(EditMode == value) return;
                 UITextBox tb = (UITextBox)RightControl;
                 if(value && Enabled) {
-                    SetFlags(InternalOptionItemFlags.EditMode);
+                    m_flags |= InternalOptionItemFlags.EditMode;
                     if(tb != null) {
                         // Attaches the text box to its parent's container when it has none yet, so
                         // Focus and painting have a host.
@@ -44,7 +44,7 @@ namespace Renvaren.UIElements {
                         tb.Focus();
                     }
                 } else {
-                    ClearFlags(InternalOptionItemFlags.EditMode);
+                    m_flags &= ~InternalOptionItemFlags.EditMode;
                     if(tb != null && tb.ElementIsVisible) {
                         // Commits the edited text through Text, which raises the changing and
                         // changed events and can be cancelled.
@@ -54,11 +54,11 @@ namespace Renvaren.UIElements {
                         tb.Parent.Focus();
                         // An auto-height item re-measures through its view and returns, skipping
                         // the Invalidate at the end; the view is expected to handle the repaint.
-                        if(HasFlags(InternalOptionItemFlags.AutoHeight)) {
+                        if((m_flags & InternalOptionItemFlags.AutoHeight) != 0) {
                             UIOptionView view = (UIOptionView)tb.Parent;
                             if(view != null) {
                                 if(view.RecalculateAutoSizes(this))
-                                    SetFlags(InternalOptionItemFlags.RefreshAnchorPositions);
+                                    m_flags |= InternalOptionItemFlags.RefreshAnchorPositions;
                                 return;
                             }
                         }
@@ -124,7 +124,7 @@ namespace Renvaren.UIElements {
                     if(tb != null) {
                         tb.Text = value;
                     }
-                    if(HasFlags(InternalOptionItemFlags.AutoHeight))
+                    if((m_flags & InternalOptionItemFlags.AutoHeight) != 0)
                         RefreshAutoHeight();
                     else
                         Invalidate();

@@ -185,20 +185,6 @@ namespace Renvaren.UIElements
 namespace System.ComponentModel
 {
 	/// <summary>
-	/// Specifies the visibility a property has to the design-time serializer.
-	/// </summary>
-	public enum DesignerSerializationVisibility
-	{
-		/// <summary>
-		/// This is declared here in System.ComponentModel so the attribute usage compiles on this
-		/// framework; Content is 0.
-		/// </summary>
-		Content,
-		Hidden,
-		Visible,
-	}
-
-	/// <summary>
 	/// Delegate pair for turning values into strings and back.
 	/// </summary>
 	internal delegate string ObjectToStringDelegate(object obj);

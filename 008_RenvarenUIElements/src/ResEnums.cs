@@ -46,29 +46,10 @@ namespace Renvaren.UIElements
 		UncoverDown,
 		///<summary>The destination bitmap shows up by alpha blending</summary>
 		AlphaBlend,
-	};
-
-	///<summary>
-	///Defines and sets the type of the animation effect.
-	///</summary>
-	public enum AnimationType
-	{
-		///<summary>The bitmap moves from the right</summary>
-		FromRightToLeft = 1,
-		///<summary>The bitmap moves from the left</summary>
-		FromLeftToRight = 2,
-		///<summary>The bitmap moves from the right to the left and back again.</summary>
-		FromRightToLeftToRight = 4,
-		///<summary>The bitmap moves from the left to the right and back again.</summary>
-		FromLeftToRightToLeft = 8,
-		///<summary>The bitmap moves from the bottom</summary>
-		FromDownToUp = 16,
-		///<summary>The bitmap moves from the up</summary>
-		FromUpToDown = 32,
-		///<summary>The bitmap moves from the bottom to the up and back again.</summary>
-		FromDownToUpToDown = 64,
-		///<summary>The bitmap moves from the up to the bottom and back again.</summary>
-		FromUpToDownToUp = 128,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		Undefined = None,
 	};
 
 	/// <summary>
@@ -177,6 +158,10 @@ namespace Renvaren.UIElements
 		/// only in horizontal scroll direction.
 		///</summary> 
 		HorizontalAndAlwaysVertical	= AlwaysVertical | Horizontal,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		NoSides = None,
 
 	};
 
@@ -185,8 +170,13 @@ namespace Renvaren.UIElements
 	/// bits, the high byte holds scaling and ownership state.
 	/// </summary>
 	[Flags]
-	enum BrushFlags : ushort
+	enum BrushFlags : uint
 	{
+		/// <summary>
+		/// None and NoBrush: no fill, no border, no image.
+		/// </summary>
+		None				= 0x0000,
+		NoBrush				= 0x0000,
 		/// <summary>
 		/// SolidBrush, AlphaBrush and Gradient share the two low bits, so they are exclusive values
 		/// read through FillMask, not independent flags.
@@ -238,6 +228,32 @@ namespace Renvaren.UIElements
 		/// </summary>
 		ImageCreated		= 0x2000,
 		DisableBorderScale	= 0x4000,
+		/// <summary>
+		/// Names under which UIBrushBase, UIBrush and the drawing objects read the bits above.
+		/// </summary>
+		ImageBrush			= HasImage,
+		Border				= HasBorder,
+		Rounded				= HasRound,
+		HasCorner			= HasRound,
+		ScaledBorder		= BorderScaled,
+		ScaledRepeatBlockCenter	= RepeatScaled,
+		ScaledCornerRadius	= RoundScaled,
+		Scaled				= BorderScaled | RepeatScaled | RoundScaled,
+		SharedImage			= ImageShared,
+		OwnedImage			= ImageShared,
+		/// <summary>
+		/// A gradient is set, and it can be drawn; both sit in the low byte, so a reset of the fill
+		/// clears them.
+		/// </summary>
+		HasGradient			= 0x0004,
+		CanDrawGradient		= 0x0008,
+		/// <summary>
+		/// State bits that do not fit the low 16 bits.
+		/// </summary>
+		PreventImageSerialization = 0x00010000,
+		ModifiedThickness	= 0x00020000,
+		DontInvalidate		= 0x00040000,
+		ScaleCacheChanged	= 0x00080000,
 	};
 
 	/// <summary>
@@ -254,6 +270,24 @@ namespace Renvaren.UIElements
 		NeedClipRoundedArea	= 0x0004,
 		IgnoreChangeEvent	= 0x0008,
 		HasRoundClip		= 0x0010,
+		/// <summary>
+		/// Names under which UIBrushBase, UIBrush and the drawing objects read the bits above, and
+		/// the bits only they use.
+		/// </summary>
+		None				= 0x0000,
+		NoBrush				= 0x0000,
+		DrawBorder			= BorderDone,
+		Bordered			= ExternBorderDraw,
+		ExternBorder		= ExternBorderDraw,
+		RoundClipArea		= NeedClipRoundedArea,
+		TracePath			= HasRoundClip,
+		InternBorder		= 0x0020,
+		DrawClipping		= 0x0040,
+		DrawImage			= 0x0080,
+		FillRect			= 0x0100,
+		StateChanged		= 0x0200,
+		PendingSizeChanged	= 0x0400,
+		Tile				= 0x0800,
 	}
 
 
@@ -306,25 +340,11 @@ namespace Renvaren.UIElements
 		/// More then one brush properties were changed.
 		///</summary> 
 		All = 0x0fffffff,
-	};
-
-	/// <summary>
-	/// Defines style of the button.
-	/// </summary>
-	public enum ButtonMode
-	{
-		///<summary>
-		/// Button is standard state detection button.
-		///</summary> 
-		Default = 0,
-		///<summary>
-		/// Group of the buttons is represented as UISegmentedControl with are Checkboxes.
-		///</summary> 
-		SegmentedCheckBox,
-		///<summary>
-		/// Group of the buttons is represented as UISegmentedControl (default).
-		///</summary> 
-		SegmentedRadioButton,
+		/// <summary>
+		/// Text color changed; border brush replaced (compare the brushes byte-wise).
+		/// </summary>
+		ForeColor = 0x0200,
+		BrushByteWiseEquality = 0x0400,
 	};
 
 	/// <summary>
@@ -392,6 +412,10 @@ namespace Renvaren.UIElements
 		/// The form is closed as a result after touch in <see cref='UseDialogControl.ClosingButton'/>.
 		///</summary> 
 		CloseByOKCancel,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		CloseByDefault = CloseBySelection,
 	};
 
 	/// <summary>
@@ -412,7 +436,11 @@ namespace Renvaren.UIElements
 		/// Id is an index in a set of colors, 
 		/// value is color from a list. This option is available only at the Pocket PC and Smartphone.
 		///</summary>
-		UserDefined = 2
+		UserDefined = 2,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		Colors = SimpleList,
 	}
 
 
@@ -731,6 +759,10 @@ namespace Renvaren.UIElements
 		/// Focused element.
 		///</summary> 
 		Focused,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		Default = Normal,
 	};
 
 	/// <summary>
@@ -1003,7 +1035,30 @@ namespace Renvaren.UIElements
 		/// AutoHeight and UserDefinedHeight are separate bits, so both can be set at once.
 		/// </summary>
 		AutoHeight = 0x1000,
-		UserDefinedHeight = 0x2000
+		UserDefinedHeight = 0x2000,
+		/// <summary>
+		/// The item has the focus (its editor is live).
+		/// </summary>
+		Focused = 0x4000,
+		/// <summary>
+		/// The cached label and text sizes of the item are to be measured again.
+		/// </summary>
+		ResetLabelSizes = 0x8000,
+		/// <summary>
+		/// Names under which the option items, rows and the view read the bits above.
+		/// </summary>
+		Image = ShowIcon,
+		ModifyParentsLabel = AutoSetLabel,
+		ModifyParentsText = AutoSetText,
+		AutoBackOnPrevPage = AutoBack,
+		ToggleOnCheckboxOnly = FullRowCheck,
+		LayoutPending = RecalculateCtrl,
+		UpdateLayout = RecalculateCtrl,
+		RefreshAnchorPositions = RecalculateCtrl,
+		IsWrappingText = WrapText,
+		IsWrappingLabel = WrapLabel,
+		HasCustomHeight = UserDefinedHeight,
+		FixedHeight = UserDefinedHeight
 	}
 
 	/// <summary>
@@ -1066,7 +1121,25 @@ namespace Renvaren.UIElements
 		/// <summary>
 		/// The element can be moved and sized.
 		/// </summary>
-		MoveableAndSizeable = Moveable + Sizeable
+		MoveableAndSizeable = Moveable + Sizeable,
+		/// <summary>
+		/// Names under which the panels read the values above, and the rules only they set.
+		/// </summary>
+		Movable = Moveable,
+		AutoSizable = Sizeable,
+		AllowHsizeGrow = HorizontalSizeable,
+		AllowHsizeShrink = HorizontalSizeable,
+		AllowVsizeShrink = VerticalSizeable,
+		CanResizeWidth = HorizontalSizeable,
+		CanResizeHeight = VerticalSizeable,
+		CanMoveX = HorizontalMoveable,
+		CanMoveY = VerticalMoveable,
+		SizeToContent = 0x10,
+		SizeRestore = 0x20,
+		RecalculateWidthOrHeight = 0x40,
+		WidthChangeAffectsHeight = 0x80,
+		HeightChangeAffectsWidth = 0x100,
+		RearrangeOnChildsChange = 0x200,
 	}
 
 	/// <summary>
@@ -1219,6 +1292,10 @@ namespace Renvaren.UIElements
 		Beginning,
 		End,
 		Edges,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		None = Hidden,
 	}
 	
 	/// <summary>
@@ -1270,6 +1347,13 @@ namespace Renvaren.UIElements
 		/// The scroll bar is dispalyed all time, and out of content.
 		///</summary> 
 		OutOfContent,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		None = Default,
+		Permanent = OverContent,
+		StandardScrollBars = OverContent,
+		AutoHide = Autohide,
 	};
 
 	/// <summary>
@@ -1400,6 +1484,10 @@ namespace Renvaren.UIElements
 		/// its own.
 		/// </summary>
 		RecalculateDocument = 0x10000000,
+		/// <summary>
+		/// Drawing of the stretched content is locked.
+		/// </summary>
+		LockDoDrawStretch = 0x00000040,
 	};
 	
 	/// <summary>
@@ -1651,6 +1739,10 @@ namespace Renvaren.UIElements
 		Disabled		= 0x02,
 		Hidden			= 0x04,
 		AutoCheck		= 0x08,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		Checked = Pressed,
 	};
 
 	/// <summary>
@@ -1888,6 +1980,10 @@ namespace Renvaren.UIElements
 		/// The text is displayed as selected all time and a key press does not remove the highlighting.
 		///</summary> 
 		Always,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		None = Never,
 	}
 
 
@@ -1962,6 +2058,10 @@ namespace Renvaren.UIElements
 		/// Stretches the object vertical size.
 		/// </summary>
 		Stretch,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		Default = Top,
 	};
 
 	/// <summary>
@@ -1978,5 +2078,10 @@ namespace Renvaren.UIElements
 		/// Designer is a separate value from Desktop so design-time behavior can branch on it.
 		/// </summary>
 		Designer,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		WindowsCE = PocketPC,
+		WindowsNT = Desktop,
 	}
 }

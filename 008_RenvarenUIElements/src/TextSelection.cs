@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Security.Permissions;
 using Renvaren.Drawing;
 using Renvaren.UIElements.Themes;
-using Renvaren.Controls.FlickeringControl;
 
 namespace Renvaren.UIElements
 {

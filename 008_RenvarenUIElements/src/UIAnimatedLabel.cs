@@ -7,7 +7,6 @@ using Renvaren.UIElements.Internals;
 using Renvaren.UIElements.Themes;
 using System.ComponentModel;
 using System.Drawing;
-using Renvaren.UIElements.Designer;
 using System.Windows.Forms;
 
 namespace Renvaren.UIElements

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Renvaren.Drawing;
 using Renvaren.UIElements.Themes;
-using Renvaren.Controls.OutlookControls;
 
 namespace Renvaren.UIElements
 {
@@ -120,6 +119,22 @@ namespace Renvaren.UIElements
 			if(a == null)
 				a = new UIAppearance();
 			a.Set(bkgnd, border, foreColor, borderThickness);
+		}
+
+		/// <summary>
+		/// Sets the brush and text color; the border thickness stays as it is (-1).
+		/// </summary>
+		public void Set(object bkgnd, Color border, Color foreColor)
+		{
+			Set(bkgnd, border, foreColor, -1);
+		}
+
+		/// <summary>
+		/// Sets the appearance; the border thickness stays as it is (-1).
+		/// </summary>
+		public static void Set(ref UIAppearance a, object bkgnd, Color border, Color foreColor)
+		{
+			Set(ref a, bkgnd, border, foreColor, -1);
 		}
 
 		/// <summary>

@@ -277,7 +277,7 @@ namespace Renvaren.UIElements
                 {
                     // Subclasses must override CreateContentElement; the base version throws.
                     ContentElement = CreateContentElement();
-                    if (TextAlignment != Alignment.Default)
+                    if (TextAlignment != (Alignment)(-1))
                         ContentElement.TextAlignment = TextAlignment;
                 }
                 return m_templates[(int)Template.Content];
@@ -1082,7 +1082,7 @@ namespace Renvaren.UIElements
             }
             m_layout.Size = m_defaultComboBoxSize;
             Padding = m_defaultComboBoxPadding;
-            m_textAlignment = Alignment.CenterLeft;
+            m_textAlignment = Alignment.MiddleLeft;
         }
 
 

@@ -34,7 +34,7 @@ namespace Renvaren.UIElements
                 element.SetContainer(this.m_owner != null ? this.m_owner.ElementContainer : null, this.m_owner);
 
                 if (this.m_owner != null)
-                    this.OnElementAdded(element);
+                    this.OnElementAdded(element, index);
             }
             base.OnInsertComplete(index, value);
         }
@@ -51,7 +51,7 @@ namespace Renvaren.UIElements
                 element.SetContainer(null, null);
 
                 if (m_owner != null)
-                    this.OnElementRemoved(element);
+                    this.OnElementRemoved(element, index);
             }
             base.OnRemoveComplete(index, value);
         }
@@ -60,11 +60,11 @@ namespace Renvaren.UIElements
         /// <summary>
         /// Hook for derived collections, called only when an owner is set.
         /// </summary>
-        internal virtual void OnElementRemoved(UIElement e)
+        internal virtual void OnElementRemoved(UIElement e, int index)
         {
         }
 
-        internal virtual void OnElementAdded(UIElement e)
+        internal virtual void OnElementAdded(UIElement e, int index)
         {
         }
     }

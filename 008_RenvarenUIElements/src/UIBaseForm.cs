@@ -5,7 +5,6 @@ using System.Drawing;
 using Renvaren.Drawing;
 using Renvaren.UIElements.Themes;
 using Renvaren.UIElements.Controls;
-using Renvaren.UIElements.Serialization;
 using Menu = System.Windows.Forms.Menu;
 
 
@@ -196,6 +195,16 @@ namespace Renvaren.UIElements
         /// Abstract method that creates panel's content element. Content element should be placed between UILabale titleBar and UIFormButtons panel bottom.
         /// </summary>
 		protected abstract UIControl CreateContentElement();
+
+        /// <summary>
+        /// Rows of the form's grid, in the order the constructor adds them.
+        /// </summary>
+        internal enum PanelRows
+        {
+            RowTitle,
+            RowContent,
+            RowFooter,
+        }
 
         UIControl m_contentElement;
 

@@ -273,7 +273,7 @@ namespace Renvaren.UIElements
 				{
 					// Reading Gradient creates and subscribes a default left-to-right gradient.
 					// Code that must not create one reads m_gradient instead.
-					m_gradient = new Renvaren.Drawing.GradientColor(Drawing.FillDirection.LeftToRight);
+					m_gradient = new Renvaren.Drawing.GradientColor(Drawing.FillDirection.Horizontal);
 					m_gradient.PropertyChanged += this.OnGradientChanged;
 				}
 				return m_gradient; 
@@ -871,7 +871,7 @@ namespace Renvaren.UIElements
 						Gradient.MiddleColor2Offset = Convert.ToInt32(reader.Value);
 						break;
 					case "VistaColor":	
-						Gradient = new Drawing.GradientColor(reader.ToColor(reader.Value), Drawing.FillDirection.LeftToRight);
+						Gradient = new Drawing.GradientColor(reader.ToColor(reader.Value), Drawing.FillDirection.Horizontal);
 						break;
 					case "Gradient":
 					{
@@ -879,7 +879,7 @@ namespace Renvaren.UIElements
 						// hack for old format
 						if (s[0] == '#')
 						{
-							Gradient = new Drawing.GradientColor(reader.ToColor(s), Drawing.FillDirection.LeftToRight);
+							Gradient = new Drawing.GradientColor(reader.ToColor(s), Drawing.FillDirection.Horizontal);
 						}
 						else 
 						{
@@ -935,14 +935,14 @@ namespace Renvaren.UIElements
 
 			if (! string.IsNullOrEmpty(s = reader.GetAttribute("VistaColor")))
 			{
-				Drawing.FillDirection l_VistaDirection = Drawing.FillDirection.LeftToRight;
+				Drawing.FillDirection l_VistaDirection = Drawing.FillDirection.Horizontal;
 				Color l_VistaColor = reader.ToColor(s);
 				if (! string.IsNullOrEmpty(s = reader.GetAttribute("FillDirection")))
 					l_VistaDirection = (Drawing.FillDirection)Enum.Parse(typeof(Drawing.FillDirection), s, false);
 				return new Drawing.GradientColor(l_VistaColor, l_VistaDirection); 
 			}
 
-			Drawing.FillDirection	l_Direction = Drawing.FillDirection.LeftToRight;
+			Drawing.FillDirection	l_Direction = Drawing.FillDirection.Horizontal;
 			Color	l_StartColor= Color.Transparent, 
 				l_MiddleColor1 = Color.Transparent, 
 				l_MiddleColor2 = Color.Transparent, 
@@ -1027,7 +1027,7 @@ namespace Renvaren.UIElements
 		internal static void Write(UIWriter writer, Renvaren.Drawing.GradientColor g)
 		{
 			writer.WriteStartElement("Gradient");
-			if (g.FillDirection != Renvaren.Drawing.FillDirection.LeftToRight)
+			if (g.FillDirection != Renvaren.Drawing.FillDirection.Horizontal)
                 writer.WriteAttributeString("FillDirection", g.FillDirection.ToString());
 
 			if (g.VistaColor.A != 0)

@@ -8,38 +8,6 @@ using Renvaren.Drawing;
 
 namespace Renvaren.UIElements
 {
-	// internal brush flags
-	[FlagsAttribute]
-	internal enum BrushFlags : ushort
-	{
-		NoBrush		= 0x0000,
-		SolidBrush	= 0x0001,
-		AlphaBrush	= 0x0002,
-		/// <summary>
-		/// Gradient sets both the SolidBrush and AlphaBrush bits. A test must mask with
-		/// AlphaBrush|Gradient and compare against Gradient to tell a gradient from a solid or
-		/// alpha fill.
-		/// </summary>
-		Gradient	= 0x0003,
-		ImageBrush	= 0x0020,
-		Border		= 0x0040,
-		Rounded		= 0x0010,
-		IsTransparent	= 0x0080,
-		BrushMask	= 0x00ff,
-		ImageShared = 0x0800
-	}
-
-	internal enum BrushFlagsEx : ushort
-	{
-		NoBrush			= 0x0000,
-		BrushMask		= 0x7f00,
-		DrawBorder		= 0x0001,
-		NoBorder		= 0x0008,
-		RoundClipArea	= 0x0004,
-		TracePath		= 0x0010,
-		Bordered		= 0x0002,
-	}
-
 	// background brush class
 	public class UIBrushBase
 	{
@@ -430,7 +398,7 @@ namespace Renvaren.UIElements
 			else
 			{
 				// update corner radius/style
-				if (radius > 0 || style != RoundedCornerStyles.NoRCorners)
+				if (radius > 0 || style != RoundedCornerStyles.None)
 				{
 					m_corner = new RoundCorner((short)radius, style);
 					SetDelegates();
@@ -481,7 +449,7 @@ namespace Renvaren.UIElements
 					m_flags |= BrushFlags.Border;
 
 			// test corners
-			if (m_corner != null && m_corner.m_radius > 0 && m_corner.m_style != RoundedCornerStyles.NoRCorners)
+			if (m_corner != null && m_corner.m_radius > 0 && m_corner.m_style != RoundedCornerStyles.None)
 				m_flags |= BrushFlags.Rounded|BrushFlags.IsTransparent;
 
 			// install border drawing
@@ -778,7 +746,7 @@ namespace Renvaren.UIElements
 
 		internal void DrawRoundedRect(UIPaintEventArgs e, Rectangle m_rect, bool bDrawFill, bool bDrawBorder)
 		{
-			RoundedCornerStyles m_cornerStyle = RoundedCornerStyles.NoRCorners;
+			RoundedCornerStyles m_cornerStyle = RoundedCornerStyles.None;
 			Color m_backColor = m_brush.Color;
 			Bitmap bmp = null;
 			int m_cornerRadius = 0;
@@ -954,7 +922,7 @@ namespace Renvaren.UIElements
 				}
 				
 				// draw corners
-				if (m_cornerStyle != RoundedCornerStyles.NoRCorners)
+				if (m_cornerStyle != RoundedCornerStyles.None)
 				{
 					// make image bitmaps and borders thickness seam together
 					bmpRound = bmp.Width;
@@ -1069,7 +1037,7 @@ namespace Renvaren.UIElements
 
 		internal void SetCornerRound(int radius, RoundedCornerStyles style)
 		{
-			if (radius > 0 && style != RoundedCornerStyles.NoRCorners)
+			if (radius > 0 && style != RoundedCornerStyles.None)
 			{
 				// test value
 				if (m_corner == null)

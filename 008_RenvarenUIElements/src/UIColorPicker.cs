@@ -126,7 +126,7 @@ namespace Renvaren.UIElements
 		protected override UIControl CreateContentElement()
 		{
 			UIColorItem auto = new UIColorItem();
-			auto.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, base.ArrowElement.Width, 0);
+			auto.Layout = new ElementLayout(0, 0, base.ArrowElement.Width, 0);
 			auto.Text = this.ToString();
 			auto.IsFocusable = false;
 			return auto;

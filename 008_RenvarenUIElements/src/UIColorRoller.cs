@@ -193,7 +193,7 @@ namespace Renvaren.UIElements
 			}
 		}
 
-		internal override void SetDefaultAppearance(Renvaren.UIElements.Themes.UIElementAppearance p, Renvaren.UIElements.Themes.UIStyle style)
+		internal override void SetDefaultAppearance(Renvaren.UIElements.UIElementAppearance p, Renvaren.UIElements.Themes.UIStyle style)
 		{
 			base.SetDefaultAppearance(p, style);
 

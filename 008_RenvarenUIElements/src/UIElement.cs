@@ -929,7 +929,7 @@ namespace Renvaren.UIElements
 			}
 			else if (skipValue == GetElementAtPointSkip.Transparent)
 			{
-				if (UIBrushBase.IsTransparentBrush(m_baseAppearance.GetBrush()))
+				if (UIBrushBase.IsTransparentBrush(UIAppearance.GetBrush(m_baseAppearance)))
 				{
 					return true;
 				}
@@ -1464,14 +1464,14 @@ namespace Renvaren.UIElements
 			#endregion
 
 
-			internal override void OnElementAdded(UIElement e)
+			internal override void OnElementAdded(UIElement e, int index)
 			{
-				((UIPanel)m_owner).OnControlAdded(new UIElementEventArgs(e));
+				((UIPanel)m_owner).OnControlAdded(new UIElementIndexEventArgs(e, index));
 			}
 
-			internal override void OnElementRemoved(UIElement e)
+			internal override void OnElementRemoved(UIElement e, int index)
 			{
-				((UIPanel)m_owner).OnControlRemoved(new UIElementEventArgs(e));
+				((UIPanel)m_owner).OnControlRemoved(new UIElementIndexEventArgs(e, index));
 			}
 		}
 

@@ -128,7 +128,7 @@ namespace Renvaren.UIElements
 	    {
             // Skips scaling while the brush carries the ScaleCacheChanged flag, unless bForce is
             // set. A null brush always scales so that the states are still handled.
-            if (m_brush == null || (m_brush.m_flags & UIBrushFlags.ScaleCacheChanged) == 0 || bForce)
+            if (m_brush == null || (m_brush.m_flags & BrushFlags.ScaleCacheChanged) == 0 || bForce)
 	        {
 	            DoScale(dx, dy, bForce);
                 UIAppearance.Scale(ref Disabled, dx, dy, bForce);

@@ -365,7 +365,7 @@ namespace Renvaren.UIElements
             return false;
         }
 
-        protected internal override Drawing.Rectangle GetElementArea(UIElement ctrl)
+        protected internal override System.Drawing.Rectangle GetElementArea(UIElement ctrl)
         {
             // Scroll bars keep the base panel placement and ignore the grid.
             if (IsScroller(ctrl))
@@ -393,7 +393,7 @@ namespace Renvaren.UIElements
                 if (iCol < 0)
                     iCol = 0;
                 else if (iCol >= colCount)
-                    return Drawing.Rectangle.Empty;
+                    return System.Drawing.Rectangle.Empty;
 
                 int iLastCol = iCol + gridPosition.ColumnSpan - 1;
                 left += Columns[iCol].m_from;
@@ -414,7 +414,7 @@ namespace Renvaren.UIElements
                 int iRow = gridPosition.Row;
                 if (iRow < 0)
                     iRow = 0;
-                else if (iRow >= rowCount) return Drawing.Rectangle.Empty;
+                else if (iRow >= rowCount) return System.Drawing.Rectangle.Empty;
 
                 int iLasRow = iRow + gridPosition.RowSpan - 1;
                 top += Rows[iRow].m_from;
@@ -426,13 +426,13 @@ namespace Renvaren.UIElements
             height -= m_childPadding.Bottom;
             height -= top;
 
-            return new Drawing.Rectangle(left, top, width, height);
+            return new System.Drawing.Rectangle(left, top, width, height);
 
         }
 
         internal override bool ChildPositionChanged(UIElement ctrl)
         {
-            Drawing.Rectangle area = GetElementArea(ctrl);
+            System.Drawing.Rectangle area = GetElementArea(ctrl);
 
             ctrl.SetGridPanelPosition(area, true);
             return true;

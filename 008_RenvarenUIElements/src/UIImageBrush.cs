@@ -4,7 +4,6 @@ using Renvaren.UIElements.Themes;
 using System.Drawing.Imaging;
 using Renvaren.Drawing;
 using Renvaren.Controls;
-using Renvaren.ElementModel;
 
 namespace Renvaren.UIElements
 {

@@ -9,7 +9,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using Renvaren.UIElements.CanvasImplementation;
 using Renvaren.UIElements.Internals;
 using Renvaren.Drawing;
 

@@ -513,12 +513,12 @@ namespace Renvaren.UIElements
 				pt.X = rect.X + (rect.Width - sz.Width) / 2;
 				pt.Y = rect.Y + (rect.Height - sz.Height) / 2;
 				break;
-			case Alignment.CenterRight:
+			case Alignment.MiddleRight:
 				pt.X = rect.Right - sz.Width;
 				pt.Y = rect.Y + (rect.Height - sz.Height) / 2;
 				text.Width -= sz.Width + spacing;
 				break;
-			case Alignment.CenterLeft:
+			case Alignment.MiddleLeft:
 				pt.Y = rect.Y + (rect.Height - sz.Height) / 2;
 				text.X += sz.Width + spacing;
 				text.Width -= sz.Width + spacing;
@@ -648,9 +648,9 @@ namespace Renvaren.UIElements
 				textRect.Offset(m_textPadding.Left, m_textPadding.Top);
 				textRect.Width -= m_textPadding.Horizontal;
 				textRect.Height -= m_textPadding.Vertical;
-				DrawStringOptions options = DrawStringOptions.Left;
+				DrawStringOptions options = DrawStringOptions.None;
 				if (AutoEllipsis) {
-					options |= DrawStringOptions.AutoEllipsis;
+					options |= DrawStringOptions.DrawEllipsis;
 				}
 				if (!WordWrap) { 
 					options |= DrawStringOptions.NoWrap;

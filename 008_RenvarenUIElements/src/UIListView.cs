@@ -56,6 +56,12 @@ namespace Renvaren.UIElements
             /// The template to use to render the active row.
             /// </summary>
             Selected,
+            /// <summary>
+            /// Empty is the fourth template slot (RowTemplateCount); Item and Regular name the normal row.
+            /// </summary>
+            Empty = 3,
+            Item = Normal,
+            Regular = Normal,
         }
         #endregion
 

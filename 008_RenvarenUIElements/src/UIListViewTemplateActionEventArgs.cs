@@ -1,11 +1,8 @@
 using System;
 using System.Drawing.Design;
 
-using Renvaren.Controls.PropertyGridInternal;
 
 using Renvaren.UIElements.Themes;
-using Renvaren.UIElements.Smart;
-using Renvaren.UIElements.Logic;
 
 namespace Renvaren.UIElements
 {

@@ -911,7 +911,7 @@ namespace Renvaren.UIElements
 		internal override void SetDefaultAppearance(UIElementAppearance p, UIStyle style)
 		{
 			Colors colors = style.DefaultColors;
-			colors.DefaultControlAppearance(p, WhiteToButtonOp.Desktop, true);
+			colors.DefaultControlAppearance(p, 1, true);
 			style = style.AddElementStyle("ButtonTemplate");
 			if(style != null)
 			{

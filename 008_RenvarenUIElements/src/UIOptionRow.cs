@@ -271,7 +271,7 @@ namespace Renvaren.UIElements
             Color back = style.DefaultColors.Control;
             UIOptionRow.SetDefaultAppearance(style, back, Colors.GetColor(-80, back),
                 Color.Transparent, Colors.GetColor(64, style.DefaultColors.Text));
-            this.m_textAlignment = Alignment.Right;
+            this.m_textAlignment = Alignment.Left;
         }
 
         protected internal override void OnFontChanged(UIElement fontOwner, Font font)
@@ -325,7 +325,7 @@ namespace Renvaren.UIElements
 
             // Cached sizes live on the item, not on this row, because one UIOptionRow measures and
             // paints many items. This flag forces them to be measured again.
-            if ((item.m_flags & OptionItemFlags.ResetLabelSizes) != 0)
+            if ((item.m_flags & InternalOptionItemFlags.ResetLabelSizes) != 0)
             {
                 item.m_textHeight = item.m_labelWidth = item.m_labelHeight = 0;
             }
@@ -490,9 +490,9 @@ namespace Renvaren.UIElements
             if (bMeasureH == false)
             {
                 if (labelText != null)
-                    GraphicsEx.DrawAlignedString(gx, labelText, m_labelFont, m_labelBrush, m_shadowLabelBrush, drawRect, Alignment.Left, m_row.WrapLabel ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                    GraphicsEx.DrawAlignedString(gx, labelText, m_labelFont, m_labelBrush, m_shadowLabelBrush, drawRect, Alignment.Left, m_row.WrapLabel ? DrawStringOptions.None : DrawStringOptions.NoWrap);
                 if (text != null && m_bShowText)
-                    GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, Alignment.Right, m_row.WrapText ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                    GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, Alignment.Right, m_row.WrapText ? DrawStringOptions.None : DrawStringOptions.NoWrap);
 
                 return 0;
             }
@@ -548,9 +548,9 @@ namespace Renvaren.UIElements
             if (bMeasureH == false)
             {
                 if (labelText != null)
-                    GraphicsEx.DrawAlignedString(gx, labelText, m_labelFont, m_labelBrush, m_shadowLabelBrush, labelRect, Alignment.MiddleLeft, m_row.WrapLabel ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                    GraphicsEx.DrawAlignedString(gx, labelText, m_labelFont, m_labelBrush, m_shadowLabelBrush, labelRect, Alignment.MiddleLeft, m_row.WrapLabel ? DrawStringOptions.None : DrawStringOptions.NoWrap);
                 if (text != null && m_bShowText)
-                    GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, Alignment.MiddleRight, m_row.WrapText ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                    GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, Alignment.MiddleRight, m_row.WrapText ? DrawStringOptions.None : DrawStringOptions.NoWrap);
 
                 return 0;
             }
@@ -603,9 +603,9 @@ namespace Renvaren.UIElements
             if (bMeasureH == false)
             {
                 if (text != null && m_bShowText)
-                    GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, Alignment.MiddleRight, m_row.WrapText ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                    GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, Alignment.MiddleRight, m_row.WrapText ? DrawStringOptions.None : DrawStringOptions.NoWrap);
                 if (labelText != null)
-                    GraphicsEx.DrawAlignedString(gx, labelText, m_labelFont, m_labelBrush, m_shadowLabelBrush, labelRect, Alignment.MiddleLeft, m_row.WrapLabel ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                    GraphicsEx.DrawAlignedString(gx, labelText, m_labelFont, m_labelBrush, m_shadowLabelBrush, labelRect, Alignment.MiddleLeft, m_row.WrapLabel ? DrawStringOptions.None : DrawStringOptions.NoWrap);
 
                 return 0;
             }
@@ -628,7 +628,7 @@ namespace Renvaren.UIElements
                 textRect = new Rectangle(textRect.Left, textRect.Top + m_hOffset,
                                         textRect.Width, textRect.Height - (2 * m_hOffset));
                 if (text != null && m_bShowText)
-                    GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, TextAlignment, m_row.WrapText ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                    GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, TextAlignment, m_row.WrapText ? DrawStringOptions.None : DrawStringOptions.NoWrap);
 
                 return 0;
             }
@@ -664,7 +664,7 @@ namespace Renvaren.UIElements
 
             if (labelText != null && bMeasureH == false)
             {
-                GraphicsEx.DrawAlignedString(gx, labelText, m_labelFont, m_labelBrush, m_shadowLabelBrush, textRect, Alignment.Left, m_row.WrapLabel ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                GraphicsEx.DrawAlignedString(gx, labelText, m_labelFont, m_labelBrush, m_shadowLabelBrush, textRect, Alignment.Left, m_row.WrapLabel ? DrawStringOptions.None : DrawStringOptions.NoWrap);
             }
             if (text != null)
             {
@@ -674,7 +674,7 @@ namespace Renvaren.UIElements
                 if (bMeasureH == false)
                 {
                     if (m_bShowText)
-                        GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, Alignment.Right, m_row.WrapText ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                        GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, Alignment.Right, m_row.WrapText ? DrawStringOptions.None : DrawStringOptions.NoWrap);
                 }
                 else if (m_row.m_textHeight == 0)
                 {
@@ -715,13 +715,13 @@ namespace Renvaren.UIElements
                 textRect.Width -= offset;
                 if (bMeasureH == false)
                     GraphicsEx.DrawAlignedString(gx, labelText, m_textFont, m_textBrush, m_shadowBrush,
-                        drawRect, Alignment.Right, m_row.WrapLabel ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                        drawRect, Alignment.Right, m_row.WrapLabel ? DrawStringOptions.None : DrawStringOptions.NoWrap);
             }
             if (text != null)
             {
                 if (bMeasureH == false)
                     GraphicsEx.DrawAlignedString(gx, text, m_labelFont, m_labelBrush, m_shadowLabelBrush,
-                            textRect, Alignment.Left, m_row.WrapText ? DrawStringOptions.Default : DrawStringOptions.NoWrap);
+                            textRect, Alignment.Left, m_row.WrapText ? DrawStringOptions.None : DrawStringOptions.NoWrap);
                 else if (m_row.m_textHeight == 0)
                 {
                     if (m_row.WrapText)
@@ -749,7 +749,7 @@ namespace Renvaren.UIElements
             string labelText = m_row.Label;
 
             // reset pre-measured sizes
-            if ((m_row.m_flags & OptionItemFlags.ResetLabelSizes) != 0)
+            if ((m_row.m_flags & InternalOptionItemFlags.ResetLabelSizes) != 0)
             {
                 m_row.m_textHeight = m_row.m_labelWidth = m_row.m_labelHeight = 0;
             }
@@ -774,7 +774,7 @@ namespace Renvaren.UIElements
                             {
                                 imgAttributes = optionView.m_imageAttributes;
                                 if (imgIndex < imglist.Images.Count)
-                                    image = imglist.Images[imgIndex];
+                                    image = (Bitmap)imglist.Images[imgIndex];
                             }
                         }
                         if (image != null)
@@ -898,7 +898,7 @@ namespace Renvaren.UIElements
                 }
                 // The reset flag is cleared only here, after the control has been placed. Items
                 // without such a control keep re-measuring on every paint.
-                item.m_flags &= ~OptionItemFlags.ResetLabelSizes;
+                item.m_flags &= ~InternalOptionItemFlags.ResetLabelSizes;
             }
 
             m_row.DrawRightControl(e, m_ClientRect, pos);
@@ -930,7 +930,7 @@ namespace Renvaren.UIElements
             UIElementAppearance app = element.UIBaseAppearance;
 
             element.m_padding = new Thickness(5, 0);
-            element.m_textAlignment = Alignment.Right;
+            element.m_textAlignment = Alignment.Left;
             element.m_roundedCornerRadius = 8;
             app.Set(bkgnd, border, element.DefaultColors.Text, 1);
             app.Text.Font = element.DefaultFonts.OptionText;

@@ -1044,8 +1044,8 @@ namespace Renvaren.UIElements
 			UIOptionRow ur = RowTemplate;
 			UILabel headerLabel = HeaderTemplate;
 			RoundedCornerStyles rcsAll = ur.RoundedCornerStyles;
-			RoundedCornerStyles rcsTop = rcsAll & RoundedCornerStyles.TopLeftTopRight;
-			RoundedCornerStyles rcsBottom = rcsAll & RoundedCornerStyles.BottomLeftBottomRight;
+			RoundedCornerStyles rcsTop = rcsAll & (RoundedCornerStyles.TopLeft | RoundedCornerStyles.TopRight);
+			RoundedCornerStyles rcsBottom = rcsAll & (RoundedCornerStyles.BottomLeft | RoundedCornerStyles.BottomRight);
 			Point location = rect.Location;
 			int rectWidth = rect.Width;
 			int itemPos = rect.Top;

@@ -691,7 +691,7 @@ namespace Renvaren.UIElements
 
 		internal override void DrawElement(UIPaintEventArgs e, Point pos)
 		{
-            Renvaren.UIElements.Templates.UIBaseTemplate _template = Templates;
+            TemplateList _template = Templates;
 			ApplyLayoutChanges();
 			// The thumb rectangle is measured again only after some change has cleared it.
 			if(m_trackerRect.Size.IsEmpty) {

@@ -1436,9 +1436,9 @@ namespace Renvaren.UIElements
 			{
 				bool drawStretch = false;
 				if (m_orientation == Orientation.Horizontal)
-					drawStretch = m_progressFill.Gradient.FillDirection == FillDirection.ToLeft;
+					drawStretch = m_progressFill.Gradient.FillDirection == FillDirection.Horizontal;
 				else
-					drawStretch = m_progressFill.Gradient.FillDirection == FillDirection.ToTop;
+					drawStretch = m_progressFill.Gradient.FillDirection == FillDirection.Vertical;
 
 				if (drawStretch)
 				{

@@ -8,7 +8,6 @@ namespace Renvaren.UIElements
 
 	using Renvaren.Drawing;
 	using Renvaren.UIElements.Themes;
-	using Renvaren.UIElements.Drawing;
 
 	/// <summary>
 	/// RadioButton control for multiple choice option.

@@ -563,7 +563,7 @@ namespace Renvaren.UIElements
                         type = Value;
                         break;
                     default:
-                        if (m_helper.m_backConvertors.TryGetValue(Name, out StringToObjectDelegate decoder))
+                        if (m_helper.m_backConvertors.TryGetValue(Name, out TypeConverterEx.StringToObjectDelegate decoder))
                         {
                             if (name == null) name = this["Name"];
                             return decoder(Value);

@@ -1978,7 +1978,7 @@ namespace Renvaren.UIElements
             // validate background
             if (m_baseAppearance == null)
             {
-                m_baseAppearance = new UIElementAppearance(null);
+                m_baseAppearance = new UIElementAppearance((UIStyle)null);
                 m_privateFlags |= ElementInternalFlags.AppearanceCloned;
 
                 SetDefaultAppearance(m_baseAppearance, UIStyle.Empty);

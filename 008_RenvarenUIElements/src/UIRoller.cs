@@ -771,9 +771,9 @@ namespace Renvaren.UIElements
             return mode != ScrollBarsMode.None && mode != ScrollBarsMode.Autohide;
 		}
 
-		internal override void SetDefaultAppearance(Renvaren.UIElements.Themes.UIElementAppearance p, UIStyle style)
+		internal override void SetDefaultAppearance(Renvaren.UIElements.UIElementAppearance p, UIStyle style)
 		{
-			UIDefaultColors colors = style.DefaultColors;
+			Colors colors = style.DefaultColors;
 			UIRollerStyle m_theme = style.Theme.m_roller;
 			Image image = null;
 			UIBrush b = p.Brush;

@@ -9,7 +9,7 @@ using Renvaren.Drawing;
 using Renvaren.UIElements.Controls;
 using Renvaren.UIElements.Templates;
 using Renvaren.UIElements.Themes;
-using Renvaren.UIElements.Internals.DrawObjects;
+using static Renvaren.UIElements.Internals.DrawObjects;
 
 
 namespace Renvaren.UIElements
@@ -1247,11 +1247,11 @@ namespace Renvaren.UIElements
                         List[index] = value;
 				}
 			}
-			internal override void OnElementAdded(UIElement e)
+			internal override void OnElementAdded(UIElement e, int index)
 			{
 				(m_owner as UIRollerPanel).OnRollerAdded(new UIElementEventArgs(e));
 			}
-			internal override void OnElementRemoved(UIElement e)
+			internal override void OnElementRemoved(UIElement e, int index)
 			{
 				(m_owner as UIRollerPanel).OnRollerRemoved(new UIElementEventArgs(e));
 			}

@@ -2,6 +2,7 @@ using System;
 using Renvaren.UIElements.Themes;
 using System.Drawing;
 using System.ComponentModel.Design.Serialization;
+using System.ComponentModel;
 
 namespace Renvaren.UIElements
 {

@@ -90,7 +90,7 @@ namespace Renvaren.UIElements
 		/// </value>
 		public RoundedCornerStyles RoundedCornerStyles
 		{
-			get { return m_corner != null ? m_corner.m_style : RoundedCornerStyles.Rounded; }
+			get { return m_corner != null ? m_corner.m_style : RoundedCornerStyles.All; }
 			set
 			{
 				if(RoundedCornerStyles != value)
@@ -105,12 +105,12 @@ namespace Renvaren.UIElements
 
 		protected virtual bool ShouldSerializeRoundedCornerStyles()
 		{
-			return RoundedCornerStyles != RoundedCornerStyles.Rounded;
+			return RoundedCornerStyles != RoundedCornerStyles.All;
 		}
 
 		public virtual void ResetRoundedCornerStyles()
 		{
-			RoundedCornerStyles = RoundedCornerStyles.Rounded;
+			RoundedCornerStyles = RoundedCornerStyles.All;
 		}
 	}
 }

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Renvaren.Controls.OutlookControls;
-using Renvaren.Graphics;
 
 namespace Renvaren.UIElements
 {

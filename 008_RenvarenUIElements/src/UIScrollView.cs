@@ -5,7 +5,6 @@ using System.Drawing;
 using SDrawing = System.Drawing;
 using Renvaren.UIElements.Themes;
 using Renvaren.UIElements.Internals;
-using Renvaren.UIElements.Drawing;
 using Renvaren.UIElements.Controls;
 using Renvaren.Drawing;
 

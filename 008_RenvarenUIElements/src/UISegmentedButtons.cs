@@ -89,7 +89,7 @@ namespace Renvaren.UIElements
         {
             // Check changes are raised as ItemCheckChanged before the base class handles the
             // property change.
-            if(name==BarItemPropertyName.PRNCheck)
+            if(name==BarItemPropertyName.Check)
                 OnItemCheckChanged(new UIBarItemEventArgs(item));
             base.OnItemPropertyChanged(item, name);
         }

@@ -8,7 +8,6 @@ namespace Renvaren.UIElements
 	using System.ComponentModel;
 
 #if !WindowsCE && !FullFX
-	using Renvaren.Controls.CommonControls;
 #endif
 	/// <summary>
 	/// UIStackPanel is very similar to the StackPanel from WPF. It stacks other UIElements 

@@ -3,11 +3,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Xml;
-using Renvaren.Controls.OutlookControls;
 using Renvaren.Drawing;
 using Renvaren.UIElements.Themes;
 using Renvaren.Controls;
-using Renvaren.Controls.CommonControls;
 
 namespace Renvaren.UIElements
 {

@@ -147,7 +147,7 @@ namespace Renvaren.UIElements
         {
             // Compared with the DPI-scaled default, so an unscaled 26 may still be written on a
             // high-DPI device.
-            return m_toolbarSize != Design.Constants.DPIScaleX(26);
+            return m_toolbarSize != Constants.DPIScaleX(26);
         }
 
 		[DefaultValue(UITabPagesShowMode.Push)]

@@ -1659,11 +1659,11 @@ using Orientation = System.Windows.Forms.Orientation;
 			{
 				// Spaces are preserved so the drawn line widths match the wrap measurements that
 				// the caret and hit-testing use.
-				Renvaren.Drawing.DrawStringOptions options = Renvaren.Drawing.DrawStringOptions.PreserveSpaces;
+				Renvaren.Drawing.DrawStringOptions options = Renvaren.Drawing.DrawStringOptions.None;
 
 				if (!WordWrap)
 				{
-					options |= Renvaren.Drawing.DrawStringOptions.DontWordWrap;
+					options |= Renvaren.Drawing.DrawStringOptions.NoWrap;
 				}
 
 				System.Drawing.Rectangle drawRect = Rectangle.Empty;
@@ -2338,7 +2338,7 @@ using Orientation = System.Windows.Forms.Orientation;
 		protected internal override void OnClick(UIMouseEventArgs e)
 		{
 			// A tap without a drag moves the caret. Drags are left to scrolling or selection.
-			if (!(e.HasTouchMove != HasTouchMove.None) && !IsTextSelection && e.Button == MouseButtons.Left)
+			if (!(e.HasTouchMove != GestureDirection.None) && !IsTextSelection && e.Button == MouseButtons.Left)
 			{
 				// move the cursor
 				int charIndex = GetCharIndexFromPoint(e.Location.X, e.Location.Y, false);

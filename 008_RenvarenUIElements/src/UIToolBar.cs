@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using Renvaren.Drawing;
     /// <summary>
     /// ToolBar class
     /// </summary>
@@ -362,7 +363,7 @@ using System.Xml.Serialization;
                         Invalidate(m_selectedIndex);
                 }
             }
-            else if (action == CheckAction.Cancel)
+            else if (action == CheckAction.Canceled)
             {
                 // A cancelled tap puts back the earlier selection, or -1 when the selection is
                 // hidden, and repaints the whole bar.
@@ -628,10 +629,10 @@ using System.Xml.Serialization;
         {
                Colors colors = style.DefaultColors;
 
-            m_textAlignment = Renvaren.Drawing.Alignment.TopMiddle;
+            m_textAlignment = Renvaren.Drawing.Alignment.TopCenter;
 
             Color back = Color.FromArgb(48, 48, 48);
-            p.Brush.SetBrush(new GradientColor(back, Renvaren.Drawing.FillDirection.TopToBottom), back, 1, false);
+            p.Brush.SetBrush(new GradientColor(back, Renvaren.Drawing.FillDirection.Vertical), back, 1, false);
             p.SetText(style.DefaultFonts.Toolbar, Color.FromArgb(208, 208, 208));
 
             style = style.AddElementStyle("ItemTemplate");
@@ -639,9 +640,9 @@ using System.Xml.Serialization;
             {
                 UIElementAppearance app = style.UIBaseAppearance;
                 back = Color.FromArgb(144, 144, 144);
-                style.m_textAlignment = Renvaren.Drawing.Alignment.TopMiddle;
+                style.m_textAlignment = Renvaren.Drawing.Alignment.TopCenter;
 
-                UIAppearance.GetBrush(ref app.Pressed).SetBrush(new GradientColor( back , Renvaren.Drawing.FillDirection.TopToBottom), Color.Transparent, 0, false);
+                UIAppearance.GetBrush(ref app.Pressed).SetBrush(new GradientColor( back , Renvaren.Drawing.FillDirection.Vertical), Color.Transparent, 0, false);
                 UIAppearance.SetText(ref app.Pressed, style.DefaultFonts.SelectedToolbar, Color.White);
 
                  UIAppearance.SetForeColor(ref app.Disabled, colors.DisabledText);

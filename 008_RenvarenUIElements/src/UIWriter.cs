@@ -5,6 +5,7 @@ using System.Drawing;
 using Renvaren.Drawing;
 using Renvaren.Controls;
 using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace Renvaren.UIElements
 {

@@ -6,7 +6,6 @@ using System.Drawing.Design;
 using System.Xml.Serialization;
 
 using Renvaren.UIElements;
-using Renvaren.Controls.OutlookControls;
 using System.Collections.Generic;
 using System.Windows.Forms.Layout;
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Drawing;
 using System.ComponentModel;
-using Renvaren.UIElements.CompactFramework;
 
 namespace Renvaren.UIElements
 {
@@ -216,7 +215,7 @@ namespace Renvaren.UIElements
 				{
 					if (!view.IsLayoutSuspended)
 					{
-						view.ProcessLayoutUpdate();
+						view.DoLayoutUpdate();
 						view.InvalidateContent();
 					}
 				}
@@ -279,7 +278,7 @@ namespace Renvaren.UIElements
 					UIOptionView owner;
 					if ((m_element = OnCreateElement()) != null)
 					{
-						m_element.SetFlags(ElementInternalFlags.CanInvalidateTemplate);
+						m_element.SetFlags(ElementInternalFlags.CanInvalidateTemplate, true);
 						if (this.ParentCollection != null && (owner = this.ParentCollection.Owner) != null)
 						{
 							m_element.RegisterAsTemplate(owner);
@@ -327,7 +326,7 @@ namespace Renvaren.UIElements
 						this.m_flags |= InternalOptionItemFlags.Focused;
 						// While editing, the element is a live control, not a drawn template, and
 						// starts from the item's title.
-						this.m_element.ResetFlags(ElementInternalFlags.Template);
+						this.m_element.SetFlags(ElementInternalFlags.Template, false);
 						if (m_element is UIControl)
 							((UIControl)m_element).Text = m_title;
 						// An element with no native control is attached to its parent's container
@@ -352,7 +351,7 @@ namespace Renvaren.UIElements
 						// mode.
 						if (m_element is UIControl)
 							this.Text = ((UIControl)m_element).Text;
-						m_element.SetFlags(ElementInternalFlags.Template);
+						m_element.SetFlags(ElementInternalFlags.Template, true);
 						m_element.Visible = false;
 						m_element.Parent.Focus();
 						if ((m_flags & InternalOptionItemFlags.AutoHeight) != 0)
@@ -386,8 +385,8 @@ namespace Renvaren.UIElements
 				// relayout.
 				if (element.HasFlags(ElementInternalFlags.LayoutUpdated))
 				{
-					element.ResetFlags(ElementInternalFlags.LayoutUpdated);
-					element.ProcessLayoutUpdate();
+					element.SetFlags(ElementInternalFlags.LayoutUpdated, false);
+					element.DoLayoutUpdate();
 					m_flags |= InternalOptionItemFlags.LayoutPending;
 				}
 				// Returns null unless a layout is pending.

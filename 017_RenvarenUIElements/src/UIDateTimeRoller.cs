@@ -490,7 +490,7 @@ namespace Renvaren.UIElements
 					int currentSel = rol.SelectedIndex;
 					int newSelection = rol.SetRollerRange(m_MinDate, m_MaxDate, m_selectedDateTime, m_defaultValue, m_DateTimeFormatInfo);
 					if (!bLocked)
-						rol.SetFlags(ScrollViewFlags.SelectionNtfLocked);
+						rol.SetFlags(ScrollViewFlags.SelectionNtfLocked, true);
 
 					if (animationTime > 0)
 					{
@@ -528,7 +528,7 @@ namespace Renvaren.UIElements
 					}
 
 					if (!bLocked)
-						rol.ResetFlags(ScrollViewFlags.SelectionNtfLocked);
+						rol.SetFlags(ScrollViewFlags.SelectionNtfLocked, false);
 				}
 
 				if (bScrolled)
@@ -744,7 +744,7 @@ namespace Renvaren.UIElements
 			{
                 UIElementControl ec = this.ElementContainer;
 				bool bOldRedraw = SuspendedRedraw;
-				ResetFlags(ElementInternalFlags.StyleInitialized);
+				SetFlags(ElementInternalFlags.StyleInitialized, false);
 				if (ec != null)
                     ec.SuspendElementLayout();
 				SuspendedRedraw = true;

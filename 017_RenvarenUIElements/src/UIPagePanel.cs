@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 using System.Runtime.CompilerServices;
-using Renvaren.Resources;
 #if IPHONE
 using MonoTouch.UIKit;
 #endif
@@ -30,9 +29,9 @@ namespace Renvaren.UIElements
 	[EditorAppearance(EditorAppearanceFlags.GridCategorySetup)]
 	[EditorAppearance(EditorAppearanceFlags.GridLayout)]
 	[EditorAppearance(EditorAppearanceFlags.GridSelection)]
-#endif
     [ToolboxData("<{0}:UIPagePanel runat=server></{0}:UIPagePanel>")]
     [EditorTemplate("* $NewPagePanel", Text = ResDescription.UITemplate_NewUIPagePanel)]
+#endif
 	public class UIPagePanel : UIPanel
 	{
 		#region Fields
@@ -80,7 +79,7 @@ namespace Renvaren.UIElements
 			{
 				if (m_orientation != value)
 				{
-					SetFlags(ElementInternalFlags.RearrangePanel);
+					SetFlags(ElementInternalFlags.RearrangePanel, true);
 					m_orientation = value;
 					if (m_orientation == System.Windows.Forms.Orientation.Horizontal)
 					{
@@ -304,11 +303,11 @@ namespace Renvaren.UIElements
 		/// Is called when the control is added to the panel of the collection of child controls.
 		/// </summary>
 		/// <param name="e">A <see cref="UIElementIndexEventArgs"/> that contains the event data.</param>
-		internal protected override void OnControlAdded(UIElementIndexEventArgs e)
+		internal protected override void OnControlAdded(UIElementEventArgs e)
 		{
 			base.OnControlAdded(e);
 
-			if (e.Index <= SelectedPageIndex && SelectedPageIndex < (PageCount - 1))
+			if (((UIElementIndexEventArgs)e).Index <= SelectedPageIndex && SelectedPageIndex < (PageCount - 1))
 			{
 				SelectedPageIndex += 1;
 			}
@@ -318,7 +317,7 @@ namespace Renvaren.UIElements
 		/// Is called when the control is removed from the panel of the collection of child controls.
 		/// </summary>
 		/// <param name="e">A <see cref="UIElementIndexEventArgs"/> that contains the event data.</param>
-		internal protected override void OnControlRemoved(UIElementIndexEventArgs e)
+		internal protected override void OnControlRemoved(UIElementEventArgs e)
 		{
 			base.OnControlRemoved(e);
 
@@ -333,7 +332,7 @@ namespace Renvaren.UIElements
 				return;
 			}
 
-			if (e.Index < SelectedPageIndex && SelectedPageIndex > 0)
+			if (((UIElementIndexEventArgs)e).Index < SelectedPageIndex && SelectedPageIndex > 0)
 			{
 				SelectedPageIndex -= 1;
 			}
@@ -355,9 +354,8 @@ namespace Renvaren.UIElements
 		/// Is called when the "new" panel of the collection of child controls is index has changed.
 		/// </summary>
 		/// <param name="e">A <see cref="UIElementIndexEventArgs"/> that contains the event data.</param>
-		internal protected override void OnChildIndexChanged(UIElementIndexEventArgs e)
+		internal protected virtual void OnChildIndexChanged(UIElementIndexEventArgs e)
 		{
-			base.OnChildIndexChanged(e);
 
 			int iOldIndex = e.Index;
 			int iNewIndex = Children.GetChildIndex(e.Element);

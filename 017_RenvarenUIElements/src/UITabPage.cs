@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
 using Renvaren.UIElements.Design;
-using Renvaren.UIElements.Internal;
 
 namespace Renvaren.UIElements
 {

@@ -134,6 +134,11 @@ namespace Renvaren.UIElements.Internals
 		/// </summary>
 		MouseEventEnded = 0x01000000,	//Scroll To Item - Last Check
 		MultyMovements = 0x02000000,
+		/// <summary>
+		/// THREAD_MOVE_TO_POINT matches no single thread case; ThreadRunning: the scroll thread runs.
+		/// </summary>
+		THREAD_MOVE_TO_POINT = THREAD_MOVE | THREAD_FINISHING,
+		ThreadRunning = 0x04000000,
 	};
 
 	/// <summary>
@@ -192,6 +197,11 @@ namespace Renvaren.UIElements.Themes
 		/// </summary>
 		Empty = 0,
 		HasUnknownStyles = 0x01,
+		/// <summary>
+		/// SetPropertyExist: unknown properties to set on the component; NotDecoded: the XML of the style is not read yet.
+		/// </summary>
+		SetPropertyExist = HasUnknownStyles,
+		NotDecoded = 0x02,
 	}
 
 	/// <summary>
@@ -240,6 +250,10 @@ namespace Renvaren.UIElements.Themes
 		/// Count is a sentinel and must stay last.
 		/// </summary>
 		Count,
+		/// <summary>
+		/// Names under which callers read the values above.
+		/// </summary>
+		__Last = Count,
 	};
 
 }

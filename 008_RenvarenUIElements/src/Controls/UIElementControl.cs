@@ -1553,7 +1553,7 @@ namespace Renvaren.UIElements.Controls
 			get
 			{
 				if (m_elementCtrl == null)
-					return Renvaren.Drawing.Alignment.VCenter | Renvaren.Drawing.Alignment.HLeft;
+					return Renvaren.Drawing.Alignment.MiddleLeft;
 				return m_elementCtrl.TextAlignment;
 			}
 			set

@@ -36,6 +36,10 @@ namespace Renvaren.UIElements.Internals
 			/// </summary>
 			Empty = FontChanged | BkgndChanged | 0x0800,
 			DrawChanged = FontChanged | BkgndChanged,
+			/// <summary>
+			/// Names under which callers read the values above.
+			/// </summary>
+			BrushColorsChanged = BkgndChanged,
 		}
 		internal DrawObjects.Flags m_flagsEx = Flags.DrawChanged;
 

@@ -872,7 +872,7 @@ namespace Renvaren.UIElements.Internals
 		/// Returns the first key in keySet that is currently held down, in array order; an empty
 		/// array gives Keys.None.
 		/// </summary>
-		public static Keys CheckKeyState(Keys[] keySet)
+		public static Keys CheckKeyState(params Keys[] keySet)
 		{
 			foreach (Keys key in keySet)
 			{

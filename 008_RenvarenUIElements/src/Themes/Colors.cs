@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Drawing;
 using System.Xml;
+using System.ComponentModel;
 using Renvaren.Drawing;
 using Renvaren.UIElements;
 
@@ -381,12 +382,12 @@ namespace Renvaren.UIElements.Themes
 
             if (Style == AppearanceStyle.Colorized)
             {
-                m_controlBkgnd = new GradientColor(GetColor(37), GetColor(-37), FillDirection.DownUp);
+                m_controlBkgnd = new GradientColor(GetColor(37), GetColor(-37), FillDirection.Vertical);
                 if (m_gradientShift != 0)
                 {
-                    m_buttonBkgnd = new GradientColor(GetColor(37), GetColor(-37), FillDirection.DownUp);
+                    m_buttonBkgnd = new GradientColor(GetColor(37), GetColor(-37), FillDirection.Vertical);
                     GradientColor gradient = (GradientColor)m_buttonBkgnd;
-                    m_pressedBkgnd = new GradientColor(gradient.EndColor, gradient.StartColor, FillDirection.DownUp);
+                    m_pressedBkgnd = new GradientColor(gradient.EndColor, gradient.StartColor, FillDirection.Vertical);
                 }
             }
         }
@@ -474,6 +475,15 @@ namespace Renvaren.UIElements.Themes
         /// Adds the same shift to each channel and clamps the result to 0–255, e.g. (250,10,100)
         /// shifted by 20 gives (255,30,120). The result is always opaque.
         /// </summary>
+        /// <summary>
+        /// Channel shifts for GetColor by the part a color is used for; a background takes the
+        /// base color as it is.
+        /// </summary>
+        internal static class ColorBias
+        {
+            internal const int Background = 0;
+        }
+
         internal static Color GetColor(int alpha, Color BaseColor)
         {
             int r = BaseColor.R + alpha;
@@ -505,12 +515,12 @@ namespace Renvaren.UIElements.Themes
         {
             // The gradient starts at c and ends darker by m_gradientShift, so with a shift of 0
             // both ends are the same color.
-            return new GradientColor(c, Color.Transparent, Color.Transparent, GetColor(-m_gradientShift, c), FillDirection.DownUp);
+            return new GradientColor(c, Color.Transparent, Color.Transparent, GetColor(-m_gradientShift, c), FillDirection.Vertical);
         }
 
         internal GradientColor CreateGradient(Color c, int alphaShift)
         {
-            return new GradientColor(GetColor(-alphaShift, c), Color.Transparent, Color.Transparent, GetColor(alphaShift, c), FillDirection.DownUp);
+            return new GradientColor(GetColor(-alphaShift, c), Color.Transparent, Color.Transparent, GetColor(alphaShift, c), FillDirection.Vertical);
         }
         #endregion
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Drawing;
 using System.Xml;
+using System.ComponentModel;
 using Renvaren.Drawing;
 using Renvaren.UIElements;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Renvaren.Controls.OutlookControls;
 
 namespace Renvaren.UIElements.Themes
 {

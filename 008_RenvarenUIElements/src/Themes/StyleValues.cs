@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Design.Serialization;
 
-using Renvaren.Localization;
 
 namespace Renvaren.UIElements.Themes
 {

@@ -22,8 +22,8 @@ namespace Renvaren.UIElements.Themes
 		//variables used for layouting
 		internal short m_roundedCornerRadius;
 		internal Thickness m_padding = Thickness.Empty;
-		internal Renvaren.Drawing.Alignment m_textAlignment = Alignment.NONE;
-		internal RoundedCornerStyles m_roundedCornerStyles = RoundedCornerStyles.Default;
+		internal Renvaren.Drawing.Alignment m_textAlignment = (Alignment)(-1);
+		internal RoundedCornerStyles m_roundedCornerStyles = RoundedCornerStyles.All;
 
 		internal System.Drawing.Size Size = System.Drawing.Size.Empty;
 
@@ -479,7 +479,7 @@ namespace Renvaren.UIElements.Themes
 				// values equal the defaults.
 				if (m_baseAppearance!=null || m_styleValues.Count > 0)
 					return true;
-				if (m_padding != Thickness.Empty || m_textAlignment != Alignment.NONE || m_roundedCornerStyles != RoundedCornerStyles.Default || m_roundedCornerRadius > 0)
+				if (m_padding != Thickness.Empty || m_textAlignment != (Alignment)(-1) || m_roundedCornerStyles != RoundedCornerStyles.All || m_roundedCornerRadius > 0)
 					return true;
 				return false;
 			}
@@ -684,11 +684,11 @@ namespace Renvaren.UIElements.Themes
 			{
 				writer.WriteAttributeString("DefaultHeight", Size.Height.ToString());
 			}
-			if (m_textAlignment != Alignment.NONE)
+			if (m_textAlignment != (Alignment)(-1))
 			{
 				writer.WriteAttributeString("TextAlignment", m_textAlignment.ToString());
 			}
-			if (m_roundedCornerStyles != RoundedCornerStyles.Default)
+			if (m_roundedCornerStyles != RoundedCornerStyles.All)
 			{
 				writer.WriteAttributeString("RoundedCornerStyles", m_roundedCornerStyles.ToString());
 			}

@@ -123,7 +123,7 @@ namespace System.ComponentModel
             {
                 try
                 {
-                    image.SaveEx(ms, ImageFormatEx.Png);
+                    BitmapEx.SaveEx(image, ms, ImageFormatEx.Png);
                 }
                 catch
                 {
