@@ -30,8 +30,8 @@ namespace Renvaren.UICharts
         /// Fallback fonts use the theme's control font face at 7 points; they are static and shared
         /// by every template that sets no font of its own.
         /// </summary>
-        internal static readonly Font m_defaultAxisFont = new Font(Themes.Fonts.Default.Control.Name, 7, FontStyle.Regular);
-        internal static readonly Font m_defaultValueLabelFont = new Font(Themes.Fonts.Default.Control.Name, 7, FontStyle.Bold);
+        internal static readonly Font m_defaultAxisFont = new Font(Renvaren.UIElements.Themes.Fonts.Default.Control.Name, 7, FontStyle.Regular);
+        internal static readonly Font m_defaultValueLabelFont = new Font(Renvaren.UIElements.Themes.Fonts.Default.Control.Name, 7, FontStyle.Bold);
         private Font m_axisFont, m_valueLabelFont;
         private Color m_axisColor = Color.Black;
 

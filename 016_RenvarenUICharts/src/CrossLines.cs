@@ -8,8 +8,6 @@ using Renvaren.UIElements.Themes;
 
 namespace Renvaren.UICharts
 {
-	public enum CrossLinesDisplayType { Hidden, Visible, VisibleOnMouseDown }
-
 	/// <summary>
 	/// This class represents cross-lines. Cross-lines are lines that can be displayed on the chart to enhance showing exact values of 
 	/// chart series at specific point. They can display vertical, horizontal, or both at once.

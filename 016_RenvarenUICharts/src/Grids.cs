@@ -9,13 +9,6 @@ using Renvaren.UIElements.Themes;
 
 namespace Renvaren.UICharts
 {
-	public enum MarksDisplay
-	{
-		Hidden,
-		MajorOnly,
-		MajorAndMinors
-	}
-
 	[Renvaren.UIElements.Design.FilterElement("Renvaren.UIElements.Design.FilterElement")]	
 	public class Grids : IThemeable, IUISerializable, ICopyable, IDisposable
 	{

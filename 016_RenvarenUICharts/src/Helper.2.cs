@@ -15,6 +15,7 @@ namespace Renvaren.UICharts
         /// Seconds in four years of 365.25 days: 4 * 365.25 * 86400.
         /// </summary>
         internal static uint Years4 = 126230400;
+        internal static uint s_WeekInSeconds = (uint)DateTimeMeasurementUnit.Week;
 
         /// <summary>
         /// Gets gradient color.

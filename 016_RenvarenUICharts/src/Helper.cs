@@ -159,7 +159,7 @@ namespace Renvaren.UICharts
 			m_labelFontH = axis.Labels.FontHeight;			
 			// Either setting None suppresses labels, and m_labelSize 0 then reserves no room for
 			// them.
-			if (display == AxisLabelDisplay.None || m_axis.m_displayType == AxisLabelDisplay.None)
+			if (display == AxisLabelDisplay.None || m_axis.m_displayType == AxisDisplay.Hidden)
 			{
 				m_labelSize = 0;
 				return;
@@ -355,7 +355,7 @@ namespace Renvaren.UICharts
 				}
 
 				//draw levels
-				DataAxisLevels levels = this.m_axis.m_levels;
+				LevelCollection levels = this.m_axis.m_levels;
 				// Levels are only read here and not drawn on horizontal axes.
 				if (levels != null)
 				{
@@ -493,7 +493,7 @@ namespace Renvaren.UICharts
 					}
 				
 					//draw levels
-					DataAxisLevels levels = this.m_axis.m_levels;
+					LevelCollection levels = this.m_axis.m_levels;
 					if (levels != null && levels.Visible)
 					{
 						ValueRange totalRange = m_axis.VisibleRange;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using Renvaren.Controls.DocumentObjectModel;
 using Renvaren.Drawing;
 
 namespace Renvaren.UICharts

@@ -7,10 +7,8 @@ namespace Renvaren.UICharts
 	using System.Drawing;
 
 	using Renvaren.UIElements;
-	using Renvaren.Graphics;
 	using Renvaren.Drawing;
 
-	using CustomViewStateItemDelegate = Renvaren.UIElements.Serialization.Xml.CustomViewStateItemDelegate;
 	using Renvaren.UIElements.Design;
 	using Renvaren.UIElements.Themes;
 	

@@ -2584,7 +2584,7 @@ namespace Renvaren.UICharts
 		private void OnScrollPositionChanged(object sender, UIScrollPositionChangedEvent e)
 		{
 			// Thumb drags only repaint; other scroll events move the position.
-			if(e.ScrollType != ScrollType.ThumbChanged)
+			if(e.ScrollType != ScrollType.Start)
 				ScrollPosition = e.CurrentPosition;
 			else
 				InvalidateChart();

@@ -109,8 +109,7 @@ namespace Renvaren.UICharts
 
 		internal override ElementInternalFlags DefaultFlags()
 		{
-			return ElementInternalFlags.ElementHasStyle
-				| ElementInternalFlags.ContainerHasStyle;
+			return base.DefaultFlags();
 		}
 
 		#endregion
@@ -1260,13 +1259,13 @@ namespace Renvaren.UICharts
 			m_axisX.ScaleElement(factor, specified);
 			m_axisY.ScaleElement(factor, specified);
 			m_axisSecondaryY.ScaleElement(factor, specified);
-			SetFlags(ElementInternalFlags.ElementHasStyle, true);
+			SetFlags(ElementInternalFlags.IsScaled, true);
 			m_dataTable.ScaleElement(factor, specified);
 		}
 
 		protected override void OnChartAreaBrushPropertyChanged(object obj, UIBrushEventArgs e)
 		{
-			if (e.Property == BrushProperty.Fill)
+			if (e.Property == BrushProperty.BackColor)
 				Invalidate();
 			base.OnChartAreaBrushPropertyChanged(obj, e);
 		}

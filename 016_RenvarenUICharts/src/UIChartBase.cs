@@ -141,7 +141,7 @@ namespace Renvaren.UICharts
 				{
 					m_legend = CreateLegendControl();
 					if (m_legend != null)
-						m_legend.Parent = this;
+						m_legend.RegisterAsTemplate(this);
 				}
 				return m_legend;
 			}
@@ -509,7 +509,7 @@ namespace Renvaren.UICharts
 		internal override void SetDefaultAppearance(Renvaren.UIElements.UIElementAppearance p, Renvaren.UIElements.Themes.UIStyle style)
 		{			
 			// Default inner padding of 5 pixels around the chart content.
-			m_padding.All = 5;
+			m_padding = new Thickness(5);
 			style.UIBaseAppearance.Set(style.DefaultColors.Window, Color.Transparent, style.DefaultColors.WindowText, 0);
 		}
 

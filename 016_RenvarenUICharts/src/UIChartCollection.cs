@@ -93,12 +93,12 @@ namespace Renvaren.UICharts
 		/// Forwards to the owning panel, which binds the new chart to the shared X axis and
 		/// schedules a relayout.
 		/// </summary>
-		internal override void OnElementAdded(UIElement e)
+		internal override void OnElementAdded(UIElement e, int index)
 		{
 			((UIChartPanel)this.m_owner).OnChartAdded(new UIElementEventArgs(e));
 		}
 
-		internal override void OnElementRemoved(UIElement e)
+		internal override void OnElementRemoved(UIElement e, int index)
 		{
 			((UIChartPanel)this.m_owner).OnChartRemoved(new UIElementEventArgs(e));
 		}

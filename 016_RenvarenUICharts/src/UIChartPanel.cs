@@ -199,7 +199,7 @@ namespace Renvaren.UICharts
 			UIElement e = this;
 			// Climbs past elements flagged as controls and returns the first ancestor that is not
 			// one. This can return null when every ancestor is a control.
-			while (e != null && ((e.m_privateFlags & ElementInternalFlags.ThisIsControl) != 0))
+			while (e != null && ((e.m_privateFlags & ElementInternalFlags.TransparentMouse) != 0))
 			{
 				e = e.m_parent;
 			}
@@ -248,7 +248,7 @@ namespace Renvaren.UICharts
 			m_splitterHelper = null;
 			if (chart != null)
 			{
-				ElementInternalFlags internalFlags = GetFlags(ElementInternalFlags.ScaleLayout | ElementInternalFlags.UpdateLayout | ElementInternalFlags.IsVisible | ElementInternalFlags.IsEnabled);
+				ElementInternalFlags internalFlags = GetFlags(ElementInternalFlags.IsScaled | ElementInternalFlags.LayoutUpdated | ElementInternalFlags.Hidden | ElementInternalFlags.Disabled);
 				int count = this.m_charts.Count;
 
 				// The first chart added becomes the primary chart, and its axis becomes the shared
@@ -263,14 +263,14 @@ namespace Renvaren.UICharts
 
 				// The chart is scaled only when the panel is scaled and the chart is not, which
 				// avoids scaling it twice.
-				if ((internalFlags & ElementInternalFlags.ScaleLayout) != 0
-					&& !chart.HasFlags(ElementInternalFlags.ScaleLayout)) //scale if parent scalelayout set
+				if ((internalFlags & ElementInternalFlags.IsScaled) != 0
+					&& !chart.HasFlags(ElementInternalFlags.IsScaled)) //scale if parent scalelayout set
 				{
 					chart.Scale(Constants.ScaleFactor);
 				}
 			}
 
-			SetFlags(ElementInternalFlags.UpdateLayoutRecalc | ElementInternalFlags.UpdateLayoutRearrange, true);
+			SetFlags(ElementInternalFlags.RecalculateBounds | ElementInternalFlags.RearrangePanel, true);
 			Invalidate();
 		}
 
@@ -308,7 +308,7 @@ namespace Renvaren.UICharts
 				}
 			}
 
-			SetFlags(ElementInternalFlags.UpdateLayoutRecalc | ElementInternalFlags.UpdateLayoutRearrange, true);
+			SetFlags(ElementInternalFlags.RecalculateBounds | ElementInternalFlags.RearrangePanel, true);
 			Invalidate();
 		}
 
@@ -316,7 +316,7 @@ namespace Renvaren.UICharts
 		{
 			// Applies a rearrange that was deferred while layout was suspended, before the panel
 			// is drawn.
-			if (this.HasFlags(ElementInternalFlags.RearrangeAllCharts))
+			if (this.HasFlags(ElementInternalFlags.RearrangePanel))
 			{
 				this.RearrangeCharts();
 			}
@@ -473,7 +473,7 @@ namespace Renvaren.UICharts
 					}
 				}
 			}
-			if (HasFlags(ElementInternalFlags.RearrangeAllCharts))
+			if (HasFlags(ElementInternalFlags.RearrangePanel))
 			{
 				RearrangeCharts();
 			}
@@ -504,7 +504,7 @@ namespace Renvaren.UICharts
 			// A resize makes cached splitter heights invalid, and the flag forces a full
 			// rearrange.
 			this.m_splitterHelper = null;
-			this.SetFlags(ElementInternalFlags.RearrangeAllCharts | ElementInternalFlags.UpdateLayout, true);
+			this.SetFlags(ElementInternalFlags.RearrangePanel | ElementInternalFlags.LayoutUpdated, true);
 			base.OnResize(newCtrlSize);
 			this.ApplyLayoutChanges();
 			this.Invalidate();
@@ -516,7 +516,7 @@ namespace Renvaren.UICharts
 			if (!this.IsLayoutSuspended)
 				OnRearrange(base.ContentSize);
 			else
-				this.SetFlags(ElementInternalFlags.RearrangeAllCharts, true);
+				this.SetFlags(ElementInternalFlags.RearrangePanel, true);
 		}
 
 		/// <include file='JHtmlDoc.xml' path='JHtmlDoc/Doc[@for="UIChartPanel.OnRearrange"]/*'/>
@@ -524,7 +524,7 @@ namespace Renvaren.UICharts
 		{
 			// Clears the deferred flag first, so a rearrange requested during this call is not
 			// lost.
-			this.SetFlags(ElementInternalFlags.RearrangeAllCharts, false);
+			this.SetFlags(ElementInternalFlags.RearrangePanel, false);
 
 			if (m_charts == null) return;
 
@@ -620,7 +620,7 @@ namespace Renvaren.UICharts
 
 
 				chart.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Top, 0, currPos, 0, 0, 0, height);
-				chart.SetFlags(ElementInternalFlags.UpdateLayoutRecalc, true);
+				chart.SetFlags(ElementInternalFlags.RecalculateBounds, true);
 				currPos += height + splitterThickness;
 			}
 

@@ -129,7 +129,7 @@ namespace Renvaren.UICharts
 				if(m_range != value)
 				{
 					m_range = value;
-					base.OnPropertyChanged(BrushProperty.ValueChanged);
+					base.OnPropertyChanged(BrushProperty.All);
 				}
 			}
 		}
@@ -146,7 +146,7 @@ namespace Renvaren.UICharts
 				if(m_bVisible != value)
 				{
 					m_bVisible = value;
-					base.OnPropertyChanged(BrushProperty.ValueChanged);
+					base.OnPropertyChanged(BrushProperty.All);
 				}
 			}
 		}
@@ -374,12 +374,12 @@ namespace Renvaren.UICharts
 
 		public void ReadXml(UIReader reader)
 		{
-			reader.ReadCollection(this, "Strips");
+			reader.ReadCollection(this, "Strips", null);
 		}
 
 		public void WriteXml(UIWriter writer, string name)
 		{
-			writer.WriteCollection(this, name, "Strips");
+			writer.WriteCollection(this, name, "Strips", true);
 		}
 	}
 
@@ -793,12 +793,12 @@ namespace Renvaren.UICharts
 
 		public void ReadXml(UIReader reader)
 		{
-			reader.ReadCollection(this, "Levels");
+			reader.ReadCollection(this, "Levels", null);
 		}
 
 		public void WriteXml(UIWriter writer, string name)
 		{
-			writer.WriteCollection(this, name, "Levels");
+			writer.WriteCollection(this, name, "Levels", true);
 		}
 	}
 

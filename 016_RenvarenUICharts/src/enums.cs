@@ -19,6 +19,8 @@ namespace Renvaren.UICharts
 		OnZeroLevel,
 		OnNearSide,
 		OnFartherSide,
+		// name used by the program: an axis shown with its values, at its default place
+		Values = OnNearSide,
 	}
 
 	/// <summary>
@@ -36,16 +38,21 @@ namespace Renvaren.UICharts
 		ShowCrossValue = 65536,
 		PreferCrossVal = 131072,
 		IsSecondary = 262144,
+		NoScroll = EnableScrolling | EnableZooming,
 	}
 	public enum AxisLabelDisplay
 	{
 		Invisible = 0x0,
+		None = Invisible,
 		/// <summary>
 		/// Bit 0x10 and higher are display sides; 0 means hidden.
 		/// </summary>
 		FatherChartSide = 0x10,
 		NearChartSide = 0x20,
-		NextToAxis = 0x40
+		NextToAxis = 0x40,
+		// names used by the program for the default placement
+		Auto = NextToAxis,
+		Everywhere = NextToAxis
 	}
 	public enum AxisLabelPosition
 	{
@@ -54,6 +61,7 @@ namespace Renvaren.UICharts
 		/// The low bits mirror PointLocation: 1 for on tickmark, 2 for between tickmarks.
 		/// </summary>
 		OnTickmarkBegining = 0x11,
+		LeftTop = OnTickmarkBegining,
 		BetweenTickmarks = 0x12
 	}
 
@@ -87,13 +95,18 @@ namespace Renvaren.UICharts
 	{
 		Hidden,
 		Visible,
-		VisibleOnMouseDown
+		VisibleOnMouseDown,
+		// names used by the program: shown at the set positions at all times
+		Always = Visible,
+		OnPositions = Visible
 	}
 	public enum CrossLinesType
 	{
 		HorizontalLine,
 		VerticalLine,
-		CrossLine
+		CrossLine,
+		// name used by the program
+		Vertical = VerticalLine
 	}
 
 	/// <summary>
@@ -142,6 +155,8 @@ namespace Renvaren.UICharts
 		Arguments,
 		PrimaryData,
 		SecondaryData,
+		// name used by the program for the series holding the X points
+		Points = Arguments,
 	}
 
 	public enum FinancialValueType
@@ -181,7 +196,10 @@ namespace Renvaren.UICharts
 	{
 		Hidden,
 		MajorOnly,
-		MajorAndMinors
+		MajorAndMinors,
+		// names used by the program: none, and the tickmarks' default
+		None = Hidden,
+		Auto = MajorAndMinors
 	}
 	public enum MarksType
 	{
@@ -204,7 +222,9 @@ namespace Renvaren.UICharts
 		PercentageOfRange,
 		NumberOfUnits,
 		FixedValue,
-		AlignedToGrid
+		AlignedToGrid,
+		// name used by the program for a small fixed overhang
+		Pixels10 = NumberOfUnits
 	}
 
 	/// <summary>
@@ -225,6 +245,9 @@ namespace Renvaren.UICharts
 	public enum PointDisplayType
 	{
 		Invisible,
+		Hidden = Invisible,
+		// name used by the program
+		Never = Invisible,
 		VisibleForAllPoints,
 		VisibleForSelectedPoint
 	}
@@ -242,6 +265,7 @@ namespace Renvaren.UICharts
 	[Flags]
 	public enum PropertyChangedFlags : uint
 	{
+		NoChange = 0,
 		ViewChange = 8,
 		/// <summary>
 		/// 24 is ViewChange plus bit 16.
@@ -269,12 +293,17 @@ namespace Renvaren.UICharts
 		AutoRange = 2,
 		AutoRangeWithOverhang = 4,
 		AutoRangeWithZeroAndOverhang = 20,
-		AutoRangeWithCenteredZeroAndOverhang = 36
+		AutoRangeWithCenteredZeroAndOverhang = 36,
+		// names used by the program: fit to the data with the axis' own overhang, or exactly
+		Auto = AutoRangeWithOverhang,
+		ViewRange = AutoRangeWithOverhang,
+		ExactMinMax = AutoRange
 	}
 
 	public enum ScaleType
 	{
 		Auto,
+		Default = Auto,
 		String,
 		Numeric,
 		DateTime
@@ -291,6 +320,7 @@ namespace Renvaren.UICharts
 		ShowInLegend = 32,
 		InternalGroup = 64,
 		UseForAxisAutoRange = 128,
+		Dataset = 256,
 		AllSelected = IsSelectable | IsSelected,
 		SortFlags = IsSortable | IsSorted
 	}
@@ -345,6 +375,8 @@ namespace Renvaren.UICharts
 		/// <summary>
 		/// Takes 11, the value after HeikenAshi.
 		/// </summary>
-		Custom
+		Custom,
+		// name used by the program; drawn by the line view
+		Spline = Line
 	}
 }

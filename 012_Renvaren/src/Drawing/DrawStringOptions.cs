@@ -30,6 +30,9 @@ namespace Renvaren.Drawing
         IgnoreEllipsis = 32,
 
         /// <summary>The text is drawn for a balloon tooltip.</summary>
-        Balloon = 64
+        Balloon = 64,
+
+        /// <summary>The font is scaled vertically with the drawing.</summary>
+        FontScaleY = 128
     }
 }
