@@ -1,6 +1,6 @@
 using System;
 using System.Threading;
-using WX.Utilities.Model;
+using Sigma.Model.Utilities;
 
 namespace VELTELIX.Calibration.Model
 {

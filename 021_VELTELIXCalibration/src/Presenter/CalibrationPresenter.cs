@@ -1,6 +1,6 @@
 using VELTELIX.Calibration;
 using VELTELIX.Calibration.Model;
-using WX.Utilities.Model;
+using Sigma.Model.Utilities;
 using System.Windows.Forms;
 
 namespace VELTELIX.Calibration.Presenter

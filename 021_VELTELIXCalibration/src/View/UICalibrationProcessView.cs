@@ -6,7 +6,6 @@ using VELTELIX.Calibration.Presenter;
 using VELTELIX.Calibration.Model;
 using VELTELIX.Calibration;
 
-using WX.Utilities.View;
 
 
 namespace VELTELIX.Calibration.View
@@ -236,25 +235,25 @@ namespace VELTELIX.Calibration.View
             this.uiGridPanelBody.Children.Add((Renvaren.UIElements.UIElement)this.uiButtonNext, 2, 3);
             this.uiGridPanelBody.Children.Add((Renvaren.UIElements.UIElement)this.uiButtonExit, 0, 3);
             this.uiGridPanelBody.Children.Add((Renvaren.UIElements.UIElement)this.uiButtonSave, 1, 3);
-            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight, true));
-            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight, true));
-            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight, true));
+            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 480);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight, true));
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight, true));
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight, true));
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(80D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(80D, Renvaren.UIElements.GridLineValueType.Absolute, true));
 
             // 
             // uiProgressBar
             // 
             this.uiProgressBar.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(207)))), ((int)(((byte)(207)))), ((int)(((byte)(207)))));
-            this.uiProgressBar.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.SystemColors.Control, Renvaren.Drawing.FillDirection.TopToBottom);
-            this.uiProgressBar.BarStyle = Renvaren.UIElements.ProgressBarBarStyle.Marquee;
+            this.uiProgressBar.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.SystemColors.Control, Renvaren.Drawing.FillDirection.Vertical);
+            this.uiProgressBar.BarStyle = Renvaren.UIElements.ProgressBarBarStyle.MarqueeContinuous;
             this.uiProgressBar.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 20, 50, 20, 50, 230, 33);
             this.uiProgressBar.Name = "uiProgressBar";
-            this.uiProgressBar.ProgressFill.Gradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Lime, Renvaren.Drawing.FillDirection.TopToBottom);
+            this.uiProgressBar.ProgressFill.Gradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Lime, Renvaren.Drawing.FillDirection.Vertical);
             this.uiProgressBar.TextFormat = "";
 
             // 
@@ -272,7 +271,7 @@ namespace VELTELIX.Calibration.View
             // 
             // uiButtonNext
             // 
-            this.uiButtonNext.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.SystemColors.Desktop, Renvaren.Drawing.FillDirection.TopToBottom);
+            this.uiButtonNext.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.SystemColors.Desktop, Renvaren.Drawing.FillDirection.Vertical);
             this.uiButtonNext.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold);
             this.uiButtonNext.ForeColor = System.Drawing.Color.White;
             this.uiButtonNext.IsFocusable = false;
@@ -287,7 +286,7 @@ namespace VELTELIX.Calibration.View
             // 
             // uiButtonExit
             // 
-            this.uiButtonExit.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.SystemColors.Desktop, Renvaren.Drawing.FillDirection.TopToBottom);
+            this.uiButtonExit.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.SystemColors.Desktop, Renvaren.Drawing.FillDirection.Vertical);
             this.uiButtonExit.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
             this.uiButtonExit.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold);
             this.uiButtonExit.ForeColor = System.Drawing.Color.White;
@@ -303,7 +302,7 @@ namespace VELTELIX.Calibration.View
             // 
             // uiButtonSave
             // 
-            this.uiButtonSave.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.SystemColors.Desktop, Renvaren.Drawing.FillDirection.TopToBottom);
+            this.uiButtonSave.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.SystemColors.Desktop, Renvaren.Drawing.FillDirection.Vertical);
             this.uiButtonSave.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold);
             this.uiButtonSave.ForeColor = System.Drawing.Color.White;
             this.uiButtonSave.IsFocusable = false;
@@ -320,7 +319,7 @@ namespace VELTELIX.Calibration.View
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.Color.Black;
-            this.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, System.Drawing.Color.Black, System.Drawing.Color.Black, System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64))))), 50, 50, Renvaren.Drawing.FillDirection.TopToBottom);
+            this.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, System.Drawing.Color.Black, System.Drawing.Color.Black, System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64))))), 50, 50, Renvaren.Drawing.FillDirection.Vertical);
             this.Children.Add((Renvaren.UIElements.UIElement)this.uiGridPanelBody);
             this.Size = new System.Drawing.Size(272, 480);
             this.ResumeLayout();
