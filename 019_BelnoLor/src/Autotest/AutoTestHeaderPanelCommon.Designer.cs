@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Renvaren.UIElements;
 
-namespace BelnoLor.AutoTest
+namespace BelnoLor.Autotest
 {
     partial class AutoTestHeaderPanelCommon
     {
@@ -27,7 +27,7 @@ namespace BelnoLor.AutoTest
             // uiImagePassFail
             // 
             this.uiImagePassFail.BorderThickness = 1;
-            this.uiImagePassFail.ImageSizeMode = ImageSizeMode.Stretch;
+            this.uiImagePassFail.ImageSizeMode = ImageSizeMode.StretchImage;
             this.uiImagePassFail.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, 3, 0, 0, 0, 80, 80);
             this.uiImagePassFail.Name = "uiImagePassFail";
             // 

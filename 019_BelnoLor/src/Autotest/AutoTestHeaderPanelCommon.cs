@@ -2,10 +2,9 @@ using System.Windows.Forms;
 using Renvaren.UIElements;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
-using BelnoLor.UIElementResco;
 using BelnoLor.Skins;
 
-namespace BelnoLor.AutoTest
+namespace BelnoLor.Autotest
 {
     public partial class AutoTestHeaderPanelCommon : UIUserPanel, IAutotestHeaderPanelCommon    
     {

@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
 using Sigma.Controller;
-using Sigma.Model.Core;
 using Sigma.Model.Data;
 using Sigma.Model.Localization;
-using Sigma.Model.misc;
 using BelnoLor.Skins;
 using System.Collections.Generic;
 
@@ -18,7 +16,7 @@ namespace BelnoLor.Autotest
         /// </summary>
         public static void SetMarginResetDisplayGraphSetNextState(
             AbstractGenericActionController controller,
-            Model.Data.MarginType m, 
+            Sigma.Model.Data.MarginType m, 
             UIStates nextState)
         {
             SigmaTestResult t = controller
@@ -30,7 +28,7 @@ namespace BelnoLor.Autotest
 
             // PairsIncluded is set before SetMarginType and Reset so both see the pair list for
             // the current cable.
-            List<int>pc =  CopperUtilities.GetPairWiseRfCombinations(rfPairComb);
+            List<PairwiseRF>pc =  CopperUtilities.GetPairWiseRfCombinations(rfPairComb);
             controller.ModelMediatorFacade.GraphViewMind.PairsIncluded = pc;
           
             controller.ModelMediatorFacade.GraphViewMind.SetMarginType(m);
@@ -100,7 +98,7 @@ namespace BelnoLor.Autotest
         /// </summary>
         public static void AutoTestLocatorProcessing(SigmaTestResult s, AbstractGenericActionController controller)
         {
-            CopperLocatorData cd = s.cuTestResultFullManaged.CopperLocatorData;
+            CopperLocatorManaged cd = s.cuTestResultFullManaged.CopperLocatorData;
 
             bool isRlEnabled = LocatorUtility.isRLLocatorEnabled(s);
             bool isNextEnabled = LocatorUtility.isNextLocatorEnabled(s);
@@ -140,16 +138,16 @@ namespace BelnoLor.Autotest
                
                 int? idx = controller.SigmaMessageBox.ShowListBox(string.Empty, string.Empty, dispString);
 
-                UIStates nextUiState = UIStates.UNDEFINED;
+                UIStates nextUiState = UIStates.Undefined;
                 // The null check covers a dismissed list box, which must not switch charts.
                 if(idx == NextIdx && idx != null)
                 {
                     controller.ModelMediatorFacade.LocatorViewMind.SetMarginType(MarginType.LocatorNextMarginType);
-                    nextUiState = UIStates.CHARTING_LocatorChart;                   
+                    nextUiState = UIStates.Locator_Charting;                   
                 }
                 else if(idx == RlIdx && idx != null)
                 {
-                    nextUiState = UIStates.CHARTING_LocatorChart;
+                    nextUiState = UIStates.Locator_Charting;
                     controller.ModelMediatorFacade.LocatorViewMind.SetMarginType(MarginType.LocatorRLMarginType);
                 }
              
@@ -171,13 +169,13 @@ namespace BelnoLor.Autotest
         /// </summary>
         public static AutoTestInitiator TransformAutotestInitiatorIfFiberLocalOnly(AbstractGenericActionController a)
         {
-            AutoTestInitiator ret = AutoTestInitiator.AutotestStatusOK;
-            if(a.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.LocalFiberOnly)
+            AutoTestInitiator ret = AutoTestInitiator.FxStart;
+            if(a.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Fiber)
             {
                 ConsolidatedSettings c = a.ModelMediatorFacade.ManagedTestSetting.FetchData();
-                if (c.TestSettingsFx.testMethod == TestMethod.Launch_100m_Section)
+                if (c.TestSettingsFx.testMethod == TestMethod.SingleDirection)
                 {
-                    ret = AutoTestInitiator.AutotestStatusInfo;
+                    ret = AutoTestInitiator.FxEndpoint;
                 }
             }
             return ret;
@@ -192,7 +190,7 @@ namespace BelnoLor.Autotest
         /// Throws for margin types without a label, so callers must pass one of the eight listed
         /// types.
         /// </summary>
-        public static string GetStringFromMarginType(Model.Data.MarginType m, ABaseLanguageManager langMgr)
+        public static string GetStringFromMarginType(Sigma.Model.Data.MarginType m, ABaseLanguageManager langMgr)
         {
             switch(m)
             {

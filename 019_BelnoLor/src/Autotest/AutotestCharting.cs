@@ -15,8 +15,6 @@ using Renvaren.UIElements;
 using Renvaren.UICharts;
 using System.Windows.Forms;
 using System.Threading;
-using Sigma.Model.ViewMindResults.TsExtraInformation;
-using Sigma.Model.Data.SigmaTestLimitUpdated;
 
 namespace BelnoLor.Autotest
 {
@@ -113,7 +111,7 @@ namespace BelnoLor.Autotest
             this.uiButtonWorstMarginValue.Image = null;
             // These starting images are placeholders until SetupBeforeShow sets the real state and
             // result.
-            setImageRightClick(GraphViewMindState.DisplayingAll);
+            setImageRightClick(GraphViewMindState.Config);
             setImageBasedOnResultType(ResultType.PASSED);
 
             ThemeManager.applyUIButtonTheme(uiButtonZoomIn, 2, true);
@@ -145,18 +143,18 @@ namespace BelnoLor.Autotest
             this.uiButtonRightClick.Text = string.Empty;
             switch (g)
             {
-                case GraphViewMindState.DisplayingAll:
-                case GraphViewMindState.AllWorst:
+                case GraphViewMindState.Config:
+                case GraphViewMindState.WorstPlotModeButDontShowWorstPlotYet:
 
                     this.uiButtonRightClick.Image = ThemeManager.GetImageFromFooterButtonImgList(AbstractSkinTemplate.FooterButtonImgIDX.Detail_Manage);
                     break;
                 // Worst mode shows the localized word as text and removes the image, because the
                 // button cannot show both.
-                case GraphViewMindState.Worst:
+                case GraphViewMindState.WorstPlot:
 
                     //workaround to display worst in the bottom
                     this.uiButtonRightClick.Image = null;
-                    this.uiButtonRightClick.Text = this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Worst);
+                    this.uiButtonRightClick.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Worst);
                     break;
 
                 default:
@@ -172,14 +170,14 @@ namespace BelnoLor.Autotest
 
             switch (worst)
             {
-                case GraphViewMindWorstParamMode.FreeMode:
-                    text =this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.WorstMargin);
+                case GraphViewMindWorstParamMode.Free:
+                    text =mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.WorstMargin);
 
                     break;
-                case GraphViewMindWorstParamMode.Value:
-                    text = this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.WorstValue);
+                case GraphViewMindWorstParamMode.WorstValue:
+                    text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.WorstValue);
                     break;
-                case GraphViewMindWorstParamMode.Hide:
+                case GraphViewMindWorstParamMode.WorstMargin:
                     text = string.Empty;
 
                     break;
@@ -249,7 +247,7 @@ namespace BelnoLor.Autotest
             // no margin to jump to.
             if (Restype == ResultType.NA)
             {
-                graphViewMindData.worstmarginorworstvalue = GraphViewMindWorstParamMode.Value;
+                graphViewMindData.worstmarginorworstvalue = GraphViewMindWorstParamMode.WorstValue;
             }
 
             this.setMiddleClick(graphViewMindData.worstmarginorworstvalue);
@@ -257,11 +255,11 @@ namespace BelnoLor.Autotest
 
             switch (graphViewMindData.worstmarginorworstvalue)
             {
-                case GraphViewMindWorstParamMode.FreeMode:
+                case GraphViewMindWorstParamMode.Free:
                     this.setWorstMarginCrossLine(testResult, graphViewMindData);
                     break;
 
-                case GraphViewMindWorstParamMode.Value:
+                case GraphViewMindWorstParamMode.WorstValue:
                     this.setWorstValueCrossLine(testResult, graphViewMindData);
                     break;
                 // Hide and any other mode only update the button text and leave the cursor where
@@ -421,9 +419,9 @@ namespace BelnoLor.Autotest
 
             switch (graphViewMindData.graphState)
             {
-                case GraphViewMindState.DisplayingAll:
+                case GraphViewMindState.Config:
 
-                    this.mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.AUTOTEST_DETAILS);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Detail);
                     return;
               
             }
@@ -720,8 +718,8 @@ namespace BelnoLor.Autotest
 
             // The worst-only reduction applies only to an outside-spec setting in the AllWorst
             // state.
-            Boolean isWorstGraph = graphData.graphSetting == GraphMindSetting.Outside_Spec &&
-                                   graphData.graphState == GraphViewMindState.AllWorst;
+            Boolean isWorstGraph = graphData.graphSetting == GraphMindSetting.WorstPlotMargin &&
+                                   graphData.graphState == GraphViewMindState.WorstPlotModeButDontShowWorstPlotYet;
 
             if (isWorstGraph)
             {
@@ -735,7 +733,7 @@ namespace BelnoLor.Autotest
             gi.testLimitGrade = this.getSigmaTestResult().cuTestResultFullManaged.UpdatedLimits.LimitGrade;
 
             this.mUiGraphUtility.ClearAndLoadGraphData(gi);
-            this.mAbstractActionController.MasterView_ForceRefresh();
+            mAbstractActionController.MasterView_ForceRefresh();
         }
 
 
@@ -766,7 +764,7 @@ namespace BelnoLor.Autotest
 
         private void setWorstMarginCrossLine(SigmaTestResult testResult, GraphViewMindData graphViewMindData)
         {
-            PlotDataMarginData worstmargindata = this.mAbstractActionController.ModelMediatorFacade.GraphViewMind.GetWorstMarginData(testResult, graphViewMindData);
+            PlotDataMarginData worstmargindata = mAbstractActionController.ModelMediatorFacade.GraphViewMind.GetWorstMarginData(testResult, graphViewMindData);
             if (worstmargindata != null)
             {
                 this.setCrossLineValue(this.uiChart, worstmargindata.freqInKhz);
@@ -781,7 +779,7 @@ namespace BelnoLor.Autotest
         /// </summary>
         private void setWorstMarginCrossLine(SigmaTestResult testResult, GraphViewMindData graphViewMindData, int xAxis)
         {
-            PlotDataMarginData worstmargindata = this.mAbstractActionController.ModelMediatorFacade.GraphViewMind.GetWorstMarginData(testResult, graphViewMindData, xAxis);
+            PlotDataMarginData worstmargindata = mAbstractActionController.ModelMediatorFacade.GraphViewMind.GetWorstMarginData(testResult, graphViewMindData, xAxis);
             if (worstmargindata != null)
             {
                
@@ -798,7 +796,7 @@ namespace BelnoLor.Autotest
         private void setWorstValueCrossLine(SigmaTestResult testResult, GraphViewMindData graphViewMindData)
         {
           
-            PlotDataMarginData worstvaluedata = this.mAbstractActionController.ModelMediatorFacade.GraphViewMind.GetWorstValueData(testResult, graphViewMindData);
+            PlotDataMarginData worstvaluedata = mAbstractActionController.ModelMediatorFacade.GraphViewMind.GetWorstValueData(testResult, graphViewMindData);
 
             this.setCrossLineValue(this.uiChart, worstvaluedata.freqInKhz);
             this.reflectDataBasedFromCrossLine(worstvaluedata);
@@ -823,7 +821,7 @@ namespace BelnoLor.Autotest
             //If results type is n.a set worst as value by default
             if (Restype == ResultType.NA)
             {
-                graphViewMindData.worstmarginorworstvalue = GraphViewMindWorstParamMode.Value;
+                graphViewMindData.worstmarginorworstvalue = GraphViewMindWorstParamMode.WorstValue;
                
             }
 
@@ -833,12 +831,12 @@ namespace BelnoLor.Autotest
             // throws for an unknown mode.
             switch (graphViewMindData.worstmarginorworstvalue)
             {
-                case GraphViewMindWorstParamMode.FreeMode:
+                case GraphViewMindWorstParamMode.Free:
                     this.setWorstMarginCrossLine(testResult, graphViewMindData);
                     
                     break;
                
-                case GraphViewMindWorstParamMode.Value:
+                case GraphViewMindWorstParamMode.WorstValue:
                     this.setWorstValueCrossLine(testResult, graphViewMindData);
                     break;
                
@@ -855,16 +853,16 @@ namespace BelnoLor.Autotest
         /// </summary>
         private void SetZoom(GraphZoomFactor z)
         {
-            this.mAbstractActionController.ModelMediatorFacade.GraphViewMind.SetZoomFactor(z);
+            mAbstractActionController.ModelMediatorFacade.GraphViewMind.SetZoomFactor(z);
 
             switch (z)
             {
                 case GraphZoomFactor.FitToWindow:
                     break;
-                case GraphZoomFactor.x2:
-                case GraphZoomFactor.x4:
-                case GraphZoomFactor.x8:
-                case GraphZoomFactor.x16:
+                case GraphZoomFactor.Zoom2x:
+                case GraphZoomFactor.Zoom3x:
+                case GraphZoomFactor.Zoom4x:
+                case GraphZoomFactor.Zoom5x:
                     return;
                 default:
                     return;
@@ -946,20 +944,20 @@ namespace BelnoLor.Autotest
             SigmaTestResult sigmaTestResults = this.getSigmaTestResult();
 
 
-            IGraphViewMind iGraphViewMind = this.mAbstractActionController.ModelMediatorFacade.GraphViewMind;
+            IGraphViewMind iGraphViewMind = mAbstractActionController.ModelMediatorFacade.GraphViewMind;
 
             GraphViewMindData graphViewMindData = iGraphViewMind.GetData();
 
             // Restype is cached here and read later by the after-show step and the worst-mode
             // button, so those paths depend on this method having run first for the current
             // result.
-            this.Restype = this.mAbstractActionController.ModelMediatorFacade.GraphViewMind.GetResultType(graphViewMindData.marginType, sigmaTestResults);
+            this.Restype = mAbstractActionController.ModelMediatorFacade.GraphViewMind.GetResultType(graphViewMindData.marginType, sigmaTestResults);
 
             //If results type is N.A so force to be selected on value, in order to handle crosslines properly
            
             if (this.Restype == ResultType.NA)
             {
-                graphViewMindData.worstmarginorworstvalue = GraphViewMindWorstParamMode.Value;
+                graphViewMindData.worstmarginorworstvalue = GraphViewMindWorstParamMode.WorstValue;
             }
 
             // The strategy is picked from the graph setting and then used by setPairInfoLabel;
@@ -982,10 +980,10 @@ namespace BelnoLor.Autotest
             this.SetZoom(GraphZoomFactor.FitToWindow);
             // Outside-spec graphs disable the middle button and blank its text; every other
             // setting shows the label for the current worst mode.
-            if (graphViewMindData.graphSetting == GraphMindSetting.Outside_Spec)
+            if (graphViewMindData.graphSetting == GraphMindSetting.WorstPlotMargin)
             {
                 this.uiButtonWorstMarginValue.Enabled = false;
-                this.setMiddleClick(GraphViewMindWorstParamMode.Hide);
+                this.setMiddleClick(GraphViewMindWorstParamMode.WorstMargin);
             }
             else
             {
@@ -1073,11 +1071,11 @@ namespace BelnoLor.Autotest
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelCharting, 0, 0);
-            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Absolute, true));
             this.uiGridPanel.TabIndex = 1;
             // 
             // uiGridPanelButtonFooter
@@ -1085,12 +1083,12 @@ namespace BelnoLor.Autotest
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonRightClick, 2, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonWorstMarginValue, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             // 
             // uiButtonRightClick
             // 
@@ -1196,7 +1194,7 @@ namespace BelnoLor.Autotest
             // 
             this.uiImagePassOrFail.BorderColor = SystemColors.HighlightText;
             this.uiImagePassOrFail.BorderThickness = 1;
-            this.uiImagePassOrFail.ImageSizeMode = ImageSizeMode.Stretch;
+            this.uiImagePassOrFail.ImageSizeMode = ImageSizeMode.StretchImage;
             this.uiImagePassOrFail.ImageTransparentColor = Color.Black;
             this.uiImagePassOrFail.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, 6, 7, 0, 0, 28, 27);
             this.uiImagePassOrFail.Name = "uiImagePassOrFail";

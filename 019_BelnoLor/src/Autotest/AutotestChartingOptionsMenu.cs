@@ -2,14 +2,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using Sigma.Model.Bistros;
-using Sigma.Model.Core;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.ViewMind;
 using BelnoLor.Common;
-using BelnoLor.Interfaces;
 
 namespace BelnoLor.Autotest
 {
@@ -84,11 +81,11 @@ namespace BelnoLor.Autotest
             }
             else if(uirbPlotbyPair.Checked)
             {
-                gmSetting = GraphMindSetting.PlotByPair;
+                gmSetting = GraphMindSetting.PlotByPairs;
             }
             else if(uirbWorstPlotMargin.Checked)
             {
-                gmSetting = GraphMindSetting.WorstPlotMarginAllPair;
+                gmSetting = GraphMindSetting.WorstPlotMargin;
             }
              
             mAbstractActionController.ModelMediatorFacade.GraphViewMind.SetSetting(gmSetting);
@@ -143,10 +140,10 @@ namespace BelnoLor.Autotest
                 case GraphMindSetting.AllPairs:
                     this.uirbAllPairs.Check = true;
                     break;
-                case GraphMindSetting.PlotByPair:
+                case GraphMindSetting.PlotByPairs:
                     this.uirbPlotbyPair.Check = true;
                     break;
-                case GraphMindSetting.WorstPlotMarginAllPair:
+                case GraphMindSetting.WorstPlotMargin:
                     this.uirbWorstPlotMargin.Check = true;
                     break;
                 default:
@@ -215,11 +212,11 @@ namespace BelnoLor.Autotest
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelCharting, 0, 0);
-            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Weight, true));
+            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Weight, true));
-            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Pixels, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Absolute, true));
             this.uiGridPanel.TabIndex = 1;
             // 
             // uiGridPanelButtonFooter
@@ -227,12 +224,12 @@ namespace BelnoLor.Autotest
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonOk, 2, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonMiddle, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Weight, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Weight, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Weight, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Weight, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             // 
             // uiButtonOk
             // 

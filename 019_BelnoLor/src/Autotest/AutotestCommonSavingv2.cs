@@ -7,26 +7,13 @@ using Renvaren.UIElements;
 using Talrevio.APIs.DatabaseModule;
 using Sigma.Controller;
 using Sigma.Model;
-using Sigma.Model.CloudBased.Data;
-using Sigma.Model.Controller;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
 using Sigma.Model.ViewMind;
 using BelnoLor.Autotest;
-using BelnoLor.Gui;
-using BelnoLor.Gui.DropDownMenus;
-using BelnoLor.Gui.Header;
-using BelnoLor.Gui.Utility;
 using BelnoLor.Skins;
-using BelnoLor.UserControls;
-using Sigma.Controller.QArfCrossCutController;
-using Sigma.Controller.QArfCrossCutController.QArf;
-using BelnoLor.Settings;
-using Sigma.Model.Test2Screen;
-using Sigma.Model.NotePad;
-using BelnoLor.Results;
 
 namespace BelnoLor.Autotest
 {
@@ -210,17 +197,17 @@ namespace BelnoLor.Autotest
             {
                 case SaveFromE.ftAutotestGuiPage:
                     state = mAbstractGenericActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceStateLastWorkingState;
-                    if (state == DeviceState.FT_Running || state == DeviceState.FT_Finished)
+                    if (state == DeviceState.Autotest || state == DeviceState.Idle)
                     {
                         SetSaveButtonOnAutosaveUiHandleDelegate(autoSaveData.UiButtonSave, true);
                     }
 
-                    if (state == DeviceState.FT_Finished)
+                    if (state == DeviceState.Idle)
                     {
                         // Short pause before switching the strategy to Autotest, so the data-view
                         // strategy is not the one in effect for the following reads.
                         Thread.Sleep(100);
-                        mAbstractGenericActionController.StrategyAutotestDataToGuiManager.ChangeStrategy(AutotestMenuStrategyE.Autotest);
+                        mAbstractGenericActionController.StrategyAutotestDataToGuiManager.ChangeStrategy(AutotestMenuStrategyE.FromAutotest);
                         // Only the local unit writes to the database; on the remote unit the save
                         // button stays off here.
                         if (islocal)
@@ -247,7 +234,7 @@ namespace BelnoLor.Autotest
                             setSaveButtonOnAutosaveUi(autoSaveData.UiButtonSave, false);
                         }
                     }
-                    if (state == DeviceState.FT_Cancelled)
+                    if (state == DeviceState.DEVICE_ERROR)
                     {
                         setSaveButtonOnAutosaveUi(autoSaveData.UiButtonSave, false);
                     }
@@ -272,8 +259,8 @@ namespace BelnoLor.Autotest
                     // on the remote unit when autosave is on and the validation reports a pass,
                     // because the local unit then saves that result itself.
                     bool autoSaveEnabled = true;
-                    if (mAbstractGenericActionController.ModelMediatorFacade.TestViewMind.TestType != TestType.PatchMap &&
-                        mAbstractGenericActionController.ModelMediatorFacade.TestViewMind.TestType != TestType.Inspect)
+                    if (mAbstractGenericActionController.ModelMediatorFacade.TestViewMind.TestType != TestType.OTDR &&
+                        mAbstractGenericActionController.ModelMediatorFacade.TestViewMind.TestType != TestType.INSPECTION_PROBE)
                     {
                         SigmaTestResult sigSigmaTestResult = getSigmaTestResult();
                         AutoTestUiMindData mind = mAbstractGenericActionController.LabelingValidation.GetValidationAfterAutotest(sigSigmaTestResult);
@@ -300,15 +287,15 @@ namespace BelnoLor.Autotest
 
                 case SaveFromE.cuAutotest2WayGuiPage:
                     state = mAbstractGenericActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceStateLastWorkingState;
-                    if (state == DeviceState.FT_Running ||
-                        state == DeviceState.CU_Finished)
+                    if (state == DeviceState.Autotest ||
+                        state == DeviceState.Idle)
                     {
                         SetSaveButtonOnAutosaveUiHandleDelegate(autoSaveData.UiButtonSave, true);
                     }
 
-                    if (state == DeviceState.CU_Finished)
+                    if (state == DeviceState.Idle)
                     {
-                        mAbstractGenericActionController.StrategyAutotestDataToGuiManager.ChangeStrategy(AutotestMenuStrategyE.Autotest);
+                        mAbstractGenericActionController.StrategyAutotestDataToGuiManager.ChangeStrategy(AutotestMenuStrategyE.FromAutotest);
                         SigmaTestResult sigSigmaTestResult = getSigmaTestResult();
 
                         // A failed two-way result is never autosaved; the flow falls through to a
@@ -335,7 +322,7 @@ namespace BelnoLor.Autotest
                             setSaveButtonOnAutosaveUi(autoSaveData.UiButtonSave, true);
                         }
                     }
-                    if (state == DeviceState.FT_Cancelled)
+                    if (state == DeviceState.DEVICE_ERROR)
                     {
                         setSaveButtonOnAutosaveUi(autoSaveData.UiButtonSave, false);
                     }
@@ -374,12 +361,12 @@ namespace BelnoLor.Autotest
             TestType testType = mAbstractGenericActionController.ModelMediatorFacade.TestViewMind.TestType;
             switch (testType)
             {
-                case TestType.All:
+                case TestType.COPPER:
                     overallResult = sigSigmaTestResult.cuTestResultFullManaged.SummaryResults.ResultOverAll;
                     break;
 
-                case TestType.CUT:
-                case TestType.ContinuityTest2Way:
+                case TestType.FIBER_SM:
+                case TestType.FIBER_MM:
                     overallResult
                         = sigSigmaTestResult.fxTestResultFullManaged.fiber_test_result_summary.overallResult;
                     break;
@@ -389,10 +376,10 @@ namespace BelnoLor.Autotest
                         = sigSigmaTestResult.mpoTestResultFullManaged.overallResult;
                     break;
 
-                case TestType.FiberPower:
+                case TestType.POWER_METER:
                     // Power results keep one verdict per wavelength; LambdaB reads the second
                     // wavelength's result and any other value reads the first.
-                    if (theStateMachine.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.LambdaB)
+                    if (theStateMachine.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.WvHigh)
                     {
                         overallResult =
                             sigSigmaTestResult.fxTestResultFullManaged.fiber_test_result_Detail.powerMeter.PowerMeterResultLambda2.resultPassFailType;
@@ -412,7 +399,7 @@ namespace BelnoLor.Autotest
             {
                 // When browsing stored data, the header shows the stored record's label rather
                 // than the live label sequence, so the label data is reset first.
-                if (theStateMachine.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.CurrentStrategy == AutotestMenuStrategyE.AutotestData)
+                if (theStateMachine.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.CurrentStrategy == AutotestMenuStrategyE.FromDataView)
                 {
                     mInternalLabelData = InternalLabelData.GetContainer();
                     mInternalLabelData.Current = theStateMachine.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.GetCurrentCableLabelTrimmed();
@@ -475,7 +462,7 @@ namespace BelnoLor.Autotest
                     = new DelegateVoidReturnVoidParam(
                             delegate
                             {
-                                UpdateHeader(mCurrSaveFromE, AutotestMenuStrategyE.Autotest);
+                                UpdateHeader(mCurrSaveFromE, AutotestMenuStrategyE.FromAutotest);
                             }
                         );
 
@@ -558,7 +545,7 @@ namespace BelnoLor.Autotest
 
             ABaseStrategyAutotestDataToGui currentStrategy = gActionController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui;
 
-            if (currentStrategy.CurrentStrategy == AutotestMenuStrategyE.Autotest)
+            if (currentStrategy.CurrentStrategy == AutotestMenuStrategyE.FromAutotest)
             {
                 if (gActionController.AutoTestOps.AutoTestOpsStatus.ResultSaved)
                 {
@@ -579,7 +566,7 @@ namespace BelnoLor.Autotest
                 }
             }
 
-            if (currentStrategy.CurrentStrategy == AutotestMenuStrategyE.AutotestData)
+            if (currentStrategy.CurrentStrategy == AutotestMenuStrategyE.FromDataView)
             {
                 saveEnabled = false;
             }
@@ -704,7 +691,7 @@ namespace BelnoLor.Autotest
                                         theStateMachine.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Qarf_EnterCableLabel),
                                         starterString, 
                                         false,
-                                        KeyboardMode.SimplifiedCableLabelEntryMode, 70);
+                                        KeyboardMode.Full, 70);
 
                             if (kioOut.IsDataAccepted)
                             {
@@ -766,7 +753,7 @@ namespace BelnoLor.Autotest
                                                 // refresh.
                                                 if (mCurrSaveFromE != SaveFromE.olsDetailPage)
                                                 {
-                                                    UpdateHeader(mCurrSaveFromE, AutotestMenuStrategyE.Autotest);
+                                                    UpdateHeader(mCurrSaveFromE, AutotestMenuStrategyE.FromAutotest);
                                                 }
                                             }
                                         }
@@ -878,7 +865,7 @@ namespace BelnoLor.Autotest
             // Reads the label settings a second time instead of reusing lblSetting; both calls
             // fetch the same settings.
             ErrorCodeDB retVal = dataBaseResultSaveAndWorkFlowSave(saveResult, mAbstractGenericActionController.ModelMediatorFacade.LabelSettingData.FetchData());
-            if (retVal == ErrorCodeDB.NoError)
+            if (retVal == ErrorCodeDB.SUCCESSFUL)
             {
                 commonSaveSetResultAndPushSetting();
 
@@ -935,7 +922,7 @@ namespace BelnoLor.Autotest
         /// </summary>
         public void NotifyAutotestFinished()
         {
-            if ((mAbstractGenericActionController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.CurrentStrategy == AutotestMenuStrategyE.Autotest)
+            if ((mAbstractGenericActionController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.CurrentStrategy == AutotestMenuStrategyE.FromAutotest)
                     && isUnitLocal())
             {
                 AutoTestUiMindData mind = mAbstractGenericActionController.LabelingValidation.GetValidationAfterAutotest(getSigmaTestResult());
@@ -1043,7 +1030,7 @@ namespace BelnoLor.Autotest
                         // The database error code is ignored on this path.
                         dataBaseResultSaveAndWorkFlowSave(s, lblSetting);
                         mAbstractGenericActionController.DataViewList.RefreshCurrentRowChangeStatus();
-                        mAbstractGenericActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.ShowAutotestDialog, true);
+                        mAbstractGenericActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Lbt, true);
                       
                     }
                     
@@ -1097,7 +1084,7 @@ namespace BelnoLor.Autotest
                         if (doit)
                         {
                             ErrorCodeDB retVal = mAbstractGenericActionController.DatabaseControllerOps.PerformDatabaseResultSaving(s);
-                            if (retVal == ErrorCodeDB.NoError)
+                            if (retVal == ErrorCodeDB.SUCCESSFUL)
                             {
                                 mAbstractGenericActionController.ModelMediatorFacade.PushMessageController.PushLabelToFarEnd(label, true, true);
                             }
@@ -1130,7 +1117,7 @@ namespace BelnoLor.Autotest
                 string label = mAbstractGenericActionController.ModelMediatorFacade.LabelManagerController.GetCurrentTrimmedLabel();
 
                 ErrorCodeDB retVal = mAbstractGenericActionController.DatabaseControllerOps.PerformDatabaseResultSaving(cuResult);
-                if (retVal == ErrorCodeDB.NoError)
+                if (retVal == ErrorCodeDB.SUCCESSFUL)
                 {
                     mInternalLabelData.Current = label;
                     mAbstractGenericActionController.ModelMediatorFacade.PushMessageController.PushLabelToFarEnd(label, true, true);
@@ -1205,7 +1192,7 @@ namespace BelnoLor.Autotest
         /// </summary>
         public void UpdateHeader(SaveFromE e, AutotestMenuStrategyE fromAutotestOrData)
         {
-            if (fromAutotestOrData == AutotestMenuStrategyE.Autotest)
+            if (fromAutotestOrData == AutotestMenuStrategyE.FromAutotest)
             {
                 AutotestSaveDataUi a = getAutotestSaveDataUi(e);
                 if (a != null)
@@ -1213,7 +1200,7 @@ namespace BelnoLor.Autotest
                     autotestUpdateLabelHeader(a.UiCurrentLabel, mInternalLabelData.Current, a.UiPanelHeader);
 
                     AutoTestUiMindData mind = mAbstractGenericActionController.LabelingValidation.GetValidationAfterAutotest(getSigmaTestResult());
-                    UILabel uiNextLabel = a.UiOptionNextLabel;
+                    OptionLabel uiNextLabel = a.UiOptionNextLabel;
                     if (uiNextLabel != null)
                     {
                         // Long next labels are cut in the middle to 19 characters; file-based

@@ -53,7 +53,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageDCRUInPair = new Renvaren.UIElements.OptionBasePage();
             this.optionBasePageLocaltor = new Renvaren.UIElements.OptionBasePage();
             this.uiScrollBarDetailOptionView = new Renvaren.UIElements.UIScrollBar();
-            this.autoTestHeaderPanelCommon = new BelnoLor.AutoTest.AutoTestHeaderPanelCommon();
+            this.autoTestHeaderPanelCommon = new BelnoLor.Autotest.AutoTestHeaderPanelCommon();
             this.uiElementPanelControl = new Renvaren.UIElements.Controls.UIElementPanelControl();
             this.autoTestHeaderPanelCommon.SuspendLayout();
             this.uiElementPanelControl.SuspendElementLayout();
@@ -64,7 +64,7 @@ namespace BelnoLor.Autotest
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiGridPanelBody, 0, 0);
             this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 450);
+            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
@@ -78,7 +78,7 @@ namespace BelnoLor.Autotest
             this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 60);
+            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
             this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
@@ -86,7 +86,7 @@ namespace BelnoLor.Autotest
             // 
             this.uiButtonSave.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonSave.IsFocusable = false;
-            this.uiButtonSave.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonSave.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonSave.Name = "uiButtonSave";
             this.uiButtonSave.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             // 
@@ -94,7 +94,7 @@ namespace BelnoLor.Autotest
             // 
             this.uiButton2.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButton2.IsFocusable = false;
-            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButton2.Name = "uiButton2";
             this.uiButton2.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButton2.TabIndex = 1;
@@ -104,7 +104,7 @@ namespace BelnoLor.Autotest
             this.uiButtonBack.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonBack.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonBack.IsFocusable = false;
-            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonBack.Name = "uiButtonBack";
             this.uiButtonBack.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonBack.TabIndex = 2;
@@ -115,7 +115,7 @@ namespace BelnoLor.Autotest
             this.uiGridPanelBody.Children.Add(this.uiOptionViewDetail, 0, 1);
             this.uiGridPanelBody.Children.Add(this.autoTestHeaderPanelCommon, 0, 0);
             this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 390);
+            this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
             this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
@@ -123,17 +123,17 @@ namespace BelnoLor.Autotest
             // 
             // uiOptionViewDetail
             // 
-            this.uiOptionViewDetail.BounceMode = Renvaren.UIElements.BounceMode.Disabled;
+            this.uiOptionViewDetail.BounceMode = Renvaren.UIElements.BounceMode.None;
             this.uiOptionViewDetail.Font = new System.Drawing.Font("Arial", 11F, System.Drawing.FontStyle.Regular);
             this.uiOptionViewDetail.ImageList = this.imageListExPassFail;
             this.uiOptionViewDetail.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiOptionViewDetail.LabelFont = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Bold);
-            this.uiOptionViewDetail.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 300);
+            this.uiOptionViewDetail.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 300);
             this.uiOptionViewDetail.Name = "uiOptionViewDetail";
             this.uiOptionViewDetail.Padding = new Renvaren.UIElements.Thickness(0, 0, 30, 0);
             this.uiOptionViewDetail.PageAnimationDelay = 0;
             this.uiOptionViewDetail.RowColor = System.Drawing.Color.Transparent;
-            this.uiOptionViewDetail.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.ShowShortScrollBars;
+            this.uiOptionViewDetail.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OutOfContent;
             this.uiOptionViewDetail.Sections.Add(this.optionSectionDetail);
             this.uiOptionViewDetail.TabIndex = 5;
             this.uiOptionViewDetail.VerticalScrollBarSize = 30;
@@ -172,7 +172,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageInsertionLoss.ImageIndex = 0;
             this.optionBasePageInsertionLoss.Label = "4.0 dB";
             this.optionBasePageInsertionLoss.Name = "optionBasePageInsertionLoss";
-            this.optionBasePageInsertionLoss.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePageInsertionLoss.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageInsertionLoss.Text = "Insertion Loss";
             // 
             // optionBasePageReturnLoss
@@ -180,7 +180,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageReturnLoss.ImageIndex = 0;
             this.optionBasePageReturnLoss.Label = "4.0 dB";
             this.optionBasePageReturnLoss.Name = "optionBasePageReturnLoss";
-            this.optionBasePageReturnLoss.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePageReturnLoss.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageReturnLoss.Text = "Return Loss";
             // 
             // optionBasePageNEXT
@@ -188,7 +188,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageNEXT.ImageIndex = 0;
             this.optionBasePageNEXT.Label = "4.0 dB";
             this.optionBasePageNEXT.Name = "optionBasePageNEXT";
-            this.optionBasePageNEXT.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePageNEXT.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageNEXT.Text = "NEXT";
             // 
             // optionBasePagePSNEXT
@@ -196,7 +196,7 @@ namespace BelnoLor.Autotest
             this.optionBasePagePSNEXT.ImageIndex = 0;
             this.optionBasePagePSNEXT.Label = "4.0 dB";
             this.optionBasePagePSNEXT.Name = "optionBasePagePSNEXT";
-            this.optionBasePagePSNEXT.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePagePSNEXT.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePagePSNEXT.Text = "PSNEXT";
             // 
             // optionBasePageACRF
@@ -204,7 +204,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageACRF.ImageIndex = 0;
             this.optionBasePageACRF.Label = "4.0 dB";
             this.optionBasePageACRF.Name = "optionBasePageACRF";
-            this.optionBasePageACRF.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePageACRF.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageACRF.Text = "ACRF";
             // 
             // optionBasePagePSACRF
@@ -212,7 +212,7 @@ namespace BelnoLor.Autotest
             this.optionBasePagePSACRF.ImageIndex = 0;
             this.optionBasePagePSACRF.Label = "4.0 dB";
             this.optionBasePagePSACRF.Name = "optionBasePagePSACRF";
-            this.optionBasePagePSACRF.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePagePSACRF.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePagePSACRF.Text = "PSACRF";
             // 
             // optionBasePageACRN
@@ -220,7 +220,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageACRN.ImageIndex = 0;
             this.optionBasePageACRN.Label = "4.0 dB";
             this.optionBasePageACRN.Name = "optionBasePageACRN";
-            this.optionBasePageACRN.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePageACRN.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageACRN.Text = "ACRN";
             // 
             // optionBasePagePSACRN
@@ -228,7 +228,7 @@ namespace BelnoLor.Autotest
             this.optionBasePagePSACRN.ImageIndex = 0;
             this.optionBasePagePSACRN.Label = "4.0 dB";
             this.optionBasePagePSACRN.Name = "optionBasePagePSACRN";
-            this.optionBasePagePSACRN.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePagePSACRN.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePagePSACRN.Text = "PSACRN";
             // 
             // optionBasePageLengthDelay
@@ -236,7 +236,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageLengthDelay.ImageIndex = 0;
             this.optionBasePageLengthDelay.Label = "4.0 m";
             this.optionBasePageLengthDelay.Name = "optionBasePageLengthDelay";
-            this.optionBasePageLengthDelay.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePageLengthDelay.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageLengthDelay.Text = "Length & Delay";
             // 
             // optionBasePageResistance
@@ -244,7 +244,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageResistance.ImageIndex = 0;
             this.optionBasePageResistance.Label = "20.1 Ohms";
             this.optionBasePageResistance.Name = "optionBasePageResistance";
-            this.optionBasePageResistance.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePageResistance.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageResistance.Text = "Resistance";
             // 
             // optionBasePageDCRUP2P
@@ -252,7 +252,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageDCRUP2P.ImageIndex = 0;
             this.optionBasePageDCRUP2P.Label = "20.1";
             this.optionBasePageDCRUP2P.Name = "optionBasePageDCRUP2P";
-            this.optionBasePageDCRUP2P.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePageDCRUP2P.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageDCRUP2P.Text = "DCRU P2P";
             // 
             // optionBasePageDCRUInPair
@@ -260,7 +260,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageDCRUInPair.ImageIndex = 0;
             this.optionBasePageDCRUInPair.Label = "20.1";
             this.optionBasePageDCRUInPair.Name = "optionBasePageDCRUInPair";
-            this.optionBasePageDCRUInPair.OptionLabelType = Renvaren.UIElements.OptionLabelType.W_Initial;
+            this.optionBasePageDCRUInPair.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageDCRUInPair.Text = "DCRU In Pair";
             // 
             // optionBasePageLocaltor
@@ -281,7 +281,7 @@ namespace BelnoLor.Autotest
             // 
             // autoTestHeaderPanelCommon
             // 
-            this.autoTestHeaderPanelCommon.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 90);
+            this.autoTestHeaderPanelCommon.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 90);
             this.autoTestHeaderPanelCommon.Name = "autoTestHeaderPanelCommon";
             this.autoTestHeaderPanelCommon.TabIndex = 6;
             // 
@@ -331,7 +331,7 @@ namespace BelnoLor.Autotest
         private Renvaren.UIElements.OptionBasePage optionBasePageResistance;
         private Renvaren.UIElements.OptionBasePage optionBasePageLocaltor;
         private Renvaren.Controls.ImageListEx imageListExPassFail;
-        private BelnoLor.AutoTest.AutoTestHeaderPanelCommon autoTestHeaderPanelCommon;
+        private BelnoLor.Autotest.AutoTestHeaderPanelCommon autoTestHeaderPanelCommon;
         private Renvaren.UIElements.OptionBasePage optionBasePageDCRUP2P;
         private Renvaren.UIElements.OptionBasePage optionBasePageDCRUInPair;
     }

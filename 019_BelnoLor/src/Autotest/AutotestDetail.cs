@@ -7,11 +7,9 @@ using Renvaren.UIElements.Controls;
 using Sigma.Model.Data;
 using Sigma.Model.Localization;
 using Sigma.Model.ViewMind;
-using BelnoLor.AutoTest;
 using BelnoLor.Base;
 using BelnoLor.Common;
 using BelnoLor.Skins;
-using WindowsCE.Forms;
 using UIGridPanel = Renvaren.UIElements.UIGridPanel;
 using Sigma.Model.Utilities;
 using Sigma.Model.Rules;
@@ -425,7 +423,7 @@ namespace BelnoLor.Autotest
 
                         if (selectedItem.Equals(optionBasePageWiremap))
                         {
-                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.WIREMAP_UI_STATE_GRAPH);
+                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Wiremap);
                         }
                         else if (selectedItem.Equals(optionBasePageResistance))
                         {
@@ -435,28 +433,28 @@ namespace BelnoLor.Autotest
                             // The resistance graph depends on the near-end probe type: channel 1
                             // of either XSR probe uses the 17 reference state, and every other
                             // probe uses the 110 reference state.
-                            if (sigmaTestRes.autotestInfoCommonManaged.dualDeviceInfoManaged.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.XSR1_CHANNEL1 ||
-                                sigmaTestRes.autotestInfoCommonManaged.dualDeviceInfoManaged.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.XSR2_CHANNEL1)
+                            if (sigmaTestRes.autotestInfoCommonManaged.dualDeviceInfoManaged.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_CAT6A_CHANNEL ||
+                                sigmaTestRes.autotestInfoCommonManaged.dualDeviceInfoManaged.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_CAT6A_NEW_CHANNEL)
                             {
-                                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.AUTOTEST_GRAPH_OHM_REF_17_UI_STATE);
+                                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Resistance);
                             }
                             else
                             {
-                                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.AUTOTEST_GRAPH_OHM_REF_110_UI_STATE);
+                                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_ResistanceV2);
                             }
                             
                         }
                         else if (selectedItem.Equals(optionBasePageDCRUInPair))
                         {
-                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.AUTOTEST_GRAPH_PAIRPAIR_DCRU_UI_STATE);    
+                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_DCRUInPair);    
                         }
                         else if (selectedItem.Equals(optionBasePageDCRUP2P))
                         {
-                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.AUTOTEST_GRAPH_PAIRPAIR_UNBAL_DCR_UI_STATE);    
+                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_DCRUP2P);    
                         }
                         else if (selectedItem.Equals(optionBasePageLengthDelay))
                         {
-                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.AUTOTEST_GRAPH_PAIR_LENGTH_UI_STATE);   
+                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_LengthAndDelay);   
                         }
                         else if (selectedItem.Equals(optionBasePageLocaltor))
                         {
@@ -492,7 +490,7 @@ namespace BelnoLor.Autotest
                                     
 
                                     
-                                    AutoTestUiStaticUtility.SetMarginResetDisplayGraphSetNextState(mAbstractActionController, m, UIStates.AUTOTEST_GRAPH_RESULTS_UI_STATE);  
+                                    AutoTestUiStaticUtility.SetMarginResetDisplayGraphSetNextState(mAbstractActionController, m, UIStates.Autotest_Chart);  
 
                                     break;
                                 }
@@ -527,7 +525,7 @@ namespace BelnoLor.Autotest
 
             // Back is disabled and loses its image only when a single-ended test is enabled and
             // the device's last working state was testing; in every other case it is restored.
-            if (singleEndedTest && lastWorkingState == DeviceState.TESTING)
+            if (singleEndedTest && lastWorkingState == DeviceState.Idle)
             {
                 uiButtonBack.Enabled = false;
                 uiButtonBack.Image = null;

@@ -32,7 +32,7 @@ namespace BelnoLor.Autotest
         private Renvaren.UIElements.UILabel uiLabelX0Y3;
         private Renvaren.UIElements.UILabel uiLabelX1Y3;
         private Renvaren.UIElements.UILabel uiLabelX2Y3;
-        private AutoTest.AutoTestHeaderPanelCommon autoTestHeaderPanelCommon;
+        private Autotest.AutoTestHeaderPanelCommon autoTestHeaderPanelCommon;
 
         #region Component Designer generated code
 
@@ -79,7 +79,7 @@ namespace BelnoLor.Autotest
             this.uiLabelX2Y3 = new Renvaren.UIElements.UILabel();
             this.uipanelImage = new Renvaren.UIElements.UIPanel();
             this.uiImagePanelFiber1 = new BelnoLor.Autotest.UiImagePanelFiber();
-            this.autoTestHeaderPanelCommon = new BelnoLor.AutoTest.AutoTestHeaderPanelCommon();
+            this.autoTestHeaderPanelCommon = new BelnoLor.Autotest.AutoTestHeaderPanelCommon();
             this.uiElementPanelControl = new Renvaren.UIElements.Controls.UIElementPanelControl();
             this.uiImagePanelFiber1.SuspendLayout();
             this.autoTestHeaderPanelCommon.SuspendLayout();
@@ -94,7 +94,7 @@ namespace BelnoLor.Autotest
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolut));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute));
             // 
             // uiGridPanelButtonFooter
             // 
@@ -143,7 +143,7 @@ namespace BelnoLor.Autotest
             this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D));
             this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90D, Renvaren.UIElements.GridLineValueType.Absolut));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90D, Renvaren.UIElements.GridLineValueType.Absolute));
             this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(40D));
             this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D));
             this.uiGridPanelBody.TabIndex = 1;

@@ -5,15 +5,10 @@ using System.Windows.Forms;
 using Renvaren.UIElements;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
-using BelnoLor.Actions;
-using BelnoLor.AutoTest;
-using Sigma.Model.Logic;
 using Sigma.Model.Data;
 using Sigma.Model.ViewMind;
 using Sigma.Model.Utilities;
-using Sigma.Model.Data.AutotestSpecific;
 using BelnoLor.Skins;
-using Sigma.Model.Wrapper;
 
 namespace BelnoLor.Autotest
 {
@@ -150,7 +145,7 @@ namespace BelnoLor.Autotest
             // Only the OnePortDual display shows the high wavelength. Every other display type
             // falls back to the low one. This flag chooses the title, the result fields and the
             // limit fields below, so they always agree.
-            bool showHighWL = (displayType == AutotestDisplayType.OnePortDual);
+            bool showHighWL = (displayType == AutotestDisplayType.FiberWL_Hi);
 
             bool isSignleDirection = strategyData.fxTestResultFullManaged.IsSingleDirection();
             bool isLoopback = strategyData.fxTestResultFullManaged.IsLoopBack();
@@ -168,7 +163,7 @@ namespace BelnoLor.Autotest
             UiImagePanelFiberData uiImagePanelFiberData = UiImagePanelFiberData.GetContainer();
             uiImagePanelFiberData.calibmethod = calibmethod;
             uiImagePanelFiberData.isLinkVal = isLinkVal;
-            uiImagePanelFiberData.langMgr = base.mAbstractActionController.ModelMediatorFacade.LanguageMgrController;
+            uiImagePanelFiberData.langMgr = mAbstractActionController.ModelMediatorFacade.LanguageMgrController;
             uiImagePanelFiberData.length = fibLength;
             uiImagePanelFiberData.lengthUnit = tempSysSett.LengthMetricUnit;
             uiImagePanelFiberData.numConnection = noOfConnections;
@@ -248,9 +243,9 @@ namespace BelnoLor.Autotest
             // result has four: both losses, limit and margin.
             if (isSignleDirection)
             {
-                this.uiLabelX0Y0.Text = this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestLoss);
-                this.uiLabelX0Y1.Text = this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestLimit);
-                this.uiLabelX0Y2.Text = this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestMargin);
+                this.uiLabelX0Y0.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestLoss);
+                this.uiLabelX0Y1.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestLimit);
+                this.uiLabelX0Y2.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestMargin);
 
                 this.uiLabelX1Y0.Text = this.getFormatFromShort(lossNearRes.resultData);
                 // In every layout, both fibers show the same limit value.
@@ -289,10 +284,10 @@ namespace BelnoLor.Autotest
             }
             else
             {
-                this.uiLabelX0Y0.Text = this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestUphillLoss);
-                this.uiLabelX0Y1.Text = this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestDownhillLoss);
-                this.uiLabelX0Y2.Text = this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestLimit);
-                this.uiLabelX0Y3.Text = this.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestMargin);
+                this.uiLabelX0Y0.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestUphillLoss);
+                this.uiLabelX0Y1.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestDownhillLoss);
+                this.uiLabelX0Y2.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestLimit);
+                this.uiLabelX0Y3.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FiberTestMargin);
 
                 this.uiLabelX1Y0.Text = this.getFormatFromShort(lossNearRes.resultData);
                 this.uiLabelX1Y1.Text = this.getFormatFromShort(lossNearRev.resultData);

@@ -1,4 +1,3 @@
-using BelnoLor.AutoTest;
 using BelnoLor.Skins;
 using System.Drawing;
 using System.Windows.Forms;
@@ -41,7 +40,7 @@ namespace BelnoLor.Autotest
             this.uiButtonBack = new Renvaren.UIElements.UIButton();
             this.uiGridPanelBody = new Renvaren.UIElements.UIGridPanel();
             this.uiListViewNetworkLimit = new Renvaren.UIElements.UIListView();
-            this.uiNetworkLimitTemplate = new BelnoLor.AutoTest.UINetworkLimitTemplate();
+            this.uiNetworkLimitTemplate = new BelnoLor.Autotest.UINetworkLimitTemplate();
             this.uiScrollBar1 = new Renvaren.UIElements.UIScrollBar();
             this.uiGridPanelNetworkLimitHeader = new Renvaren.UIElements.UIGridPanel();
             this.uiLabelLimitTitle = new Renvaren.UIElements.UILabel();
@@ -50,7 +49,7 @@ namespace BelnoLor.Autotest
             this.uiLabelMarginTitle = new Renvaren.UIElements.UILabel();
             this.uiLabelWavelength2 = new Renvaren.UIElements.UILabel();
             this.uiLabelWavelength1 = new Renvaren.UIElements.UILabel();
-            this.autoTestHeaderPanelCommon = new BelnoLor.AutoTest.AutoTestHeaderPanelCommon();
+            this.autoTestHeaderPanelCommon = new BelnoLor.Autotest.AutoTestHeaderPanelCommon();
             this.uiElementPanelControl = new Renvaren.UIElements.Controls.UIElementPanelControl();
             this.uiNetworkLimitTemplate.SuspendLayout();
             this.autoTestHeaderPanelCommon.SuspendLayout();
@@ -65,7 +64,7 @@ namespace BelnoLor.Autotest
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100d, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60d, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60d, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
@@ -114,8 +113,8 @@ namespace BelnoLor.Autotest
             this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100d, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90d, Renvaren.UIElements.GridLineValueType.Pixel, true));
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(40d, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90d, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(40d, Renvaren.UIElements.GridLineValueType.Absolute, true));
             this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(60d, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelBody.TabIndex = 1;
             // 
@@ -123,11 +122,11 @@ namespace BelnoLor.Autotest
             // 
             this.uiListViewNetworkLimit.AlternateDataTemplate = this.uiNetworkLimitTemplate;
             this.uiListViewNetworkLimit.BackColor = System.Drawing.Color.Transparent;
-            this.uiListViewNetworkLimit.BounceMode = Renvaren.UIElements.BounceMode.OnEdge;
+            this.uiListViewNetworkLimit.BounceMode = Renvaren.UIElements.BounceMode.BothSides;
             this.uiListViewNetworkLimit.DataTemplate = this.uiNetworkLimitTemplate;
             this.uiListViewNetworkLimit.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, -104, 272, 260);
             this.uiListViewNetworkLimit.Name = "uiListViewNetworkLimit";
-            this.uiListViewNetworkLimit.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.HideNotCapable;
+            this.uiListViewNetworkLimit.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.Autohide;
             this.uiListViewNetworkLimit.ScrollBarsVisibility = System.Windows.Forms.ScrollBars.Vertical;
             this.uiListViewNetworkLimit.SelectedDataTemplate = this.uiNetworkLimitTemplate;
             this.uiListViewNetworkLimit.TabIndex = 5;
@@ -152,7 +151,7 @@ namespace BelnoLor.Autotest
             this.uiGridPanelNetworkLimitHeader.Children.Add(this.uiLabelMarginTitle, 1, 0);
             this.uiGridPanelNetworkLimitHeader.Children.Add(this.uiLabelWavelength2, 2, 1);
             this.uiGridPanelNetworkLimitHeader.Children.Add(this.uiLabelWavelength1, 1, 1);
-            this.uiGridPanelNetworkLimitHeader.Columns.Add(new Renvaren.UIElements.GridLinePosition(90d, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanelNetworkLimitHeader.Columns.Add(new Renvaren.UIElements.GridLinePosition(90d, Renvaren.UIElements.GridLineValueType.Absolute, true));
             this.uiGridPanelNetworkLimitHeader.Columns.Add(new Renvaren.UIElements.GridLinePosition(100d, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelNetworkLimitHeader.Columns.Add(new Renvaren.UIElements.GridLinePosition(100d, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelNetworkLimitHeader.Columns.Add(new Renvaren.UIElements.GridLinePosition(100d, Renvaren.UIElements.GridLineValueType.Percentage, true));

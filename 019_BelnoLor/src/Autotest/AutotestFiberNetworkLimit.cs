@@ -9,7 +9,6 @@ using BelnoLor.Common;
 using BelnoLor.Skins;
 using Sigma.Model.Interfaces;
 using Renvaren.UIElements;
-using BelnoLor.AutoTest;
 using System.Data;
 
 namespace BelnoLor.Autotest
@@ -87,7 +86,7 @@ namespace BelnoLor.Autotest
             // strategy is AllLimits; every other case restores it, since the same view instance is
             // set up again on each show.
             if ((data.fxTestResultFullManaged.fiber_test_result_summary.fiberTestParameters & GeneralParamsFlags.B_DEVICE_AUTO_RUN) != 0 &&
-              strategyForData.CurrentStrategy == AutotestMenuStrategyE.AllLimits)
+              strategyForData.CurrentStrategy == AutotestMenuStrategyE.FromAutotest)
             {
                 uiButtonBack.Image = null;
                 uiButtonBack.Enabled = false;

@@ -7,16 +7,11 @@ using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
 using Sigma.Model;
 using Sigma.Model.Data;
-using Sigma.Model.Debug;
-using Sigma.Model.Exceptions;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
-using Sigma.Model.Parameters;
 using Sigma.Model.Utilities;
 using BelnoLor.Autotest;
-using BelnoLor.AutoTest;
 using BelnoLor.Common;
-using BelnoLor.Controls.SigmaControls;
 using BelnoLor.Skins;
 
 namespace BelnoLor.Autotest
@@ -161,7 +156,7 @@ namespace BelnoLor.Autotest
       bool lbIsWaveLenHi = false;
       short lnWaveLen = 0;
 
-      if (mAbstractActionController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.CurrentStrategy == AutotestMenuStrategyE.FullTestStrategy)
+      if (mAbstractActionController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.CurrentStrategy == AutotestMenuStrategyE.FromAutotest)
       {
         // wavelength1 wins when it is positive. Otherwise wavelength2 is taken as is, even if it
         // is zero or negative.
@@ -180,7 +175,7 @@ namespace BelnoLor.Autotest
       {
         // Outside the full test strategy, the meter's current wavelength setting decides high or
         // low instead of the stored configuration.
-        lbIsWaveLenHi = (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.TWO);
+        lbIsWaveLenHi = (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.WvHigh);
       }
 
       var lbSingleDirection = loSigmaTestResult.fxTestResultFullManaged.IsSingleDirection();
@@ -215,7 +210,7 @@ namespace BelnoLor.Autotest
       FiberTestResultDetailManaged loFiberTestResultDetailManaged = loSigmaTestResult.fxTestResultFullManaged.fiber_test_result_Detail;
 
       //For Power Meter only
-      loSigmaTestResult.fxTestResultFullManaged.fiber_test_result_summary.overallResult = (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.TWO) ? loFiberTestResultDetailManaged.powerMeter.PowerMeterResultLambda2.resultPassFailType : loFiberTestResultDetailManaged.powerMeter.PowerMeterResultLambda1.resultPassFailType;
+      loSigmaTestResult.fxTestResultFullManaged.fiber_test_result_summary.overallResult = (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.WvHigh) ? loFiberTestResultDetailManaged.powerMeter.PowerMeterResultLambda2.resultPassFailType : loFiberTestResultDetailManaged.powerMeter.PowerMeterResultLambda1.resultPassFailType;
 
       LossTestResultManaged loPowerMeterResult;
 
@@ -359,23 +354,23 @@ namespace BelnoLor.Autotest
       // 
       uiGridPanel.Children.Add(uiGridPanelButtonFooter, 0, 1);
       uiGridPanel.Children.Add(uiGridPanelBody, 0, 0);
-      uiGridPanel.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+      uiGridPanel.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
       uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
       uiGridPanel.Name = "uiGridPanel";
-      uiGridPanel.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-      uiGridPanel.Rows.Add(new GridLinePosition(60d, GridLineValueType.Pixel, true));
+      uiGridPanel.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+      uiGridPanel.Rows.Add(new GridLinePosition(60d, GridLineValueType.Absolute, true));
       // 
       // uiGridPanelButtonFooter
       // 
       uiGridPanelButtonFooter.Children.Add(uiButtonSave, 2, 0);
       uiGridPanelButtonFooter.Children.Add(uiButton2, 1, 0);
       uiGridPanelButtonFooter.Children.Add(uiButtonBack, 0, 0);
-      uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-      uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-      uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+      uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+      uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+      uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
       uiGridPanelButtonFooter.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
       uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-      uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+      uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
       // 
       // uiButtonSave
       // 
@@ -409,12 +404,12 @@ namespace BelnoLor.Autotest
       uiGridPanelBody.Children.Add(uiGridPanelLoss, 0, 2);
       uiGridPanelBody.Children.Add(uipanelImage, 0, 1);
       uiGridPanelBody.Children.Add(autoTestHeaderPanelCommon, 0, 0);
-      uiGridPanelBody.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+      uiGridPanelBody.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
       uiGridPanelBody.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
       uiGridPanelBody.Name = "uiGridPanelBody";
-      uiGridPanelBody.Rows.Add(new GridLinePosition(90d, GridLineValueType.Pixel, true));
-      uiGridPanelBody.Rows.Add(new GridLinePosition(40d, GridLineValueType.Percent, true));
-      uiGridPanelBody.Rows.Add(new GridLinePosition(60d, GridLineValueType.Percent, true));
+      uiGridPanelBody.Rows.Add(new GridLinePosition(90d, GridLineValueType.Absolute, true));
+      uiGridPanelBody.Rows.Add(new GridLinePosition(40d, GridLineValueType.Percentage, true));
+      uiGridPanelBody.Rows.Add(new GridLinePosition(60d, GridLineValueType.Percentage, true));
       uiGridPanelBody.TabIndex = 1;
       // 
       // uiGridPanelLoss
@@ -435,16 +430,16 @@ namespace BelnoLor.Autotest
       uiGridPanelLoss.Children.Add(uiLabelX0Y3, 0, 4);
       uiGridPanelLoss.Children.Add(uiLabelX1Y3, 1, 4);
       uiGridPanelLoss.Children.Add(uiLabelX2Y3, 2, 4);
-      uiGridPanelLoss.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-      uiGridPanelLoss.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+      uiGridPanelLoss.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+      uiGridPanelLoss.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
       uiGridPanelLoss.EnableScroll = false;
       uiGridPanelLoss.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 57, 0, 0, 272, 123);
       uiGridPanelLoss.Name = "uiGridPanelLoss";
-      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+      uiGridPanelLoss.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
       uiGridPanelLoss.TabIndex = 7;
       // 
       // uiLabelFiber1Title

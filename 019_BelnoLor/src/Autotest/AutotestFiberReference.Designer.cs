@@ -44,23 +44,23 @@ namespace BelnoLor.Autotest
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelSetReference, 0, 0);
-            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonSave, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
@@ -115,11 +115,11 @@ namespace BelnoLor.Autotest
             // 
             // uiGridPanelSetReference
             // 
-            this.uiGridPanelSetReference.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelSetReference.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelSetReference.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, 4, 29, 0, 0, 255, 341);
             this.uiGridPanelSetReference.Name = "uiGridPanelSetReference";
-            this.uiGridPanelSetReference.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelSetReference.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelSetReference.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelSetReference.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelSetReference.TabIndex = 1;
             // 
             // AutotestFiberReference

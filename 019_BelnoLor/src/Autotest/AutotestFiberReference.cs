@@ -3,11 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Renvaren.UIElements;
 using BelnoLor.Common;
-using Sigma.Controller.Interfaces;
 using Sigma.Model.Data;
 using Sigma.Model.Utilities;
-using BelnoLor.Common.Factories;
-using BelnoLor.UIElementResco;
 using Sigma.Model.Localization;
 using Sigma.Model.Interfaces;
 using BelnoLor.Skins;
@@ -122,7 +119,7 @@ public abstract class ABaseSetReferencePage
     public abstract void updateImages();
     public abstract void DisposeV1();
 
-    public static void SetControllerAndThemeManager(Controller.AbstractGenericActionController a,
+    public static void SetControllerAndThemeManager(Sigma.Controller.AbstractGenericActionController a,
         AbstractSkinTemplate s)
     {
         mAbstractActionController = a; theme_manager = s;

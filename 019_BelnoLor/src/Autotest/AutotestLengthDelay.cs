@@ -1,9 +1,9 @@
 using Renvaren.UIElements;
+using Renvaren.UIElements.Controls;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
-using BelnoLor.AutoTest;
 using BelnoLor.Skins;
 using System;
 using System.ComponentModel;
@@ -119,19 +119,19 @@ namespace BelnoLor.Autotest
 			mIAutotestHeaderPanelCommon = autoTestHeaderPanelCommon;
 			mIAutotestHeaderPanelCommon.InitThemes(ThemeManager);
 			ThemeManager.applyUIElementControlTheme(uiElementPanelControl);
-			ThemeManager.applyUILabelRegularTheme(uiLabelLength12, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelLength36, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelLength45, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelLength78, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelLengthOverall, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelDelay12, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelDelay36, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelDelay45, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelDelay78, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelDelaySkew, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelDelayOverall, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelLengthPreview, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelNVPPreview, useSmallFont: false);
+			ThemeManager.applyUILabelRegularTheme(uiLabelLength12);
+			ThemeManager.applyUILabelRegularTheme(uiLabelLength36);
+			ThemeManager.applyUILabelRegularTheme(uiLabelLength45);
+			ThemeManager.applyUILabelRegularTheme(uiLabelLength78);
+			ThemeManager.applyUILabelRegularTheme(uiLabelLengthOverall);
+			ThemeManager.applyUILabelRegularTheme(uiLabelDelay12);
+			ThemeManager.applyUILabelRegularTheme(uiLabelDelay36);
+			ThemeManager.applyUILabelRegularTheme(uiLabelDelay45);
+			ThemeManager.applyUILabelRegularTheme(uiLabelDelay78);
+			ThemeManager.applyUILabelRegularTheme(uiLabelDelaySkew);
+			ThemeManager.applyUILabelRegularTheme(uiLabelDelayOverall);
+			ThemeManager.applyUILabelRegularTheme(uiLabelLengthPreview);
+			ThemeManager.applyUILabelRegularTheme(uiLabelNVPPreview);
 			ThemeManager.applyUIImageTheme(uiImageDevice);
 			ThemeManager.applyUIButtonThemeFooterButton(uiButtonSave);
 			ThemeManager.applyUIButtonThemeFooterButton(uiButton2);
@@ -176,7 +176,7 @@ namespace BelnoLor.Autotest
 			bool flag = true;
 			DeviceState deviceStateLastWorkingState = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceStateLastWorkingState;
 			// Only a finished test that has not been saved triggers the question.
-			if (deviceStateLastWorkingState == DeviceState.AUTOTEST_DONE && !mAbstractActionController.AutoTestOps.AutoTestOpsStatus.ResultSaved)
+			if (deviceStateLastWorkingState == DeviceState.Idle && !mAbstractActionController.AutoTestOps.AutoTestOpsStatus.ResultSaved)
 			{
 				DialogResult dialogResult = mAbstractActionController.SigmaMessageBox.ShowMessageBox(string.Empty, mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.MANUAL_SAVE_QUESTION), MessageBoxIcon.Information, MessageBoxButtons.YesNo);
 				if (ViewUtilityCrossCut.IsDialogResultOkOrYes(dialogResult))
@@ -208,8 +208,8 @@ namespace BelnoLor.Autotest
 			uiLabelLengthTitle.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.SYSTEM_SETTING_LENGTH) + "(" + unitStringBasedFromLenUnit + ")";
 			LengthResultManaged length = sigmaTestResult.cuTestResultFullManaged.SummaryResults.Length;
 			LengthResultTypeManaged resultLength = sigmaTestResult.cuTestResultFullManaged.SummaryResults.ResultLength;
-			RoundtripDelayResultManaged roundtripDelay = sigmaTestResult.cuTestResultFullManaged.MeasData.misMeasData.RoundtripDelay;
-			ResultRoundtripDelayTypeManaged resultRoundtripDelay = sigmaTestResult.cuTestResultFullManaged.MeasData.misMeasData.ResultRoundtripDelay;
+			RoundtripDelayManaged roundtripDelay = sigmaTestResult.cuTestResultFullManaged.MeasData.misMeasData.RoundtripDelay;
+			RoundtripDelayResultTypeManaged resultRoundtripDelay = sigmaTestResult.cuTestResultFullManaged.MeasData.misMeasData.ResultRoundtripDelay;
 			string pairComb = sigmaTestResult.autotestInfoCommonManaged.cableDbData.PairComb;
 			// Pair names and per-pair clearing come from the cable's pair combination and the near
 			// device's probe type.
@@ -320,17 +320,17 @@ namespace BelnoLor.Autotest
 		{
 			// Fonts are reapplied before the text is set, so the new language's font is used to
 			// draw the new strings.
-			ThemeManager.applyUILabelRegularTheme(uiLabelLengthPreviewTitle, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelNVPPreviewTitle, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelPairsTitle, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelLengthTitle, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelDelayTitle, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelPair12, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelPair36, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelPair45, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelPair78, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelOverall, useSmallFont: false);
-			ThemeManager.applyUILabelRegularTheme(uiLabelDelaySkewTitle, useSmallFont: false);
+			ThemeManager.applyUILabelRegularTheme(uiLabelLengthPreviewTitle);
+			ThemeManager.applyUILabelRegularTheme(uiLabelNVPPreviewTitle);
+			ThemeManager.applyUILabelRegularTheme(uiLabelPairsTitle);
+			ThemeManager.applyUILabelRegularTheme(uiLabelLengthTitle);
+			ThemeManager.applyUILabelRegularTheme(uiLabelDelayTitle);
+			ThemeManager.applyUILabelRegularTheme(uiLabelPair12);
+			ThemeManager.applyUILabelRegularTheme(uiLabelPair36);
+			ThemeManager.applyUILabelRegularTheme(uiLabelPair45);
+			ThemeManager.applyUILabelRegularTheme(uiLabelPair78);
+			ThemeManager.applyUILabelRegularTheme(uiLabelOverall);
+			ThemeManager.applyUILabelRegularTheme(uiLabelDelaySkewTitle);
 			uiLabelLengthPreviewTitle.Text = langMgr.GetString(LanguageKey.SYSTEM_SETTING_LENGTH);
 			uiLabelNVPPreviewTitle.Text = langMgr.GetString(LanguageKey.NVP);
 			uiLabelPairsTitle.Text = langMgr.GetString(LanguageKey.PAIRS);
@@ -387,7 +387,7 @@ namespace BelnoLor.Autotest
 			uiLabelLengthPreview = new Renvaren.UIElements.UILabel();
 			uiLabelNVPPreviewTitle = new Renvaren.UIElements.UILabel();
 			uiLabelNVPPreview = new Renvaren.UIElements.UILabel();
-			autoTestHeaderPanelCommon = new BelnoLor.AutoTest.AutoTestHeaderPanelCommon();
+			autoTestHeaderPanelCommon = new BelnoLor.Autotest.AutoTestHeaderPanelCommon();
 			uiElementPanelControl = new Renvaren.UIElements.Controls.UIElementPanelControl();
 			autoTestHeaderPanelCommon.SuspendLayout();
 			uiElementPanelControl.SuspendElementLayout();
@@ -398,7 +398,7 @@ namespace BelnoLor.Autotest
 			uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
 			uiGridPanel.Name = "uiGridPanel";
 			uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0));
-			uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60.0, Renvaren.UIElements.GridLineValueType.Pixel));
+			uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60.0, Renvaren.UIElements.GridLineValueType.Absolute));
 			uiGridPanelButtonFooter.Children.Add(uiButtonSave, 2, 0);
 			uiGridPanelButtonFooter.Children.Add(uiButton2, 1, 0);
 			uiGridPanelButtonFooter.Children.Add(uiButtonBack, 0, 0);
@@ -432,7 +432,7 @@ namespace BelnoLor.Autotest
 			uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0));
 			uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
 			uiGridPanelBody.Name = "uiGridPanelBody";
-			uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90.0, Renvaren.UIElements.GridLineValueType.Pixel));
+			uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90.0, Renvaren.UIElements.GridLineValueType.Absolute));
 			uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(35.0));
 			uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(65.0));
 			uiGridPanelBody.TabIndex = 1;

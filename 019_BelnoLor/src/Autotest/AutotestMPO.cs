@@ -5,9 +5,9 @@ using Renvaren.UIElements;
 using Sigma.Model;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
-using Sigma.Model.SmartCommon;
 using BelnoLor.Common;
 using BelnoLor.Skins;
+using ZALRONEX.MPO;
 
 namespace BelnoLor.Autotest
 {
@@ -81,7 +81,7 @@ namespace BelnoLor.Autotest
                 // transmit channel, which happens only on this power-off path.
                 CommonView.mAbstractActionController.ModelMediatorFacade.MPOOps.MPOLightSourcePower = false;
                 //when power off, reset the transmit channel
-                CommonView.mAbstractActionController.ModelMediatorFacade.MPOOps.setTXChannel(Sigma.Model.Data.MPOChannel.None);
+                CommonView.mAbstractActionController.ModelMediatorFacade.MPOOps.setTXChannel(0);
                 
             }
             else
@@ -216,23 +216,23 @@ namespace BelnoLor.Autotest
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelMPOAutotest, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Fixed, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonAutotest, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonOff, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton3, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonAutotest
             // 
@@ -291,20 +291,20 @@ namespace BelnoLor.Autotest
             this.uiGridPanelMPOAutotest.Children.Add(this.uiLabelPowerStatus, 0, 0);
             this.uiGridPanelMPOAutotest.Children.Add(this.uiImageLightSource, 0, 2);
             this.uiGridPanelMPOAutotest.Children.Add(this.uiLabelMPOAutotestDescription, 0, 3);
-            this.uiGridPanelMPOAutotest.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelMPOAutotest.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelMPOAutotest.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 29, 0, 0, 244, 333);
             this.uiGridPanelMPOAutotest.Name = "uiGridPanelMPOAutotest";
-            this.uiGridPanelMPOAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(20, Renvaren.UIElements.GridLineValueType.Fixed, true));
-            this.uiGridPanelMPOAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(20, Renvaren.UIElements.GridLineValueType.Fixed, true));
-            this.uiGridPanelMPOAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(40, Renvaren.UIElements.GridLineValueType.Fixed, true));
+            this.uiGridPanelMPOAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(20, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanelMPOAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(20, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanelMPOAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(40, Renvaren.UIElements.GridLineValueType.Absolute, true));
             this.uiGridPanelMPOAutotest.TabIndex = 1;
             // 
             // uiProgressBarMPOAutotest
             // 
             this.uiProgressBarMPOAutotest.BarBlockSpace = 1;
             this.uiProgressBarMPOAutotest.BarBlockWidth = 19;
-            this.uiProgressBarMPOAutotest.BarStyle = Renvaren.UIElements.ProgressBarBarStyle.Marquee;
+            this.uiProgressBarMPOAutotest.BarStyle = Renvaren.UIElements.ProgressBarBarStyle.MarqueeContinuous;
             this.uiProgressBarMPOAutotest.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 244, 20);
             this.uiProgressBarMPOAutotest.MarqueeAnimationSpeed = 250;
             this.uiProgressBarMPOAutotest.MarqueeBlockCount = 1;

@@ -9,7 +9,6 @@ namespace BelnoLor.Autotest
     using Sigma.Model.Data;
     using Sigma.Model.Interfaces;
     using Sigma.Model.Localization;
-    using BelnoLor.AutoTest;
     using BelnoLor.Common;
     using BelnoLor.Skins;
 
@@ -545,7 +544,7 @@ namespace BelnoLor.Autotest
             this.uiLabelChannel12 = new Renvaren.UIElements.UILabel();
             this.uiElementPanelControl = new Renvaren.UIElements.Controls.UIElementPanelControl();
             this.uiImageMPOLossChart = new Renvaren.UIElements.UIImage();
-            this.autoTestHeaderPanelCommon = new BelnoLor.AutoTest.AutoTestHeaderPanelCommon();
+            this.autoTestHeaderPanelCommon = new BelnoLor.Autotest.AutoTestHeaderPanelCommon();
 
             ((Renvaren.UIElements.Controls.UIElementControl)(this.uiElementPanelControl)).SuspendElementLayout();
             ((Renvaren.UIElements.UIElement)(this.autoTestHeaderPanelCommon)).SuspendLayout();
@@ -553,21 +552,21 @@ namespace BelnoLor.Autotest
 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiGridPanelBody, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 2, 0, 270, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonTableChart, 2, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonSave, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 270, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiButtonTableChart.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonTableChart.IsFocusable = false;
             this.uiButtonTableChart.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 90, 60);
@@ -589,11 +588,11 @@ namespace BelnoLor.Autotest
 
             this.uiGridPanelBody.Children.Add(this.uiGridPanelMPOLossTable, 0, 1);
             this.uiGridPanelBody.Children.Add(this.autoTestHeaderPanelCommon, 0, 0);
-            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 270, 390);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90, Renvaren.UIElements.GridLineValueType.Pixel, true));
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelBody.TabIndex = 1;
             this.uiGridPanelMPOLossTable.Children.Add(this.uiLabelLossTitle, 2, 0);
             this.uiGridPanelMPOLossTable.Children.Add(this.uiLabelChannelTitle, 0, 0);
@@ -634,24 +633,24 @@ namespace BelnoLor.Autotest
             this.uiGridPanelMPOLossTable.Children.Add(this.uiLabelChannel10, 0, 10);
             this.uiGridPanelMPOLossTable.Children.Add(this.uiLabelChannel11, 0, 11);
             this.uiGridPanelMPOLossTable.Children.Add(this.uiLabelChannel12, 0, 12);
-            this.uiGridPanelMPOLossTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelMPOLossTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelMPOLossTable.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 270, 300);
             this.uiGridPanelMPOLossTable.Name = "uiGridPanelMPOLossTable";
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelMPOLossTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelMPOLossTable.TabIndex = 5;
             this.uiLabelLossTitle.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 0, 0, 0, 0, 24, 15);
             this.uiLabelLossTitle.Name = "uiLabelLossTitle";

@@ -1,8 +1,6 @@
 using Sigma.Model.Localization;
 using Sigma.Model.Data;
 using BelnoLor.Skins;
-using Sigma.Model.Utils;
-using BelnoLor.AutoTest;
 
 namespace BelnoLor.Autotest
 {
@@ -73,7 +71,7 @@ namespace BelnoLor.Autotest
             this.uiLabelTx12 = new Renvaren.UIElements.UILabel();
             this.uiImageMPOMap = new Renvaren.UIElements.UIImage();
             this.uiElementPanelControl = new Renvaren.UIElements.Controls.UIElementPanelControl();
-            this.autoTestHeaderPanelCommon = new BelnoLor.AutoTest.AutoTestHeaderPanelCommon();
+            this.autoTestHeaderPanelCommon = new BelnoLor.Autotest.AutoTestHeaderPanelCommon();
             this.uiElementPanelControl.SuspendElementLayout();
             this.autoTestHeaderPanelCommon.SuspendLayout();
             this.SuspendLayout();
@@ -82,23 +80,23 @@ namespace BelnoLor.Autotest
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiGridPanelBody, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Star));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Percentage));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonTableChart, 2, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonSave, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             // 
             // uiButtonTableChart
             // 
@@ -131,11 +129,11 @@ namespace BelnoLor.Autotest
             // 
             this.uiGridPanelBody.Children.Add(this.uiPanelFiberMap, 0, 1);
             this.uiGridPanelBody.Children.Add(this.autoTestHeaderPanelCommon, 0, 0);
-            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
+            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90D, Renvaren.UIElements.GridLineValueType.Star));
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             this.uiGridPanelBody.TabIndex = 1;
             // 
             // uiPanelFiberMap
@@ -176,24 +174,24 @@ namespace BelnoLor.Autotest
             this.uiGridPanelPolarityTable.Children.Add(this.uiLabelTx11, 1, 12);
             this.uiGridPanelPolarityTable.Children.Add(this.uiLabelRx12, 0, 13);
             this.uiGridPanelPolarityTable.Children.Add(this.uiLabelTx12, 1, 13);
-            this.uiGridPanelPolarityTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
+            this.uiGridPanelPolarityTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             this.uiGridPanelPolarityTable.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 272, 300);
             this.uiGridPanelPolarityTable.Name = "uiGridPanelPolarityTable";
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
-            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Weight));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelPolarityTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             // 
             // uiLabelConnectionMapTypeTitle
             // 

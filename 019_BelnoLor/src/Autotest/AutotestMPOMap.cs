@@ -5,9 +5,9 @@ using Renvaren.UIElements.Controls;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
-using BelnoLor.AutoTest;
 using BelnoLor.Common;
 using BelnoLor.Skins;
+using ZALRONEX.MPO;
 using LanguageKey = Sigma.Model.Localization.LanguageKey;
 
 namespace BelnoLor.Autotest
@@ -243,7 +243,7 @@ namespace BelnoLor.Autotest
 
         public void SetupBeforeShow()
     	{
-            Model.Data.ManagedTestSetting managedTestSetting = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting;
+            Sigma.Model.Data.ManagedTestSetting managedTestSetting = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting;
             // Refreshes the managed settings before the result is read below.
             managedTestSetting.FetchData();
 
@@ -289,29 +289,29 @@ namespace BelnoLor.Autotest
             // connectMapResult is paired with flag CHANNEL_n, so the indexes and flags must move
             // together.
             parseMPOColorText(uiLabelTx1, uiLabelRx1, mpoTestResultFullManaged.connectMapResult[0],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_01) == (ushort)MpoChannelsUnderTestE.CHANNEL_01));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX1) == MPOChannel.TX1));
             parseMPOColorText(uiLabelTx2, uiLabelRx2, mpoTestResultFullManaged.connectMapResult[1],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_02) == (ushort)MpoChannelsUnderTestE.CHANNEL_02));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX2) == MPOChannel.TX2));
             parseMPOColorText(uiLabelTx3, uiLabelRx3, mpoTestResultFullManaged.connectMapResult[2],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_03) == (ushort)MpoChannelsUnderTestE.CHANNEL_03));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX3) == MPOChannel.TX3));
             parseMPOColorText(uiLabelTx4, uiLabelRx4, mpoTestResultFullManaged.connectMapResult[3],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_04) == (ushort)MpoChannelsUnderTestE.CHANNEL_04));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX4) == MPOChannel.TX4));
             parseMPOColorText(uiLabelTx5, uiLabelRx5, mpoTestResultFullManaged.connectMapResult[4],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_05) == (ushort)MpoChannelsUnderTestE.CHANNEL_05));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX5) == MPOChannel.TX5));
             parseMPOColorText(uiLabelTx6, uiLabelRx6, mpoTestResultFullManaged.connectMapResult[5],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_06) == (ushort)MpoChannelsUnderTestE.CHANNEL_06));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX6) == MPOChannel.TX6));
             parseMPOColorText(uiLabelTx7, uiLabelRx7, mpoTestResultFullManaged.connectMapResult[6],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_07) == (ushort)MpoChannelsUnderTestE.CHANNEL_07));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX7) == MPOChannel.TX7));
             parseMPOColorText(uiLabelTx8, uiLabelRx8, mpoTestResultFullManaged.connectMapResult[7],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_08) == (ushort)MpoChannelsUnderTestE.CHANNEL_08));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX8) == MPOChannel.TX8));
             parseMPOColorText(uiLabelTx9, uiLabelRx9, mpoTestResultFullManaged.connectMapResult[8],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_09) == (ushort)MpoChannelsUnderTestE.CHANNEL_09));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX9) == MPOChannel.TX9));
             parseMPOColorText(uiLabelTx10, uiLabelRx10, mpoTestResultFullManaged.connectMapResult[9],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_10) == (ushort)MpoChannelsUnderTestE.CHANNEL_10));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX10) == MPOChannel.TX10));
             parseMPOColorText(uiLabelTx11, uiLabelRx11, mpoTestResultFullManaged.connectMapResult[10],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_11) == (ushort)MpoChannelsUnderTestE.CHANNEL_11));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX11) == MPOChannel.TX11));
             parseMPOColorText(uiLabelTx12, uiLabelRx12, mpoTestResultFullManaged.connectMapResult[11],
-                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & (ushort)MpoChannelsUnderTestE.CHANNEL_12) == (ushort)MpoChannelsUnderTestE.CHANNEL_12));
+                              ((mpoTestResultFullManaged.mpo_test_settings.ChannelsUnderTest & MPOChannel.TX12) == MPOChannel.TX12));
             
             // The fiber map is drawn at the current size of uiImageMPOMap, so that element needs
             // its final layout size before this call. The designer sets it to 272 by 255.
@@ -343,9 +343,9 @@ namespace BelnoLor.Autotest
             ThemeManager.applyUiLabelTheme(uiLabelLocalRxChannel, FontTypeSizeE.Pt9Bold, ThemeColorE.HighlightTextColor);
             ThemeManager.applyUiLabelTheme(uiLabelConnectionMapTypeTitle, FontTypeSizeE.Pt9Bold, ThemeColorE.HighlightTextColor);
 
-            uiLabelRemoteTxChannel.Text = langMgr.GetString((Model.Localization.LanguageKey.AUTOTEST_MPOMAP_REMOTE_CHANNEL));
-            uiLabelLocalRxChannel.Text = langMgr.GetString((Model.Localization.LanguageKey.AUTOTEST_MPOMAP_LOCAL_CHANNEL));
-            uiLabelConnectionMapTypeTitle.Text = langMgr.GetString((Model.Localization.LanguageKey.AUTOTEST_MPOMAP_CONNECTION_MAP));
+            uiLabelRemoteTxChannel.Text = langMgr.GetString((Sigma.Model.Localization.LanguageKey.AUTOTEST_MPOMAP_REMOTE_CHANNEL));
+            uiLabelLocalRxChannel.Text = langMgr.GetString((Sigma.Model.Localization.LanguageKey.AUTOTEST_MPOMAP_LOCAL_CHANNEL));
+            uiLabelConnectionMapTypeTitle.Text = langMgr.GetString((Sigma.Model.Localization.LanguageKey.AUTOTEST_MPOMAP_CONNECTION_MAP));
         }
 
         #endregion

@@ -9,7 +9,6 @@ using Sigma.Model.Utilities;
 using BelnoLor.Common;
 using BelnoLor.Skins;
 using Sigma.Model.Data;
-using Sigma.Model.Common.Entities;
 
 namespace BelnoLor.Autotest
 {
@@ -288,7 +287,7 @@ namespace BelnoLor.Autotest
                 // Settings are fetched on every update, so a change to the loss limit or the
                 // channel under test shows on the next chart.
                 ConsolidatedSettings settings = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
-                UnmanagedDataMarshaller<MpoTestResultUnmanaged> marshaller = new UnmanagedDataMarshaller<MpoTestResultUnmanaged>(false, UnmanageDataMarshallerTypeE.MpoTestResultKey);
+                UnmanagedDataMarshaller<MpoTestResultUnmanaged> marshaller = new UnmanagedDataMarshaller<MpoTestResultUnmanaged>(false, UnmanageDataMarshallerTypeE.MpoTestResultUnmanaged);
                 MpoTestResultUnmanaged mpoResult = marshaller.GetStructure();
 
                 // Array index i maps to channel i+1, so power[0] fills the row labelled "1" and
@@ -451,23 +450,23 @@ namespace BelnoLor.Autotest
             // 
             uiGridPanel.Children.Add(uiGridPanelButtonFooter, 0, 1);
             uiGridPanel.Children.Add(uiPanelMPOPowerMeter, 0, 0);
-            uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             uiGridPanel.Name = "uiGridPanel";
-            uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             uiGridPanelButtonFooter.Children.Add(uiButtonBack, 0, 0);
             uiGridPanelButtonFooter.Children.Add(uiButton2, 1, 0);
             uiGridPanelButtonFooter.Children.Add(uiButtonTableChart, 2, 0);
-            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
@@ -562,24 +561,24 @@ namespace BelnoLor.Autotest
             uiGridPanelMPOPowerMeterTable.Children.Add(uiLabelLoss10, 2, 10);
             uiGridPanelMPOPowerMeterTable.Children.Add(uiLabelLoss11, 2, 11);
             uiGridPanelMPOPowerMeterTable.Children.Add(uiLabelLoss12, 2, 12);
-            uiGridPanelMPOPowerMeterTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            uiGridPanelMPOPowerMeterTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             uiGridPanelMPOPowerMeterTable.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 69, 0, 0, 245, 288);
             uiGridPanelMPOPowerMeterTable.Name = "uiGridPanelMPOPowerMeterTable";
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            uiGridPanelMPOPowerMeterTable.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             uiGridPanelMPOPowerMeterTable.TabIndex = 7;
             // 
             // uiLabelAbsPower

@@ -9,7 +9,6 @@ using Sigma.Model.Data;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
 using Sigma.Model.ViewMind;
-using BelnoLor.AutoTest;
 using BelnoLor.Base;
 using BelnoLor.Common;
 using BelnoLor.Skins;
@@ -109,7 +108,7 @@ namespace BelnoLor.Autotest
                 {
                     // On a remote unit, only the non-Basic types get transparent arrows on the
                     // margin rows. A Basic remote unit keeps the themed arrow.
-                    if (type != UnitInfoOnBootUp.Basic)
+                    if (type != UnitInfoOnBootUp.Undefined)
                     {
                         optionBasePageWorstMargin1.ArrowBitmap = ThemeManager.GetBitmapForTransparentArrowBmp();
                         optionBasePageWorstMargin2.ArrowBitmap = ThemeManager.GetBitmapForTransparentArrowBmp();
@@ -165,7 +164,7 @@ namespace BelnoLor.Autotest
                     bool IsLbtAndAtAutotest = AutoTestUiStaticUtility.IsLbtAndAtAutotest(mAbstractActionController);
 
                     bool isOnAutotest = mAbstractActionController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.CurrentStrategy ==
-                      AutotestMenuStrategyE.OnAutotest;
+                      AutotestMenuStrategyE.FromAutotest;
 
                     // The button retests only while the screen shows a fresh autotest result or an
                     // LBT autotest. In any other strategy it works as a back button to the
@@ -218,10 +217,10 @@ namespace BelnoLor.Autotest
             // On Advanced units showing a fresh autotest result, the margin views open only after
             // the copper result has been saved. Other unit types, and other strategies, always
             // pass the selection through.
-            if (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Advanced)
+            if (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Undefined)
             {
                 ABaseStrategyAutotestDataToGui s = mAbstractActionController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui;
-                if (s.CurrentStrategy == AutotestMenuStrategyE.OnAutotest)
+                if (s.CurrentStrategy == AutotestMenuStrategyE.FromAutotest)
                 {
                     if (s.GetSigmaTestResult().cuTestResultFullManaged.AlreadySaved)
                     {
@@ -246,7 +245,7 @@ namespace BelnoLor.Autotest
 
         private void uiButtonSave_Click(object sender, UIMouseEventArgs e)
         {
-            this.mAbstractActionController.AutotestCommonSaving.PerformSaveResult();
+            mAbstractActionController.AutotestCommonSaving.PerformSaveResult();
         }
 
         public void SetupBeforeShow()
@@ -345,7 +344,7 @@ namespace BelnoLor.Autotest
                 // INFO is treated as a pass for the border and bar colours. The original result
                 // type is still passed on, so the large result image can differ from a plain pass.
                 AutotestStatus status = (r == ResultType.PASS || r == ResultType.INFO)
-                    ? AutotestStatus.AutoTestPass : AutotestStatus.AutoTestFail;
+                    ? AutotestStatus.Pass : AutotestStatus.Fail;
                 this.setAutotestDisplay(status, r);
             }
 
@@ -386,7 +385,7 @@ namespace BelnoLor.Autotest
                 // Only a local unit on a fresh autotest updates the header for saving. A remote
                 // unit blanks the next-label row and lets the subclass hide its extra row. Any
                 // other strategy blanks only the next-label value.
-                if (type == AutotestMenuStrategyE.OnAutotest || IsLbtAndAtAutotest)
+                if (type == AutotestMenuStrategyE.FromAutotest || IsLbtAndAtAutotest)
                 {
                     if (isLocal)
                     {
@@ -472,7 +471,7 @@ namespace BelnoLor.Autotest
 
                 switch (status)
                 {
-                    case AutotestStatus.AutoTestPass:
+                    case AutotestStatus.Pass:
                         mAutotestMenu.uiPanelDeviceProgress.BorderColor = greenColor;
                         mAutotestMenu.uiProgressBarCable.ProgressFill.BackColor = greenColor;
                         // The bar is always filled completely on a result. It shows the outcome,
@@ -481,7 +480,7 @@ namespace BelnoLor.Autotest
                         // While the device reports AutoTestDone, only the compact result is shown,
                         // without the margin list. The footer and header labels are then hidden
                         // below.
-                        if (deviceState == DeviceState.AutoTestDone)
+                        if (deviceState == DeviceState.DEVICE_ERROR)
                         {
                             showSmallOnly = true;
                         }
@@ -494,7 +493,7 @@ namespace BelnoLor.Autotest
                         mAutotestMenu.mIAutotestHeaderPanelCommon.UiImagePassFail.Image =
                             AutoTestUiStaticUtility.GetBigImageBasedFromResultsType(resType, mAutotestMenu.ThemeManager);
                         break;
-                    case AutotestStatus.AutoTestFail:
+                    case AutotestStatus.Fail:
                         mAutotestMenu.uiPanelDeviceProgress.BorderColor = redColor;
                         mAutotestMenu.uiProgressBarCable.ProgressFill.BackColor = redColor;
                         mAutotestMenu.uiProgressBarCable.Value = mAutotestMenu.uiProgressBarCable.Maximum;
@@ -502,7 +501,7 @@ namespace BelnoLor.Autotest
                         // result. All three current subclasses show it.
                         this.protSetCableLengthUiOnResultFail();
 
-                        if (deviceState == DeviceState.AutoTestDone)
+                        if (deviceState == DeviceState.DEVICE_ERROR)
                         {
                             showSmallOnly = true;
                         }
@@ -714,7 +713,7 @@ namespace BelnoLor.Autotest
 								if (selectedOption.Text != "" && selectedOption.Tag.GetType().Equals(typeof(MarginType)))
 								{
 									MarginType t = (MarginType)selectedOption.Tag;
-									AutoTestUiStaticUtility.SetMarginResetDisplayGraphSetNextState(mAbstractActionController, t, UIStates.DisplayWMbyCopperWireMap);
+									AutoTestUiStaticUtility.SetMarginResetDisplayGraphSetNextState(mAbstractActionController, t, UIStates.Autotest_Chart);
 								}
 							}
 						}
@@ -729,7 +728,7 @@ namespace BelnoLor.Autotest
 
             public override void uiButtonDetail_Click()
             {
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.DetailAutoTest);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Detail);
             }
 
          
@@ -866,7 +865,7 @@ namespace BelnoLor.Autotest
                     if (selectedOption.Equals(mAutotestMenu.optionBasePageLocatorOrNetworkLimits))
                     {
                         // 18APR2011 - Network Limit Test
-                        mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.NetworkLimitDisplayResult);
+                        mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_FiberNetworkLimit);
                     }
                     else
                     {
@@ -881,15 +880,15 @@ namespace BelnoLor.Autotest
                         // Parallel to optionPages: row i opens display type i.
                         AutotestDisplayType[] autotestDisplayArray = new AutotestDisplayType[]
                                         {
-                                            AutotestDisplayType.WorstMargin1,
-                                            AutotestDisplayType.WorstMargin2
+                                            AutotestDisplayType.FiberWL_Lo,
+                                            AutotestDisplayType.FiberWL_Hi
                                         };
                         for (int i = 0; i < optionPages.Length; i++)
                         {
                             if (selectedOption.Equals(optionPages[i]))
                             {
                                 mAbstractActionController.AutotestDisplayResults.DisplayType = autotestDisplayArray[i];
-                                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.DisplayWorstMargin);
+                                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_FiberLossResult);
                                 break;
                             }
                         }
@@ -900,7 +899,7 @@ namespace BelnoLor.Autotest
 
             public override void uiButtonDetail_Click()
             {
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.FiberSetReference);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_FiberReference);
             }
 
             protected override void protSetOptionBasePageLocatorOrNetworkLimitsIfRemoteAndAutotest()
@@ -1022,11 +1021,11 @@ namespace BelnoLor.Autotest
                                 switch (t)
                                 {
                                     case MarginType.Insertion_Loss:
-                                        CommonView.mIStateMachineController.SetCurrentState(UIStates.MPO_Result_Display_IL );
+                                        CommonView.mIStateMachineController.SetCurrentState(UIStates.Autotest_MPO_Loss );
                                         break;
 
                                     case MarginType.Return_Loss_1:
-                                        CommonView.mIStateMachineController.SetCurrentState(UIStates.MPO_Result_Display_RL );
+                                        CommonView.mIStateMachineController.SetCurrentState(UIStates.Autotest_MPO_Map );
                                         break;
 
                                     default: break;
@@ -1099,7 +1098,7 @@ namespace BelnoLor.Autotest
         private Renvaren.UIElements.OptionLabel optionLabelNextLabel;
         private Renvaren.UIElements.UILabel uiLabelCableLength;
         private Renvaren.UIElements.UIImage uiImageLengthPassFail;
-        private BelnoLor.AutoTest.AutoTestHeaderPanelCommon autoTestHeaderPanelCommon;
+        private BelnoLor.Autotest.AutoTestHeaderPanelCommon autoTestHeaderPanelCommon;
         private Renvaren.UIElements.UILabel uiLabelAcWiremap;
 
         private void InitializeComponent()
@@ -1127,7 +1126,7 @@ namespace BelnoLor.Autotest
             this.uiImageWiremap = new Renvaren.UIElements.UIImage();
             this.uiImageLengthPassFail = new Renvaren.UIElements.UIImage();
             this.uiLabelAcWiremap = new Renvaren.UIElements.UILabel();
-            this.autoTestHeaderPanelCommon = new BelnoLor.AutoTest.AutoTestHeaderPanelCommon();
+            this.autoTestHeaderPanelCommon = new BelnoLor.Autotest.AutoTestHeaderPanelCommon();
             this.optionSwitchButton1 = new Renvaren.UIElements.OptionSwitchButton();
             this.optionCheckBox1 = new Renvaren.UIElements.OptionCheckBox();
             this.timerToBeREMOVE = new System.Windows.Forms.Timer();
@@ -1149,25 +1148,25 @@ namespace BelnoLor.Autotest
             this.uiGridPanelAutotest.Children.Add(this.uiOptionViewWorstMargin, 0, 2);
             this.uiGridPanelAutotest.Children.Add(this.uiPanelDeviceProgress, 0, 1);
             this.uiGridPanelAutotest.Children.Add(this.autoTestHeaderPanelCommon, 0, 0);
-            this.uiGridPanelAutotest.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelAutotest.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelAutotest.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanelAutotest.Name = "uiGridPanelAutotest";
-            this.uiGridPanelAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(90D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-            this.uiGridPanelAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(160D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-            this.uiGridPanelAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Proportional, true));
+            this.uiGridPanelAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(90D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(160D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelAutotest.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonSave, 2, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonDetail, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonAutotest, 0, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonSave
             // 
@@ -1238,7 +1237,7 @@ namespace BelnoLor.Autotest
             this.optionBasePageWorstMargin1.ImageIndex = 0;
             this.optionBasePageWorstMargin1.Label = "4.0 dB";
             this.optionBasePageWorstMargin1.Name = "optionBasePageWorstMargin1";
-            this.optionBasePageWorstMargin1.OptionLabelType = Renvaren.UIElements.OptionLabelType.LabelOnly;
+            this.optionBasePageWorstMargin1.OptionLabelType = Renvaren.UIElements.OptionLabelType.LabelAndText;
             this.optionBasePageWorstMargin1.Text = "Insertion Loss";
             // 
             // optionBasePageWorstMargin2
@@ -1246,13 +1245,13 @@ namespace BelnoLor.Autotest
             this.optionBasePageWorstMargin2.ImageIndex = 0;
             this.optionBasePageWorstMargin2.Label = "4.0 dB";
             this.optionBasePageWorstMargin2.Name = "optionBasePageWorstMargin2";
-            this.optionBasePageWorstMargin2.OptionLabelType = Renvaren.UIElements.OptionLabelType.LabelOnly;
+            this.optionBasePageWorstMargin2.OptionLabelType = Renvaren.UIElements.OptionLabelType.LabelAndText;
             this.optionBasePageWorstMargin2.Text = "Return Loss";
             // 
             // optionBasePageLocatorOrNetworkLimits
             // 
             this.optionBasePageLocatorOrNetworkLimits.Name = "optionBasePageLocatorOrNetworkLimits";
-            this.optionBasePageLocatorOrNetworkLimits.OptionLabelType = Renvaren.UIElements.OptionLabelType.LabelOnly;
+            this.optionBasePageLocatorOrNetworkLimits.OptionLabelType = Renvaren.UIElements.OptionLabelType.LabelAndText;
             this.optionBasePageLocatorOrNetworkLimits.Text = "Locator";
             // 
             // optionSectionNextLabel
@@ -1266,7 +1265,7 @@ namespace BelnoLor.Autotest
             this.optionLabelNextLabel.Enabled = false;
             this.optionLabelNextLabel.Label = "A-2";
             this.optionLabelNextLabel.Name = "optionLabelNextLabel";
-            this.optionLabelNextLabel.OptionLabelType = Renvaren.UIElements.OptionLabelType.LabelOnly;
+            this.optionLabelNextLabel.OptionLabelType = Renvaren.UIElements.OptionLabelType.LabelAndText;
             this.optionLabelNextLabel.Text = "Next Label";
             // 
             // uiPanelDeviceProgress
@@ -1314,7 +1313,7 @@ namespace BelnoLor.Autotest
             this.uiProgressBarCable.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 32, 20, 0, 0, 200, 8);
             this.uiProgressBarCable.MarqueeAnimationSpeed = 200;
             this.uiProgressBarCable.MarqueeBlockCount = 40;
-            this.uiProgressBarCable.MarqueeStyle = Renvaren.UIElements.ProgressBarMarqueeStyle.Block;
+            this.uiProgressBarCable.MarqueeStyle = Renvaren.UIElements.ProgressBarMarqueeStyle.Move;
             this.uiProgressBarCable.MarqueeWidth = 100;
             this.uiProgressBarCable.Name = "uiProgressBarCable";
             this.uiProgressBarCable.ProgressFill.BackColor = System.Drawing.Color.Lime;
@@ -1345,7 +1344,7 @@ namespace BelnoLor.Autotest
             // uiImageLengthPassFail
             // 
             this.uiImageLengthPassFail.BorderThickness = 1;
-            this.uiImageLengthPassFail.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.FitImage;
+            this.uiImageLengthPassFail.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.Fit;
             this.uiImageLengthPassFail.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 68, -5, 0, 0, 30, 30);
             this.uiImageLengthPassFail.Name = "uiImageLengthPassFail";
             this.uiImageLengthPassFail.TabIndex = 7;

@@ -7,16 +7,10 @@ using BelnoLor.Common;
 using Sigma.Model.Localization;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using BelnoLor.AutoTest;
-using BelnoLor.Presenter;
-using Sigma.Controller.Startegy;
-using Sigma.Controller.Interfaces;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using System.Drawing;
-using BelnoLor.JSign;
 using BelnoLor.Skins;
-using BelnoLor.Prototypes;
 
 namespace BelnoLor.Autotest
 {
@@ -459,7 +453,7 @@ namespace BelnoLor.Autotest
 
             //Now we set the tabs depending on whats there.
 
-            if ((whichResults & CopperTestResultParameter.MEAS_MR_DC_RESISTANCE) > 0)
+            if ((whichResults & CopperTestResultParameter.bLoopResistance) > 0)
             {
                 // addtab appends at the end. A page that was removed on one showing and re-added
                 // on a later one therefore moves behind the pages that stayed, so tab order can
@@ -469,14 +463,14 @@ namespace BelnoLor.Autotest
             }
             else this.removetab(uiTabPageloop);
 
-            if ((whichResults & CopperTestResultParameter.MEAS_DF_DC_RES_UNBAL_P2P) > 0)
+            if ((whichResults & CopperTestResultParameter.bP2PResistUnbal) > 0)
             {
                 this.addtab(uiTabPageUBLP2P);
                 this.UpdateDCRUP2PTab(s,iautotestPairShow);
             }
             else this.removetab(uiTabPageUBLP2P);
 
-            if ((whichResults & CopperTestResultParameter.MEAS_DF_DC_RES_UNBAL_PAIR) > 0)
+            if ((whichResults & CopperTestResultParameter.bPairResistUnbal) > 0)
             {
                 this.addtab(uiTabPageUBLInPair);
                 this.UpdateDCRUInPTab(s,iautotestPairShow);
@@ -677,12 +671,12 @@ namespace BelnoLor.Autotest
         {
             for (int i = 0; i < columnCount; i++)
             {
-                grid.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+                grid.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
             }
-            grid.Rows.Add(new GridLinePosition(35d, GridLineValueType.Pixel, true));
+            grid.Rows.Add(new GridLinePosition(35d, GridLineValueType.Absolute, true));
             for (int i = 0; i < valueRowCount; i++)
             {
-                grid.Rows.Add(new GridLinePosition(30d, GridLineValueType.Pixel, true));
+                grid.Rows.Add(new GridLinePosition(30d, GridLineValueType.Absolute, true));
             }
         }
 
@@ -763,11 +757,11 @@ namespace BelnoLor.Autotest
             // main grid
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiGridPanelBody, 0, 0);
-            this.uiGridPanel.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new GridLinePosition(60d, GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(60d, GridLineValueType.Absolute, true));
 
             // footer
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonSave, 2, 0);
@@ -775,21 +769,21 @@ namespace BelnoLor.Autotest
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             for (int i = 0; i < 3; i++)
             {
-                this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+                this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
             }
             this.uiGridPanelButtonFooter.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
             this.uiButtonBack.ImageTransparentColor = Color.Black;
 
             // body
             this.uiGridPanelBody.Children.Add(this.autoTestHeaderPanelCommon, 0, 0);
             this.uiGridPanelBody.Children.Add(this.uiTabPanelDCResistance, 0, 1);
-            this.uiGridPanelBody.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+            this.uiGridPanelBody.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
             this.uiGridPanelBody.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
-            this.uiGridPanelBody.Rows.Add(new GridLinePosition(90d, GridLineValueType.Pixel, true));
-            this.uiGridPanelBody.Rows.Add(new GridLinePosition(40d, GridLineValueType.Percent, true));
+            this.uiGridPanelBody.Rows.Add(new GridLinePosition(90d, GridLineValueType.Absolute, true));
+            this.uiGridPanelBody.Rows.Add(new GridLinePosition(40d, GridLineValueType.Percentage, true));
             this.uiGridPanelBody.TabIndex = 1;
 
             this.autoTestHeaderPanelCommon.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 90);
@@ -803,7 +797,7 @@ namespace BelnoLor.Autotest
             this.uiTabPanelDCResistance.TabPages.Add(this.uiTabPageloop);
             this.uiTabPanelDCResistance.TabPages.Add(this.uiTabPageUBLP2P);
             this.uiTabPanelDCResistance.TabPages.Add(this.uiTabPageUBLInPair);
-            this.uiTabPanelDCResistance.TabPagesMode = UITabPanelMode.Fixed;
+            this.uiTabPanelDCResistance.TabPagesMode = UITabPanelMode.Top;
             this.uiTabPanelDCResistance.TabPagesSize = 30;
 
             // loop page

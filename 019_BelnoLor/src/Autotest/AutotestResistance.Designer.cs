@@ -34,11 +34,11 @@ namespace BelnoLor.Autotest
     private UILabel uiLabelResistance45;
     private UILabel uiLabelResistance78;
     private UILabel uiLabelResistanceDelta;
-    private AutoTest.AutoTestHeaderPanelCommon autoTestHeaderPanelCommon;
+    private Autotest.AutoTestHeaderPanelCommon autoTestHeaderPanelCommon;
     private UILabel uiLabelAcWiremap;
     private UILabel uiLabelDCResistanceLimit;
 
-    private AutoTest.IAutotestHeaderPanelCommon mIAutotestHeaderPanelCommon;
+    private Autotest.IAutotestHeaderPanelCommon mIAutotestHeaderPanelCommon;
     #endregion UI variables
 
     /// <summary>
@@ -254,7 +254,7 @@ namespace BelnoLor.Autotest
       this.uiLabelResistance45 = new Renvaren.UIElements.UILabel();
       this.uiLabelResistance78 = new Renvaren.UIElements.UILabel();
       this.uiLabelResistanceDelta = new Renvaren.UIElements.UILabel();
-      this.autoTestHeaderPanelCommon = new BelnoLor.AutoTest.AutoTestHeaderPanelCommon();
+      this.autoTestHeaderPanelCommon = new BelnoLor.Autotest.AutoTestHeaderPanelCommon();
       this.uiLabelAcWiremap = new Renvaren.UIElements.UILabel();
       this.uiElementPanelControl = new Renvaren.UIElements.Controls.UIElementPanelControl();
       this.uiLabelDCResistanceLimit = new Renvaren.UIElements.UILabel();
@@ -266,23 +266,23 @@ namespace BelnoLor.Autotest
       // 
       this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
       this.uiGridPanel.Children.Add(this.uiGridPanelBody, 0, 0);
-      this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+      this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
       this.uiGridPanel.Name = "uiGridPanel";
-      this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+      this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
       // 
       // uiGridPanelButtonFooter
       // 
       this.uiGridPanelButtonFooter.Children.Add(this.uiButtonSave, 2, 0);
       this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
       this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
-      this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+      this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
       this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-      this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+      this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       // 
       // uiButtonSave
       // 
@@ -326,12 +326,12 @@ namespace BelnoLor.Autotest
       this.uiGridPanelBody.Children.Add(this.autoTestHeaderPanelCommon, 0, 0);
       this.uiGridPanelBody.Children.Add(this.uiLabelAcWiremap, 0, 1);
       this.uiGridPanelBody.Children.Add(this.uiLabelDCResistanceLimit, 0, 1);
-      this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+      this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
       this.uiGridPanelBody.Name = "uiGridPanelBody";
-      this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90D, Renvaren.UIElements.GridLineValueType.Pixel, true));
-      this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(40D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Percent, true));
+      this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(90D, Renvaren.UIElements.GridLineValueType.Absolute, true));
+      this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(40D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       this.uiGridPanelBody.TabIndex = 1;
       // 
       // uiGridPanelResistance
@@ -349,17 +349,17 @@ namespace BelnoLor.Autotest
       this.uiGridPanelResistance.Children.Add(this.uiLabelResistance45, 1, 3);
       this.uiGridPanelResistance.Children.Add(this.uiLabelResistance78, 1, 4);
       this.uiGridPanelResistance.Children.Add(this.uiLabelResistanceDelta, 1, 5);
-      this.uiGridPanelResistance.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanelResistance.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+      this.uiGridPanelResistance.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanelResistance.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       this.uiGridPanelResistance.EnableScroll = false;
       this.uiGridPanelResistance.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 180);
       this.uiGridPanelResistance.Name = "uiGridPanelResistance";
-      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      this.uiGridPanelResistance.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       this.uiGridPanelResistance.TabIndex = 7;
       // 
       // uiLabelResistanceTitle
@@ -388,7 +388,7 @@ namespace BelnoLor.Autotest
       this.uiLabelPair12.AutoSize = false;
       this.uiLabelPair12.BorderColor = System.Drawing.Color.Silver;
       this.uiLabelPair12.BorderThickness = 1;
-      this.uiLabelPair12.ImageAlignment = Alignment.CenterLeft;
+      this.uiLabelPair12.ImageAlignment = Alignment.MiddleLeft;
       this.uiLabelPair12.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 136, 30);
       this.uiLabelPair12.Name = "uiLabelPair12";
       this.uiLabelPair12.TabIndex = 2;
@@ -400,7 +400,7 @@ namespace BelnoLor.Autotest
       this.uiLabelPair36.AutoSize = false;
       this.uiLabelPair36.BorderColor = System.Drawing.Color.Silver;
       this.uiLabelPair36.BorderThickness = 1;
-      this.uiLabelPair36.ImageAlignment = Alignment.CenterLeft;
+      this.uiLabelPair36.ImageAlignment = Alignment.MiddleLeft;
       this.uiLabelPair36.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 136, 30);
       this.uiLabelPair36.Name = "uiLabelPair36";
       this.uiLabelPair36.TabIndex = 3;
@@ -412,7 +412,7 @@ namespace BelnoLor.Autotest
       this.uiLabelPair45.AutoSize = false;
       this.uiLabelPair45.BorderColor = System.Drawing.Color.Silver;
       this.uiLabelPair45.BorderThickness = 1;
-      this.uiLabelPair45.ImageAlignment = Alignment.CenterLeft;
+      this.uiLabelPair45.ImageAlignment = Alignment.MiddleLeft;
       this.uiLabelPair45.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 136, 30);
       this.uiLabelPair45.Name = "uiLabelPair45";
       this.uiLabelPair45.TabIndex = 4;
@@ -424,7 +424,7 @@ namespace BelnoLor.Autotest
       this.uiLabelPair78.AutoSize = false;
       this.uiLabelPair78.BorderColor = System.Drawing.Color.Silver;
       this.uiLabelPair78.BorderThickness = 1;
-      this.uiLabelPair78.ImageAlignment = Alignment.CenterLeft;
+      this.uiLabelPair78.ImageAlignment = Alignment.MiddleLeft;
       this.uiLabelPair78.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 136, 30);
       this.uiLabelPair78.Name = "uiLabelPair78";
       this.uiLabelPair78.TabIndex = 5;
@@ -436,7 +436,7 @@ namespace BelnoLor.Autotest
       this.uiLabelDelta.AutoSize = false;
       this.uiLabelDelta.BorderColor = System.Drawing.Color.Silver;
       this.uiLabelDelta.BorderThickness = 1;
-      this.uiLabelDelta.ImageAlignment = Alignment.CenterLeft;
+      this.uiLabelDelta.ImageAlignment = Alignment.MiddleLeft;
       this.uiLabelDelta.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 136, 30);
       this.uiLabelDelta.Name = "uiLabelDelta";
       this.uiLabelDelta.TabIndex = 6;
@@ -526,7 +526,7 @@ namespace BelnoLor.Autotest
       this.uiLabelDCResistanceLimit.Name = "uiLabelDCResistanceLimit";
       this.uiLabelDCResistanceLimit.TabIndex = 9;
       this.uiLabelDCResistanceLimit.Text = "uiLabel1";
-      this.uiLabelDCResistanceLimit.TextAlignment = Alignment.CenterRight;
+      this.uiLabelDCResistanceLimit.TextAlignment = Alignment.MiddleRight;
       // 
       // AutotestResistance
       // 

@@ -27,7 +27,7 @@ namespace BelnoLor.Autotest
             // With no strategy or an LBT and AT autotest, the retest image is shown only for
             // file-based labeling on a local unit; in every other case of this branch the image
             // stays null.
-            if (autoTestStrategy == AutotestMenuStrategyE.NoStrategy || isLbtAndAtAutotestStrategy)
+            if (autoTestStrategy == AutotestMenuStrategyE.FromAutotest || isLbtAndAtAutotestStrategy)
             {
                 if (isFileBasedLabeled && isLocalUnit)
                 {

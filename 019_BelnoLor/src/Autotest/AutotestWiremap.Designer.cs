@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
 
-using BelnoLor.AutoTest;
 
 namespace BelnoLor.Autotest
 {
@@ -64,23 +63,23 @@ namespace BelnoLor.Autotest
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiGridPanelBody, 0, 0);
-            this.uiGridPanel.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new GridLinePosition(60d, GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(60d, GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonSave, 2, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
             // 
             // uiButtonSave
             // 
@@ -114,12 +113,12 @@ namespace BelnoLor.Autotest
             this.uiGridPanelBody.Children.Add(this.uiOptionViewDetailWiremap, 0, 2);
             this.uiGridPanelBody.Children.Add(this.uiPanelWireMap, 0, 1);
             this.uiGridPanelBody.Children.Add(this.autoTestHeaderPanelCommon, 0, 0);
-            this.uiGridPanelBody.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percent, true));
+            this.uiGridPanelBody.Columns.Add(new GridLinePosition(100d, GridLineValueType.Percentage, true));
             this.uiGridPanelBody.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
-            this.uiGridPanelBody.Rows.Add(new GridLinePosition(90d, GridLineValueType.Pixel, true));
-            this.uiGridPanelBody.Rows.Add(new GridLinePosition(40d, GridLineValueType.Percent, true));
-            this.uiGridPanelBody.Rows.Add(new GridLinePosition(60d, GridLineValueType.Percent, true));
+            this.uiGridPanelBody.Rows.Add(new GridLinePosition(90d, GridLineValueType.Absolute, true));
+            this.uiGridPanelBody.Rows.Add(new GridLinePosition(40d, GridLineValueType.Percentage, true));
+            this.uiGridPanelBody.Rows.Add(new GridLinePosition(60d, GridLineValueType.Percentage, true));
             this.uiGridPanelBody.TabIndex = 1;
             // 
             // uiOptionViewDetailWiremap
@@ -148,35 +147,35 @@ namespace BelnoLor.Autotest
             // 
             this.optionLabelP12.Label = "Good";
             this.optionLabelP12.Name = "optionLabelP12";
-            this.optionLabelP12.OptionLabelType = OptionLabelType.Image;
+            this.optionLabelP12.OptionLabelType = OptionLabelType.Default;
             this.optionLabelP12.Text = "Pair 12";
             // 
             // optionLabelP36
             // 
             this.optionLabelP36.Label = "Good";
             this.optionLabelP36.Name = "optionLabelP36";
-            this.optionLabelP36.OptionLabelType = OptionLabelType.Image;
+            this.optionLabelP36.OptionLabelType = OptionLabelType.Default;
             this.optionLabelP36.Text = "Pair 36";
             // 
             // optionLabelP45
             // 
             this.optionLabelP45.Label = "Good";
             this.optionLabelP45.Name = "optionLabelP45";
-            this.optionLabelP45.OptionLabelType = OptionLabelType.Image;
+            this.optionLabelP45.OptionLabelType = OptionLabelType.Default;
             this.optionLabelP45.Text = "Pair 45";
             // 
             // optionLabelP78
             // 
             this.optionLabelP78.Label = "Good";
             this.optionLabelP78.Name = "optionLabelP78";
-            this.optionLabelP78.OptionLabelType = OptionLabelType.Image;
+            this.optionLabelP78.OptionLabelType = OptionLabelType.Default;
             this.optionLabelP78.Text = "Pair 78";
             // 
             // optionLabelShield
             // 
             this.optionLabelShield.Label = "Good";
             this.optionLabelShield.Name = "optionLabelShield";
-            this.optionLabelShield.OptionLabelType = OptionLabelType.Image;
+            this.optionLabelShield.OptionLabelType = OptionLabelType.Default;
             this.optionLabelShield.Text = "Shield";
             // 
             // uiPanelWireMap

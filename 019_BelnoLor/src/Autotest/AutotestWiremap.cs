@@ -9,7 +9,6 @@ using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
-using BelnoLor.AutoTest;
 using BelnoLor.Base;
 using BelnoLor.Common;
 using BelnoLor.Skins;
@@ -164,7 +163,7 @@ namespace BelnoLor.Autotest
                         // The discard prompt appears only in the SharkFlexCopper state and only
                         // while the result is unsaved. In every other case the screen goes back
                         // without asking.
-                        if (devState == DeviceState.SharkFlexCopper && !mAbstractActionController.AutoTestOps.AutoTestOpsStatus.ResultSaved)
+                        if (devState == DeviceState.WiremapFromTools && !mAbstractActionController.AutoTestOps.AutoTestOpsStatus.ResultSaved)
                         {
                             DialogResult dr = mAbstractActionController.SigmaMessageBox.ShowMessageBox(string.Empty, mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.discard_test_result_msg), MessageBoxIcon.Information, MessageBoxButtons.YesNo);
                             if (ViewUtilityCrossCut.IsDialogResultOkOrYes(dr))
@@ -314,8 +313,8 @@ namespace BelnoLor.Autotest
             {
                 switch (t.WiremapFaultType)
                 {
-                    case FaultTypeE.NoFault:
-                    case FaultTypeE.FaultScreenOpen:
+                    case FaultTypeE.WM_GOOD:
+                    case FaultTypeE.WM_OPEN_NOVALUE:
                         {
                             // Both ends failing takes priority over reporting a single end.
                             if (LocalShield == ResultType.Fail && RemoteShield == ResultType.Fail)
@@ -338,7 +337,7 @@ namespace BelnoLor.Autotest
                             }
                         }
                         break;
-                    case FaultTypeE.FaultRowShortToRow:
+                    case FaultTypeE.WM_SHORT:
                         {
                             returnString = mgrLang.GetString(LanguageKey.wiremap_short_same_row);
                         }
@@ -353,42 +352,42 @@ namespace BelnoLor.Autotest
                 // fault type alone.
                 switch (t.WiremapFaultType)
                 {
-                    case FaultTypeE.NoFault:
+                    case FaultTypeE.WM_GOOD:
                         {
                             returnString = mgrLang.GetString(LanguageKey.wiremap_shield_not_open);
                         }
                         break;
-                    case FaultTypeE.FaultRowShortToRow:
+                    case FaultTypeE.WM_SHORT:
                         {
                             returnString = mgrLang.GetString(LanguageKey.wiremap_short_same_row);
                         }
                         break;
-                    case FaultTypeE.FaultRowOpen:
+                    case FaultTypeE.WM_OPEN:
                         {
                             returnString = mgrLang.GetString(LanguageKey.wiremap_shield_row_open);
                         }
                         break;
-                    case FaultTypeE.FaultRowShortToScreen:
+                    case FaultTypeE.WM_SHORT_NOVALUE:
                         {
                             returnString = mgrLang.GetString(LanguageKey.wiremap_short_row_screen);
                         }
                         break;
-                    case FaultTypeE.FaultScreenOpen:
+                    case FaultTypeE.WM_OPEN_NOVALUE:
                         {
                             returnString = mgrLang.GetString(LanguageKey.wiremap_shield_not_open);
                         }
                         break;
-                    case FaultTypeE.UnknownFault:
+                    case FaultTypeE.WM_SPLIT:
                         {
                             returnString = mgrLang.GetString(LanguageKey.wiremap_unknown);
                         }
                         break;
-                    case FaultTypeE.FaultShortToScreen:
+                    case FaultTypeE.WM_REVERSED:
                         {
                             returnString = mgrLang.GetString(LanguageKey.wiremap_shield_row_open);
                         }
                         break;
-                    case FaultTypeE.NoFaultButError:
+                    case FaultTypeE.WM_MISWIRED_SWAP:
                         {
                             returnString = mgrLang.GetString(LanguageKey.wiremap_no_fault_but_error);
                         }
@@ -426,7 +425,7 @@ namespace BelnoLor.Autotest
 
             switch (t.WiremapFaultType)
             {
-                case FaultTypeE.NoFault:
+                case FaultTypeE.WM_GOOD:
                     {
                         // The comparison uses the converted, rounded value. In feet mode it is
                         // therefore checked against the feet figure. At 9000 or above, a fixed
@@ -437,7 +436,7 @@ namespace BelnoLor.Autotest
                             returnString = mgrLang.GetString(LanguageKey.wiremap_shield_not_open);
                     }
                     break;
-                case FaultTypeE.FaultRowOpen:
+                case FaultTypeE.WM_OPEN:
                     {
                         // The same threshold applies here. At or above it, the row gets the
                         // row-open text without a number.
@@ -447,22 +446,22 @@ namespace BelnoLor.Autotest
                             returnString = mgrLang.GetString(LanguageKey.wiremap_shield_row_open);
                     }
                     break;
-                case FaultTypeE.FaultRowShortToRow:
+                case FaultTypeE.WM_SHORT:
                     returnString = mgrLang.GetString(LanguageKey.wiremap_short_same_row);
                     break;
-                case FaultTypeE.FaultRowShortToScreen:
+                case FaultTypeE.WM_SHORT_NOVALUE:
                     returnString = mgrLang.GetString(LanguageKey.wiremap_short_row_screen);
                     break;
-                case FaultTypeE.FaultScreenOpen:
+                case FaultTypeE.WM_OPEN_NOVALUE:
                     returnString = mgrLang.GetString(LanguageKey.wiremap_shield_not_open);
                     break;
-                case FaultTypeE.UnknownFault:
+                case FaultTypeE.WM_SPLIT:
                     returnString = mgrLang.GetString(LanguageKey.wiremap_unknown);
                     break;
-                case FaultTypeE.FaultShortToScreen:
+                case FaultTypeE.WM_REVERSED:
                     returnString = mgrLang.GetString(LanguageKey.wiremap_shield_row_open);
                     break;
-                case FaultTypeE.NoFaultButError:
+                case FaultTypeE.WM_MISWIRED_SWAP:
                     returnString = mgrLang.GetString(LanguageKey.wiremap_no_fault_but_error);
                     break;
                 // An unlisted fault type leaves the row text empty.
@@ -571,7 +570,7 @@ namespace BelnoLor.Autotest
             // The Autotest button appears only when all of these hold: the unit is local, it is
             // asleep or in an LBT-and-AT autotest, file-based labeling is on, wiremap is enabled,
             // and the wiremap result is not Good.
-            if (localUnit && (devState == DeviceState.Sleep || bLbtAndAT) && useLabel && anythingButGood && wiremapEnabled)
+            if (localUnit && (devState == DeviceState.Idle || bLbtAndAT) && useLabel && anythingButGood && wiremapEnabled)
             {
                 wiremapbuttonBackAutotest = AutotestWiremap.AutoTestWiremapAutotestAndBackButtomE.Autotest;
                 useBittmap = true;
@@ -580,14 +579,14 @@ namespace BelnoLor.Autotest
             {
                 switch (devState)
                 {
-                    case DeviceState.Sleep:
-                    case DeviceState.SelfTest:
-                    case DeviceState.SharkFlexCopper:
+                    case DeviceState.Idle:
+                    case DeviceState.Autotest:
+                    case DeviceState.WiremapFromTools:
                         {
                             useBittmap = true;
                             // This reduces to devState being Sleep with wiremap enabled. SelfTest
                             // and SharkFlexCopper still fill the rows but keep the Back button.
-                            if (devState != DeviceState.SelfTest && devState == DeviceState.Sleep && wiremapEnabled)
+                            if (devState != DeviceState.Autotest && devState == DeviceState.Idle && wiremapEnabled)
                             {
                                 // Unk is not listed here, so an Unk result keeps the Back button
                                 // enabled.

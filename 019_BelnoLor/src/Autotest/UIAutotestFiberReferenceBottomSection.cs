@@ -4,18 +4,11 @@ using Renvaren.Controls.CommonControls;
 using Renvaren.Controls.SmartGrid;
 using Renvaren.Controls.OutlookControls;
 using Renvaren.UIElements;
-using Sigma.Core.Handler;
 using BelnoLor.Skins;
-using BelnoLor.Controller;
 using Sigma.Model;
-using Sigma.Model.Framework;
-using Sigma.Model.IO;
 using Sigma.Model.Data;
 using Sigma.Model.Localization;
-using BelnoLor.Presentation;
 using Sigma.Model.Utilities;
-using Sigma.Controller.XML;
-using Sigma.Controller.Presentation;
 
 namespace BelnoLor.Autotest
 {
@@ -68,7 +61,7 @@ namespace BelnoLor.Autotest
             }
 
             //波長をセット
-            if(probeType == SYNELOR_ProbeType.Single)
+            if(probeType == SYNELOR_ProbeType.PROBE_FIBER_SM)
             {
                 // Only the Single probe uses 1310/1550 nm; every other probe type falls to the
                 // 850/1300 nm pair below.

@@ -5,7 +5,7 @@ using BelnoLor.Base;
 using BelnoLor.Skins;
 using System.Windows.Forms;
 
-namespace BelnoLor.AutoTest
+namespace BelnoLor.Autotest
 {
     /// <summary>
     /// Register init method

@@ -2,17 +2,15 @@
 using System.Drawing;
 using System.ComponentModel;
 using Renvaren.UIElements;
-using Renvaren.UIElements.Calendar;
 
 using Renvaren.Controls.SmartGrid;
 using Sigma.Model.Data;
 using Sigma.Model.Localization;
-using Sigma.Common.Type;
 using Sigma.Controller;
 using BelnoLor.Skins;
 using BelnoLor.Autotest;
 
-namespace BelnoLor.AutoTest
+namespace BelnoLor.Autotest
 {
     /// <summary>
     /// One row of a five-column grid: the limit label in a fixed 80-pixel column, then the two
@@ -127,14 +125,14 @@ namespace BelnoLor.AutoTest
             this.uiGridPanelNetworkLimit.Children.Add(this.uiLabelMarginLambda2, 2, 0);
             this.uiGridPanelNetworkLimit.Children.Add(this.uiImageLengthResult, 3, 0);
             this.uiGridPanelNetworkLimit.Children.Add(this.uiImageMarginResult, 4, 0);
-            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(80, Renvaren.UIElements.GridLineValueType.Pixels, true));
-            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(80, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelNetworkLimit.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelNetworkLimit.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 0, 0, 0, 0, 253, 40);
             this.uiGridPanelNetworkLimit.Name = "uiGridPanelNetworkLimit";
-            this.uiGridPanelNetworkLimit.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelNetworkLimit.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiLabelLimit
             // 
@@ -149,7 +147,7 @@ namespace BelnoLor.AutoTest
             // 
             this.uiLabelMarginLambda1.AutoSize = false;
             this.uiLabelMarginLambda1.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);
-            this.uiLabelMarginLambda1.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 43, 40);
+            this.uiLabelMarginLambda1.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 43, 40);
             this.uiLabelMarginLambda1.Name = "uiLabelMarginLambda1";
             this.uiLabelMarginLambda1.TabIndex = 1;
             this.uiLabelMarginLambda1.Text = "1.50";
@@ -159,7 +157,7 @@ namespace BelnoLor.AutoTest
             // 
             this.uiLabelMarginLambda2.AutoSize = false;
             this.uiLabelMarginLambda2.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);
-            this.uiLabelMarginLambda2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 43, 40);
+            this.uiLabelMarginLambda2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 43, 40);
             this.uiLabelMarginLambda2.Name = "uiLabelMarginLambda2";
             this.uiLabelMarginLambda2.TabIndex = 2;
             this.uiLabelMarginLambda2.Text = "1.50";
@@ -168,14 +166,14 @@ namespace BelnoLor.AutoTest
             // uiImageLengthResult
             // 
             this.uiImageLengthResult.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.Zoom;
-            this.uiImageLengthResult.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 43, 40);
+            this.uiImageLengthResult.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 43, 40);
             this.uiImageLengthResult.Name = "uiImageLengthResult";
             this.uiImageLengthResult.TabIndex = 3;
             // 
             // uiImageMarginResult
             // 
             this.uiImageMarginResult.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.Zoom;
-            this.uiImageMarginResult.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 43, 40);
+            this.uiImageMarginResult.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 43, 40);
             this.uiImageMarginResult.Name = "uiImageMarginResult";
             this.uiImageMarginResult.TabIndex = 4;
             // 

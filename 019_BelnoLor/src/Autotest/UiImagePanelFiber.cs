@@ -1,9 +1,7 @@
 using System;
 using Renvaren.UIElements;
-using Sigma.Core.Handler;
 using Sigma.Model;
 using Sigma.Model.Data;
-using Sigma.Model.Framework;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
 using BelnoLor.Skins;
@@ -74,13 +72,13 @@ namespace BelnoLor.Autotest
             AutotestFiberImgProbeIDX testidx = AutotestFiberImgProbeIDX.Fiber_1L_MM;
 
             //probeによって分ける
-            bool multi = (probe == SYNELOR_ProbeType.Multi) ? true : false;
-            bool mm = (probe == SYNELOR_ProbeType.MMLS) ? true : false;
-            bool sm = (probe == SYNELOR_ProbeType.Single) ? true : false;
+            bool multi = (probe == SYNELOR_ProbeType.PROBE_FIBER_EF_MM) ? true : false;
+            bool mm = (probe == SYNELOR_ProbeType.PROBE_FIBER_MM) ? true : false;
+            bool sm = (probe == SYNELOR_ProbeType.PROBE_FIBER_SM) ? true : false;
             bool method3 = (rxMethod == RxMethod.Method_3) ? true : false;
             bool method23 = (rxMethod == RxMethod.Method_12) ? true : false;
-            bool unidir = (testmethod == TestMethod.Unidir) ? true : false;
-            bool bidir = (testmethod == TestMethod.Bidir) ? true : false;
+            bool unidir = (testmethod == TestMethod.SingleDirection) ? true : false;
+            bool bidir = (testmethod == TestMethod.BiDirection) ? true : false;
 
             // Only these three calibration methods pick an image. Any other calibration method, a
             // receive method other than Method_3 or Method_12, a test method other than Unidir or
@@ -88,9 +86,9 @@ namespace BelnoLor.Autotest
             // Fiber_1L_MM.
             switch (calibmethod)
             {
-                case CalibMethod.Method123:
-                case CalibMethod.Method232:
-                case CalibMethod.Method2_jumper:
+                case CalibMethod.OneJumper:
+                case CalibMethod.ThreeJumper:
+                case CalibMethod.TwoJumper:
                     // Method_3 selects the 1L images and Method_12 the 1R images. Bidir picks the
                     // _Bi variant, and the Multi probe maps to the MMEF images.
                     if (method3)
@@ -196,14 +194,14 @@ namespace BelnoLor.Autotest
         /// </summary>
         public Int16 numConnection = 0;
         public Int16 numSplices = 0;
-        public CalibMethod calibmethod = CalibMethod.Method123;
-        public TestMethod testmethod = TestMethod.Unidir;
+        public CalibMethod calibmethod = CalibMethod.OneJumper;
+        public TestMethod testmethod = TestMethod.SingleDirection;
         /// <summary>
         /// probeType has no initializer and so starts as the enum's zero value.
         /// </summary>
         public SYNELOR_ProbeType probeType;
         public RxMethod rxMethod = RxMethod.Method_12;
-        public SetRefdBmData setRefData;
+        public FiberCaliData setRefData;
 
         /// <summary>
         /// このクラスの新しいインスタンスを返す

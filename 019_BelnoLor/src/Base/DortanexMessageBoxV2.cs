@@ -1,10 +1,10 @@
 using System.Threading;
-using Dortanex.Model.Interfaces;
-using Dortanex.Model.Utilities;
 using BelnoLor.Skins;
 
 using System.Windows.Forms;
 using System;
+using Sigma.Model.Interfaces;
+using Sigma.Model.Utilities;
 
 namespace BelnoLor.Base
 {
@@ -13,14 +13,14 @@ namespace BelnoLor.Base
     /// and Dispose leaves it open. Show steps check GetShowDialogFlag, and only closing is guarded
     /// by the InterLocker.
     /// </summary>
-    public class DortanexMessageBoxV2 : IDortanexMessageBox, IDisposable
+    public class SigmaMessageBoxV2 : ISigmaMessageBox, IDisposable
     {
         WXMessageBoxV2 mWaitMessageBox;
         Control mParent;
         AbstractSkinTemplate mTheme;
         InterLocker interlockClosingInprogress = new InterLocker();
 
-        public DortanexMessageBoxV2(WXMessageBoxV2 m, System.Windows.Forms.Control parent, AbstractSkinTemplate theme)
+        public SigmaMessageBoxV2(WXMessageBoxV2 m, System.Windows.Forms.Control parent, AbstractSkinTemplate theme)
         {
             mWaitMessageBox= m ;
 
@@ -29,7 +29,7 @@ namespace BelnoLor.Base
 
 
         }
-        ~DortanexMessageBoxV2()
+        ~SigmaMessageBoxV2()
         {
             Dispose();
         }
@@ -168,12 +168,12 @@ namespace BelnoLor.Base
 
         }
 
-        DortanexChoiceBox mChoiceBox;
+        SigmaChoiceBox mChoiceBox;
         public int? ShowListBox(string title, string defaultText, string[] strList)
         {
             closeChoiceBox();
             System.Nullable<int> index = null;
-            mChoiceBox = new DortanexChoiceBox ( mParent, mTheme);
+            mChoiceBox = new SigmaChoiceBox ( mParent, mTheme);
             using (mChoiceBox)
             {
                 IChoiceBox choiceBox = mChoiceBox;

@@ -1,6 +1,4 @@
 using System.Threading;
-using Dortanex.Model.Interfaces;
-using Dortanex.Model.Utilities;
 using BelnoLor.Skins;
 
 using System.Windows.Forms;

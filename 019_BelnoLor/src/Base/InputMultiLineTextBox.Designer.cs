@@ -47,7 +47,7 @@ namespace BelnoLor.Base
             this.uiElementPanelControlUpper.AllowedScrollDirection = Renvaren.UIElements.ScrollDirection.None;
             this.uiElementPanelControlUpper.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
             this.uiElementPanelControlUpper.BorderThickness = 2;
-            this.uiElementPanelControlUpper.BounceMode = Renvaren.UIElements.BounceMode.Auto;
+            this.uiElementPanelControlUpper.BounceMode = Renvaren.UIElements.BounceMode.BothSides;
             this.uiElementPanelControlUpper.Children.Add(this.uiLabelTitle);
             this.uiElementPanelControlUpper.Children.Add(this.uiTextBoxInput);
             this.uiElementPanelControlUpper.Children.Add(this.uiButtonCancel);
@@ -82,15 +82,15 @@ namespace BelnoLor.Base
             // 
             // uiTextBoxButton1
             // 
-            this.uiTextBoxButton1.Action = Renvaren.UIElements.TextBoxAction.Cancel;
+            this.uiTextBoxButton1.Action = Renvaren.UIElements.TextBoxAction.Clear;
             this.uiTextBoxButton1.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton1.BorderThickness = 0;
             this.uiTextBoxButton1.HorizontalAlignment = Renvaren.UIElements.HAlignment.Right;
             this.uiTextBoxButton1.Name = "uiTextBoxButton1";
             this.uiTextBoxButton1.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton1.Size = new System.Drawing.Size(18, 18);
-            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.Cancel;
-            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.NotEmpty;
+            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.Delete;
+            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.WhileEditing;
             // 
             // uiButtonCancel
             // 

@@ -4,7 +4,6 @@ using Renvaren.UIElements;
 using Sigma.Model.Data;
 using BelnoLor.Skins;
 using Sigma.Model.Utilities;
-using BelnoLor.Skins.KeyboardThemes;
 
 namespace BelnoLor.Base
 {

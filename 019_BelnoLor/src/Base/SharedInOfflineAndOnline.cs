@@ -2,14 +2,10 @@ using Renvaren.UICharts;
 using Renvaren.Controls.OutlookControls.SVG;
 using System;
 using System.Drawing;
-using Sigma.Model.UTS7.DataObject;
-using Sigma.Model.UTS7;
 using Sigma.Model.Utilities;
-using Sigma.Model.UTS7.BasicQuery;
 using Sigma.Model.Data;
 using Sigma.Model;
 using Sigma.Model.ViewMind;
-using Sigma.Model.Psoc;
 namespace BelnoLor.Base
 {
     public class GraphInfo
@@ -160,7 +156,7 @@ namespace BelnoLor.Base
                         case MarginType.Symmetric_4dB_RULE_INVERTED:
                         {
                             // only affects cat 7A
-                            if (graphInfo.testLimitGrade >= TestLimitGrade.CAT_7A_Channel)
+                            if (graphInfo.testLimitGrade >= TestLimitGrade.LIMIT_CAT_7A)
                             {
                                 idx3db = graphInfo.type3dbRuleManaged.IL_4dB_freqPts;
                             }

@@ -18,7 +18,7 @@ namespace BelnoLor.Base
         public void Show()
         {
             // With no state given, the main state is used.
-            UIStates state = UIStates.Main;
+            UIStates state = UIStates.TouchLens_Setup;
 
             Show(state);
         }

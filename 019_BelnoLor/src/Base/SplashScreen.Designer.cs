@@ -90,7 +90,7 @@ namespace BelnoLor.Base
             // 
             // uiImage1
             // 
-            this.uiImage1.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.AutoFit;
+            this.uiImage1.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.Fit;
             this.uiImage1.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 272, 480);
             this.uiImage1.Name = "uiImage1";
             this.uiImage1.TabIndex = 2;

@@ -44,7 +44,7 @@ namespace BelnoLor.Base
 
         public static void UiOptionViewStateMachineSetStateAndDoDefaultBehavior(IStateMachine statemachine, UIStates uistate, UIOptionView uioptionview)
         {
-            if (uistate != UIStates.Invalid)
+            if (uistate != UIStates.Undefined)
             {
                 //Refresh Description Line
                 ViewUtility.UiOptionViewBehaviorAfterItemSelected(true, uioptionview);

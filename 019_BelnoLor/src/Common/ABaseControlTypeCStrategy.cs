@@ -144,7 +144,7 @@ namespace BelnoLor.Common
 
         protected override FiberLimitTypeE protGetFiberLimitType()
         {
-            return FiberLimitTypeE.EthernetStandard;
+            return FiberLimitTypeE.Ethernet;
         }
     }
 
@@ -164,7 +164,7 @@ namespace BelnoLor.Common
 
         protected override FiberLimitTypeE protGetFiberLimitType()
         {
-            return FiberLimitTypeE.FiberChannel;
+            return FiberLimitTypeE.Channel;
         }
     }
 
@@ -186,7 +186,7 @@ namespace BelnoLor.Common
 
         protected override FiberLimitTypeE protGetFiberLimitType()
         {
-            return FiberLimitTypeE.CustomLimit;
+            return FiberLimitTypeE.Custom;
         }
     }
 }

@@ -11,7 +11,6 @@ using Renvaren.UIElements;
 using BelnoLor.Base;
 using BelnoLor.Skins;
 using Sigma.Controller;
-using Sigma.Controller.Client;
 
 
 namespace BelnoLor.Common

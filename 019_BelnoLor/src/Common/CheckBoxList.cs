@@ -1,17 +1,16 @@
 using System.Windows.Forms;
-using Dortanex.Controller;
-using Dortanex.Model.Data;
-using Dortanex.Model.Localization;
 using Renvaren.UIElements;
 using BelnoLor.Skins;
-using Dortanex.Model.Interfaces;
-using Dortanex.Model.Utilities;
 using System.Drawing;
 using System.Collections.Generic;
 using Renvaren.Drawing;
 using Renvaren.Controls.OutlookControls;
-using Resco;
 using BelnoLor;
+using Sigma.Controller;
+using Sigma.Model.Data;
+using Sigma.Model.Localization;
+using Sigma.Model.Interfaces;
+using Sigma.Model.Utilities;
 
 namespace BelnoLor.Common
 {
@@ -217,7 +216,7 @@ namespace BelnoLor.Common
             uiProgressBar.StopMarquee();
             uiProgressBar.Value = 0;
             uiProgressBar.Visible = true;
-            uiProgressBar.BarStyle = ProgressBarBarStyle.Normal;
+            uiProgressBar.BarStyle = ProgressBarBarStyle.Continuous;
         }
 
         public void SetProgressBarRunning()
@@ -225,7 +224,7 @@ namespace BelnoLor.Common
             // This starts from the reset state (empty text, value 0, visible) before switching to
             // marquee style, so an old colour or value does not show through.
             SetProgressBarInit();
-            uiProgressBar.BarStyle = ProgressBarBarStyle.Marquee;
+            uiProgressBar.BarStyle = ProgressBarBarStyle.MarqueeContinuous;
             uiProgressBar.StartMarquee();
         }
     }
@@ -301,7 +300,7 @@ namespace BelnoLor.Common
 
         protected void BaseCopyFiles()
         {
-            mAbstractController.DortanexMessageBox.ShowModalMode(mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Xlbl_SplashScreen_CopyingFile));
+            mAbstractController.SigmaMessageBox.ShowModalMode(mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Xlbl_SplashScreen_CopyingFile));
             IUsbStorage iUsb = mAbstractController.ModelMediatorFacade.UsbStorage;
 
             iUsb.GetUsbDataStorageInfo(true);
@@ -349,7 +348,7 @@ namespace BelnoLor.Common
                 BaseCopyResult = mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.LBT_COPY_FAIL);
             }
 
-            mAbstractController.DortanexMessageBox.ShowMessageBoxOk(BaseCopyResult);
+            mAbstractController.SigmaMessageBox.ShowMessageBoxOk(BaseCopyResult);
             // BaseCopyFiles ends with a 5 ms pause after the OK message box.
             System.Threading.Thread.Sleep(5);
         }
@@ -391,8 +390,8 @@ namespace BelnoLor.Common
                 // The success text is shown as a modal and set to close after 2000 ms. The thread
                 // then sleeps the same 2000 ms, so the message can be read before the device
                 // restarts.
-                mAbstractController.DortanexMessageBox.ShowModalMode(BaseCopyResult);
-                mAbstractController.DortanexMessageBox.CloseAsync(2000);
+                mAbstractController.SigmaMessageBox.ShowModalMode(BaseCopyResult);
+                mAbstractController.SigmaMessageBox.CloseAsync(2000);
                 System.Threading.Thread.Sleep(2000);
                 // A licence copy that succeeds always ends in a device restart, so nothing placed
                 // after this line can be relied on to run on that path.
@@ -401,7 +400,7 @@ namespace BelnoLor.Common
             else
             {
                 BaseCopyResult = mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.LICENSE_COPY_ERROR);
-                mAbstractController.DortanexMessageBox.ShowMessageBoxOk(BaseCopyResult);
+                mAbstractController.SigmaMessageBox.ShowMessageBoxOk(BaseCopyResult);
             }
 
             System.Threading.Thread.Sleep(5);
@@ -439,7 +438,7 @@ namespace BelnoLor.Common
             BaseCopyFiles();
             // After copying, the device's label directory is re-read and the label manager's list
             // is replaced. This way newly copied .lbt files appear without a restart.
-            List<string> a = FileHelper.GetFileList("\\ResidentFlash2\\DortanexData\\Label List\\", "*.lbt", false, true);
+            List<string> a = FileHelper.GetFileList("\\ResidentFlash2\\SigmaData\\Label List\\", "*.lbt", false, true);
             
             mAbstractController.ModelMediatorFacade.LabelManagerController.FileBasedLabelManager.ClearAndAddLbtFiles(a);
         }

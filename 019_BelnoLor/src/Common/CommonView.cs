@@ -5,16 +5,9 @@ using System.Windows.Forms;
 
 using Renvaren.Controls.OutlookControls;
 using Renvaren.Controls.CommonControls;
-using Renvaren.Controls.AdvancedTextBox;
-using Renvaren.Controls.AdvancedComboBox;
-using Renvaren.Controls.AdvancedDataGrid;
-using Renvaren.Controls.AdvancedDomainUpDown;
-using Resco.Specialized;
 
 using BelnoLor.Skins;
-using BelnoLor.Lang;
 using Sigma.Model.State;
-using Sigma.Model.Support.Util;
 using Sigma.Controller;
 
 #endregion

@@ -5,18 +5,14 @@ using System.Drawing;
 
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using Resco.SmartGrid;
-using Resco.CustomKeyboard;
-using Resco.ScrollBar;
 using Renvaren.UICharts;
 
-using Dortanex.Model.Business.Entities;
 using BelnoLor.Skins;
-using Dortanex.Model;
-using Dortanex.Model.Localization;
+using Sigma.Model;
+using Sigma.Model.Localization;
+using Sigma.Model.Interfaces;
+using Sigma.Model.Utilities;
 
-using Dortanex.Model.Interfaces;
-using Dortanex.Model.Utilities;
 
 namespace BelnoLor.Common
 {
@@ -123,7 +119,7 @@ namespace BelnoLor.Common
                 bool isvalid = FileHelper.Isvalidfilename(uiTextBox1.Text);
                 if (isvalid)
                 {
-                    this.mAbstractActionController.DortanexMessageBox.ShowModalMode(
+                    mAbstractActionController.SigmaMessageBox.ShowModalMode(
                         mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(
                         LanguageKey.PleaseWaitDB));
                     // The wait message is shown before the save and closed only after the fields
@@ -132,18 +128,18 @@ namespace BelnoLor.Common
                     this.mStrategyUsed.ConfirmEntry(new string[] { this.uiTextBox1.Text, this.uiTextBox2.Text, 
                                                                    this.uiTextBox3.Text });
                     CleanUp();
-                    this.mAbstractActionController.DortanexMessageBox.CloseAsync();
+                    mAbstractActionController.SigmaMessageBox.CloseAsync();
                 }
                 else
                 {
-                     this.mAbstractActionController.DortanexMessageBox.ShowMessageBoxOk(
+                     mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(
                          mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(
                            LanguageKey.WARNINGINVALIDFILEPATH));                    
                 }
             }
             else
             {
-                 this.mAbstractActionController.DortanexMessageBox.ShowMessageBoxOk(
+                 mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(
                      mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(
                        LanguageKey.WARNINGSITENAMEISEMPTY));               
             }
@@ -175,7 +171,7 @@ namespace BelnoLor.Common
         {
             // Only SiteCreate and SiteEdit assign a strategy. The previous strategy is discarded
             // before a new one is chosen.
-            StrategyEditableControlTypeA.ChangeEditableControlTypeA(this,this.mAbstractActionController);
+            StrategyEditableControlTypeA.ChangeEditableControlTypeA(this,mAbstractActionController);
             this.mStrategyUsed = null;
             if (e.Equals(EditableControlTypeEnum.SiteCreate)){
                 this.mStrategyUsed = new SiteCreateNewEdControl(); 

@@ -31,7 +31,7 @@ namespace BelnoLor.Common
                     if (limitItemsFromDAL.Length == 0)
                     {
                         AbstractListControlTypeBStrategy.mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(
-                            AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.Message_NotAllowed_Standard_Limit));
+                            AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.Message_NotAllowed_Standard_Limit));
 
                     }
 
@@ -42,7 +42,7 @@ namespace BelnoLor.Common
                 }
 
                 AbstractListControlTypeBStrategy.mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(
-                                            AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.Message_CableIpEndFaceItem_Not_Valid));
+                                            AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.Message_CableIpEndFaceItem_Not_Valid));
                 return null;
             }
         }
@@ -51,7 +51,7 @@ namespace BelnoLor.Common
         {
             get
             {
-                return AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.Label_StandardType);
+                return AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.Label_StandardType);
             }
         }
 
@@ -86,13 +86,13 @@ namespace BelnoLor.Common
                 // remote push, so the peer receives the final values.
                 FiberLimitOpsFactory.DefaultFiberLimitOps.ChangeConsolidatedTestSettings(ref cSettings);
                 AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.PushDataToMemoryAndFile(cSettings);
-                AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.LS_SETUP_BEGIN_TESTTYPES);
+                AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_Test_Settings_Menu);
                 AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.PushMessageController.PushSettingsToRemote();
             }
             else
             {
                 AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.FiberLimitsViewMind.TemporaryFiberLimitStandardNameString = limitName;
-                AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.LS_SETUP_FIBER_LIMITS_EDIT);
+                AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_Fiber_Standard_Limit_Menu);
             }
 
         }

@@ -32,7 +32,7 @@ namespace BelnoLor.Common
             // Must be stored before the state change so the next list can build its children from
             // it.
             AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.FiberLimitsViewMind.StandardLimitParent = mListString[selected_index];
-            AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.LS_SETUP_FIBER_LIMITS);
+            AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_Fiber_Standard_Limit_Configure);
         }
 
         public override string GetItemSelected()

@@ -60,7 +60,7 @@ namespace BelnoLor.Common
             // 
             this.uiImageBattery.BorderColor = System.Drawing.Color.White;
             this.uiImageBattery.BorderThickness = 1;
-            this.uiImageBattery.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.Stretch;
+            this.uiImageBattery.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.StretchImage;
             this.uiImageBattery.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiImageBattery.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 224, 0, 0, 0, 48, 30);
             this.uiImageBattery.Name = "uiImageBattery";

@@ -1,14 +1,12 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using Renvaren.Controls.AdvancedList;
 using Renvaren.Controls.OutlookControls;
 using Renvaren.Controls.SmartGrid;
 using Sigma.Model;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
-using Sigma.Model.Dalrovo;
 using Sigma.Model.SigmaDateTime;
 using Sigma.Model.Utilities;
 using Sigma.Model.Network;
@@ -41,7 +39,7 @@ namespace BelnoLor.Common
             TogglePCConnect(false);
             
             // On a unit that booted as Local53, the talkset button is never shown.
-            if (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Local53)
+            if (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.MPO)
             {
                 uiBtnTalkset.Visible = false;
             }
@@ -118,7 +116,7 @@ namespace BelnoLor.Common
         private void uiImagePCConnect_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
             if (UiStateRestrictions.IsPCConnectUiIfAllowed(mAbstractActionController.ModelMediatorFacade.StateMachineController))
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.PCConnectUi);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.PCconnect);
         }
 
         private void uiImgUsb_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
@@ -131,7 +129,7 @@ namespace BelnoLor.Common
             // Besides the header rule, only a local unit can open the date and time screen.
             if (isAllowedToClickHere() && mAbstractActionController.ModelMediatorFacade.UnitInfo.IsLocal())
             {
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SetDateTime);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_Date_Time_Menu);
             }
         }
         
@@ -139,7 +137,7 @@ namespace BelnoLor.Common
         {
             if (isAllowedToClickHere())
             {
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.batteryUI);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_Battery_Menu);
             }
 
         }

@@ -21,7 +21,7 @@ namespace BelnoLor.Common
         {
             get
             {
-                return AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.Label_Profile);
+                return AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.Label_Profile);
             }
         }
 

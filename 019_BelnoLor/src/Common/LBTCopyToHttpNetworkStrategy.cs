@@ -3,7 +3,6 @@ using Sigma.Model.Data;
 using Sigma.Model.Localization;
 using Sigma.Model.Network;
 using Sigma.Model.Utilities;
-using SigmaController.AbstractController;
 using System;
 using System.Collections.Generic;
 namespace BelnoLor.Common {

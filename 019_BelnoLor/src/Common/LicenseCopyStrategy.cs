@@ -1,4 +1,3 @@
-using SigmaController.AbstractController;
 using Sigma.Model.Data;
 using SigmaModel;
 using Sigma.Model.Localization;

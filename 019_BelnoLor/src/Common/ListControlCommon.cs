@@ -3,18 +3,11 @@ using System.Drawing;
 using Sigma.Model.Data;
 using System.Windows.Forms;
 using Sigma.Model.Interfaces;
-using Sigma.Model.Memento;
-using Sigma.Model.I18N;
 using Sigma.Model.Localization;
-using Sigma.Model.Configurations;
 using Sigma.Controller;
 using Renvaren.UIElements;
-using Sigma.Model.Business;
 using Sigma.Model;
 using BelnoLor.Base;
-using Sigma.Model.Protocols.LTE;
-using Sigma.Model.Profiles.Cpri;
-using Sigma.Model.Archive.Protocols.LTE;
 using Sigma.Model.Utilities;
 using BelnoLor.Skins;
 
@@ -31,7 +24,7 @@ namespace BelnoLor.Common
         public static OptionLabel GetOptionLabelDefaultTextOnly(String subtitle)
         {
             // The label is created with an empty title, so only the subtitle is shown.
-            return new OptionBasePage(OptionLabelType.TextOnly,string.Empty,subtitle);
+            return new OptionBasePage(OptionLabelType.OnlyText,string.Empty,subtitle);
         }
 
         public static void OptionSectionCleanup(OptionSection optSection)

@@ -9,22 +9,10 @@ using Sigma.Controller;
 using BelnoLor.Base;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using Sigma.Model.Memento;
 using Sigma.Model.Utilities;
-using Sigma.Model.Drivers.Hardware;
-using Sigma.Model.Drivers.Handler;
-using Sigma.Model.UI.Controls;
 using Sigma.Model.Localization;
-using Sigma.Model.Configurations;
-using Sigma.Model.Business;
-using Sigma.Model.SigmaUniqueIDGenerator;
-using Sigma.Model.SigmaFileSystem.Xml;
-using Sigma.Model.MeasurMgrCommon;
-using Sigma.Model.Archive.Protocols.LTE;
-using Sigma.Model.SigmaFileSystem.FileSystemManager;
 using BelnoLor.Common;
-using Sigma.Model.MeasurementGrantType;
-using BelnoLor.Presenters.LTE;
+using BelnoLor.Skins;
 
 namespace BelnoLor.Common
 {
@@ -122,7 +110,7 @@ namespace BelnoLor.Common
         /// <param name="e"></param>
         private void uiButtonRight_Click(object sender, UIMouseEventArgs e)
         {
-            UIStates gotoDetailedInfo = UIStates.UndefinedUIState;
+            UIStates gotoDetailedInfo = UIStates.Undefined;
             // Only SelectionAddManage and SelectionManageWithNoAdd map the right button to a
             // manage page. Each maps its own set of list types.
             if (mListControlTypeBehavior == ListControlTypeBehavior.SelectionAddManage)
@@ -130,19 +118,19 @@ namespace BelnoLor.Common
                 switch (mListControlType)
                 {
                     case ListControlTypeEnum.Operator:
-                        gotoDetailedInfo = UIStates.UIStatesGotoOperatorListPageManage;
+                        gotoDetailedInfo = UIStates.Setup_ProjectSettings_Operator_Management;
                         break;
                     case ListControlTypeEnum.Site:
-                        gotoDetailedInfo = UIStates.UIStatesGotoSiteListPageManage;
+                        gotoDetailedInfo = UIStates.Setup_ProjectSettings_Site_Management;
                         break;
                     case ListControlTypeEnum.CustomCopperCable:
-                        gotoDetailedInfo = UIStates.UIStatesGotoCopperCableListPageManage;
+                        gotoDetailedInfo = UIStates.Setup_CustomCableInsideManage;
                         break;
                     case ListControlTypeEnum.CustomCopperConnector:
-                        gotoDetailedInfo = UIStates.UIStatesGotoCopperConnectorListPageManage;
+                        gotoDetailedInfo = UIStates.Setup_CustomConnectorInsideManage;
                         break;
                     case ListControlTypeEnum.CustomFiberCable:
-                        gotoDetailedInfo = UIStates.UIStatesGotoFiberCableListPageManage;
+                        gotoDetailedInfo = UIStates.Setup_CustomFiberCableInsideManage;
                         break;
                     default:
                         break;
@@ -153,16 +141,16 @@ namespace BelnoLor.Common
                 switch (mListControlType)
                 {
                     case ListControlTypeEnum.Lbt:
-                        gotoDetailedInfo = UIStates.UIStatesLbtListPageManage;
+                        gotoDetailedInfo = UIStates.Setup_LabelSourceLbtManagement;
                         break;
                     case ListControlTypeEnum.ZalronexTasks:
-                        gotoDetailedInfo = UIStates.UIStatesZalronexTasksListPageManage;
+                        gotoDetailedInfo = UIStates.setup_LabelSourceZalronexTasksManagement;
                         break;
                     case ListControlTypeEnum.CustomLimit:
-                            gotoDetailedInfo = UIStates.UIStatesGotoCustomTestLimitListPageManage;
+                            gotoDetailedInfo = UIStates.Setup_CustomLimitInsideManage;
                         break;
                     case ListControlTypeEnum.DeleteLic:
-                            gotoDetailedInfo = UIStates.UIStatesDeleteLicListPage;
+                            gotoDetailedInfo = UIStates.Setup_DeleteLicManage;
                         break;
                     default:
                         break;
@@ -170,7 +158,7 @@ namespace BelnoLor.Common
             }
             // An undefined state means the behavior or type pair has no manage page. Only then is
             // InsideManage checked, where the right button deletes instead of navigating.
-            if (gotoDetailedInfo != UIStates.UndefinedUIState)
+            if (gotoDetailedInfo != UIStates.Undefined)
             {
                 mIStateMachineController.SetCurrentState(gotoDetailedInfo);
             }
@@ -203,7 +191,7 @@ namespace BelnoLor.Common
         /// <param name="e"></param>
         private void uibtnMiddle_Click(object sender, UIMouseEventArgs e)
         {
-            UIStates UIStatesGotoAdd = UIStates.UndefinedUIState;
+            UIStates UIStatesGotoAdd = UIStates.Undefined;
             IAddable currentProcGotoAdd = null;
             if (mListControlTypeBehavior == ListControlTypeBehavior.SelectionAddManage)
             {
@@ -216,16 +204,16 @@ namespace BelnoLor.Common
                         currentProcGotoAdd.Add();   // Operator ListControl Specialization
                         break;
                     case ListControlTypeEnum.Site:
-                        UIStatesGotoAdd = UIStates.UIStatesGotoAddNewSitePage;
+                        UIStatesGotoAdd = UIStates.Setup_ProjectSettings_SiteEditCreateNew;
                         break;
                     case ListControlTypeEnum.CustomCopperCable:
-                        UIStatesGotoAdd = UIStates.UIStatesGotoAddOrEditCablePage;
+                        UIStatesGotoAdd = UIStates.Setup_Custom_Copper_AddCable_Menu;
                         break;
                     case ListControlTypeEnum.CustomCopperConnector:
-                        UIStatesGotoAdd = UIStates.UIStatesGotoAddOrEditConnectorPage;
+                        UIStatesGotoAdd = UIStates.Setup_Custom_Copper_AddConnector_Menu;
                         break;
                     case ListControlTypeEnum.CustomFiberCable:
-                        UIStatesGotoAdd = UIStates.UIStatesGotoAddOrEditFiberCablePage;
+                        UIStatesGotoAdd = UIStates.Setup_Custom_Fiber_AddCable_Menu;
                         break;
                     default:
                         break;

@@ -303,7 +303,7 @@ namespace BelnoLor.Common
             string defaultString = string.Empty;
 
             message = mAbstractGenericController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.ASK_NEW_OPERATOR);
-            KeyboardInputOutputData result = mAbstractGenericController.ViewKeyboardInputBox.ShowMultilineKeyboard(message, defaultString,false, KeyboardMode.Operator, 40);
+            KeyboardInputOutputData result = mAbstractGenericController.ViewKeyboardInputBox.ShowMultilineKeyboard(message, defaultString,false, KeyboardMode.Full, 40);
 
             // A cancelled or blank entry adds nothing. The input is trimmed to operator rules
             // before the duplicate check, so the check and the stored name use the same form.
@@ -480,8 +480,8 @@ namespace BelnoLor.Common
             // user click from the remote site bldg add manage list.
             if (sLstControlBhvr == ListControlTypeBehavior.SelectionAddManage)
             {
-                mAbstractGenericController.ModelMediatorFacade.Messaging.SendObject(MailboxMessageE.SITE_NAME_FROM_REMOTE, data);
-                mAbstractGenericController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SYSTEM_LOCAL_ADD_MANAGE_MENU);
+                mAbstractGenericController.ModelMediatorFacade.Messaging.SendObject(MailboxMessageE.TemporarySiteNameString, data);
+                mAbstractGenericController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_ProjectSettings_SiteEdit);
             }
             else if (sLstControlBhvr == ListControlTypeBehavior.SelectAndExit)
             {
@@ -592,7 +592,7 @@ namespace BelnoLor.Common
                     memSettings.StartingString = "A";
 
                     Sigma.Model.Mediator.LabelUiCommonData clUpd = Sigma.Model.Mediator.LabelUiCommonData.GetContainer();
-                    clUpd.LabelType = LabelingTypeE.MEMORY; // will revert to "counter" label
+                    clUpd.LabelType = LabelingTypeE.SimpleLabel; // will revert to "counter" label
                     clUpd.memBasedData = memSettings;
 
                     mAbstractGenericController.ModelMediatorFacade.LabelUiOps.SetLabelingParameter(clUpd);
@@ -616,7 +616,7 @@ namespace BelnoLor.Common
             }
 
             LabelUiCommonData clUpd = LabelUiCommonData.GetContainer();
-            clUpd.LabelType = LabelingTypeE.FILE;
+            clUpd.LabelType = LabelingTypeE.ListBasedTesting;
             clUpd.lbtFileName = LabelingUtilities.LbtFormFullFilenameFromName(datatrimmed); ;// form a file name. 
             // The label settings are stored together with the active site's name.
             clUpd.siteName = mAbstractGenericController.ModelMediatorFacade.ProjectSettings.FetchData().SiteData.Name;
@@ -700,7 +700,7 @@ namespace BelnoLor.Common
             LimitDbData limFile = new LimitDbData("Custom Limit",datatrimmed, true);
             
             // this method does not affect active smarthand data, so you need to call the loader ....
-            mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(limFile, TestSettingParameterUpdate.LimitFileUpdate);
+            mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(limFile, TestSettingParameterUpdate.CuCustomLimitAndGroup);
 
             mAbstractGenericController.ModelMediatorFacade.PushMessageController.PushSettingsToRemote();
             // The screen goes back before the limit file is loaded, and the load runs on a pool
@@ -780,7 +780,7 @@ namespace BelnoLor.Common
             CableDbData cableDbData = mAbstractGenericController.ModelMediatorFacade.CustomCopperCableManager.GetElementFromList(datatrimmed);
             CableDbData cableDataFromUi = mAbstractGenericController.ModelMediatorFacade.CustomCopperCableManager.GetElementFromList(datatrimmed);
             // this method does not affect active smarthand data, so you need to call the loader ....
-            mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(cableDbData, TestSettingParameterUpdate.CableTypeUpdate);
+            mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(cableDbData, TestSettingParameterUpdate.CuCable);
 
             mAbstractGenericController.ModelMediatorFacade.PushMessageController.PushSettingsToRemote();
             mAbstractGenericController.ModelMediatorFacade.StateMachineController.BackPrevUIStateNumJumps(1);
@@ -852,7 +852,7 @@ namespace BelnoLor.Common
             mAbstractGenericController.ModelMediatorFacade.CustomCopperConnectorManager.GetDataList();
             ConnectorDbData ccDbData = mAbstractGenericController.ModelMediatorFacade.CustomCopperConnectorManager.GetElementFromList(datatrimmed);
             // this method does not affect active smarthand data, so you need to call the loader ....
-            mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(ccDbData, TestSettingParameterUpdate.ConnectorTypeUpdate);
+            mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(ccDbData, TestSettingParameterUpdate.CuConnector);
 
             mAbstractGenericController.ModelMediatorFacade.PushMessageController.PushSettingsToRemote();
             mAbstractGenericController.ModelMediatorFacade.StateMachineController.BackPrevUIStateNumJumps(1);

@@ -58,7 +58,7 @@ namespace BelnoLor.Common
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
@@ -129,7 +129,7 @@ namespace BelnoLor.Common
             // 
             this.muiOptionView.BorderColor = System.Drawing.Color.Silver;
             this.muiOptionView.BorderThickness = 1;
-            this.muiOptionView.BounceMode = Renvaren.UIElements.BounceMode.Disable;
+            this.muiOptionView.BounceMode = Renvaren.UIElements.BounceMode.None;
             this.muiOptionView.ForeColor = System.Drawing.Color.White;
             this.muiOptionView.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 40, 0, 0, 245, 327);
             this.muiOptionView.Name = "muiOptionView";
@@ -137,7 +137,7 @@ namespace BelnoLor.Common
             this.muiOptionView.PageAnimationDelay = 0;
             this.muiOptionView.RoundedCornerRadius = 5;
             this.muiOptionView.RowColor = System.Drawing.Color.Transparent;
-            this.muiOptionView.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.ShowVertical;
+            this.muiOptionView.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
             this.muiOptionView.Sections.Add(this.optionSectionList);
             this.muiOptionView.TabIndex = 4;
             this.muiOptionView.VerticalScrollBarSize = 30;
@@ -149,7 +149,7 @@ namespace BelnoLor.Common
             // 
             // uiScrollBarOptionViewList
             // 
-            this.uiScrollBarOptionViewList.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.BothAtBottom;
+            this.uiScrollBarOptionViewList.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.End;
             this.uiScrollBarOptionViewList.DownButton.Visible = false;
             this.uiScrollBarOptionViewList.LargeChange = 300;
             this.uiScrollBarOptionViewList.MinimalThumbSize = 40;

@@ -10,7 +10,6 @@ using BelnoLor.Base;
 using Sigma.Model.Localization;
 using Renvaren.UIElements.Controls;
 using System.Windows.Forms;
-using BelnoLor.Spectrum;
 using System.Drawing;
 
 namespace BelnoLor.Common
@@ -21,7 +20,7 @@ namespace BelnoLor.Common
      * Json files that store that list
      * Strategy of how to interact with it
      */
-    public partial class ListControlTypeB : BelnoLor.Base.CommonView, Sigma.Model.Interfaces.IChangeThemeDynamic, Sigma.Model.Interfaces.IViewCommonProcessViewAfterHide
+    public partial class ListControlTypeB : BelnoLor.Common.CommonView, Sigma.Model.Interfaces.IChangeThemeDynamic, Sigma.Model.Interfaces.IViewCommonProcessViewAfterHide
     {
         /// <summary>
         /// Supplies the title, items and selection handling for this screen. It must be set through

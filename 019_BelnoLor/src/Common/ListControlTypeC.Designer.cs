@@ -54,10 +54,10 @@ namespace BelnoLor.Common
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelBody, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Relative));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Relative));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute));
             // 
             // uiGridPanelButtonFooter
@@ -65,12 +65,12 @@ namespace BelnoLor.Common
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uibtnToggle, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Relative));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Relative));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Relative));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Relative));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage));
             // 
             // uiButtonBack
             // 
@@ -138,7 +138,7 @@ namespace BelnoLor.Common
             this.muiOptionView.RoundedCornerRadius = 5;
             this.muiOptionView.RowColor = System.Drawing.Color.Transparent;
             this.muiOptionView.RowHeight = 40;
-            this.muiOptionView.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.ShowIfNeeded;
+            this.muiOptionView.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.Autohide;
             this.muiOptionView.Sections.Add(this.optionSectionList);
             this.muiOptionView.TabIndex = 4;
             this.muiOptionView.VerticalScrollBarSize = 30;
@@ -150,7 +150,7 @@ namespace BelnoLor.Common
             // 
             // uiScrollBarOptionViewList
             // 
-            this.uiScrollBarOptionViewList.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.Default;
+            this.uiScrollBarOptionViewList.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.Edges;
             this.uiScrollBarOptionViewList.DownButton.Visible = false;
             this.uiScrollBarOptionViewList.LargeChange = 300;
             this.uiScrollBarOptionViewList.MinimalThumbSize = 40;

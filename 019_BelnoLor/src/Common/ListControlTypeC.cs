@@ -106,7 +106,7 @@ namespace BelnoLor.Common
 
         #region IChangeThemeDynamic Members
 
-        public void ChangeFontAndDisplayText(Model.Localization.ABaseLanguageManager langMgr)
+        public void ChangeFontAndDisplayText(Sigma.Model.Localization.ABaseLanguageManager langMgr)
         {
             ThemeManager.applyUILabelHeaderTheme(this.uilblTitle);
         }

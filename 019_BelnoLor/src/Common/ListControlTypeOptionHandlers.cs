@@ -10,7 +10,6 @@ using Renvaren.UIElements;
 using BelnoLor.Base;
 using BelnoLor.Skins;
 using Sigma.Controller;
-using Sigma.Controller.Client;
 using System;
 using Sigma.Model;
 using Sigma.Model.Labeling;
@@ -110,22 +109,22 @@ namespace BelnoLor.Common
                 {
                     fc.Name = "OS1";
                     fc.Manufacturer = "Generic SMF";
-                    fc.CableType = FiberCableType.Singlemode;
-                    fc.PerformanceGrade = FiberCableGradeType.OS1Fiber;
+                    fc.CableType = FiberCableType.SMF;
+                    fc.PerformanceGrade = FiberCableGradeType.OS1;
                     fc.RefractiveIndex = 1.4930f;
                 }
                 else
                 {
                     fc.Name = "OM1_50";
                     fc.Manufacturer = "Generic MMF";
-                    fc.CableType = FiberCableType.Multimode;
-                    fc.PerformanceGrade = FiberCableGradeType.OM1x50Fiber;
+                    fc.CableType = FiberCableType.MMF;
+                    fc.PerformanceGrade = FiberCableGradeType.OM1_50;
                     fc.RefractiveIndex = 1.4930f;
                 }
 
                 // The new cable is first applied to the local settings and then sent to the remote
                 // side, so both ends stay in step.
-                mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(fc, TestSettingParameterUpdate.FiberCable);
+                mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(fc, TestSettingParameterUpdate.FxCable);
                 mAbstractGenericController.ModelMediatorFacade.PushMessageController.PushSettingsToRemote();
             }
 
@@ -138,7 +137,7 @@ namespace BelnoLor.Common
             // The chosen cable goes straight into the test settings and is pushed to the remote
             // side, then the view steps back one UI state.
             FiberCableDbData data = mAbstractGenericController.ModelMediatorFacade.CustomFiberCableManager.GetElementFromList(datatrimmed);
-            mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(data, TestSettingParameterUpdate.FiberCable);
+            mAbstractGenericController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(data, TestSettingParameterUpdate.FxCable);
             mAbstractGenericController.ModelMediatorFacade.PushMessageController.PushSettingsToRemote();
 
             mAbstractGenericController.ModelMediatorFacade.StateMachineController.BackPrevUIStateNumJumps(1);
@@ -258,7 +257,7 @@ namespace BelnoLor.Common
                 mbd.Min = 1;
                 mbd.StartingString = "A";
                 dat = LabelUiCommonData.GetContainer();
-                dat.LabelType = LabelingTypeE.MemoryBased;
+                dat.LabelType = LabelingTypeE.SimpleLabel;
                 dat.memBasedData = mbd;
                 mAbstractGenericController.ModelMediatorFacade.LabelUiOps.SetLabelingParameter(dat);
 
@@ -289,7 +288,7 @@ namespace BelnoLor.Common
                     mAbstractGenericController.SigmaMessageBox.ShowMessageBoxOk(mAbstractGenericController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.LOADED_TEST_PLAN));
                     // After a successful load, this screen is entered again through the state
                     // machine.
-                    mAbstractGenericController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.LIST_CONTROL_A, true);
+                    mAbstractGenericController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_ZalronexTasks, true);
                    
                     return true;
                 }

@@ -22,7 +22,7 @@ namespace BelnoLor.Common
         {
             get
             {
-                return AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.Label_NetworkApplication);
+                return AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.Label_NetworkApplication);
             }
         }
 

@@ -27,7 +27,7 @@ namespace BelnoLor.Common
         {
             get
             {
-                return AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.Label_ModalBandwidth);
+                return AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.Label_ModalBandwidth);
             }
         }
 

@@ -6,7 +6,6 @@ using Sigma.Controller;
 using Sigma.Model.Localization;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
-using Sigma.Model.Events;
 using Sigma.Model.Utilities;
 
 namespace BelnoLor.Common
@@ -63,12 +62,12 @@ namespace BelnoLor.Common
             // 
             // uiProgressBarLoading
             // 
-            this.uiProgressBarLoading.BarStyle = Renvaren.UIElements.ProgressBarBarStyle.Marquee;
+            this.uiProgressBarLoading.BarStyle = Renvaren.UIElements.ProgressBarBarStyle.MarqueeContinuous;
             this.uiProgressBarLoading.BorderThickness = -1;
             this.uiProgressBarLoading.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 47, 166, 0, 0, 178, 9);
             this.uiProgressBarLoading.MarqueeAnimationSpeed = 1200;
             this.uiProgressBarLoading.MarqueeBlockCount = 50;
-            this.uiProgressBarLoading.MarqueeStyle = Renvaren.UIElements.ProgressBarMarqueeStyle.TwoWay;
+            this.uiProgressBarLoading.MarqueeStyle = Renvaren.UIElements.ProgressBarMarqueeStyle.Bounce;
             this.uiProgressBarLoading.MarqueeWidth = 50;
             this.uiProgressBarLoading.Name = "uiProgressBarLoading";
             this.uiProgressBarLoading.TextFormat = "";

@@ -6,7 +6,6 @@ using Sigma.Controller;
 using Sigma.Model.Localization;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
-using Sigma.Model.Events;
 using Sigma.Model.Utilities;
 
 using BelnoLor.Skins;
@@ -41,7 +40,7 @@ namespace BelnoLor.Common
         public void SetupBeforeShow()
         {
             uiProgressBarLoading.ProgressFill.BackColor = Color.LightBlue;
-            uiProgressBarLoading.BarStyle = ProgressBarBarStyle.Marquee;
+            uiProgressBarLoading.BarStyle = ProgressBarBarStyle.MarqueeContinuous;
             // The marquee is started on every show; ProcessViewAfterHide stops it again.
             uiProgressBarLoading.StartMarquee();
 
@@ -49,7 +48,7 @@ namespace BelnoLor.Common
 
             // A single-ended test on an SX1 unit has no remote unit to show, so the right device
             // image is hidden.
-            if (ConsolidatedSettings.TestSettingsCu.SingleEndedTestEnabled && (CommonView.mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.SX1))
+            if (ConsolidatedSettings.TestSettingsCu.SingleEndedTestEnabled && (CommonView.mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Copper))
             {
                 this.uiImageDeviceRight.Visible = false;  //This variable seems only active after the 1st round of animation, which contradicts to the remote unit type properties.
             }

@@ -4,7 +4,6 @@ using Sigma.Model.Localization;
 using Sigma.Model.Network;
 using Sigma.Model.Site;
 using Sigma.Model.Utilities;
-using SigmaController.AbstractController;
 using System;
 using System.Collections.Generic;
 namespace BelnoLor.Common {

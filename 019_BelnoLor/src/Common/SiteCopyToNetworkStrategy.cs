@@ -5,7 +5,6 @@ using Sigma.Model.Localization;
 using Sigma.Model.Network;
 using Sigma.Model.Site;
 using Sigma.Model.Utilities;
-using SigmaController.AbstractController;
 
 namespace BelnoLor.Common {
     /// <summary>

@@ -68,15 +68,15 @@ namespace BelnoLor.Common
             {
                 case KeyboardIdxEditableControlType.SiteTop:
                     msg = getStringFromLanguageKey(LanguageKey.SiteName);
-                    outputKeyboardData = mAbstractGenericActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(msg,currentText,false,KeyboardMode.AlphaNumeric,40);
+                    outputKeyboardData = mAbstractGenericActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(msg,currentText,false,KeyboardMode.Full,40);
                     break;
                 case KeyboardIdxEditableControlType.SiteMiddle:
                     msg = getStringFromLanguageKey(LanguageKey.Addr);
-                    outputKeyboardData = mAbstractGenericActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(msg, currentText, true, KeyboardMode.AlphaNumeric, 100);
+                    outputKeyboardData = mAbstractGenericActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(msg, currentText, true, KeyboardMode.Full, 100);
                     break;
                 case KeyboardIdxEditableControlType.SiteBottom:
                     msg = getStringFromLanguageKey(LanguageKey.Notes);
-                    outputKeyboardData = mAbstractGenericActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(msg, currentText, true, KeyboardMode.AlphaNumeric, 300);
+                    outputKeyboardData = mAbstractGenericActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(msg, currentText, true, KeyboardMode.Full, 300);
                     break;
             }
             return outputKeyboardData;
@@ -179,7 +179,7 @@ namespace BelnoLor.Common
                 ""
             );
 
-            string s = mAbstractGenericActionController.ModelMediatorFacade.Messaging.GetObject(MailboxMessageE.SiteDatatoEdit) as string;
+            string s = mAbstractGenericActionController.ModelMediatorFacade.Messaging.GetObject(MailboxMessageE.TemporarySiteNameString) as string;
             s = StringHelper.SafeTrimmer(s);
 
             // If the message is missing, not a string, or blank, or the site is not found, the

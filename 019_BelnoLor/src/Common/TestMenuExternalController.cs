@@ -11,11 +11,8 @@ using Renvaren.UIElements.Controls;
 using Renvaren.UIElements;
 using System.Media;
 using System.Windows.Forms;
-using Resco.SmartGrid;
-using Sigma.Model.Common;
 using Sigma.Controller;
 using Sigma.Model.Interfaces;
-using Renvaren.UIElements.Listbox;
 using System.Data;
 
 
@@ -86,23 +83,23 @@ namespace BelnoLor.Common
                 switch (mSetupMenuType)
                 {
                     case SetupMenuType.Cable:
-                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.CABLE);
+                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.CableLevelFull);
                         break;
                     case SetupMenuType.Connector:
-                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.CONNECTOR);
+                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.ConnectorFull);
                         break;
                     case SetupMenuType.Limit:
-                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.LIMIT);
+                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.LimitFull);
                         break;
 
                     case SetupMenuType.Fiber_Cable:
-                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.FIBER_CABLE);
+                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.FiberCableLevelFull);
                         break;
                     case SetupMenuType.MPO_Cable:
-                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.MPO_CABLE);
+                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.MPOCableLevelFull);
                         break;
                     case SetupMenuType.MPO_Connector:
-                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.MPO_CONNECTOR);
+                        mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.SetTestSettingDbType(TestSettingDbType.MPOConnectorLevelFull);
                         break;
 
                     default:
@@ -269,17 +266,17 @@ namespace BelnoLor.Common
                 {
                   pLimitRead.IsCustomLimit = true; 
                 }
-                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pLimitRead, TestSettingParameterUpdate.LIMIT);
+                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pLimitRead, TestSettingParameterUpdate.CuLimitAndGroup);
             }
             else if (pbIsCableMenu)
             {
                 CableDbData pCableRead = mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.GetCableDbData(strParentClicked, strChildClicked);
-                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pCableRead, TestSettingParameterUpdate.CABLE);
+                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pCableRead, TestSettingParameterUpdate.CuCable);
             }
             else if (pbIsConnectorMenu)
             {
                 ConnectorDbData pConnRead = mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.GetConnectorDbData(strParentClicked, strChildClicked);
-                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pConnRead, TestSettingParameterUpdate.CONNECTOR);
+                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pConnRead, TestSettingParameterUpdate.CuConnector);
             }
 
             else if (pbIsFiberCableMenu)
@@ -298,19 +295,19 @@ namespace BelnoLor.Common
                 }
                 else
                 {
-                    mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pCableRead, TestSettingParameterUpdate.FIBERCABLE);
+                    mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pCableRead, TestSettingParameterUpdate.FxCable);
                 }
 
             }
             else if (pbIsMPOCableMenu)
             {
                 MPOCableDbData pCableRead = mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.GetMPOCableDbData(strParentClicked, strChildClicked);
-                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pCableRead, TestSettingParameterUpdate.MPOCABLE);
+                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pCableRead, TestSettingParameterUpdate.MPOCable);
             }
             else if (pbIsMPOConnectorMenu)
             {
                 MPOConnectorDbData pConnRead = mGenericActionController.ModelMediatorFacade.DataParamsFacade.CuLimitConnectorCable.GetMPOConnectorDbData(strParentClicked, strChildClicked);
-                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pConnRead, TestSettingParameterUpdate.MPOCONNECTOR);
+                mTestSetupMenuA.PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(pConnRead, TestSettingParameterUpdate.MPOConnector);
             }
         }
 

@@ -62,23 +62,23 @@ namespace BelnoLor.Common
 			// 
 			this.uiGridPanel.Children.Add(this.uiGridPanelFooterButton, 0, 1);
 			this.uiGridPanel.Children.Add(this.uiGridPanelBody, 0, 0);
-			this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+			this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Absolute, true));
 			this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
 			this.uiGridPanel.Name = "uiGridPanel";
-			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Pixel, true));
-			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Star, true));
+			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Absolute, true));
+			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Percentage, true));
 			// 
 			// uiGridPanelFooterButton
 			// 
 			this.uiGridPanelFooterButton.Children.Add(this.uiButtonAdd, 2, 0);
 			this.uiGridPanelFooterButton.Children.Add(this.uiButtonDelete, 1, 0);
 			this.uiGridPanelFooterButton.Children.Add(this.uiButtonBack, 0, 0);
-			this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Pixel, true));
-			this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Pixel, true));
-			this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+			this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Absolute, true));
+			this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Absolute, true));
+			this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Absolute, true));
 			this.uiGridPanelFooterButton.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
 			this.uiGridPanelFooterButton.Name = "uiGridPanelFooterButton";
-			this.uiGridPanelFooterButton.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+			this.uiGridPanelFooterButton.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Absolute, true));
 			// 
 			// uiButtonAdd
 			// 
@@ -111,11 +111,11 @@ namespace BelnoLor.Common
 			// 
 			this.uiGridPanelBody.Children.Add(this.uiPanelRecent, 0, 0);
 			this.uiGridPanelBody.Children.Add(this.uiPanelDataList, 0, 1);
-			this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+			this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Absolute, true));
 			this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
 			this.uiGridPanelBody.Name = "uiGridPanelBody";
-			this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(40D, Renvaren.UIElements.GridLineValueType.Pixel, true));
-			this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+			this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(40D, Renvaren.UIElements.GridLineValueType.Absolute, true));
+			this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
 			this.uiGridPanelBody.TabIndex = 1;
 			// 
 			// uiPanelRecent
@@ -142,7 +142,7 @@ namespace BelnoLor.Common
 			this.uiListViewRecent.AllowedScrollDirection = Renvaren.UIElements.ScrollDirection.Vertical;
 			this.uiListViewRecent.BackColor = System.Drawing.Color.Transparent;
 			this.uiListViewRecent.BorderColor = System.Drawing.Color.Silver;
-			this.uiListViewRecent.BounceMode = Renvaren.UIElements.BounceMode.Disable;
+			this.uiListViewRecent.BounceMode = Renvaren.UIElements.BounceMode.None;
 			this.uiListViewRecent.CellMinimumSize = new System.Drawing.Size(30, 38);
 			this.uiListViewRecent.EnableScroll = false;
 			this.uiListViewRecent.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
@@ -189,7 +189,7 @@ namespace BelnoLor.Common
 			this.uiTabPanelDataList.TabPagesAnimationDuration = 0;
 			this.uiTabPanelDataList.TabPagesGesturesEnabled = false;
 			this.uiTabPanelDataList.TabPagesSize = 0;
-			this.uiTabPanelDataList.Toolbar.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.ToBottom);
+			this.uiTabPanelDataList.Toolbar.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Vertical);
 			this.uiTabPanelDataList.Toolbar.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
 			// 
 			// uiTabPageDataLvl1
@@ -209,7 +209,7 @@ namespace BelnoLor.Common
 			// 
 			this.uiListViewDataLvl1.BackColor = System.Drawing.Color.Transparent;
 			this.uiListViewDataLvl1.BorderColor = System.Drawing.Color.Silver;
-			this.uiListViewDataLvl1.BounceMode = Renvaren.UIElements.BounceMode.Disable;
+			this.uiListViewDataLvl1.BounceMode = Renvaren.UIElements.BounceMode.None;
 			this.uiListViewDataLvl1.CellMinimumSize = new System.Drawing.Size(30, 40);
 			this.uiListViewDataLvl1.DataTemplate = this.uiLabelAlignmentLvl1;
 			this.uiListViewDataLvl1.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
@@ -218,7 +218,7 @@ namespace BelnoLor.Common
 			this.uiListViewDataLvl1.ItemLineThickness = 1;
 			this.uiListViewDataLvl1.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 244, 185);
 			this.uiListViewDataLvl1.Name = "uiListViewDataLvl1";
-			this.uiListViewDataLvl1.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.Always;
+			this.uiListViewDataLvl1.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
 			this.uiListViewDataLvl1.ScrollBarsVisibility = System.Windows.Forms.ScrollBars.Vertical;
 			this.uiListViewDataLvl1.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(255)))));
 			this.uiListViewDataLvl1.SelectedDataTemplate = this.uiLabelAlignmentLvl1Selected;
@@ -245,8 +245,8 @@ namespace BelnoLor.Common
 			// 
 			// uiScrollBarDataLvl1
 			// 
-			this.uiScrollBarDataLvl1.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.HideBoth;
-			this.uiScrollBarDataLvl1.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.ToBottom);
+			this.uiScrollBarDataLvl1.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.Hidden;
+			this.uiScrollBarDataLvl1.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Vertical);
 			this.uiScrollBarDataLvl1.DownButton.Visible = false;
 			this.uiScrollBarDataLvl1.LargeChange = 170;
 			this.uiScrollBarDataLvl1.MinimalThumbSize = 40;
@@ -272,14 +272,14 @@ namespace BelnoLor.Common
 			// 
 			this.uiListViewDataLvl2.AllowedScrollDirection = Renvaren.UIElements.ScrollDirection.Horizontal;
 			this.uiListViewDataLvl2.BackColor = System.Drawing.Color.Transparent;
-			this.uiListViewDataLvl2.BounceMode = Renvaren.UIElements.BounceMode.Disable;
+			this.uiListViewDataLvl2.BounceMode = Renvaren.UIElements.BounceMode.None;
 			this.uiListViewDataLvl2.DataTemplate = this.uiLabelAlignmentLvl2;
 			this.uiListViewDataLvl2.ForeColor = System.Drawing.Color.White;
 			this.uiListViewDataLvl2.ItemLineColor = System.Drawing.Color.Gray;
 			this.uiListViewDataLvl2.ItemLineThickness = 1;
 			this.uiListViewDataLvl2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 244, 185);
 			this.uiListViewDataLvl2.Name = "uiListViewDataLvl2";
-			this.uiListViewDataLvl2.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.Always;
+			this.uiListViewDataLvl2.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
 			this.uiListViewDataLvl2.ScrollBarsVisibility = System.Windows.Forms.ScrollBars.Vertical;
 			this.uiListViewDataLvl2.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(255)))));
 			this.uiListViewDataLvl2.SelectedDataTemplate = this.uiLabelAlignmentLvl2Selected;
@@ -305,8 +305,8 @@ namespace BelnoLor.Common
 			// 
 			// uiScrollBarDataLvl2
 			// 
-			this.uiScrollBarDataLvl2.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.HideBoth;
-			this.uiScrollBarDataLvl2.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.ToBottom);
+			this.uiScrollBarDataLvl2.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.Hidden;
+			this.uiScrollBarDataLvl2.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Vertical);
 			this.uiScrollBarDataLvl2.DownButton.Visible = false;
 			this.uiScrollBarDataLvl2.LargeChange = 230;
 			this.uiScrollBarDataLvl2.MinimalThumbSize = 40;

@@ -4,7 +4,6 @@ using System.Drawing;
 
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using Resco.Data;
 using Renvaren.UICharts;
 
 using Sigma.Model.Data;
@@ -54,7 +53,7 @@ namespace BelnoLor.Common
 		private void InitUiListViewLvl1Lvl2(UIListView u)
 		{
 			u.AllowedScrollDirection = ScrollDirection.Horizontal;
-			u.BounceMode = BounceMode.Disable;
+			u.BounceMode = BounceMode.None;
 			u.ScrollBarsVisibility = System.Windows.Forms.ScrollBars.Vertical;
 			u.HorizontalAlignment = HAlignment.Left;
 		}
@@ -190,7 +189,7 @@ namespace BelnoLor.Common
 				ConsolidatedSettings cTemp = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
 				//NOTE.  After changing the limit, we do not unselect everything, because we want the limit settings.
 				//The user will select other connector, cable, manufacturer etc. independently.
-				PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(cTemp.TestSettingsCu.RecentListLimit[idx], TestSettingParameterUpdate.OverwriteCurrentSetting);
+				PushManagedTestSettingsBackExitUnselectDataOnListsChangeView(cTemp.TestSettingsCu.RecentListLimit[idx], TestSettingParameterUpdate.CuLimitAndGroup);
 			}
 		}
 
@@ -223,22 +222,22 @@ namespace BelnoLor.Common
 				if( (SetupMenuType.Limit == smt) && (mSelectedParentLimit == "Custom Limit") )
 				{
 					testForCustomLimit = true;
-					thisCustomState = UIStates.S743_Setup_CustomLimitMenu_Modify;
+					thisCustomState = UIStates.Setup_CustomLimitSelectManage;
 				}
 				else if( (SetupMenuType.Cable == smt) && (mSelectedParentLimit == "Customized Cable") )
 				{
 					testForCustomLimit = true;
-					thisCustomState = UIStates.S745_Setup_CustomCableMenu_Modify;
+					thisCustomState = UIStates.Setup_CustomCableSelectManage;
 				}
 				else if( (SetupMenuType.Connector == smt) && (mSelectedParentLimit == "Customized Connector") )
 				{
 					testForCustomLimit = true;
-					thisCustomState = UIStates.S747_Setup_CustomConnectorMenu_Modify;
+					thisCustomState = UIStates.Setup_CustomConnectorSelectManage;
 				}
 				else if( (SetupMenuType.Fiber_Cable == smt) && (mSelectedParentLimit == "Customized Cable") )
 				{
 					testForCustomLimit = true;
-					thisCustomState = UIStates.S746_Setup_CustomFiberCableMenu_Modify;
+					thisCustomState = UIStates.Setup_CustomFiberCableSelectManage;
 				}
 				else
 				{
@@ -432,10 +431,10 @@ namespace BelnoLor.Common
 			DelegateVoidReturnVoidParam d = delegate()
 			{
 				//Automatically handle limitLoading, but not for TestSettingOps.PushManagedTestSettings
-				if (paramUpdate == TestSettingParameterUpdate.OverwriteCurrentSetting || 
-					paramUpdate == TestSettingParameterUpdate.SetCurrentSettings)
+				if (paramUpdate == TestSettingParameterUpdate.CuLimitAndGroup || 
+					paramUpdate == TestSettingParameterUpdate.CuLimitAndGroup)
 				{
-					this.mAbstractActionController.ModelMediatorFacade.LimitLoader.LoadLimitFile();
+					mAbstractActionController.ModelMediatorFacade.LimitLoader.LoadLimitFile();
 				}
 
 				return;

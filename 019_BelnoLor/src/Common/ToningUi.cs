@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Sigma.Model;
 using Renvaren.UIElements;
 using Sigma.Model.Localization;
-using Sigma.Model.Common;
 using Sigma.Model.Data;
 using Sigma.Model.Utilities;
 using BelnoLor.Skins;
@@ -35,7 +34,7 @@ namespace BelnoLor.Common
         public void SetupBeforeShow()
         {
             this.uiProgressBarLoading.ProgressFill.BackColor = System.Drawing.Color.Red;
-            this.uiProgressBarLoading.BarStyle = ProgressBarBarStyle.Marquee;
+            this.uiProgressBarLoading.BarStyle = ProgressBarBarStyle.MarqueeContinuous;
             // The marquee runs until ProcessViewAfterHide calls StopMarquee; nothing here stops it
             // sooner.
             this.uiProgressBarLoading.StartMarquee();
@@ -87,7 +86,7 @@ namespace BelnoLor.Common
             // uiStatusLabel
             // 
             this.uiStatusLabel.AutoSize = false;
-            this.uiStatusLabel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.Bottom, 35, 89, 0, 286, 203, 75);
+            this.uiStatusLabel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Bottom, 35, 89, 0, 286, 203, 75);
             this.uiStatusLabel.Name = "uiStatusLabel";
             this.uiStatusLabel.TabIndex = 3;
             this.uiStatusLabel.Text = "uiLabel1";
@@ -99,7 +98,7 @@ namespace BelnoLor.Common
             this.uiImageDeviceLeft.BorderThickness = 1;
             this.uiImageDeviceLeft.ImageSizeMode = (Renvaren.UIElements.ImageSizeMode)0;
             this.uiImageDeviceLeft.ImageTransparentColor = System.Drawing.Color.Black;
-            this.uiImageDeviceLeft.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.None, 35, 180, 0, 0, 36, 90);
+            this.uiImageDeviceLeft.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 35, 180, 0, 0, 36, 90);
             this.uiImageDeviceLeft.Name = "uiImageDeviceLeft";
             this.uiImageDeviceLeft.TabIndex = 4;
             // 
@@ -107,7 +106,7 @@ namespace BelnoLor.Common
             // 
             this.uiProgressBarLoading.BarStyle = (Renvaren.UIElements.ProgressBarBarStyle)4;
             this.uiProgressBarLoading.BorderThickness = -1;
-            this.uiProgressBarLoading.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.None, 60, 185, 0, 0, 178, 9);
+            this.uiProgressBarLoading.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 60, 185, 0, 0, 178, 9);
             this.uiProgressBarLoading.MarqueeAnimationSpeed = 1200;
             this.uiProgressBarLoading.MarqueeBlockCount = 50;
             this.uiProgressBarLoading.MarqueeStyle = (Renvaren.UIElements.ProgressBarMarqueeStyle)3;

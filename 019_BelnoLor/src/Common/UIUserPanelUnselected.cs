@@ -36,14 +36,14 @@ namespace BelnoLor.Common
             // 
             // chkBoxForDelete
             // 
-            this.chkBoxForDelete.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.None, 5, 9, 0, 0, 29, 29);
+            this.chkBoxForDelete.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 5, 9, 0, 0, 29, 29);
             this.chkBoxForDelete.Name = "chkBoxForDelete";
             // 
             // uiLabelDesc
             // 
             this.uiLabelDesc.AutoSize = false;
             this.uiLabelDesc.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Regular);
-            this.uiLabelDesc.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.None, 40, 14, 0, 0, 132, 30);
+            this.uiLabelDesc.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 40, 14, 0, 0, 132, 30);
             this.uiLabelDesc.Name = "uiLabelDesc";
             this.uiLabelDesc.Text = "uiLabel1";
             // 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Sigma.Model;
 using Renvaren.UIElements;
 using Sigma.Model.Localization;
-using Sigma.Model.Common;
 using Sigma.Model.Data;
 using Sigma.Model.Utilities;
 using BelnoLor.Skins;
@@ -38,7 +37,7 @@ namespace BelnoLor.Common
         {
 
             this.uiProgressBarLoading.ProgressFill.BackColor = System.Drawing.Color.Orange;
-            this.uiProgressBarLoading.BarStyle = ProgressBarBarStyle.Block;
+            this.uiProgressBarLoading.BarStyle = ProgressBarBarStyle.Blocks;
             this.uiProgressBarLoading.Value = 0;
 
             // The flag must be set before the animation starts, or the loop below exits at once.
@@ -134,7 +133,7 @@ namespace BelnoLor.Common
             // uiStatusLabel
             // 
             this.uiStatusLabel.AutoSize = false;
-            this.uiStatusLabel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.Bottom, 35, 89, 0, 286, 203, 75);
+            this.uiStatusLabel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Bottom, 35, 89, 0, 286, 203, 75);
             this.uiStatusLabel.Name = "uiStatusLabel";
             this.uiStatusLabel.TabIndex = 3;
             this.uiStatusLabel.Text = "uiLabel1";
@@ -146,7 +145,7 @@ namespace BelnoLor.Common
             this.uiImageDeviceLeft.BorderThickness = 1;
             this.uiImageDeviceLeft.ImageSizeMode = (Renvaren.UIElements.ImageSizeMode)0;
             this.uiImageDeviceLeft.ImageTransparentColor = System.Drawing.Color.Black;
-            this.uiImageDeviceLeft.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.None, 22, 180, 0, 0, 36, 90);
+            this.uiImageDeviceLeft.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 22, 180, 0, 0, 36, 90);
             this.uiImageDeviceLeft.Name = "uiImageDeviceLeft";
             this.uiImageDeviceLeft.TabIndex = 4;
             // 
@@ -154,7 +153,7 @@ namespace BelnoLor.Common
             // 
             this.uiProgressBarLoading.BarStyle = (Renvaren.UIElements.ProgressBarBarStyle)4;
             this.uiProgressBarLoading.BorderThickness = -1;
-            this.uiProgressBarLoading.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.None, 47, 185, 0, 0, 178, 9);
+            this.uiProgressBarLoading.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 47, 185, 0, 0, 178, 9);
             this.uiProgressBarLoading.MarqueeAnimationSpeed = 1200;
             this.uiProgressBarLoading.MarqueeBlockCount = 50;
             this.uiProgressBarLoading.MarqueeStyle = (Renvaren.UIElements.ProgressBarMarqueeStyle)3;
@@ -170,7 +169,7 @@ namespace BelnoLor.Common
             this.uiImageDeviceRight.BorderThickness = 1;
             this.uiImageDeviceRight.ImageSizeMode = (Renvaren.UIElements.ImageSizeMode)0;
             this.uiImageDeviceRight.ImageTransparentColor = System.Drawing.Color.Black;
-            this.uiImageDeviceRight.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.None, 213, 180, 0, 0, 36, 90);
+            this.uiImageDeviceRight.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 213, 180, 0, 0, 36, 90);
             this.uiImageDeviceRight.Name = "uiImageDeviceRight";
             this.uiImageDeviceRight.TabIndex = 1;
             // 

@@ -108,8 +108,8 @@ namespace BelnoLor.Data
 		public void SetDefaultHeaderTextGridView()
         {
 			SmartGrid g = mSmartGrid;
-			g.Columns[COL_IDX_CABLELABEL].HeaderText = mAbstractActionCtrl.ModelMediatorFacade.LanguageMgrController.GetString((ushort)LanguageKey.CABLEID);
-			g.Columns[COL_IDX_DATETIME].HeaderText = mAbstractActionCtrl.ModelMediatorFacade.LanguageMgrController.GetString((ushort)LanguageKey.DATETIME);
+			g.Columns[COL_IDX_CABLELABEL].HeaderText = mAbstractActionCtrl.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.CABLEID);
+			g.Columns[COL_IDX_DATETIME].HeaderText = mAbstractActionCtrl.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.DATETIME);
 			// Category and result headers are blank by default; a sort appends its chevron to one
 			// header, so this reset stops chevrons piling up.
 			g.Columns[COL_IDX_CATEGORY].HeaderText = "";

@@ -11,7 +11,6 @@ using Sigma.Model.Utilities;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Data;
 
-using BelnoLor.Gesture;
 
 using BelnoLor.Skins;
 using BelnoLor.Base;
@@ -166,17 +165,17 @@ namespace BelnoLor.Data
                 var unitInfoType = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp;
                 switch (unitInfoType)
                 {
-                    case UnitInfoOnBootUp.FTTX_UNIT:
+                    case UnitInfoOnBootUp.Fiber:
                         {
                             return 1;
                         }
 
-                    case UnitInfoOnBootUp.FTTA_UNIT:
+                    case UnitInfoOnBootUp.MPO:
                         {
                             return 2;
                         }
 
-                    case UnitInfoOnBootUp.COPPER_UNIT:
+                    case UnitInfoOnBootUp.Copper:
                     default:
                         {
                             return 0;
@@ -460,9 +459,9 @@ namespace BelnoLor.Data
             int nCount = mIMainDataMenuStrategy.GetCount();
 
             var unitInfoType = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp;
-            bool isFttxUnit = unitInfoType == UnitInfoOnBootUp.FTTX_UNIT;
-            bool isCopperUnit = unitInfoType == UnitInfoOnBootUp.COPPER_UNIT;
-            bool isFttaUnit = unitInfoType == UnitInfoOnBootUp.FTTA_UNIT;
+            bool isFttxUnit = unitInfoType == UnitInfoOnBootUp.Fiber;
+            bool isCopperUnit = unitInfoType == UnitInfoOnBootUp.Copper;
+            bool isFttaUnit = unitInfoType == UnitInfoOnBootUp.MPO;
 
             bool bIsSelTabEmpty = false;
 
@@ -474,15 +473,15 @@ namespace BelnoLor.Data
             // message.
             if (nCount != 0)
             {
-                var selectedTestType = TestType.COPPER_TEST;
+                var selectedTestType = TestType.COPPER;
                 if (isFiberTab)
                 {
-                    selectedTestType = TestType.FIBER_TEST;
+                    selectedTestType = TestType.FIBER_MM;
                 }
 
                 if (isOthersTab)
                 {
-                    selectedTestType = TestType.OTHER_TEST;
+                    selectedTestType = TestType.MPO;
                 }
 
 
@@ -505,7 +504,7 @@ namespace BelnoLor.Data
                             if (mIMainDataMenuStrategy.GetCountOther() != 0)
                             {
                                 // SET OTHERS!
-                                mAbstractActionController.ModelMediatorFacade.TestViewMind.TestType = TestType.OTHER_TEST;
+                                mAbstractActionController.ModelMediatorFacade.TestViewMind.TestType = TestType.MPO;
                             }
                             else
                             {
@@ -518,7 +517,7 @@ namespace BelnoLor.Data
                             if (mIMainDataMenuStrategy.GetCountFx() != 0)
                             {
                                 // SET Fx!
-                                mAbstractActionController.ModelMediatorFacade.TestViewMind.TestType = TestType.FIBER_TEST;
+                                mAbstractActionController.ModelMediatorFacade.TestViewMind.TestType = TestType.FIBER_MM;
                             }
                             else
                             {
@@ -535,7 +534,7 @@ namespace BelnoLor.Data
                         if (mIMainDataMenuStrategy.GetCountCu() != 0)
                         {
                             // SET CU
-                            mAbstractActionController.ModelMediatorFacade.TestViewMind.TestType = TestType.COPPER_TEST;
+                            mAbstractActionController.ModelMediatorFacade.TestViewMind.TestType = TestType.COPPER;
                         }
                         else
                         {
@@ -549,7 +548,7 @@ namespace BelnoLor.Data
                         mAbstractActionController.DataViewList.ForceReloadOfList();
 
                         mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(
-                        UIStates.DATA_DETAIL_VIEW);
+                        UIStates.Data_DetailedResults);
                     }
                 }
 
@@ -571,7 +570,7 @@ namespace BelnoLor.Data
 
         private void uiPanelSiteButton_Click(object sender, UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SITE_SELECTION);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_ProjectSettings_Site_SelectAndExit);
         }
 
         #endregion
@@ -748,23 +747,23 @@ namespace BelnoLor.Data
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiGridPanelData, 0, 0);
-            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonRecreateSite, 2, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonDetail, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton1, 0, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             // 
             // uiButtonRecreateSite
             // 
@@ -800,11 +799,11 @@ namespace BelnoLor.Data
             // 
             this.uiGridPanelData.Children.Add(this.uiPanelSiteButton, 0, 0);
             this.uiGridPanelData.Children.Add(this.uiTabPanelTestTypeSummary, 0, 1);
-            this.uiGridPanelData.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelData.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelData.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelData.Name = "uiGridPanelData";
-            this.uiGridPanelData.Rows.Add(new GridLinePosition(60D, GridLineValueType.Pixel, true));
-            this.uiGridPanelData.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelData.Rows.Add(new GridLinePosition(60D, GridLineValueType.Absolute, true));
+            this.uiGridPanelData.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelData.TabIndex = 1;
             // 
             // uiPanelSiteButton
@@ -890,13 +889,13 @@ namespace BelnoLor.Data
             this.uiGridPanelCopperSummary.Children.Add(this.uiLabelWorstRLMargin, 1, 2);
             this.uiGridPanelCopperSummary.Children.Add(this.uiLabelWorstRLMarginTitle, 0, 2);
             this.uiGridPanelCopperSummary.Children.Add(this.uiLabelWorstNEXTMarginTitle, 0, 1);
-            this.uiGridPanelCopperSummary.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelCopperSummary.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelCopperSummary.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelCopperSummary.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelCopperSummary.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, 9, 42, 0, 0, 254, 97);
             this.uiGridPanelCopperSummary.Name = "uiGridPanelCopperSummary";
-            this.uiGridPanelCopperSummary.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelCopperSummary.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelCopperSummary.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelCopperSummary.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelCopperSummary.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelCopperSummary.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelCopperSummary.TabIndex = 1;
             // 
             // uiLabelCopperTotalLengthTitle
@@ -983,13 +982,13 @@ namespace BelnoLor.Data
             this.uiGridPanel1.Children.Add(this.uiLabelFiberTotalLength, 1, 0);
             this.uiGridPanel1.Children.Add(this.uiLabelLostMargin, 1, 1);
             this.uiGridPanel1.Children.Add(this.uiLabelLossMarginTitle, 0, 1);
-            this.uiGridPanel1.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanel1.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanel1.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanel1.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel1.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, 9, 42, 0, 0, 254, 97);
             this.uiGridPanel1.Name = "uiGridPanel1";
-            this.uiGridPanel1.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanel1.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanel1.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanel1.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanel1.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanel1.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel1.TabIndex = 1;
             // 
             // uiLabelFiberTotalLengthTitle

@@ -18,10 +18,8 @@ using BelnoLor.Autotest;
 using Sigma.Model.Utilities;
 using Sigma.Model.Labeling;
 using Renvaren.UIElements;
-using Talrevio.APIs.CopperModule;
 using Sigma.Model.Interfaces;
 using Renvaren.UIElements.Controls;
-using Sigma.Controller.ActionControllers;
 using Sigma.Model.ViewMind;
 using BelnoLor.Skins;
 
@@ -58,7 +56,7 @@ namespace BelnoLor.Data
 
 
 		//Used to decide which button controller will be initiated
-		TestDataMenuPaginationOperationTypeT mTestDataMenuPaginationOperationType = TestDataMenuPaginationOperationTypeT.BROWSE;
+		TestDataMenuPaginationOperationTypeT mTestDataMenuPaginationOperationType = TestDataMenuPaginationOperationTypeT.DataMenuViewTestResults;
 
 		//Used to decide which whose input will be called
 		ABaseBelowButtonBehavior mIBelowButtonBehavior = null;
@@ -188,7 +186,7 @@ namespace BelnoLor.Data
         {
             if (this.interlock.CheckLockAndSetIfFree())
             {
-                if (mTestDataMenuPaginationOperationType == TestDataMenuPaginationOperationTypeT.EDIT) //Manage
+                if (mTestDataMenuPaginationOperationType == TestDataMenuPaginationOperationTypeT.AutotestLbt) //Manage
                 {
 					//creates a new TestDataMenuDisplay and shows the screen.
 					
@@ -257,7 +255,7 @@ namespace BelnoLor.Data
 								CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(
 								(LanguageKey)(((int)LanguageKey.K_NEWAJ4_SPECIAL_BASE) + ((int)(LanguageOffsetForSpecial.N_WAIT_DISPLAY_LOADING_RESULTS)))));
 
-							CommonView.mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Busy_Action;
+							CommonView.mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.AtDataMenu;
 							bool bisSelectCellFromGridViewsuccess =
 								this.mIDataListOps.SelectCellFromGridView(selectedCell);
 
@@ -299,11 +297,11 @@ namespace BelnoLor.Data
 		private void smartGridTestData_HeaderClick(object sender, CellEventArgs e)
 		{
 			if (this.mTestDataMenuPaginationOperationType ==
-				TestDataMenuPaginationOperationTypeT.BROWSE)
+				TestDataMenuPaginationOperationTypeT.DataMenuViewTestResults)
 			{
 				if (this.bButtonPressed.CheckLockAndSetIfFree())
 				{
-					DataViewSortingE sortingSetting = DataViewSortingE.NONE;
+					DataViewSortingE sortingSetting = DataViewSortingE.NoSorting;
 					int columnIndex = e.Cell.ColumnIndex;
 
 					// Column indexes follow the order they are added in InitializeComponent: 0
@@ -312,18 +310,18 @@ namespace BelnoLor.Data
 					switch (columnIndex)
 					{
 						case 1:
-							sortingSetting = DataViewSortingE.BASED_ON_HEADER_RESULT;
+							sortingSetting = DataViewSortingE.OverallResults;
 							break;
 
-						case 2: sortingSetting = DataViewSortingE.CATEGORY;
+						case 2: sortingSetting = DataViewSortingE.CategoryGrade;
 							break;
                         
 						case 3:
-							sortingSetting = DataViewSortingE.CABLE_ID;
+							sortingSetting = DataViewSortingE.CableLabel;
 							break;
 
 						case 4:
-							sortingSetting = DataViewSortingE.DATE_TIME;
+							sortingSetting = DataViewSortingE.DateTime;
 							break;
                     }
 
@@ -586,9 +584,9 @@ namespace BelnoLor.Data
 				this.mIDataListOps = null;
 				ImageButton[] buttons =
 						new ImageButton[] { this.btnidx0, this.btnidx1, this.btnidx2, this.btnidx3};
-				TestType testTypeToFilter = TestType.ALL;
+				TestType testTypeToFilter = TestType.UNDEFINED;
 
-				if (mTestDataMenuPaginationOperationType == TestDataMenuPaginationOperationTypeT.BROWSE) //In browse mode the smart grid only shows data based on which locator
+				if (mTestDataMenuPaginationOperationType == TestDataMenuPaginationOperationTypeT.DataMenuViewTestResults) //In browse mode the smart grid only shows data based on which locator
 				{
 					this.mIDataListOps = new DataListOps();
 
@@ -607,7 +605,7 @@ namespace BelnoLor.Data
 
 					this.smartGridTestData.KeyNavigation = false;
 				}
-				if (mTestDataMenuPaginationOperationType == TestDataMenuPaginationOperationTypeT.EDIT)//In this mode all data is shown
+				if (mTestDataMenuPaginationOperationType == TestDataMenuPaginationOperationTypeT.AutotestLbt)//In this mode all data is shown
 				{
 
 					this.mIDataListOps = new AutoTestLbtListOps();
@@ -626,12 +624,12 @@ namespace BelnoLor.Data
 						mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp;
 					switch (localUnitStatus)
 					{
-						case UnitInfoOnBootUp.COPPER:
+						case UnitInfoOnBootUp.Copper:
 							testTypeToFilter = TestType.COPPER;
 							break;
 
-						case UnitInfoOnBootUp.FIBER:
-							testTypeToFilter = TestType.SM;
+						case UnitInfoOnBootUp.Fiber:
+							testTypeToFilter = TestType.FIBER_SM;
 
 							break;
 						case UnitInfoOnBootUp.MPO:
@@ -656,23 +654,23 @@ namespace BelnoLor.Data
 				// When the type is not an "others" type, the filter is decided by the boot unit
 				// type, not by testTypeToFilter. Units that are neither fiber nor copper throw
 				// here.
-				bool accessToFetchFiber = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.FIBER;
-				bool accessToFetchCopper = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.COPPER;
+				bool accessToFetchFiber = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Fiber;
+				bool accessToFetchCopper = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Copper;
 
 				//Select the default setting
 				if (GlobalDictionaries.IsTestTypeOthers(testTypeToFilter))
 				{
-					fetchDataOfTestType = DataViewFilteringE.OTHERS;
+					fetchDataOfTestType = DataViewFilteringE.Others;
 				}
 				else if (accessToFetchFiber)
 				{
-					testTypeToFilter = TestType.SM;
-					fetchDataOfTestType = DataViewFilteringE.FIBER;
+					testTypeToFilter = TestType.FIBER_SM;
+					fetchDataOfTestType = DataViewFilteringE.Fiber;
 				}
 				else if (accessToFetchCopper)
 				{
 					testTypeToFilter = TestType.COPPER;
-					fetchDataOfTestType = DataViewFilteringE.COPPER;
+					fetchDataOfTestType = DataViewFilteringE.Copper;
 				}
 				else
 				{
@@ -765,28 +763,28 @@ namespace BelnoLor.Data
 
 			//Switch to the appropriate setting
 			//Set Untested also clears the test limit grade
-			if ((changedStatus & LbtAttribFlagE.PASS) == LbtAttribFlagE.PASS)
+			if ((changedStatus & LbtAttribFlagE.Pass) == LbtAttribFlagE.Pass)
 			{
 				testDataMenuRowData.PassFail = "Pass";
 			}
-			if ((changedStatus & LbtAttribFlagE.FAIL) == LbtAttribFlagE.FAIL)
+			if ((changedStatus & LbtAttribFlagE.Failed) == LbtAttribFlagE.Failed)
 			{
 				testDataMenuRowData.PassFail = "Fail";
 			}
-			if ((changedStatus & LbtAttribFlagE.CURRENT_FAIL) == LbtAttribFlagE.CURRENT_FAIL)
+			if ((changedStatus & LbtAttribFlagE.MFail) == LbtAttribFlagE.MFail)
 			{
 				testDataMenuRowData.PassFail = "Fail*";
 			}
-			if ((changedStatus & LbtAttribFlagE.CURRENT_PASS) == LbtAttribFlagE.CURRENT_PASS)
+			if ((changedStatus & LbtAttribFlagE.MPass) == LbtAttribFlagE.MPass)
 			{
 				testDataMenuRowData.PassFail = "Pass*";
 			}
-			if ((changedStatus & LbtAttribFlagE.INFO_AVAIL) == LbtAttribFlagE.INFO_AVAIL)
+			if ((changedStatus & LbtAttribFlagE.Info) == LbtAttribFlagE.Info)
 			{
 				testDataMenuRowData.PassFail = "Info";
 
 			}
-			if ((changedStatus & LbtAttribFlagE.UNTESTED) == LbtAttribFlagE.UNTESTED)
+			if ((changedStatus & LbtAttribFlagE.Untested) == LbtAttribFlagE.Untested)
 			{
 				testDataMenuRowData.PassFail = "UnTested";
 				category = String.Empty;
@@ -1096,7 +1094,7 @@ namespace BelnoLor.Data
 			// 
 			// vScrollBarTestData
 			// 
-			this.vScrollBarTestData.ArrowButtonsLayout = ScrollBarArrowButtonsLayout.Hidden;
+			this.vScrollBarTestData.ArrowButtonsLayout = Renvaren.Controls.ScrollBar.ScrollBarArrowButtonsLayout.Hidden;
 			this.vScrollBarTestData.BackColor = Color.Black;
 			this.vScrollBarTestData.ForeColor = Color.FromArgb(0, 0, 0);
 			this.vScrollBarTestData.LargeChange = 0;
@@ -1139,12 +1137,12 @@ namespace BelnoLor.Data
 			this.uiGridPanelFooterButton.Children.Add(this.uiButtonRight, 2, 0);
 			this.uiGridPanelFooterButton.Children.Add(this.uiButtonMiddle, 1, 0);
 			this.uiGridPanelFooterButton.Children.Add(this.uiButtonBack, 0, 0);
-			this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-			this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-			this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+			this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+			this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+			this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
 			this.uiGridPanelFooterButton.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
 			this.uiGridPanelFooterButton.Name = "uiGridPanelFooterButton";
-			this.uiGridPanelFooterButton.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+			this.uiGridPanelFooterButton.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
 			// 
 			// uiButtonRight
 			// 
@@ -1472,7 +1470,7 @@ namespace BelnoLor.Data
 					//Get the new cable ID from the user
 					KeyboardInputOutputData keyboardInputOutputData =
 						mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(String.Empty,
-						String.Empty, false, KeyboardMode.MIXED_CASE, 40);
+						String.Empty, false, KeyboardMode.Full, 40);
 
 					String newCableId = keyboardInputOutputData.DataStringTrimmed;
 
@@ -1649,7 +1647,7 @@ namespace BelnoLor.Data
 				}
 				catch
 				{
-					testLimitGrade = TestLimitGrade.NONE;
+					testLimitGrade = TestLimitGrade.IP;
 				}
 
 				TestType testTypeToReturn = this.mTestType;
@@ -1660,7 +1658,7 @@ namespace BelnoLor.Data
 				switch (resulTypeString) //Data is stored in display as PM,IP,MPO,C4,Copper and SM.
 				{
 					case "PM":
-						testTypeToReturn = TestType.PM;
+						testTypeToReturn = TestType.POWER_METER;
 						break;
 
 					case "IP":
@@ -1761,8 +1759,8 @@ namespace BelnoLor.Data
 
 								break;
 
-							case TestType.SM: //Fiber TDR
-							case TestType.MM:
+							case TestType.FIBER_SM: //Fiber TDR
+							case TestType.FIBER_MM:
 								displaySwitcher.Switch(TestTypeGroup.FIBER, testType);
 
 								sigmaTestResult =
@@ -1780,18 +1778,18 @@ namespace BelnoLor.Data
                                     singleDataPreviewOnList);
 								break;
 
-							case TestType.PM: //Power Meter
-								displaySwitcher.Switch(TestTypeGroup.FIBER_POWER, testType);
+							case TestType.POWER_METER: //Power Meter
+								displaySwitcher.Switch(TestTypeGroup.POWER_METER, testType);
 								sigmaTestResult =
                                     mAbstractActionCtrl.ModelMediatorFacade.Db.getFiberResult(
                                     singleDataPreviewOnList);
 
 								mAbstractActionCtrl.StrategyAutotestDataToGuiManager.SetTestResult(
-                                    TestResultContainerOriginE.SELECTED_DATA_DB, sigmaTestResult, true);
+                                    TestResultContainerOriginE.Data, sigmaTestResult, true);
 
 								//Segregate from the abstract command, go to this state order not set by user option
 								mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(
-									UIStates.REVIEWRESULTPM);
+									UIStates.Autotest_FiberPowerMeterLossResult);
 
 								// PM and inspection results return here and skip the autotest view
 								// handoff below.
@@ -1799,7 +1797,7 @@ namespace BelnoLor.Data
 
 							case TestType.INSPECTION_PROBE: //Inspection Probe
 
-								displaySwitcher.Switch(TestTypeGroup.INSPECTIONSCOPE, testType);
+								displaySwitcher.Switch(TestTypeGroup.INSPECTION_PROBE, testType);
 
 								sigmaTestResult =
 									mAbstractActionCtrl.ModelMediatorFacade.Db.getInspectionResult(
@@ -1808,15 +1806,15 @@ namespace BelnoLor.Data
 								InspectionProbeStateE state =
 									mAbstractActionController.ModelMediatorFacade.InspectionProbeOps.setTestResult(sigmaTestResult);
 
-								if (state == InspectionProbeStateE.NAG)
+								if (state == InspectionProbeStateE.TestData)
 								{
 									mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(
-											UIStates.INSPECTION_DISP);
+											UIStates.Tools_Fiber_Inspection_Probe_Read_Test_Data);
 								}
 								else
 								{
 									mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(
-											UIStates.INSPECTION_FAIL_DISP);
+											UIStates.Tools_Fiber_Inspection_Probe_Read_Freeze_Data);
 								}
 
 								return success; // exit, the other part of this method is copper specific
@@ -1830,11 +1828,11 @@ namespace BelnoLor.Data
 						{
 							// Place selected data where the view autotest component can get it from.
 							this.mAbstractActionCtrl.ModelMediatorFacade.TestResultsContainer.SetTestResult(
-                                TestResultContainerOriginE.SELECTED_DATA_DB, sigmaTestResult);
+                                TestResultContainerOriginE.Data, sigmaTestResult);
 
 							AutoTestUiMindData container = AutoTestUiMindData.GetContainer();
 
-							container.strategy = AutotestMenuStrategyE.VIEW_RESULT;
+							container.strategy = AutotestMenuStrategyE.FromDataView;
 
 							ABaseAutoTestDataDisplay guiUpdtIf =
 								this.mAbstractActionCtrl.AutoTestDataDisplayOps;
@@ -1853,7 +1851,7 @@ namespace BelnoLor.Data
 
 							//Update the current row change status to untested(Because result was deleted)
 							this.mAbstractActionCtrl.ModelMediatorFacade.LabelManagerController.FileBasedLabelList.UpdateStatus(
-								this.mAbstractActionCtrl.ModelMediatorFacade.LabelManagerController.GetCurrentTrimmedLabel(), LbtAttribFlagE.UNTESTED, TestLimitGrade.NONE, TestType.COPPER);
+								this.mAbstractActionCtrl.ModelMediatorFacade.LabelManagerController.GetCurrentTrimmedLabel(), LbtAttribFlagE.Untested, TestLimitGrade.IP, TestType.COPPER);
 							
 							mAbstractActionController.DataViewList.RefreshCurrentRowChangeStatus();
 

@@ -64,29 +64,29 @@ namespace BelnoLor.Data
                 data.TestLimitGrades[idx]);
 			// Flags are tested in a fixed order and the first match wins, so a byte with several
 			// bits set shows only the earliest one; with none set PassFail stays unset.
-			if ((((byte)data.AttribFlag[idx]) & (byte)ELabelListAttribFlag.PASS_) == (byte)ELabelListAttribFlag.PASS_)
+			if ((((byte)data.AttribFlag[idx]) & (byte)LbtAttribFlagE.Pass) == (byte)LbtAttribFlagE.Pass)
             {
                 newRowData.PassFail = "Pass";
             }
-			else if ((((byte)data.AttribFlag[idx]) & (byte)ELabelListAttribFlag.UNTESTED) == (byte)ELabelListAttribFlag.UNTESTED)
+			else if ((((byte)data.AttribFlag[idx]) & (byte)LbtAttribFlagE.Untested) == (byte)LbtAttribFlagE.Untested)
             {
                 newRowData.PassFail = "UnTested";
                 // Untested entries show no category, whatever grade was stored.
                 resColorMapCategory = string.Empty;
             }
-			else if ((((byte)data.AttribFlag[idx]) & (byte)ELabelListAttribFlag.FAIL_) == (byte)ELabelListAttribFlag.FAIL_)
+			else if ((((byte)data.AttribFlag[idx]) & (byte)LbtAttribFlagE.Failed) == (byte)LbtAttribFlagE.Failed)
             {
                 newRowData.PassFail = "Fail";
             }
-            else if ((((byte)data.AttribFlag[idx]) & (byte)ELabelListAttribFlag.FAIL_STAR) == (byte)ELabelListAttribFlag.FAIL_STAR)
+            else if ((((byte)data.AttribFlag[idx]) & (byte)LbtAttribFlagE.MFail) == (byte)LbtAttribFlagE.MFail)
             {
 				newRowData.PassFail = "Fail*";
             }
-			else if ((((byte)data.AttribFlag[idx]) & (byte)ELabelListAttribFlag.PASS_STAR) == (byte)ELabelListAttribFlag.PASS_STAR)
+			else if ((((byte)data.AttribFlag[idx]) & (byte)LbtAttribFlagE.MPass) == (byte)LbtAttribFlagE.MPass)
             {
 				newRowData.PassFail = "Pass*";
             }
-            else if ((((byte)data.AttribFlag[idx]) & (byte)ELabelListAttribFlag.INFO) == (byte)ELabelListAttribFlag.INFO)
+            else if ((((byte)data.AttribFlag[idx]) & (byte)LbtAttribFlagE.Info) == (byte)LbtAttribFlagE.Info)
             {
                 newRowData.PassFail = "Info";
             }

@@ -52,7 +52,7 @@ namespace BelnoLor.Data
         {
 			// Sort flags are reset after the first load so the next click on any column starts
 			// from the ascending state.
-			RefreshGui(DataViewSortingE.NONE);
+			RefreshGui(DataViewSortingE.NoSorting);
 			sortFlagCableId = false;
 			sortFlagPassFail = false;
 			sortFlagTime = false;
@@ -61,7 +61,7 @@ namespace BelnoLor.Data
 
 		public override void RefreshGui(DataViewSortingE s)
         {
-			string msg = mAbstractActionCtrl.ModelMediatorFacade.LanguageMgrController.GetString((ushort)LanguageKey.PLEASE_WAIT);
+			string msg = mAbstractActionCtrl.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.PLEASE_WAIT);
 			mITestDataMenuMessageBox.ShowAndSetText(msg);
 
 			// Sorting must finish and refill the cache before the page is rebuilt, since page zero
@@ -90,7 +90,7 @@ namespace BelnoLor.Data
 			var tmpCat = string.Empty;
 			switch (this.mDataViewFiltering)
 			{
-				case (DataViewFilteringE.ALL):
+				case (DataViewFilteringE.Copper):
 				{
 					if (!string.IsNullOrEmpty(getStringLimit))
 					{
@@ -101,25 +101,25 @@ namespace BelnoLor.Data
 					}
 					break;
 				}
-				case (DataViewFilteringE.UNTESTED):
+				case (DataViewFilteringE.Fiber):
 				{
 					tmpCat = "F";
 					break;
 				}
-				case (DataViewFilteringE.UNTESTED_MPC):
+				case (DataViewFilteringE.Others):
 				{
 					// In this filter only IP, MPO and programmable-mass test types are expected;
 					// any other type throws.
 					TestType tmpTestType_E = (TestType) Enum.Parse(typeof (TestType), dr["Test_Type_E"].ToString(), true);
 					switch (tmpTestType_E)
 					{
-						case TestType.IP:
+						case TestType.INSPECTION_PROBE:
 							tmpCat = "IP";
 							break;
-						case TestType.MpoExtTerm:
+						case TestType.MPO:
 							tmpCat = "MPO";
 							break;
-						case TestType.ProgrammableMass:
+						case TestType.MPO_POWER_METER:
 							tmpCat = "PM";
 							break;
 						default:
@@ -185,28 +185,28 @@ namespace BelnoLor.Data
 
 			switch (s)
 			{
-				case (DataViewSortingE.CABLEID):
+				case (DataViewSortingE.CableLabel):
 				{
 					sortFlagCableId = !sortFlagCableId;
 					sortFlag = sortFlagCableId;
                     idx = COL_IDX_CABLELABEL;
 					break;
 				}
-				case (DataViewSortingE.DATE_TIME):
+				case (DataViewSortingE.DateTime):
 				{
 					sortFlagTime = !sortFlagTime;
 					sortFlag = sortFlagTime;
                     idx = COL_IDX_DATETIME;
 					break;
 				}
-				case (DataViewSortingE.PASS_FAIL):
+				case (DataViewSortingE.OverallResults):
 				{
 					sortFlagPassFail = !sortFlagPassFail;
 					sortFlag = sortFlagPassFail;
                     idx = COL_IDX_OVERALLRESULT;
 					break;
 				}
-				case (DataViewSortingE.CATEGORY):
+				case (DataViewSortingE.CategoryGrade):
 				{
 					sortCategory = !sortCategory;
 					sortFlag = sortCategory;
@@ -224,7 +224,7 @@ namespace BelnoLor.Data
 					f, s, sortFlag);
 			mITestDataMenuDataRows.SetData(drs);
 
-			if (s != DataViewSortingE.NONE)
+			if (s != DataViewSortingE.NoSorting)
 			{
 				// Up chevron when the flag is true, down when false, appended to the header that
 				// was just reset to default.

@@ -54,13 +54,13 @@ namespace BelnoLor.Setup
             this.uiGridPanel.Children.Add(this.uiPanelButtonTestSettings, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelButtonProjectSettings, 0, 2);
             this.uiGridPanel.Children.Add(this.uiPanelButtonSystemSettings, 0, 3);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(20, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(40, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(25, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(15, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(20, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(40, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(25, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(15, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiPanelButtonProfile
             // 

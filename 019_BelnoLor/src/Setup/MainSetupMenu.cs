@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Sigma.Model.Data;
 using System.Windows.Forms;
 using Sigma.Model.State;
-using BelnoLor.Setup.DlgBox;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Profile;
 using Sigma.Model.Utilities;
@@ -17,6 +16,7 @@ using Sigma.Model.Labeling;
 using Sigma.Model.Localization;
 using System.Text;
 using BelnoLor.Skins;
+using ZALRONEX.MPO;
 
 
 namespace BelnoLor.Setup
@@ -81,7 +81,7 @@ namespace BelnoLor.Setup
 
             override public void ProfileButtonClick(IStateMachine state)
             {
-                state.SetCurrentState(UIStates.SelectProfileFiberStandardPage);
+                state.SetCurrentState(UIStates.Setup_Configuration_Menu);
             }
 
             override public void ChangeFontAndDisplayText(ABaseLanguageManager langMgr)
@@ -160,7 +160,7 @@ namespace BelnoLor.Setup
 
             override public void ProfileButtonClick(IStateMachine state)
             {
-                state.SetCurrentState(UIStates.SelectProfileCopperStandardPage);
+                state.SetCurrentState(UIStates.Setup_Profile_Menu);
             }
 
             override public void ChangeFontAndDisplayText(ABaseLanguageManager langMgr)
@@ -203,7 +203,7 @@ namespace BelnoLor.Setup
 
             override public void ProfileButtonClick(IStateMachine state)
             {
-                state.SetCurrentState(UIStates.SelectProfileFiberHdmMpoStandardMpoPage);
+                state.SetCurrentState(UIStates.Setup_Configuration_Menu);
             }
 
             /// <summary>
@@ -218,51 +218,51 @@ namespace BelnoLor.Setup
                     ConsolidatedSettings cs = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
                     StringBuilder retVal = new StringBuilder();
 
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_1) == MpoChannel.MPOCHANNEL_1)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX1) == MPOChannel.TX1)
                     {
                         retVal.Append("1,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_2) == MpoChannel.MPOCHANNEL_2)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX2) == MPOChannel.TX2)
                     {
                         retVal.Append("2,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_3) == MpoChannel.MPOCHANNEL_3)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX3) == MPOChannel.TX3)
                     {
                         retVal.Append("3,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_4) == MpoChannel.MPOCHANNEL_4)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX4) == MPOChannel.TX4)
                     {
                         retVal.Append("4,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_5) == MpoChannel.MPOCHANNEL_5)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX5) == MPOChannel.TX5)
                     {
                         retVal.Append("5,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_6) == MpoChannel.MPOCHANNEL_6)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX6) == MPOChannel.TX6)
                     {
                         retVal.Append("6,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_7) == MpoChannel.MPOCHANNEL_7)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX7) == MPOChannel.TX7)
                     {
                         retVal.Append("7,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_8) == MpoChannel.MPOCHANNEL_8)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX8) == MPOChannel.TX8)
                     {
                         retVal.Append("8,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_9) == MpoChannel.MPOCHANNEL_9)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX9) == MPOChannel.TX9)
                     {
                         retVal.Append("9,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_10) == MpoChannel.MPOCHANNEL_10)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX10) == MPOChannel.TX10)
                     {
                         retVal.Append("10,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_11) == MpoChannel.MPOCHANNEL_11)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX11) == MPOChannel.TX11)
                     {
                         retVal.Append("11,");
                     }
-                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MpoChannel.MPOCHANNEL_12) == MpoChannel.MPOCHANNEL_12)
+                    if ((cs.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX12) == MPOChannel.TX12)
                     {
                         retVal.Append("12,");
                     }
@@ -409,17 +409,17 @@ namespace BelnoLor.Setup
 
         private void uiPanelButtonProjectSettings_Click(object sender, UIMouseEventArgs e)
         {
-            mIStateMachineController.SetCurrentState(Sigma.Model.Data.UIStates.SelectLabelSettingsPage);
+            mIStateMachineController.SetCurrentState(Sigma.Model.Data.UIStates.Setup_Project_Settings_Menu);
         }
 
         private void uiPanelButtonSystemSettings_Click(object sender, UIMouseEventArgs e)
         {
-            mIStateMachineController.SetCurrentState(Sigma.Model.Data.UIStates.SystemSettings);
+            mIStateMachineController.SetCurrentState(Sigma.Model.Data.UIStates.Setup_System_Settings_Menu1);
         }
 
         private void uiPanelButtonTestSettings_Click(object sender, UIMouseEventArgs e)
         {
-            mIStateMachineController.SetCurrentState(Sigma.Model.Data.UIStates.SelectLimitPage);
+            mIStateMachineController.SetCurrentState(Sigma.Model.Data.UIStates.Setup_Test_Settings_Menu);
         }
 
 
@@ -461,7 +461,7 @@ namespace BelnoLor.Setup
                 // The profile preview here is the copper profile name, and it is set only when the
                 // unit booted as a local unit. The fiber and MPO strategies overwrite
                 // uiLabelCurrentProfile later in UpdateVariableStrings.
-                if (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.LocalUnit)
+                if (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Copper)
                 {
                     string profileName = consolidatedSettings.TestSettingsCu.ProfileName;
                     if (mAbstractActionController.ModelMediatorFacade.UnitInfo.IsLocal())
@@ -494,9 +494,9 @@ namespace BelnoLor.Setup
                     bool isResultMode = !labelData.IsWorkflowMode();
                     switch (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp)
                     {
-                        case UnitInfoOnBootUp.LocalUnit:
-                        case UnitInfoOnBootUp.NokiaUnit:
-                        case UnitInfoOnBootUp.EvtaraWithCU:
+                        case UnitInfoOnBootUp.Copper:
+                        case UnitInfoOnBootUp.Fiber:
+                        case UnitInfoOnBootUp.MPO:
                             uiPanelButtonProfile.Enabled = isResultMode;
                             break;
                     }

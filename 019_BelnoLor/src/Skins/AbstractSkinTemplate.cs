@@ -194,7 +194,7 @@ namespace BelnoLor.Skins
         {
             get
             {
-                return new GradientColor(Color.Transparent, Color.Transparent, Color.Transparent, Color.Transparent, FillDirection.Horizontal);
+                return new GradientColor(Color.Transparent, Color.Transparent, Color.Transparent, Color.Transparent, Renvaren.Drawing.FillDirection.Horizontal);
             }
         }
 
@@ -429,7 +429,7 @@ namespace BelnoLor.Skins
                 // The list height is set equal to the combo box height, so the drop-down opens at
                 // the same height as the closed control.
                 uilist.Height = c.Height;
-                uilist.BounceMode = Renvaren.UIElements.BounceMode.AlwaysOff;
+                uilist.BounceMode = Renvaren.UIElements.BounceMode.None;
             }
         }
 
@@ -445,7 +445,7 @@ namespace BelnoLor.Skins
         public void applyImageButtonTheme(ImageButton imgbtn )
         {
             imgbtn.BorderSize=0;
-            imgbtn.BorderStyle = RescoBorderStyle.Flat;
+            imgbtn.BorderStyle = RenvarenBorderStyle.Flat;
         }
 
         public void applyUIButtonTheme(UIButton uiButton, FontTypeSizeE type)
@@ -629,7 +629,7 @@ namespace BelnoLor.Skins
             // option rows look the same under every skin.
             uiOptionView.RowColor = SystemColors.Control;
             uiOptionView.SelectedForeColor = Color.Black;
-            uiOptionView.BounceMode = Renvaren.UIElements.BounceMode.AlwaysOff;
+            uiOptionView.BounceMode = Renvaren.UIElements.BounceMode.None;
 
             if (addBorderRadius)
             {
@@ -653,7 +653,7 @@ namespace BelnoLor.Skins
             uiOptionView.SectionBorderColor = getBorderColor();
             uiOptionView.RowColor = SystemColors.Control;
             uiOptionView.SelectedForeColor = Color.Black;
-            uiOptionView.BounceMode = Renvaren.UIElements.BounceMode.AlwaysOff;
+            uiOptionView.BounceMode = Renvaren.UIElements.BounceMode.None;
 
             if (addBorderRadius)
             {
@@ -744,7 +744,7 @@ namespace BelnoLor.Skins
         {
             uiImage.ImageTransparentColor = getTransparentImgColor();
             uiImage.BorderThickness = -1;
-            uiImage.ImageSizeMode = ImageSizeMode.Stretch;
+            uiImage.ImageSizeMode = ImageSizeMode.StretchImage;
             uiImage.IsFocusable = false;
             disableBackgroundSetup(uiImage);
         }
@@ -781,7 +781,7 @@ namespace BelnoLor.Skins
             uiListView.SelectedFont = getFontPt9Bold();
             uiListView.ForeColor = getTextColor();
             uiListView.BorderColor = getBorderColor();
-            uiListView.BounceMode = Renvaren.UIElements.BounceMode.AlwaysOff;
+            uiListView.BounceMode = Renvaren.UIElements.BounceMode.None;
             if(addBorderRadius)
             {
                 uiListView.RoundedCornerRadius = BORDER_ROUNDED_RADIUS;
@@ -793,11 +793,11 @@ namespace BelnoLor.Skins
 
         public void applyUIListViewTheme2(UIListView uiListView)
         {
-            uiListView.BounceMode = Renvaren.UIElements.BounceMode.AlwaysOff;
+            uiListView.BounceMode = Renvaren.UIElements.BounceMode.None;
             uiListView.BackColor = Color.Transparent;
             uiListView.CellMinimumSize = new Size(30, 40);
             uiListView.HorizontalAlignment = HAlignment.Left;
-            uiListView.ScrollBarsMode = ScrollBarsMode.ScrollBarsVisible;
+            uiListView.ScrollBarsMode = ScrollBarsMode.OverContent;
             uiListView.VerticalScrollBarSize = 30;
             uiListView.Font = getFontPt9Bold();
             uiListView.SelectedFont = getFontPt9Bold();
@@ -812,7 +812,7 @@ namespace BelnoLor.Skins
             uiListView.SelectedFont = getFontFromFactory(FontTypeSizeE.Pt13Bold);
             uiListView.ForeColor = getTextColor();
             uiListView.BorderColor = getBorderColor();
-            uiListView.BounceMode = Renvaren.UIElements.BounceMode.AlwaysOff;
+            uiListView.BounceMode = Renvaren.UIElements.BounceMode.None;
         }
 
         #region API Doc
@@ -831,7 +831,7 @@ namespace BelnoLor.Skins
             uiListView.SelectedFont = getFontFromFactory(FontTypeSizeE.Pt13Bold);
             uiListView.ForeColor = getTextColor();
             uiListView.HorizontalAlignment = HAlignment.Stretch;
-            uiListView.BounceMode = Renvaren.UIElements.BounceMode.AlwaysOff;
+            uiListView.BounceMode = Renvaren.UIElements.BounceMode.None;
         }
 
         #region API Doc
@@ -852,7 +852,7 @@ namespace BelnoLor.Skins
         {
             uiScrollBar.BackgroundGradient = getButtonGradientColor();
             uiScrollBar.BorderColor = getBorderColor();
-            uiScrollBar.ArrowButtonsLayout = ScrollBarArrowButtonsLayout.Normal;
+            uiScrollBar.ArrowButtonsLayout = ScrollBarArrowButtonsLayout.Edges;
             uiScrollBar.MinimalThumbSize = 40;
             uiScrollBar.Orientation = Orientation.Vertical;
         }
@@ -887,13 +887,13 @@ namespace BelnoLor.Skins
         {
             // Black background with a DodgerBlue fill; the font and border are then set by the
             // font-only method.
-            applyUIProgressBarTheme(uiProgressBar, new GradientColor(Color.Black, FillDirection.Horizontal), new GradientColor(Color.DodgerBlue, FillDirection.Horizontal));
+            applyUIProgressBarTheme(uiProgressBar, new GradientColor(Color.Black, Renvaren.Drawing.FillDirection.Horizontal), new GradientColor(Color.DodgerBlue, Renvaren.Drawing.FillDirection.Horizontal));
             applyUIProgressBarThemeChangeFontOnly(uiProgressBar, fontType);
         }
 
         public void applyUIProgressBarTheme(UIProgressBar uiProgressBar)
         {
-            applyUIProgressBarTheme(uiProgressBar, new GradientColor(Color.Black, FillDirection.Horizontal), new GradientColor(Color.DodgerBlue, FillDirection.Horizontal));
+            applyUIProgressBarTheme(uiProgressBar, new GradientColor(Color.Black, Renvaren.Drawing.FillDirection.Horizontal), new GradientColor(Color.DodgerBlue, Renvaren.Drawing.FillDirection.Horizontal));
             applyUIProgressBarThemeChangeFontOnly(uiProgressBar, FontTypeSizeE.Pt9);
         }
         #region API Doc
@@ -908,7 +908,7 @@ namespace BelnoLor.Skins
         public void applyUIProgressBarThemeData(UIProgressBar uiProgressBar)
         {
             // Red background with a green fill, so the unfilled remainder of the bar shows in red.
-            applyUIProgressBarTheme(uiProgressBar, new GradientColor(Color.Red, FillDirection.Horizontal), new GradientColor(Color.Green, FillDirection.Horizontal));
+            applyUIProgressBarTheme(uiProgressBar, new GradientColor(Color.Red, Renvaren.Drawing.FillDirection.Horizontal), new GradientColor(Color.Green, Renvaren.Drawing.FillDirection.Horizontal));
             applyUIProgressBarThemeChangeFontOnly(uiProgressBar, FontTypeSizeE.Pt9);
         }
 

@@ -31,7 +31,7 @@ namespace BelnoLor.Skins
 		{
 			if (pMsgBoxBackgroundgradientColor == null)
 			{
-				pMsgBoxBackgroundgradientColor = new GradientColor(Color.DarkSlateGray, Color.Black, Color.Black, Color.DarkSlateGray, FillDirection.LeftToRight);
+				pMsgBoxBackgroundgradientColor = new GradientColor(Color.DarkSlateGray, Color.Black, Color.Black, Color.DarkSlateGray, FillDirection.Horizontal);
 			}
 			return pMsgBoxBackgroundgradientColor;
 		}
@@ -59,7 +59,7 @@ namespace BelnoLor.Skins
 		{
 			if (pButtongradientColor == null)
 			{
-				pButtongradientColor = new GradientColor(Color.Black, FillDirection.LeftToRight);
+				pButtongradientColor = new GradientColor(Color.Black, FillDirection.Horizontal);
 			}
 			return pButtongradientColor;
 		}
@@ -67,7 +67,7 @@ namespace BelnoLor.Skins
 		{
 			if (pFooterButtongradientColor == null)
 			{
-				pFooterButtongradientColor = new GradientColor(Color.DarkSlateGray, FillDirection.LeftToRight);
+				pFooterButtongradientColor = new GradientColor(Color.DarkSlateGray, FillDirection.Horizontal);
 			}
 			return pFooterButtongradientColor;
 		}

@@ -2,19 +2,9 @@ using BelnoLor;
 using BelnoLor.Common;
 using Renvaren.Controls.CommonControls;
 using Renvaren.Controls.OutlookControls;
-using Renvaren.Controls.AdvancedTreeView;
 using Microsoft.WindowsCE.Forms;
-using Renvaren.Controls.OutlookControls.HierarchicalOutlookTreeView;
-using Resco.BandedGrid;
-using Renvaren.Controls.OutlookControls.DockingFolders;
-using Resco.TextBox;
-using CustomMessageBox;
 using Renvaren.Drawing;
 using System.Drawing;
-using Resco.Charting.DataServices;
-using Renvaren.Controls.RefreshChart;
-using Resco.Charting.Scales;
-using ButtonAlign = Renvaren.Controls.OutlookControls.ButtonAlign;
 namespace BelnoLor.Skins
 {
     internal class LightGrayTheme : AbstractSkinTemplate
@@ -45,7 +35,7 @@ namespace BelnoLor.Skins
             // gradient instance.
             if (pMsgBoxBackgroundgradientColor == null)
             {
-                pMsgBoxBackgroundgradientColor = new Renvaren.Drawing.GradientColor(Color.Silver, Color.White, Color.White, Color.Silver, FillDirection.ToTopRight);
+                pMsgBoxBackgroundgradientColor = new Renvaren.Drawing.GradientColor(Color.Silver, Color.White, Color.White, Color.Silver, FillDirection.Horizontal);
             }
             return pMsgBoxBackgroundgradientColor;
         }
@@ -82,7 +72,7 @@ namespace BelnoLor.Skins
         {
             if (pButtongradientColor == null)
             {
-                pButtongradientColor = new Renvaren.Drawing.GradientColor(Color.White, FillDirection.ToTopRight);
+                pButtongradientColor = new Renvaren.Drawing.GradientColor(Color.White, FillDirection.Horizontal);
             }
 
             return pButtongradientColor;
@@ -95,7 +85,7 @@ namespace BelnoLor.Skins
         {
             if (pFooterButtongradientColor == null)
             {
-                pFooterButtongradientColor = new Renvaren.Drawing.GradientColor(Color.LightGray, FillDirection.ToTopRight);
+                pFooterButtongradientColor = new Renvaren.Drawing.GradientColor(Color.LightGray, FillDirection.Horizontal);
             }
 
             return pFooterButtongradientColor;

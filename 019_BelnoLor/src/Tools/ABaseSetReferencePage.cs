@@ -146,10 +146,10 @@ namespace BelnoLor.Tools
             RxMethod rx_method = test_settings.rxConfig;
             // The test method is always one-way single-ended on this screen, whatever the test
             // settings say.
-            TestMethod test_mode = TestMethod.ONE_WAY_SINGLE_End;
+            TestMethod test_mode = TestMethod.SingleDirection;
             SYNELOR_ProbeType prType = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.getProbeID();
 
-            FiberCombinationData fiber_data = FiberDictionary.GetFiberCombinationData(prType);
+            FiberWLCombinationData fiber_data = FiberDictionary.GetFiberCombinationData(prType);
             bool sm_only = FiberDictionary.IsSMProbe(prType);
 
             UiImagePanelFiberData con = UiImagePanelFiberData.GetContainer();
@@ -200,20 +200,20 @@ namespace BelnoLor.Tools
 
             // Picks the instruction remark from the probe on the near device; any probe not listed
             // gets the generic copper text.
-            if (device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SCRA_100P82CL)
+            if (device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_GG45_CHANNEL)
             {
                 bottom_section.SetRemarks(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.INFO_PLUG_IN_TO_SCRA_PROBE));//note for SCR-Adapter
             }
-            else if (device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SCRC_100P82CL)
+            else if (device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_GG45_LINK)
             {
                 bottom_section.SetRemarks(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.INFO_PLUG_IN_TO_SCRC_PROBE));//note for SCR-Cobra
             }
-            else if (device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.CU100GC6_54T)
+            else if (device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_CAT6A_CONN_HW)
             {
                 bottom_section.SetRemarks(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.INFO_QUALIFY_T1A_NOTE));//note for CU100GC654T
             }
-            else if (device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SIGMACOAX_PROBE||
-                     device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SIGMACOAXF_PROBE)
+            else if (device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_COAX_75OHMS||
+                     device.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_COAX_50OHMS)
             {
                 bottom_section.SetRemarks(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.INFO_COPPPER_SET_REF_NOTE));
             }
@@ -237,12 +237,12 @@ namespace BelnoLor.Tools
             // coax picture in both cases.
             if (s == SetReferenceCompletedE.COPPER_T1_WARNING)
             {
-                if (ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.CU100GC6_54T)
+                if (ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_CAT6A_CONN_HW)
                 {
                     index = CopperImgIDX.Tera_To_Tera_Set_Ref_Warn;
                 }
-                else if (ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SIGMACOAX_PROBE ||
-                         ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SIGMACOAXF_PROBE)
+                else if (ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_COAX_75OHMS ||
+                         ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_COAX_50OHMS)
                 {
                     index = CopperImgIDX.Coax_Set_Ref;
                 }
@@ -256,12 +256,12 @@ namespace BelnoLor.Tools
             {
                 // In the normal case the two SCR probes share the CU100GC6_54T picture, but in the
                 // warning case only CU100GC6_54T gets the warning form of it.
-                if (ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SCRA_100P82CL || ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SCRC_100P82CL || ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.CU100GC6_54T)
+                if (ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_GG45_CHANNEL || ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_GG45_LINK || ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_CAT6A_CONN_HW)
                 {
                     index = CopperImgIDX.Tera_To_Tera_Set_Ref;
                 }
-                else if (ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SIGMACOAX_PROBE ||
-                         ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.SIGMACOAXF_PROBE)
+                else if (ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_COAX_75OHMS ||
+                         ddim.NearDeviceInfo.probeInfo.probeType == SYNELOR_ProbeType.PROBE_COAX_50OHMS)
                 {
                     index = CopperImgIDX.Coax_Set_Ref;
                 }

@@ -22,14 +22,14 @@ namespace BelnoLor.Tools
         {
             // Runs before the probe check, so the test type switches to FIBER_PM even when the
             // probe is rejected and only the warning is shown.
-            protChangeTestViewMindAndLabelingValidation(TestType.FIBER_PM);
+            protChangeTestViewMindAndLabelingValidation(TestType.POWER_METER);
             if (mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberProbe())
             {
                 // Clears an LBT label before entering the power meter view; the light source
                 // button does not do this step.
                 mAbstractActionController.ModelMediatorFacade.LabelUiOps.SetToNoneLabelIfLbt();
                 mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(
-                    UIStates.FIBER_POWER_METER);
+                    UIStates.Tools_Fiber_Power_Meter);
             }
             else
             {
@@ -60,11 +60,11 @@ namespace BelnoLor.Tools
         /// </summary>
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
-            protChangeTestViewMindAndLabelingValidation(TestType.FIBER_PM);
+            protChangeTestViewMindAndLabelingValidation(TestType.POWER_METER);
             if (mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberProbe())
             {
                 mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(
-                    UIStates.FIBER_LIGHT_SOURCE);
+                    UIStates.Tools_Fiber_Light_Source);
             }
             else
             {
@@ -93,7 +93,7 @@ namespace BelnoLor.Tools
         {
             protChangeTestViewMindAndLabelingValidation(TestType.INSPECTION_PROBE);
             mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(
-                UIStates.INSPECTION_PROBE);
+                UIStates.Tools_Fiber_Inspection_Probe);
         }
     }
 
@@ -114,7 +114,7 @@ namespace BelnoLor.Tools
 
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
-            protChangeTestViewMindAndLabelingValidation(TestType.FIBER_PM);
+            protChangeTestViewMindAndLabelingValidation(TestType.POWER_METER);
             // Only MMEF probes support VFL, a narrower check than IsFiberProbe. Other probes get
             // the not-supported message and the flag stays as it was.
             if (mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberMMEFProbe())
@@ -157,7 +157,7 @@ namespace BelnoLor.Tools
             if (mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberMMorMMEFProbe())
             {
                 mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(
-                    UIStates.MPOMTP_INITIAL);
+                    UIStates.Tools_MPO_Single_Power_Meter);
             }
             else
             {

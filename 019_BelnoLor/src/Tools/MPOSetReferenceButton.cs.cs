@@ -41,7 +41,7 @@ namespace BelnoLor.Tools
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
             mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(
-                UIStates.MPO_POWERMETER);
+                UIStates.Tools_MPO_Power_Meter);
         }
     }
 

@@ -3,15 +3,12 @@ using System.Text;
 using System.Windows.Forms;
 using BelnoLor;
 using BelnoLor.Common;
-using BelnoLor.Discover;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Communications;
 using Sigma.Model.Utilities;
 using Sigma.Model.Data;
 
 
-using Sigma.Model.Constants;
-using DecompositionLib.Util;
 using System.Drawing;
 
 // Resco

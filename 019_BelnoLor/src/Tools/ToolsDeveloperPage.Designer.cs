@@ -11,11 +11,9 @@ using Sigma.Model.Communications;
 using Sigma.Model.Data;
 
 using Microsoft.Win32;
-using Resco.ComponentModel;
 using Renvaren.Drawing;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using Renvaren.UIElements.Designer;
 using System.Windows.Forms;
 
 namespace BelnoLor.Tools
@@ -131,7 +129,7 @@ namespace BelnoLor.Tools
 
         private void uibtnSetReference_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.PerformCalibration(CalDirection.SetReference);
+            mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.PerformCalibration(CalDirection.NO_DIRECTION);
             mAbstractActionController.SigmaMessageBox.ShowModalMode("Performing Set Reference...\r\n" + "Please Wait.");
         }
 
@@ -402,7 +400,7 @@ namespace BelnoLor.Tools
                     fileName = folder[i].Replace(".csv", String.Empty);
                     zr = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.LoadLimitFile(fileName);
 
-                    if (zr == SynelorError.SynelorLimitUploadToEpromFailed)
+                    if (zr == SynelorError.ERROR_NO_LIMIT_DATA_FILE)
                     {
                         System.Windows.Forms.MessageBox.Show(zr.ToString() + folder[i]);
                         i = folder.Length;
@@ -643,8 +641,8 @@ namespace BelnoLor.Tools
             this.uiTextBoxButton1.Name = "uiTextBoxButton1";
             this.uiTextBoxButton1.PressedBackground.BackColor = Color.Transparent;
             this.uiTextBoxButton1.Size = new Size(18, 18);
-            this.uiTextBoxButton1.StateIcon = StateIcon.ListDropDownIcon;
-            this.uiTextBoxButton1.VisibleMode = UITextBoxButtonVisibleMode.UnFocused;
+            this.uiTextBoxButton1.StateIcon = StateIcon.ArrowRight;
+            this.uiTextBoxButton1.VisibleMode = UITextBoxButtonVisibleMode.UnlessEditing;
             // 
             // uibtnMsgBoxYesNo
             // 
@@ -761,8 +759,8 @@ namespace BelnoLor.Tools
             this.uiTextBoxButton2.Name = "uiTextBoxButton2";
             this.uiTextBoxButton2.PressedBackground.BackColor = Color.Transparent;
             this.uiTextBoxButton2.Size = new Size(18, 18);
-            this.uiTextBoxButton2.StateIcon = StateIcon.ListDropDownIcon;
-            this.uiTextBoxButton2.VisibleMode = UITextBoxButtonVisibleMode.UnFocused;
+            this.uiTextBoxButton2.StateIcon = StateIcon.ArrowRight;
+            this.uiTextBoxButton2.VisibleMode = UITextBoxButtonVisibleMode.UnlessEditing;
             // 
             // uiButtonBTStart
             // 
@@ -804,8 +802,8 @@ namespace BelnoLor.Tools
             this.uiTextBoxButton3.Name = "uiTextBoxButton3";
             this.uiTextBoxButton3.PressedBackground.BackColor = Color.Transparent;
             this.uiTextBoxButton3.Size = new Size(18, 18);
-            this.uiTextBoxButton3.StateIcon = StateIcon.ListDropDownIcon;
-            this.uiTextBoxButton3.VisibleMode = UITextBoxButtonVisibleMode.UnFocused;
+            this.uiTextBoxButton3.StateIcon = StateIcon.ArrowRight;
+            this.uiTextBoxButton3.VisibleMode = UITextBoxButtonVisibleMode.UnlessEditing;
             // 
             // tmrModalDialogTesting
             // 

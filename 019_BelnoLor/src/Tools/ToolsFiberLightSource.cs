@@ -10,7 +10,6 @@ using Renvaren.UIElements.Controls;
 using BelnoLor.Common;
 using BelnoLor.Skins;
 using Sigma.Model.Interfaces;
-using BelnoLor.Components.Dialogs;
 using Sigma.Model.Localization;
 using Sigma.Model.Data;
 
@@ -110,12 +109,12 @@ namespace BelnoLor.Tools
     /// </summary>
     private void uiSwitchButtonLightSourceLambda1_CheckedChanged(Object sender, EventArgs e)
     {
-      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.C850, uiSwitchButtonLightSourceLambda1.Checked);
+      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.WvLow, uiSwitchButtonLightSourceLambda1.Checked);
     }
 
     private void uiSwitchButtonLightSourceLambda2_CheckedChanged(Object sender, EventArgs e)
     {
-      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.C1300, uiSwitchButtonLightSourceLambda2.Checked);
+      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.WvHigh, uiSwitchButtonLightSourceLambda2.Checked);
     }
 
     #region IViewCommonSetupBeforeShow, IViewCommonProcessBeforeHide impl
@@ -125,7 +124,7 @@ namespace BelnoLor.Tools
       // Light-source mode is started with C850 before the labels are set; the switches themselves
       // are not reset here, so their Checked state carries over from the last time the screen was
       // shown.
-      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.startLightSourceMode(WavelengthType.C850);
+      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.startLightSourceMode(WavelengthType.WvLow);
 
       // Labels follow the fitted probe: single-mode strings when IsFiberSMProbe() is true,
       // multi-mode strings otherwise. The second switch still drives C1300 in both cases.
@@ -145,8 +144,8 @@ namespace BelnoLor.Tools
     {
       // Both outputs are switched off before light-source mode is stopped, so no wavelength is
       // left lit after leaving the screen. This also runs when the switches were already off.
-      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.C850, false);
-      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.C1300, false);
+      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.WvLow, false);
+      mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.WvHigh, false);
       mAbstractActionController.ModelMediatorFacade.PowerMeterOps.stopLightSourceMode();
     }
 
@@ -211,23 +210,23 @@ namespace BelnoLor.Tools
       // 
       uiGridPanel.Children.Add(uiGridPanelButtonFooter, 0, 1);
       uiGridPanel.Children.Add(uiPanelPowerMeter, 0, 0);
-      uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Proportional, true));
+      uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
       uiGridPanel.Name = "uiGridPanel";
-      uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-      uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60.000000D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+      uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60.000000D, Renvaren.UIElements.GridLineValueType.Absolute, true));
       // 
       // uiGridPanelButtonFooter
       // 
       uiGridPanelButtonFooter.Children.Add(uiButtonBack, 0, 0);
       uiGridPanelButtonFooter.Children.Add(uiButton2, 1, 0);
       uiGridPanelButtonFooter.Children.Add(uiButtonConfirm, 2, 0);
-      uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-      uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-      uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Proportional, true));
+      uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+      uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
       uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-      uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Proportional, true));
+      uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.000000D, Renvaren.UIElements.GridLineValueType.Percentage, true));
       // 
       // uiButtonBack
       // 

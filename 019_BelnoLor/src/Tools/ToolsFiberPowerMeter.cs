@@ -5,7 +5,6 @@ using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
 using BelnoLor.Common;
-using BelnoLor.Controllers;
 using BelnoLor.Skins;
 using System;
 using System.ComponentModel;
@@ -99,11 +98,11 @@ namespace BelnoLor.Tools
 		{
 			if (uiRadioButtonWaveLength1.Checked)
 			{
-				CommonView.mAbstractActionController.ModelMediatorFacade.PowerMeterOps.startPowerMeterMode(WavelengthType.WavelengthType1);
+				CommonView.mAbstractActionController.ModelMediatorFacade.PowerMeterOps.startPowerMeterMode(WavelengthType.WvLow);
 			}
 			else
 			{
-				CommonView.mAbstractActionController.ModelMediatorFacade.PowerMeterOps.startPowerMeterMode(WavelengthType.WavelengthType2);
+				CommonView.mAbstractActionController.ModelMediatorFacade.PowerMeterOps.startPowerMeterMode(WavelengthType.WvHigh);
 			}
 		}
 
@@ -119,7 +118,7 @@ namespace BelnoLor.Tools
 		{
 			// Moves on to the bend-loss setup. Any reference stored above stays with the
 			// power-meter operations.
-			CommonView.mIStateMachineController.SetCurrentState(UIStates.MacrobendLossTestSetup);
+			CommonView.mIStateMachineController.SetCurrentState(UIStates.Tools_Fiber_Power_Meter_Readings);
 		}
 
 		public void SetupBeforeShow()
@@ -225,20 +224,20 @@ namespace BelnoLor.Tools
 			this.uiElementPanelControl.Size = new System.Drawing.Size(272, 450);
 			this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
 			this.uiGridPanel.Children.Add(this.uiPanelPowerMeter, 0, 0);
-			this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
+			this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
 			this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
 			this.uiGridPanel.Name = "uiGridPanel";
-			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60.0, Renvaren.UIElements.GridLineValueType.Pixel, true));
+			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60.0, Renvaren.UIElements.GridLineValueType.Absolute, true));
 			this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
 			this.uiGridPanelButtonFooter.Children.Add(this.uiButtonSetReference, 1, 0);
 			this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-			this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-			this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-			this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
+			this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+			this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+			this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
 			this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
 			this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-			this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
+			this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
 			this.uiButtonBack.BorderColor = System.Drawing.Color.DarkSlateGray;
 			this.uiButtonBack.ImageTransparentColor = System.Drawing.Color.Black;
 			this.uiButtonBack.IsFocusable = false;
@@ -291,12 +290,12 @@ namespace BelnoLor.Tools
 			this.uiGridPanelWavelength.Children.Add(this.uiRadioButtonWaveLength1, 0, 0);
 			this.uiGridPanelWavelength.Children.Add(this.uiLabelAbsolutePowerTitle, 0, 1);
 			this.uiGridPanelWavelength.Children.Add(this.uiLabelAbsolutePowerReading, 1, 1);
-			this.uiGridPanelWavelength.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-			this.uiGridPanelWavelength.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
+			this.uiGridPanelWavelength.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+			this.uiGridPanelWavelength.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
 			this.uiGridPanelWavelength.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 72, 0, 0, 236, 85);
 			this.uiGridPanelWavelength.Name = "uiGridPanelWavelength";
-			this.uiGridPanelWavelength.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-			this.uiGridPanelWavelength.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
+			this.uiGridPanelWavelength.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+			this.uiGridPanelWavelength.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
 			this.uiGridPanelWavelength.TabIndex = 7;
 			this.uiRadioButtonWaveLength2.AutoSize = false;
 			this.uiRadioButtonWaveLength2.IsFocusable = false;

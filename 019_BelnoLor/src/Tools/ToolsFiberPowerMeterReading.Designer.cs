@@ -47,10 +47,10 @@ namespace BelnoLor.Tools
          // 
          this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
          this.uiGridPanel.Children.Add(this.uiPanelPowerMeter, 0, 0);
-         this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+         this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
          this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
          this.uiGridPanel.Name = "uiGridPanel";
-         this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+         this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
          this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
          // 
          // uiGridPanelButtonFooter
@@ -58,12 +58,12 @@ namespace BelnoLor.Tools
          this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
          this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
          this.uiGridPanelButtonFooter.Children.Add(this.uiButtonNext, 2, 0);
-         this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-         this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-         this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+         this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+         this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+         this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
          this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
          this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-         this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+         this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
          // 
          // uiButtonBack
          // 
@@ -128,10 +128,10 @@ namespace BelnoLor.Tools
          // 
          // uiProgressBarUpdate
          // 
-         this.uiProgressBarUpdate.BarStyle = Renvaren.UIElements.ProgressBarBarStyle.Marquee;
+         this.uiProgressBarUpdate.BarStyle = Renvaren.UIElements.ProgressBarBarStyle.MarqueeContinuous;
          this.uiProgressBarUpdate.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 276, 0, 0, 236, 20);
          this.uiProgressBarUpdate.MarqueeAnimationSpeed = 1000;
-         this.uiProgressBarUpdate.MarqueeStyle = Renvaren.UIElements.ProgressBarMarqueeStyle.Wave;
+         this.uiProgressBarUpdate.MarqueeStyle = Renvaren.UIElements.ProgressBarMarqueeStyle.MoveInside;
          this.uiProgressBarUpdate.Name = "uiProgressBarUpdate";
          this.uiProgressBarUpdate.TabIndex = 6;
          this.uiProgressBarUpdate.TextFormat = "";
@@ -144,13 +144,13 @@ namespace BelnoLor.Tools
          this.uiGridPanelPowerMeterReadings.Children.Add(this.uiLabelLoss, 1, 2);
          this.uiGridPanelPowerMeterReadings.Children.Add(this.uiLabelAbsolutePowerTitle, 0, 1);
          this.uiGridPanelPowerMeterReadings.Children.Add(this.uiLabelLossTitle, 0, 2);
-         this.uiGridPanelPowerMeterReadings.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+         this.uiGridPanelPowerMeterReadings.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
          this.uiGridPanelPowerMeterReadings.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Absolute, true));
          this.uiGridPanelPowerMeterReadings.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 52, 0, 0, 236, 75);
          this.uiGridPanelPowerMeterReadings.Name = "uiGridPanelPowerMeterReadings";
-         this.uiGridPanelPowerMeterReadings.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-         this.uiGridPanelPowerMeterReadings.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-         this.uiGridPanelPowerMeterReadings.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+         this.uiGridPanelPowerMeterReadings.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+         this.uiGridPanelPowerMeterReadings.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+         this.uiGridPanelPowerMeterReadings.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
          this.uiGridPanelPowerMeterReadings.TabIndex = 7;
          // 
          // uiLabelWavelengthTitle

@@ -1,33 +1,19 @@
 using System;
 using System.Windows.Forms;
 using System.Data;
-using Sigma.Core.Common;
 using BelnoLor.Skins;
 using Renvaren.UIElements;
 using Renvaren.Controls.SmartGrid;
 
-using Sigma.Model.AutoTest;
-using Sigma.Model.Comm.Units;
-using Sigma.Model.Cores.DataBase;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
-using Sigma.Model.Results;
-using Sigma.Model.Scripting;
-using Sigma.Model.Comm.UnitControl;
 using Sigma.Model.Utilities;
 
 using BelnoLor;
 using BelnoLor.Tools;
-using BelnoLor.AutoTest;
-using BelnoLor.Units;
-using BelnoLor.Units.Meters;
-using BelnoLor.Results;
-using BelnoLor.Utility;
-using BelnoLor.Utility.Communications;
-using BelnoLor.Utilities;
+using BelnoLor.Autotest;
 using BelnoLor.Common;
-using BelnoLor.Templates;
 
 
 namespace BelnoLor.Tools
@@ -87,13 +73,13 @@ namespace BelnoLor.Tools
          // Stop the periodic update before the summary strategy and state change, so no further
          // reading lands on this view after the result is taken.
          ProcessBeforeHide();
-         mAbstractActionController.StrategyAutotestDataToGuiManager.ChangeStrategy(AutotestMenuStrategyE.AUTOTEST_SUMMARY);
+         mAbstractActionController.StrategyAutotestDataToGuiManager.ChangeStrategy(AutotestMenuStrategyE.FromAutotest);
 
          // The result is built from the readings gathered so far, then marked unsaved; the user
          // still has to store it from the summary.
-         mAbstractActionController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.POWER_METER_FIBER);
+         mAbstractActionController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.POWER_METER);
          mAbstractActionController.AutoTestOps.SetResultToUnSaved();
-         mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.AUTOTEST_SUMMARY);
+         mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_FiberPowerMeterLossResult);
       }
 
       public void SetupBeforeShow()
@@ -109,7 +95,7 @@ namespace BelnoLor.Tools
          // multimode probes use the 850 texts, all others the 1310 texts.
          if (mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberMMorMMEFProbe())
          {
-            if (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.WAVELENGTH_850)
+            if (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.WvLow)
             {
                this.uiLabelWavelength.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Ftth_850Under850);
             }
@@ -122,7 +108,7 @@ namespace BelnoLor.Tools
          {
             // Non-multimode probes still test against WAVELENGTH_850 and only the label text
             // differs.
-            if (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.WAVELENGTH_850)
+            if (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.WvLow)
             {
                this.uiLabelWavelength.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Ftth_1310Under1310);
             }

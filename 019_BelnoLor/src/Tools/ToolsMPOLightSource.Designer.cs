@@ -4,13 +4,10 @@ using System.Text;
 using System.Windows.Forms;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using Renvaren.UIElements.CF;
-using Renvaren.UICharts.Element;
 using BelnoLor.Skins;
 using Sigma.Model.Localization;
 using Sigma.Controller;
-using Sigma.Controller.Threading;
-using Sigma.Controller.ModelMediatorFacade;
+using ZALRONEX.MPO;
 
 namespace BelnoLor.Tools
 {
@@ -54,110 +51,110 @@ namespace BelnoLor.Tools
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx1.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_1;
+                    chan |= MPOChannel.TX1;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_1;
+                    chan &= ~MPOChannel.TX1;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx2.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_2;
+                    chan |= MPOChannel.TX2;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_2;
+                    chan &= ~MPOChannel.TX2;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx3.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_3;
+                    chan |= MPOChannel.TX3;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_3;
+                    chan &= ~MPOChannel.TX3;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx4.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_4;
+                    chan |= MPOChannel.TX4;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_4;
+                    chan &= ~MPOChannel.TX4;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx5.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_5;
+                    chan |= MPOChannel.TX5;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_5;
+                    chan &= ~MPOChannel.TX5;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx6.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_6;
+                    chan |= MPOChannel.TX6;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_6;
+                    chan &= ~MPOChannel.TX6;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx7.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_7;
+                    chan |= MPOChannel.TX7;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_7;
+                    chan &= ~MPOChannel.TX7;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx8.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_8;
+                    chan |= MPOChannel.TX8;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_8;
+                    chan &= ~MPOChannel.TX8;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx9.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_9;
+                    chan |= MPOChannel.TX9;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_9;
+                    chan &= ~MPOChannel.TX9;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx10.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_10;
+                    chan |= MPOChannel.TX10;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_10;
+                    chan &= ~MPOChannel.TX10;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx11.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_11;
+                    chan |= MPOChannel.TX11;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_11;
+                    chan &= ~MPOChannel.TX11;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx12.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_12;
+                    chan |= MPOChannel.TX12;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_12;
+                    chan &= ~MPOChannel.TX12;
                 }
 
                 ToolsMPOLightSource.mAbstractActionController.ModelMediatorFacade.MPOOps.setTXChannel(chan);
@@ -229,18 +226,18 @@ namespace BelnoLor.Tools
             {
                 ConsolidatedSettings setting = ToolsMPOLightSource.mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
                 
-                this.uiToolsMPOLightSource.uiCheckBoxTx1.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_1) == MPOChannel.CHANNEL_1) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx2.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_2) == MPOChannel.CHANNEL_2) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx3.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_3) == MPOChannel.CHANNEL_3) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx4.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_4) == MPOChannel.CHANNEL_4) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx5.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_5) == MPOChannel.CHANNEL_5) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx6.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_6) == MPOChannel.CHANNEL_6) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx7.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_7) == MPOChannel.CHANNEL_7) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx8.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_8) == MPOChannel.CHANNEL_8) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx9.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_9) == MPOChannel.CHANNEL_9) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx10.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_10) == MPOChannel.CHANNEL_10) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx11.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_11) == MPOChannel.CHANNEL_11) ? true : false;
-                this.uiToolsMPOLightSource.uiCheckBoxTx12.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.CHANNEL_12) == MPOChannel.CHANNEL_12) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx1.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX1) == MPOChannel.TX1) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx2.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX2) == MPOChannel.TX2) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx3.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX3) == MPOChannel.TX3) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx4.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX4) == MPOChannel.TX4) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx5.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX5) == MPOChannel.TX5) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx6.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX6) == MPOChannel.TX6) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx7.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX7) == MPOChannel.TX7) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx8.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX8) == MPOChannel.TX8) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx9.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX9) == MPOChannel.TX9) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx10.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX10) == MPOChannel.TX10) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx11.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX11) == MPOChannel.TX11) ? true : false;
+                this.uiToolsMPOLightSource.uiCheckBoxTx12.Checked = ((setting.TestSettingsMPO.loss_limit.channelUnderTest & MPOChannel.TX12) == MPOChannel.TX12) ? true : false;
             }
             public void channelSelectionChanged()
             {
@@ -278,110 +275,110 @@ namespace BelnoLor.Tools
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx1.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_1;
+                    chan |= MPOChannel.TX1;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_1;
+                    chan &= ~MPOChannel.TX1;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx2.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_2;
+                    chan |= MPOChannel.TX2;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_2;
+                    chan &= ~MPOChannel.TX2;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx3.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_3;
+                    chan |= MPOChannel.TX3;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_3;
+                    chan &= ~MPOChannel.TX3;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx4.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_4;
+                    chan |= MPOChannel.TX4;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_4;
+                    chan &= ~MPOChannel.TX4;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx5.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_5;
+                    chan |= MPOChannel.TX5;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_5;
+                    chan &= ~MPOChannel.TX5;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx6.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_6;
+                    chan |= MPOChannel.TX6;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_6;
+                    chan &= ~MPOChannel.TX6;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx7.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_7;
+                    chan |= MPOChannel.TX7;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_7;
+                    chan &= ~MPOChannel.TX7;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx8.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_8;
+                    chan |= MPOChannel.TX8;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_8;
+                    chan &= ~MPOChannel.TX8;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx9.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_9;
+                    chan |= MPOChannel.TX9;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_9;
+                    chan &= ~MPOChannel.TX9;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx10.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_10;
+                    chan |= MPOChannel.TX10;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_10;
+                    chan &= ~MPOChannel.TX10;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx11.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_11;
+                    chan |= MPOChannel.TX11;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_11;
+                    chan &= ~MPOChannel.TX11;
                 }
 
                 if (this.uiToolsMPOLightSource.uiCheckBoxTx12.Checked == true)
                 {
-                    chan |= MPOChannel.CHANNEL_12;
+                    chan |= MPOChannel.TX12;
                 }
                 else
                 {
-                    chan &= ~MPOChannel.CHANNEL_12;
+                    chan &= ~MPOChannel.TX12;
                 }
 
                 ConsolidatedSettings setting = ToolsMPOLightSource.mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
@@ -480,23 +477,23 @@ namespace BelnoLor.Tools
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelMPOLightsource, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonOff, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonToggle, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
@@ -564,16 +561,16 @@ namespace BelnoLor.Tools
             this.uiGridPanelLightSource.Children.Add(this.uiCheckBoxTx7, 0, 3);
             this.uiGridPanelLightSource.Children.Add(this.uiCheckBoxTx9, 0, 4);
             this.uiGridPanelLightSource.Children.Add(this.uiCheckBoxTx11, 0, 5);
-            this.uiGridPanelLightSource.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
-            this.uiGridPanelLightSource.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
+            this.uiGridPanelLightSource.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLightSource.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelLightSource.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 29, 0, 0, 244, 260);
             this.uiGridPanelLightSource.Name = "uiGridPanelLightSource";
-            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
-            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
-            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
-            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
-            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
-            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Stretch, true));
+            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLightSource.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelLightSource.TabIndex = 1;
             // 
             // uiCheckBoxTx2

@@ -6,6 +6,7 @@ using BelnoLor.Skins;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using ZALRONEX.MPO;
 namespace BelnoLor.Tools
 {
     public partial class ToolsMPOPowerMeter : Common.CommonView, IViewCommonSetupBeforeShow, IViewCommonProcessAfterShow, IViewCommonProcessBeforeHide, IChangeThemeDynamic, IViewPowerMeterUpdate
@@ -174,7 +175,7 @@ namespace BelnoLor.Tools
             {
                 // The result is prepared as FiberInspection, although SetupBeforeShow sets
                 // TestType to MpoPolarity.
-                mAbstractActionController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.FiberInspection);
+                mAbstractActionController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.MPO_POWER_METER);
                 mAbstractActionController.AutoTestOps.SetResultToUnSaved();
                 mAbstractActionController.AutotestCommonSaving.PerformSaveResult();
             }
@@ -221,7 +222,7 @@ namespace BelnoLor.Tools
                 // For fibre probes the result is marked unsaved and the test type is set to
                 // MpoPolarity before the saving helper is prepared for this screen.
                 mAbstractActionController.AutoTestOps.SetResultToUnSaved();
-                mAbstractActionController.ModelMediatorFacade.TestViewMind.TestType = TestType.MpoPolarity;
+                mAbstractActionController.ModelMediatorFacade.TestViewMind.TestType = TestType.MPO_POWER_METER;
                 mAbstractActionController.AutotestCommonSaving.SetupBeforeShow(SAVEFROME);
             }
         }
@@ -275,15 +276,15 @@ namespace BelnoLor.Tools
             // arrays. The first entry is COM_1_8 and CH_12 is absent, so label 1 is tested against
             // the COM_1_8 bit and label 12 against CH_11. Reordering this array changes which loss
             // is checked against which channelUnderTest bit.
-            MPOChannel[] arrMpoChannel = { MPOChannel.COM_1_8, MPOChannel.CH_01, MPOChannel.CH_02, MPOChannel.CH_03,
-                                             MPOChannel.CH_04, MPOChannel.CH_05, MPOChannel.CH_06, MPOChannel.CH_07,
-                                             MPOChannel.CH_08, MPOChannel.CH_09, MPOChannel.CH_10, MPOChannel.CH_11};
+            MPOChannel[] arrMpoChannel = { MPOChannel.TX1, MPOChannel.TX2, MPOChannel.TX3, MPOChannel.TX4,
+                                             MPOChannel.TX5, MPOChannel.TX6, MPOChannel.TX7, MPOChannel.TX8,
+                                             MPOChannel.TX9, MPOChannel.TX10, MPOChannel.TX11, MPOChannel.TX12};
             // Readings can arrive off the UI thread, so all label and image updates go through
             // ViewMethodAutoInvokeIfNeeded.
             DelegateVoidReturnVoidParam doWork = delegate()
             {
                 ConsolidatedSettings ConsSetting = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
-                var mpoLossObj = new Model.Data.UnmanagedDataMarshaller<MpoTestResultUnmanaged>(false, UnmanageDataMarshallerTypeE.MPO_LOSS);
+                var mpoLossObj = new Sigma.Model.Data.UnmanagedDataMarshaller<MpoTestResultUnmanaged>(false, UnmanageDataMarshallerTypeE.MpoTestResultUnmanaged);
                 MpoTestResultUnmanaged mpoLoss = (MpoTestResultUnmanaged)mpoLossObj.GetStructure();
                 for (int i = 0; i < 12; i++)
                 {

@@ -9,17 +9,14 @@ using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
 using Renvaren.Controls.SmartGrid;
 using Renvaren.Drawing;
-using Resco.Win32;
 
 using Sigma.Model;
 using Sigma.Model.Data;
-using Sigma.Model.FakeObject;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.Mediator;
 using Sigma.Model.Utilities;
 using BelnoLor.Common;
-using BelnoLor.SigmaCustomCtrl;
 using BelnoLor.Skins;
 using Sigma.Controller;
 
@@ -138,13 +135,13 @@ namespace BelnoLor.Tools
             // null until the check below.
             switch (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp)
             {
-                case UnitInfoOnBootUp.COPPER:
+                case UnitInfoOnBootUp.Copper:
                     {
                         button_factory = new CopperToolsMenuButtonFactory();
                         viewCloudButtonOps = button_factory;
                     }
                     break;
-                case UnitInfoOnBootUp.FIBER:
+                case UnitInfoOnBootUp.Fiber:
                     {
                         button_factory = new FiberToolsMenuButtonFactory();
                         viewCloudButtonOps = button_factory;
@@ -224,7 +221,7 @@ namespace BelnoLor.Tools
         /// <param name="e"></param>
         private void uibtnDeveloper_Click(object sender, UIMouseEventArgs e)
         {
-            mIStateMachineController.SetCurrentState(UIStates.CATEGORIZED_UT_RESULT_VIEW); 
+            mIStateMachineController.SetCurrentState(UIStates.Tools_Developers_Page); 
         }
         /// <summary>
         /// Do not use #region in this particular file
@@ -303,7 +300,7 @@ namespace BelnoLor.Tools
 
             this.uibtnDeveloper.Name = "uibtnDeveloper";
             this.uibtnDeveloper.RoundedCornerRadius = 20;
-            this.uibtnDeveloper.BackgroundGradient = new GradientColor(Color.Black, FillDirection.Horizontal);
+            this.uibtnDeveloper.BackgroundGradient = new GradientColor(Color.Black, Renvaren.Drawing.FillDirection.Horizontal);
             this.uibtnDeveloper.ForeColor = Color.White ; 
             this.uibtnDeveloper.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, 82.0f, 374.0f, 103.0f, 0.0f, 87.0f, 76.0f);
             this.uibtnDeveloper.TabIndex = 3;
@@ -556,7 +553,7 @@ namespace BelnoLor.Tools
 
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SET_REFERENCE_TEST);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Copper_Set_Reference);
         }
     } // End of CopperSetReferenceButton
 
@@ -598,7 +595,7 @@ namespace BelnoLor.Tools
                     }
                     else
                     {
-                        KeyboardInputOutputData keyIOData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.SR_19), nvp.ToString(), false, KeyboardMode.FLOAT);
+                        KeyboardInputOutputData keyIOData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.SR_19), nvp.ToString(), false, KeyboardMode.Numeric);
                         if (keyIOData.IsDataAccepted)
                         {
                             bool isSyntaxValid = false;
@@ -641,7 +638,7 @@ namespace BelnoLor.Tools
                         // Order matters here. The device state is set and the managed settings are
                         // pushed to the unmanaged side before the length and delay test runs with
                         // this nvp.
-                        mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.PERFORM_UTILITY;
+                        mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.ToolsLengthAndDelay;
                          
                         //Push setting to unmanaged
                         mAbstractActionController.AutoTestOps.PushManagedTestSettingsToTestSettingsUnmanaged(); 
@@ -741,7 +738,7 @@ namespace BelnoLor.Tools
                 if (ViewUtilityCrossCut.IsDialogResultOkOrYes(result))
                 {
                     
-                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.NVP_AUTO_LEARN);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Learn_NVP);
                     
                 }
             }
@@ -764,7 +761,7 @@ namespace BelnoLor.Tools
 
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SETTINGS_ABOUT_US);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_About_Us);
         }
     }  // End of AboutUsButton 
 
@@ -781,7 +778,7 @@ namespace BelnoLor.Tools
         {
             // The entry is treated as a password. It is salted and checked against the stored hash
             // before calibration starts.
-            KeyboardInputOutputData keyIOData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("", "", false, KeyboardMode.FLOAT);
+            KeyboardInputOutputData keyIOData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("", "", false, KeyboardMode.Numeric);
   
             if (keyIOData.IsDataAccepted)
             {
@@ -857,7 +854,7 @@ namespace BelnoLor.Tools
             // Only a fiber probe can enter the fiber reference state. Otherwise SR_313 is shown.
             if (mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberProbe())
             {
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SET_REFERENCE_TEST_FIBER);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Fiber_Set_Reference);
 
             }
             else

@@ -66,7 +66,7 @@ namespace BelnoLor.Tools
             // The box text is replaced only when the operator accepts the input; cancelling leaves
             // it as it was. Accepted text is stored trimmed.
             var keyboardData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("", 
-                                showBlankOnTextBox? "" : txtbox.Text, false, KeyboardMode.Alphanumeric, 300);
+                                showBlankOnTextBox? "" : txtbox.Text, false, KeyboardMode.Full, 300);
 
             if (keyboardData.IsDataAccepted)
             {
@@ -133,7 +133,7 @@ namespace BelnoLor.Tools
             String password = StringHelper.SafeTrimmer(this.uitxtboxPassword.Text);
             String port = StringHelper.SafeTrimmer(this.uiTextBoxPortNo.Text);
 
-            HttpFileTransferError success = HttpFileTransferError.NoError;
+            HttpFileTransferError success = HttpFileTransferError.NO_ERROR;
 
             // The stored credentials are fetched before authenticating so the new values can be
             // compared against them. The comparison only runs once authentication succeeds.
@@ -147,7 +147,7 @@ namespace BelnoLor.Tools
             success = mAbstractActionController.ModelMediatorFacade.NetworkHttpFileTransfer.AuthenticateCloudCred(networkCreds);
 
             //Success preliminary login.
-            if (success == HttpFileTransferError.NoError)
+            if (success == HttpFileTransferError.NO_ERROR)
             {
                 // The logged-in flag is set only on this container. Together with the loggedin
                 // check below, it makes the first successful login always push the record, even
@@ -164,7 +164,7 @@ namespace BelnoLor.Tools
             }
 
             //If authencation successful and credential change push into Store service.
-            if (success == HttpFileTransferError.NoError)
+            if (success == HttpFileTransferError.NO_ERROR)
             {
                 // The stored copy is rewritten only after a successful login and only when a field
                 // differs or the stored record was not marked logged in. The comparison uses the
@@ -184,7 +184,7 @@ namespace BelnoLor.Tools
             else
             {
                 mAbstractActionController.ModelMediatorFacade.SigmaMessageBox.ShowMessageBoxOk(
-                           mAbstractActionController.ModelMediatorFacade.NetworkHttpFileTransfer.GetErrorMsg(success, HttpFTOp.AuthCJsonSyncGet));
+                           mAbstractActionController.ModelMediatorFacade.NetworkHttpFileTransfer.GetErrorMsg(success, HttpFTOp.Auth_Cred));
                 
                 return false;
             }
@@ -200,7 +200,7 @@ namespace BelnoLor.Tools
             if (setAndPushNetworkCredentialV2())
             {
                 //Go to touch test or go into file manager.
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.UIState_Tools_Touch_Test);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Network_TestResultEnterCredentialCopy);
                 // The "trying to connect" box is closed only on success. On failure, the OK
                 // message box raised inside setAndPushNetworkCredentialV2 takes its place.
                 mAbstractActionController.ModelMediatorFacade.SigmaMessageBox.CloseAsync();

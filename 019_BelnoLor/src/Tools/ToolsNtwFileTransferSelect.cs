@@ -9,15 +9,10 @@ using Renvaren.Controls.SmartGrid;
 using Renvaren.UIElements;
 
 using Sigma.Model;
-using Sigma.Model.Constants;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Data;
-using Sigma.Model.Data.Common;
 using Sigma.Model.Localization;
 using Sigma.Model.Network;
-using Sigma.Model.Sales;
-using Sigma.Model.StateMachine;
-using Sigma.Model.Tools;
 using BelnoLor.Common;
 using BelnoLor.Skins;
 
@@ -140,20 +135,20 @@ namespace BelnoLor.Tools
                 credentialData.Password = null;
             credentialData.loggedin = false;
             mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkCredentialStorage.PushDataToMemoryAndFile(credentialData);
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.ToolsNtwSalesmanLogout);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Network_Cloudlogin);
         }
 
         #region Upload Results
         private void uiPanelUploadRes_Click(object sender, UIMouseEventArgs e)
         {
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.ToolsNtwFileTransferUploadMenu);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Network_httpTestResultsCopy);
         }
         #endregion
 
         #region Download LBT
         private void uiPanelButtonDwnldlbt_Click(object sender, UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.ToolsNtwFileTransferDownloadLBT);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Network_httpLbtCopy);
         }
         #endregion
 

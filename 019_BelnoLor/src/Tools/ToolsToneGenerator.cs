@@ -2,21 +2,14 @@ using System;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using Resco.ScrollBar;
-using Renvaren.Controls.AdvancedList;
 
 
 using Sigma.Model;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
-using BelnoLor.Interface;
-using BelnoLor.Menu;
-using BelnoLor.MessageBox;
 using BelnoLor.Common;
-using BelnoLor.Map;
 using BelnoLor.Skins;
 using Sigma.Controller;
-using Sigma.Controller.AbstractActionClass;
 
 namespace BelnoLor.Tools
 {
@@ -82,13 +75,13 @@ namespace BelnoLor.Tools
         {
             // Switching the tone off is always attempted, even if the screen already shows it as
             // off; only TONEGEN_OK resets the buttons to the start state.
-            Data.Status_Tonegen retstatus = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.SetToneGen(false);
+            Sigma.Model.Data.Status_Tonegen retstatus = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.SetToneGen(false);
 
-            if (retstatus == Data.Status_Tonegen.TONEGEN_OK)
+            if (retstatus == Sigma.Model.Data.Status_Tonegen.TONEGEN_OK)
             {
                 ChangeuiButtonConfirmState(false);
             }
-            else if (retstatus == Data.Status_Tonegen.TONEGEN_TONETEST_CONT)
+            else if (retstatus == Sigma.Model.Data.Status_Tonegen.TONEGEN_TONETEST_CONT)
             {
                 // TONEGEN_TONETEST_CONT leaves the buttons and label unchanged and shows no
                 // message, so the screen keeps its current state.
@@ -103,14 +96,14 @@ namespace BelnoLor.Tools
 
         private void uiButtonConfirm_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            Data.Status_Tonegen retstatus = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.SetToneGen(true);
+            Sigma.Model.Data.Status_Tonegen retstatus = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.SetToneGen(true);
             String textshow = string.Empty;
 
-            if (retstatus == Data.Status_Tonegen.TONEGEN_OK)
+            if (retstatus == Sigma.Model.Data.Status_Tonegen.TONEGEN_OK)
             {
                 ChangeuiButtonConfirmState(true);
             }
-            else if (retstatus == Data.Status_Tonegen.TONEGEN_TONETEST_CONT)
+            else if (retstatus == Sigma.Model.Data.Status_Tonegen.TONEGEN_TONETEST_CONT)
             {
                 return;
             }
@@ -149,11 +142,11 @@ namespace BelnoLor.Tools
             // cannot stop a tone the test depends on.
             if (!mAbstractActionController.ControllerOps.ControllerBusyAtAutotest())
             {
-                Data.Status_Tonegen retstatus = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.SetToneGen(false);
+                Sigma.Model.Data.Status_Tonegen retstatus = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.SetToneGen(false);
 
                 // TONEGEN_TONETEST_CONT counts as success here, the same as in the click handlers,
                 // so leaving the screen reports only real tone errors.
-                if (retstatus != Data.Status_Tonegen.TONEGEN_OK && retstatus != Data.Status_Tonegen.TONEGEN_TONETEST_CONT)
+                if (retstatus != Sigma.Model.Data.Status_Tonegen.TONEGEN_OK && retstatus != Sigma.Model.Data.Status_Tonegen.TONEGEN_TONETEST_CONT)
                 {
                     mAbstractActionController.ModelMediatorFacade.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.ToneGeneratorOps.GetToneErrorString(retstatus));
                 }

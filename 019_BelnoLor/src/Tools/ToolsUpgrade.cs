@@ -5,14 +5,11 @@ using Renvaren.UIElements;
 using System.Drawing;
 using System.IO;
 using System.Collections.Generic;
-using Renvaren.UIElements.Cascading;
 using BelnoLor.Common;
-using Sigma.Model.StateMachine;
 using Sigma.Model.Data;
 using Sigma.Model.Localization;
 using Sigma.Model.Interfaces;
 
-using BelnoLor.Common.Utils;
 
 using BelnoLor.Skins;
 
@@ -79,10 +76,10 @@ namespace BelnoLor.Tools
             ThemeManager.applyUIPanelTheme(uiPanelButtonDeleteLic);
             ThemeManager.applyUIImageTheme(uiImageActivateLicArrow);
             ThemeManager.applyUIImageTheme(uiImageDeleteLicArrow);
-            ((UILabel)uiButtonBack).Image = ThemeManager.GetImageFromFooterButtonImgList(View.Skins.AbstractSkinTemplate.FooterButtonImgIDX.Back);
-            ((UILabel)uiButtonInfo).Image = ThemeManager.GetImageFromFooterButtonImgList(View.Skins.AbstractSkinTemplate.FooterButtonImgIDX.Info);
-            uiImageActivateLicArrow.Image = ThemeManager.GetImageFromMiscImgList(View.Skins.MiscImgIDX.Arrow_Right);
-            uiImageDeleteLicArrow.Image = ThemeManager.GetImageFromMiscImgList(View.Skins.MiscImgIDX.Arrow_Right);
+            ((UILabel)uiButtonBack).Image = ThemeManager.GetImageFromFooterButtonImgList(BelnoLor.Skins.AbstractSkinTemplate.FooterButtonImgIDX.Back);
+            ((UILabel)uiButtonInfo).Image = ThemeManager.GetImageFromFooterButtonImgList(BelnoLor.Skins.AbstractSkinTemplate.FooterButtonImgIDX.Info);
+            uiImageActivateLicArrow.Image = ThemeManager.GetImageFromMiscImgList(BelnoLor.Skins.MiscImgIDX.Arrow_Right);
+            uiImageDeleteLicArrow.Image = ThemeManager.GetImageFromMiscImgList(BelnoLor.Skins.MiscImgIDX.Arrow_Right);
         }
         public void initEvents()
         {
@@ -124,7 +121,7 @@ namespace BelnoLor.Tools
                     // Moves to the new licence screen only if a valid licence is found in the
                     // drive folder.
                     if (CommonView.mAbstractActionController.ModelMediatorFacade.LicensingOps.Checkifvalidlicexists("\\USBDisk\\Features\\"))
-                        CommonView.mIStateMachineController.SetCurrentState(UIStates.ST_FEATURES_UPGRADE_NEW_LIC);
+                        CommonView.mIStateMachineController.SetCurrentState(UIStates.Setup_LicenseCopy);
 
                     else
                      CommonView.mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.SIWU_NO_FEATURES_FOR_UPGRADE));
@@ -142,7 +139,7 @@ namespace BelnoLor.Tools
         {
 
             // Opens the licence removal screen with no checks made here.
-            CommonView.mIStateMachineController.SetCurrentState(UIStates.ST_FEATURES_UPGRADE_DEL_LIC);
+            CommonView.mIStateMachineController.SetCurrentState(UIStates.Setup_DeleteLic);
 
 
         }
@@ -153,7 +150,7 @@ namespace BelnoLor.Tools
             // The back image is hidden while the unit is locked, matching the click handler that
             // ignores back in that state.
             if (!CommonView.mAbstractActionController.ModelMediatorFacade.LicensingOps.Isunitlocked)
-                ((UILabel)uiButtonBack).Image = ThemeManager.GetImageFromFooterButtonImgList(View.Skins.AbstractSkinTemplate.FooterButtonImgIDX.Back);
+                ((UILabel)uiButtonBack).Image = ThemeManager.GetImageFromFooterButtonImgList(BelnoLor.Skins.AbstractSkinTemplate.FooterButtonImgIDX.Back);
             else
                 ((UILabel)uiButtonBack).Image = null;
             // Rebuild the available list before filling the tables, because Updatelictable removes
@@ -343,23 +340,23 @@ namespace BelnoLor.Tools
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanel, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonInfo, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
@@ -425,7 +422,7 @@ namespace BelnoLor.Tools
             this.uiTextBoxInstLic.Multiline = true;
             this.uiTextBoxInstLic.Name = "uiTextBoxInstLic";
             this.uiTextBoxInstLic.ReadOnly = true;
-            this.uiTextBoxInstLic.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.VerticalOnly;
+            this.uiTextBoxInstLic.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
             this.uiTextBoxInstLic.ScrollBarsVisibility = System.Windows.Forms.ScrollBars.Vertical;
             this.uiTextBoxInstLic.TabIndex = 1;
             this.uiTextBoxInstLic.Text = "U";
@@ -441,7 +438,7 @@ namespace BelnoLor.Tools
             this.uiTextBoxAvailableLic.Multiline = true;
             this.uiTextBoxAvailableLic.Name = "uiTextBoxAvailableLic";
             this.uiTextBoxAvailableLic.ReadOnly = true;
-            this.uiTextBoxAvailableLic.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.VerticalOnly;
+            this.uiTextBoxAvailableLic.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
             this.uiTextBoxAvailableLic.ScrollBarsVisibility = System.Windows.Forms.ScrollBars.Vertical;
             this.uiTextBoxAvailableLic.TabIndex = 1;
             this.uiTextBoxAvailableLic.Text = "U";

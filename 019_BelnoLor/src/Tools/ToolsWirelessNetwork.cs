@@ -130,7 +130,7 @@ namespace BelnoLor.Tools
         {
             // The keyboard starts empty, so any key typed earlier is replaced, not edited. The
             // textbox is changed only if the input is accepted.
-            KeyboardInputOutputData dataKeyb = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("", "", false, KeyboardMode.Alphabet);
+            KeyboardInputOutputData dataKeyb = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("", "", false, KeyboardMode.Full);
             if (dataKeyb.IsDataAccepted)
             {
                 // The trimmed text is used, so leading or trailing spaces typed on the keyboard do
@@ -166,7 +166,7 @@ namespace BelnoLor.Tools
                 mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.ToolsWView_NoWifiDongle_Text));
                 // After the warning, the view leaves for the tools view, because no wireless
                 // action is possible without the dongle.
-                mIStateMachineController.SetCurrentState(UIStates.ToolsView);
+                mIStateMachineController.SetCurrentState(UIStates.TouchLens_Tools);
             }
         }
 
@@ -186,7 +186,7 @@ namespace BelnoLor.Tools
                     networkCredentialData.RemAssocNetw = this.uiCheckBoxRmbrnetwork.Checked;
                     // The progress state is set before the blocking connect call, so other code
                     // that reads it can see the connect is under way.
-                    mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkSetup.SetConnectToNetworkProgress(wificonnstatus.INPROGRESS);
+                    mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkSetup.SetConnectToNetworkProgress(wificonnstatus.Connecting);
                     // The typed key is passed even when the passkey box is hidden, in which case
                     // it is the empty string set in SetupBeforeShow.
                     bool success = mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkSetup.ConnectToNetwork(ssid, this.uiTextBoxWifiKey.Text, networkCredentialData.RemAssocNetw);
@@ -206,7 +206,7 @@ namespace BelnoLor.Tools
                 {
                     //popup window about no wifi dongle plugged in.
                     mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.ToolsWView_NoWifiDongle_Text));
-                    mIStateMachineController.SetCurrentState(UIStates.ToolsView);
+                    mIStateMachineController.SetCurrentState(UIStates.TouchLens_Tools);
                 }
             }
         }
@@ -317,7 +317,7 @@ namespace BelnoLor.Tools
                     mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.ToolsWView_NoWifiDongle_Text));
                     // With no dongle, the screen goes back to the tools view rather than showing
                     // an empty list.
-                    mIStateMachineController.SetCurrentState(UIStates.ToolsView);
+                    mIStateMachineController.SetCurrentState(UIStates.TouchLens_Tools);
                 }
             }
         }
@@ -369,23 +369,23 @@ namespace BelnoLor.Tools
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanel, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Physical, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 

@@ -4,12 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using Sigma.Model.Communications;
 using Sigma.Model.Data;
-using Sigma.Model.DHCP;
 using Sigma.Model.Localization;
 using Sigma.Model.Mediator;
 using Sigma.Model.Utilities;
 using BelnoLor.Common;
-using BelnoLor.Show;
 using BelnoLor.Skins;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
@@ -217,10 +215,10 @@ namespace BelnoLor.Tools {
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanel, 0, 0);
-            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
@@ -228,12 +226,12 @@ namespace BelnoLor.Tools {
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonInfo, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 

@@ -44,14 +44,14 @@ namespace BelnoLor.Tools
             this.uiGridPanelAbsolutePower.Children.Add(this.uiLabelLRHigh, 1, 2);
             this.uiGridPanelAbsolutePower.Children.Add(this.uiLabelWavelengthLow, 0, 1);
             this.uiGridPanelAbsolutePower.Children.Add(this.uiLabelWavelengthHigh, 0, 2);
-            this.uiGridPanelAbsolutePower.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelAbsolutePower.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelAbsolutePower.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelAbsolutePower.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelAbsolutePower.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelAbsolutePower.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelAbsolutePower.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 52, 0, 0, 255, 118);
             this.uiGridPanelAbsolutePower.Name = "uiGridPanelAbsolutePower";
-            this.uiGridPanelAbsolutePower.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelAbsolutePower.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelAbsolutePower.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelAbsolutePower.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelAbsolutePower.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelAbsolutePower.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiLabelAbsoluteRL
             // 

@@ -62,7 +62,7 @@ namespace BelnoLor.Tools
 
             // Only SM gets 1310/1550 nm. MM, MMEF and any other probe value fall through to
             // 850/1300 nm.
-            if (p == SYNELOR_ProbeType.SM)
+            if (p == SYNELOR_ProbeType.PROBE_FIBER_SM)
             {
                 // SM
                 uiLabelWavelengthLow.Text = string.Format("{0} nm", 1310);

@@ -33,24 +33,24 @@ namespace BelnoLor.Tools
             AutotestFiberImgProbeIDX idx = AutotestFiberImgProbeIDX.Fiber_1L_MM;
 
             SYNELOR_ProbeType p = data.probeType;
-            bool IsMMEF = (p == SYNELOR_ProbeType.MMEF);
-            bool IsMM = (p == SYNELOR_ProbeType.MM);
-            bool IsSM = (p == SYNELOR_ProbeType.SM);
+            bool IsMMEF = (p == SYNELOR_ProbeType.PROBE_FIBER_EF_MM);
+            bool IsMM = (p == SYNELOR_ProbeType.PROBE_FIBER_MM);
+            bool IsSM = (p == SYNELOR_ProbeType.PROBE_FIBER_SM);
 
             bool IsOLTS = (rxType == RxMethod.OLTS);
             bool IsOTDR = (rxType == RxMethod.OTDR);
 
-            // TestMethod.Reference is treated as the uni-directional case. Any other test method
+            // TestMethod.SingleDirection is treated as the uni-directional case. Any other test method
             // apart from BiDirectional matches neither flag and keeps the fallback.
-            bool IsUniDirectional = (testMethod == TestMethod.Reference);
-            bool IsBiDirectional = (testMethod == TestMethod.BiDirectional);
+            bool IsUniDirectional = (testMethod == TestMethod.SingleDirection);
+            bool IsBiDirectional = (testMethod == TestMethod.BiDirection);
 
             // The three calibration methods map to the 1, 2 and 3 blocks of
             // AutotestFiberImgProbeIDX. OLTS picks the L pictures and OTDR picks the R pictures.
             switch (calibMethod)
             {
                 // This is the Reference block, indices 0 to 11.
-                case CalibMethod.Reference:
+                case CalibMethod.OneJumper:
 
                     if (IsOLTS)
                     {                        
@@ -120,7 +120,7 @@ namespace BelnoLor.Tools
                     }
                     break;
                 // This is the Loop block, indices 12 to 23.
-                case CalibMethod.Loop:                    
+                case CalibMethod.TwoJumper:                    
                     if (IsOLTS)
                     {                        
                         if (IsUniDirectional)
@@ -190,7 +190,7 @@ namespace BelnoLor.Tools
                     }
                     break;
                 // This is the Retests block, indices 24 to 35.
-                case CalibMethod.Retests:                
+                case CalibMethod.ThreeJumper:                
                     if (IsOLTS)
                     {                        
                         if (IsUniDirectional)

@@ -23,7 +23,7 @@ namespace BelnoLor.Tools
 
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.WIFI);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_WirelessNetworkSetup);
         }
     }
 
@@ -41,7 +41,7 @@ namespace BelnoLor.Tools
 
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.WIFI_ADHOC);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_WirelessAdhocNetworkSetup);
         }
     }
 
@@ -59,7 +59,7 @@ namespace BelnoLor.Tools
 
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TONE_GENERATOR);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_ToneGenerator);
         }
     }
     
@@ -82,11 +82,11 @@ namespace BelnoLor.Tools
             // an object.
             if (NetworkCredentialData.loggedin)
             {
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.CLOUD_CONTROL);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Network_TestResultEnterCredentialCopy);
             }
             else
             {
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.CLOUD_LOGIN);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Network_Cloudlogin);
             }
         }
     }
@@ -103,7 +103,7 @@ namespace BelnoLor.Tools
 
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.BT_TEST);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_BluetoothSetup);
         }
     }
     
@@ -118,7 +118,7 @@ namespace BelnoLor.Tools
 
         protected override void Button_Click(object sender, UIMouseEventArgs e)
         {
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.UPGRADE);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Upgrade);
         }
     }
 }

@@ -21,7 +21,7 @@ using Sigma.Model.Labeling;
 using System.Windows.Forms;
 namespace Sigma.Controller
 {
-    public class AbstractGenericActionController : IViewAutoRefreshValueDisplay
+    public partial class AbstractGenericActionController : IViewAutoRefreshValueDisplay
     {
         #region definitions
         private const int CLOSE_ASYNC_DELAY = 5000;
@@ -96,21 +96,21 @@ namespace Sigma.Controller
             {
                 mSigmaModelMediatorFacade.LimitLoader = new FiberLimitLoader(mSigmaModelMediatorFacade);
                 mIControllerOps = new FiberControllerOps(this);
-                LabelingValidation = LabelingValidationFactory.GetLabelingValidation(TestType.Mm);
+                LabelingValidation = LabelingValidationFactory.GetLabelingValidation(TestType.FIBER_MM);
 
             }            
             else if (this.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.MPO)
             {                
                 mIControllerOps = new MPOControllerOps(this);                
 
-                LabelingValidation = LabelingValidationFactory.GetLabelingValidation(TestType.Mpo);
+                LabelingValidation = LabelingValidationFactory.GetLabelingValidation(TestType.MPO);
             }
             else if (this.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Copper)
             {
                 mSigmaModelMediatorFacade.LimitLoader = new CopperLimitLoader(mSigmaModelMediatorFacade);
                 mIControllerOps = new CopperControllerOps(this);
 
-                LabelingValidation = LabelingValidationFactory.GetLabelingValidation(TestType.Cu);
+                LabelingValidation = LabelingValidationFactory.GetLabelingValidation(TestType.COPPER);
             }
             else
             {
@@ -326,11 +326,11 @@ namespace Sigma.Controller
         private volatile bool inProgressabortCurrentAutoTestDueToError;
         private void abortCurrentAutoTestDueToError()
         {
-            abortCurrentAutoTestDueToError(UIStates.Timeout, true);
+            abortCurrentAutoTestDueToError(UIStates.TouchLens_Setup, true);
         }
         private void abortCurrentAutoTestDueToErrorWithoutStop()
         {
-            abortCurrentAutoTestDueToError(UIStates.Timeout, false);
+            abortCurrentAutoTestDueToError(UIStates.TouchLens_Setup, false);
         }
 
         /// <summary>
@@ -654,7 +654,7 @@ namespace Sigma.Controller
         {
             // The calibration-done state is set first and given 300 ms before the near-end pass is
             // reported.
-            ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.CopperCalibrationDone);
+            ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_Probe_Calibration);
             Thread.Sleep(300);
             AutoTestOps.setReferenceCompleted(SetReferenceCompletedE.NearEndPass);
         }
@@ -663,9 +663,9 @@ namespace Sigma.Controller
         {
             // Tone output is switched on only from the main menu; in any other state nothing
             // happens.
-            if (ModelMediatorFacade.StateMachineController.GetCurrentState() == UIStates.MainMenu)
+            if (ModelMediatorFacade.StateMachineController.GetCurrentState() == UIStates.ProgressUi)
             {
-                ModelMediatorFacade.StateMachineController.SetCurrentState (UIStates.ToneTransmitterMenu);
+                ModelMediatorFacade.StateMachineController.SetCurrentState (UIStates.ToningUi);
                 ModelMediatorFacade.ToneGeneratorOps.SetToneEnableStatus(true);        
             }
         }
@@ -674,12 +674,12 @@ namespace Sigma.Controller
         {
             // Wiremapping is enabled before the state changes to the tone wiremap screen.
             ModelMediatorFacade.ToneGeneratorOps.SetWiremappingStatus(true);
-            ModelMediatorFacade.StateMachineController.SetCurrentState (UIStates.ToneWiremap);
+            ModelMediatorFacade.StateMachineController.SetCurrentState (UIStates.WiremapProgressUi);
        
         }
         private void q()
         {
-            ModelMediatorFacade.StateMachineController.SetCurrentState( UIStates.MainMenu);
+            ModelMediatorFacade.StateMachineController.SetCurrentState( UIStates.ProgressUi);
         }
 
 
@@ -907,7 +907,7 @@ namespace Sigma.Controller
                     }
                 }
 
-                return SynelorError.Sucess;
+                return SynelorError.SYNELOR_NO_ERROR;
 
             }
             /// <summary>
@@ -1023,7 +1023,7 @@ namespace Sigma.Controller
             public override void performWiremapFromTools()
             {
                 mAbstractController.AutoTestOps.PushManagedTestSettingsToTestSettingsUnmanaged();
-                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Wiremap;
+                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.WiremapFromTools;
                 mAbstractController.AutoTestOps.SetResultToUnSaved();
                 mAbstractController.ModelMediatorFacade.DalrovoFacade.Copperware.ToolsWiremap();
             }
@@ -1034,7 +1034,7 @@ namespace Sigma.Controller
             public override void protPushManagedTestSettingsToTestSettingsUnmanaged()
             {
                 ConsolidatedSettings consolidatedSettings = mAbstractController.ModelMediatorFacade.ManagedTestSetting.FetchData();
-                UnmanagedDataMarshaller<CopperTestSettings> marshaller = new UnmanagedDataMarshaller<CopperTestSettings>(true, UnmanageDataMarshallerTypeE.CopperSetting);
+                UnmanagedDataMarshaller<CopperTestSettings> marshaller = new UnmanagedDataMarshaller<CopperTestSettings>(true, UnmanageDataMarshallerTypeE.CopperTestSettings);
                 Byte cableImpedance = consolidatedSettings.TestSettingsCu.cableDbData.impedance;
 
                 CopperTestSettings copperTestSettings = marshaller.GetStructure();
@@ -1055,7 +1055,7 @@ namespace Sigma.Controller
                 copperTestSettings.cableInfo.cableType = consolidatedSettings.TestSettingsCu.cableDbData.CableType;
                 copperTestSettings.testOption.bDirectAttachEnabled = consolidatedSettings.TestSettingsCu.DirectAttachEnabled ? 1 : 0;
                 // The crossover test is turned on only when crossover is set to Manual.
-                copperTestSettings.testOption.bCrossOverTestEnabled = consolidatedSettings.TestSettingsCu.Crossover == CrossOverE.Manual ? 1 : 0;
+                copperTestSettings.testOption.bCrossOverTestEnabled = consolidatedSettings.TestSettingsCu.Crossover == CrossOverE.ENABLED ? 1 : 0;
                 copperTestSettings.testOption.nCrossOverType = consolidatedSettings.TestSettingsCu.Crossoveroptions;
                 copperTestSettings.testOption.bShieldIntegrityTestEnabled = consolidatedSettings.TestSettingsCu.ShieldIntegrityTestEnabled ? 1 : 0;
                 copperTestSettings.testOption.bDCRUP2PTestEnabled = consolidatedSettings.TestSettingsCu.DCRUP2PTestEnabled ? 1 : 0;
@@ -1091,7 +1091,7 @@ namespace Sigma.Controller
                 var pair_combination = s.TestSettingsCu.cableDbData.PairComb;
                 // The stored test type is always Cu, while the view mind receives the caller's
                 // test type.
-                a.testType = TestType.Cu;
+                a.testType = TestType.COPPER;
                 TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("inside PrepareAndGetSigmaTestResultFromTestResults" + counter++);
           
                 if (mAbstractController.mIsLocal)
@@ -1157,7 +1157,7 @@ namespace Sigma.Controller
               
                 // The finished result is also stored in the results container as coming from the
                 // autotest.
-                mAbstractController.ModelMediatorFacade.TestResultsContainer.SetTestResult(TestResultContainerOriginE.SigmaTestResultFromAutotestDll, resultSigmaManaged);
+                mAbstractController.ModelMediatorFacade.TestResultsContainer.SetTestResult(TestResultContainerOriginE.Autotest, resultSigmaManaged);
                 TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("inside PrepareAndGetSigmaTestResultFromTestResults" + counter++);
               
                 return resultSigmaManaged;
@@ -1168,7 +1168,7 @@ namespace Sigma.Controller
 
             protected override void protInterfaceSwitch()
             {
-                mAbstractController.InterfaceSwitchingManager.DisplaySwitcher.Switch(TestTypeGroup.Copper);
+                mAbstractController.InterfaceSwitchingManager.DisplaySwitcher.Switch(TestTypeGroup.COPPER);
             }
 
             /// <summary>
@@ -1204,16 +1204,16 @@ namespace Sigma.Controller
             /// </summary>
             protected override void protPerformSetReferenceIfLocal(bool performCalib,DualDeviceInfoManaged d)
             {
-                if (d.farEndDeviceState == FarEndDeviceState.LocatorTone)
+                if (d.farEndDeviceState == FarEndDeviceState.FAREND_CONNECTED)
                 {
                     mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowModalMode(mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.farendprogress));
                     protSetRefInProgressFlagSetting(true);
-                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.CalibrationNear;
+                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.SetRef;
                     if (performCalib)
                     {
                         PushManagedTestSettingsToTestSettingsUnmanaged();
 
-                        mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.PerformCalibration(CalDirection.Both_kNOT);
+                        mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.PerformCalibration(CalDirection.SINGLE_DIRECTION);
                     }
                 }
                 else
@@ -1281,11 +1281,11 @@ namespace Sigma.Controller
             {
                 ConsolidatedSettings consolidatedSettings = mAbstractController.ModelMediatorFacade.ManagedTestSetting.FetchData();
                 UnmanagedDataMarshaller<FiberTestSettings> marsh = new UnmanagedDataMarshaller<FiberTestSettings>(true,
-                    UnmanageDataMarshallerTypeE.FiberSetting);
+                    UnmanageDataMarshallerTypeE.FiberTestSettings);
                 FiberTestSettings fiberTestSettings = marsh.GetStructure();
 
                 fiberTestSettings.fNVP = consolidatedSettings.TestSettingsFx.fiber_cable.RefractiveIndex;
-                fiberTestSettings.fiberTestModeBiDirectional = consolidatedSettings.TestSettingsFx.testMethod == TestMethod.Bidirectional ? 1 : 0;
+                fiberTestSettings.fiberTestModeBiDirectional = consolidatedSettings.TestSettingsFx.testMethod == TestMethod.BiDirection ? 1 : 0;
                 // One-fiber receive sends loopback 0; any other receive setup sends 1.
                 fiberTestSettings.fiberTestModeLoopBack = consolidatedSettings.TestSettingsFx.rxConfig == RxMethod.OneFiber ? (byte)0 : (byte)1;
                 fiberTestSettings.fiberTestParameters = consolidatedSettings.TestSettingsFx.fiberTestParameters;
@@ -1330,9 +1330,9 @@ namespace Sigma.Controller
                 mAbstractController.ModelMediatorFacade.TestViewMind.TestType = test_type;
                 // MM or SM comes from the near probe type. Pass-through and inspection then
                 // override it.
-                a.testType = FiberDictionary.IsMMProbe(dd.NearDeviceInfo.probeInfo.probeType) ? TestType.Mm : TestType.Sm;
-                a.testType = test_type == TestType.FxPassThrough ? test_type : a.testType;
-                a.testType = test_type == TestType.Inspection ? test_type : a.testType;
+                a.testType = FiberDictionary.IsMMProbe(dd.NearDeviceInfo.probeInfo.probeType) ? TestType.FIBER_MM : TestType.FIBER_SM;
+                a.testType = test_type == TestType.FIBER_MM ? test_type : a.testType;
+                a.testType = test_type == TestType.INSPECTION_PROBE ? test_type : a.testType;
 
 
                 if (mAbstractController.mIsLocal)
@@ -1368,42 +1368,42 @@ namespace Sigma.Controller
                 a.cableDbData = CableDbData.GetContainer();
                 a.cableDbData.Name = fibersettings.fiber_cable.Name;
                 a.cableDbData.Manufacturer = fibersettings.fiber_cable.Manufacturer;
-                a.cableDbData.CableType = fibersettings.fiber_cable.CableType == FiberCableType.MaxTPlus ? CableConnectorType.FiberMaxTPlus : CableConnectorType.FiberOptic;
+                a.cableDbData.CableType = fibersettings.fiber_cable.CableType == FiberCableType.SMF ? CableConnectorType.SMF : CableConnectorType.MMF;
 
                 // A grade not listed keeps the CableMmM default. The connector grade is set equal
                 // to the cable grade.
-                TestLimitGrade g = TestLimitGrade.CableMmM;
+                TestLimitGrade g = TestLimitGrade.OM1_50;
                 switch (fibersettings.fiber_cable.PerformanceGrade)
                 {
-                    case FiberCableGradeType.CABLE_G_MMM:
-                        g = TestLimitGrade.CableMmM;
+                    case FiberCableGradeType.OM1_50:
+                        g = TestLimitGrade.OM1_50;
                         break;
-                    case FiberCableGradeType.CABLE_G_MMC:
-                        g = TestLimitGrade.CableMmC;
+                    case FiberCableGradeType.OM1_625:
+                        g = TestLimitGrade.OM1_625;
                         break;
-                    case FiberCableGradeType.CABLE_G_MMA:
-                        g = TestLimitGrade.CableMmA;
+                    case FiberCableGradeType.OM2_50:
+                        g = TestLimitGrade.OM2_50;
                         break;
-                    case FiberCableGradeType.CABLE_G_OM3:
-                        g = TestLimitGrade.CableOm3;
+                    case FiberCableGradeType.OM3:
+                        g = TestLimitGrade.OM3;
                         break;
-                    case FiberCableGradeType.CABLE_G_OM4:
-                        g = TestLimitGrade.CableOm4;
+                    case FiberCableGradeType.OM4:
+                        g = TestLimitGrade.OM4;
                         break;
-                    case FiberCableGradeType.CABLE_G_OM5:
-                        g = TestLimitGrade.CableOm5;
+                    case FiberCableGradeType.OM5:
+                        g = TestLimitGrade.OM5;
                         break;
-                    case FiberCableGradeType.CABLE_G_SMA:
-                        g = TestLimitGrade.CableSmA;
+                    case FiberCableGradeType.OS1:
+                        g = TestLimitGrade.OS1;
                         break;
-                    case FiberCableGradeType.CABLE_G_SMB:
-                        g = TestLimitGrade.CableSmB;
+                    case FiberCableGradeType.OS1a:
+                        g = TestLimitGrade.OS1a;
                         break;
-                    case FiberCableGradeType.CABLE_G_SMC:
-                        g = TestLimitGrade.CableSmC;
+                    case FiberCableGradeType.OS2:
+                        g = TestLimitGrade.OS2;
                         break;
-                    case FiberCableGradeType.CABLE_G_SMD:
-                        g = TestLimitGrade.CableSmD;
+                    case FiberCableGradeType.Unspecified:
+                        g = TestLimitGrade.OS2;
                         break;
                 }
                 a.cableDbData.PerformanceGrade = g;
@@ -1415,11 +1415,11 @@ namespace Sigma.Controller
 
                 SigmaTestResult resultSigmaManaged = SigmaTestResult.GetEmptyContainerFx();
 
-                if ((test_type == TestType.Mm) || (test_type == TestType.FxPassThrough))
+                if ((test_type == TestType.FIBER_MM) || (test_type == TestType.FIBER_MM))
                 {
                     resultSigmaManaged.fxTestResultFullManaged = getTestResultsFullManagedFromUnmanagedTestResult();
                 }
-                else if (mAbstractController.ModelMediatorFacade.TestViewMind.TestType == TestType.Inspection)
+                else if (mAbstractController.ModelMediatorFacade.TestViewMind.TestType == TestType.INSPECTION_PROBE)
                 {
 
                     resultSigmaManaged.ipTestResultFullManaged = getInspectionProbeTestResultsFullManagedFromUnmanagedTestResult();
@@ -1446,14 +1446,14 @@ namespace Sigma.Controller
                 // Pass-through records only the wavelength that was measured and leaves the other
                 // at 0. For example, an SM probe at Lambda2 gives wavelength1 0 and wavelength2
                 // 1550, and an MM probe at Lambda1 gives 850 and 0.
-                if (test_type == TestType.FxPassThrough)
+                if (test_type == TestType.FIBER_MM)
                 {
                     WavelengthType wL = mAbstractController.ModelMediatorFacade.PowerMeterOps.getWavelengthType();
                     conf.wavelength1 = 0;
                     conf.wavelength2 = 0;
                     if (!isSmartProbe)
                     {
-                        if (wL == WavelengthType.Lambda1)
+                        if (wL == WavelengthType.WvLow)
                         {
                             conf.wavelength1 = 850;
                         }
@@ -1465,7 +1465,7 @@ namespace Sigma.Controller
                     }
                     else
                     {
-                        if (wL == WavelengthType.Lambda1)
+                        if (wL == WavelengthType.WvLow)
                         {
                             conf.wavelength1 = 1310;
                         }
@@ -1520,7 +1520,7 @@ namespace Sigma.Controller
                 resultSigmaManaged.autotestInfoCommonManaged = deepClone.DeepClone<AutoTestInfoCommonManaged>(a);
 
 
-                mAbstractController.ModelMediatorFacade.TestResultsContainer.SetTestResult(TestResultContainerOriginE.SigmaTestResultFromAutotestDll, resultSigmaManaged);
+                mAbstractController.ModelMediatorFacade.TestResultsContainer.SetTestResult(TestResultContainerOriginE.Autotest, resultSigmaManaged);
 
                 return resultSigmaManaged;
             }
@@ -1540,7 +1540,7 @@ namespace Sigma.Controller
             }
             protected override void protInterfaceSwitch()
             {
-                mAbstractController.InterfaceSwitchingManager.DisplaySwitcher.Switch(TestTypeGroup.Fiber);
+                mAbstractController.InterfaceSwitchingManager.DisplaySwitcher.Switch(TestTypeGroup.FIBER);
             }
 
             protected override AutoTestType protGetTestTypeOnPerformAutotest()
@@ -1581,7 +1581,7 @@ namespace Sigma.Controller
                 // stored to file before settings are pushed and the calibration starts.
                 mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowModalMode(mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.farendprogress));
                 protSetRefInProgressFlagSetting(true);
-                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.CalibrationNear;
+                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.SetRef;
                 if (performCalib)
                 {
                     ConsolidatedSettings s = mAbstractController.ModelMediatorFacade.ManagedTestSetting.FetchData();
@@ -1589,7 +1589,7 @@ namespace Sigma.Controller
                     mAbstractController.ModelMediatorFacade.ManagedTestSetting.PushDataToMemoryAndFile(s);
                     PushManagedTestSettingsToTestSettingsUnmanaged();
 
-                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.PerformCalibration(CalDirection.Both);
+                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.PerformCalibration(CalDirection.BI_DIRECTION);
                 }
 
             }
@@ -1673,7 +1673,7 @@ namespace Sigma.Controller
        
             protected override void protInterfaceSwitch()
             {
-                mAbstractController.InterfaceSwitchingManager.DisplaySwitcher.Switch(TestTypeGroup.MPOFiber);
+                mAbstractController.InterfaceSwitchingManager.DisplaySwitcher.Switch(TestTypeGroup.MPO);
             }
 
             /// <summary>
@@ -1697,7 +1697,7 @@ namespace Sigma.Controller
             public override void protPushManagedTestSettingsToTestSettingsUnmanaged()
             {
                 ConsolidatedSettings consolidatedSettings = mAbstractController.ModelMediatorFacade.ManagedTestSetting.FetchData();
-                UnmanagedDataMarshaller<MpoTestSettingsUnmanaged> mars = new UnmanagedDataMarshaller<MpoTestSettingsUnmanaged>(true, UnmanageDataMarshallerTypeE.MpoSetting);
+                UnmanagedDataMarshaller<MpoTestSettingsUnmanaged> mars = new UnmanagedDataMarshaller<MpoTestSettingsUnmanaged>(true, UnmanageDataMarshallerTypeE.MpoTestSettingsUnmanaged);
                 MpoTestSettingsUnmanaged mpoTestSettings = mars.GetStructure();
                 mpoTestSettings.LossLimit = consolidatedSettings.TestSettingsMPO.loss_limit.Loss;
                 mpoTestSettings.ChannelsUnderTest = (Int16)consolidatedSettings.TestSettingsMPO.loss_limit.channelUnderTest;
@@ -1745,38 +1745,38 @@ namespace Sigma.Controller
                 a.cableDbData.Manufacturer = mpoTestSettingsManaged.cable.Manufacturer;
                 a.cableDbData.CableType = mpoTestSettingsManaged.cable.CableType == MPOCableType.MPO ? CableConnectorType.MPO : CableConnectorType.MPO;
 
-                TestLimitGrade g = TestLimitGrade.CableMmM;
+                TestLimitGrade g = TestLimitGrade.OM1_50;
                 switch (mpoTestSettingsManaged.cable.PerformanceGrade)
                 {
-                    case FiberCableGradeType.CABLE_G_MMM:
-                        g = TestLimitGrade.CableMmM;
+                    case FiberCableGradeType.OM1_50:
+                        g = TestLimitGrade.OM1_50;
                         break;
-                    case FiberCableGradeType.CABLE_G_MMC:
-                        g = TestLimitGrade.CableMmC;
+                    case FiberCableGradeType.OM1_625:
+                        g = TestLimitGrade.OM1_625;
                         break;
-                    case FiberCableGradeType.CABLE_G_MMA:
-                        g = TestLimitGrade.CableMmA;
+                    case FiberCableGradeType.OM2_50:
+                        g = TestLimitGrade.OM2_50;
                         break;
-                    case FiberCableGradeType.CABLE_G_OM3:
-                        g = TestLimitGrade.CableOm3;
+                    case FiberCableGradeType.OM3:
+                        g = TestLimitGrade.OM3;
                         break;
-                    case FiberCableGradeType.CABLE_G_OM4:
-                        g = TestLimitGrade.CableOm4;
+                    case FiberCableGradeType.OM4:
+                        g = TestLimitGrade.OM4;
                         break;
-                    case FiberCableGradeType.CABLE_G_OM5:
-                        g = TestLimitGrade.CableOm5;
+                    case FiberCableGradeType.OM5:
+                        g = TestLimitGrade.OM5;
                         break;
-                    case FiberCableGradeType.CABLE_G_SMA:
-                        g = TestLimitGrade.CableSmA;
+                    case FiberCableGradeType.OS1:
+                        g = TestLimitGrade.OS1;
                         break;
-                    case FiberCableGradeType.CABLE_G_SMB:
-                        g = TestLimitGrade.CableSmB;
+                    case FiberCableGradeType.OS1a:
+                        g = TestLimitGrade.OS1a;
                         break;
-                    case FiberCableGradeType.CABLE_G_SMC:
-                        g = TestLimitGrade.CableSmC;
+                    case FiberCableGradeType.OS2:
+                        g = TestLimitGrade.OS2;
                         break;
-                    case FiberCableGradeType.CABLE_G_SMD:
-                        g = TestLimitGrade.CableSmD;
+                    case FiberCableGradeType.Unspecified:
+                        g = TestLimitGrade.OS2;
                         break;
                 }
                 a.cableDbData.PerformanceGrade = g;
@@ -1790,7 +1790,7 @@ namespace Sigma.Controller
 
                 // The MPO result and its settings are filled only when the view mind type is Mpo.
                 // Inspection gets the probe result instead.
-                if (mAbstractController.ModelMediatorFacade.TestViewMind.TestType == TestType.Mpo)
+                if (mAbstractController.ModelMediatorFacade.TestViewMind.TestType == TestType.MPO)
                 {
                     resultSigmaManaged.mpoTestResultFullManaged = getTestResultsFullManagedFromUnmanagedTestResult();
                     resultSigmaManaged.mpoTestResultFullManaged.mpo_test_settings = MPOTestSettingsManaged.GetEmptyContainer();
@@ -1798,14 +1798,14 @@ namespace Sigma.Controller
                     resultSigmaManaged.mpoTestResultFullManaged.mpo_test_settings.LossLimit = s.TestSettingsMPO.loss_limit.Loss;
                     resultSigmaManaged.mpoTestResultFullManaged.mpo_test_settings.ConnectionMethod = s.TestSettingsMPO.connection_method;
                 }
-                else if (mAbstractController.ModelMediatorFacade.TestViewMind.TestType == TestType.Inspection)
+                else if (mAbstractController.ModelMediatorFacade.TestViewMind.TestType == TestType.INSPECTION_PROBE)
                 {
                     resultSigmaManaged.ipTestResultFullManaged = getInspectionProbeTestResultsFullManagedFromUnmanagedTestResult();
 
                 }
              
                 resultSigmaManaged.autotestInfoCommonManaged = deepClone.DeepClone<AutoTestInfoCommonManaged>(a);
-                mAbstractController.ModelMediatorFacade.TestResultsContainer.SetTestResult(TestResultContainerOriginE.SigmaTestResultFromAutotestDll, resultSigmaManaged);
+                mAbstractController.ModelMediatorFacade.TestResultsContainer.SetTestResult(TestResultContainerOriginE.Autotest, resultSigmaManaged);
                 return resultSigmaManaged;
             }
             private MPOTestResultManaged getTestResultsFullManagedFromUnmanagedTestResult()
@@ -1832,15 +1832,15 @@ namespace Sigma.Controller
                 if (performCalib)
                 {
                     mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowModalMode(mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.farendprogress));
-                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.CalibrationNear;
+                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.SetRef;
                     PushManagedTestSettingsToTestSettingsUnmanaged();
-                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.PerformCalibration(CalDirection.Both_kNOT);
+                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.PerformCalibration(CalDirection.SINGLE_DIRECTION);
                 }
                 else
                 {
                     
                     mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowModalMode(mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.mpofiber_connectionInstruction));
-                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Loopback;
+                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.MPOFiberMap;
                     PushManagedTestSettingsToTestSettingsUnmanaged();
                     mAbstractController.ModelMediatorFacade.MPOOps.performMPOFiberMap();
                 }
@@ -1984,7 +1984,7 @@ namespace Sigma.Controller
 
                 TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("PerformAutoTest " + (ctr++));
                 var ui = AutoTestUiMindData.GetContainer();
-                ui.strategy = AutotestMenuStrategyE.ResumedProcessing;
+                ui.strategy = AutotestMenuStrategyE.FromAutotest;
                 // The view is prepared before the test starts; the second argument false means the
                 // results are not yet processed.
                 this.mAbstractController.AutoTestDataDisplayOps.ChangeBehaviorAndPrepareViewAndProcessTestResult(
@@ -1995,7 +1995,7 @@ namespace Sigma.Controller
                 SetResultToUnSaved();
                 mAutoTestStatusData.TimedOut = false;
 
-                SynelorError err = SynelorError.Sucess;
+                SynelorError err = SynelorError.SYNELOR_NO_ERROR;
                 TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("PerformAutoTest " + (ctr++));
         
                 // The test type is read before the initiator is reset to NullValue below. A later
@@ -2031,7 +2031,7 @@ namespace Sigma.Controller
 
                 // The state change to the main menu happens only after the busy flag is set and
                 // the talkset is off.
-                this.mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.MainMenu, true);
+                this.mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.ProgressUi, true);
             }
         
             /// <summary>
@@ -2052,11 +2052,11 @@ namespace Sigma.Controller
                     mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.StopAutotest();
                 }
 
-                if (uiState != UIStates.NullState)
+                if (uiState != UIStates.Undefined)
                 {
                     mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(uiState, true);
                 }
-                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.DoNothing;
+                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Idle;
                 mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.SetTalksetState(true);
 
                 mAbstractController.ModelMediatorFacade.ComplexCloudController.CommInterface.ResumeComm();
@@ -2071,12 +2071,12 @@ namespace Sigma.Controller
             /// </summary>
             public void TimeoutFailureHandler()
             {
-                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_TOUCH_AUTOTEST_BUTTON);
-                mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Timeout, true);
+                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_AUTOTEST);
+                mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Setup, true);
                 mAbstractController.mIControllerOps.SetBusyAtAutoTestFlag(false);
                 mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.SetTalksetState(true);
                 mAbstractController.ControllerOps.SetControllerReadyState(true);
-                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.DoNothing;
+                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Idle;
                 setTimeoutFlag();
             }
 
@@ -2108,7 +2108,7 @@ namespace Sigma.Controller
                         DebuggerFactory.DefaultDebugger.WriteLine("mAbstractController.ControllerOps.ControllerBusyAtAutotest() == false");
                         mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Autotest;
                         mAbstractController.AutoTestOps.DiscardTestResult();
-                        mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_TOUCH_AUTOTEST_BUTTON);
+                        mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_AUTOTEST);
                         if (bAutotestOnConnectInSettings)
                         {
                             DebuggerFactory.DefaultDebugger.WriteLine("autotest on connect TRUE");
@@ -2129,7 +2129,7 @@ namespace Sigma.Controller
                     {
                         mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Autotest;
                         mAbstractController.AutoTestOps.DiscardTestResult();
-                        mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_TOUCH_AUTOTEST_BUTTON);
+                        mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_AUTOTEST);
                         mAbstractController.mIControllerTouchLensOperation.InitiateAutoTestFromEvent(false);
                         DebuggerFactory.DefaultDebugger.WriteLine("Remote: InitiateAutoTestFromEvent");
 
@@ -2169,7 +2169,7 @@ namespace Sigma.Controller
                     mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Autotest;
                     closeMessageBoxAndKeyboardWithDelay();
                     mAbstractController.AutoTestOps.DiscardTestResult();
-                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_TOUCH_AUTOTEST_BUTTON);
+                    mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_AUTOTEST);
                     mAbstractController.mIControllerTouchLensOperation.InitiateAutoTestFromEvent(false);
                 }
                 else if (processRemote && (isLocal == false))
@@ -2195,16 +2195,16 @@ namespace Sigma.Controller
                 // the result stays null.
                 if (isCopper)
                 {
-                    resultSigmaManaged = mAbstractController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.Cu);
+                    resultSigmaManaged = mAbstractController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.COPPER);
 
                 }
                 else if (mAbstractController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberProbe())
                 {
-                    resultSigmaManaged = mAbstractController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.Mm);
+                    resultSigmaManaged = mAbstractController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.FIBER_MM);
                 }
                 else if (mAbstractController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsMPOProbe())
                 {
-                    resultSigmaManaged = mAbstractController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.Mpo);
+                    resultSigmaManaged = mAbstractController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.MPO);
                 }
 
 
@@ -2253,7 +2253,7 @@ namespace Sigma.Controller
                         TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("DeviceState.Autotest " + (cer++));
 
 
-                        mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_TOUCH_AUTOTEST_BUTTON);
+                        mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_AUTOTEST);
              
 
                         saved = mAbstractController.mAutotestEventFinishNotification.AutosaveProcessing();
@@ -2263,16 +2263,16 @@ namespace Sigma.Controller
 
 
                         break;
-                    case DeviceState.DoNothing:
+                    case DeviceState.Idle:
                         break;
-                    case DeviceState.CalibrationNear:
+                    case DeviceState.SetRef:
               
                         break;
-                    case DeviceState.Wiremap:
+                    case DeviceState.WiremapFromTools:
                         break;
-                    case DeviceState.SaveResults:
+                    case DeviceState.AtDataMenu:
                         break;
-                    case DeviceState.Timeout:
+                    case DeviceState.DEVICE_ERROR:
                         break;
                 }
 
@@ -2289,20 +2289,20 @@ namespace Sigma.Controller
 
                     LengthUnit l = mAbstractController.ModelMediatorFacade.ManagedSystemSetting.FetchData().LengthMetricUnit;
 
-                    mAbstractController.StrategyAutotestDataToGuiManager.ChangeStrategy(AutotestMenuStrategyE.ResumedProcessing);
+                    mAbstractController.StrategyAutotestDataToGuiManager.ChangeStrategy(AutotestMenuStrategyE.FromAutotest);
                     TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (cer++));
 
                     mAbstractController.StrategyAutotestDataToGuiManager.WiremapBitmapManager.CreateBitMapAndAssignToMembers(resultSigmaManaged, l);
                     TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (cer++));
 
-                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Wiremap);
+                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.WiremapProgressUi);
                 }
                 else if (mind.shouldgoToSummaryResult)
                 {
                     DebuggerFactory.DefaultDebugger.WriteLine("Go To Summary Result");
 
                     var ui = mind;
-                    ui.strategy = AutotestMenuStrategyE.ResumedProcessing;
+                    ui.strategy = AutotestMenuStrategyE.FromAutotest;
 
 
                     TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("mind.shouldgoToSummaryResultLog" + (cer++));
@@ -2351,7 +2351,7 @@ namespace Sigma.Controller
                 TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent" + (cer++));
 
                 mAbstractController.ControllerOps.SetControllerReadyState(true);
-                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.DoNothing;
+                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Idle;
                 TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent" + (cer++));
 
                 // The box is closed after 2 s on a pool thread, so completion returns at once.
@@ -2379,7 +2379,7 @@ namespace Sigma.Controller
 
                 mAbstractController.AutoTestOps.DiscardTestResult();
 
-                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.DoNothing;
+                mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Idle;
             }
             protected void protSetRefInProgressFlagSetting(bool runSetTalksetState)
             {

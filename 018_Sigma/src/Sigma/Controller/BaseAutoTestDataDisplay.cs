@@ -44,8 +44,8 @@ namespace Sigma.Controller
 
             TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("inside ChangeBehaviorAndPrepareViewAndProcessTestResult " + i++);
 
-            bool bIsDeviceStateInReady = (deviceState == DeviceState.Ready);
-            bool bIsDeviceStateInLightSource = (deviceState == DeviceState.Tone);
+            bool bIsDeviceStateInReady = (deviceState == DeviceState.Autotest);
+            bool bIsDeviceStateInLightSource = (deviceState == DeviceState.AtDataMenu);
             // Must run before protProcessAutotestResultView, which reads the result through this
             // strategy.
             this.mAbstractController.StrategyAutotestDataToGuiManager.ChangeStrategy(strategyToUse);
@@ -97,7 +97,7 @@ namespace Sigma.Controller
             TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("inside UnmanagedTestResultToManagedTestResults" + i++);
 
             bool bIsUnitInfoLocal = protIsUnitLocal();
-            bool bDeviceStateReady = deviceState == DeviceState.Ready;
+            bool bDeviceStateReady = deviceState == DeviceState.Autotest;
             LengthUnit siSetting = this.mAbstractController.ModelMediatorFacade.ManagedSystemSetting.FetchData().LengthMetricUnit;
 
             SigmaTestResult sigmaTestRes = this.mAbstractController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.GetSigmaTestResult();
@@ -121,12 +121,12 @@ namespace Sigma.Controller
                 {
                     // The false argument shows the state is set again even when it is already
                     // current.
-                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_ShowResult, false); // this ensures that states again triggered.
+                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Autotest, false); // this ensures that states again triggered.
                     return;
                 }
                 else
                 {
-                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.CopperMT_ShowResults, false); // this ensures that states again triggered.
+                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Detail, false); // this ensures that states again triggered.
                     return;
                 }
             }
@@ -168,12 +168,12 @@ namespace Sigma.Controller
 				DebuggerFactory.DefaultDebugger.WriteLine("UIStates.Autotest_FiberNetworkLimit");
 				if (mAbstractController.ModelMediatorFacade.UnitInfo.IsLocal())
 				{
-                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.LocalUnitInfo_AutotestResult, false);
+                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_FiberNetworkLimit, false);
 
 				}
 				else
 				{
-                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_FiberNetworkLimit_Remote, true);
+                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_FiberLossResult, true);
 
 					if (isfileBasedLabel)
 					{
@@ -192,7 +192,7 @@ namespace Sigma.Controller
             {
 						DebuggerFactory.DefaultDebugger.WriteLine("UIStates.TouchLens_Autotest");
 
-                mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_ShowResult, false);
+                mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Autotest, false);
 
             }
             DebuggerFactory.DefaultDebugger.WriteLine("fiberTestParameters " + sigmaTestRes.fxTestResultFullManaged.fiber_test_result_summary.fiberTestParameters);
@@ -222,7 +222,7 @@ namespace Sigma.Controller
             SigmaTestResult sigmaTestRes = this.mAbstractController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.GetSigmaTestResult();
             this.mAbstractController.AutotestDisplayResults.CreateKeyPairListMargins(sigmaTestRes, true, true, null);
 
-            mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_ShowResult, false); // this ensures that states again triggered.
+            mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Autotest, false); // this ensures that states again triggered.
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace Sigma.Controller
         {
             // Stays ERR_UNKNOWN when the lock is already taken, because the delegate then skips
             // the save.
-            ErrorCodeDB dberrCode = ErrorCodeDB.ERR_UNKNOWN;
+            ErrorCodeDB dberrCode = ErrorCodeDB.SQL_ERROR;
 
             ThreadPoolHelper.StaticStartJoin(
                 new DelegateVoidReturnVoidParam(
@@ -74,7 +74,7 @@ namespace Sigma.Controller
         private ErrorCodeDB locPerformDatabaseResultSaving(SigmaTestResult testResult)
         {
             SigmaTestResult data = testResult;
-            ErrorCodeDB err = ErrorCodeDB.ERR_UNKNOWN;
+            ErrorCodeDB err = ErrorCodeDB.SQL_ERROR;
             
             if(mAbstractController.AutoTestOps.AutoTestOpsStatus.ResultSaved == false)
             {
@@ -83,7 +83,7 @@ namespace Sigma.Controller
                 mAbstractController.ModelMediatorFacade.SigmaComms.SetReceiveStatus(false);
                 err = saveDatabase(data);
                 mAbstractController.ModelMediatorFacade.SigmaComms.SetReceiveStatus(true);
-                if (err == ErrorCodeDB.ERR_NONE)
+                if (err == ErrorCodeDB.SUCCESSFUL)
                 {
                     mAbstractController.AutoTestOps.SetResultToAlreadySaved();
                 }
@@ -103,7 +103,7 @@ namespace Sigma.Controller
         /// </summary>
         private ErrorCodeDB saveDatabase(SigmaTestResult data)
         {
-            ErrorCodeDB err = ErrorCodeDB.ERR_UNKNOWN;
+            ErrorCodeDB err = ErrorCodeDB.SQL_ERROR;
             // Second guard inside the Monitor lock; the finally below releases it on every path,
             // including the null return.
             if (interlockerDbSaving.CheckLockAndSetIfFree())
@@ -114,7 +114,7 @@ namespace Sigma.Controller
                     if (data == null)
                     {
                         mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowMessageBoxOk("Results Not Saved!");
-                        return ErrorCodeDB.ERR_UNKNOWN;
+                        return ErrorCodeDB.SQL_ERROR;
                     }
 
                     SigmaTestResult testRes = data;
@@ -140,31 +140,31 @@ namespace Sigma.Controller
                     // match the data being saved.
                     TestType CurrTestType = mAbstractController.ModelMediatorFacade.TestViewMind.TestType;
 
-                    bool currIn_TestTYpe_CU = (CurrTestType == TestType.CUCAT58);
-                    bool currIn_TestTYpe_Fx =   ( (CurrTestType == TestType.FIBERGRADE1 )||
-                                                (CurrTestType == TestType.FIBERGRADE2)||
-                                                (CurrTestType == TestType.FIBERGRADE3 )
+                    bool currIn_TestTYpe_CU = (CurrTestType == TestType.COPPER);
+                    bool currIn_TestTYpe_Fx =   ( (CurrTestType == TestType.FIBER_SM )||
+                                                (CurrTestType == TestType.FIBER_MM)||
+                                                (CurrTestType == TestType.POWER_METER )
                                                 );
                     
                     // Types not listed leave err as ERR_UNKNOWN, which shows "Results Not Saved!"
                     // below.
                     switch (CurrTestType)
                     {
-                        case TestType.CUCAT58:
+                        case TestType.COPPER:
 
                             err = mAbstractController.ModelMediatorFacade.Db.insertCopperResult(testRes, timestamp);
                             dResultType = testRes.cuTestResultFullManaged.SummaryResults.ResultOverAll;
                             break;
 
-                        case TestType.FIBERGRADE1:
-                        case TestType.FIBERGRADE2:
-                        case TestType.FIBERGRADE3:
+                        case TestType.FIBER_SM:
+                        case TestType.FIBER_MM:
+                        case TestType.POWER_METER:
 
                             err = mAbstractController.ModelMediatorFacade.Db.insertFiberResult(testRes, timestamp);
                             dResultType = testRes.fxTestResultFullManaged.fiber_test_result_summary.overallResult;
                             break;
                             
-                        case TestType.InspectionProbe_Externanl:
+                        case TestType.INSPECTION_PROBE:
 
                             err = mAbstractController.ModelMediatorFacade.Db.insertInspectionProbeResult(testRes, timestamp);
                             dResultType = testRes.ipTestResultFullManaged.overallResult;
@@ -176,7 +176,7 @@ namespace Sigma.Controller
                     }
 
                     LabelSettingsData lblSettingData = mAbstractController.ModelMediatorFacade.LabelSettingData.FetchData();
-                    if (err != ErrorCodeDB.ERR_NONE)
+                    if (err != ErrorCodeDB.SUCCESSFUL)
                     {
                         mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowMessageBoxOk("Results Not Saved!");
                     }
@@ -184,7 +184,7 @@ namespace Sigma.Controller
                     {
                         // Stays Other for inspection probe and MPO, since only copper and fiber
                         // provide a grade.
-                        TestLimitGrade resultingGrade = TestLimitGrade.Other;
+                        TestLimitGrade resultingGrade = TestLimitGrade.IP;
                         if (currIn_TestTYpe_CU)
                         {
                             resultingGrade = data.cuTestResultFullManaged.UpdatedLimits.LimitGrade;
@@ -227,7 +227,7 @@ namespace Sigma.Controller
         public ErrorCodeDB InitDbs()
         {
             this.mAbstractController.ModelMediatorFacade.DbFacadeOps.InitDps();
-            return ErrorCodeDB.ERR_NONE;
+            return ErrorCodeDB.SUCCESSFUL;
         }
 
         public ErrorCodeDB CreateOrOpenIfExistDbBasedFromSiteName()
@@ -243,17 +243,17 @@ namespace Sigma.Controller
     {
         public ErrorCodeDB PerformDatabaseResultSaving(SigmaTestResult testResult)
         {
-            return ErrorCodeDB.ERR_NONE;
+            return ErrorCodeDB.SUCCESSFUL;
         }
 
         public ErrorCodeDB InitDbs()
         {
-            return ErrorCodeDB.ERR_NONE;
+            return ErrorCodeDB.SUCCESSFUL;
         }
 
         public ErrorCodeDB CreateOrOpenIfExistDbBasedFromSiteName()
         {
-            return ErrorCodeDB.ERR_NONE;
+            return ErrorCodeDB.SUCCESSFUL;
 
         }
     }

@@ -118,7 +118,7 @@ namespace Sigma.Controller
             this.Switch(t);
 
             // Update the label process
-            if (TestType.TONETRACE != testType)
+            if (TestType.UNDEFINED != testType)
             {
                 mAbstractActionController.LabelingValidation = LabelingValidationFactory.GetLabelingValidation(testType);
             }

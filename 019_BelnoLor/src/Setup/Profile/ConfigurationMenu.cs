@@ -68,37 +68,37 @@ namespace BelnoLor.Setup.Profile
         /// </summary>
         private void uiButtonDual3Jumper_Click(System.Object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            calibMethod = CalibMethod.CM_D3;
+            calibMethod = CalibMethod.ThreeJumper;
             rxMethod = RxMethod.RM_E2E;
         }
 
         private void uiButtonDual2Jumper_Click(System.Object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            calibMethod = CalibMethod.CM_D2;
+            calibMethod = CalibMethod.TwoJumper;
             rxMethod = RxMethod.RM_E2E;
         }
 
         private void uiButtonDual1Jumper_Click(System.Object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            calibMethod = CalibMethod.CM_D1;
+            calibMethod = CalibMethod.OneJumper;
             rxMethod = RxMethod.RM_E2E;
         }
 
         private void uiButtonSingle3Jumper_Click(System.Object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            calibMethod = CalibMethod.CM_S3;
+            calibMethod = CalibMethod.ThreeJumper;
             rxMethod = RxMethod.RM_R2E;
         }
 
         private void uiButtonSingle2Jumper_Click(System.Object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            calibMethod = CalibMethod.CM_S2;
+            calibMethod = CalibMethod.TwoJumper;
             rxMethod = RxMethod.RM_R2E;
         }
 
         private void uiButtonSingle1Jumper_Click(System.Object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            calibMethod = CalibMethod.CM_S1;
+            calibMethod = CalibMethod.OneJumper;
             rxMethod = RxMethod.RM_R2E;
         }
 
@@ -112,7 +112,7 @@ namespace BelnoLor.Setup.Profile
             CData.TestSettingsFx.calibMethod = calibMethod;
             // Direction comes only from the single-direction radio button. Anything other than
             // checked counts as bidirectional.
-            CData.TestSettingsFx.testMethod = this.uiRadioButtonSingleDirection.Checked ? TestMethod.TM_UniDirection : TestMethod.TM_Bidirection;
+            CData.TestSettingsFx.testMethod = this.uiRadioButtonSingleDirection.Checked ? TestMethod.SingleDirection : TestMethod.BiDirection;
             CData.TestSettingsFx.rxConfig = rxMethod;
 
             // The settings are stored before the remote push, so the pushed settings already
@@ -138,9 +138,9 @@ namespace BelnoLor.Setup.Profile
         public void SetupBeforeShow()
         {
             SYNELOR_ProbeType fiber_type = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.getProbeID();
-            bool isMMLF = fiber_type == SYNELOR_ProbeType.MMLF;
-            bool isMMEF = fiber_type == SYNELOR_ProbeType.MMEF;
-            bool isSM = fiber_type == SYNELOR_ProbeType.SM;
+            bool isMMLF = fiber_type == SYNELOR_ProbeType.PROBE_FIBER_MM;
+            bool isMMEF = fiber_type == SYNELOR_ProbeType.PROBE_FIBER_EF_MM;
+            bool isSM = fiber_type == SYNELOR_ProbeType.PROBE_FIBER_SM;
 
 
             // The fibre type flags are worked out once here; every image choice below tests them
@@ -154,10 +154,10 @@ namespace BelnoLor.Setup.Profile
             // A test method other than these two leaves the radio buttons as they were.
             switch (CData.TestSettingsFx.testMethod)
             {
-                case TestMethod.TM_UniDirection:
+                case TestMethod.SingleDirection:
                     this.uiRadioButtonSingleDirection.Checked = true;
                     break;
-                case TestMethod.TM_Bidirection:
+                case TestMethod.BiDirection:
                     this.uiRadioButtonBiDirection.Checked = true;
                     break;
             }
@@ -239,7 +239,7 @@ namespace BelnoLor.Setup.Profile
         /// Reapplies fonts and localized captions when the theme or language changes. Headers use
         /// the header theme, and the rest use the regular or radio-button theme.
         /// </summary>
-        public void ChangeFontAndDisplayText(Model.Localization.ABaseLanguageManager langMgr)
+        public void ChangeFontAndDisplayText(Sigma.Model.Localization.ABaseLanguageManager langMgr)
         {
             ThemeManager.applyUILabelHeaderTheme(this.uiLabelConfiguration);
             ThemeManager.applyUIRadioButtonTheme(this.uiRadioButtonSingleDirection);
@@ -247,11 +247,11 @@ namespace BelnoLor.Setup.Profile
             ThemeManager.applyUILabelRegularTheme(this.uiLabelSingleEnded);
             ThemeManager.applyUILabelRegularTheme(this.uiLabelDualEnded);
 
-            this.uiLabelConfiguration.Text = langMgr.GetString(Model.Localization.LanguageKey.KEY_CONFIGURATION);
-            this.uiRadioButtonSingleDirection.Text = langMgr.GetString(Model.Localization.LanguageKey.KEY_SINGLE_DIRECTION);
-            this.uiRadioButtonBiDirection.Text = langMgr.GetString(Model.Localization.LanguageKey.KEY_BI_DIRECTION);
-            this.uiLabelDualEnded.Text = langMgr.GetString(Model.Localization.LanguageKey.KEY_DUAL_ENDED);
-            this.uiLabelSingleEnded.Text = langMgr.GetString(Model.Localization.LanguageKey.KEY_SINGLE_ENDED);
+            this.uiLabelConfiguration.Text = langMgr.GetString(Sigma.Model.Localization.LanguageKey.KEY_CONFIGURATION);
+            this.uiRadioButtonSingleDirection.Text = langMgr.GetString(Sigma.Model.Localization.LanguageKey.KEY_SINGLE_DIRECTION);
+            this.uiRadioButtonBiDirection.Text = langMgr.GetString(Sigma.Model.Localization.LanguageKey.KEY_BI_DIRECTION);
+            this.uiLabelDualEnded.Text = langMgr.GetString(Sigma.Model.Localization.LanguageKey.KEY_DUAL_ENDED);
+            this.uiLabelSingleEnded.Text = langMgr.GetString(Sigma.Model.Localization.LanguageKey.KEY_SINGLE_ENDED);
         }
     }
 }

@@ -3,11 +3,9 @@ using System.Windows.Forms;
 using Renvaren.UIElements;
 using Sigma.Controller;
 using Sigma.Model.Data;
-using BelnoLor.Interfaces;
 using Sigma.Model.ViewMind;
 using BelnoLor.Skins;
 using BelnoLor.Common;
-using Sigma.Model.Constant;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 
@@ -123,33 +121,33 @@ namespace BelnoLor.Setup.Profile
             ConsolidatedSettings tmpSettings = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
             // The value starts from None, so only the boxes ticked now are kept. For example,
             // boxes 0 and 2 ticked give COW_28 | COW_26.
-            CrossOverOptions tmpCrossOverOptions = CrossOverOptions.None;
+            CrossOverOptions tmpCrossOverOptions = 0;
 
             // This reads Checked only, not Enabled.
             if (uiCheckBoxCrossover0.Checked == true)
             {
-                tmpCrossOverOptions |= CrossOverOptions.COW_28;
+                tmpCrossOverOptions |= CrossOverOptions.CrossOverType0;
             }
             if (uiCheckBoxCrossover1.Checked == true)
             {
-                tmpCrossOverOptions |= CrossOverOptions.COW_27;
+                tmpCrossOverOptions |= CrossOverOptions.CrossOverType1;
             }
             if (uiCheckBoxCrossover2.Checked == true)
             {
-                tmpCrossOverOptions |= CrossOverOptions.COW_26;
+                tmpCrossOverOptions |= CrossOverOptions.CrossOverType2;
             }
             if (uiCheckBoxcrossover3.Checked == true)
             {
-                tmpCrossOverOptions |= CrossOverOptions.COW_25;
+                tmpCrossOverOptions |= CrossOverOptions.CrossOverType3;
             }
             if (uiCheckBoxCrossover4.Checked == true)
             {
-                tmpCrossOverOptions |= CrossOverOptions.COW_24;
+                tmpCrossOverOptions |= CrossOverOptions.CrossOverType4;
             }
 
             // An empty selection saves nothing and stays on this screen after the message, so at
             // least one pattern is always stored.
-            if (tmpCrossOverOptions == CrossOverOptions.None)
+            if (tmpCrossOverOptions == 0)
             {
                 mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk("Select atleast one crossover wiremap");
                 return;
@@ -192,8 +190,8 @@ namespace BelnoLor.Setup.Profile
             // with the flag left false and show the B set.
             switch (tmpSettings.TestSettingsCu.CablePairingType)
             {
-                case CablePairingTypeE.TYPE_A: tmpCopperTypeAorNot = true; break;
-                case CablePairingTypeE.TYPE_B: tmpCopperTypeAorNot = false; break;
+                case CablePairingTypeE.T568A: tmpCopperTypeAorNot = true; break;
+                case CablePairingTypeE.T568B: tmpCopperTypeAorNot = false; break;
                 default: break;
             }
             ICopperCrossover tmpCopperCrossoverFactory = CopperCrossoverViewMindFactory.DefaultCopperCrossover;
@@ -218,20 +216,20 @@ namespace BelnoLor.Setup.Profile
                 uiButtonCrossover4.Image = ThemeManager.GetImageFromCopperImgList(CopperImgIDX.A_Crossover_4);
             }
 
-            uiCheckBoxCrossover0.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_28) > 0);
-            uiButtonCrossover0.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_28) > 0);
+            uiCheckBoxCrossover0.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType0) > 0);
+            uiButtonCrossover0.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType0) > 0);
 
-            uiCheckBoxCrossover1.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_27) > 0);
-            uiButtonCrossover1.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_27) > 0);
+            uiCheckBoxCrossover1.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType1) > 0);
+            uiButtonCrossover1.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType1) > 0);
 
-            uiCheckBoxCrossover2.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_26) > 0);
-            uiButtonCrossover2.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_26) > 0);
+            uiCheckBoxCrossover2.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType2) > 0);
+            uiButtonCrossover2.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType2) > 0);
 
-            uiCheckBoxcrossover3.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_25) > 0);
-            uiButtonCrossover3.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_25) > 0);
+            uiCheckBoxcrossover3.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType3) > 0);
+            uiButtonCrossover3.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType3) > 0);
 
-            uiCheckBoxCrossover4.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_24) > 0);
-            uiButtonCrossover4.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.COW_24) > 0);
+            uiCheckBoxCrossover4.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType4) > 0);
+            uiButtonCrossover4.Enabled = ((tmpCrossOverOptionsAvailable & CrossOverOptions.CrossOverType4) > 0);
 
             // This must run after the Enabled flags are set and after the A/B images are assigned,
             // because it reads Enabled and replaces the coloured image with its grey one.
@@ -260,7 +258,7 @@ namespace BelnoLor.Setup.Profile
             // The checkboxes reflect the saved bits as stored, whether or not the option is
             // currently enabled. This happens on every show, so any toggles left from an earlier
             // visit are discarded.
-            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.COW_28) > 0)
+            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.CrossOverType0) > 0)
             {
                 uiCheckBoxCrossover0.Checked = true;
             }
@@ -268,7 +266,7 @@ namespace BelnoLor.Setup.Profile
             {
                 uiCheckBoxCrossover0.Checked = false;
             }
-            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.COW_27) > 0)
+            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.CrossOverType1) > 0)
             {
                 uiCheckBoxCrossover1.Checked = true;
             }
@@ -277,7 +275,7 @@ namespace BelnoLor.Setup.Profile
                 uiCheckBoxCrossover1.Checked = false;
             }
 
-            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.COW_26) > 0)
+            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.CrossOverType2) > 0)
             {
                 uiCheckBoxCrossover2.Checked = true;
             }
@@ -285,7 +283,7 @@ namespace BelnoLor.Setup.Profile
             {
                 uiCheckBoxCrossover2.Checked = false;
             }
-            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.COW_25) > 0)
+            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.CrossOverType3) > 0)
             {
                 uiCheckBoxcrossover3.Checked = true;
             }
@@ -293,7 +291,7 @@ namespace BelnoLor.Setup.Profile
             {
                 uiCheckBoxcrossover3.Checked = false;
             }
-            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.COW_24) > 0)
+            if ((tmpSettings.TestSettingsCu.Crossoveroptions & CrossOverOptions.CrossOverType4) > 0)
             {
                 uiCheckBoxCrossover4.Checked = true;
             }

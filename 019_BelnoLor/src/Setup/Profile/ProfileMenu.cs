@@ -4,23 +4,16 @@ namespace BelnoLor.Setup.Profile
 	using System.Windows.Forms;
 	using System.Data;
 	using BelnoLor.Common;
-	using BelnoLor.ProgressBar;
-	using Sigma.Model.Configuration;
 	using Sigma.Model.Data;
 	using Renvaren.UIElements;
 	using Renvaren.UIElements.Controls;
 	using Sigma.Model.Utilities;
-	using Sigma.Model.Limit;
 	using Sigma.Model.Profile;
 	using Sigma.Model.Localization;
 	using BelnoLor.Skins;
 	using Sigma.Model.Mediator;
 	using Sigma.Model.Interfaces;
-	using BelnoLor.Common.Event;
 	using Sigma.Controller;
-	using Renvaren.UIElements.BuiltInDialogs.Keyboard;
-	using BelnoLor.Keyboard;
-	using Sigma.Controller.Remoting.Server;
 	using Sigma.Model.ViewMind;
 
 	/// <summary>
@@ -254,10 +247,10 @@ namespace BelnoLor.Setup.Profile
 			this.uiGridPanel.Children.Add(this.uiGridPanelFooterButton, 0, 1);
 			this.uiGridPanel.Children.Add(this.uiPanelStandardProfiles, 0, 0);
 			this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage));
-			this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 450);
+			this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
 			this.uiGridPanel.Name = "uiGridPanel";
 			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage));
-			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Pixel));
+			this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute));
 			// 
 			// uiGridPanelFooterButton
 			// 
@@ -267,7 +260,7 @@ namespace BelnoLor.Setup.Profile
 			this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage));
 			this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage));
 			this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage));
-			this.uiGridPanelFooterButton.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 60);
+			this.uiGridPanelFooterButton.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
 			this.uiGridPanelFooterButton.Name = "uiGridPanelFooterButton";
 			this.uiGridPanelFooterButton.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage));
 			// 
@@ -276,7 +269,7 @@ namespace BelnoLor.Setup.Profile
 			this.uiButtonSaveProfile.BorderColor = System.Drawing.Color.DarkSlateGray;
 			this.uiButtonSaveProfile.ForeColor = System.Drawing.Color.White;
 			this.uiButtonSaveProfile.IsFocusable = false;
-			this.uiButtonSaveProfile.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+			this.uiButtonSaveProfile.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
 			this.uiButtonSaveProfile.Name = "uiButtonSaveProfile";
 			// 
 			// uiButton2
@@ -284,7 +277,7 @@ namespace BelnoLor.Setup.Profile
 			this.uiButton2.BorderColor = System.Drawing.Color.DarkSlateGray;
 			this.uiButton2.ForeColor = System.Drawing.Color.White;
 			this.uiButton2.IsFocusable = false;
-			this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+			this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
 			this.uiButton2.Name = "uiButton2";
 			this.uiButton2.TabIndex = 1;
 			// 
@@ -294,7 +287,7 @@ namespace BelnoLor.Setup.Profile
 			this.uiButtonBack.ForeColor = System.Drawing.Color.White;
 			this.uiButtonBack.ImageTransparentColor = System.Drawing.Color.Black;
 			this.uiButtonBack.IsFocusable = false;
-			this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+			this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
 			this.uiButtonBack.Name = "uiButtonBack";
 			this.uiButtonBack.PressedBackground.BackColor = System.Drawing.Color.Transparent;
 			this.uiButtonBack.TabIndex = 2;
@@ -305,7 +298,7 @@ namespace BelnoLor.Setup.Profile
 			this.uiPanelStandardProfiles.BorderColor = System.Drawing.Color.Silver;
 			this.uiPanelStandardProfiles.BorderThickness = 2;
 			this.uiPanelStandardProfiles.Children.Add(this.uiTabPanelStandardProfile);
-			this.uiPanelStandardProfiles.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 390);
+			this.uiPanelStandardProfiles.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
 			this.uiPanelStandardProfiles.Name = "uiPanelStandardProfiles";
 			this.uiPanelStandardProfiles.Padding = new Renvaren.UIElements.Thickness(2, 2, 2, 2);
 			this.uiPanelStandardProfiles.RoundedCornerRadius = 10;
@@ -335,9 +328,9 @@ namespace BelnoLor.Setup.Profile
 			this.uiListViewUTPProfile.ForeColor = System.Drawing.Color.White;
 			this.uiListViewUTPProfile.ItemLineColor = System.Drawing.Color.DarkGray;
 			this.uiListViewUTPProfile.ItemLineThickness = 1;
-			this.uiListViewUTPProfile.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 248, 321);
+			this.uiListViewUTPProfile.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 248, 321);
 			this.uiListViewUTPProfile.Name = "uiListViewUTPProfile";
-			this.uiListViewUTPProfile.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.VerticalAsNeeded;
+			this.uiListViewUTPProfile.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.Autohide;
 			this.uiListViewUTPProfile.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(255)))));
 			this.uiListViewUTPProfile.StringData = new string[] {
         "a",
@@ -370,9 +363,9 @@ namespace BelnoLor.Setup.Profile
 			this.uiListViewSTPProfile.ForeColor = System.Drawing.Color.White;
 			this.uiListViewSTPProfile.ItemLineColor = System.Drawing.Color.DarkGray;
 			this.uiListViewSTPProfile.ItemLineThickness = 1;
-			this.uiListViewSTPProfile.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 248, 321);
+			this.uiListViewSTPProfile.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 248, 321);
 			this.uiListViewSTPProfile.Name = "uiListViewSTPProfile";
-			this.uiListViewSTPProfile.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.VerticalAsNeeded;
+			this.uiListViewSTPProfile.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.Autohide;
 			this.uiListViewSTPProfile.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(255)))));
 			this.uiListViewSTPProfile.VerticalScrollBarSize = 30;
 			// 

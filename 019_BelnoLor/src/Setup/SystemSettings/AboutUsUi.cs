@@ -10,10 +10,7 @@ using Renvaren.Controls.OutlookControls;
 using Renvaren.Controls.SmartGrid;
 using Renvaren.Controls.CommonControls;
 
-using Sigma.Common.Type;
 using Sigma.Controller;
-using Sigma.Controller.WhiteBox;
-using Sigma.Common.Info;
 using BelnoLor.Skins;
 using BelnoLor.Common;
 using Sigma.Model.Data;
@@ -84,7 +81,7 @@ namespace BelnoLor.Setup.SystemSettings
         private void uiButtonEula_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
             //change state to eula for showing eula template
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.UI_State_Eula);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.EulaUiWithBackButton);
         }
 
         /// <summary>
@@ -94,7 +91,7 @@ namespace BelnoLor.Setup.SystemSettings
         /// </summary>
         private void uiButtonResetEulaFlag_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            KeyboardInputOutputData userInoutData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("Password: Only For Service Centers", "", false, KeyboardMode.Password);
+            KeyboardInputOutputData userInoutData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("Password: Only For Service Centers", "", false, KeyboardMode.Full);
             if (userInoutData.IsDataAccepted && userInoutData.DataStringTrimmed == "SERVICE_PASSWORD_PLACEHOLDER")
             {
                 mAbstractActionController.ModelMediatorFacade.EulaViewMind.SetEulaFlag();
@@ -140,8 +137,8 @@ namespace BelnoLor.Setup.SystemSettings
             // For these two models both Eula buttons lose their image and are disabled, and the
             // text-mode strings are used. Any other model keeps the buttons in their current
             // state.
-            if (info.NearDeviceInfo.brandType == BrandType.WireXpert_SE ||
-                info.NearDeviceInfo.brandType == BrandType.WireXpert_se_lr)
+            if (info.NearDeviceInfo.brandType == BrandType.EVTARA ||
+                info.NearDeviceInfo.brandType == BrandType.EVTARA500)
             {
                 uiButtonEula.Image = null;
                 uiButtonEula.Enabled = false;
@@ -238,30 +235,30 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelAboutUs, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 450);
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Pixels, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonEula, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonResetEulaFlag, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 60);
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
             this.uiButtonBack.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonBack.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonBack.IsFocusable = false;
-            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonBack.Name = "uiButtonBack";
             this.uiButtonBack.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonBack.TabIndex = 3;
@@ -270,7 +267,7 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiButtonEula.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonEula.IsFocusable = false;
-            this.uiButtonEula.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonEula.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonEula.Name = "uiButtonEula";
             this.uiButtonEula.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonEula.TabIndex = 1;
@@ -280,7 +277,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiButtonResetEulaFlag.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonResetEulaFlag.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonResetEulaFlag.IsFocusable = false;
-            this.uiButtonResetEulaFlag.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonResetEulaFlag.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonResetEulaFlag.Name = "uiButtonResetEulaFlag";
             this.uiButtonResetEulaFlag.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonResetEulaFlag.TabIndex = 2;
@@ -292,7 +289,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiPanelAboutUs.Children.Add(this.uiLabelWireXpertTitle);
             this.uiPanelAboutUs.Children.Add(this.uiTextBoxAboutUs);
             this.uiPanelAboutUs.EnableScroll = false;
-            this.uiPanelAboutUs.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 390);
+            this.uiPanelAboutUs.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiPanelAboutUs.Name = "uiPanelAboutUs";
             this.uiPanelAboutUs.Padding = new Renvaren.UIElements.Thickness(2);
             this.uiPanelAboutUs.RoundedCornerRadius = 10;
@@ -314,7 +311,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiTextBoxAboutUs.Multiline = true;
             this.uiTextBoxAboutUs.Name = "uiTextBoxAboutUs";
             this.uiTextBoxAboutUs.ReadOnly = true;
-            this.uiTextBoxAboutUs.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.Always;
+            this.uiTextBoxAboutUs.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
             this.uiTextBoxAboutUs.ScrollBarsVisibility = System.Windows.Forms.ScrollBars.Vertical;
             this.uiTextBoxAboutUs.TabIndex = 1;
             this.uiTextBoxAboutUs.Text = "uiTextBox1";

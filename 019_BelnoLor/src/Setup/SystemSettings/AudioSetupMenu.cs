@@ -135,7 +135,7 @@ namespace BelnoLor.Setup.SystemSettings
         #region IChangeThemeDynamic
 
         public void ChangeFontAndDisplayText(
-            Model.Localization.ABaseLanguageManager langMgr)
+            Sigma.Model.Localization.ABaseLanguageManager langMgr)
         {
             ThemeManager.applyUILabelHeaderTheme(uiLabelAudioSettingTitle);
             ThemeManager.applyUISwitchButtonTheme(uiSwitchButtonTouchClick);
@@ -144,21 +144,21 @@ namespace BelnoLor.Setup.SystemSettings
             ThemeManager.applyUILabelHeaderTheme(uiLabelVolumeControlTitle);
 
             uiLabelAudioSettingTitle.Text
-                = langMgr.GetString(Model.Localization.LanguageKey.
-                                        UIButtonCaptionAudioSetupMenu);
+                = langMgr.GetString(Sigma.Model.Localization.LanguageKey.
+                                        ALK_Sigma_Audio_Settings);
 
             uiSwitchButtonTouchClick.Text
-                = langMgr.GetString(Model.Localization.LanguageKey.
-                                        UISwitchButtonCaptionTouchClick);
+                = langMgr.GetString(Sigma.Model.Localization.LanguageKey.
+                                        ALK_Sigma_TouchClick);
             uiSwitchButtonSpeakerAndTone.Text
-                = langMgr.GetString(Model.Localization.LanguageKey.
-                                        UISwitchButtonCaptionSpeakerAndTone);
+                = langMgr.GetString(Sigma.Model.Localization.LanguageKey.
+                                        ALK_Sigma_SpeakerAndTone);
             uiSwitchButtonVoicePrompt.Text
-                = langMgr.GetString(Model.Localization.LanguageKey.
-                                        UISwitchButtonCaptionVoicePrompt);
+                = langMgr.GetString(Sigma.Model.Localization.LanguageKey.
+                                        ALK_Sigma_Voice_Prompt);
             uiLabelVolumeControlTitle.Text
-                = langMgr.GetString(Model.Localization.LanguageKey.
-                                        UILabelCaptionVolumeControl);
+                = langMgr.GetString(Sigma.Model.Localization.LanguageKey.
+                                        ALK_Sigma_VolumeControl);
 
             
         }
@@ -214,23 +214,23 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiGridPanelBody, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percents, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percents, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Pixels, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percents, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percents, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percents, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percents, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonConfirm
             // 
@@ -262,11 +262,11 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanelBody.Children.Add(this.uiPanelAudioSettings, 0, 0);
             this.uiGridPanelBody.Children.Add(this.uiPanelVolumeControl, 0, 1);
-            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percents, true));
+            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(40, Renvaren.UIElements.GridLineValueType.Percents, true));
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Percents, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(40, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelBody.TabIndex = 1;
             // 
             // uiPanelAudioSettings

@@ -121,7 +121,7 @@ namespace BelnoLor.Setup.SystemSettings
             // instance of this screen shares it.
             lock(lockObj)
             {
-                DualDeviceInfoManaged dev = this.mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.GetManagedDualDeviceInfo();
+                DualDeviceInfoManaged dev = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.GetManagedDualDeviceInfo();
                 SetBatteryLevel(dev);
             }
         }
@@ -175,11 +175,11 @@ namespace BelnoLor.Setup.SystemSettings
         {
             ABaseLanguageManager langMgr = mAbstractActionController.ModelMediatorFacade.LanguageMgrController;
             DualDeviceInfoManaged deviceInfo = dev;
-            this.mAbstractActionController.ViewOps.SetViewBatteryReading();
+            mAbstractActionController.ViewOps.SetViewBatteryReading();
             // The near-end unit is always shown. Only the far end depends on the connection check
             // below.
             uiProgressBarNearEndBattery.TextFormat = formatBatteryCapacity(deviceInfo.NearDeviceInfo.powerStatus, uiProgressBarNearEndBattery);
-            if (this.mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.IsFarEndConnected(dev))
+            if (mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.IsFarEndConnected(dev))
             {
                 
                 uiProgressBarFarEndBattery.TextFormat = formatBatteryCapacity(deviceInfo.FarDeviceInfo.powerStatus, uiProgressBarFarEndBattery);

@@ -68,23 +68,23 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelCustomCable, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
@@ -171,8 +171,8 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiTextBoxButton1.Name = "uiTextBoxButton1";
             this.uiTextBoxButton1.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton1.Size = new System.Drawing.Size(18, 18);
-            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.Disabled;
-            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.DependsOnValue;
+            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.CheckBoxDisabled;
+            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.WhileEditing;
             // 
             // uiLabelPairCountTitle
             // 
@@ -187,12 +187,12 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiGridPanel1.Children.Add(this.uiCheckBoxPair78, 1, 1);
             this.uiGridPanel1.Children.Add(this.uiCheckBoxPair12, 0, 0);
             this.uiGridPanel1.Children.Add(this.uiCheckBoxPair36, 0, 1);
-            this.uiGridPanel1.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
-            this.uiGridPanel1.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
+            this.uiGridPanel1.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel1.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel1.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 124, 0, 0, 244, 63);
             this.uiGridPanel1.Name = "uiGridPanel1";
-            this.uiGridPanel1.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
-            this.uiGridPanel1.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Ratio, true));
+            this.uiGridPanel1.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel1.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel1.TabIndex = 4;
             // 
             // uiCheckBoxPair45
@@ -274,8 +274,8 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiTextBoxButton2.Name = "uiTextBoxButton2";
             this.uiTextBoxButton2.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton2.Size = new System.Drawing.Size(18, 18);
-            this.uiTextBoxButton2.StateIcon = Renvaren.UIElements.StateIcon.Disabled;
-            this.uiTextBoxButton2.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.DependsOnValue;
+            this.uiTextBoxButton2.StateIcon = Renvaren.UIElements.StateIcon.CheckBoxDisabled;
+            this.uiTextBoxButton2.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.WhileEditing;
             // 
             // uiLinkLabelLearnNVP
             // 

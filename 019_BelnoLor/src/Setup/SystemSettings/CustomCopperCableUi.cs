@@ -12,7 +12,6 @@ using Sigma.Model.Data;
 using BelnoLor.Skins;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Utilities;
-using BelnoLor.Common.MenuAction;
 using Renvaren.Controls;
 
 namespace BelnoLor.Setup.SystemSettings
@@ -179,14 +178,14 @@ namespace BelnoLor.Setup.SystemSettings
             // The message is shown first, then the state machine switches to the copper cable LOD
             // test screen, where the NVP is learned.
             mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.DialogCallLOD));
-            mIStateMachineController.SetCurrentState(UIStates.TestWithCopperCableLOD);
+            mIStateMachineController.SetCurrentState(UIStates.Tools_Learn_NVP);
         }
 
         void uiTextBoxName_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
             KeyboardInputOutputData retValue = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(
                 mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.CableNameIncomplete),
-                "", false, KeyboardMode.StringInput, 40);
+                "", false, KeyboardMode.Full, 40);
             if (retValue.IsDataAccepted)
             {
                 uiTextBoxName.Text = retValue.DataStringTrimmed;
@@ -197,7 +196,7 @@ namespace BelnoLor.Setup.SystemSettings
         {
             KeyboardInputOutputData retValue = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(
                 mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.CableNVPValue),
-                " ", false, KeyboardMode.NumericInput);
+                " ", false, KeyboardMode.Numeric);
             // The NVP box is changed only when the keypad returns a parsed number; a cancelled or
             // empty entry keeps the previous text.
             if (retValue.parsedNumericData != null)

@@ -9,7 +9,6 @@ using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
 using BelnoLor.Common;
-using BelnoLor.Setup.SystemModifier;
 using BelnoLor.Skins;
 
 namespace BelnoLor.Setup.SystemSettings
@@ -77,7 +76,7 @@ namespace BelnoLor.Setup.SystemSettings
         {
             // The keyboard input is capped at 40 characters. Text is written back only when the
             // operator accepts it, so cancelling leaves the current name unchanged.
-            var inputData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.newNameTitle), "", false, KeyboardMode.Normal, 40);
+            var inputData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.newNameTitle), "", false, KeyboardMode.Full, 40);
             if (inputData.IsDataAccepted)
             {
                 // The trimmed value is shown, so the text box normally holds no surrounding
@@ -221,10 +220,10 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelCustomConnector, 0, 0);
             this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 450);
+            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
@@ -234,7 +233,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 60);
+            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
             this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
@@ -243,7 +242,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiButtonBack.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonBack.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonBack.IsFocusable = false;
-            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonBack.Name = "uiButtonBack";
             this.uiButtonBack.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonBack.TabIndex = 3;
@@ -252,7 +251,7 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiButton2.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButton2.IsFocusable = false;
-            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButton2.Name = "uiButton2";
             this.uiButton2.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButton2.TabIndex = 1;
@@ -262,7 +261,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiButtonConfirm.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonConfirm.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonConfirm.IsFocusable = false;
-            this.uiButtonConfirm.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonConfirm.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonConfirm.Name = "uiButtonConfirm";
             this.uiButtonConfirm.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonConfirm.TabIndex = 2;
@@ -280,7 +279,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiPanelCustomConnector.Children.Add(this.uiLabelPerformanceGradeTitle);
             this.uiPanelCustomConnector.Children.Add(this.uiRollerPickerPerformanceGrade);
             this.uiPanelCustomConnector.EnableScroll = false;
-            this.uiPanelCustomConnector.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 390);
+            this.uiPanelCustomConnector.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiPanelCustomConnector.Name = "uiPanelCustomConnector";
             this.uiPanelCustomConnector.Padding = new Renvaren.UIElements.Thickness(2);
             this.uiPanelCustomConnector.RoundedCornerRadius = 10;
@@ -311,15 +310,15 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             // uiTextBoxButton1
             // 
-            this.uiTextBoxButton1.Action = Renvaren.UIElements.TextBoxAction.Empty;
+            this.uiTextBoxButton1.Action = Renvaren.UIElements.TextBoxAction.None;
             this.uiTextBoxButton1.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton1.BorderThickness = 0;
             this.uiTextBoxButton1.HorizontalAlignment = Renvaren.UIElements.HAlignment.Right;
             this.uiTextBoxButton1.Name = "uiTextBoxButton1";
             this.uiTextBoxButton1.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton1.Size = new System.Drawing.Size(18, 18);
-            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.Check;
-            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.TextFilled;
+            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.CheckBoxOn;
+            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.WhileEditing;
             // 
             // uiLabelConstructionTypeTitle
             // 

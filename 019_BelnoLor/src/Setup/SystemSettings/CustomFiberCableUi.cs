@@ -82,11 +82,11 @@ namespace BelnoLor.Setup.SystemSettings
 
             if (uiRadioButtonSingleMode.Checked)
             {
-                uiRollerPickerPerformanceGrade.StringData = CustomFiberUiDictionary.getFiberCableGradeTypeList(SYNELOR_ProbeType.SingleMode);
+                uiRollerPickerPerformanceGrade.StringData = CustomFiberUiDictionary.getFiberCableGradeTypeList(SYNELOR_ProbeType.PROBE_FIBER_SM);
             }
             else if (uiRadioButtonMultiMode.Checked)
             {
-                uiRollerPickerPerformanceGrade.StringData = CustomFiberUiDictionary.getFiberCableGradeTypeList(SYNELOR_ProbeType.MultiMode);
+                uiRollerPickerPerformanceGrade.StringData = CustomFiberUiDictionary.getFiberCableGradeTypeList(SYNELOR_ProbeType.PROBE_FIBER_MM);
             }
         }
 
@@ -119,7 +119,7 @@ namespace BelnoLor.Setup.SystemSettings
                 {
                     fiberCableDbData.Name = StringHelper.SafeTrimmer(uiTextBoxName.Text);
 
-                    fiberCableDbData.CableType = uiRadioButtonSingleMode.Checked ? FiberCableType.SM : FiberCableType.MM;
+                    fiberCableDbData.CableType = uiRadioButtonSingleMode.Checked ? FiberCableType.SMF : FiberCableType.MMF;
 
                     // float.Parse throws on empty or non-numeric text, and the text box's clear
                     // button can leave it empty; nothing here catches that, so the save would not
@@ -142,7 +142,7 @@ namespace BelnoLor.Setup.SystemSettings
         {
             // Caps the name at 40 characters; the accepted text is trimmed before it is stored.
             int returnNameStringMaxSize = 40;
-            KeyboardInputOutputData inData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Name), " ", false, KeyboardMode.Default, returnNameStringMaxSize);
+            KeyboardInputOutputData inData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Name), " ", false, KeyboardMode.Full, returnNameStringMaxSize);
             if (inData.IsDataAccepted)
             {
                 uiTextBoxName.Text = inData.DataStringTrimmed;
@@ -151,7 +151,7 @@ namespace BelnoLor.Setup.SystemSettings
 
         void uiTextBoxNVP_Click(object sender, UIMouseEventArgs e)
         {
-            KeyboardInputOutputData inData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.RefractiveIndex), uiTextBoxRefractiveIndex.Text, false, KeyboardMode.NumbersAndDelimiters);
+            KeyboardInputOutputData inData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.RefractiveIndex), uiTextBoxRefractiveIndex.Text, false, KeyboardMode.Numeric);
             // The text is only replaced when the keyboard returns a parsed number, so cancelled or
             // non-numeric input leaves the previous value.
             if (inData.parsedNumericData != null)

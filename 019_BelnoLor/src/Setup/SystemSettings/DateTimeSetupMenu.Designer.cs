@@ -1,14 +1,9 @@
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using Renvaren.UIElements.Expressions;
 using BelnoLor.Common;
-using Sigma.Model.ConfigFile;
 using Sigma.Model.Data;
-using Sigma.Model.Database;
 using Sigma.Model.Localization;
 using Sigma.Model.SigmaDateTime;
-using Sigma.Model.Utils;
-using BelnoLor.Language;
 using BelnoLor.Skins;
 namespace BelnoLor.Setup.SystemSettings
 {
@@ -71,7 +66,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixels, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
@@ -142,7 +137,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiDateTimePickerDate.ArrowElementWidth = 40;
             this.uiDateTimePickerDate.DropDownBackColor = System.Drawing.Color.Black;
             this.uiDateTimePickerDate.DropDownButtons = ((Renvaren.UIElements.DateTimeButtons)(2));
-            this.uiDateTimePickerDate.DropDownStyle = Renvaren.UIElements.UIComboBoxStyle.Panel;
+            this.uiDateTimePickerDate.DropDownStyle = Renvaren.UIElements.UIComboBoxStyle.DropDownList;
             this.uiDateTimePickerDate.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
             this.uiDateTimePickerDate.ForeColor = System.Drawing.Color.White;
             this.uiDateTimePickerDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
@@ -156,7 +151,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiDateTimePickerTime.ArrowElementWidth = 40;
             this.uiDateTimePickerTime.DropDownBackColor = System.Drawing.Color.Black;
             this.uiDateTimePickerTime.DropDownButtons = ((Renvaren.UIElements.DateTimeButtons)(2));
-            this.uiDateTimePickerTime.DropDownStyle = Renvaren.UIElements.UIComboBoxStyle.Panel;
+            this.uiDateTimePickerTime.DropDownStyle = Renvaren.UIElements.UIComboBoxStyle.DropDownList;
             this.uiDateTimePickerTime.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
             this.uiDateTimePickerTime.ForeColor = System.Drawing.Color.White;
             this.uiDateTimePickerTime.Format = System.Windows.Forms.DateTimePickerFormat.Time;

@@ -1,18 +1,11 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using Resco.ScrollBar;
-using Resco.SmartGrid;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using Renvaren.UIElements.Expressions;
 using BelnoLor.Common;
-using Sigma.Model.ConfigFile;
 using Sigma.Model.Data;
-using Sigma.Model.Database;
 using Sigma.Model.Localization;
-using Sigma.Model.Utils;
-using BelnoLor.Language;
 using BelnoLor.Skins;
 using Sigma.Model.Interfaces;
 using Sigma.Model.SigmaDateTime;
@@ -160,30 +153,30 @@ namespace BelnoLor.Setup.SystemSettings
             // Stays Unknown if no date/time radio pair matches, and Unknown is then saved as the
             // format. The designer checks one button in each group by default, so a pair should
             // always match.
-            SigmaDateTimeFormatE selectedDateTimeFormat = SigmaDateTimeFormatE.Unknown;
+            SigmaDateTimeFormatE selectedDateTimeFormat = SigmaDateTimeFormatE.Undefined;
             if (this.uiRadioButtonddmmyyyy.Checked && this.uiRadioButton24hr.Checked)
             {
-                selectedDateTimeFormat = SigmaDateTimeFormatE.dd_MM_yyyy_24hr;
+                selectedDateTimeFormat = SigmaDateTimeFormatE.dd_mm_yyyy_24hr;
             }
             else if (this.uiRadioButtonmmddyyyy.Checked && this.uiRadioButton24hr.Checked)
             {
-                selectedDateTimeFormat = SigmaDateTimeFormatE.MM_dd_yyyy_24hr;
+                selectedDateTimeFormat = SigmaDateTimeFormatE.mm_dd_yyyy_24hr;
             }
             else if (this.uiRadioButtonyyyymmdd.Checked && this.uiRadioButton24hr.Checked)
             {
-                 selectedDateTimeFormat = SigmaDateTimeFormatE.yyyy_MM_dd_24hr;
+                 selectedDateTimeFormat = SigmaDateTimeFormatE.yyyy_mm_dd_24hr;
             }
             else if (this.uiRadioButtonddmmyyyy.Checked && this.uiRadioButton12hr.Checked)
             {
-                selectedDateTimeFormat = SigmaDateTimeFormatE.dd_MM_yyyy_12hr;
+                selectedDateTimeFormat = SigmaDateTimeFormatE.dd_mm_yyyy_12hr;
             }
             else if (this.uiRadioButtonmmddyyyy.Checked && this.uiRadioButton12hr.Checked)
             {
-                 selectedDateTimeFormat = SigmaDateTimeFormatE.MM_dd_yyyy_12hr;
+                 selectedDateTimeFormat = SigmaDateTimeFormatE.mm_dd_yyyy_12hr;
             }
             else if (this.uiRadioButtonyyyymmdd.Checked && this.uiRadioButton12hr.Checked)
             {
-                selectedDateTimeFormat = SigmaDateTimeFormatE.yyyy_MM_dd_12hr;
+                selectedDateTimeFormat = SigmaDateTimeFormatE.yyyy_mm_dd_12hr;
             }
 			
             // The current settings are fetched and only DateTimeFormat is changed, so every other
@@ -224,37 +217,37 @@ namespace BelnoLor.Setup.SystemSettings
             // value falls to default, which leaves the radios and picker formats as they were.
             switch (currentSettingsData.DateTimeFormat)
             {
-                case SigmaDateTimeFormatE.dd_MM_yyyy_24hr:
+                case SigmaDateTimeFormatE.dd_mm_yyyy_24hr:
                     this.uiRadioButtonddmmyyyy.Checked = true;
                     this.uiRadioButton24hr.Checked = true;				
                     changeDateFormatUi(DATE_FORMAT_DD_MM_YYYY);
                     changeTimeFormatUi(TIME_FORMAT_24HR);
                     break;
-                case SigmaDateTimeFormatE.MM_dd_yyyy_24hr:
+                case SigmaDateTimeFormatE.mm_dd_yyyy_24hr:
                     this.uiRadioButtonmmddyyyy.Checked = true;
                     this.uiRadioButton24hr.Checked = true;
                     changeDateFormatUi(DATE_FORMAT_MM_DD_YYYY);
                     changeTimeFormatUi(TIME_FORMAT_24HR);
                     break;
-                case SigmaDateTimeFormatE.yyyy_MM_dd_24hr:
+                case SigmaDateTimeFormatE.yyyy_mm_dd_24hr:
                     this.uiRadioButtonyyyymmdd.Checked = true;
                     this.uiRadioButton24hr.Checked = true;
                     changeDateFormatUi(DATE_FORMAT_YYYY_MM_DD);
                     changeTimeFormatUi(TIME_FORMAT_24HR);
                     break;
-                case SigmaDateTimeFormatE.dd_MM_yyyy_12hr:
+                case SigmaDateTimeFormatE.dd_mm_yyyy_12hr:
                     this.uiRadioButtonddmmyyyy.Checked = true;
                     this.uiRadioButton12hr.Checked = true;
                     changeDateFormatUi(DATE_FORMAT_DD_MM_YYYY);
                     changeTimeFormatUi(TIME_FORMAT_12HR);
                     break;
-                case SigmaDateTimeFormatE.MM_dd_yyyy_12hr:
+                case SigmaDateTimeFormatE.mm_dd_yyyy_12hr:
                     this.uiRadioButtonmmddyyyy.Checked = true;
                     this.uiRadioButton12hr.Checked = true;
                     changeDateFormatUi(DATE_FORMAT_MM_DD_YYYY);
                     changeTimeFormatUi(TIME_FORMAT_12HR);
                     break;
-                case SigmaDateTimeFormatE.yyyy_MM_dd_12hr:
+                case SigmaDateTimeFormatE.yyyy_mm_dd_12hr:
                     this.uiRadioButtonyyyymmdd.Checked = true;
                     this.uiRadioButton12hr.Checked = true;
                     changeDateFormatUi(DATE_FORMAT_YYYY_MM_DD);

@@ -3,15 +3,11 @@ using System.Drawing;
 using System.Text;
 using Sigma.Model.Data;
 using Renvaren.UIElements;
-using ResUtil = Renvaren.UIElements.Utilities;
 
 using System.ComponentModel;
-using Sigma.Model.DSP;
 using Sigma.Model;
 using Sigma.Model.Localization;
 using Renvaren.UIElements.Controls;
-using Sigma.Model.DSP.Gage;
-using Sigma.Model.DSP.EchoStorage;
 using BelnoLor.Base;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Utilities;
@@ -24,7 +20,7 @@ namespace BelnoLor.Setup.SystemSettings
     /// Shows serial number, revisions, calibration due date and probe details for the near and far
     /// units side by side, refreshed on show and on auto refresh.
     /// </summary>
-    public class DeviceInfoMenu : BelnoLor.Common.CommonView, Sigma.Model.Interfaces.IViewCommonSetupBeforeShow, Model.Interfaces.IViewAutoRefreshValueDisplay, Model.Interfaces.IChangeThemeDynamic
+    public class DeviceInfoMenu : BelnoLor.Common.CommonView, Sigma.Model.Interfaces.IViewCommonSetupBeforeShow, Sigma.Model.Interfaces.IViewAutoRefreshValueDisplay, Sigma.Model.Interfaces.IChangeThemeDynamic
     {
         private IContainer components;
         private UIElementPanelControl uiElementPanelControl;
@@ -377,23 +373,23 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiGridPanelDeviceInfomation, 0, 0);
-            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
+            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uibtnInfo, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
@@ -427,11 +423,11 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanelDeviceInfomation.Children.Add(this.uiPanelLocalUnitInfo, 0, 0);
             this.uiGridPanelDeviceInfomation.Children.Add(this.uiPanelRemoteUnitInfo, 0, 1);
-            this.uiGridPanelDeviceInfomation.Columns.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
+            this.uiGridPanelDeviceInfomation.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelDeviceInfomation.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelDeviceInfomation.Name = "uiGridPanelDeviceInfomation";
-            this.uiGridPanelDeviceInfomation.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelDeviceInfomation.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
+            this.uiGridPanelDeviceInfomation.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelDeviceInfomation.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelDeviceInfomation.TabIndex = 1;
             // 
             // uiPanelLocalUnitInfo
@@ -469,17 +465,17 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiGridPanelLocalInfo.Children.Add(this.uiLabelLocalProbeTestCountTitle, 0, 6);
             this.uiGridPanelLocalInfo.Children.Add(this.uiLabelLocalProbeSNTitle, 0, 5);
             this.uiGridPanelLocalInfo.Children.Add(this.uiLabelLocalProbeTypeTitle, 0, 4);
-            this.uiGridPanelLocalInfo.Columns.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelLocalInfo.Columns.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
+            this.uiGridPanelLocalInfo.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelLocalInfo.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelLocalInfo.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, 9, 29, 0, 0, 245, 148);
             this.uiGridPanelLocalInfo.Name = "uiGridPanelLocalInfo";
-            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
+            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelLocalInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelLocalInfo.TabIndex = 1;
             // 
             // uiLabelLocalSN
@@ -657,17 +653,17 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiGridPanelRemoteInfo.Children.Add(this.uiLabelRemoteSoftwareVerTitle, 0, 2);
             this.uiGridPanelRemoteInfo.Children.Add(this.uiLabelRemoteHardwareRevTitle, 0, 1);
             this.uiGridPanelRemoteInfo.Children.Add(this.uiLabelRemoteSNTitle, 0, 0);
-            this.uiGridPanelRemoteInfo.Columns.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelRemoteInfo.Columns.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
+            this.uiGridPanelRemoteInfo.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelRemoteInfo.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelRemoteInfo.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, 9, 29, 0, 0, 245, 148);
             this.uiGridPanelRemoteInfo.Name = "uiGridPanelRemoteInfo";
-            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
-            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Star, true));
+            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelRemoteInfo.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelRemoteInfo.TabIndex = 1;
             // 
             // uiLabelRemoteSN

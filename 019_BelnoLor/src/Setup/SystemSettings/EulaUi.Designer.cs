@@ -1,6 +1,5 @@
 using Renvaren.Controls.CommonControls;
 using Renvaren.Controls.OutlookControls;
-using Resco.ScrollBar;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
 using System.Drawing;
@@ -63,30 +62,30 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelAboutUs, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Float, Renvaren.UIElements.VAlignment.Float, 0, 0, 0, 0, 272, 450);
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.SizeInPixels, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonOk, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Proportional, true));
-            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Float, Renvaren.UIElements.VAlignment.Float, 0, 0, 0, 0, 272, 60);
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Proportional, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
             this.uiButtonBack.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonBack.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonBack.IsFocusable = false;
-            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Float, Renvaren.UIElements.VAlignment.Float, 0, 0, 0, 0, 90, 60);
+            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 90, 60);
             this.uiButtonBack.Name = "uiButtonBack";
             this.uiButtonBack.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonBack.TabIndex = 3;
@@ -95,7 +94,7 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiButton2.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButton2.IsFocusable = false;
-            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Float, Renvaren.UIElements.VAlignment.Float, 0, 0, 0, 0, 90, 60);
+            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 90, 60);
             this.uiButton2.Name = "uiButton2";
             this.uiButton2.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButton2.TabIndex = 1;
@@ -105,7 +104,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiButtonOk.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonOk.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonOk.IsFocusable = false;
-            this.uiButtonOk.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Float, Renvaren.UIElements.VAlignment.Float, 0, 0, 0, 0, 90, 60);
+            this.uiButtonOk.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 90, 60);
             this.uiButtonOk.Name = "uiButtonOk";
             this.uiButtonOk.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonOk.TabIndex = 2;
@@ -117,7 +116,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiPanelAboutUs.Children.Add(this.EulaTitle);
             this.uiPanelAboutUs.Children.Add(this.uiTextBoxAboutUs);
             this.uiPanelAboutUs.EnableScroll = false;
-            this.uiPanelAboutUs.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Float, Renvaren.UIElements.VAlignment.Float, 0, 0, 0, 0, 272, 390);
+            this.uiPanelAboutUs.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 272, 390);
             this.uiPanelAboutUs.Name = "uiPanelAboutUs";
             this.uiPanelAboutUs.Padding = new Renvaren.UIElements.Thickness(2);
             this.uiPanelAboutUs.RoundedCornerRadius = 10;
@@ -139,12 +138,12 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiTextBoxAboutUs.Multiline = true;
             this.uiTextBoxAboutUs.Name = "uiTextBoxAboutUs";
             this.uiTextBoxAboutUs.ReadOnly = true;
-            this.uiTextBoxAboutUs.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.Both;
+            this.uiTextBoxAboutUs.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
             this.uiTextBoxAboutUs.ScrollBarsVisibility = System.Windows.Forms.ScrollBars.Vertical;
             this.uiTextBoxAboutUs.TabIndex = 1;
             this.uiTextBoxAboutUs.Text = "EULA Here!";
             this.uiTextBoxAboutUs.TextAlignment = Renvaren.Drawing.Alignment.TopLeft;
-            this.uiTextBoxAboutUs.TextSelectionMode = Renvaren.UIElements.UITextBoxSelectionMode.CursorSelectOnly;
+            this.uiTextBoxAboutUs.TextSelectionMode = Renvaren.UIElements.UITextBoxSelectionMode.DoubleClick;
             this.uiTextBoxAboutUs.TouchScrollFriction = 60;
             this.uiTextBoxAboutUs.TouchScrollSensitivity = 60;
             this.uiTextBoxAboutUs.VerticalScrollBarSize = 35;

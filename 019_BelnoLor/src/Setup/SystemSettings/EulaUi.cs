@@ -3,7 +3,6 @@ using Renvaren.UIElements;
 using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using BelnoLor.Common;
-using BelnoLor.Setup.DeviceSettings.BasicNetwork;
 using BelnoLor.Skins;
 using System.Drawing;
 using System.IO;
@@ -61,7 +60,7 @@ namespace BelnoLor.Setup.SystemSettings
             // The flag is cleared before the state change, so the menu sees the agreement as
             // accepted.
             mAbstractActionController.ModelMediatorFacade.EulaViewMind.ClearEulaFlag();
-            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SigmaMenu, true);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Setup, true);
         }
 
         #endregion

@@ -62,23 +62,23 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             uiGridPanel.Children.Add(uiGridPanelButtonFooter, 0, 1);
             uiGridPanel.Children.Add(uiPanelNVP);
-            uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percent));
+            uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percentage));
             uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 272, 450);
             uiGridPanel.Name = "uiGridPanel";
-            uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percent));
-            uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60F, Renvaren.UIElements.GridLineValueType.Pixel));
+            uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percentage));
+            uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60F, Renvaren.UIElements.GridLineValueType.Absolute));
             // 
             // uiGridPanelButtonFooter
             // 
             uiGridPanelButtonFooter.Children.Add(uiButtonBack, 0, 0);
             uiGridPanelButtonFooter.Children.Add(uiButton2, 1, 0);
             uiGridPanelButtonFooter.Children.Add(uiButtonConfirm, 2, 0);
-            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percent));
-            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percent));
-            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percent));
+            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percentage));
+            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percentage));
+            uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percentage));
             uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 0, 0, 0, 0, 272, 60);
             uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percent));
+            uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100F, Renvaren.UIElements.GridLineValueType.Percentage));
             // 
             // uiButtonBack
             // 
@@ -143,21 +143,21 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             optionBasePageProfile.Label = "MM (IEC-61300-3-35)";
             optionBasePageProfile.Name = "optionBasePageProfile";
-            optionBasePageProfile.OptionLabelType = Renvaren.UIElements.OptionLabelType.RightText;
+            optionBasePageProfile.OptionLabelType = Renvaren.UIElements.OptionLabelType.LeftTextAndRightLabel;
             optionBasePageProfile.Text = "Profile";
             // 
             // optionBasePageTip
             // 
             optionBasePageTip.Label = "Standard Tips (with BAP1)";
             optionBasePageTip.Name = "optionBasePageTip";
-            optionBasePageTip.OptionLabelType = Renvaren.UIElements.OptionLabelType.RightText;
+            optionBasePageTip.OptionLabelType = Renvaren.UIElements.OptionLabelType.LeftTextAndRightLabel;
             optionBasePageTip.Text = "Tip";
             // 
             // optionBasePageTestFunction
             // 
             optionBasePageTestFunction.Label = "Freeze";
             optionBasePageTestFunction.Name = "optionBasePageTestFunction";
-            optionBasePageTestFunction.OptionLabelType = Renvaren.UIElements.OptionLabelType.RightText;
+            optionBasePageTestFunction.OptionLabelType = Renvaren.UIElements.OptionLabelType.LeftTextAndRightLabel;
             optionBasePageTestFunction.Text = "Test Function";
             // 
             // optionLabelAutoCenter
@@ -169,21 +169,21 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             optionBasePageLabelSource.Label = "Simple Labels";
             optionBasePageLabelSource.Name = "optionBasePageLabelSource";
-            optionBasePageLabelSource.OptionLabelType = Renvaren.UIElements.OptionLabelType.RightText;
+            optionBasePageLabelSource.OptionLabelType = Renvaren.UIElements.OptionLabelType.LeftTextAndRightLabel;
             optionBasePageLabelSource.Text = "Label Source";
             // 
             // optionBasePageSite
             // 
             optionBasePageSite.Label = "UNSPECIFIED-FX";
             optionBasePageSite.Name = "optionBasePageSite";
-            optionBasePageSite.OptionLabelType = Renvaren.UIElements.OptionLabelType.RightText;
+            optionBasePageSite.OptionLabelType = Renvaren.UIElements.OptionLabelType.LeftTextAndRightLabel;
             optionBasePageSite.Text = "Site";
             // 
             // optionBasePageOperator
             // 
             optionBasePageOperator.Label = "Unspecified";
             optionBasePageOperator.Name = "optionBasePageOperator";
-            optionBasePageOperator.OptionLabelType = Renvaren.UIElements.OptionLabelType.RightText;
+            optionBasePageOperator.OptionLabelType = Renvaren.UIElements.OptionLabelType.LeftTextAndRightLabel;
             optionBasePageOperator.Text = "Operator";
             // 
             // optionSectionInspectionProbeInfo
@@ -196,13 +196,13 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             optionLabelProbeInfo.Label = "1.1.0.544";
             optionLabelProbeInfo.Name = "optionLabelProbeInfo";
-            optionLabelProbeInfo.OptionLabelType = Renvaren.UIElements.OptionLabelType.RightText;
+            optionLabelProbeInfo.OptionLabelType = Renvaren.UIElements.OptionLabelType.LeftTextAndRightLabel;
             optionLabelProbeInfo.Text = "P5000i";
             // 
             // uiSwitchButtonAutoCenter
             // 
             uiSwitchButtonAutoCenter.IsFocusable = false;
-            uiSwitchButtonAutoCenter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.None, Renvaren.UIElements.VAlignment.None, 183, 151, 0, 0, 75, 24);
+            uiSwitchButtonAutoCenter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 183, 151, 0, 0, 75, 24);
             uiSwitchButtonAutoCenter.Name = "uiSwitchButtonAutoCenter";
             uiSwitchButtonAutoCenter.TabIndex = 1;
             // 

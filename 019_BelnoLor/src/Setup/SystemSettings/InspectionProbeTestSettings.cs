@@ -1,5 +1,4 @@
 using Sigma.Model.Data;
-using Sigma.Model.Events;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
@@ -100,18 +99,18 @@ namespace BelnoLor.Setup.SystemSettings
                 return;
 
             // case enum setup
-            Model.Data.UIStates caseFound = Model.Data.UIStates.Idle;
+            Sigma.Model.Data.UIStates caseFound = Sigma.Model.Data.UIStates.Undefined;
 
 
             // event trigger to change state
             if (selectedItem.Equals(optionBasePageProfile))
             {
-                caseFound = Model.Data.UIStates.SetupSettings_System_InspectionProbe_Profile;
+                caseFound = Sigma.Model.Data.UIStates.Setup_Inspection_Profile;
             }
 
             else if (selectedItem.Equals(optionBasePageTip))
             {
-                caseFound = Model.Data.UIStates.SetupSettings_System_InspectionProbe_Tip;
+                caseFound = Sigma.Model.Data.UIStates.Setup_Inspection_Tip;
             }
 
             else if (selectedItem.Equals(optionBasePageTestFunction))
@@ -127,26 +126,26 @@ namespace BelnoLor.Setup.SystemSettings
                 // file fails, the probe has already changed.
                 mAbstractActionController.ModelMediatorFacade.InspectionProbeOps.setCaptureButtonMode(LocalCopy.TestSettingsFx.IsTestMode);
                 mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.PushDataToMemoryAndFile(LocalCopy);
-                caseFound = Model.Data.UIStates.SetupSettings_System_InspectionProbe_TestFunction;
+                caseFound = Sigma.Model.Data.UIStates.Setup_Fiber_Inspection_Settings;
             }
 
             else if (selectedItem.Equals(optionBasePageLabelSource) && isLocal == true)
             {
-                caseFound = Model.Data.UIStates.SetupSettings_System_InspectionProbe_LabelSource;
+                caseFound = Sigma.Model.Data.UIStates.Setup_LabelSourceMainMenu;
             }
 
             else if (selectedItem.Equals(optionBasePageSite) && isLocal == true)
             {
-                caseFound = Model.Data.UIStates.SetupSettings_System_InspectionProbe_Site;
+                caseFound = Sigma.Model.Data.UIStates.Setup_ProjectSettings_Site;
             }
 
             else if (selectedItem.Equals(optionBasePageOperator) && isLocal == true)
             {
-                caseFound = Model.Data.UIStates.SetupSettings_System_InspectionProbe_Operator;
+                caseFound = Sigma.Model.Data.UIStates.Setup_ProjectSettings_Operator;
             }
 
             // common logic statement to setup state change
-            if (caseFound != Model.Data.UIStates.Idle)
+            if (caseFound != Sigma.Model.Data.UIStates.Undefined)
             {
                 // Any caseFound other than Idle means a sub-state was chosen, so the view is told
                 // an item was taken before the state machine switches.
@@ -182,10 +181,10 @@ namespace BelnoLor.Setup.SystemSettings
             optionBasePageOperator.Label = StringHelper.ShortenerMid(ProjectSettings.Operator, 18);
 
             //Label Source
-            if (LabelSettings.LabelingType == Model.Labeling.LabelingTypeE.External)
+            if (LabelSettings.LabelingType == Sigma.Model.Labeling.LabelingTypeE.ZalronexTasks)
                 optionBasePageLabelSource.Label = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.External);
             else
-                optionBasePageLabelSource.Label = StringHelper.Shortener(Model.Labeling.LabelCommon.LabelDictionary(LabelSettings), 32);
+                optionBasePageLabelSource.Label = StringHelper.Shortener(Sigma.Model.Labeling.LabelCommon.LabelDictionary(LabelSettings), 32);
 
             // The info row shows the model number as its main text and the firmware version as its
             // right-hand label.

@@ -7,7 +7,6 @@ using Renvaren.UIElements.Controls;
 using Renvaren.UICharts;
 
 
-using SigmaModel.Controller;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
 using Sigma.Model.Mediator;
@@ -17,7 +16,6 @@ using Sigma.Model.Data;
 
 
 
-using BelnoLor.Labeling;
 using BelnoLor.Skins;
 using BelnoLor.Common;
 
@@ -110,7 +108,7 @@ namespace BelnoLor.Setup.SystemSettings
             KeyboardInputOutputData vKbIputData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(
                 mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.LabelingEndingLabel),
                 this.uiTextBoxEndLabel.Text
-                , false, KeyboardMode.Small);
+                , false, KeyboardMode.Full);
             if (vKbIputData.IsDataAccepted)
             {
                 this.uiTextBoxEndLabel.Text = vKbIputData.DataStringTrimmed;
@@ -126,7 +124,7 @@ namespace BelnoLor.Setup.SystemSettings
             KeyboardInputOutputData vKbIputData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(
                 mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.LabelingStartingLabel),
                 this.uiTextBoxStartLabel.Text
-                , false, KeyboardMode.Small);
+                , false, KeyboardMode.Full);
             if (vKbIputData.IsDataAccepted)
             {
                 this.uiTextBoxStartLabel.Text = vKbIputData.DataStringTrimmed;
@@ -210,7 +208,7 @@ namespace BelnoLor.Setup.SystemSettings
                     LabelUiCommonData vLbUiCommDat = LabelUiCommonData.GetContainer();
                     // Confirming always switches the labeling type to MemoryBased, whatever type
                     // was set before.
-                    vLbUiCommDat.LabelType = LabelingTypeE.MemoryBased;
+                    vLbUiCommDat.LabelType = LabelingTypeE.TemplateBasedLabel;
                     vLbUiCommDat.memBasedData = vMemBasedLblDataSett;
                     vLbUiCommDat.stdLabelTemplate = vSdtLabelTempTyp;
 
@@ -322,11 +320,11 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanel.Children.Add(this.uiPanelTemplateLabel, 0, 0);
             this.uiGridPanel.Children.Add(this.uiGridPanelFooterButton, 0, 1);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Static, true));
-            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 450);
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Static, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Relative, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiPanelTemplateLabel
             // 
@@ -340,7 +338,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiPanelTemplateLabel.Children.Add(this.uiLabelEndLabelTitle);
             this.uiPanelTemplateLabel.Children.Add(this.uiTextBoxEndLabel);
             this.uiPanelTemplateLabel.EnableScroll = false;
-            this.uiPanelTemplateLabel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 390);
+            this.uiPanelTemplateLabel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiPanelTemplateLabel.Name = "uiPanelTemplateLabel";
             this.uiPanelTemplateLabel.Padding = new Renvaren.UIElements.Thickness(2, 2, 2, 2);
             this.uiPanelTemplateLabel.RoundedCornerRadius = 10;
@@ -362,7 +360,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiListViewTemplate.ItemLineThickness = 1;
             this.uiListViewTemplate.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 38, 0, 0, 242, 158);
             this.uiListViewTemplate.Name = "uiListViewTemplate";
-            this.uiListViewTemplate.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.Both;
+            this.uiListViewTemplate.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
             this.uiListViewTemplate.ScrollBarsVisibility = System.Windows.Forms.ScrollBars.Vertical;
             this.uiListViewTemplate.SelectedDataTemplate = this.uiLabelAlignmentLvl2Selected;
             this.uiListViewTemplate.TabIndex = 1;
@@ -395,7 +393,7 @@ namespace BelnoLor.Setup.SystemSettings
             // uiScrollBarTemplate
             // 
             this.uiScrollBarTemplate.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.None;
-            this.uiScrollBarTemplate.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Down);
+            this.uiScrollBarTemplate.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Vertical);
             this.uiScrollBarTemplate.DownButton.Visible = false;
             this.uiScrollBarTemplate.LargeChange = 230;
             this.uiScrollBarTemplate.MinimalThumbSize = 40;
@@ -427,8 +425,8 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiTextBoxButton1.Name = "uiTextBoxButton1";
             this.uiTextBoxButton1.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton1.Size = new System.Drawing.Size(18, 18);
-            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.Disabled;
-            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.WhenFocusedOrHasText;
+            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.CheckBoxDisabled;
+            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.WhileEditing;
             // 
             // uiLabelEndLabelTitle
             // 
@@ -453,36 +451,36 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiTextBoxButton2.Name = "uiTextBoxButton2";
             this.uiTextBoxButton2.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton2.Size = new System.Drawing.Size(18, 18);
-            this.uiTextBoxButton2.StateIcon = Renvaren.UIElements.StateIcon.Disabled;
-            this.uiTextBoxButton2.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.WhenFocusedOrHasText;
+            this.uiTextBoxButton2.StateIcon = Renvaren.UIElements.StateIcon.CheckBoxDisabled;
+            this.uiTextBoxButton2.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.WhileEditing;
             // 
             // uiGridPanelFooterButton
             // 
             this.uiGridPanelFooterButton.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelFooterButton.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelFooterButton.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Static, true));
-            this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Static, true));
-            this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Static, true));
-            this.uiGridPanelFooterButton.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 60);
+            this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Absolute, true));
+            this.uiGridPanelFooterButton.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelFooterButton.Name = "uiGridPanelFooterButton";
-            this.uiGridPanelFooterButton.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Static, true));
+            this.uiGridPanelFooterButton.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Absolute, true));
             this.uiGridPanelFooterButton.TabIndex = 2;
             // 
             // uiButtonBack
             // 
-            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonBack.Name = "uiButtonBack";
             // 
             // uiButton2
             // 
-            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButton2.Name = "uiButton2";
             this.uiButton2.TabIndex = 1;
             // 
             // uiButtonConfirm
             // 
-            this.uiButtonConfirm.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonConfirm.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonConfirm.Name = "uiButtonConfirm";
             this.uiButtonConfirm.TabIndex = 2;
             // 

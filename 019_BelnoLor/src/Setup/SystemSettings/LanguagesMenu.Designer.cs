@@ -79,11 +79,11 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelLanguage, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Fill, true));
-            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 450);
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Fill, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Pixels, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
@@ -93,26 +93,26 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Fill, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Fill, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Fill, true));
-            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 60);
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Fill, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
             this.uiButtonBack.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonBack.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonBack.IsFocusable = false;
-            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonBack.Name = "uiButtonBack";
             this.uiButtonBack.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             // 
             // uiButton2
             // 
             this.uiButton2.IsFocusable = false;
-            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButton2.Name = "uiButton2";
             this.uiButton2.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButton2.TabIndex = 1;
@@ -121,7 +121,7 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiButtonConfirm.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonConfirm.IsFocusable = false;
-            this.uiButtonConfirm.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonConfirm.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonConfirm.Name = "uiButtonConfirm";
             this.uiButtonConfirm.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonConfirm.TabIndex = 2;
@@ -152,7 +152,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiPanelLanguage.Children.Add(this.uiRadioButtonKorean);
             this.uiPanelLanguage.Children.Add(this.uiRadioButtonPolska);
             this.uiPanelLanguage.Children.Add(this.uiRadioButtonHungarian);
-            this.uiPanelLanguage.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 390);
+            this.uiPanelLanguage.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiPanelLanguage.Name = "uiPanelLanguage";
             this.uiPanelLanguage.Padding = new Renvaren.UIElements.Thickness(2);
             this.uiPanelLanguage.RoundedCornerRadius = 10;
@@ -160,7 +160,7 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             // uiImageLanguage
             // 
-            this.uiImageLanguage.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.Default;
+            this.uiImageLanguage.ImageSizeMode = Renvaren.UIElements.ImageSizeMode.Normal;
             this.uiImageLanguage.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, -3, 34, 0, 0, 272, 349);
             this.uiImageLanguage.Name = "uiImageLanguage";
             // 

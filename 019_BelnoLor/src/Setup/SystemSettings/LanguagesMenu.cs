@@ -1,8 +1,8 @@
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
+using Renvaren.UIElements;
 
-using Resco;
 
 using BelnoLor.Common;
 using Sigma.Model.Interfaces;

@@ -4,16 +4,14 @@ using System.Drawing;
 using Renvaren.Controls.SmartGrid;
 using Renvaren.Controls.OutlookControls;
 using Renvaren.Controls.CommonControls;
-using Resco.Forms;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
 using BelnoLor.Skins;
-using Dortanex.Model;
-using Dortanex.Model.Data;
-using Dortanex.Controller;
-using Dortanex.Controller.Mediator;
-using Dortanex.Model.Interfaces;
-using Dortanex.Model.Localization;
+using Sigma.Model;
+using Sigma.Model.Data;
+using Sigma.Controller;
+using Sigma.Model.Interfaces;
+using Sigma.Model.Localization;
 
 namespace BelnoLor.Setup.SystemSettings
 {
@@ -76,7 +74,7 @@ namespace BelnoLor.Setup.SystemSettings
 
             // The keyboard opens in numeric mode. A null parsedNumericData means the entry did not
             // yield a number, for example when it is cancelled.
-            KeyboardInputOutputData kbdRetval = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("Custom Limit", " ", false, KeyboardMode.NUMERIC);
+            KeyboardInputOutputData kbdRetval = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("Custom Limit", " ", false, KeyboardMode.Numeric);
             if (kbdRetval.parsedNumericData != null)
             {
                 float parsedData = (float)kbdRetval.parsedNumericData.Value;
@@ -112,7 +110,7 @@ namespace BelnoLor.Setup.SystemSettings
             {
                 // Only FormatException is caught. Any other exception from parsing the text is not
                 // handled here.
-                mAbstractActionController.ModelMediatorFacade.DortanexMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.INVALID_NUMBER_FORMAT));
+                mAbstractActionController.ModelMediatorFacade.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.INVALID_NUMBER_FORMAT));
                 return;
             }
             // Polarity is written only after the limit parses, so a bad limit also leaves the
@@ -191,23 +189,23 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelMPOCustomLimit, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
@@ -272,15 +270,15 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             // uiTextBoxButton1
             // 
-            this.uiTextBoxButton1.Action = Renvaren.UIElements.TextBoxAction.ClearText;
+            this.uiTextBoxButton1.Action = Renvaren.UIElements.TextBoxAction.Clear;
             this.uiTextBoxButton1.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton1.BorderThickness = 0;
             this.uiTextBoxButton1.HorizontalAlignment = Renvaren.UIElements.HAlignment.Right;
             this.uiTextBoxButton1.Name = "uiTextBoxButton1";
             this.uiTextBoxButton1.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiTextBoxButton1.Size = new System.Drawing.Size(18, 18);
-            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.InputClearText;
-            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.OnFocus;
+            this.uiTextBoxButton1.StateIcon = Renvaren.UIElements.StateIcon.Delete;
+            this.uiTextBoxButton1.VisibleMode = Renvaren.UIElements.UITextBoxButtonVisibleMode.WhileEditing;
             // 
             // uiCheckBoxPolarity
             // 

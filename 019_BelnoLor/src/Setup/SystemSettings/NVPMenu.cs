@@ -125,7 +125,7 @@ namespace BelnoLor.Setup.SystemSettings
         {
             // The number pad is the only way to type a value, because both the text box and the
             // up-down control are read-only.
-            KeyboardInputOutputData CurKeyboardInputOutputData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("", "", false, KeyboardMode.Number_1OnlyNumber);
+            KeyboardInputOutputData CurKeyboardInputOutputData = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("", "", false, KeyboardMode.Numeric);
             // When the pad gives back no parsed number, the current value is left unchanged.
             if (CurKeyboardInputOutputData.parsedNumericData != null)
             {
@@ -174,7 +174,7 @@ namespace BelnoLor.Setup.SystemSettings
             // new value.
             mAbstractActionController.ModelMediatorFacade.TestSettingOps.PushManagedTestSettings(
                 tmp_Samllest10,
-                TestSettingParameterUpdate.NVP);
+                TestSettingParameterUpdate.CuNvp);
             mAbstractActionController.ModelMediatorFacade.PushMessageController.PushSettingsToRemote();
             
 
@@ -346,19 +346,19 @@ namespace BelnoLor.Setup.SystemSettings
             0,
             0}));
             this.uiNumericUpDownNVP.MinusButton.AdornmentSize = 30;
-            this.uiNumericUpDownNVP.MinusButton.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Down);
+            this.uiNumericUpDownNVP.MinusButton.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Vertical);
             this.uiNumericUpDownNVP.MinusButton.ForeColor = System.Drawing.Color.White;
             this.uiNumericUpDownNVP.MinusButton.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiNumericUpDownNVP.Name = "uiNumericUpDownNVP";
             this.uiNumericUpDownNVP.PlusButton.AdornmentSize = 30;
-            this.uiNumericUpDownNVP.PlusButton.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Down);
+            this.uiNumericUpDownNVP.PlusButton.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Vertical);
             this.uiNumericUpDownNVP.PlusButton.ForeColor = System.Drawing.Color.White;
             this.uiNumericUpDownNVP.PlusButton.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiNumericUpDownNVP.ReadOnly = true;
             this.uiNumericUpDownNVP.RoundedCornerRadius = 20;
             this.uiNumericUpDownNVP.TabIndex = 4;
             this.uiNumericUpDownNVP.TextAlignment = Renvaren.Drawing.Alignment.Center;
-            this.uiNumericUpDownNVP.UpDownAlign = Renvaren.UIElements.UpDownAlignment.RightBottom;
+            this.uiNumericUpDownNVP.UpDownAlign = Renvaren.UIElements.UpDownAlignment.Right;
             this.uiNumericUpDownNVP.UpDownWidth = 60;
             this.uiNumericUpDownNVP.Value = (new decimal(new int[] {
             69,

@@ -10,7 +10,6 @@ using Sigma.Model.Data;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
-using Sigma.Model.Events;
 using BelnoLor.Skins;
 using System.Diagnostics;
 

@@ -1,8 +1,6 @@
 using Renvaren.UIElements;
 using Sigma.Controller;
 using Sigma.Model;
-using Sigma.Model.Basic;
-using Sigma.Model.Factory_RestoreFactorySettings;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Localization;
 using Sigma.Model.Utilities;
@@ -76,7 +74,7 @@ namespace BelnoLor.Setup.SystemSettings
                 DialogResult msgResult = mAbstractActionController.SigmaMessageBox.ShowMessageBox(String.Empty, mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.DevImg_Confirm_RestoreFactory), MessageBoxIcon.Hand, MessageBoxButtons.YesNo);
                 if (ViewUtilityCrossCut.IsDialogResultOkOrYes(msgResult))
                 { 
-                    DefaultFactorySetting.RestoreFactorySettings(mAbstractActionController.ModelMediatorFacade);    
+                    Factory_RestoreFactorySettings.DefaultFactorySetting.RestoreFactorySettings(mAbstractActionController.ModelMediatorFacade);    
                 }
                 // Released only after the dialog closes and any reset returns, whatever the
                 // answer. If RestoreFactorySettings throws, this line is skipped and later presses

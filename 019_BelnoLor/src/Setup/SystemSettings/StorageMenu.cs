@@ -98,7 +98,7 @@ namespace BelnoLor.Setup.SystemSettings
 			UsbStorageDataInfo usbinfo = getUsbStorageDataInfo();
 			if (usbinfo.usbExist)
 			{
-				mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.StorageUsbOperation_menu);
+				mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Event_Usb_Attached);
 			}
 		}
 
@@ -256,23 +256,23 @@ namespace BelnoLor.Setup.SystemSettings
 			// 
 			this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
 			this.uiGridPanel.Children.Add(this.uiPanelStorage, 0, 0);
-			this.uiGridPanel.Columns.Add(100, Renvaren.UIElements.GridLineValueType.Weight, true);
+			this.uiGridPanel.Columns.Add(100, Renvaren.UIElements.GridLineValueType.Percentage, true);
 			this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
 			this.uiGridPanel.Name = "uiGridPanel";
-			this.uiGridPanel.Rows.Add(100, Renvaren.UIElements.GridLineValueType.Weight, true);
-			this.uiGridPanel.Rows.Add(60, Renvaren.UIElements.GridLineValueType.Pixel, true);
+			this.uiGridPanel.Rows.Add(100, Renvaren.UIElements.GridLineValueType.Percentage, true);
+			this.uiGridPanel.Rows.Add(60, Renvaren.UIElements.GridLineValueType.Absolute, true);
 			// 
 			// uiGridPanelButtonFooter
 			// 
 			this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
 			this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
 			this.uiGridPanelButtonFooter.Children.Add(this.uiButtonUSBOperation, 2, 0);
-			this.uiGridPanelButtonFooter.Columns.Add(100, Renvaren.UIElements.GridLineValueType.Weight, true);
-			this.uiGridPanelButtonFooter.Columns.Add(100, Renvaren.UIElements.GridLineValueType.Weight, true);
-			this.uiGridPanelButtonFooter.Columns.Add(100, Renvaren.UIElements.GridLineValueType.Weight, true);
+			this.uiGridPanelButtonFooter.Columns.Add(100, Renvaren.UIElements.GridLineValueType.Percentage, true);
+			this.uiGridPanelButtonFooter.Columns.Add(100, Renvaren.UIElements.GridLineValueType.Percentage, true);
+			this.uiGridPanelButtonFooter.Columns.Add(100, Renvaren.UIElements.GridLineValueType.Percentage, true);
 			this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
 			this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-			this.uiGridPanelButtonFooter.Rows.Add(100, Renvaren.UIElements.GridLineValueType.Weight, true);
+			this.uiGridPanelButtonFooter.Rows.Add(100, Renvaren.UIElements.GridLineValueType.Percentage, true);
 			// 
 			// uiButtonBack
 			// 
@@ -335,7 +335,7 @@ namespace BelnoLor.Setup.SystemSettings
 			// 
 			// uiProgressBarLocalStorage
 			// 
-			this.uiProgressBarLocalStorage.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.LightSlateGray, Renvaren.Drawing.FillDirection.Right);
+			this.uiProgressBarLocalStorage.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.LightSlateGray, Renvaren.Drawing.FillDirection.Horizontal);
 			this.uiProgressBarLocalStorage.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
 			this.uiProgressBarLocalStorage.ForeColor = System.Drawing.Color.White;
 			this.uiProgressBarLocalStorage.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 72, 0, 0, 240, 20);
@@ -356,7 +356,7 @@ namespace BelnoLor.Setup.SystemSettings
 			// 
 			// uiProgressBarUSBStorage
 			// 
-			this.uiProgressBarUSBStorage.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.LightSlateGray, Renvaren.Drawing.FillDirection.Right);
+			this.uiProgressBarUSBStorage.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.LightSlateGray, Renvaren.Drawing.FillDirection.Horizontal);
 			this.uiProgressBarUSBStorage.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
 			this.uiProgressBarUSBStorage.ForeColor = System.Drawing.Color.White;
 			this.uiProgressBarUSBStorage.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 133, 0, 0, 240, 20);
@@ -377,7 +377,7 @@ namespace BelnoLor.Setup.SystemSettings
 			// 
 			// uiProgressBar1
 			// 
-			this.uiProgressBar1.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.LightSlateGray, Renvaren.Drawing.FillDirection.Right);
+			this.uiProgressBar1.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.LightSlateGray, Renvaren.Drawing.FillDirection.Horizontal);
 			this.uiProgressBar1.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
 			this.uiProgressBar1.ForeColor = System.Drawing.Color.White;
 			this.uiProgressBar1.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 195, 0, 0, 240, 20);
@@ -399,7 +399,7 @@ namespace BelnoLor.Setup.SystemSettings
 			// 
 			// uiProgressBar2
 			// 
-			this.uiProgressBar2.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.LightSlateGray, Renvaren.Drawing.FillDirection.Right);
+			this.uiProgressBar2.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.LightSlateGray, Renvaren.Drawing.FillDirection.Horizontal);
 			this.uiProgressBar2.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
 			this.uiProgressBar2.ForeColor = System.Drawing.Color.White;
 			this.uiProgressBar2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 257, 0, 0, 240, 20);

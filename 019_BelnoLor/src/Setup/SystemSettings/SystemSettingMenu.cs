@@ -61,8 +61,8 @@ namespace BelnoLor.Setup.SystemSettings
             // The plot direction row is dropped on remote units and on units that boot as
             // FOUNDATION or CLIENT. Its switch is hidden rather than removed, so code that reads
             // or writes uiSwitchButtonPlotDir still works.
-            if (bootUp == UnitInfoOnBootUp.FOUNDATION ||
-                bootUp == UnitInfoOnBootUp.CLIENT ||
+            if (bootUp == UnitInfoOnBootUp.Fiber ||
+                bootUp == UnitInfoOnBootUp.MPO ||
                 !isLocalUnit)
             {
                 optionSectionDeviceSettings.Items.Remove(this.optionLabelPlotDirection);
@@ -110,6 +110,10 @@ namespace BelnoLor.Setup.SystemSettings
         {
             setDefaultFocus();
         }
+        private void uiSwitchButtonDeviceType_MouseUp(object sender, UIMouseEventArgs e)
+        {
+            setDefaultFocus();
+        }
         private void uiTabPanelSystemSetting_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Tab 0 maps to UI_SETUP_SYSTEMSETTINGS and every other index maps to
@@ -117,11 +121,11 @@ namespace BelnoLor.Setup.SystemSettings
             // on show.
             if (this.uiTabPanelSystemSetting.SelectedIndex == 0)
             {
-                mIStateMachineController.UpdateCurrentLevel(UIStates.UI_SETUP_SYSTEMSETTINGS);
+                mIStateMachineController.UpdateCurrentLevel(UIStates.Setup_System_Settings_Menu1);
             }
             else
             {
-                mIStateMachineController.UpdateCurrentLevel(UIStates.UI_SETUP_SYSTEMSETTINGS2);
+                mIStateMachineController.UpdateCurrentLevel(UIStates.Setup_System_Settings_Menu2);
             }
         }
 
@@ -158,16 +162,16 @@ namespace BelnoLor.Setup.SystemSettings
             {
                 if (uiSwitchButtonDeviceType.Checked == true)
                 {
-                    return SYNELOR_DeviceType.SYNELOR_LOCAL;
+                    return SYNELOR_DeviceType.DEVICE_LOCAL;
                 }
                 else
                 {
-                    return SYNELOR_DeviceType.SYNELOR_REMOTE;
+                    return SYNELOR_DeviceType.DEVICE_REMOTE;
                 }
             }
             set
             {
-                uiSwitchButtonDeviceType.Checked = (value == SYNELOR_DeviceType.SYNELOR_LOCAL) ? true : false;
+                uiSwitchButtonDeviceType.Checked = (value == SYNELOR_DeviceType.DEVICE_LOCAL) ? true : false;
             }
         }
         /// <summary>
@@ -195,7 +199,7 @@ namespace BelnoLor.Setup.SystemSettings
         private void uiOptionViewSystemSetting1_SelectionChanged(object sender, EventArgs e)
         {
             OptionLabel tmpOptionLabel = uiOptionViewSystemSetting1.SelectedItem;
-            UIStates stNew = UIStates.NONE;
+            UIStates stNew = UIStates.Undefined;
 
             if (tmpOptionLabel != null)
             {
@@ -203,14 +207,14 @@ namespace BelnoLor.Setup.SystemSettings
                 if (tmpOptionLabel.Equals(this.optionBasePageSleepInterval) ||
                     tmpOptionLabel.Equals(this.optionBasePageAutoPowerOff))
                 {
-                    stNew = UIStates.UI_SETUP_SYSTEMSETTINGS_TIMING;
+                    stNew = UIStates.Setup_Timing_Menu;
                 }
                 else if (tmpOptionLabel.Equals(this.optionBasePageAudio))
                 {
-                    stNew = UIStates.UI_SETUP_SYSTEMSETTINGS_AUDIO;
+                    stNew = UIStates.Setup_Audio_Menu;
                 }
 
-                if (stNew != UIStates.NONE)
+                if (stNew != UIStates.Undefined)
                 {
                     ViewUtility.UiOptionViewBehaviorAfterItemSelected(true, uiOptionViewSystemSetting1);
                     mIStateMachineController.SetCurrentState(stNew);
@@ -226,21 +230,21 @@ namespace BelnoLor.Setup.SystemSettings
         private void uiOptionViewSystemSetting2_SelectionChanged(object sender, EventArgs e)
         {
             OptionLabel tmpOptionLabel = uiOptionViewSystemSetting2.SelectedItem;
-            UIStates stNew = UIStates.NONE;
+            UIStates stNew = UIStates.Undefined;
 
             if (tmpOptionLabel != null)
             {
                 if (tmpOptionLabel.Equals(this.optionBasePageDateTime))
                 {
-                    stNew = UIStates.UI_SETUP_SYSTEMSETTINGS_DATETIME;
+                    stNew = UIStates.Setup_Date_Time_Menu;
                 }
                 else if (tmpOptionLabel.Equals(this.optionBasePageDeviceInfo))
                 {
-                    stNew = UIStates.UI_SETUP_SYSTEMSETTINGS_DEVICEINFO;
+                    stNew = UIStates.Setup_Device_Info_Menu;
                 }
                 else if (tmpOptionLabel.Equals(this.optionBasePageRestoreFactorySettings))
                 {
-                    stNew = UIStates.UI_SETUP_SYSTEMSETTINGS_RESTORE_FACTORY;
+                    stNew = UIStates.Setup_Restore_Factory_Menu;
                 }
                 else if (tmpOptionLabel.Equals(this.optionBasePageTouchScreenCalibration))
                 {
@@ -254,19 +258,19 @@ namespace BelnoLor.Setup.SystemSettings
                 }
                 else if (tmpOptionLabel.Equals(this.optionBasePageStorage))
                 {
-                    stNew = UIStates.UI_SETUP_SYSTEMSETTINGS2_STORAGE;
+                    stNew = UIStates.Setup_Storage_Menu;
                 }
                 else if (tmpOptionLabel.Equals(this.optionBasePageLanguages))
                 {
-                    stNew = UIStates.UI_SETUP_SYSTEMSETTINGS_LANGUAGES;
+                    stNew = UIStates.Setup_Languages_Menu;
                 }
                 else if (tmpOptionLabel.Equals(this.optionBasePageBattery))
                 {
-                    stNew = UIStates.UI_SETUP_SYSTEMSETTINGS_BATTERY;
+                    stNew = UIStates.Setup_Battery_Menu;
                 }
                 // Unlike the first tab, a selection that leads to no page does not reset the list
                 // here.
-                if (stNew != UIStates.NONE)
+                if (stNew != UIStates.Undefined)
                 {
                     ViewUtility.UiOptionViewBehaviorAfterItemSelected(true, uiOptionViewSystemSetting2);
                     mIStateMachineController.SetCurrentState(stNew);
@@ -310,7 +314,7 @@ namespace BelnoLor.Setup.SystemSettings
                 this.mMetricUnit = ssd.LengthMetricUnit;
                 // The device type switch only reflects IsLocal(). ProcessBeforeHide never reads it
                 // back, so toggling it changes nothing that is saved.
-                this.uiDeviceType = (isLocalUnit == true) ? SYNELOR_DeviceType.SYNELOR_LOCAL : SYNELOR_DeviceType.SYNELOR_REMOTE;
+                this.uiDeviceType = (isLocalUnit == true) ? SYNELOR_DeviceType.DEVICE_LOCAL : SYNELOR_DeviceType.DEVICE_REMOTE;
                 // On remote units the length unit row is greyed out and the switch stops toggling.
                 // It still shows the stored unit.
                 if (isLocalUnit == false)
@@ -458,7 +462,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiGridPanel.Name = "uiGridPanel";
             this.uiGridPanel.Rows.AddRange(new Renvaren.UIElements.GridLinePosition[] {
             new Renvaren.UIElements.GridLinePosition(100D),
-            new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel)});
+            new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute)});
             // 
             // uiGridPanelButtonFooter
             // 
@@ -640,14 +644,14 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.optionBasePageSleepInterval.Label = "10 Mins";
             this.optionBasePageSleepInterval.Name = "optionBasePageSleepInterval";
-            this.optionBasePageSleepInterval.OptionLabelType = Renvaren.UIElements.OptionLabelType.OptionBase;
+            this.optionBasePageSleepInterval.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageSleepInterval.Text = "Sleep Interval";
             // 
             // optionBasePageAutoPowerOff
             // 
             this.optionBasePageAutoPowerOff.Label = "30 Mins";
             this.optionBasePageAutoPowerOff.Name = "optionBasePageAutoPowerOff";
-            this.optionBasePageAutoPowerOff.OptionLabelType = Renvaren.UIElements.OptionLabelType.OptionBase;
+            this.optionBasePageAutoPowerOff.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageAutoPowerOff.Text = "Auto Power Off";
             // 
             // optionBasePageAudio
@@ -683,7 +687,7 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.optionBasePageLanguages.Label = "English";
             this.optionBasePageLanguages.Name = "optionBasePageLanguages";
-            this.optionBasePageLanguages.OptionLabelType = Renvaren.UIElements.OptionLabelType.OptionBase;
+            this.optionBasePageLanguages.OptionLabelType = Renvaren.UIElements.OptionLabelType.Default;
             this.optionBasePageLanguages.Text = "Languages";
             // 
             // optionBasePageStorage

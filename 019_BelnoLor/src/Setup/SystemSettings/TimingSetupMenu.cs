@@ -300,23 +300,23 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiGridPanelBody, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Relative, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Relative, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Relative, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Relative, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Relative, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Relative, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonConfirm
             // 
@@ -352,11 +352,11 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             this.uiGridPanelBody.Children.Add(this.uiPanelSleepInterval, 0, 0);
             this.uiGridPanelBody.Children.Add(this.uiPanelAutoPowerOff, 0, 1);
-            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Relative, true));
+            this.uiGridPanelBody.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelBody.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 0, 0, 0, 0, 272, 390);
             this.uiGridPanelBody.Name = "uiGridPanelBody";
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Relative, true));
-            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Relative, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelBody.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelBody.TabIndex = 1;
             // 
             // uiPanelSleepInterval
@@ -387,7 +387,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiListViewSleepInterval.ForeColor = System.Drawing.Color.White;
             this.uiListViewSleepInterval.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 30, 0, 0, 245, 151);
             this.uiListViewSleepInterval.Name = "uiListViewSleepInterval";
-            this.uiListViewSleepInterval.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.VerticalOnly;
+            this.uiListViewSleepInterval.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
             this.uiListViewSleepInterval.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(255)))));
             this.uiListViewSleepInterval.SelectedFont = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Bold);
             this.uiListViewSleepInterval.StringData = new string[] {
@@ -402,8 +402,8 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             // uiScrollBarSleepInterval
             // 
-            this.uiScrollBarSleepInterval.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.DownRight;
-            this.uiScrollBarSleepInterval.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.TopToBottom);
+            this.uiScrollBarSleepInterval.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.End;
+            this.uiScrollBarSleepInterval.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Vertical);
             this.uiScrollBarSleepInterval.DownButton.Visible = false;
             this.uiScrollBarSleepInterval.LargeChange = 230;
             this.uiScrollBarSleepInterval.MinimalThumbSize = 40;
@@ -441,7 +441,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiListViewAutoPowerOff.ForeColor = System.Drawing.Color.White;
             this.uiListViewAutoPowerOff.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 30, 0, 0, 247, 150);
             this.uiListViewAutoPowerOff.Name = "uiListViewAutoPowerOff";
-            this.uiListViewAutoPowerOff.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.VerticalOnly;
+            this.uiListViewAutoPowerOff.ScrollBarsMode = Renvaren.UIElements.ScrollBarsMode.OverContent;
             this.uiListViewAutoPowerOff.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(255)))));
             this.uiListViewAutoPowerOff.SelectedFont = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Bold);
             this.uiListViewAutoPowerOff.StringData = new string[] {
@@ -456,8 +456,8 @@ namespace BelnoLor.Setup.SystemSettings
             // 
             // uiScrollBarAutoPowerOff
             // 
-            this.uiScrollBarAutoPowerOff.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.DownRight;
-            this.uiScrollBarAutoPowerOff.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.TopToBottom);
+            this.uiScrollBarAutoPowerOff.ArrowButtonsLayout = Renvaren.UIElements.ScrollBarArrowButtonsLayout.End;
+            this.uiScrollBarAutoPowerOff.BackgroundGradient = new Renvaren.Drawing.GradientColor(System.Drawing.Color.Black, Renvaren.Drawing.FillDirection.Vertical);
             this.uiScrollBarAutoPowerOff.DownButton.Visible = false;
             this.uiScrollBarAutoPowerOff.LargeChange = 230;
             this.uiScrollBarAutoPowerOff.MinimalThumbSize = 40;

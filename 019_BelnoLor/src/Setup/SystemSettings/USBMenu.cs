@@ -12,8 +12,6 @@ namespace BelnoLor.Setup.SystemSettings
     using BelnoLor.Base;
     using Renvaren.UIElements.Controls;
     using BelnoLor.Common;
-    using Sigma.Model.Managers;
-    using Dalrovo;
 
     public partial class USBMenu : CommonView, IViewCommonSetupBeforeShow, IChangeThemeDynamic
     {
@@ -58,21 +56,21 @@ namespace BelnoLor.Setup.SystemSettings
 
             if (selectedItem != null)
             {
-                UIStates st = UIStates.Invalid;
+                UIStates st = UIStates.Undefined;
 
                 if (selectedItem.Equals(this.optionBasePageLabelList))
                 {
-                    st = UIStates.StartLabelList;
+                    st = UIStates.Setup_Lbt_Copy;
                 }
 
                 if (selectedItem.Equals(this.optionBasePageCustomLimit))
                 {
-                    st = UIStates.StartCustomLimit;
+                    st = UIStates.Setup_CustomLimitFilesCopy;
                 }
 
                 if (selectedItem.Equals(this.optionBasePageTestResults))
                 {
-                    st = UIStates.StartTestResults;
+                    st = UIStates.Usb_TestResultsCopy;
                 }
 
                 if (selectedItem.Equals(this.optionBasePageUpgradeFirmware))
@@ -114,12 +112,12 @@ namespace BelnoLor.Setup.SystemSettings
 
                 if (selectedItem.Equals(this.optionBasePageLicensing))
                 {
-                    st = UIStates.StartLicensingActivateOption;
+                    st = UIStates.Setup_LicenseCopy;
                 }
 
                 // Invalid means no known option matched, so no state change and no description
                 // refresh.
-                if (st != UIStates.Invalid)
+                if (st != UIStates.Undefined)
                 {
                     ViewUtility.UiOptionViewBehaviorAfterItemSelected(true, this.uiOptionViewUSB);
                     mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(st);

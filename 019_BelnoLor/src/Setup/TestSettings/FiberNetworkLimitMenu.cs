@@ -15,10 +15,8 @@ using Sigma.Model.Data;
 using BelnoLor.Skins;
 using BelnoLor.Base;
 using BelnoLor.Common;
-using BelnoLor.Common.PopupWindow;
 using Sigma.Model.Localization;
 using Sigma.Model.Interfaces;
-using Sigma.Controller.Interfaces;
 
 namespace BelnoLor.Setup.TestSettings
 {
@@ -81,19 +79,19 @@ namespace BelnoLor.Setup.TestSettings
            // That null, or any page outside these four, leaves the state unchanged.
            if (selectedPage == optionBasePageLinkValidation)
            {
-               mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SeetingTestFiberMenuNetworkLimitLinkValidation);
+               mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_Fiber_Link_Validation_Menu);
            }
            else if(selectedPage == optionBasePageEthernetStandard)
            {
-               mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SeetingTestFiberMenuNetworkLimitEthernetStand);
+               mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_Fiber_Ethernet_Standard_Menu);
            }
            else if(selectedPage == optionBasePageFiberChannel)
            {
-               mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SeetingTestFiberMenuNetworkLimitFiberChannel);
+               mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_Fiber_Channel_Menu);
            }
            else if (selectedPage == optionBasePageCustomLimits)
            {
-               mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SeetingTestFiberMenuNetworkLimitCustomLimit);
+               mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_Fiber_Custom_Limits_Menu);
            }
        }
 
@@ -118,11 +116,11 @@ namespace BelnoLor.Setup.TestSettings
 
                switch (limitType)
                {
-                   case FiberLimitTypeE.kChannelLengthAssignment:
+                   case FiberLimitTypeE.Channel:
                        isChannelFiberLink = true;
                        break;
 
-                   case FiberLimitTypeE.kValidationMethodology:
+                   case FiberLimitTypeE.Ethernet:
                        isValidationLink = true;
                        break;
                }
@@ -219,23 +217,23 @@ namespace BelnoLor.Setup.TestSettings
            //
            this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
            this.uiGridPanel.Children.Add(this.uiPanelNetworkLimit, 0, 0);
-           this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Star, true));
+           this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
            ((Renvaren.UIElements.UIRectangle)(this.uiGridPanel)).Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
            ((Renvaren.UIElements.UIRectangle)(this.uiGridPanel)).Name = "uiGridPanel";
-           this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Star, true));
-           this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Pixel, true));
+           this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+           this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60D, Renvaren.UIElements.GridLineValueType.Absolute, true));
            //
            // uiGridPanelButtonFooter
            //
            this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
            this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
            this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-           this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Star, true));
-           this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Star, true));
-           this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Star, true));
+           this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+           this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
+           this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
            ((Renvaren.UIElements.UIRectangle)(this.uiGridPanelButtonFooter)).Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
            ((Renvaren.UIElements.UIRectangle)(this.uiGridPanelButtonFooter)).Name = "uiGridPanelButtonFooter";
-           this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Star, true));
+           this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100D, Renvaren.UIElements.GridLineValueType.Percentage, true));
            //
            // uiButtonBack
            //

@@ -145,8 +145,8 @@ namespace BelnoLor.Setup.TestSettings
                 consolidatedSettings.TestSettingsFx.fiber_limit_data.Loss2 = values[index++];
                 // Saving from this screen always marks the limit as a custom one, with other
                 // standard and cable types, even when the values match the standard shown.
-                consolidatedSettings.TestSettingsFx.fiber_limit_data.StandardType = FiberStandardType.OTHER;
-                consolidatedSettings.TestSettingsFx.fiber_limit_data.CableType = FiberCableGradeType.TYPE_OTHER;
+                consolidatedSettings.TestSettingsFx.fiber_limit_data.StandardType = FiberStandardType.Unspecified;
+                consolidatedSettings.TestSettingsFx.fiber_limit_data.CableType = FiberCableGradeType.Unspecified;
                 consolidatedSettings.TestSettingsFx.IsLinkValidation = false;
                 // The limit data is applied to the consolidated settings before they are pushed to
                 // memory and file, so the saved copy includes whatever this call changes; it takes
@@ -155,7 +155,7 @@ namespace BelnoLor.Setup.TestSettings
                 CommonView.mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.PushDataToMemoryAndFile(consolidatedSettings);
                 // The state changes only after the save succeeds, and the remote push comes last
                 // so it sends the settings just written.
-                CommonView.mIStateMachineController.SetCurrentState(UIStates.TEST_SETTING_FIBER_LIMITS_STANDARD, true);
+                CommonView.mIStateMachineController.SetCurrentState(UIStates.Setup_Test_Settings_Menu, true);
                 CommonView.mAbstractActionController.ModelMediatorFacade.PushMessageController.PushSettingsToRemote();
             }
             catch (FormatException)
@@ -165,7 +165,7 @@ namespace BelnoLor.Setup.TestSettings
         }
         private void uiTextBoxNoOfSplices_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            KeyboardInputOutputData keyboardInputOutputData = CommonView.mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FIBER_TITLE_SPLICE_NO), "", false, KeyboardMode.NUMERIC);
+            KeyboardInputOutputData keyboardInputOutputData = CommonView.mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FIBER_TITLE_SPLICE_NO), "", false, KeyboardMode.Numeric);
             if (keyboardInputOutputData.parsedNumericData.HasValue)
             {
                 // The keyboard result is shown as returned, so a fractional count can reach the
@@ -176,7 +176,7 @@ namespace BelnoLor.Setup.TestSettings
 
         private void uiTextBoxNoOfConnections_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            KeyboardInputOutputData keyboardInputOutputData = CommonView.mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.COPPER_LIMIT_NO_OF_CON), "", false, KeyboardMode.NUMERIC);
+            KeyboardInputOutputData keyboardInputOutputData = CommonView.mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.COPPER_LIMIT_NO_OF_CON), "", false, KeyboardMode.Numeric);
             if (keyboardInputOutputData.parsedNumericData.HasValue)
             {
                 this.uiTextBoxNoOfConnections.Text = keyboardInputOutputData.parsedNumericData.Value.ToString();
@@ -185,7 +185,7 @@ namespace BelnoLor.Setup.TestSettings
 
         private void uiTextBoxLossPerSplice_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            KeyboardInputOutputData keyboardInputOutputData = CommonView.mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FIBER_SPLICE_LOSS), "", false, KeyboardMode.NUMERIC);
+            KeyboardInputOutputData keyboardInputOutputData = CommonView.mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.FIBER_SPLICE_LOSS), "", false, KeyboardMode.Numeric);
             if (keyboardInputOutputData.parsedNumericData.HasValue)
             {
                 decimal value = keyboardInputOutputData.parsedNumericData.Value;
@@ -200,7 +200,7 @@ namespace BelnoLor.Setup.TestSettings
 
         private void uiTextBoxLossPerConnection_Click(object sender, Renvaren.UIElements.UIMouseEventArgs e)
         {
-            KeyboardInputOutputData keyboardInputOutputData = CommonView.mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.COPPER_LIMIT_LOSS_PER_CON), "", false, KeyboardMode.NUMERIC);
+            KeyboardInputOutputData keyboardInputOutputData = CommonView.mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(CommonView.mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.COPPER_LIMIT_LOSS_PER_CON), "", false, KeyboardMode.Numeric);
             if (keyboardInputOutputData.parsedNumericData.HasValue)
             {
                 decimal value = keyboardInputOutputData.parsedNumericData.Value;
@@ -314,20 +314,20 @@ namespace BelnoLor.Setup.TestSettings
             this.uiElementPanelControl.Size = new Size(272, 450);
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelFiberStandardLimit, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60.0, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60.0, Renvaren.UIElements.GridLineValueType.Absolute, true));
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiButtonBack.BorderColor = Color.DarkSlateGray;
             this.uiButtonBack.ImageTransparentColor = Color.Black;
             this.uiButtonBack.IsFocusable = false;
@@ -377,16 +377,16 @@ namespace BelnoLor.Setup.TestSettings
             this.uiGridPanelLimitSetup.Children.Add(this.uiTextBoxLossPerConnection, 1, 1);
             this.uiGridPanelLimitSetup.Children.Add(this.uiTextBoxNoOfSplices, 1, 2);
             this.uiGridPanelLimitSetup.Children.Add(this.uiTextBoxLossPerSplice, 1, 3);
-            this.uiGridPanelLimitSetup.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-            this.uiGridPanelLimitSetup.Columns.Add(new Renvaren.UIElements.GridLinePosition(70.0, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanelLimitSetup.Columns.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLimitSetup.Columns.Add(new Renvaren.UIElements.GridLinePosition(70.0, Renvaren.UIElements.GridLineValueType.Absolute, true));
             this.uiGridPanelLimitSetup.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 189, 0, 0, 241, 182);
             this.uiGridPanelLimitSetup.Name = "uiGridPanelLimitSetup";
-            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
-            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Star, true));
+            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLimitSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100.0, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelLimitSetup.TabIndex = 1;
             this.uiLabelNoOfConnectionsTitle.AutoSize = false;
             this.uiLabelNoOfConnectionsTitle.BorderColor = Color.Silver;

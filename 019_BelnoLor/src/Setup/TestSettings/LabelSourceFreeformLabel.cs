@@ -3,11 +3,9 @@ using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
 using Renvaren.UIElements;
-using Renvaren.UIElements.Menu;
 
 using BelnoLor.Common;
 using BelnoLor.Skins;
-using BelnoLor.Interface;
 
 using Sigma.Model.Mediator;
 using Sigma.Model.Interfaces;
@@ -16,9 +14,6 @@ using Sigma.Model.Labeling;
 using Sigma.Model.Data;
 using Sigma.Model.Utilities;
 
-using Sigma.Controller.Action;
-using Sigma.Controller.Action.ControlAction;
-using Sigma.Controller.Interface;
 
 namespace BelnoLor.Setup.TestSettings
 {
@@ -100,7 +95,7 @@ namespace BelnoLor.Setup.TestSettings
       /// </summary>
       private void uiButtonConfirm_Click(object sender, UIMouseEventArgs e)
       {
-         StandardLabelTemplateE standardLabelTemplat = StandardLabelTemplateE.MEMORY_BASED;
+         StandardLabelTemplateE standardLabelTemplat = StandardLabelTemplateE.FREE_FORM;
 
          String stringForLabelStart = StringHelper.SafeTrimmer(uitxtboxStartVal.Text);
          String stringForLabelEnd = StringHelper.SafeTrimmer(uitxtboxEndVal.Text);
@@ -127,7 +122,7 @@ namespace BelnoLor.Setup.TestSettings
          labelDrivenData.StartingString = stringForLabelStart;
 
          LabelUiCommonData labelingData = LabelUiCommonData.GetContainer();
-         labelingData.LabelType = LabelingTypeE.FREEFORM_ENTERED_LABEL;
+         labelingData.LabelType = LabelingTypeE.FreeformBasedLabel;
          labelingData.memBasedData = labelDrivenData;
          labelingData.stdLabelTemplate = standardLabelTemplat;
 
@@ -137,14 +132,14 @@ namespace BelnoLor.Setup.TestSettings
          mAbstractActionController.ModelMediatorFacade.LabelUiOps.SetLabelingParameter(labelingData);
          // Goes back exactly one UI state, the same target as the Back button, but only after the
          // labels were accepted and saved.
-         mIStateMachineController.BackPrevUIStateNumJumps((uint)1);//bypass
+         mIStateMachineController.BackPrevUIStateNumJumps(1);//bypass
 
       }
       #endregion
       #region keyboard for end label
       private void uitxtboxEndVal_Click(object sender, UIMouseEventArgs e)
       {
-         KeyboardInputOutputData res = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.END_LABEL_PROMPT), uitxtboxEndVal.Text, false, KeyboardMode.ALPHANUMERIC_SYMBOLS_SPACEBAR);
+         KeyboardInputOutputData res = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.END_LABEL_PROMPT), uitxtboxEndVal.Text, false, KeyboardMode.Full);
          if (res.IsDataAccepted)
          {
             // Only an accepted keyboard entry replaces the text; a cancelled entry keeps the
@@ -156,7 +151,7 @@ namespace BelnoLor.Setup.TestSettings
       #region keyboard for start label
       private void uitxtboxStartVal_Click(object sender, UIMouseEventArgs e)
       {
-         KeyboardInputOutputData res = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.START_LABEL_PROMPT), uitxtboxStartVal.Text, false, KeyboardMode.ALPHANUMERIC_SYMBOLS_SPACEBAR);
+         KeyboardInputOutputData res = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.START_LABEL_PROMPT), uitxtboxStartVal.Text, false, KeyboardMode.Full);
          if (res.IsDataAccepted)
          {
             uitxtboxStartVal.Text = res.DataStringTrimmed;
@@ -180,7 +175,7 @@ namespace BelnoLor.Setup.TestSettings
       public void SetupBeforeShow()
       {
          //refresh the labeling status.
-         mAbstractActionController.ModelMediatorFacade.LabelManagerController.SetStandardLabelTempate(StandardLabelTemplateE.MEMORY_BASED);
+         mAbstractActionController.ModelMediatorFacade.LabelManagerController.SetStandardLabelTempate(StandardLabelTemplateE.FREE_FORM);
 
          uitxtboxStartVal.Text = mAbstractActionController.ModelMediatorFacade.LabelManagerController.LabelTemplate.StartLabel;
          uitxtboxEndVal.Text = mAbstractActionController.ModelMediatorFacade.LabelManagerController.LabelTemplate.EndLabel;
@@ -244,23 +239,23 @@ namespace BelnoLor.Setup.TestSettings
          // 
          this.uiGridPanel.Children.Add(this.uiGridPanelFooterButton, 0, 1);
          this.uiGridPanel.Children.Add(this.uiPanel1, 0, 0);
-         this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+         this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
          this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
          this.uiGridPanel.Name = "uiGridPanel";
-         this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-         this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Pixel, true));
+         this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+         this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Absolute, true));
          // 
          // uiGridPanelFooterButton
          // 
          this.uiGridPanelFooterButton.Children.Add(this.uiButtonConfirm, 2, 0);
          this.uiGridPanelFooterButton.Children.Add(this.uiButton2, 1, 0);
          this.uiGridPanelFooterButton.Children.Add(this.uiButtonBack, 0, 0);
-         this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-         this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-         this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+         this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+         this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+         this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
          this.uiGridPanelFooterButton.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
          this.uiGridPanelFooterButton.Name = "uiGridPanelFooterButton";
-         this.uiGridPanelFooterButton.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+         this.uiGridPanelFooterButton.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
          // 
          // uiButtonConfirm
          // 

@@ -1,15 +1,10 @@
-using Sigma.Model.Common;
-using Sigma.Model.Controller;
 using Sigma.Model.Data;
-using Sigma.Model.Exceptions;
 using Sigma.Model.Interfaces;
 using Sigma.Model.Labeling;
 using Sigma.Model.Localization;
-using Sigma.Model.Logging;
 using Sigma.Model.Mediator;
 using BelnoLor.Base;
 using BelnoLor.Common;
-using BelnoLor.Exceptions;
 using BelnoLor.Skins;
 using System;
 using System.ComponentModel;
@@ -114,7 +109,7 @@ namespace BelnoLor.Setup.TestSettings
             }
             // HOME is only a placeholder. It is used only when isDoNextBehavior is set, and every
             // branch that sets it also sets a real state.
-            UIStates nextUIState = UIStates.HOME;
+            UIStates nextUIState = UIStates.Undefined;
             bool isDoNextBehavior = false;
 
             // Only "None" saves a setting here. Every other choice just switches state and lets
@@ -124,38 +119,38 @@ namespace BelnoLor.Setup.TestSettings
                 LabelUiCommonData labelUiCommonData = LabelUiCommonData.GetContainer();
                 // A fresh container is passed with only LabelType set, so any other labeling
                 // parameters it carries are whatever GetContainer returns.
-                labelUiCommonData.LabelType = LabelingTypeE.Nothing;
-                this.mAbstractActionController.ModelMediatorFacade.LabelUiOps.SetLabelingParameter(labelUiCommonData);
+                labelUiCommonData.LabelType = LabelingTypeE.None;
+                mAbstractActionController.ModelMediatorFacade.LabelUiOps.SetLabelingParameter(labelUiCommonData);
                 // The selected-item behavior runs before leaving the screen, so the option view is
                 // already reset when the previous state is shown.
                 ViewUtility.UiOptionViewBehaviorAfterItemSelected(true, this.uiOptionViewLabelSource);
                 // "None" goes back to the previous state through the facade's controller, not
                 // through mIStateMachineController as the other paths do.
-                this.mAbstractActionController.ModelMediatorFacade.StateMachineController.BackPrevUIState();
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.BackPrevUIState();
             }
             else if (optionItem.Equals(this.optionBasePageSimple))
             {
-                nextUIState = UIStates.LABELING_SETTINGS_SIMPLE;
+                nextUIState = UIStates.Setup_LabelSourceSimpleLabel;
                 isDoNextBehavior = true;
             }
             else if (optionItem.Equals(this.optionBasePageLbt))
             {
-                nextUIState = UIStates.LABELING_SETTINGS_LBT;
+                nextUIState = UIStates.Setup_LabelSourceLbt;
                 isDoNextBehavior = true;
             }
             else if (optionItem.Equals(this.optionBasePageTemplate))
             {
-                nextUIState = UIStates.LABELING_SETTINGS_TEMPLATE;
+                nextUIState = UIStates.Setup_LabelSourceTemplateLabel;
                 isDoNextBehavior = true;
             }
             else if (optionItem.Equals(this.optionBasePageZalronex))
             {
-                nextUIState = UIStates.LABELING_SETTINGS_ZALRONEX;
+                nextUIState = UIStates.Setup_ZalronexTasks;
                 isDoNextBehavior = true;
             }
             else if (optionItem.Equals(this.optionBasePageFreeform))
             {
-                nextUIState = UIStates.LABELING_SETTINGS_FREEFORM;
+                nextUIState = UIStates.Setup_LabelSourceFreeformLabel;
                 isDoNextBehavior = true;
             }
 
@@ -165,7 +160,7 @@ namespace BelnoLor.Setup.TestSettings
             {
                 // A single call sets the next state and runs the option view's default behavior,
                 // so both always happen together for the setup screens.
-                ViewUtility.UiOptionViewStateMachineSetStateAndDoDefaultBehavior(this.mIStateMachineController, nextUIState, this.uiOptionViewLabelSource);
+                ViewUtility.UiOptionViewStateMachineSetStateAndDoDefaultBehavior(mIStateMachineController, nextUIState, this.uiOptionViewLabelSource);
             }
         }
 
@@ -178,7 +173,7 @@ namespace BelnoLor.Setup.TestSettings
         {
             // Back returns to the previous state without saving, so the stored label source is
             // left unchanged.
-            this.mIStateMachineController.BackPrevUIState();
+            mIStateMachineController.BackPrevUIState();
         }
 
         /// <summary>
@@ -200,19 +195,19 @@ namespace BelnoLor.Setup.TestSettings
             LabelSettingsData labelInfoData = mAbstractActionController.ModelMediatorFacade.LabelSettingData.FetchData();
             switch (labelInfoData.LabelingType)
             {
-                case LabelingTypeE.Nothing:
+                case LabelingTypeE.None:
                     break;
-                case LabelingTypeE.LabelingM:
+                case LabelingTypeE.SetSimpleLabelIfLbt:
                     break;
-                case LabelingTypeE.LabelBasedTesting:
+                case LabelingTypeE.ListBasedTesting:
                     break;
-                case LabelingTypeE.Simple:
+                case LabelingTypeE.SimpleLabel:
                     break;
-                case LabelingTypeE.Template:
+                case LabelingTypeE.TemplateBasedLabel:
                     break;
-                case LabelingTypeE.Zalronex:
+                case LabelingTypeE.ZalronexTasks:
                     break;
-                case LabelingTypeE.FreeForm:
+                case LabelingTypeE.FreeformBasedLabel:
                     break;
             }
         }

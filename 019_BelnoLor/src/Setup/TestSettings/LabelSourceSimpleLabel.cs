@@ -7,7 +7,6 @@ using Renvaren.Controls.CommonControls;
 using Renvaren.Controls.OutlookControls;
 using Renvaren.Controls.SmartGrid;
 
-using Resco.ComponentModel;
 
 using System.Drawing;
 
@@ -16,13 +15,7 @@ using Sigma.Model;
 using Sigma.Model.Data;
 using Sigma.Model.Localization;
 using Sigma.Model.Interfaces;
-using Sigma.Model.Common;
-using Sigma.Model.Exceptions;
-using Sigma.Model.DataBridge;
-using Sigma.Model.Data.ContractClasses;
-using Sigma.Model.TypedSqlViews;
 using Sigma.Model.Mediator;
-using Sigma.Model.Commands;
 using Sigma.Model.Labeling;
 
 
@@ -107,7 +100,7 @@ namespace BelnoLor.Setup.TestSettings
             mbllds.StartingString = labelname;
 
             LabelUiCommonData labelSettings = LabelUiCommonData.GetContainer();
-            labelSettings.LabelType = LabelingTypeE.List;
+            labelSettings.LabelType = LabelingTypeE.SimpleLabel;
             labelSettings.memBasedData = mbllds;
 
             mAbstractActionController.ModelMediatorFacade.LabelUiOps.SetLabelingParameter(labelSettings);
@@ -124,7 +117,7 @@ namespace BelnoLor.Setup.TestSettings
             KeyboardInputOutputData kod = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(
                             "",
                             this.uitxtboxLabelName.Text, false,
-                            KeyboardMode.EnglishCapital, 65);
+                            KeyboardMode.Full, 65);
 
             if (kod.IsDataAccepted)
             {
@@ -144,7 +137,7 @@ namespace BelnoLor.Setup.TestSettings
             KeyboardInputOutputData kod = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(
                             "",
                             this.uitxtboxEndVal.Text, false,
-                            KeyboardMode.Numeric_Int);
+                            KeyboardMode.Numeric);
 
             if (kod.IsDataAccepted)
             {
@@ -166,7 +159,7 @@ namespace BelnoLor.Setup.TestSettings
             KeyboardInputOutputData kod = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(
                             "",
                             this.uitxtboxStartVal.Text, false,
-                            KeyboardMode.Numeric_Int);
+                            KeyboardMode.Numeric);
 
             if (kod.IsDataAccepted)
             {
@@ -278,7 +271,7 @@ namespace BelnoLor.Setup.TestSettings
             this.uiGridPanel.Children.Add(this.uiGridPanelFooterButton, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanel1, 0, 0);
             this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 450);
+            this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
@@ -291,7 +284,7 @@ namespace BelnoLor.Setup.TestSettings
             this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelFooterButton.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
-            this.uiGridPanelFooterButton.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 60);
+            this.uiGridPanelFooterButton.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelFooterButton.Name = "uiGridPanelFooterButton";
             this.uiGridPanelFooterButton.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
@@ -299,14 +292,14 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.uiButtonConfirm.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButtonConfirm.IsFocusable = false;
-            this.uiButtonConfirm.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonConfirm.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonConfirm.Name = "uiButtonConfirm";
             // 
             // uiButton2
             // 
             this.uiButton2.BorderColor = System.Drawing.Color.DarkSlateGray;
             this.uiButton2.IsFocusable = false;
-            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButton2.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButton2.Name = "uiButton2";
             this.uiButton2.TabIndex = 1;
             // 
@@ -316,7 +309,7 @@ namespace BelnoLor.Setup.TestSettings
             this.uiButtonBack.ForeColor = System.Drawing.Color.White;
             this.uiButtonBack.ImageTransparentColor = System.Drawing.Color.Black;
             this.uiButtonBack.IsFocusable = false;
-            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 90, 60);
+            this.uiButtonBack.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 90, 60);
             this.uiButtonBack.Name = "uiButtonBack";
             this.uiButtonBack.PressedBackground.BackColor = System.Drawing.Color.Transparent;
             this.uiButtonBack.TabIndex = 2;
@@ -331,7 +324,7 @@ namespace BelnoLor.Setup.TestSettings
             this.uiPanel1.Children.Add(this.uilblEndVal);
             this.uiPanel1.Children.Add(this.uitxtboxEndVal);
             this.uiPanel1.Children.Add(this.uitxtboxStartVal);
-            this.uiPanel1.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Fill, Renvaren.UIElements.VAlignment.Fill, 0, 0, 0, 0, 272, 390);
+            this.uiPanel1.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0, 0, 272, 390);
             this.uiPanel1.Name = "uiPanel1";
             this.uiPanel1.TabIndex = 1;
             // 

@@ -82,7 +82,7 @@ namespace BelnoLor.Setup.TestSettings
             if (!uiSwitchButtonLinkValidation.Checked) { return; }
             // The same handler serves both loss boxes, and the sender decides which box is
             // updated. The keyboard opens with the box's current text.
-            KeyboardInputOutputData lNewValue = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("Loss", lTextBox.Text, false, Model.Data.KeyboardMode.AlphaMode);
+            KeyboardInputOutputData lNewValue = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("Loss", lTextBox.Text, false, Sigma.Model.Data.KeyboardMode.Numeric);
             if (lNewValue.IsDataAccepted)
             {
                 // The box changes only when the input parses as a number. Otherwise it keeps its
@@ -91,7 +91,7 @@ namespace BelnoLor.Setup.TestSettings
                 if (lNewValue.parsedNumericData != null)
                     lTextBox.Text = lNewValue.parsedNumericData.Value.ToString();
                 else
-                    mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.LinkValidation_SaveFail_InvalidInput));
+                    mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.LinkValidation_SaveFail_InvalidInput));
             }
         }
         private void uiButtonBack_Click(object sender, UIMouseEventArgs e)
@@ -132,13 +132,13 @@ namespace BelnoLor.Setup.TestSettings
             // designer's default 850nm/1300nm texts are replaced every time the view is shown.
             if (mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberSMProbe())
             {
-                uiLabelLossLambda1Title.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.TestSetting_LinkValidationLambda1);
-                uiLabelLossLambda2Title.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.TestSetting_LinkValidationLambda2);
+                uiLabelLossLambda1Title.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.TestSetting_LinkValidationLambda1);
+                uiLabelLossLambda2Title.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.TestSetting_LinkValidationLambda2);
             }
             else
             {
-                uiLabelLossLambda1Title.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.TestSetting_LinkValidationLambda1MM);
-                uiLabelLossLambda2Title.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Model.Localization.LanguageKey.TestSetting_LinkValidationLambda2MM);
+                uiLabelLossLambda1Title.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.TestSetting_LinkValidationLambda1MM);
+                uiLabelLossLambda2Title.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(Sigma.Model.Localization.LanguageKey.TestSetting_LinkValidationLambda2MM);
             }
             // Stored settings overwrite the designer's default loss texts, 3.35 and 1.5, on each
             // show.
@@ -175,7 +175,7 @@ namespace BelnoLor.Setup.TestSettings
             ThemeManager.applyUILabelHeaderTheme(uiLabelLinkValidation);
             ThemeManager.applyUILabelRegularTheme(uiLabelLossLambda1Title);
             ThemeManager.applyUILabelRegularTheme(uiLabelLossLambda2Title);
-            this.uiLabelLinkValidation.Text = langMgr.GetString(Model.Localization.LanguageKey.TestSetting_LinkValidation);
+            this.uiLabelLinkValidation.Text = langMgr.GetString(Sigma.Model.Localization.LanguageKey.TestSetting_LinkValidation);
         }
         #endregion
 
@@ -223,23 +223,23 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelButtonFooter, 0, 1);
             this.uiGridPanel.Children.Add(this.uiPanelLinkValidation, 0, 0);
-            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.RelativeParent, true));
+            this.uiGridPanel.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0D, 0D, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.RelativeParent, true));
-            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanel.Rows.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
             // 
             // uiGridPanelButtonFooter
             // 
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonBack, 0, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelButtonFooter.Children.Add(this.uiButtonConfirm, 2, 0);
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.RelativeParent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.RelativeParent, true));
-            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.RelativeParent, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelButtonFooter.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelButtonFooter.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Stretch, Renvaren.UIElements.VAlignment.Stretch, 0, 0, 0D, 0D, 272, 60);
             this.uiGridPanelButtonFooter.Name = "uiGridPanelButtonFooter";
-            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.RelativeParent, true));
+            this.uiGridPanelButtonFooter.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             // 
             // uiButtonBack
             // 
@@ -299,12 +299,12 @@ namespace BelnoLor.Setup.TestSettings
             this.uiGridPanelLinkValidationSetup.Children.Add(this.uiLabelLossLambda2Title, 0, 1);
             this.uiGridPanelLinkValidationSetup.Children.Add(this.uiTextBoxLossLambda1, 1, 0);
             this.uiGridPanelLinkValidationSetup.Children.Add(this.uiTextBoxLossLambda2, 1, 1);
-            this.uiGridPanelLinkValidationSetup.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.RelativeParent, true));
-            this.uiGridPanelLinkValidationSetup.Columns.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Pixel, true));
+            this.uiGridPanelLinkValidationSetup.Columns.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLinkValidationSetup.Columns.Add(new Renvaren.UIElements.GridLinePosition(60, Renvaren.UIElements.GridLineValueType.Absolute, true));
             this.uiGridPanelLinkValidationSetup.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 42, 0D, 0D, 244, 81);
             this.uiGridPanelLinkValidationSetup.Name = "uiGridPanelLinkValidationSetup";
-            this.uiGridPanelLinkValidationSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.RelativeParent, true));
-            this.uiGridPanelLinkValidationSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.RelativeParent, true));
+            this.uiGridPanelLinkValidationSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
+            this.uiGridPanelLinkValidationSetup.Rows.Add(new Renvaren.UIElements.GridLinePosition(100, Renvaren.UIElements.GridLineValueType.Percentage, true));
             this.uiGridPanelLinkValidationSetup.TabIndex = 1;
             // 
             // uiLabelLossLambda1Title

@@ -105,7 +105,7 @@ namespace BelnoLor.Setup.TestSettings
             if (uiSwitchButtonCrossOver.Checked)
             {
                 SendGuiTestSettingsToManagedSettings(false);
-                mIStateMachineController.SetCurrentState(UIStates.CU_CROSSOVER_OPEN);
+                mIStateMachineController.SetCurrentState(UIStates.Setup_Test_Option_Crossover_Menu);
             }
         }
         
@@ -115,7 +115,7 @@ namespace BelnoLor.Setup.TestSettings
             {
                 if (!IsValidated)
                 {
-                    KeyboardInputOutputData dataOut = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("Enter Password", "", false, KeyboardMode.Password);
+                    KeyboardInputOutputData dataOut = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard("Enter Password", "", false, KeyboardMode.Full);
 
                     if (dataOut.IsDataAccepted)
                     {
@@ -158,11 +158,11 @@ namespace BelnoLor.Setup.TestSettings
             // state is ignored; with it off, checked means T568B and unchecked means T568A.
             if (newTestSettingCU.TERAWiremapEnabled)
             {
-                newTestSettingCU.CablePairingType = CablePairingTypeE.CablePairingType_TERA;
+                newTestSettingCU.CablePairingType = CablePairingTypeE.TERA;
             }
             else
             {
-                newTestSettingCU.CablePairingType = (!uiSwitchButtonCablePairType.Checked) ? CablePairingTypeE.CablePairingType_T568A : CablePairingTypeE.CablePairingType_T568B;
+                newTestSettingCU.CablePairingType = (!uiSwitchButtonCablePairType.Checked) ? CablePairingTypeE.T568A : CablePairingTypeE.T568B;
             }
             
             newTestSettingCU.MarginalPassFailEnabled = uiSwitchButtonMarginalPassFail.Checked;
@@ -180,13 +180,13 @@ namespace BelnoLor.Setup.TestSettings
             // Disabled value is kept as is whatever the switch shows.
             switch (newTestSettingCU.Crossover)
             {
-                case CrossOverE.CrossOverDisabled:
+                case CrossOverE.GRAYED_OUT_AND_DISABLED:
                     break;
-                case CrossOverE.CrossOverStraightThru:
-                    newTestSettingCU.Crossover = uiSwitchButtonCrossOver.Checked ? CrossOverE.CrossOverReceiveCross : CrossOverE.CrossOverStraightThru;
+                case CrossOverE.DISABLED:
+                    newTestSettingCU.Crossover = uiSwitchButtonCrossOver.Checked ? CrossOverE.ENABLED : CrossOverE.DISABLED;
                     break;
-                case CrossOverE.CrossOverReceiveCross:
-                    newTestSettingCU.Crossover = uiSwitchButtonCrossOver.Checked ? CrossOverE.CrossOverReceiveCross : CrossOverE.CrossOverStraightThru;
+                case CrossOverE.ENABLED:
+                    newTestSettingCU.Crossover = uiSwitchButtonCrossOver.Checked ? CrossOverE.ENABLED : CrossOverE.DISABLED;
                     break;
             }
             
@@ -295,9 +295,9 @@ namespace BelnoLor.Setup.TestSettings
 
                 // For these three probe types the pairing and TERA rows are hidden, and
                 // handleTERAEnableevent is skipped below so it cannot show them again.
-                if (probeType == SYNELOR_ProbeType.SYNELOR_ProbeType_ANI ||
-                    probeType == SYNELOR_ProbeType.SYNELOR_ProbeType_EVTARA ||
-                    probeType == SYNELOR_ProbeType.SYNELOR_ProbeType_TERA)
+                if (probeType == SYNELOR_ProbeType.PROBE_M12 ||
+                    probeType == SYNELOR_ProbeType.PROBE_INDUSTRIAL ||
+                    probeType == SYNELOR_ProbeType.PROBE_TERA_CHANNEL)
                 {
                     uiSwitchButtonCablePairType.Visible = false;
                     uiSwitchButtonTERAWiremap.Visible = false;
@@ -318,7 +318,7 @@ namespace BelnoLor.Setup.TestSettings
                 // choice instead.
                 optionLabelCablePairingType.Label = "";
                 uiSwitchButtonTERAWiremap.Checked = testSettingCopperUnit.TERAWiremapEnabled;
-                if (testSettingCopperUnit.CablePairingType == CablePairingTypeE.CablePairingType_T568B)
+                if (testSettingCopperUnit.CablePairingType == CablePairingTypeE.T568B)
                 {
                     uiSwitchButtonCablePairType.Checked = true;
                 }
@@ -329,9 +329,9 @@ namespace BelnoLor.Setup.TestSettings
 
                 // Runs after the TERA switch is set, so the pairing row follows the stored TERA
                 // state rather than the designer default.
-                if (probeType != SYNELOR_ProbeType.SYNELOR_ProbeType_ANI &&
-                    probeType != SYNELOR_ProbeType.SYNELOR_ProbeType_EVTARA &&
-                    probeType != SYNELOR_ProbeType.SYNELOR_ProbeType_TERA)
+                if (probeType != SYNELOR_ProbeType.PROBE_M12 &&
+                    probeType != SYNELOR_ProbeType.PROBE_INDUSTRIAL &&
+                    probeType != SYNELOR_ProbeType.PROBE_TERA_CHANNEL)
                 {
                     handleTERAEnableevent();
                 }
@@ -350,17 +350,17 @@ namespace BelnoLor.Setup.TestSettings
                 // cases turn it back on.
                 switch (testSettingCopperUnit.Crossover)
                 {
-                    case CrossOverE.CrossOverDisabled:
+                    case CrossOverE.GRAYED_OUT_AND_DISABLED:
                         optionLabelCrossOver.Enabled = false;
                         uiSwitchButtonCrossOver.Checked = false;
                         uiSwitchButtonCrossOver.AutoCheck = false;
                         break;
-                    case CrossOverE.CrossOverStraightThru:
+                    case CrossOverE.DISABLED:
                         uiSwitchButtonCrossOver.Checked = false;
                         optionLabelCrossOver.Enabled = true;
                         uiSwitchButtonCrossOver.AutoCheck = true;
                         break;
-                    case CrossOverE.CrossOverReceiveCross:
+                    case CrossOverE.ENABLED:
                         uiSwitchButtonCrossOver.Checked = true;
                         optionLabelCrossOver.Enabled = true;
                         uiSwitchButtonCrossOver.AutoCheck = true;

@@ -16,7 +16,6 @@ namespace BelnoLor.Setup.TestSettings
     using Sigma.Model.Utilities;
     using BelnoLor.Base;
     using BelnoLor.Common;
-    using BelnoLor.Controls;
     using BelnoLor.Skins;
 
     using global::Renvaren.Controls.OutlookControls;
@@ -136,7 +135,7 @@ namespace BelnoLor.Setup.TestSettings
             this.uiButtonBack.Click += this.uiButtonBack_Click;
             // Non-copper boot types get both the MPO and fiber handlers. Only the tab left by the
             // constructor can actually raise selection events.
-            if (unitInfoOnBootUp != UnitInfoOnBootUp.DSX)
+            if (unitInfoOnBootUp != UnitInfoOnBootUp.Copper)
             {
                 this.uiOptionViewMPOTestSettings.SelectionChanged += this.uiOptionViewMPOTestSettings_SelectionChanged;
                 this.uiOptionViewFiberTestSettings.SelectionChanged += this.uiOptionViewFiberTestSettings_SelectionChanged;
@@ -149,7 +148,7 @@ namespace BelnoLor.Setup.TestSettings
             }
 
             // The copper handler is wired only when booted as DSX.
-            if (unitInfoOnBootUp == UnitInfoOnBootUp.DSX)
+            if (unitInfoOnBootUp == UnitInfoOnBootUp.Copper)
             {
                 this.uiOptionViewCopperTestSettings.SelectionChanged += this.uiOptionViewTestSettings_SelectionChanged;
             }
@@ -174,12 +173,12 @@ namespace BelnoLor.Setup.TestSettings
             // together, or the stored settings disagree.
             if (this.uiSwitchButtonNetworkLimitsOnly.Checked)
             {
-                param.SetBit(FiberTestParameters.IsNetworkLimitOnlyEnabled);
+                param.SetBit(FiberTestParameters.bNetworkLimitOnly);
                 setting.TestSettingsFx.IsLinkValidation = false;
             }
             else
             {
-                param.ClearBit(FiberTestParameters.IsNetworkLimitOnlyEnabled);
+                param.ClearBit(FiberTestParameters.bNetworkLimitOnly);
                 setting.TestSettingsFx.IsLinkValidation = true;
             }
 
@@ -206,11 +205,11 @@ namespace BelnoLor.Setup.TestSettings
             // because the constructor leaves only those two tabs.
             if (this.uiTabPanelTestSettings.SelectedIndex == 0)
             {
-                mIStateMachineController.UpdateCurrentLevel(UIStates.TestSettingsMenu); 
+                mIStateMachineController.UpdateCurrentLevel(UIStates.Setup_Test_Settings_Menu); 
             }
             else
             {
-                mIStateMachineController.UpdateCurrentLevel(UIStates.ProjectSettingsMenu);
+                mIStateMachineController.UpdateCurrentLevel(UIStates.Setup_Project_Settings_Menu);
             }
         }
 
@@ -241,21 +240,21 @@ namespace BelnoLor.Setup.TestSettings
 
             // Empty means the row has no sub-page. The option view is then told that no navigation
             // happened.
-            var nextUiState = UIStates.Empty;
+            var nextUiState = UIStates.Undefined;
             if (selItem.Equals(this.optionBasePageSite))
             {
-                nextUiState = UIStates.ProjectSettingMenuSiteInfo;
+                nextUiState = UIStates.Setup_ProjectSettings_Site;
             }
             else if (selItem.Equals(this.optionBasePageOperator))
             {
-                nextUiState = UIStates.ProjectSettingMenuOperatorInfo;
+                nextUiState = UIStates.Setup_ProjectSettings_Operator;
             }
             else if (selItem.Equals(this.optionBasePageLabelSource))
             {
-                nextUiState = UIStates.ProjectSettingMenuLabelSource;
+                nextUiState = UIStates.Setup_LabelSourceMainMenu;
             }
 
-            if (nextUiState != UIStates.Empty)
+            if (nextUiState != UIStates.Undefined)
             {
                 // The option view behaviour is updated before the state change, so it runs while
                 // this view is still current.
@@ -291,33 +290,33 @@ namespace BelnoLor.Setup.TestSettings
 
             bool deviceIsLocal = mAbstractActionController.ModelMediatorFacade.UnitInfo.IsLocal();
 
-            var nextUiState = UIStates.Empty;
+            var nextUiState = UIStates.Undefined;
             // On a remote unit nextUiState stays Empty, so every row is treated as non-navigating.
             if (deviceIsLocal)
             {
                 if (selItem.Equals(this.optionBasePageMPONetworkLimit))
                 {
-                    nextUiState = UIStates.TestSettingMenuMpoNetworkLimit;
+                    nextUiState = UIStates.Setup_MPO_Network_Limit_Menu;
                 }
                 else  if (selItem.Equals(this.optionBasePageMPOCustomLimit))
                 {
-                    nextUiState = UIStates.TestSettingMenuMpoCustomLimit;
+                    nextUiState = UIStates.Setup_MPO_Custom_Limit_Menu;
                 }
                 else if (selItem.Equals(this.optionBasePageChannelSelector))
                 {
-                    nextUiState = UIStates.TestSettingMenuChannelSelector;
+                    nextUiState = UIStates.Setup_MPO_Channel_Selector_Menu;
                 }
                 else if (selItem.Equals(this.optionBasePageMPOCable))
                 {
-                    nextUiState = UIStates.TestSettingMenuMpoCable;
+                    nextUiState = UIStates.Setup_MPO_Cable_Menu;
                 }
                 else if (selItem.Equals(this.optionBasePageMPOConnector))
                 {
-                    nextUiState = UIStates.TestSettingMenuMpoConnector;
+                    nextUiState = UIStates.Setup_MPO_Connector_Menu;
                 }
             }
 
-            if (nextUiState != UIStates.Empty)
+            if (nextUiState != UIStates.Undefined)
             {
                 ViewUtility.UiOptionViewBehaviorAfterItemSelected(true, this.uiOptionViewMPOTestSettings);
                 mIStateMachineController.SetCurrentState(nextUiState);
@@ -344,7 +343,7 @@ namespace BelnoLor.Setup.TestSettings
             // by an inline edit. The trailing "no navigation" behaviour is then skipped.
             bool contSelectionProcessing = true;
 
-            var nextUiState = UIStates.Empty;
+            var nextUiState = UIStates.Undefined;
             if (deviceIsLocal)
             {
                 if (selItem.Equals(this.optionBasePageStandardLimit))
@@ -353,7 +352,7 @@ namespace BelnoLor.Setup.TestSettings
                     // an explanatory message instead.
                     if (mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberProbe())
                     {
-                        nextUiState = UIStates.TestSettingMenuFiberStandardLimit;
+                        nextUiState = UIStates.Setup_Fiber_Standard_Limit_Parent;
                     }
                     else
                     {
@@ -365,7 +364,7 @@ namespace BelnoLor.Setup.TestSettings
                 }
                 else if (selItem.Equals(this.optionBasePageNetworkLimit))
                 {
-                    nextUiState = UIStates.TestSettingMenuFiberNetworkLimit;
+                    nextUiState = UIStates.Setup_Fiber_Network_Limit_Menu;
                 }
                 else if (selItem.Equals(this.optionBasePageLengthLimit))
                 {
@@ -374,7 +373,7 @@ namespace BelnoLor.Setup.TestSettings
                     var setting = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
                     // The integer keyboard is pre-filled with the current limit. A null parsed
                     // value means nothing usable was entered, and the setting stays unchanged.
-                    var numInputWithoutEnter = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.LengthLimit), setting.TestSettingsFx.length_limit.ToString(), false, KeyboardMode.Integer);
+                    var numInputWithoutEnter = mAbstractActionController.ViewKeyboardInputBox.ShowMultilineKeyboard(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.LengthLimit), setting.TestSettingsFx.length_limit.ToString(), false, KeyboardMode.Numeric);
                     if (numInputWithoutEnter.parsedNumericData != null)
                     {
                         try 
@@ -402,7 +401,7 @@ namespace BelnoLor.Setup.TestSettings
                 }
                 else if (selItem.Equals(this.optionBasePageFiberCable))
                 {
-                    nextUiState = UIStates.TestSettingMenuFiberCable;
+                    nextUiState = UIStates.Setup_Fiber_Cable_Menu;
                 }
                 else if (selItem.Equals(this.optionBasePageRefractiveIndex))
                 {
@@ -420,12 +419,12 @@ namespace BelnoLor.Setup.TestSettings
                     }
                     else
                     {
-                        nextUiState = UIStates.TestSettingMenuFiberModalBandwidth; 
+                        nextUiState = UIStates.Setup_Fiber_Modal_Bandwidth_Menu; 
                     }
                 }
             }
 
-            if (nextUiState != UIStates.Empty)
+            if (nextUiState != UIStates.Undefined)
             {
                 ViewUtility.UiOptionViewBehaviorAfterItemSelected(true, this.uiOptionViewFiberTestSettings);
                 mIStateMachineController.SetCurrentState(nextUiState);
@@ -450,35 +449,35 @@ namespace BelnoLor.Setup.TestSettings
 
             bool deviceIsLocal = mAbstractActionController.ModelMediatorFacade.UnitInfo.IsLocal();
 
-            var nextUiState = UIStates.Empty;
+            var nextUiState = UIStates.Undefined;
             // The test option row is checked before the local test, so it navigates on remote
             // units too. This makes it the only copper row that opens on a remote.
             if (selItem.Equals(this.optionBasePageTestOption))
             {
-                nextUiState = UIStates.TestSettingMenuAdvanceOptionInfo;
+                nextUiState = UIStates.Setup_Test_Option_Menu;
             }
 
             if (deviceIsLocal)
             {
                 if (selItem.Equals(this.optionBasePageLimit))
                 {
-                    nextUiState = UIStates.TestSettingMenuLimit;
+                    nextUiState = UIStates.Setup_Limit_Menu;
                 }
                 else if (selItem.Equals(this.optionBasePageCable))
                 {
-                    nextUiState = UIStates.TestSettingMenuCable;
+                    nextUiState = UIStates.Setup_Cable_Menu;
                 }
                 else if (selItem.Equals(this.optionBasePageCableNVP))
                 {
-                    nextUiState = UIStates.TestSettingMenuCableNVP;
+                    nextUiState = UIStates.Setup_NVP_Menu;
                 }
                 else if (selItem.Equals(this.optionBasePageConnector))
                 {
-                    nextUiState = UIStates.TestSettingMenuConnectorInfo;
+                    nextUiState = UIStates.Setup_Connector_Menu;
                 }
             }
 
-            if (nextUiState != UIStates.Empty)
+            if (nextUiState != UIStates.Undefined)
             {
                 ViewUtility.UiOptionViewBehaviorAfterItemSelected(true, this.uiOptionViewCopperTestSettings);
                 mIStateMachineController.SetCurrentState(nextUiState);
@@ -584,9 +583,9 @@ namespace BelnoLor.Setup.TestSettings
                 var unitInfoOnBootUp = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp;
                 // At most one of these flags is true. Any other boot type refreshes only the
                 // project rows.
-                var bFxCleanPlexDalrovoWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.CleanPlexDalrovo;
-                var bFxWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.FxSmSiber;
-                var bCopperWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.DSX;
+                var bFxCleanPlexDalrovoWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.MPO;
+                var bFxWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Fiber;
+                var bCopperWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Copper;
 
                 var testSetting = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
                 var projectSetting = mAbstractActionController.ModelMediatorFacade.ProjectSettings.FetchData();
@@ -691,7 +690,7 @@ namespace BelnoLor.Setup.TestSettings
                 this.optionBasePageSite.Label = projectSetting.SiteData.Name.ShortenerMid(18);
                 this.optionBasePageOperator.Label = projectSetting.Operator.ShortenerMid(18);
                 // none based labeling shows its own default text
-                if (lableinfo.LabelingType == LabelingTypeE.NoneMode )
+                if (lableinfo.LabelingType == LabelingTypeE.None )
                 {
                     this.optionBasePageLabelSource.Label = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.default_NoneBasedLabel);
                 }
@@ -812,9 +811,9 @@ namespace BelnoLor.Setup.TestSettings
         {
             /* Init Variables */
             var unitInfoOnBootUp = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp;
-            var bFxCleanPlexDalrovoWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.CleanPlexDalrovo;
-            var bFxWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.FxSmSiber;
-            var bCopperWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.DSX;
+            var bFxCleanPlexDalrovoWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.MPO;
+            var bFxWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Fiber;
+            var bCopperWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Copper;
 
             /* Update the UI and display font by language */
             if (bCopperWorkflow)
@@ -1010,10 +1009,10 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.uiGridPanel.Children.Add(this.uiGridPanelFooterButton, 0, 1);
             this.uiGridPanel.Children.Add(this.uiTabPanelTestSettings, 0, 0);
-            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 450);
             this.uiGridPanel.Name = "uiGridPanel";
-            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanel.Rows.Add(new GridLinePosition(60D, GridLineValueType.Absolute, true));
             // 
             // uiGridPanelFooterButton
@@ -1021,12 +1020,12 @@ namespace BelnoLor.Setup.TestSettings
             this.uiGridPanelFooterButton.Children.Add(this.uiButton1, 2, 0);
             this.uiGridPanelFooterButton.Children.Add(this.uiButton2, 1, 0);
             this.uiGridPanelFooterButton.Children.Add(this.uiButtonBack, 0, 0);
-            this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
-            this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
+            this.uiGridPanelFooterButton.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             this.uiGridPanelFooterButton.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Stretch, 0, 0, 0, 0, 272, 60);
             this.uiGridPanelFooterButton.Name = "uiGridPanelFooterButton";
-            this.uiGridPanelFooterButton.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percent, true));
+            this.uiGridPanelFooterButton.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage, true));
             // 
             // uiButton1
             // 
@@ -1104,7 +1103,7 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionBasePageStandardLimit.Label = "TIA-568.B";
             this.optionBasePageStandardLimit.Name = "optionBasePageStandardLimit";
-            this.optionBasePageStandardLimit.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageStandardLimit.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageStandardLimit.Text = "Standard Limits";
             // 
             // optionBasePageNetworkLimit
@@ -1115,14 +1114,14 @@ namespace BelnoLor.Setup.TestSettings
             // optionBasePageNetworkLimitsOnly
             // 
             this.optionBasePageNetworkLimitsOnly.Name = "optionBasePageNetworkLimitsOnly";
-            this.optionBasePageNetworkLimitsOnly.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageNetworkLimitsOnly.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageNetworkLimitsOnly.Text = "Network Limits Only";
             // 
             // optionBasePageLengthLimit
             // 
             this.optionBasePageLengthLimit.Label = "100 m";
             this.optionBasePageLengthLimit.Name = "optionBasePageLengthLimit";
-            this.optionBasePageLengthLimit.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageLengthLimit.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageLengthLimit.Text = "Length Limit";
             // 
             // optionSectionFiberCable
@@ -1138,7 +1137,7 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionBasePageFiberCable.Label = "Cable:";
             this.optionBasePageFiberCable.Name = "optionBasePageFiberCable";
-            this.optionBasePageFiberCable.OptionLabelType = OptionLabelType.LabelLeft;
+            this.optionBasePageFiberCable.OptionLabelType = OptionLabelType.LeftLabelAndRightText;
             this.optionBasePageFiberCable.Text = "OM1";
             this.optionBasePageFiberCable.WrapText = true;
             // 
@@ -1146,20 +1145,20 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionLabelFiberCableManufacturer.Label = "Generic MMF";
             this.optionLabelFiberCableManufacturer.Name = "optionLabelFiberCableManufacturer";
-            this.optionLabelFiberCableManufacturer.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionLabelFiberCableManufacturer.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionLabelFiberCableManufacturer.Text = "    Manufacturer";
             // 
             // optionBasePageRefractiveIndex
             // 
             this.optionBasePageRefractiveIndex.Label = "1.493";
             this.optionBasePageRefractiveIndex.Name = "optionBasePageRefractiveIndex";
-            this.optionBasePageRefractiveIndex.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageRefractiveIndex.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageRefractiveIndex.Text = "Refractive Index";
             // 
             // optionBasePageModalBandwidth
             // 
             this.optionBasePageModalBandwidth.Name = "optionBasePageModalBandwidth";
-            this.optionBasePageModalBandwidth.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageModalBandwidth.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageModalBandwidth.Text = "Modal Bandwidth";
             // 
             // uiSwitchButtonNetworkLimitsOnly
@@ -1204,7 +1203,7 @@ namespace BelnoLor.Setup.TestSettings
             // optionBasePageLimit
             // 
             this.optionBasePageLimit.Name = "optionBasePageLimit";
-            this.optionBasePageLimit.OptionLabelType = OptionLabelType.LabelLeft;
+            this.optionBasePageLimit.OptionLabelType = OptionLabelType.LeftLabelAndRightText;
             this.optionBasePageLimit.Text = "TIA Cat 6A";
             // 
             // optionSectionCableConnectorSettings
@@ -1221,7 +1220,7 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionBasePageCable.Label = "Cable:";
             this.optionBasePageCable.Name = "optionBasePageCable";
-            this.optionBasePageCable.OptionLabelType = OptionLabelType.LabelLeft;
+            this.optionBasePageCable.OptionLabelType = OptionLabelType.LeftLabelAndRightText;
             this.optionBasePageCable.Text = "Generic Cat 6A UTP";
             this.optionBasePageCable.WrapLabel = true;
             this.optionBasePageCable.WrapText = true;
@@ -1230,7 +1229,7 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionLabelCableManufacturer.Label = "Generic";
             this.optionLabelCableManufacturer.Name = "optionLabelCableManufacturer";
-            this.optionLabelCableManufacturer.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionLabelCableManufacturer.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionLabelCableManufacturer.Text = "    Manufacturer:";
             this.optionLabelCableManufacturer.WrapLabel = true;
             // 
@@ -1238,14 +1237,14 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionBasePageCableNVP.Label = "69 %";
             this.optionBasePageCableNVP.Name = "optionBasePageCableNVP";
-            this.optionBasePageCableNVP.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageCableNVP.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageCableNVP.Text = "    NVP:";
             // 
             // optionBasePageConnector
             // 
             this.optionBasePageConnector.Label = "Connector:";
             this.optionBasePageConnector.Name = "optionBasePageConnector";
-            this.optionBasePageConnector.OptionLabelType = OptionLabelType.LabelLeft;
+            this.optionBasePageConnector.OptionLabelType = OptionLabelType.LeftLabelAndRightText;
             this.optionBasePageConnector.Text = "Generic Connector";
             this.optionBasePageConnector.WrapLabel = true;
             this.optionBasePageConnector.WrapText = true;
@@ -1254,7 +1253,7 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionLabelConnectorManufacturer.Label = "Generic";
             this.optionLabelConnectorManufacturer.Name = "optionLabelConnectorManufacturer";
-            this.optionLabelConnectorManufacturer.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionLabelConnectorManufacturer.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionLabelConnectorManufacturer.Text = "    Manufacturer:";
             this.optionLabelConnectorManufacturer.WrapLabel = true;
             // 
@@ -1302,7 +1301,7 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionBasePageMPONetworkLimit.Label = "40GBASE-SR4";
             this.optionBasePageMPONetworkLimit.Name = "optionBasePageMPONetworkLimit";
-            this.optionBasePageMPONetworkLimit.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageMPONetworkLimit.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageMPONetworkLimit.Text = "Network Limit";
             // 
             // optionBasePageMPOCustomLimit
@@ -1314,7 +1313,7 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionLabelMPOLossLimit.Label = "1.50";
             this.optionLabelMPOLossLimit.Name = "optionLabelMPOLossLimit";
-            this.optionLabelMPOLossLimit.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionLabelMPOLossLimit.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionLabelMPOLossLimit.Text = "Loss Limit";
             // 
             // optionBasePageChannelSelector
@@ -1334,21 +1333,21 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionBasePageMPOCable.Label = "MPO-OM2";
             this.optionBasePageMPOCable.Name = "optionBasePageMPOCable";
-            this.optionBasePageMPOCable.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageMPOCable.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageMPOCable.Text = "Cable";
             // 
             // optionLabelMPOCableManufacturer
             // 
             this.optionLabelMPOCableManufacturer.Label = "Generic MMF";
             this.optionLabelMPOCableManufacturer.Name = "optionLabelMPOCableManufacturer";
-            this.optionLabelMPOCableManufacturer.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionLabelMPOCableManufacturer.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionLabelMPOCableManufacturer.Text = "    Manufacturer";
             // 
             // optionBasePageMPOConnector
             // 
             this.optionBasePageMPOConnector.Label = "Generic MPO";
             this.optionBasePageMPOConnector.Name = "optionBasePageMPOConnector";
-            this.optionBasePageMPOConnector.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageMPOConnector.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageMPOConnector.Text = "Connector";
             // 
             // uiTabPageProject
@@ -1396,21 +1395,21 @@ namespace BelnoLor.Setup.TestSettings
             // 
             this.optionBasePageSite.Label = "Main Site";
             this.optionBasePageSite.Name = "optionBasePageSite";
-            this.optionBasePageSite.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageSite.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageSite.Text = "Site";
             // 
             // optionBasePageOperator
             // 
             this.optionBasePageOperator.Label = "New Operator";
             this.optionBasePageOperator.Name = "optionBasePageOperator";
-            this.optionBasePageOperator.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageOperator.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageOperator.Text = "Operator";
             // 
             // optionBasePageLabelSource
             // 
             this.optionBasePageLabelSource.Label = "Simple Label";
             this.optionBasePageLabelSource.Name = "optionBasePageLabelSource";
-            this.optionBasePageLabelSource.OptionLabelType = OptionLabelType.LabelRight;
+            this.optionBasePageLabelSource.OptionLabelType = OptionLabelType.LeftTextAndRightLabel;
             this.optionBasePageLabelSource.Text = "Label Source";
             // 
             // optionLabelAutoSave

@@ -14,7 +14,6 @@ using Sigma.Model.Unmanaged;
 using Sigma.Model.Utilities;
 using Sigma.Model.ViewMind;
 using BelnoLor;
-using BelnoLor.AutoTest;
 using BelnoLor.Autotest;
 using BelnoLor.Base;
 using BelnoLor.Common;
@@ -742,7 +741,7 @@ namespace Sigma.Controller
         private ABaseMainFormStrategy getIMainFormStrategy()
         {
 
-            bool isCopper = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.CopperUnit;
+            bool isCopper = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Copper;
 
             ABaseMainFormStrategy lMainFormStretgy = null;
 
@@ -974,7 +973,7 @@ namespace Sigma.Controller
             {
                 Keys mSoftKeys = keyevtdata.keys;
                 bool bMan = keyevtdata.manualInput;
-                bool bFiber = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.FiberUnit;
+                bool bFiber = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Fiber;
                 bool isReadyToProcessTouchLens = mAbstractActionController.ControllerOps.IsControllerReady();
 
                 // Before the controller is ready, every key is dropped. If the tone generator is
@@ -984,7 +983,7 @@ namespace Sigma.Controller
 
                     if (mAbstractActionController.ModelMediatorFacade.ToneGeneratorOps.GetToneEnableStatus())
                     {
-                        mAbstractActionController.AutoTestOps.abortCurrentAutoTestDueToError(UIStates.MainSetup, true);
+                        mAbstractActionController.AutoTestOps.abortCurrentAutoTestDueToError(UIStates.TouchLens_Setup, true);
                     }
 
                     return false;
@@ -1069,7 +1068,7 @@ namespace Sigma.Controller
                         if (bFiber)
                         {
                             ConsolidatedSettings canAutoTest = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
-                            if (canAutoTest.TestSettingsFx.fiberTestParameters == FiberTestParameters.Loss_Network_Limit)
+                            if (canAutoTest.TestSettingsFx.fiberTestParameters == FiberTestParameters.bNetworkLimitOnly)
                             {
                                 if (!canAutoTest.TestSettingsFx.fiberLimitSaved.lstIsLimitActive.Contains(true))
                                 {
@@ -1090,7 +1089,7 @@ namespace Sigma.Controller
                     }
 
                     //check if user on data page when initiating autotest
-                    if (currentstate != UIStates.DataState)
+                    if (currentstate != UIStates.TouchLens_Data)
                     {
                         if (!lLabelSettingsData.IsFileBasedLabeling())
                         {
@@ -1146,7 +1145,7 @@ namespace Sigma.Controller
                 else if (isLightupLcd)
                 {
                     UiStateRestrictions.ShowUiIfAllowedOnSetupOrToolsOnly(mAbstractActionController.ModelMediatorFacade.StateMachineController,
-                        UIStates.AboutUsState);
+                        UIStates.Tools_About_Us);
                 }
 
                 // Main keys other than autotest run the queued before-hide work after their state
@@ -1174,7 +1173,7 @@ namespace Sigma.Controller
                 var cmState = mAbstractActionController.ModelMediatorFacade.StateMachineController.MainUiStates;
                 mAbstractActionController.ModelMediatorFacade.StateMachineController.MainUiStates = MainUIStates.SecondaryUiOn;
 
-                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Autotest);
+                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_AUTOTEST);
 
                 bool execautotest = false;
 
@@ -1210,7 +1209,7 @@ namespace Sigma.Controller
                                 mAbstractActionController.DataViewList.ForceReloadOfList();
                             }
 
-                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Results, true);
+                            mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Lbt, true);
                             FlushQueuedAutoTestProcesses();
                         }
                         else
@@ -1223,7 +1222,7 @@ namespace Sigma.Controller
                             else
                             {
                                 //for copper
-                                mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.Local;
+                                mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.Button;
                             }
 
                             execautotest = true;
@@ -1244,7 +1243,7 @@ namespace Sigma.Controller
                             }
                             else
                             {
-                                mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.RemoteOnRemote;
+                                mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.RemoteEvent;
                                 execautotest = true;
                             }
 
@@ -1254,13 +1253,13 @@ namespace Sigma.Controller
                             if (touchlensData.isManualInput)
                             {
                                 //if remote switch on own touchlens
-                                mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.RemoteOnLocal;
+                                mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.StartOnConnectEvent;
                                 execautotest = true;
                             }
                             else
                             {
                                 //it's data sent from autotestinitiator, remote-initiate
-                                mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.RemoteOnRemote;
+                                mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.RemoteEvent;
                                 execautotest = true;
                             }
 
@@ -1298,20 +1297,20 @@ namespace Sigma.Controller
             protected override void protProcessSetupKey(TouchLensInputData touchlensData)
             {
                 mAbstractActionController.ViewKeyboardInputBox.CloseKeyBoardInput();
-                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Settings);
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.MainSetup, true);
+                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_SETUP);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Setup, true);
             }
 
             protected override void protProcessDataKey(TouchLensInputData touchlensData)
             {
-                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Results);
-                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.QuerySavedResults;
+                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_DATA);
+                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.AtDataMenu;
 
                 // A remote unit needs the far end connected to show data, and only asks the local
                 // unit for data when not already on the data screen.
                 if (touchlensData.isLocal)
                 {
-                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.DataState, false);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Data, false);
                 }
                 else
                 {
@@ -1323,8 +1322,8 @@ namespace Sigma.Controller
                     else
                     {
                         mAbstractActionController.ModelMediatorFacade.StateMachineController
-                            .SetCurrentState(UIStates.DataState, false);
-                        if (touchlensData.currstate != UIStates.DataState)
+                            .SetCurrentState(UIStates.TouchLens_Data, false);
+                        if (touchlensData.currstate != UIStates.TouchLens_Data)
                         {
                             mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common
                                 .RemoteRequestDataFromLocal();
@@ -1336,8 +1335,8 @@ namespace Sigma.Controller
 
             protected override void protProcessToolsKey(TouchLensInputData touchlensData)
             {
-                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Tools);
-                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.ToolsState, true);
+                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_TOOLS);
+                mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Tools, true);
             }
         }
 
@@ -1356,18 +1355,18 @@ namespace Sigma.Controller
 
                     LabelSettingsData lLabelSettingsData = mAbstractActionController.ModelMediatorFacade.LabelSettingData.FetchData();
                     mAbstractActionController.ModelMediatorFacade.StateMachineController.MainUiStates = MainUIStates.SecondaryUiOn;
-                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Autotest);
+                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_AUTOTEST);
 
                     if (lLabelSettingsData.IsFileBasedLabeling())
                     {
                         mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Idle;
                         mAbstractActionController.DataViewList.ForceReloadOfList();
-                        mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Results);
+                        mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Lbt);
                         FlushQueuedAutoTestProcesses();
                     }
                     else
                     {
-                        mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.Local;
+                        mAbstractActionController.AutoTestOps.AutoTestInitiatorVar = AutoTestInitiator.Button;
                         execautotest = true;
                     }
 
@@ -1389,22 +1388,22 @@ namespace Sigma.Controller
                 }
                 else
                 {
-                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.MPOUTE);
-                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Autotest);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_MPO);
+                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_AUTOTEST);
                 }
 
             }
 
             protected override void protProcessSetupKey(TouchLensInputData touchlensData)
             {
-                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Settings);
+                mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_SETUP);
                 if (touchlensData.isLocal)
                 {
-                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.MainSetup);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Setup);
                 }
                 else
                 {
-                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.SystemSettingMainPage);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Setup_System_Settings_Menu1);
                 }
             }
             /// <summary>
@@ -1415,8 +1414,8 @@ namespace Sigma.Controller
 
                 if (touchlensData.isLocal)
                 {
-                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Results);
-                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.DataState);
+                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_DATA);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Data);
                 }
             }
 
@@ -1425,13 +1424,13 @@ namespace Sigma.Controller
 
                 if (touchlensData.isLocal)
                 {
-                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Tools);
-                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.ToolsState);
+                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_TOOLS);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.TouchLens_Tools);
                 }
                 else
                 {
-                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Tools);
-                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.MPOToolsLightSourceMenu);
+                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_TOOLS);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Tools_MPO_Light_Source);
                 }
             }
         }

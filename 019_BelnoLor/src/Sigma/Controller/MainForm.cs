@@ -14,7 +14,6 @@ using Sigma.Model.Unmanaged;
 using Sigma.Model.Utilities;
 using Sigma.Model.ViewMind;
 using BelnoLor;
-using BelnoLor.AutoTest;
 using BelnoLor.Autotest;
 using BelnoLor.Base;
 using BelnoLor.Common;
@@ -161,7 +160,7 @@ namespace Sigma.Controller
 
             if (shouldShowEulaRightAway)
             {
-                mIStateMachineController.SetCurrentState(UIStates.Eula, true);
+                mIStateMachineController.SetCurrentState(UIStates.EulaUiWOBackButton, true);
             }
 
             // Only a remote unit with an MPO probe uses the MPO key handling and starts on the MPO
@@ -173,8 +172,8 @@ namespace Sigma.Controller
                 if (!shouldShowEulaRightAway)
                 {
                     mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(
-                        WireXpertLedEnum.Autotest);
-                    mIStateMachineController.SetCurrentState(UIStates.MPOUTE);
+                        WireXpertLedEnum.LED_AUTOTEST);
+                    mIStateMachineController.SetCurrentState(UIStates.Autotest_MPO);
                 }
             }
             else
@@ -182,7 +181,7 @@ namespace Sigma.Controller
                 mAbstractTouchLensInput = new StandardTouchLensInput();
                 if (!shouldShowEulaRightAway)
                 {
-                    mIStateMachineController.SetCurrentState(UIStates.MainSetup);
+                    mIStateMachineController.SetCurrentState(UIStates.TouchLens_Setup);
                 }
             }
 
@@ -215,15 +214,15 @@ namespace Sigma.Controller
             // the page's own default.
             if (
                 mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp ==
-                UnitInfoOnBootUp.CopperUnit)
+                UnitInfoOnBootUp.Copper)
             {
-                uiToolsSetReferencePage.setStrategy(SetRefState.COPPER_SET_REF);
+                uiToolsSetReferencePage.setStrategy(SetRefState.COPPER);
             }
             else if (
                 mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp ==
-                UnitInfoOnBootUp.FiberUnit)
+                UnitInfoOnBootUp.Fiber)
             {
-                uiToolsSetReferencePage.setStrategy(SetRefState.FIBER_SET_NETWORK_REF);
+                uiToolsSetReferencePage.setStrategy(SetRefState.FIBER);
             }
         }
 
@@ -347,6 +346,32 @@ namespace Sigma.Controller
 
         #region "Initialization"
         /// <summary>
+        /// Creates the controller and the state machine for this unit and hands them to the parts
+        /// that use them; the views get them in initCopperUIControls.
+        /// </summary>
+        private void InterfacesSetup(UnitInfoData unitinfodata)
+        {
+            mAbstractActionController = new AbstractGenericActionController(unitinfodata.deviceInfoType == SYNELOR_DeviceType.DEVICE_LOCAL);
+            mAbstractActionController.ViewUtilityController = new ViewUtilityController(this);
+            mAbstractActionController.ControllerFacade.LanguageChange = this;
+            mAbstractActionController.StrategyAutotestDataToGuiManager = new StrategyAutotestDataToGuiManagerV1(mAbstractActionController.ModelMediatorFacade.TestResultsContainer);
+            mAbstractActionController.StrategyAutotestDataToGuiManager.WiremapBitmapManager = new WiremapBmpManager(this);
+            mAbstractActionController.InterfaceSwitchingManager = new InterfaceSwitchingManagerFacade(mAbstractActionController);
+            // Copper, Fiber and MPO have the same values in UnitInfoOnBootUp and TestTypeGroup.
+            mAbstractActionController.InterfaceSwitchingManager.DisplaySwitcher.Switch(
+                (TestTypeGroup)mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp);
+
+            mIStateMachineController = new StateMachineV1(OnUIStateChangedWithBeginInvoke);
+            mAbstractActionController.ModelMediatorFacade.StateMachineController = mIStateMachineController;
+            mAbstractActionController.SigmaHelp = new SigmaHelp(mIStateMachineController);
+
+            mEventController = EventController.getUniqueInstance();
+            mEventController.GetActionController(mAbstractActionController);
+            mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.RegisterObserver(mEventController);
+            BelnoLorProgram.SetDalrovoDllCommon(mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common);
+        }
+
+        /// <summary>
         /// later to implement for other 
         /// 
         /// </summary>
@@ -382,7 +407,7 @@ namespace Sigma.Controller
 
             // Later code shows its message boxes through this object, so it must be created before
             // any view that may show one.
-            ISigmaMessageBox lSigmaMessageBox = new SigmaMessageBoxZZ(this, themes);
+            ISigmaMessageBox lSigmaMessageBox = new SigmaMessageBoxV2(new WXMessageBoxV2(this, themes), this, themes);
             mAbstractActionController.ModelMediatorFacade.SigmaMessageBox = lSigmaMessageBox;
 
             //Get state Changer so we can register a change in success
@@ -402,7 +427,7 @@ namespace Sigma.Controller
             // Plot colours are set only when both checks say copper. A unit where only one says
             // copper keeps the default plot colours.
             if (isCopper &&
-                mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.CopperUnit)
+                mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Copper)
             {
                 mAbstractActionController.ModelMediatorFacade.GraphViewMind.SetPlotColorArray(themes.getPlotChartColor());
             }
@@ -577,7 +602,7 @@ namespace Sigma.Controller
             ISettingsOverride lSettingsOverride = null;
             // Only fiber units have a settings override. It is only applied on a local unit and
             // uses the dual-device info read at that moment.
-            if (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.FiberUnit)
+            if (mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Fiber)
             {
                 lSettingsOverride = new FiberSettingsOverride();
             }
@@ -603,12 +628,12 @@ namespace Sigma.Controller
         {
             var ledToOn = new[]
             {
-                WireXpertLedEnum.Autotest,
-                WireXpertLedEnum.Settings,
-                WireXpertLedEnum.Results,
-                WireXpertLedEnum.Tools,
-                WireXpertLedEnum.Results,
-                WireXpertLedEnum.Settings
+                WireXpertLedEnum.LED_AUTOTEST,
+                WireXpertLedEnum.LED_SETUP,
+                WireXpertLedEnum.LED_DATA,
+                WireXpertLedEnum.LED_TOOLS,
+                WireXpertLedEnum.LED_DATA,
+                WireXpertLedEnum.LED_SETUP
             };
             while (!mboolRunningLightsAbort)
             {
@@ -626,7 +651,7 @@ namespace Sigma.Controller
             // Leaves the Settings light on after the loop ends, as the lit state while the first
             // screen is not yet chosen.
             mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(
-                WireXpertLedEnum.Settings);
+                WireXpertLedEnum.LED_SETUP);
         }
 
         /// <summary>
@@ -700,489 +725,491 @@ namespace Sigma.Controller
             // list type, strategy or tab. The mode must be set before SetupBeforeShow runs below.
             switch (state)
             {
-                case UIStates.Eula:
+                case UIStates.EulaUiWOBackButton:
                     // Started from startup, so the EULA cannot be backed out of; EulaLinked shows
                     // the same view with a back button.
                     uiEulaUi.ShowBackButton(false);
                     mCurrentCustomUserControl = uiEulaUi;
                     break;
-                case UIStates.EulaLinked:
+                case UIStates.EulaUiWithBackButton:
                     uiEulaUi.ShowBackButton(true);
                     mCurrentCustomUserControl = uiEulaUi;
                     break;
-                case UIStates.USBCopyFromInternalToUsb:
+                case UIStates.Event_Usb_Attached:
                     mCurrentCustomUserControl = uiUsbMenu;
                     break;
-                case UIStates.Toning:
+                case UIStates.ToningUi:
                     mCurrentCustomUserControl = uiToningUi;
                     break;
-                case UIStates.Wiremap:
+                case UIStates.WiremapProgressUi:
                     mCurrentCustomUserControl = uiWiremapProgessUI;
                     break;
-                case UIStates.UnloadScreen:
+                case UIStates.ProgressUi:
                     mCurrentCustomUserControl = uiProgressUi;
                     break;
-                case UIStates.USBCopyFromInternalToUsbCheckbox:
+                case UIStates.Usb_TestResultsCopy:
                     {
                         uiCheckBoxList.SetCheckBoxOp(CheckBoxListOpE.SiteResultsToUsbCopy);
                         mCurrentCustomUserControl = uiCheckBoxList;
 
                     }
                     break;
-                case UIStates.AutotestMenu:
+                case UIStates.TouchLens_Autotest:
                     mCurrentCustomUserControl = uiAutoTestMenu;
                     break;
-                case UIStates.AutotestRunning:
+                case UIStates.Autotest_Detail:
                     mCurrentCustomUserControl = uiAutoTestDetail;
                     break;
-                case UIStates.AutotestCharting:
+                case UIStates.Autotest_Chart:
                     mCurrentCustomUserControl = uiAutoTestCharting;
                     break;
-                case UIStates.Results:
-                    uiDataMenuResultsPagination.SetDataPaginationOperationType(TestDataMenuPaginationOperationTypeT.InteractiveResultsMode);
+                case UIStates.Autotest_Lbt:
+                    uiDataMenuResultsPagination.SetDataPaginationOperationType(TestDataMenuPaginationOperationTypeT.AutotestLbt);
                     mCurrentCustomUserControl = uiDataMenuResultsPagination;
                     break;
-                case UIStates.AutotestChartingOptions:
+                case UIStates.Autotest_ChartOptionsMenu:
                     mCurrentCustomUserControl = uiAutotestChartingOptionsMenu;
                     break;
-                case UIStates.AutotestWiremap:
+                case UIStates.Autotest_Wiremap:
                     mCurrentCustomUserControl = uiAutoTestWiremap;
                     break;
-                case UIStates.AutotestLengthAndDelay:
+                case UIStates.Autotest_LengthAndDelay:
                     mCurrentCustomUserControl = uiAutoTestLengthAndDelay;
                     break;
-                case UIStates.AutotestReference:
+                case UIStates.Autotest_Resistance:
                     mCurrentCustomUserControl = uiAutotestResistance;
                     break;
-                case UIStates.AutotestReferenceDCRULoop:
+                case UIStates.Autotest_ResistanceV2:
                     uiAutotestResDCRU.resettab(ResistanceMenuType.LoopResistance);
                     mCurrentCustomUserControl = uiAutotestResDCRU;
                     break;
-                case UIStates.AutotestReferenceDCRUPair:
+                case UIStates.Autotest_DCRUInPair:
                     uiAutotestResDCRU.resettab(ResistanceMenuType.DCRU_InPair);
                     mCurrentCustomUserControl = uiAutotestResDCRU;
                     break;
-                case UIStates.AutotestReferenceDCRUP2P:
+                case UIStates.Autotest_DCRUP2P:
                     uiAutotestResDCRU.resettab(ResistanceMenuType.DCRU_P2P);
                     mCurrentCustomUserControl = uiAutotestResDCRU;
                     break;
-                case UIStates.AutotestLocator:
+                case UIStates.Locator_Charting:
                     mCurrentCustomUserControl = uiLocatorCharting;
                     break;
-                case UIStates.AutoTestFiberLoss:
+                case UIStates.Autotest_FiberLossResult:
                     mCurrentCustomUserControl = uiAutotestFiberLossResult;
                     break;
-                case UIStates.AutoTestFiberPowerLoss:
+                case UIStates.Autotest_FiberPowerMeterLossResult:
                     mCurrentCustomUserControl = uiAutotestFiberPowerMeterLossResult;
                     break;
-                case UIStates.FiberLimitChecking:
+                case UIStates.Autotest_FiberNetworkLimit:
                     mCurrentCustomUserControl = uiAutotestFiberNetworkLimit;
                     break;
-                case UIStates.AutoTestZeroReference:
+                case UIStates.Autotest_FiberReference:
                     uiAutoTestFiberReference.setStrategy();
                     mCurrentCustomUserControl = uiAutoTestFiberReference;
                     break;
-                case UIStates.MPOUTE:
+                case UIStates.Autotest_MPO:
                     mCurrentCustomUserControl = uiAutotestMPO;
                     break;
-                case UIStates.MPOLossTest:
+                case UIStates.Autotest_MPO_Loss:
                     mCurrentCustomUserControl = uiAutotestMPOLoss;
                     break;
-                case UIStates.MPOMapTest:
+                case UIStates.Autotest_MPO_Map:
                     mCurrentCustomUserControl = uiAutotestMPOMap;
                     break;
                 // Entering these main screens also lights the matching front-panel button, so the
                 // lights follow state changes that are not made by a key press.
-                case UIStates.MainSetup:
-                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Settings);
+                case UIStates.TouchLens_Setup:
+                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_SETUP);
                     mCurrentCustomUserControl = uiMainSetupMenu;
                     break;
-                case UIStates.ProfileMenu:
+                case UIStates.Setup_Profile_Menu:
                     mCurrentCustomUserControl = uiProfileMenu;
                     break;
-                case UIStates.FiberStandardLimitMenu:
+                case UIStates.Setup_Fiber_Standard_Limit_Menu:
                     mCurrentCustomUserControl = uiFiberStandardLimitMenu;
                     break;
-                case UIStates.FiberStandardLimitList:
+                case UIStates.Setup_Fiber_Standard_Limit_Configure:
                     uiListControlTypeB.SetStrategy(new FiberLimitList());
                     mCurrentCustomUserControl = uiListControlTypeB;
                     break;
-                case UIStates.FiberStandardLimitParentList:
+                case UIStates.Setup_Fiber_Standard_Limit_Parent:
                     uiListControlTypeB.SetStrategy(new FiberStandardLimitParent());
                     mCurrentCustomUserControl = uiListControlTypeB;
                     break;
-                case UIStates.FiberNetworkLimitMenu:
+                case UIStates.Setup_Fiber_Network_Limit_Menu:
                     mCurrentCustomUserControl = uiFiberNetworkLimitMenu;
                     break;
-                case UIStates.LinkValidationMenu:
+                case UIStates.Setup_Fiber_Link_Validation_Menu:
                     mCurrentCustomUserControl = uiLinkValidationMenu;
                     break;
-                case UIStates.FiberEthernetList:
+                case UIStates.Setup_Fiber_Ethernet_Standard_Menu:
                     uiListControlTypeC.setStrategy(new FiberEthernetStandard());
                     mCurrentCustomUserControl = uiListControlTypeC;
                     break;
-                case UIStates.FiberChannelList:
+                case UIStates.Setup_Fiber_Channel_Menu:
                     uiListControlTypeC.setStrategy(new FiberChannelStandard());
                     mCurrentCustomUserControl = uiListControlTypeC;
                     break;
-                case UIStates.FiberLimitCustomLimitList:
+                case UIStates.Setup_Fiber_Custom_Limits_Menu:
                     uiListControlTypeC.setStrategy(new FiberCustomLimit());
                     mCurrentCustomUserControl = uiListControlTypeC;
                     break;
-                case UIStates.FiberCableSetup:
+                case UIStates.Setup_Fiber_Cable_Menu:
                     uiTestMenuSetupTypeA.resetSetupMenu(SetupMenuType.Fiber_Cable);
                     mCurrentCustomUserControl = uiTestMenuSetupTypeA;
                     break;
-                case UIStates.FiberModeBandWidthList:
+                case UIStates.Setup_Fiber_Modal_Bandwidth_Menu:
                     uiListControlTypeB.SetStrategy(new ModalBandwidthList());
                     mCurrentCustomUserControl = uiListControlTypeB;
                     break;
-                case UIStates.ProfileConfigurationMenu:
+                case UIStates.Setup_Configuration_Menu:
                     mCurrentCustomUserControl = uiConfigurationMenu;
                     break;
-                case UIStates.LimitSetupMenu:
+                case UIStates.Setup_Limit_Menu:
                     uiTestMenuSetupTypeA.resetSetupMenu(SetupMenuType.Limit);
                     mCurrentCustomUserControl = uiTestMenuSetupTypeA;
                     break;
-                case UIStates.InspectionProbeSettings:
+                case UIStates.Setup_Fiber_Inspection_Settings:
                     mCurrentCustomUserControl = uiInspectionProbeTestSettings;
                     break;
-                case UIStates.InspectionProbeProfileList:
+                case UIStates.Setup_Inspection_Profile:
                     uiListControlTypeB.SetStrategy(new InspectionProbeProfileList());
                     mCurrentCustomUserControl = uiListControlTypeB;
                     break;
-                case UIStates.InspectionProbeTipList:
+                case UIStates.Setup_Inspection_Tip:
                     uiListControlTypeB.SetStrategy(new InspectionProbeTipList());
                     mCurrentCustomUserControl = uiListControlTypeB;
                     break;
-                case UIStates.MPONetworkList:
+                case UIStates.Setup_MPO_Network_Limit_Menu:
                     uiListControlTypeB.SetStrategy(new MPONetworkLimitList());
                     mCurrentCustomUserControl = uiListControlTypeB;
                     break;
-                case UIStates.MPOStandardLimitMenu:
+                case UIStates.Setup_MPO_Custom_Limit_Menu:
                     mCurrentCustomUserControl = uiMPOCustomLimitMenu;
                     break;
-                case UIStates.MPORefSelectChannel:
+                case UIStates.Setup_MPO_Channel_Selector_Menu:
                     uiToolsMPOLightSource.setStrategy(new ToolsMPOLightSource.ChannelSelector());
                     mCurrentCustomUserControl = uiToolsMPOLightSource;
                     break;
-                case UIStates.MPOCableSetup:
+                case UIStates.Setup_MPO_Cable_Menu:
                     uiTestMenuSetupTypeA.resetSetupMenu(SetupMenuType.MPO_Cable);
                     mCurrentCustomUserControl = uiTestMenuSetupTypeA;
                     break;
-                case UIStates.MPOConnectorSetup:
+                case UIStates.Setup_MPO_Connector_Menu:
                     uiTestMenuSetupTypeA.resetSetupMenu(SetupMenuType.MPO_Connector);
                     mCurrentCustomUserControl = uiTestMenuSetupTypeA;
                     break;
-                case UIStates.TestOptions:
+                case UIStates.Setup_Test_Option_Menu:
                     mCurrentCustomUserControl = uiTestOptionMenu;
                     break;
-                case UIStates.CableSetup:
+                case UIStates.Setup_Cable_Menu:
                     uiTestMenuSetupTypeA.resetSetupMenu(SetupMenuType.Cable);
                     mCurrentCustomUserControl = uiTestMenuSetupTypeA;
                     break;
-                case UIStates.ConnectorSetup:
+                case UIStates.Setup_Connector_Menu:
                     uiTestMenuSetupTypeA.resetSetupMenu(SetupMenuType.Connector);
                     mCurrentCustomUserControl = uiTestMenuSetupTypeA;
                     break;
-                case UIStates.SystemSettingMainPage:
+                case UIStates.Setup_System_Settings_Menu1:
                     mCurrentCustomUserControl = uiSystemSettingMenu;
                     uiSystemSettingMenu.SetTabSelectedIndex(0);
                     break;
-                case UIStates.SystemSettingToolsPage:
+                case UIStates.Setup_System_Settings_Menu2:
                     mCurrentCustomUserControl = uiSystemSettingMenu;
                     uiSystemSettingMenu.SetTabSelectedIndex(1);
                     break;
-                case UIStates.TimingSettings:
+                case UIStates.Setup_Timing_Menu:
                     mCurrentCustomUserControl = uiTimingSetupMenu;
                     break;
-                case UIStates.AudioSettings:
+                case UIStates.Setup_Audio_Menu:
                     mCurrentCustomUserControl = uiAudioSetupMenu;
                     break;
-                case UIStates.DateTimeSettings:
+                case UIStates.Setup_Date_Time_Menu:
                     mCurrentCustomUserControl = uiDateTimeSetupMenu;
                     break;
-                case UIStates.CopperNVPSetup:
+                case UIStates.Setup_NVP_Menu:
                     mCurrentCustomUserControl = uiNvpMenu;
                     break;
-                case UIStates.CableCustomSetup:
+                case UIStates.Setup_Custom_Copper_AddCable_Menu:
                     mCurrentCustomUserControl = uiCustomCopperCable;
                     break;
-                case UIStates.CrossOverSettings:
+                case UIStates.Setup_Test_Option_Crossover_Menu:
                     mCurrentCustomUserControl = uiCrossOverConfigMenu;
                     break;
-                case UIStates.FiberCustomCableSetup:
+                case UIStates.Setup_Custom_Fiber_AddCable_Menu:
                     mCurrentCustomUserControl = uiCustomFiberCable;
                     break;
-                case UIStates.ConnectorCustomSetup:
+                case UIStates.Setup_Custom_Copper_AddConnector_Menu:
                     mCurrentCustomUserControl = uiCustomCopperConnector;
                     break;
-                case UIStates.TestSettingsCopper:
+                case UIStates.Setup_Test_Settings_Menu:
                     {
                         uiTestSettingsMenu.ChangeTabIndex(0);
                         mCurrentCustomUserControl = uiTestSettingsMenu;
                     }
                     break;
-                case UIStates.TestSettingsLinkValidation:
+                case UIStates.Setup_Project_Settings_Menu:
                     {
                         uiTestSettingsMenu.ChangeTabIndex(1);
                         mCurrentCustomUserControl = uiTestSettingsMenu;
                     }
                     break;
-                case UIStates.DeviceInfo:
+                case UIStates.Setup_Device_Info_Menu:
                     mCurrentCustomUserControl = uiDeviceInfoMenu;
                     break;
-                case UIStates.RestoreFactory:
+                case UIStates.Setup_Restore_Factory_Menu:
                     mCurrentCustomUserControl = uiRestoreFactoryMenu;
                     break;
-                case UIStates.StorageState:
+                case UIStates.Setup_Storage_Menu:
                     mCurrentCustomUserControl = uiStorageMenu;
                     break;
                 case UIStates.PCconnect:
                     mCurrentCustomUserControl = uiPCConnectUi;
                     break;
-                case UIStates.LabelSourceSetup:
+                case UIStates.Setup_LabelSourceMainMenu:
                     mCurrentCustomUserControl = uiLabelSourceMainMenu;
                     break;
-                case UIStates.SimpleLbSetup:
+                case UIStates.Setup_LabelSourceSimpleLabel:
                     mCurrentCustomUserControl = uiLabelSourceSimpleLabel;
                     break;
-                case UIStates.FreeformLabelSetup:
+                case UIStates.Setup_LabelSourceFreeformLabel:
                     mCurrentCustomUserControl = uiLabelSourceFreeformLabel;
                     break;
-                case UIStates.TemplateLabelSetup:
+                case UIStates.Setup_LabelSourceTemplateLabel:
                     mCurrentCustomUserControl = uiLabelSourceTemplateLabel;
                     break;
-                case UIStates.LbtListToSelect:
+                case UIStates.Setup_LabelSourceLbt:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.Lbt, ListControlTypeBehavior.SelectionManageWithNoAdd);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.LicenseDeleteSelectInside:
+                case UIStates.Setup_DeleteLic:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.DeleteLic, ListControlTypeBehavior.SelectionManageWithNoAdd);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.LicenseDeleteInside:
+                case UIStates.Setup_DeleteLicManage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.DeleteLic, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.LbtEdit:
+                case UIStates.Setup_LabelSourceLbtManagement:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.Lbt, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.ZalronexTaskListInside:
+                case UIStates.setup_LabelSourceZalronexTasksManagement:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.ZalronexTasks, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.CableCustomListInside:
+                case UIStates.Setup_CustomCableInsideManage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomCopperCable, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.ConnectorCustomListInside:
+                case UIStates.Setup_CustomConnectorInsideManage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomCopperConnector, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.ZalronexTaskListToSelect:
+                case UIStates.Setup_ZalronexTasks:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.ZalronexTasks, ListControlTypeBehavior.SelectionManageWithNoAdd);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.SiteCreationSelect:
+                case UIStates.Setup_ProjectSettings_Operator:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.Operator, ListControlTypeBehavior.SelectionAddManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.SiteListToSelectAdvanced:
+                case UIStates.Setup_ProjectSettings_Site:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.Site, ListControlTypeBehavior.SelectionAddManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.SiteListToSelectSimple:
+                case UIStates.Setup_ProjectSettings_Site_SelectAndExit:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.Site, ListControlTypeBehavior.SelectAndExit);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.SiteInfoListInside:
+                case UIStates.Setup_ProjectSettings_Site_Management:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.Site, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.OperatorEdit:
+                case UIStates.Setup_ProjectSettings_Operator_Management:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.Operator, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.SiteEditSelect:
+                case UIStates.Setup_ProjectSettings_SiteEdit:
                     uiEditableControlTypeA.resetControl(EditableControlTypeEnum.SiteEdit);
                     mCurrentCustomUserControl = uiEditableControlTypeA;
                     break;
-                case UIStates.LanguageSetup:
+                case UIStates.Setup_Languages_Menu:
                     mCurrentCustomUserControl = uiLanguageMenu;
                     break;
-                case UIStates.SiteInfoSelect:
+                case UIStates.Setup_ProjectSettings_SiteEditCreateNew:
                     uiEditableControlTypeA.resetControl(EditableControlTypeEnum.SiteCreate);
                     mCurrentCustomUserControl = uiEditableControlTypeA;
                     break;
-                case UIStates.BatteryState:
+                case UIStates.Setup_Battery_Menu:
                     mCurrentCustomUserControl = uiBatteryMenu;
                     break;
-                case UIStates.USBCopyFromInternalToUsbCheckBoxLbt:
+                case UIStates.Setup_Lbt_Copy:
                     {
                         uiCheckBoxList.SetCheckBoxOp(CheckBoxListOpE.LbtCopy);
                         mCurrentCustomUserControl = uiCheckBoxList;
 
                     }
                     break;
-                case UIStates.USBCopyFromInternalToUsbCheckBoxCustomCopper:
+                case UIStates.Setup_CustomLimitFilesCopy:
                     {
                         uiCheckBoxList.SetCheckBoxOp(CheckBoxListOpE.CustomLimitCopy);
                         mCurrentCustomUserControl = uiCheckBoxList;
 
                     }
                     break;
-                case UIStates.USBCopyFromInternalToUsbTmp:
+                case UIStates.Setup_LicenseCopy:
                     {
                         uiCheckBoxList.SetCheckBoxOp(CheckBoxListOpE.CopyLicense);
                         mCurrentCustomUserControl = uiCheckBoxList;
                     }
                     break;
-                case UIStates.CustomCopperLimitListInside:
+                case UIStates.Setup_CustomLimitSelectManage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomLimit, ListControlTypeBehavior.SelectionManageWithNoAdd);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.CustomCopperLimitListMain:
+                case UIStates.Setup_CustomLimitInsideManage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomLimit, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.CableCustomListOutside:
+                case UIStates.Setup_CustomCableSelectManage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomCopperCable, ListControlTypeBehavior.SelectionAddManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.ConnectorCustomListOutside:
+                case UIStates.Setup_CustomConnectorSelectManage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomCopperConnector, ListControlTypeBehavior.SelectionAddManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.CableCusListMain:
+                case UIStates.Setup_Custom_Copper_Cable_Manage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomCopperCable, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.ConnectorCusListMain:
+                case UIStates.Setup_Custom_Copper_Connector_Manage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomCopperConnector, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.FiberCustomCableListInside:
+                case UIStates.Setup_CustomFiberCableSelectManage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomFiberCable, ListControlTypeBehavior.SelectionAddManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.FiberCustomCableListMain:
+                case UIStates.Setup_CustomFiberCableInsideManage:
+                case UIStates.Setup_Custom_Fiber_Cable_Manage:
                     uiListControlTypeA.ResetListType(ListControlTypeEnum.CustomFiberCable, ListControlTypeBehavior.InsideManage);
                     mCurrentCustomUserControl = uiListControlTypeA;
                     break;
-                case UIStates.DataState:
-                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Results);
+                case UIStates.TouchLens_Data:
+                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_DATA);
                     mCurrentCustomUserControl = uiDataMenuMain;
                     break;
-                case UIStates.InspectionProbeListResult:
-                    uiDataMenuResultsPagination.SetDataPaginationOperationType(TestDataMenuPaginationOperationTypeT.InspectionProbeAppMode);
+                case UIStates.Data_DetailedResults:
+                    uiDataMenuResultsPagination.SetDataPaginationOperationType(TestDataMenuPaginationOperationTypeT.DataMenuViewTestResults);
                     mCurrentCustomUserControl = uiDataMenuResultsPagination;
                     break;
-                case UIStates.ToolsState:
-                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.Tools);
+                case UIStates.TouchLens_Tools:
+                    mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_TOOLS);
                     mCurrentCustomUserControl = uiToolsMainPage;
                     break;
-                case UIStates.SetNetworkReference:
-                    uiToolsSetReferencePage.setStrategy(SetRefState.FIBER_SET_NETWORK_REF);
+                case UIStates.Tools_Set_Reference:
+                    uiToolsSetReferencePage.setStrategy(SetRefState.FIBER);
                     mCurrentCustomUserControl = uiToolsSetReferencePage;
                     break;
-                case UIStates.SetLaunchReference:
-                    uiToolsSetReferencePage.setStrategy(SetRefState.FIBER_SET_LAUNCH_REF_SETUP);
+                case UIStates.Tools_Fiber_Set_Reference:
+                    uiToolsSetReferencePage.setStrategy(SetRefState.FIBER);
                     mCurrentCustomUserControl = uiToolsSetReferencePage;
                     break;
-                case UIStates.SetReferenceCopper:
-                    uiToolsSetReferencePage.setStrategy(SetRefState.COPPER_SET_REF);
+                case UIStates.Tools_Copper_Set_Reference:
+                    uiToolsSetReferencePage.setStrategy(SetRefState.COPPER);
                     mCurrentCustomUserControl = uiToolsSetReferencePage;
                     break;
-                case UIStates.DeveloperTools:
+                case UIStates.Tools_Probe_Calibration:
+                    uiToolsSetReferencePage.setStrategy(SetRefState.COPPER_CALIBRATION);
+                    mCurrentCustomUserControl = uiToolsSetReferencePage;
+                    break;
+                case UIStates.Tools_Developers_Page:
                     mCurrentCustomUserControl = uiToolsDeveloperPage;
                     break;
-                case UIStates.SiteInfoStateFromMainSetupEdit:
-                    mCurrentCustomUserControl = uiAutoTestMenu;
-                    break;
-                case UIStates.WiremapSummaryReallyFinal:
+                case UIStates.Tools_Wiremap:
                     mCurrentCustomUserControl = uiAutoTestWiremap;
                     break;
-                case UIStates.PowerMeterMenu:
+                case UIStates.Tools_Fiber_Power_Meter:
                     mCurrentCustomUserControl = uiToolsFiberPowerMeter;
                     break;
-                case UIStates.LoadPowerMeterMenu:
+                case UIStates.Tools_Fiber_Power_Meter_Readings:
                     mCurrentCustomUserControl = uiToolsFiberPowerMeterReading;
                     break;
-                case UIStates.LightSourceMenu:
+                case UIStates.Tools_Fiber_Light_Source:
                     mCurrentCustomUserControl = uiToolsFiberLightSource;
                     break;
-                case UIStates.InspectionProbeMenuNoProfile:
-                    uiToolsInspectionProbe.setState(InspectionProbeStateE.NO_PROFILE);
+                case UIStates.Tools_Fiber_Inspection_Probe:
+                    uiToolsInspectionProbe.setState(InspectionProbeStateE.Live);
                     mCurrentCustomUserControl = uiToolsInspectionProbe;
                     break;
-                case UIStates.InspectionProbeCrashImager:
-                    uiToolsInspectionProbe.setState(InspectionProbeStateE.LOST_CONNECTION);
+                case UIStates.Tools_Fiber_Inspection_Probe_Read_Freeze_Data:
+                    uiToolsInspectionProbe.setState(InspectionProbeStateE.FreezeData);
                     mCurrentCustomUserControl = uiToolsInspectionProbe;
                     break;
-                case UIStates.InspectionProbePortEmissionError:
-                    uiToolsInspectionProbe.setState(InspectionProbeStateE.PORT_EMISSION_ERROR);
+                case UIStates.Tools_Fiber_Inspection_Probe_Read_Test_Data:
+                    uiToolsInspectionProbe.setState(InspectionProbeStateE.TestData);
                     mCurrentCustomUserControl = uiToolsInspectionProbe;
                     break;
-                case UIStates.AboutUsPopUp:
+                case UIStates.Tools_Learn_NVP:
                     mCurrentCustomUserControl = uiToolsLearnNVP;
                     break;
-                case UIStates.MPOToolsLightSourceMenu:
+                case UIStates.Tools_MPO_Light_Source:
                     uiToolsMPOLightSource.setStrategy(new ToolsMPOLightSource.LightSourceSelector());
                     mCurrentCustomUserControl = uiToolsMPOLightSource;
                     break;
-                case UIStates.MPOToolsSetReferenceMenu:
+                case UIStates.Tools_MPO_Set_Reference:
                     uiToolsMPOReference.setStrategy(new ToolsMPOReference.MPOSetReferenceMode());
                     mCurrentCustomUserControl = uiToolsMPOReference;
                     break;
-                case UIStates.MPOToolsFiberMapMenu:
+                case UIStates.Tools_MPO_Fiber_Map:
                     uiToolsMPOReference.setStrategy(new ToolsMPOReference.MPOFiberMapMode());
                     mCurrentCustomUserControl = uiToolsMPOReference;
                     break;
                 // Both power meter states use the same view, with no mode set.
-                case UIStates.MPOToolsPowerMeterACPressed:
-                case UIStates.MPOToolsPowerMeterTestPressed:
+                case UIStates.Tools_MPO_Power_Meter:
+                case UIStates.Tools_MPO_Single_Power_Meter:
                     mCurrentCustomUserControl = uiToolsMPOPowermeter;
                     break;
-                case UIStates.AboutUsState:
+                case UIStates.Tools_About_Us:
                     mCurrentCustomUserControl = uiAboutUs;
                     break;
-                case UIStates.SiteResultCopyToNetwork:
+                case UIStates.Tools_Network_TestResultsCopy:
                     uiCheckBoxList.SetCheckBoxOp(CheckBoxListOpE.SiteResultsCopyToNetwork);
                     mCurrentCustomUserControl = uiCheckBoxList;
                     break;
-                case UIStates.SiteResultCopyToHttpNetwork:
+                case UIStates.Tools_Network_httpTestResultsCopy:
                     uiCheckBoxList.SetCheckBoxOp(CheckBoxListOpE.SiteResultsCopyToHttpNetwork);
                     mCurrentCustomUserControl = uiCheckBoxList;
                     break;
-                case UIStates.ToolsNetworkFileTransfer:
+                case UIStates.Tools_Network_Cloudlogin:
                     mCurrentCustomUserControl = uiToolsNetworkFileTransfer;
                     break;
-                case UIStates.ToolsNetworkFileSelect:
+                case UIStates.Tools_Network_TestResultEnterCredentialCopy:
                     mCurrentCustomUserControl = uiToolsNtwFileTransferSelect;
                     break;
-                case UIStates.CopyLbtNetwork:
+                case UIStates.Tools_Network_LbtCopy:
                     uiCheckBoxList.SetCheckBoxOp(CheckBoxListOpE.CopyLbtNetwork);
                     mCurrentCustomUserControl = uiCheckBoxList;
                     break;
-                case UIStates.CopyLbtHttpNetwork:
+                case UIStates.Tools_Network_httpLbtCopy:
                     uiCheckBoxList.SetCheckBoxOp(CheckBoxListOpE.CopyLbtHttpNetwork);
                     mCurrentCustomUserControl = uiCheckBoxList;
                     break;
-                case UIStates.WirelessNetworkSetup:
+                case UIStates.Tools_WirelessNetworkSetup:
                     mCurrentCustomUserControl = uiToolsWirelessNetworkSetup;
                     break;
-                case UIStates.WirelessNetworkSetupAdhoc:
+                case UIStates.Tools_WirelessAdhocNetworkSetup:
                     mCurrentCustomUserControl = uiToolsWirelessNetworkAdhoc;
                     break;
-                case UIStates.ToneGeneratorState:
+                case UIStates.Tools_ToneGenerator:
                     mCurrentCustomUserControl = uiToolsToneGenerator;
                     break;
-                case UIStates.BluetoothSetup:
+                case UIStates.Tools_BluetoothSetup:
                     mCurrentCustomUserControl = uiToolsBluetooth;
                     break;
-                case UIStates.USBCopyFromInternalToUsbToolsUpgrade:
+                case UIStates.Tools_Upgrade:
                     {
                         mCurrentCustomUserControl = uiToolsUpgrade;
                     }
