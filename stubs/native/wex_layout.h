@@ -2082,7 +2082,7 @@ static const wx_field WX_FIELDS_InspectionProbeTestResult[] = {
 static const wx_field WX_FIELDS_CopperTestSettings[] = {
     { "testMode", 0, WX_I32, 4, 1 },
     { "testConfiguration", 4, WX_I32, 4, 1 },
-    { "iNVP", 8, WX_I32, 4, 1 },
+    { "iNVP", 8, WX_F32, 4, 1 },
     { "currentLanguage", 12, WX_I32, 4, 1 },
     { "cableInfo.cableType", 16, WX_I32, 4, 1 },
     { "cableInfo.chCablePairs", 20, WX_U8, 1, 20 },
@@ -2136,10 +2136,11 @@ static const wx_field WX_FIELDS_CopperWiremapGUIdata[] = {
 /* FiberTestSettings: not found in the sources */
 #define WX_SIZE_FiberTestSettings 0
 static const wx_field WX_FIELDS_FiberTestSettings[] = { { 0, 0, 0, 0, 0 } };
-#define WX_SIZE_MpoTestSettingsUnmanaged 4
+#define WX_SIZE_MpoTestSettingsUnmanaged 8
 static const wx_field WX_FIELDS_MpoTestSettingsUnmanaged[] = {
     { "LossLimit", 0, WX_I16, 2, 1 },
     { "ChannelsUnderTest", 2, WX_I16, 2, 1 },
+    { "languageId", 4, WX_I32, 4, 1 },
     { 0, 0, 0, 0, 0 }
 };
 
