@@ -49,6 +49,14 @@ namespace Renvaren.UIElements
 			_VerticalAlign = vAlignment;
 		}
 
+		/// <summary>
+		/// Designer form with fractional values; each is truncated to whole pixels, as Scale does.
+		/// </summary>
+		public ElementLayout(HAlignment hAlignment, VAlignment vAlignment, double leftMargin, double topMargin, double rightMargin, double bottomMargin, double width, double height)
+			: this(hAlignment, vAlignment, (int)leftMargin, (int)topMargin, (int)rightMargin, (int)bottomMargin, (int)width, (int)height)
+		{
+		}
+
 		public ElementLayout(HAlignment hAlignment, VAlignment vAlignment, Thickness margin, Size size)
 		{
 			_Margin = margin;

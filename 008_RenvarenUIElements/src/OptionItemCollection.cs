@@ -40,6 +40,12 @@ namespace Renvaren.UIElements
 			return List.Add(value);
 		}
 		///<exclude/>
+		public void AddRange(OptionLabel[] values)
+		{
+			foreach (OptionLabel value in values)
+				Add(value);
+		}
+		///<exclude/>
 		public void Insert(int index, OptionLabel value) 
 		{
 			List.Insert(index, value);

@@ -38,6 +38,11 @@ namespace Renvaren.UIElements
 		{
 			return List.Add(value);
 		}
+		public void AddRange(OptionSection[] values)
+		{
+			foreach (OptionSection value in values)
+				Add(value);
+		}
 		public void Insert(int index, OptionSection value)
 		{
 			List.Insert(index, value);

@@ -1192,6 +1192,12 @@ namespace Renvaren.UIElements
 				return res;
 			}
 
+			public void AddRange(UIElement[] values)
+			{
+				foreach (UIElement value in values)
+					Add(value);
+			}
+
 			public void Insert(int index, UIElement value)
 			{
 				List.Insert(index, value);

@@ -67,6 +67,17 @@ namespace Renvaren.UIElements
                 return List.Add(value);
             }
 
+            public int Add(double value, GridLineValueType valueType, bool visible)
+            {
+                return Add(new GridLinePosition(value, valueType, visible));
+            }
+
+            public void AddRange(GridLinePosition[] values)
+            {
+                foreach (GridLinePosition value in values)
+                    Add(value);
+            }
+
             public void Insert(int index, GridLinePosition value)
             {
                 List.Insert(index, value);

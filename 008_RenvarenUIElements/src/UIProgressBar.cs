@@ -436,13 +436,13 @@ namespace Renvaren.UIElements
 
 #region Value
 
-		private int m_value;
+		private double m_value;
 		/// <summary>
 		/// Gets or sets the current position of the progress bar. The default is 0.
 		/// </summary>
-		[DefaultValue(0)]
+		[DefaultValue(0.0)]
 		[XmlAttribute]
-		public int Value
+		public double Value
 		{
 			get { return m_value; }
 			set
@@ -459,7 +459,7 @@ namespace Renvaren.UIElements
 				}
 				if (m_value != value)
 				{
-					int oldPos = m_value;
+					double oldPos = m_value;
 					// DisplayText is cached, so every change to Value, Minimum or Maximum must
 					// clear it.
 					m_displayText = null;
@@ -473,13 +473,13 @@ namespace Renvaren.UIElements
 
 #region Maximum
 
-		private int m_maximum = 100;
+		private double m_maximum = 100;
 		/// <summary>
 		/// Gets or sets the maximum value of the range of the control. The default is 100.
 		/// </summary>
 		[XmlAttribute]
-		[DefaultValue(100)]
-		public int Maximum
+		[DefaultValue(100.0)]
+		public double Maximum
 		{
 			get { return m_maximum; }
 			set
@@ -504,13 +504,13 @@ namespace Renvaren.UIElements
 
 #region Minimum
 
-		int m_minimum = 0;
+		double m_minimum = 0;
 		/// <summary>
 		/// Gets or sets the minimum value of the range of the control. The default is 0.
 		/// </summary>
-		[DefaultValue(0)]
+		[DefaultValue(0.0)]
 		[XmlAttribute]
-		public int Minimum
+		public double Minimum
 		{
 			get { return m_minimum; }
 			set
@@ -708,7 +708,7 @@ namespace Renvaren.UIElements
 		/// </summary>
 		public void PerformStep()
 		{
-			int oldPos = m_value;
+			double oldPos = m_value;
 			if (_barStyle == ProgressBarBarStyle.MarqueeBlocks || _barStyle == ProgressBarBarStyle.MarqueeContinuous)
 			{
 				Rectangle barRect = GetBarRectangle();
@@ -822,7 +822,7 @@ namespace Renvaren.UIElements
 			// increments in those styles.
 			if (_barStyle == ProgressBarBarStyle.MarqueeBlocks || _barStyle == ProgressBarBarStyle.MarqueeContinuous)
 				return;
-			int oldPos = m_value;
+			double oldPos = m_value;
 			m_value += value;
 			if (m_value < m_minimum)
 				m_value = m_minimum;
@@ -953,7 +953,7 @@ namespace Renvaren.UIElements
 		/// </summary>
 		private bool CalculateBarRectangle(ref Rectangle clientRect, bool bBlocks)
 		{
-			int maxMinDiff = m_maximum - m_minimum;
+			double maxMinDiff = m_maximum - m_minimum;
 
 			if (bBlocks)
 			{
@@ -972,7 +972,7 @@ namespace Renvaren.UIElements
 						// Integer division truncates, so a small value over a wide range can come
 						// out as 0. An empty range (Minimum equal to Maximum) gives 0 instead of
 						// dividing by zero.
-						iLength = maxMinDiff <= 0 ? 0 : iLength * (m_value - m_minimum) / maxMinDiff;
+						iLength = maxMinDiff <= 0 ? 0 : (int)(iLength * (m_value - m_minimum) / maxMinDiff);
 						// Any value above Minimum shows at least one pixel, so the bar never looks
 						// empty once progress has started.
 						if (iLength == 0 && m_value > m_minimum)
@@ -1009,7 +1009,7 @@ namespace Renvaren.UIElements
 					int iLength = iHeight;
 					if (m_value < m_maximum)
 					{
-						iLength = maxMinDiff <= 0 ? 0 : iLength * (m_value - m_minimum) / maxMinDiff;
+						iLength = maxMinDiff <= 0 ? 0 : (int)(iLength * (m_value - m_minimum) / maxMinDiff);
 						if (iLength == 0 && m_value > m_minimum)
 							iLength = 1;
 					}
@@ -1040,7 +1040,7 @@ namespace Renvaren.UIElements
                     int iWidth = clientRect.Width;
 					if (m_value < m_maximum)
 					{
-						iWidth = maxMinDiff <= 0 ? 0 : iWidth * (m_value - m_minimum) / maxMinDiff;
+						iWidth = maxMinDiff <= 0 ? 0 : (int)(iWidth * (m_value - m_minimum) / maxMinDiff);
 						if (iWidth == 0 && m_value > m_minimum)
 							iWidth = 1;
 					}
@@ -1054,7 +1054,7 @@ namespace Renvaren.UIElements
 					int iHeight = clientRect.Height;
 					if (m_value < m_maximum)
 					{
-						iHeight = maxMinDiff <= 0 ? 0 : iHeight * (m_value - m_minimum) / maxMinDiff;
+						iHeight = maxMinDiff <= 0 ? 0 : (int)(iHeight * (m_value - m_minimum) / maxMinDiff);
 						if (iHeight == 0 && m_value > m_minimum)
 							iHeight = 1;
 					}
@@ -1606,7 +1606,7 @@ namespace Renvaren.UIElements
 		/// <summary>
 		/// pos is not used. The bar is always computed from the current Value or marquee position.
 		/// </summary>
-		private bool GetBarRectangle(int pos, Rectangle barRect, out Rectangle bar)
+		private bool GetBarRectangle(double pos, Rectangle barRect, out Rectangle bar)
 		{
 			if(this._barStyle == ProgressBarBarStyle.Continuous || _barStyle == ProgressBarBarStyle.ContinuousBlocks)
 			{
@@ -1675,7 +1675,7 @@ namespace Renvaren.UIElements
 		#endregion
 
 
-		private void InvalidateChange(int oldPos)
+		private void InvalidateChange(double oldPos)
 		{
 			if (oldPos == m_value)
 				return;

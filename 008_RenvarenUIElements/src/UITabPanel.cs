@@ -800,6 +800,12 @@ namespace Renvaren.UIElements
 				Insert(Count, tabPage); 
 			}
 
+			public void AddRange(UITabPage[] tabPages)
+			{
+				foreach (UITabPage tabPage in tabPages)
+					Add(tabPage);
+			}
+
 			public void Clear()
 			{
 				// Removed from the front one at a time so each removal updates the toolbar and the
