@@ -340,6 +340,36 @@ API void GetSystemInfo(SYSTEM_INFO *si)
     si->dwAllocationGranularity = 65536;
 }
 
+/* Memory: the machine's RAM as Windows CE reports it; the store/program division is remembered,
+ * not applied (there is no object store here). */
+typedef struct { DWORD dwLength, dwMemoryLoad, dwTotalPhys, dwAvailPhys, dwTotalPageFile, dwAvailPageFile, dwTotalVirtual, dwAvailVirtual; } MEMORYSTATUS;
+static DWORD store_pages = 0;
+
+API void GlobalMemoryStatus(MEMORYSTATUS *ms)
+{
+    uint64_t page = (uint64_t)sysconf(_SC_PAGESIZE);
+    uint64_t total = (uint64_t)sysconf(_SC_PHYS_PAGES) * page, avail = (uint64_t)sysconf(_SC_AVPHYS_PAGES) * page;
+    if (total > 0xffffffffu) { avail = avail * 0xffffffffu / total; total = 0xffffffffu; }
+    memset(ms, 0, sizeof *ms);
+    ms->dwLength = sizeof *ms;
+    ms->dwTotalPhys = (DWORD)total;
+    ms->dwAvailPhys = (DWORD)avail;
+    ms->dwMemoryLoad = total ? (DWORD)(100 - avail * 100 / total) : 0;
+    ms->dwTotalVirtual = ms->dwAvailVirtual = 0x7fffffffu;
+}
+
+API BOOL GetSystemMemoryDivision(DWORD *storePages, DWORD *ramPages, DWORD *pageSize)
+{
+    uint64_t page = (uint64_t)sysconf(_SC_PAGESIZE), pages = (uint64_t)sysconf(_SC_PHYS_PAGES);
+    if (pages > 0xffffffffu) pages = 0xffffffffu;
+    *pageSize = (DWORD)page;
+    *storePages = store_pages;
+    *ramPages = (DWORD)pages - store_pages;
+    return 1;
+}
+
+API DWORD SetSystemMemoryDivision(DWORD storePages) { store_pages = storePages; return 0; }
+
 #define MEM_COMMIT 0x1000
 #define MEM_RESERVE 0x2000
 #define MEM_DECOMMIT 0x4000

@@ -38,6 +38,8 @@ WEXAPI int32_t Init(int32_t *context)
 
 WEXAPI int32_t VaakyaBootupComplete(void) { return SYNELOR_NO_ERROR; }
 WEXAPI int32_t TormefenBootupComplete(void) { return SYNELOR_NO_ERROR; }
+/* The USB function (PC connect, storage): there is no USB device side here; the choice is accepted. */
+WEXAPI int32_t ChangeUSBFunctionClass(int32_t usbFunctionClass) { wex_trace("USB function class %d", usbFunctionClass); return SYNELOR_NO_ERROR; }
 /* Reboot and power off: the stand-in leaves the machine alone. */
 WEXAPI void VaakyaRebootDevice(void) { wex_trace("reboot asked (ignored)"); }
 WEXAPI void TormefenRebootDevice(void) { wex_trace("reboot asked (ignored)"); }

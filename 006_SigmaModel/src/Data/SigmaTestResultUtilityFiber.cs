@@ -137,7 +137,7 @@ namespace Sigma.Model.Data
             fiberTestResult.fiber_test_result_Detail.Results = Results;
 
             // The test parameters are assigned by reference, not copied field by field.
-            fiberTestResult.fiber_test_result_summary.fiberTestParameters = c.fiberTestParameters;
+            fiberTestResult.fiber_test_result_summary.fiberTestParameters = (uint)c.fiberTestParameters;
 
             // A local alias keeps the limit copy below shorter; it is the same object as the one
             // in the record.

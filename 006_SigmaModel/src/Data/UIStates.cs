@@ -1,7 +1,7 @@
 namespace Sigma.Model.Data
 {
     /// <summary>
-    /// The values run without gaps from 0 to 132. Inserting a member renumbers every later state,
+    /// The values run without gaps from 0 to 133. Inserting a member renumbers every later state,
     /// so new states have to go at the end. Undefined is 0, so a default-initialized state reads as
     /// Undefined. The names group the states by area: Autotest, Setup, Tools and Data, plus a few
     /// early progress and USB states. The groups interleave, though. Setup_MPO menus come after
@@ -144,5 +144,6 @@ namespace Sigma.Model.Data
         Tools_ToneGenerator = + 130, 
         Tools_BluetoothSetup = + 131, 
         Tools_Upgrade = + 132, 
+        PCconnect = + 133, 
     }
 }

@@ -46,6 +46,12 @@ namespace Sigma.Model.FiberWare
         [DllImport(@"\ResidentFlash2\Sigma\DalrovoDll\FiberWeXDLL.dll", EntryPoint = "infoAutoPowerOff")]
         public static extern Sigma.Model.Data.SynelorError infoAutoPowerOff(int iAutoPowerOffIntervalMinutes);
 
+        /// <summary>
+        /// Switches the unit's USB function (device side) to the given class.
+        /// </summary>
+        [DllImport(@"\ResidentFlash2\Sigma\DalrovoDll\FiberWeXDLL.dll", EntryPoint = "ChangeUSBFunctionClass")]
+        public static extern Sigma.Model.Data.SynelorError ChangeUSBFunctionClass(int usbFunctionClass);
+
         [DllImport(@"\ResidentFlash2\Sigma\DalrovoDll\FiberWeXDLL.dll", EntryPoint = "PsiStartUpgrade")]
         public static extern Sigma.Model.Data.SynelorError PsiStartUpgrade();
 

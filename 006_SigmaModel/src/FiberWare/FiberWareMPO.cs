@@ -308,6 +308,11 @@ namespace Sigma.Model.FiberWare
             return true;
         }
 
+        public override SynelorError ChangeUSBFunctionClass(int usbFunctionClass)
+        {
+            return FiberWareCommon.ChangeUSBFunctionClass(usbFunctionClass);
+        }
+
         /// <summary>
         /// Sigma.Model.FiberWare.FiberWareMPO.StopAutotest
         /// </summary>
@@ -347,7 +352,7 @@ namespace Sigma.Model.FiberWare
         /// <summary>
         /// Sigma.Model.FiberWare.FiberWareMPO.GetLicdetails(System.String)
         /// </summary>
-        public override Object GetLicdetails(String path)
+        public override LicenseDetails[] GetLicdetails(String path)
         {
             // Up to 20 licenses fit in this array; it is returned at full length, and any slot
             // past numfiles stays null.

@@ -782,7 +782,6 @@ namespace Sigma.Model.Localization{
 		KEY_DUAL_ENDED = 732,
 		KEY_SINGLE_DIRECTION = 733,
 		KEY_SINGLE_ENDED = 734,
-		K_NEWAJ4_SPECIAL_BASE = 735,
 		LABELING = 736,
 		LABEL_FREEFORM = 737,
 		LANG_CLOUD = 738,
@@ -1180,6 +1179,15 @@ namespace Sigma.Model.Localization{
 		wiremap_short_row_screen = 1130,
 		wiremap_short_same_row = 1131,
 		wiremap_unknown = 1132,
+		// Base of the special texts: a screen asks for K_NEWAJ4_SPECIAL_BASE plus a
+		// LanguageOffsetForSpecial; the keys that gives follow the base.
+		K_NEWAJ4_SPECIAL_BASE = 1133,
+		THIS_RESULT_NAME_ALREADY_EXIST = 1134,
+		THIS_OPTION_IS_NOT_AVAILABLE_WHEN = 1135,
+		N_WAIT_DISPLAY_LOADING_RESULTS = 1136,
+		N_WAIT_DISPLAY_LOADING_DATA = 1137,
+		NO_DATA_FOUND = 1138,
+		DELETE_CHECKED_ITEMS_QUESTION = 1139,
 	}
 
 }

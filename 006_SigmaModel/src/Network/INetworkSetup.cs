@@ -15,7 +15,20 @@ namespace Sigma.Model.Network
     public interface INetworkSetup
     {
         List<string> GetNetworkList();
-        bool ConnectToNetwork(string ssid, string passkey);
+        bool ConnectToNetwork(string ssid, string passkey, bool rememberNetwork);
+        /// <summary>
+        /// Starts watching the wireless radio: a connect in progress is reported when the radio
+        /// associates, and the top bar's wifi icon follows the association.
+        /// </summary>
+        void initWifiEventhandler();
+        bool ConnectToNetworkIfProfileExist();
+        void DisconnectfromNetwork();
+        List<string> GetConnectedNetworkList();
+        /// <summary>
+        /// The list text of a network (with or without the "(Connected)" suffix) names the network
+        /// the radio is associated with.
+        /// </summary>
+        bool IsConnectedto(string ssid);
         bool removeNetworks();
         void initialiseWifiNetwork();
         void SetConnectToNetworkProgress(wificonnstatus status);

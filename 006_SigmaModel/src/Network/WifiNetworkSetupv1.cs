@@ -22,6 +22,12 @@ namespace Sigma.Model.Network {
 
         private System.Threading.Timer timeoutModal;
 
+        private System.Threading.Timer wifiEventTimer;
+
+        private bool wasConnected;
+
+        private const string CONNECTED_SUFFIX = "\n\r(Connected)";
+
 		public WifiNetworkSetupv1(SigmaModelMediatorFacade a) {
 			mAbstractActionController = a;
 
@@ -200,7 +206,83 @@ namespace Sigma.Model.Network {
             timeoutModal.Dispose();
         }
 
-		public bool ConnectToNetwork(string ssid, string passkey) {
+		/// <summary>
+		/// The stand-in radio raises no events, so its state is looked at once a second: a wireless
+		/// card that appears is taken up, and a change of association is reported.
+		/// </summary>
+		public void initWifiEventhandler() {
+			setWcfg();
+			wasConnected = IsAlreadyConnectedToNetwork();
+			wifiEventTimer = new Timer(OnWifiEvent, null, 1000, 1000);
+		}
+
+		void OnWifiEvent(Object state) {
+			if (wcfg == null)
+				setWcfg();
+			bool connected = IsAlreadyConnectedToNetwork();
+			if (connected == wasConnected)
+				return;
+			wasConnected = connected;
+			if (connected) {
+				if (GetConnectToNetworkProgress() == wificonnstatus.Connecting) {
+					SetConnectToNetworkProgress(wificonnstatus.Connected);
+					mAbstractActionController.SigmaMessageBox.CloseAsync();
+				}
+			} else {
+				SetConnectToNetworkProgress(wificonnstatus.Idle);
+			}
+			if (mAbstractActionController.NetworkViewMind.TopBar != null)
+				mAbstractActionController.NetworkViewMind.TopBar.SetWifiVisibility(connected);
+		}
+
+		/// <summary>
+		/// When the radio keeps a preferred network (a profile) that is in reach and it is not
+		/// associated yet, the radio joins it; the connect is marked in progress. False when there
+		/// is no such profile.
+		/// </summary>
+		public bool ConnectToNetworkIfProfileExist() {
+			GetNetworkList();
+			if (wcfg == null || IsAlreadyConnectedToNetwork())
+				return false;
+			foreach (IAccessPoint profile in wcfg.PreferredAccessPoints) {
+				if (mAccessPointCollection.FindBySSID(profile.Name) != null) {
+					SetConnectToNetworkProgress(wificonnstatus.Connecting);
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Drops the network the radio is associated with from its preferred list, which ends the
+		/// association.
+		/// </summary>
+		public void DisconnectfromNetwork() {
+			if (!IsAlreadyConnectedToNetwork())
+				return;
+			wcfg.RemovePreferredNetwork(wcfg.AssociatedAccessPoint);
+			SetConnectToNetworkProgress(wificonnstatus.Idle);
+		}
+
+		public List<string> GetConnectedNetworkList() {
+			List<string> connected = new List<string>();
+			if (IsAlreadyConnectedToNetwork())
+				connected.Add(wcfg.AssociatedAccessPoint);
+			return connected;
+		}
+
+		public bool IsConnectedto(string ssid) {
+			if (!IsAlreadyConnectedToNetwork() || ssid == null)
+				return false;
+			string name = ssid.EndsWith(CONNECTED_SUFFIX) ? ssid.Substring(0, ssid.Length - CONNECTED_SUFFIX.Length) : ssid;
+			return name == wcfg.AssociatedAccessPoint;
+		}
+
+		/// <summary>
+		/// rememberNetwork is the user's choice to keep the network; the caller stores it with the
+		/// credentials (RemAssocNetw), which initialiseWifiNetwork reads.
+		/// </summary>
+		public bool ConnectToNetwork(string ssid, string passkey, bool rememberNetwork) {
             // The timer is one-shot: due in 20000 ms, no period.
             timeoutModal = new Timer(OntimerelapsedModal, null, 20000, Timeout.Infinite);
 			mAbstractActionController.SigmaMessageBox.ShowModalMode(mAbstractActionController.LanguageMgrController.GetString(LanguageKey.KEYMSG5030_CONNECTINGTOWIFI));

@@ -40,6 +40,24 @@ namespace Sigma.Model.Data
         public LanguageID languageId;
     }
 
+    /// <summary>
+    /// Fiber autotest settings the fiber device library tests with: NVP (refractive index), test
+    /// direction and loopback, the jumper method, the connector/splice losses (0.01 dB), the limit
+    /// and the GUI texts.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct FiberTestSettings
+    {
+        public float fNVP;
+        public int fiberTestModeBiDirectional;
+        public byte fiberTestModeLoopBack;
+        public FiberTestParameters fiberTestParameters;
+        public CalibMethod jumperNumbers;
+        public FiberConnectorSplice connectorSpliceData;
+        public FiberTestLimit fiberLimit;
+        public AutotestGUIsettings GUIsettings;
+    }
+
     [StructLayout(LayoutKind.Sequential)]
     public struct DolphinSettings
     {

@@ -385,8 +385,9 @@ namespace Sigma.Model.Data
         public short wavelength1_WorstMargin;
         [ProtoMember(7)]
         public short wavelength2_WorstMargin;
+        /// <summary>Bits of the test parameters (FiberTestParameters, GeneralParamsFlags) the result was taken with.</summary>
         [ProtoMember(8)]
-        public FiberTestParameters fiberTestParameters;
+        public uint fiberTestParameters;
         [ProtoMember(9)]
         public short IsPowerMeter;
         [ProtoMember(10)]
@@ -493,6 +494,23 @@ namespace Sigma.Model.Data
             return c;
         }
          
+        /// <summary>
+        /// The result was taken in one direction only (the test method of its configuration).
+        /// </summary>
+        public bool IsSingleDirection()
+        {
+            return fiber_test_result_configuration.testMethod == TestMethod.SingleDirection;
+        }
+
+        /// <summary>
+        /// The result was taken over one fiber looped back (single-ended receive, stored as
+        /// "Loopback"): there is no second fiber.
+        /// </summary>
+        public bool IsLoopBack()
+        {
+            return fiber_test_result_configuration.rxConfig == RxMethod.SingleEnded;
+        }
+
         private static bool passed(params LossTestResultManaged[] l)
         {
             foreach (LossTestResultManaged r in l)

@@ -491,6 +491,7 @@ namespace Sigma.Model.Labeling
             if (!File.Exists(filename)) return null;
             FileBasedLabelListDoneData d = FileBasedLabelListDoneData.GetContainer();
             string[] lines = File.ReadAllLines(filename);
+            if (lines.Length > 0) d.HierarchyFilter = StringHelper.SafeTrimmer(lines[0]);
             for (int i = 1; i < lines.Length; i++)
             {
                 if (StringHelper.SafeTrimmer(lines[i]).Length == 0) continue;

@@ -229,13 +229,12 @@ namespace Sigma.Model.Mediator
         private List<LicenseDetails> readDetails(string folder)
         {
             List<LicenseDetails> ret = new List<LicenseDetails>();
-            object o = mFacade.DalrovoFacade.Common.GetLicdetails(folder);
-            LicenseDetails[] arr = o as LicenseDetails[];
+            LicenseDetails[] arr = mFacade.DalrovoFacade.Common.GetLicdetails(folder);
             if (arr != null)
             {
                 foreach (LicenseDetails d in arr)
                 {
-                    if (d.filename != null && StringHelper.ConvertByteToString(d.filename).Length > 0)
+                    if (!string.IsNullOrEmpty(d.filename))
                     {
                         ret.Add(d);
                     }
@@ -253,9 +252,9 @@ namespace Sigma.Model.Mediator
             if (!Directory.Exists(folder)) return ret;
             foreach (LicenseDetails d in readDetails(folder))
             {
-                if (d.validforthisdev != 0)
+                if (d.validforthisdev)
                 {
-                    ret.Add(StringHelper.ConvertByteToString(d.filename));
+                    ret.Add(d.filename);
                 }
             }
             return ret;
@@ -273,7 +272,7 @@ namespace Sigma.Model.Mediator
         {
             foreach (LicenseDetails d in readDetails(folder))
             {
-                if (StringHelper.IsEqualTrimBothStrings(StringHelper.ConvertByteToString(d.filename), fileName))
+                if (StringHelper.IsEqualTrimBothStrings(d.filename, fileName))
                 {
                     return GetLicText(d.featureoption, d.featuretype);
                 }
@@ -281,17 +280,58 @@ namespace Sigma.Model.Mediator
             return string.Empty;
         }
 
-        public string GetLicText(uint featureoption, uint featuretype)
+        /// <summary>
+        /// Name of a licensed feature: type 1 is a copper option (CUFeatureOption), type 2 a fiber
+        /// option (FIBFeatureOption).
+        /// </summary>
+        public string GetLicText(int featureoption, int featuretype)
         {
+            if (featuretype == 1 && Enum.IsDefined(typeof(CUFeatureOption), featureoption))
+                return ((CUFeatureOption)featureoption).ToString();
+            if (featuretype == 2 && Enum.IsDefined(typeof(FIBFeatureOption), featureoption))
+                return ((FIBFeatureOption)featureoption).ToString();
             return string.Format("Feature {0} option 0x{1:X}", featuretype, featureoption);
         }
 
+        private const string FILE_USB_VERSION_LOG = "\\Hard Disk\\RXPert\\Upgrade\\version_log.txt";
+        private const string FILE_UNIT_VERSION_LOG = "\\ResidentFlash2\\version_log.txt";
+
         /// <summary>
-        /// A downgrade is refused while a licence is valid for this unit on its resident drive.
+        /// Checks the upgrade package on the USB stick against the unit's firmware, by the version
+        /// (second '_' part of the first line) of their version logs: 1 when the package is older
+        /// (a downgrade, to be confirmed), 0 when it is not, 2 when the package's version log is
+        /// missing or unreadable.
         /// </summary>
-        public bool Getdowngradecheckflag()
+        public int Getdowngradecheckflag()
         {
-            return Checkifvalidlicexists("\\ResidentFlash3\\Features\\");
+            string usbVersion = readVersion(FILE_USB_VERSION_LOG);
+            if (usbVersion == null) return 2;
+            string unitVersion = readVersion(FILE_UNIT_VERSION_LOG);
+            if (unitVersion == null) return 0;
+            Version usb, unit;
+            int cmp;
+            if (Version.TryParse(usbVersion, out usb) && Version.TryParse(unitVersion, out unit))
+                cmp = usb.CompareTo(unit);
+            else
+                cmp = string.CompareOrdinal(usbVersion, unitVersion);
+            return cmp < 0 ? 1 : 0;
+        }
+
+        private static string readVersion(string versionLog)
+        {
+            if (!File.Exists(versionLog)) return null;
+            try
+            {
+                using (StreamReader sr = File.OpenText(versionLog))
+                {
+                    string[] parts = StringHelper.SafeSplitter(StringHelper.SafeTrimmer(sr.ReadLine()), new char[] { '_' });
+                    return parts.Length >= 3 ? StringHelper.SafeTrimmer(parts[1]) : null;
+                }
+            }
+            catch (IOException)
+            {
+                return null;
+            }
         }
     }
 
@@ -322,14 +362,17 @@ namespace Sigma.Model.Data
     /// <summary>
     /// One licence key as the device library lists it.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct LicenseDetails
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
-        public byte[] filename;
-        public uint featuretype;
-        public uint featureoption;
-        public int validforthisdev;
+        /// <summary>The key file's name, in the native 64-byte zero-terminated buffer.</summary>
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string filename;
+        public int featuretype;
+        public int featureoption;
+        /// <summary>The native 4-byte flag: the key is valid for this unit.</summary>
+        [MarshalAs(UnmanagedType.Bool)]
+        public bool validforthisdev;
     }
 }
 

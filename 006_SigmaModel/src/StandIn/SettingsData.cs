@@ -411,8 +411,9 @@ namespace Sigma.Model.Data
         public string inspection_profile;
         [ProtoMember(16)]
         public string inspection_tip;
+        /// <summary>When the fiber reference was last set.</summary>
         [ProtoMember(17)]
-        public string setRefDate;
+        public DateTime setRefDate;
 
         public static TestSettingsDataFx GetContainer()
         {
@@ -423,7 +424,6 @@ namespace Sigma.Model.Data
             c.link_validation = new LinkValidationData();
             c.inspection_profile = string.Empty;
             c.inspection_tip = string.Empty;
-            c.setRefDate = string.Empty;
             return c;
         }
     }
@@ -486,6 +486,28 @@ namespace Sigma.Model.Data
             ListSiteDbData c = new ListSiteDbData();
             c.SiteList = new List<SiteDbData>();
             return c;
+        }
+
+        /// <summary>
+        /// Adds the sites whose database file (.wsd) lies in the test data folder but which the
+        /// list does not name yet, so that every site on the unit can be picked.
+        /// </summary>
+        public void RefreshList()
+        {
+            foreach (string name in Sigma.Model.Utilities.FileHelper.GetFileList("\\ResidentFlash\\Test Data\\", "*.wsd", false, true))
+            {
+                bool listed = false;
+                foreach (SiteDbData site in SiteList)
+                {
+                    if (Sigma.Model.Utilities.StringHelper.IsEqualTrimBothStrings(site.Name, name)) { listed = true; break; }
+                }
+                if (!listed)
+                {
+                    SiteDbData site = SiteDbData.GetContainer();
+                    site.Name = name;
+                    SiteList.Add(site);
+                }
+            }
         }
     }
 
@@ -634,6 +656,9 @@ namespace Sigma.Model.Data
         public List<TestLimitGrade> TestLimitGrades;
         [ProtoMember(6)]
         public int CurrentIndex;
+        /// <summary>The list's header line: the hierarchy filter ("field,length,start" triples) its labels are cut by.</summary>
+        [ProtoMember(7)]
+        public string HierarchyFilter = string.Empty;
 
         public static FileBasedLabelListDoneData GetContainer()
         {

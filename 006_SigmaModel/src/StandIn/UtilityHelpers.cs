@@ -153,7 +153,7 @@ namespace Sigma.Model.Utilities
         /// <summary>
         /// Cuts a long text to the given length, marking the cut with "..." at the end.
         /// </summary>
-        public static string Shortener(string s, int length)
+        public static string Shortener(this string s, int length)
         {
             s = s ?? string.Empty;
             if (s.Length <= length || length < 4) return s;
@@ -163,7 +163,7 @@ namespace Sigma.Model.Utilities
         /// <summary>
         /// Cuts a long text to the given length, keeping its start and end around "...".
         /// </summary>
-        public static string ShortenerMid(string s, int length)
+        public static string ShortenerMid(this string s, int length)
         {
             s = s ?? string.Empty;
             if (s.Length <= length || length < 5) return s;

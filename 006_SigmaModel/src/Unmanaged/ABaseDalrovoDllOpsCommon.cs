@@ -344,6 +344,12 @@ namespace Sigma.Model.Unmanaged
         public abstract bool StartUpgrade();
 
         /// <summary>
+        /// Switches the unit's USB function to another class (the PC connect screen uses 2 to
+        /// expose the storage to the PC and 3 on eject; the developer page offers 1 to 3).
+        /// </summary>
+        public abstract SynelorError ChangeUSBFunctionClass(int usbFunctionClass);
+
+        /// <summary>
         /// Sigma.Model.Unmanaged.ABaseDalrovoDllOpsCommon.StopAutotest
         /// </summary>
         public abstract SynelorError StopAutotest();
@@ -361,7 +367,7 @@ namespace Sigma.Model.Unmanaged
         /// <summary>
         /// Sigma.Model.Unmanaged.ABaseDalrovoDllOpsCommon.GetLicdetails(System.String)
         /// </summary>
-        public abstract object GetLicdetails(string path);
+        public abstract LicenseDetails[] GetLicdetails(string path);
 
         /// <summary>
         /// Sigma.Model.Unmanaged.ABaseDalrovoDllOpsCommon.GetVersionNumberfromDLL

@@ -369,6 +369,11 @@ namespace Sigma.Model.Unmanaged
             return false;
         }
 
+        public override SynelorError ChangeUSBFunctionClass(int usbFunctionClass)
+        {
+            return DalrovoWarePinvoke.ChangeUSBFunctionClass(usbFunctionClass);
+        }
+
         public override bool StartUpgrade()
         {
             DalrovoWarePinvoke.PsiStartUpgrade();
@@ -470,7 +475,7 @@ namespace Sigma.Model.Unmanaged
         }
 
 
-        public override object GetLicdetails(string path)
+        public override LicenseDetails[] GetLicdetails(string path)
         {
             // The result array is fixed at 20 entries; unused slots stay null and the loop does
             // not check numKeys against this length.

@@ -49,6 +49,9 @@ namespace Sigma.Model.Unmanaged
         [DllImport("\\ResidentFlash2\\Sigma\\DalrovoDll\\MainWeXDLL.dll", EntryPoint = "ResumeUSBCom")]
         public extern static int ResumeUSBCom();
 
+        [DllImport("\\ResidentFlash2\\Sigma\\DalrovoDll\\MainWeXDLL.dll", EntryPoint = "ChangeUSBFunctionClass")]
+        public extern static SynelorError ChangeUSBFunctionClass(int usbFunctionClass);
+
         /* * * Upgrades * * */
         [DllImport("\\ResidentFlash2\\Sigma\\DalrovoDll\\MainWeXDLL.dll", EntryPoint = "PsiStartUpgrade")]
         public extern static SynelorError PsiStartUpgrade();

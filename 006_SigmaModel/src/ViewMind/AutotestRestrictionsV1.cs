@@ -35,13 +35,13 @@ namespace Sigma.Model.ViewMind
 
         /// <summary>
         /// Unlike the flag setter, this disables only event selection and leaves the view enabler
-        /// untouched.
+        /// untouched. b is the enable flag: false locks, true unlocks.
         /// </summary>
-        public void LockUnit()
+        public void LockUnit(bool b)
         {
-            mITouchlensRestriction.SetTouchlensEnableFlag(false);
-            mEventRestriction.SetSelectEventEnableFlag(false);
-            mTopBar.SetEnabledProperty(false);
+            mITouchlensRestriction.SetTouchlensEnableFlag(b);
+            mEventRestriction.SetSelectEventEnableFlag(b);
+            mTopBar.SetEnabledProperty(b);
 
         }
     }

@@ -6,6 +6,6 @@ namespace Sigma.Model.ViewMind
     public interface IAutotestRestriction
     {
         void SetTouchlensAndEventRestrictionFlag(bool b);
-        void LockUnit();
+        void LockUnit(bool b);
     }
 }

@@ -16,6 +16,15 @@ namespace Sigma.Model.ViewMind
             }
         }
 
+        /// <summary>
+        /// The PC connect screen (USB mass storage to a PC) may open from the same places as the
+        /// other setup-only screens: the Setup main state or the Tools screen.
+        /// </summary>
+        public static bool IsPCConnectUiIfAllowed(IStateMachine sm)
+        {
+            return sm.MainUiStates == MainUIStates.Setup || sm.GetCurrentState() == UIStates.TouchLens_Tools;
+        }
+
         public static void ShowUsbUiIfAllowed(IStateMachine sm)
         {
             // The USB screen may also open from the Data main state, which the other setup-only

@@ -23,7 +23,9 @@ namespace BelnoLor.Base
             string model = stringData[2];
             string fileName = null;
             fileName = BelnoLor.Skins.AbstractSkinTemplate.Common_WireXpertSplashScreen(Convert.ToInt16(model));
-            Bitmap IMG_SPLASH_SCREEN = new Bitmap(fileName);
+            // Read through the file API, which follows the device's paths on every platform; GDI+ opens the
+            // file name itself, and off Windows CE a backslashed path does not reach it.
+            Bitmap IMG_SPLASH_SCREEN = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(fileName)));
 
             InitializeComponent();
 

@@ -75,9 +75,8 @@ namespace BelnoLor.Common
             {
                 cSettings.TestSettingsFx.fiber_limit_data.Name = limitName;
                 cSettings.TestSettingsFx.IsLinkValidation = true;
-                // Enum values are narrowed to Int16 to fit the stored settings fields.
-                cSettings.TestSettingsFx.fiber_limit_data.StandardType = (Int16)fiberLimit.StandardType;
-                cSettings.TestSettingsFx.fiber_limit_data.CableType = (Int16)fiberLimit.CableType;
+                cSettings.TestSettingsFx.fiber_limit_data.StandardType = fiberLimit.StandardType;
+                cSettings.TestSettingsFx.fiber_limit_data.CableType = fiberLimit.CableType;
 
                 cSettings.TestSettingsFx.link_validation.loss_wavelength1 = (float)fiberLimit.Loss1;
                 cSettings.TestSettingsFx.link_validation.loss_wavelength2 = (float)fiberLimit.Loss2;

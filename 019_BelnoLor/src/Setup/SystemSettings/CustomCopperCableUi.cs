@@ -125,7 +125,7 @@ namespace BelnoLor.Setup.SystemSettings
             // The duplicate lookup uses the untrimmed text while the saved name is trimmed, so a
             // name that differs from an existing one only by surrounding spaces is not caught by
             // this check.
-            CustomCopperCableDbData cust = mAbstractActionController.ModelMediatorFacade.CustomCopperCableManager.GetElementFromList(uiTextBoxName.Text);
+            CableDbData cust = mAbstractActionController.ModelMediatorFacade.CustomCopperCableManager.GetElementFromList(uiTextBoxName.Text);
             if (cust != null)
             {
                 mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.CableNameAlreadyExist));

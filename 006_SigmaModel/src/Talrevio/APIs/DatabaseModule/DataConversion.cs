@@ -612,6 +612,23 @@ namespace Talrevio.APIs.DatabaseModule
 			return Math.Round((double) (valueAfter10x/10f), 1);
 		}
 
+		/// <summary>
+		/// The same rounding for a double value.
+		/// </summary>
+		public static double roundOneDecimal(double value)
+		{
+			long valueAfter10x;
+			if (value >= 0)
+			{
+				valueAfter10x = (long) (value * 10 + 0.5);
+			}
+			else
+			{
+				valueAfter10x = (long) (value * 10 - 0.5);
+			}
+			return Math.Round(valueAfter10x / 10.0, 1);
+		}
+
 		public static int roundOneDecimalToInt32(float value, short multiplier)
 		{
 			return (int)(DataConversion.roundOneDecimal(value) * 10); 

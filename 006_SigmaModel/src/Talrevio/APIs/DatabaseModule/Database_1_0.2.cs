@@ -36,7 +36,7 @@ namespace Talrevio.APIs.DatabaseModule
          
             fiberSummary.propDelay = sqlHelper.GetInt32(PROP_DELAY);
             fiberSummary.fiberLength = sqlHelper.GetInt32(FIBER_LENGTH);
-            fiberSummary.fiberTestParameters = (FiberTestParameters)sqlHelper.GetInt32(FIBER_TEST_PARAMS);
+            fiberSummary.fiberTestParameters = (uint)sqlHelper.GetInt32(FIBER_TEST_PARAMS);
             fiberSummary.overallResult = (ResultType)sqlHelper.GetByte(OVERALL_RESULT_ENUM);
 
             fiberDetail.fiber1.Wavelength1_LocalToRemote = getLossTestResultManaged(sqlHelper, F1_W1_L2R_DATA, F1_W1_L2R_MARGIN, F1_W1_L2R_RESULT);
