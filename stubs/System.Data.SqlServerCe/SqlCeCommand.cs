@@ -143,6 +143,8 @@ namespace System.Data.SqlServerCe
         private static readonly Regex sTop = new Regex(@"^(\s*SELECT\s+)TOP\s*\(?\s*(\d+)\s*\)?\s*", RegexOptions.IgnoreCase);
         private static readonly Regex sIdentity = new Regex(@"\bINT\s+IDENTITY(\s*\(\s*\d+\s*,\s*\d+\s*\))?(\s+NOT\s+NULL)?(\s+PRIMARY\s+KEY)?", RegexOptions.IgnoreCase);
         private static readonly Regex sNvarchar = new Regex(@"\b(n?varchar|n?char|ntext)(\s*\(\s*\d+\s*\))?", RegexOptions.IgnoreCase);
+        // Words that SQL Server Compact takes as plain column names and SQLite as keywords.
+        private static readonly Regex sKeywordColumn = new Regex(@"(?<![@\w\[""'.])\b(Limit)\b(?![\]""'])", RegexOptions.IgnoreCase);
         private static readonly Regex sCreateTable = new Regex(@"^\s*create\s+table\b", RegexOptions.IgnoreCase);
 
         public static string Translate(string sql)
@@ -152,6 +154,7 @@ namespace System.Data.SqlServerCe
                 return null;
             }
             sql = sInformationSchema.Replace(sql, InformationSchemaTables);
+            sql = sKeywordColumn.Replace(sql, "\"$1\"");
 
             // SELECT TOP(n) ... becomes SELECT ... LIMIT n.
             Match m = sTop.Match(sql);

@@ -121,7 +121,10 @@ namespace Renvaren.UIElements.Themes
 			// words by ApplyGlass16.
 			width = (width / 4) * 4; // force alignment to long (needed for write)
 
-			Bitmap rollerBmp = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+			// Off Windows CE, GDI+ can't lock 16-bit bitmaps: the roller is drawn into a 16-bit buffer
+			// of its own and copied into a 32-bit bitmap at the end.
+			bool native16 = Environment.OSVersion.Platform == PlatformID.WinCE;
+			Bitmap rollerBmp = new Bitmap(width, height, native16 ? System.Drawing.Imaging.PixelFormat.Format16bppRgb565 : System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 			unsafe
 			{
 				if (rollerBmp != null)
@@ -129,8 +132,8 @@ namespace Renvaren.UIElements.Themes
 					int w = rollerBmp.Width;
 					int h = rollerBmp.Height;
 					int dy = h / 2;
-					System.Drawing.Imaging.BitmapData bmpData = rollerBmp.LockBits(new Rectangle(0, 0, w, h),
-						System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+					System.Drawing.Imaging.BitmapData bmpData = native16 ? rollerBmp.LockBits(new Rectangle(0, 0, w, h),
+						System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format16bppRgb565) : Buffer16(w, h);
 
 					// Glass is applied only when it has the same width as the roller and fits
 					// twice in the height.
@@ -255,20 +258,68 @@ namespace Renvaren.UIElements.Themes
 
 					if (bApplyGlass)
 					{
-						System.Drawing.Imaging.BitmapData glassData  = glass.LockBits(
+						System.Drawing.Imaging.BitmapData glassData  = native16 ? glass.LockBits(
 							new Rectangle(0, 0, glass.Width, glass.Height),
-							System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+							System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format16bppRgb565) : GlassBuffer16(glass);
 
 						ApplyGlass16(bmpData, rollerBmp.Width, rollerBmp.Height, glassData, glass.Width, glass.Height);
 
-						glass.UnlockBits(glassData);
+						if (native16)
+							glass.UnlockBits(glassData);
+						else
+							System.Runtime.InteropServices.Marshal.FreeHGlobal(glassData.Scan0);
 					}
 					
-					rollerBmp.UnlockBits(bmpData);
+					if (native16)
+						rollerBmp.UnlockBits(bmpData);
+					else
+						CopyBuffer16(bmpData, rollerBmp);
 				}
 			}
 
 			return rollerBmp;
+		}
+
+		private static System.Drawing.Imaging.BitmapData Buffer16(int w, int h)
+		{
+			System.Drawing.Imaging.BitmapData data = new System.Drawing.Imaging.BitmapData();
+			data.Width = w;
+			data.Height = h;
+			data.Stride = ((w * 2 + 3) / 4) * 4;
+			data.PixelFormat = System.Drawing.Imaging.PixelFormat.Format16bppRgb565;
+			data.Scan0 = System.Runtime.InteropServices.Marshal.AllocHGlobal(data.Stride * h);
+			return data;
+		}
+
+		private static unsafe System.Drawing.Imaging.BitmapData GlassBuffer16(Bitmap glass)
+		{
+			System.Drawing.Imaging.BitmapData data = Buffer16(glass.Width, glass.Height);
+			System.Drawing.Imaging.BitmapData g = glass.LockBits(new Rectangle(0, 0, glass.Width, glass.Height),
+				System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
+			for (int y = 0; y < glass.Height; y++)
+			{
+				uint* s = (uint*)((byte*)g.Scan0 + y * g.Stride);
+				ushort* t = (ushort*)((byte*)data.Scan0 + y * data.Stride);
+				for (int x = 0; x < glass.Width; x++, s++)
+					*t++ = (ushort)(((*s >> 8) & 0xf800) | ((*s >> 5) & 0x07e0) | ((*s >> 3) & 0x001f));
+			}
+			glass.UnlockBits(g);
+			return data;
+		}
+
+		private static unsafe void CopyBuffer16(System.Drawing.Imaging.BitmapData src, Bitmap dst)
+		{
+			System.Drawing.Imaging.BitmapData d = dst.LockBits(new Rectangle(0, 0, src.Width, src.Height),
+				System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
+			for (int y = 0; y < src.Height; y++)
+			{
+				ushort* s = (ushort*)((byte*)src.Scan0 + y * src.Stride);
+				uint* t = (uint*)((byte*)d.Scan0 + y * d.Stride);
+				for (int x = 0; x < src.Width; x++, s++)
+					*t++ = 0xff000000u | (uint)((*s & 0xf800) << 8) | (uint)((*s & 0x07e0) << 5) | (uint)((*s & 0x001f) << 3);
+			}
+			dst.UnlockBits(d);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(src.Scan0);
 		}
 
 		private void ApplyGlass16(System.Drawing.Imaging.BitmapData dstBD, int dstW, int dstH, System.Drawing.Imaging.BitmapData glassBD, int glassW, int glassH)

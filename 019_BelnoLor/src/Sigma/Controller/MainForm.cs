@@ -369,6 +369,7 @@ namespace Sigma.Controller
             mEventController.GetActionController(mAbstractActionController);
             mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.RegisterObserver(mEventController);
             BelnoLorProgram.SetDalrovoDllCommon(mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common);
+            mAbstractActionController.DatabaseControllerOps.InitDbs();
         }
 
         /// <summary>
