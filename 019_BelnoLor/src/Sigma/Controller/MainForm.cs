@@ -370,6 +370,8 @@ namespace Sigma.Controller
             mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.RegisterObserver(mEventController);
             BelnoLorProgram.SetDalrovoDllCommon(mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common);
             mAbstractActionController.DatabaseControllerOps.InitDbs();
+            mAbstractActionController.ModelMediatorFacade.ComplexCloudController = new Sigma.Model.Mediator.OrioleCloudController(
+                mAbstractActionController.ModelMediatorFacade, mAbstractActionController.ModelMediatorFacade.LimitLoader, mAbstractActionController);
         }
 
         /// <summary>
