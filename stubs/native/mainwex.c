@@ -353,6 +353,10 @@ static int measure(void)
     int overall = (open36 || fails) ? R_FAIL : R_PASS;
     SET("SummaryResults.ResultOverAll", overall);
     SET("iLearnNVP", nvp_setting);
+    /* what this test measured (CopperTestResultParameter bits): dual-ended, wiremap, length,
+     * delay, skew, loop resistance, IL, RL, NEXT, PSNEXT, ACRF, PSACRF, ACRN, PSACRN, NEXT and RL
+     * locator, pair and pair-to-pair resistance unbalance */
+    SET("SummaryResults.copperResultParameters", 0x1 | 0x2 | 0x4 | 0x8 | 0x10 | 0x20 | 0x3FC0 | 0x10000 | 0x20000 | 0x400000 | 0x800000);
 
     /* the device information travels with the result */
     const wx_field *f;

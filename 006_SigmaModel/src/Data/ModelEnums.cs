@@ -66,14 +66,15 @@ namespace Sigma.Model.Data
         NT3LossMarginType,
         NT3XtkMarginType,
         LocatorLossMarginType,
-        LocatorRLMarginType,
-        LocatorNextMarginType,
         LocatorXtkMasterMarginType,
         NotSet,
 
         Insertion_Loss = IL,
         Return_Loss = RL,
         Return_Loss_1 = RL,
+        // The locator charts are the RL and NEXT locators (LocatorCharting switches on RL and NEXT).
+        LocatorRLMarginType = RL,
+        LocatorNextMarginType = NEXT,
     }
 
     /// <summary>
@@ -314,7 +315,6 @@ namespace Sigma.Model.Data
         FiberPowerMeterConfigPage,
         Mpo,
         MpoPolarity,
-        cuAutotestGuiPage,
         cuAutotest2WayGuiPage,
         cuTrace1SplitScreen,
         ftAutotestGuiPage,
@@ -328,6 +328,9 @@ namespace Sigma.Model.Data
         olsFinishAutotestSumPage,
         mpoDetailPage,
         mpoFinishAutotestSumPage,
+
+        // The copper autotest summary page subscribes as FromAutotest.
+        cuAutotestGuiPage = FromAutotest,
     }
 
     /// <summary>

@@ -322,11 +322,11 @@ namespace Sigma.Model.Data
         [ProtoMember(4)]
         public ConnectorDbData connectorDbData;
         [ProtoMember(5)]
-        public List<LimitDbData> RecentListLimit;
+        public List<LimitDbData> RecentListLimit = new List<LimitDbData>();
         [ProtoMember(6)]
-        public List<CableDbData> RecentListCable;
+        public List<CableDbData> RecentListCable = new List<CableDbData>();
         [ProtoMember(7)]
-        public List<ConnectorDbData> RecentListLimitConnector;
+        public List<ConnectorDbData> RecentListLimitConnector = new List<ConnectorDbData>();
         [ProtoMember(8)]
         public CrossOverE Crossover;
         [ProtoMember(9)]

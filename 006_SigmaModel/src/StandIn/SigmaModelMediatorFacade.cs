@@ -105,6 +105,16 @@ namespace Sigma.Model.Mediator
 
             LabelManagerController = new LabelManager();
             LabelUiOps = new LabelUiOpsV1(this);
+            // At boot the label manager takes the labeling type saved in the label settings, with
+            // its list as stored.
+            LabelSettingsData labelSetting = LabelSettingData.FetchData();
+            LabelManagerPrepData labelPrep = LabelManagerPrepData.GetEmptyContainer();
+            labelPrep.labelType = labelSetting.LabelingType;
+            labelPrep.behavior = LabelPreparationBehaviorE.GetStoredMemoryDataSettings;
+            labelPrep.StandardLabelTemplateType = labelSetting.StandardLabelTemplateType;
+            labelPrep.LbtFileName = labelSetting.LbtFilename;
+            labelPrep.SiteName = ProjectSettings.FetchData().SiteData.Name;
+            LabelManagerController.SetAndPrepareLabelingType(labelPrep);
             UsbStorage = new UsbStorageV1(unitType);
             RemoteViewDataTransferController = new RemoteViewDataTransfer();
 

@@ -33,6 +33,7 @@ namespace BelnoLor.Autotest
           
             controller.ModelMediatorFacade.GraphViewMind.SetMarginType(m);
             controller.ModelMediatorFacade.GraphViewMind.Reset();
+            controller.ModelMediatorFacade.GraphViewMind.PostSetLocalAndRemoteBasedFromMarginType();
             controller.ModelMediatorFacade.StateMachineController.SetCurrentState(nextState);
         }
 
@@ -187,8 +188,8 @@ namespace BelnoLor.Autotest
         }
 
         /// <summary>
-        /// Throws for margin types without a label, so callers must pass one of the eight listed
-        /// types.
+        /// Throws for margin types without a label: the copper RF margins and the eight listed
+        /// margin types have one (the RL and NEXT locator types are RL and NEXT).
         /// </summary>
         public static string GetStringFromMarginType(Sigma.Model.Data.MarginType m, ABaseLanguageManager langMgr)
         {
@@ -210,6 +211,18 @@ namespace BelnoLor.Autotest
                     return langMgr.GetString(LanguageKey.AUTOTEST_DisplayKeyXtkMargin);
                 case Sigma.Model.Data.MarginType.LocatorRLMarginType:
                     return langMgr.GetString(LanguageKey.AUTOTEST_DisplayKeyLocatorRLMargin);
+                case Sigma.Model.Data.MarginType.IL:
+                    return langMgr.GetString(LanguageKey.AUTOTEST_DETAIL_INSERTION_LOSS);
+                case Sigma.Model.Data.MarginType.PSNEXT:
+                    return langMgr.GetString(LanguageKey.AUTOTEST_DETAIL_PSNEXT_TITLE);
+                case Sigma.Model.Data.MarginType.ACRF:
+                    return langMgr.GetString(LanguageKey.AUTOTEST_DETAIL_ACRF_TITLE);
+                case Sigma.Model.Data.MarginType.PSACRF:
+                    return langMgr.GetString(LanguageKey.AUTOTEST_DETAIL_PSACRF_TITLE);
+                case Sigma.Model.Data.MarginType.ACRN:
+                    return langMgr.GetString(LanguageKey.AUTOTEST_DETAIL_ACRN_TITLE);
+                case Sigma.Model.Data.MarginType.PSACRN:
+                    return langMgr.GetString(LanguageKey.AUTOTEST_DETAIL_PSACRN_TITLE);
                 default:
                     throw new Exception();
             }

@@ -34,6 +34,8 @@ namespace BelnoLor.Base
 
             // Anchors the form to the bottom of a 480-pixel screen; with the 420-pixel height it
             // starts at y = 60.
+            // Mono places a form at its own default spot unless the start position is manual.
+            this.StartPosition = FormStartPosition.Manual;
             this.Location = new System.Drawing.Point(0, 480-this.Size.Height);
             multiline = true; // erzwinge multiline = true
 

@@ -83,6 +83,9 @@ namespace BelnoLor.Base
             this.input_textbox = new InputMultiLineTextBox(title, description, currentText, baseviewkeyboard, multiline, mode,
             maxTextlength);
 
+            // The box shows itself in its constructor; unlike Windows CE, Mono's ShowDialog refuses
+            // a form that is already visible.
+            this.input_textbox.Visible = false;
             if (input_textbox.ShowDialog() == DialogResult.OK)
             {
                 string rsltString = this.input_textbox.InputContent.SafeTrimmer();

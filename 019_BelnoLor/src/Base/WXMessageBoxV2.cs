@@ -36,6 +36,8 @@ namespace BelnoLor.Base
         public WXMessageBoxV2(Control parentForm, AbstractSkinTemplate theme)
         {
             InitializeComponent();
+            // Mono places a form at its own default spot unless the start position is manual.
+            StartPosition = FormStartPosition.Manual;
             Location = new System.Drawing.Point(0, 150);
             TopMost = true;
             // Trims 10 pixels from the designer height of 219 client pixels.
@@ -134,7 +136,7 @@ namespace BelnoLor.Base
                         this.Refresh();
                         manualresetEventModalMode.Set();
                     };
-                    ViewUtility.ViewMethodAutoInvokeIfNeeded(this, delegateVoidCloseAsyncReturn);
+                    ViewUtility.ViewMethodAutoInvokeIfNeeded(mParentForm, delegateVoidCloseAsyncReturn);
                     // Show must complete before the parent is disabled; the same event is reused,
                     // so it is reset before each marshalled step and waited on after it.
                     manualresetEventModalMode.WaitOne();
@@ -156,7 +158,15 @@ namespace BelnoLor.Base
             // manualresentEventOVerAll without deadlocking, while each step marshals to the UI
             // thread and waits for it to finish before the next.
             ThreadPoolHelper.StaticStart(delegateVoidReturnVoidParam);
-            manualresentEventOVerAll.WaitOne();
+            // A caller on the UI thread keeps handling messages while it waits (Mono does not run
+            // the steps marshalled to a blocked UI thread).
+            while (!manualresentEventOVerAll.WaitOne(INT_DELAY, false))
+            {
+                if (!mParentForm.InvokeRequired)
+                {
+                    Application.DoEvents();
+                }
+            }
         }
 
         //don't let user close dialog directly, use this method instead

@@ -34,7 +34,8 @@ namespace BelnoLor.Common
 		{
 			// The Uri constructor needs an absolute path or URI, so a relative file name throws
 			// before navigation starts.
-			webbrowserHelp.Navigate(new Uri(file));
+			// The device path uses backslashes; on Mono the Uri takes the path with the platform's separator.
+			webbrowserHelp.Navigate(new Uri(file.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
 
 		}
 

@@ -83,6 +83,7 @@ namespace Sigma.Controller
             : this()
         {
             mSigmaModelMediatorFacade = new SigmaModelMediatorFacade();
+            ABaseLabelingValidation.SetMediator(mSigmaModelMediatorFacade);
             mFacade = new Facade(this);
 
             ProbeWrapperFactory.GetDefaultWrapperFactory();
@@ -2295,7 +2296,7 @@ namespace Sigma.Controller
                     mAbstractController.StrategyAutotestDataToGuiManager.WiremapBitmapManager.CreateBitMapAndAssignToMembers(resultSigmaManaged, l);
                     TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (cer++));
 
-                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.WiremapProgressUi);
+                    mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Wiremap);
                 }
                 else if (mind.shouldgoToSummaryResult)
                 {
