@@ -195,7 +195,7 @@ namespace Sigma.Model.Data
     }
 
     /// <summary>
-    /// MPO cables (MPOCables.csv, '|' separated from the third line:
+    /// MPO cables (MPOCables.csv, '|' separated, after three header lines:
     /// name|manufacturer|refractive index|performance grade).
     /// </summary>
     public class MPOCableDataTable : AbstractLCC
@@ -226,7 +226,7 @@ namespace Sigma.Model.Data
     }
 
     /// <summary>
-    /// MPO connectors (MPOConnectors.csv, '|' separated from the third line:
+    /// MPO connectors (MPOConnectors.csv, '|' separated, after three header lines:
     /// name|manufacturer|performance grade).
     /// </summary>
     public class MPOConnectorDataTable : AbstractLCC
