@@ -357,6 +357,8 @@ namespace Sigma.Controller
             mAbstractActionController.StrategyAutotestDataToGuiManager = new StrategyAutotestDataToGuiManagerV1(mAbstractActionController.ModelMediatorFacade.TestResultsContainer);
             mAbstractActionController.StrategyAutotestDataToGuiManager.WiremapBitmapManager = new WiremapBmpManager(this);
             mAbstractActionController.InterfaceSwitchingManager = new InterfaceSwitchingManagerFacade(mAbstractActionController);
+            mAbstractActionController.StrategyChanger.ChangeSigmaCommunication(
+                new Sigma.Model.Communications.SigmaCommDevice(mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp));
             // Copper, Fiber and MPO have the same values in UnitInfoOnBootUp and TestTypeGroup.
             mAbstractActionController.InterfaceSwitchingManager.DisplaySwitcher.Switch(
                 (TestTypeGroup)mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp);
