@@ -174,6 +174,9 @@ namespace Renvaren.Controls.Keyboard
 
 			// remove this control from Tab order
 			base.TabStop = false;
+			// A tap leaves the focus where it is (Mono focuses a selectable control on a click), so
+			// the keys go to the field that has it.
+			SetStyle(ControlStyles.Selectable, false);
 
 			ResizeRequired();
 			EnableKeyboardEventHandlers();

@@ -7,8 +7,12 @@
  *    (no such device here; the machine's clock is left alone).
  *  - Windows and GDI: the program's windows are Mono's, not Win32 ones, so these answer the way
  *    Win32 does when there is nothing to act on (0 / NULL), and the program takes its managed
- *    path (e.g. CreateGraphics when GetDC gives no DC). */
+ *    path (e.g. CreateGraphics when GetDC gives no DC). GetFocus and SendMessage are the
+ *    exception: they ask Mono's window system (System.Windows.Forms.XplatUI, through the Mono
+ *    runtime the program runs in) for the focused window and deliver the message to it, so the
+ *    on-screen keyboard's keys reach the field that has the focus. */
 #define _GNU_SOURCE
+#include <dlfcn.h>
 #include <errno.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -453,7 +457,33 @@ API BOOL VirtualFree(void *addr, uint32_t size, DWORD type)
 
 typedef struct { int32_t left, top, right, bottom; } RECT;
 
-API HANDLE GetFocus(void) { return NULL; }
+/* Mono's window system, reached through the embedding API of the runtime that loaded us. */
+static void *xplat_method(const char *name, int nargs)
+{
+    void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+    void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+    void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+    void *image, *cls;
+    if (!image_loaded || !class_from_name || !method_from_name)
+        return NULL;
+    image = image_loaded("System.Windows.Forms");
+    cls = image ? class_from_name(image, "System.Windows.Forms", "XplatUI") : NULL;
+    return cls ? method_from_name(cls, name, nargs) : NULL;
+}
+
+/* Calls a static XplatUI method that returns an IntPtr; 0 when Mono's window system is not there. */
+static intptr_t xplat_call(const char *name, int nargs, void **args)
+{
+    void *(*invoke)(void *, void *, void **, void **) = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+    void *(*unbox)(void *) = dlsym(RTLD_DEFAULT, "mono_object_unbox");
+    void *method = xplat_method(name, nargs), *exc = NULL, *ret;
+    if (!method || !invoke || !unbox)
+        return 0;
+    ret = invoke(method, NULL, args, &exc);
+    return ret && !exc ? *(intptr_t *)unbox(ret) : 0;
+}
+
+API HANDLE GetFocus(void) { return (HANDLE)xplat_call("GetFocus", 0, NULL); }
 API HANDLE SetFocus(HANDLE w) { (void)w; return NULL; }
 API HANDLE GetParent(HANDLE w) { (void)w; return NULL; }
 API HANDLE SetParent(HANDLE w, HANDLE p) { (void)w; (void)p; return NULL; }
@@ -510,7 +540,12 @@ API intptr_t SetWindowLongPtr(HANDLE w, int32_t index, intptr_t value) { return 
 API intptr_t SetWindowLongPtrW(HANDLE w, int32_t index, intptr_t value) { return SetWindowLong(w, index, value); }
 API intptr_t CallWindowProc(void *proc, HANDLE w, uint32_t msg, intptr_t wp, intptr_t lp) { (void)proc; (void)w; (void)msg; (void)wp; (void)lp; return 0; }
 API intptr_t CallWindowProcW(void *proc, HANDLE w, uint32_t msg, intptr_t wp, intptr_t lp) { return CallWindowProc(proc, w, msg, wp, lp); }
-API intptr_t SendMessage(HANDLE w, uint32_t msg, intptr_t wp, intptr_t lp) { (void)w; (void)msg; (void)wp; (void)lp; return 0; }
+API intptr_t SendMessage(HANDLE w, uint32_t msg, intptr_t wp, intptr_t lp)
+{
+    int32_t m = (int32_t)msg;
+    void *args[4] = { &w, &m, &wp, &lp };
+    return w ? xplat_call("SendMessage", 4, args) : 0;
+}
 API intptr_t SendMessageW(HANDLE w, uint32_t msg, intptr_t wp, intptr_t lp) { return SendMessage(w, msg, wp, lp); }
 API BOOL PeekMessage(void *msg, HANDLE w, uint32_t min, uint32_t max, uint32_t remove) { (void)msg; (void)w; (void)min; (void)max; (void)remove; return 0; }
 API BOOL PeekMessageW(void *msg, HANDLE w, uint32_t min, uint32_t max, uint32_t remove) { return PeekMessage(msg, w, min, max, remove); }

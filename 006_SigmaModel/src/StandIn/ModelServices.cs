@@ -397,9 +397,21 @@ namespace Sigma.Model.Localization
         public override bool ChangeLanguage(LanguageID id)
         {
             mLanguage = id;
-            string file = LANGUAGE_DIR + LanguageDictionary.GetCurrentStringLanguageFromLanguageIdEnum(id) + ".bin";
+            mStrings = null;
+            return Strings().Length > 0;
+        }
+
+        /// <summary>
+        /// The texts of the current language, read again from its file after StringArrayCleanUp.
+        /// </summary>
+        private string[] Strings()
+        {
+            if (mStrings != null)
+            {
+                return mStrings;
+            }
+            string file = LANGUAGE_DIR + LanguageDictionary.GetCurrentStringLanguageFromLanguageIdEnum(mLanguage) + ".bin";
             string[] strings = new string[0];
-            bool ok = false;
             if (File.Exists(file))
             {
                 try
@@ -410,7 +422,6 @@ namespace Sigma.Model.Localization
                         if (d != null && d.StringList != null)
                         {
                             strings = d.StringList;
-                            ok = true;
                         }
                     }
                 }
@@ -420,15 +431,16 @@ namespace Sigma.Model.Localization
                 }
             }
             mStrings = strings;
-            return ok;
+            return strings;
         }
 
         public override string GetString(LanguageKey key)
         {
             int idx = (int)key;
-            if (idx < mStrings.Length && mStrings[idx] != null)
+            string[] strings = Strings();
+            if (idx < strings.Length && !string.IsNullOrEmpty(strings[idx]))
             {
-                return mStrings[idx];
+                return strings[idx];
             }
             return key.ToString();
         }
@@ -463,7 +475,7 @@ namespace Sigma.Model.Localization
 
         public override void StringArrayCleanUp()
         {
-            mStrings = new string[0];
+            mStrings = null;
         }
 
         /// <summary>

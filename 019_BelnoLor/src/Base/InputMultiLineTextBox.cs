@@ -61,6 +61,9 @@ namespace BelnoLor.Base
             this.uiTextBoxInput.SelectAll();
 
             this.KeyUp+=new KeyEventHandler(InputMultiLineTextBox_KeyUp);
+            // Mono's ShowDialog disables every open form, this box too, as it showed itself above;
+            // once shown it takes taps again, and the keys go to the text box again.
+            this.VisibleChanged += delegate { if (this.Visible) { this.Enabled = true; this.uiTextBoxInput.Focus(); } };
 
         }
 

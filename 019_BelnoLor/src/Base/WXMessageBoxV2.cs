@@ -54,6 +54,9 @@ namespace BelnoLor.Base
             imageButton1.Click += new EventHandler(button1_Click);
             imageButton2.Click += new EventHandler(button2_Click);
             imageButton3.Click += new EventHandler(button3_Click);
+            // Mono's ShowDialog disables every open form, this box too when it was shown before;
+            // once shown it takes taps again.
+            VisibleChanged += delegate { if (Visible) Enabled = true; };
         }
 
         private void button3_Click(object sender, EventArgs e)
