@@ -86,5 +86,23 @@ namespace BelnoLor.Tests
                 Assert.Equal(7m, input.parsedNumericData);
             }
         }
+
+        [Fact]
+        public void UsbIconOpensTheUsbScreenOnlyWhereTheRestrictionsAllow()
+        {
+            using (var form = NewMainForm())
+            {
+                var states = Field<IStateMachine>(form, "mIStateMachineController");
+                var header = Field<object>(form, "uiHeaderStatusBar");
+                Call(header, "uiImgUsb_Click", null, null);
+                Assert.Equal(UIStates.Event_Usb_Attached, states.GetCurrentState());
+
+                // While an autotest runs (as the autotest key sets it) the screen stays.
+                states.SetCurrentState(UIStates.TouchLens_Setup);
+                states.MainUiStates = MainUIStates.SecondaryUiOn;
+                Call(header, "uiImgUsb_Click", null, null);
+                Assert.Equal(UIStates.TouchLens_Setup, states.GetCurrentState());
+            }
+        }
     }
 }
