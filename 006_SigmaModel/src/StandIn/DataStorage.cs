@@ -153,9 +153,15 @@ namespace Sigma.Model.Data
             return (T)o;
         }
 
+        /// <summary>
+        /// The hierarchy of a result whose label names none: every level "Unspecified" (the
+        /// database stores a result only with every level filled; a label filter sets some).
+        /// </summary>
         public static CableHierarchy Factory_GetCableHierarchy()
         {
-            return CableHierarchy.GetContainer();
+            CableHierarchy h = CableHierarchy.GetContainer();
+            h.BuildingName = h.Floor = h.Room = h.Rack = h.Panel = h.Pathway = h.Position = h.Bundle = STR_UNSPECIFIED;
+            return h;
         }
 
         public static SiteDbData Factory_SiteDataDefault()
