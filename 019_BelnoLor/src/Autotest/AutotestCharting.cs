@@ -421,7 +421,7 @@ namespace BelnoLor.Autotest
             {
                 case GraphViewMindState.Config:
 
-                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Detail);
+                    mAbstractActionController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_ChartOptionsMenu);
                     return;
               
             }

@@ -254,6 +254,12 @@ namespace BelnoLor.Autotest
                 case SaveFromE.hearderTopMpoTestResSum:
                 case SaveFromE.hearderMiscGuiInstrument:
                 case SaveFromE.hearderAutotestUi:
+                case SaveFromE.RESULT_VIEW:
+                case SaveFromE.WireMap:
+                case SaveFromE.DCResist:
+                case SaveFromE.COPPER_DCAUTOTEST:
+                case SaveFromE.AUTOTEST_LENGTH_DELAY:
+                case SaveFromE.CopperLocatorView:
 
                     // In the list of shared screens the button starts enabled; it is disabled only
                     // on the remote unit when autosave is on and the validation reports a pass,
