@@ -58,8 +58,10 @@ def parse_file(path):
     s = strip_comments(open(path, encoding='utf-8', errors='replace').read())
     for m in re.finditer(r'\benum\s+(\w+)\s*(?::\s*(\w+))?\s*\{', s):
         enums[m.group(1)] = PRIM.get(m.group(2) or 'int', ('I32', 4))
-    for m in re.finditer(r'((?:\[[^\]]*\]\s*)*)(?:(?:public|internal|private|protected|unsafe|partial)\s+)*struct\s+(\w+)\s*(?::[^{]*)?\{', s):
-        attrs, name = m.group(1), m.group(2)
+    for m in re.finditer(r'((?:\[[^\]]*\]\s*)*)(?:(?:public|internal|private|protected|unsafe|partial)\s+)*(struct|class)\s+(\w+)\s*(?::[^{]*)?\{', s):
+        attrs, name = m.group(1), m.group(3)
+        if m.group(2) == 'class' and 'StructLayout' not in attrs:
+            continue  # only a class with a layout is marshalled as a struct is
         start = m.end() - 1
         end = block_end(s, start)
         body = s[start + 1:end - 1]

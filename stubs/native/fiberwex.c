@@ -1,11 +1,15 @@
 /* Native stand-in for the instrument's fiber library FiberWeXDLL.dll (not the real device code):
  * fiber loss (two fibers, two wavelengths each way), power meter and light source, MPO (12
  * channels) and the inspection probe. Test n (from 0) of an even number passes; an odd one fails
- * (fiber: fiber 1 at wavelength 1 loses too much; MPO: channel 7 loses too much). Values are in
- * the units the program's structs hold: losses and margins in 0.01 dB, powers in 0.01 dBm, the
- * fiber length in 0.01 m. */
+ * (fiber: fiber 1 at wavelength 1 has a dirty connector, 1.30 dB more than the link's own loss; MPO: channel 7 loses too
+ * much). The fiber losses are judged as the device does, against the settings the program wrote
+ * (FiberTestSettings): the link validation limit when it is on, else the loss budget of the
+ * standard (length x loss per km + connectors + splices); and against each network limit file
+ * the program loaded (loadFiberLimit). Values are in the units the program's structs hold: losses
+ * and margins in 0.01 dB, powers in 0.01 dBm, the fiber length in 0.01 m. */
 #include <math.h>
 #include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
 #include <time.h>
 #include "wexcommon.h"
@@ -35,6 +39,8 @@ int wex_reads_events(void) { return wex_unit() != WEX_UNIT_COPPER; }
 
 #define R_PASS 0
 #define R_FAIL 1
+#define R_NONE 7
+#define NETWORK_LIMIT_ONLY 1
 #define ERROR_DEVICE_NOT_CONNECTED 2
 
 #define TAG_POWERMETER 2
@@ -49,6 +55,7 @@ static uint16_t mpo_tx_state = 0x0fff;
 static int polarity_check = 1;
 
 #define FT WX_FIELDS_FiberTier1TestResult
+#define FS WX_FIELDS_FiberTestSettings
 #define MT WX_FIELDS_MpoTestResultUnmanaged
 
 static void *fiber_results(void)
@@ -79,50 +86,141 @@ static void set_reference(void *r)
     stamp(r, FT);
 }
 
-/* One loss result (0.01 dB) against its limit. */
+static void *fiber_settings(void)
+{
+    return wex_block("FiberTestSettings", WX_SIZE_FiberTestSettings);
+}
+
+/* Network limits loaded (loadFiberLimit), kept in the settings' fibernetworklimit slots. */
+#define MAX_NET_LIMITS 100
+static int net_limits, net_active[MAX_NET_LIMITS];
+
+/* One loss result (0.01 dB) against its limit (none: 0x7fff). */
 static int set_loss(void *r, const char *where, int loss, int limit, int *worst)
 {
     char path[128];
-    int margin = limit - loss;
+    int margin = limit == 0x7fff ? 0x7fff : limit - loss;
     snprintf(path, sizeof path, "%s.resultData", where);
     wx_set(r, FT, path, 0, loss);
     snprintf(path, sizeof path, "%s.margin", where);
     wx_set(r, FT, path, 0, margin);
     snprintf(path, sizeof path, "%s.resultPassFailType", where);
-    wx_set(r, FT, path, 0, margin >= 0 ? R_PASS : R_FAIL);
+    wx_set(r, FT, path, 0, limit == 0x7fff ? R_NONE : margin >= 0 ? R_PASS : R_FAIL);
     if (margin < *worst)
         *worst = margin;
     return margin >= 0;
 }
 
+/* The standard's limit at one wavelength (w 1 or 2), 0.01 dB: the link validation limit, or the
+ * loss budget of the link; none (0x7fff) when neither test is on. */
+static int std_limit(const void *st, int w, int sm, double km)
+{
+    char path[96];
+    if (wx_get(st, FS, "fiberLimit.linkValidationActive", 0)) {
+        snprintf(path, sizeof path, "fiberLimit.linkValidationLimitLambda%d%s", w, sm ? "SM" : "MM");
+        return (int)wx_get(st, FS, path, 0);
+    }
+    if (!wx_get(st, FS, "fiberLimit.lossLengthTestsActive", 0))
+        return 0x7fff;
+    snprintf(path, sizeof path, "fiberLimit.lossPerKmLimitLambda%d%s", w, sm ? "SM" : "MM");
+    return (int)floor(km * wx_get(st, FS, path, 0) + 0.5)
+        + (int)wx_get(st, FS, "connectorSpliceData.nConnectors", 0) * (int)wx_get(st, FS, "connectorSpliceData.lossPerConnector", 0)
+        + (int)wx_get(st, FS, "connectorSpliceData.nSplices", 0) * (int)wx_get(st, FS, "connectorSpliceData.lossPerSplice", 0);
+}
+
+static const char *LEGS[8] = {
+    "fiber1.Wavelength1_LocalToRemote", "fiber1.Wavelength1_RemoteToLocal",
+    "fiber1.Wavelength2_LocalToRemote", "fiber1.Wavelength2_RemoteToLocal",
+    "fiber2.Wavelength1_LocalToRemote", "fiber2.Wavelength1_RemoteToLocal",
+    "fiber2.Wavelength2_LocalToRemote", "fiber2.Wavelength2_RemoteToLocal",
+};
+
 static void fiber_measure(void)
 {
-    void *r = fiber_results();
+    void *r = fiber_results(), *st = fiber_settings();
     int k = fiber_tests++;
-    int bad = k % 2 == 1;
-    /* limits: 2 connectors, 85 m of multimode fiber: 850 nm 2.60 dB, 1300 nm 1.90 dB */
-    const int lim1 = 260, lim2 = 190;
-    int w1 = 1000, w2 = 1000, ok = 1;
-    wex_trace("fiber autotest %d: %s", k, bad ? "fiber 1 at wavelength 1 too lossy" : "good link");
-    ok &= set_loss(r, "fiber1.Wavelength1_LocalToRemote", bad ? 312 : 162 + k % 3, lim1, &w1);
-    ok &= set_loss(r, "fiber1.Wavelength1_RemoteToLocal", bad ? 318 : 165, lim1, &w1);
-    ok &= set_loss(r, "fiber1.Wavelength2_LocalToRemote", 95, lim2, &w2);
-    ok &= set_loss(r, "fiber1.Wavelength2_RemoteToLocal", 97, lim2, &w2);
-    ok &= set_loss(r, "fiber2.Wavelength1_LocalToRemote", 170, lim1, &w1);
-    ok &= set_loss(r, "fiber2.Wavelength1_RemoteToLocal", 173, lim1, &w1);
-    ok &= set_loss(r, "fiber2.Wavelength2_LocalToRemote", 101, lim2, &w2);
-    ok &= set_loss(r, "fiber2.Wavelength2_RemoteToLocal", 103, lim2, &w2);
-    wx_set(r, FT, "wavelength1_WorstMargin", 0, w1);
-    wx_set(r, FT, "wavelength2_WorstMargin", 0, w2);
-    wx_set(r, FT, "fiberLength", 0, (int)(FIBER_LENGTH_M * 100 + 0.5));
-    wx_set(r, FT, "resultPassFail_fiberLength", 0, R_PASS);
+    int bad = k % 2 == 1, sm = wex_probe_type(0) != PROBE_FIBER_MM;
+    double km = FIBER_LENGTH_M / 1000.0;
+    /* the link has the connectors and splices the settings name: 0.35 dB per mated connector
+     * pair, 0.10 dB per splice; attenuation (0.01 dB/km) at the two wavelengths */
+    int atten[2] = { sm ? 35 : 250, sm ? 22 : 80 }, loss[8], lim[2], worst[2] = { 9999, 9999 };
+    int joints = 35 * (int)wx_get(st, FS, "connectorSpliceData.nConnectors", 0) + 10 * (int)wx_get(st, FS, "connectorSpliceData.nSplices", 0);
+    int i, w, ok = 1, net_ok = 1, net_any = 0, length = (int)(FIBER_LENGTH_M * 100 + 0.5);
+    wex_trace("fiber autotest %d: %s", k, bad ? "fiber 1 at wavelength 1: dirty connector" : "good link");
+    for (w = 0; w < 2; w++)
+        lim[w] = std_limit(st, w + 1, sm, km);
+    wex_trace("limits %d %d (0.01 dB), connector/splice loss %d", lim[0], lim[1], joints);
+    for (i = 0; i < 8; i++) {
+        w = (i / 2) % 2;
+        loss[i] = (int)floor(km * atten[w] + 0.5) + joints + (i * 3 + k) % 3 + (bad && i < 2 ? 130 : 0);
+        ok &= set_loss(r, LEGS[i], loss[i], lim[w], &worst[w]);
+    }
+    wx_set(r, FT, "wavelength1_WorstMargin", 0, worst[0]);
+    wx_set(r, FT, "wavelength2_WorstMargin", 0, worst[1]);
+    wx_set(r, FT, "fiberLength", 0, length);
+    int len_limit = (int)wx_get(st, FS, "fiberLimit.lengthLimit", 0);
+    wx_set(r, FT, "resultPassFail_fiberLength", 0, len_limit <= 0 ? R_NONE : length <= len_limit * 100 ? R_PASS : R_FAIL);
     wx_set(r, FT, "propDelay", 0, (int)(FIBER_LENGTH_M * REFRACTIVE_INDEX / 0.299792458 + 0.5));
     wx_set(r, FT, "fRefractiveIndex", 0, REFRACTIVE_INDEX);
-    wx_set(r, FT, "resultPassFail_networklimits", 0, ok ? R_PASS : R_FAIL);
+    wx_set(r, FT, "fiberTestParameters", 0, wx_get(st, FS, "fiberTestParameters", 0));
+    /* the limit the link was judged by: the settings' limit, its loss-per-km fields replaced by
+     * the link's budget */
+    const char *lf[] = { "linkValidationActive", "linkValidationLimitLambda1SM", "linkValidationLimitLambda2SM",
+        "linkValidationLimitLambda1MM", "linkValidationLimitLambda2MM", "lossLengthTestsActive", "lengthLimit" };
+    char a[96], b[96];
+    for (i = 0; i < 7; i++) {
+        snprintf(a, sizeof a, "updatedFiberLimit.%s", lf[i]);
+        snprintf(b, sizeof b, "fiberLimit.%s", lf[i]);
+        wx_set(r, FT, a, 0, wx_get(st, FS, b, 0));
+    }
+    for (w = 0; w < 2; w++) {
+        snprintf(a, sizeof a, "updatedFiberLimit.lossPerKmLimitLambda%d%s", w + 1, sm ? "SM" : "MM");
+        wx_set(r, FT, a, 0, lim[w] == 0x7fff ? 0 : lim[w]);
+    }
+    /* each network limit: its loss at the two wavelengths against the worst leg, its length */
+    for (i = 0; i < MAX_NET_LIMITS; i++) {
+        char p[64];
+        snprintf(p, sizeof p, "Results%d.limitIdx", i);
+        if (i >= net_limits) {
+            wx_set(r, FT, p, 0, -1);
+            break;
+        }
+        int nl[2], nok = 1;
+        snprintf(a, sizeof a, "fiberLimit.fibernetworklimit%d.Limit_%snm", i, sm ? "1310" : "850");
+        nl[0] = (int)wx_get(st, FS, a, 0);
+        snprintf(a, sizeof a, "fiberLimit.fibernetworklimit%d.Limit_%snm", i, sm ? "1550" : "1300");
+        nl[1] = (int)wx_get(st, FS, a, 0);
+        wx_set(r, FT, p, 0, i);
+        snprintf(p, sizeof p, "Results%d.isLimitActive", i);
+        wx_set(r, FT, p, 0, net_active[i]);
+        for (w = 0; w < 2; w++) {
+            int l0 = loss[w * 2];
+            int j;
+            for (j = 0; j < 8; j++)
+                if ((j / 2) % 2 == w && loss[j] > l0)
+                    l0 = loss[j];
+            snprintf(p, sizeof p, "Results%d.margin_lambda%d", i, w + 1);
+            wx_set(r, FT, p, 0, nl[w] < 0 ? 9999 : nl[w] - l0);
+            if (nl[w] >= 0 && nl[w] < l0)
+                nok = 0;
+        }
+        snprintf(a, sizeof a, "fiberLimit.fibernetworklimit%d.LengthLimit", i);
+        int nlen = (int)wx_get(st, FS, a, 0), len_ok = nlen <= 0 || length <= nlen * 100;
+        snprintf(p, sizeof p, "Results%d.resultPassFail_fiberLength", i);
+        wx_set(r, FT, p, 0, len_ok ? R_PASS : R_FAIL);
+        snprintf(p, sizeof p, "Results%d.resultPassFailLoss", i);
+        wx_set(r, FT, p, 0, nok ? R_PASS : R_FAIL);
+        if (net_active[i]) {
+            net_any = 1;
+            net_ok &= nok && len_ok;
+        }
+    }
+    wx_set(r, FT, "resultPassFail_networklimits", 0, !net_any ? R_NONE : net_ok ? R_PASS : R_FAIL);
+    if ((int)wx_get(st, FS, "fiberTestParameters", 0) & NETWORK_LIMIT_ONLY)
+        ok = net_ok;
+    else
+        ok &= net_ok;
     wx_set(r, FT, "overallResult", 0, ok ? R_PASS : R_FAIL);
-    wx_set(r, FT, "updatedFiberLimit.lengthLimit", 0, 300);
-    wx_set(r, FT, "updatedFiberLimit.linkValidationLimitLambda1MM", 0, lim1);
-    wx_set(r, FT, "updatedFiberLimit.linkValidationLimitLambda2MM", 0, lim2);
     if (wx_get(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0) == 0)
         set_reference(r);
 }
@@ -327,9 +425,55 @@ WEXAPI int32_t LightSourceTurnedOFF(void) { light_on = 0; return SYNELOR_NO_ERRO
 WEXAPI int32_t startVFLPeriodicUpdate(void) { return SYNELOR_NO_ERROR; }
 WEXAPI int32_t stopVFLPeriodicUpdate(void) { return SYNELOR_NO_ERROR; }
 
-/* The limit text is the program's own; the stand-in keeps nothing of it. */
-WEXAPI int32_t loadFiberLimit(const uint8_t *limit, int32_t active) { (void)limit; (void)active; return 0; }
-WEXAPI BOOL32 EraseFiberLimits(void) { return 1; }
+/* A network limit file (CSV: two title lines, then name, loss at 850, 1300, 1310, 1550 nm in dB,
+ * empty when not tested, the connector and splice loss and the length limit in m) goes into the
+ * next fibernetworklimit slot of the settings; its id (slot) is returned, -1 when unreadable. */
+WEXAPI int32_t loadFiberLimit(const uint8_t *limit, int32_t active)
+{
+    char path[260], line[256], *f[8], *c;
+    int i, n = 0;
+    for (i = 0; i < 259 && limit && limit[i] >= 0x20; i++)
+        path[i] = limit[i] == '\\' ? '/' : (char)limit[i];
+    path[i] = 0;
+    FILE *fp = net_limits < MAX_NET_LIMITS ? fopen(path, "r") : NULL;
+    if (!fp)
+        return -1;
+    for (i = 0; i < 3 && fgets(line, sizeof line, fp); i++)
+        ;
+    fclose(fp);
+    if (i < 3)
+        return -1;
+    for (c = line; n < 8; n++) {
+        f[n] = c;
+        c += strcspn(c, ",\r\n");
+        if (*c != ',') {
+            *c = 0;
+            break;
+        }
+        *c++ = 0;
+    }
+    if (n < 7)
+        return -1;
+    void *st = fiber_settings();
+    int id = net_limits++;
+    const char *names[] = { "Limit_850nm", "Limit_1300nm", "Limit_1310nm", "Limit_1550nm", "Max_connector_loss", "Max_splice_loss" };
+    char p[96];
+    for (i = 0; i < 6; i++) {
+        snprintf(p, sizeof p, "fiberLimit.fibernetworklimit%d.%s", id, names[i]);
+        wx_set(st, FS, p, 0, *f[i + 1] ? floor(atof(f[i + 1]) * 100 + 0.5) : -1);
+    }
+    snprintf(p, sizeof p, "fiberLimit.fibernetworklimit%d.LengthLimit", id);
+    wx_set(st, FS, p, 0, atoi(f[7]));
+    snprintf(p, sizeof p, "fiberLimit.fibernetworklimit%d.limit_index", id);
+    wx_set(st, FS, p, 0, id);
+    snprintf(p, sizeof p, "fiberLimit.fibernetworklimit%d.IsStandard", id);
+    wx_set(st, FS, p, 0, strstr(path, "CustomLimits") == NULL);
+    net_active[id] = active != 0;
+    wex_trace("network limit %d: %s (%s)", id, f[0], active ? "active" : "not active");
+    return id;
+}
+
+WEXAPI BOOL32 EraseFiberLimits(void) { net_limits = 0; return 1; }
 
 /* ---- memory blocks --------------------------------------------------------------------- */
 

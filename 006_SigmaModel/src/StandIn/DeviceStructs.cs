@@ -1,7 +1,8 @@
 // Stand-in for the device library's settings and GUI structures that no file of the project
 // holds, written from their callers (DalrovoWareCu, FiberWareMPO, InspectionProbeOps, 018's
 // controller). The structs are filled and read through UnmanagedDataMarshaller, so their layout is
-// what the native side shares.
+// what the native side shares. The fiber and MPO settings are classes: their callers change the
+// object the marshaller holds and write it back on Dispose.
 using System;
 using System.Runtime.InteropServices;
 using ProtoBuf;
@@ -33,7 +34,7 @@ namespace Sigma.Model.Data
     /// MPO autotest settings: loss limit in 0.01 dB and the channels under test (bit mask).
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
-    public struct MpoTestSettingsUnmanaged
+    public class MpoTestSettingsUnmanaged
     {
         public short LossLimit;
         public short ChannelsUnderTest;
@@ -46,7 +47,7 @@ namespace Sigma.Model.Data
     /// and the GUI texts.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
-    public struct FiberTestSettings
+    public class FiberTestSettings
     {
         public float fNVP;
         public int fiberTestModeBiDirectional;

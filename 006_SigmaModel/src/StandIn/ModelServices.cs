@@ -1126,6 +1126,33 @@ namespace Sigma.Model.FiberWare
             return er;
         }
 
+        /// <summary>
+        /// The fiber reference: both directions or one, as the controller asks.
+        /// </summary>
+        public override SynelorError PerformCalibration(CalDirection direction)
+        {
+            return FiberWarePinvoke.PerformFiberSetReference(direction);
+        }
+
+        /// <summary>
+        /// The fiber unit's results and settings are the fiber library's, not the MPO blocks.
+        /// </summary>
+        public override object GetUnmanagedFullTestResults()
+        {
+            using (UnmanagedDataMarshaller<FiberTier1TestResult> mm = new UnmanagedDataMarshaller<FiberTier1TestResult>(false, UnmanageDataMarshallerTypeE.FiberTier1TestResult))
+            {
+                return mm.GetStructure();
+            }
+        }
+
+        public override object GetUnmanagedFullTestSettings()
+        {
+            using (UnmanagedDataMarshaller<FiberTestSettings> mm = new UnmanagedDataMarshaller<FiberTestSettings>(false, UnmanageDataMarshallerTypeE.FiberTestSettings))
+            {
+                return mm.GetStructure();
+            }
+        }
+
         public bool EraseFiberLimits()
         {
             return FiberWarePinvoke.EraseFiberLimits();

@@ -265,22 +265,23 @@ namespace Sigma.Model.Data
 
     /// <summary>
     /// Fiber network limits of the fiber settings; the lists run in parallel, one entry per limit.
+    /// They start empty, so a list saved empty reads back empty, not null.
     /// </summary>
     [ProtoContract]
     public class FiberLimitSaved
     {
         [ProtoMember(1)]
-        public List<string> fiber_network_limit;
+        public List<string> fiber_network_limit = new List<string>();
         [ProtoMember(2)]
-        public List<int> fiber_network_limit_idx;
+        public List<int> fiber_network_limit_idx = new List<int>();
         [ProtoMember(3)]
-        public List<FiberLimitTypeE> fiber_network_limit_type;
+        public List<FiberLimitTypeE> fiber_network_limit_type = new List<FiberLimitTypeE>();
         [ProtoMember(4)]
-        public List<bool> lstIsLimitActive;
+        public List<bool> lstIsLimitActive = new List<bool>();
         [ProtoMember(5)]
-        public List<bool> lstIsSMProbe;
+        public List<bool> lstIsSMProbe = new List<bool>();
         [ProtoMember(6)]
-        public List<bool> lstIsEditable;
+        public List<bool> lstIsEditable = new List<bool>();
 
         public static FiberLimitSaved GetContainer()
         {
@@ -295,16 +296,17 @@ namespace Sigma.Model.Data
         }
          
         /// <summary>
-        /// The fourth list holds, per limit, whether it is active for the single mode probe.
+        /// The fourth list holds, per limit, whether it is for the single mode probe; a limit the
+        /// user chose (editable, loaded as active) is active.
         /// </summary>
-        public static FiberLimitSaved CreateFiberLimitSaved(List<string> names, List<int> idx, List<FiberLimitTypeE> types, List<bool> isLimitActive, List<bool> isEditable)
+        public static FiberLimitSaved CreateFiberLimitSaved(List<string> names, List<int> idx, List<FiberLimitTypeE> types, List<bool> isSMProbe, List<bool> isEditable)
         {
             FiberLimitSaved f = GetContainer();
             f.fiber_network_limit = names;
             f.fiber_network_limit_idx = idx;
             f.fiber_network_limit_type = types;
-            f.lstIsLimitActive = isLimitActive;
-            f.lstIsSMProbe = new List<bool>(isLimitActive);
+            f.lstIsLimitActive = new List<bool>(isEditable);
+            f.lstIsSMProbe = isSMProbe;
             f.lstIsEditable = isEditable;
             return f;
         }
