@@ -76,13 +76,20 @@ static void stamp(void *r, const wx_field *t)
     wx_set_str(r, t, "setRefTime", when);
 }
 
-/* Reference power levels, 0.01 dBm. */
+/* Reference power levels, 0.01 dBm; a set reference also reports them as fiber 1's local to
+ * remote and fiber 2's remote to local results. */
 static void set_reference(void *r)
 {
-    wx_set(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0, -2050);
-    wx_set(r, FT, "caliData.dbm_Wavelength1_RemoteToLocal", 0, -2071);
-    wx_set(r, FT, "caliData.dbm_Wavelength2_LocalToRemote", 0, -2412);
-    wx_set(r, FT, "caliData.dbm_Wavelength2_RemoteToLocal", 0, -2430);
+    static const char *dir[4] = { "Wavelength1_LocalToRemote", "Wavelength1_RemoteToLocal", "Wavelength2_LocalToRemote", "Wavelength2_RemoteToLocal" };
+    static const int dbm[4] = { -2050, -2071, -2412, -2430 };
+    char p[96];
+    int i;
+    for (i = 0; i < 4; i++) {
+        snprintf(p, sizeof p, "caliData.dbm_%s", dir[i]);
+        wx_set(r, FT, p, 0, dbm[i]);
+        snprintf(p, sizeof p, "fiber%d.%s.resultData", i % 2 + 1, dir[i]);
+        wx_set(r, FT, p, 0, dbm[i]);
+    }
     stamp(r, FT);
 }
 
@@ -147,6 +154,8 @@ static void fiber_measure(void)
     int joints = 35 * (int)wx_get(st, FS, "connectorSpliceData.nConnectors", 0) + 10 * (int)wx_get(st, FS, "connectorSpliceData.nSplices", 0);
     int i, w, ok = 1, net_ok = 1, net_any = 0, length = (int)(FIBER_LENGTH_M * 100 + 0.5);
     wex_trace("fiber autotest %d: %s", k, bad ? "fiber 1 at wavelength 1: dirty connector" : "good link");
+    if (wx_get(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0) == 0)
+        set_reference(r);
     for (w = 0; w < 2; w++)
         lim[w] = std_limit(st, w + 1, sm, km);
     wex_trace("limits %d %d (0.01 dB), connector/splice loss %d", lim[0], lim[1], joints);
@@ -221,8 +230,6 @@ static void fiber_measure(void)
     else
         ok &= net_ok;
     wx_set(r, FT, "overallResult", 0, ok ? R_PASS : R_FAIL);
-    if (wx_get(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0) == 0)
-        set_reference(r);
 }
 
 /* The power meter: what arrives at the receiver, 0.01 dB steps of drift from reading to reading. */
