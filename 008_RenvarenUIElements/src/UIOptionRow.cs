@@ -623,6 +623,8 @@ namespace Renvaren.UIElements
         int DrawDefaultText(Graphics gx, string text, string labelText,
             ref Rectangle textRect, bool bMeasureH)
         {
+            // A row with no title shows its label in the text's place.
+            if (text == null) text = labelText;
             if (bMeasureH == false)
             {
                 textRect = new Rectangle(textRect.Left, textRect.Top + m_hOffset,
