@@ -159,6 +159,7 @@ namespace Sigma.Model.Labeling
 
 
                 case LabelingTypeE.TemplateBasedLabel:
+                case LabelingTypeE.FreeformBasedLabel:
                     {
 
 

@@ -124,6 +124,7 @@ namespace Sigma.Model.Mediator
                     }
                 break;
                 case LabelingTypeE.TemplateBasedLabel:
+                case LabelingTypeE.FreeformBasedLabel:
                     {
                         tmpLabelSetting.LabelingType = userLabelType;
 
