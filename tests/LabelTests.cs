@@ -1,0 +1,142 @@
+using System.IO;
+using System.Reflection;
+using BelnoLor.Common;
+using Sigma.Controller;
+using Sigma.Model.Data;
+using Sigma.Model.Labeling;
+using Sigma.Model.Mediator;
+using Sigma.Model.Utilities;
+using Xunit;
+
+namespace BelnoLor.Tests
+{
+    public class LabelTests
+    {
+        static AbstractGenericActionController Controller()
+        {
+            return (AbstractGenericActionController)typeof(CommonView)
+                .GetField("mAbstractActionController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
+        static LabelManager Prepare(LabelingTypeE type, StandardLabelTemplateE template, MemoryBasedLabelListDataSettings s, string lbt)
+        {
+            var m = new LabelManager();
+            var p = LabelManagerPrepData.GetEmptyContainer();
+            p.labelType = type;
+            p.behavior = LabelPreparationBehaviorE.PushNewSettingsUsingParameter;
+            p.StandardLabelTemplateType = template;
+            p.memListBasedSetting = s;
+            p.LbtFileName = lbt;
+            p.SiteName = "Bldg7";
+            Assert.True(m.SetAndPrepareLabelingType(p));
+            return m;
+        }
+
+        static MemoryBasedLabelListDataSettings Range(string start, string end, int min, int max)
+        {
+            var s = MemoryBasedLabelListDataSettings.GetContainer();
+            s.StartingString = start; s.CurrentString = start; s.EndString = end; s.Min = min; s.Max = max;
+            return s;
+        }
+
+        [Fact]
+        public void NewSiteBecomesTheProjectSiteAndTheNextLabelFollowsTheChosenSource()
+        {
+            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
+            using (new MainForm())
+            {
+                var c = Controller();
+                var f = c.ModelMediatorFacade;
+                StrategyEditableControlTypeA.ChangeEditableControlTypeA(null, c);
+                new SiteCreateNewEdControl().ConfirmEntry(new[] { "Bldg7", " 1 Main St ", "" });
+                Assert.Equal("Bldg7", f.ProjectSettings.FetchData().SiteData.Name);
+                Assert.Equal("1 Main St", f.SiteFacade.SiteManager.GetElementFromList("Bldg7").Address);
+                Assert.True(File.Exists(FilenameTransformer.GetSiteFullName("Bldg7")));
+
+                var ui = LabelUiCommonData.GetContainer();
+                ui.LabelType = LabelingTypeE.SimpleLabel;
+                ui.memBasedData = Range("B", "", 5, 9999);
+                f.LabelUiOps.SetLabelingParameter(ui);
+                Assert.Equal(LabelingTypeE.SimpleLabel, f.LabelSettingData.FetchData().LabelingType);
+                Assert.Equal("B5", f.LabelManagerController.GetCurrentTrimmedLabel());
+                f.LabelManagerController.IncrementLabel();
+                Assert.Equal("B6", f.LabelManagerController.GetCurrentTrimmedLabel());
+
+                ui.LabelType = LabelingTypeE.FreeformBasedLabel;
+                ui.stdLabelTemplate = StandardLabelTemplateE.FREE_FORM;
+                ui.memBasedData = Range("R1-01", "R1-09", 0, 0);
+                f.LabelUiOps.SetLabelingParameter(ui);
+                Assert.Equal("R1-01", f.LabelManagerController.GetCurrentTrimmedLabel());
+                Assert.Equal("R1-02", f.LabelManagerController.PeekNext().Label);
+            }
+        }
+
+        [Fact]
+        public void LabelsCountWithinTheirRangeAndWrapAtTheEnd()
+        {
+            var simple = Prepare(LabelingTypeE.SimpleLabel, StandardLabelTemplateE.Undefined, Range("P", "", 1, 2), null);
+            simple.IncrementLabel();
+            Assert.Equal("P2", simple.GetCurrentTrimmedLabel());
+            simple.IncrementLabel();
+            Assert.Equal("P1", simple.GetCurrentTrimmedLabel());
+
+            var tia = Prepare(LabelingTypeE.TemplateBasedLabel, StandardLabelTemplateE.TIA_606_Class_1_Horizontal, Range("A01", "Z99", 0, 0), null);
+            tia.IncrementLabel();
+            Assert.Equal("A02", tia.GetCurrentTrimmedLabel());
+            tia.MemoryBasedLabelList.SetCurrentString("A99");
+            tia.IncrementLabel();
+            Assert.Equal("B01", tia.GetCurrentTrimmedLabel());
+            Assert.False(tia.LabelTemplate.initialLabelStrings("A01", "Z9"));
+
+            var free = Prepare(LabelingTypeE.FreeformBasedLabel, StandardLabelTemplateE.FREE_FORM, Range("X1", "X2", 0, 0), null);
+            free.IncrementLabel();
+            free.IncrementLabel();
+            Assert.Equal("X1", free.GetCurrentTrimmedLabel());
+
+            Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\Label List");
+            string lbt = LabelingUtilities.LbtFormFullFilenameFromName("Floor2");
+            File.WriteAllLines(lbt, new[] { "Building,0,0,Floor,0,0", "F2-001\u00fe7", "F2-002\u00fe7" });
+            var list = Prepare(LabelingTypeE.ListBasedTesting, StandardLabelTemplateE.Undefined, null, lbt);
+            Assert.Equal("F2-001", list.GetCurrentTrimmedLabel());
+            Assert.False(list.IncrementLabel());
+            Assert.True(list.FileBasedLabelList.SetCurrentLabel("F2-002"));
+            Assert.Equal("F2-002", list.GetCurrentTrimmedLabel());
+        }
+
+        [Fact]
+        public void AfterAnAutotestTheLabelSourceDecidesBetweenSavingAndAskingForALabel()
+        {
+            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
+            using (new MainForm())
+            {
+                var f = Controller().ModelMediatorFacade;
+                f.DalrovoFacade.Common.DeviceState = DeviceState.Autotest;
+                var r = new SigmaTestResult();
+                r.cuTestResultFullManaged = new TestResultsFullManaged();
+                r.cuTestResultFullManaged.SummaryResults = new CopperTestResultsSummaryManaged();
+                var s = r.cuTestResultFullManaged.SummaryResults;
+                var copper = LabelingValidationFactory.GetLabelingValidation(TestType.COPPER);
+                var ui = LabelUiCommonData.GetContainer();
+
+                ui.LabelType = LabelingTypeE.None;
+                f.LabelUiOps.SetLabelingParameter(ui);
+                s.ResultOverAll = ResultType.PASS; s.ResultWireMap = ResultType.PASS;
+                var mind = copper.GetValidationAfterAutotest(r);
+                Assert.True(mind.doManualSave);
+                Assert.False(mind.shouldsave);
+
+                ui.LabelType = LabelingTypeE.SimpleLabel;
+                ui.memBasedData = Range("A", "", 1, 9999);
+                f.LabelUiOps.SetLabelingParameter(ui);
+                var ts = f.ManagedTestSetting.FetchData();
+                ts.TestSettingsCu.IsAutoSaveEnabled = true;
+                f.ManagedTestSetting.PushDataToMemoryAndFile(ts);
+                Assert.True(copper.GetValidationAfterAutotest(r).shouldsave);
+                s.ResultOverAll = ResultType.FAIL; s.ResultWireMap = ResultType.FAIL;
+                mind = copper.GetValidationAfterAutotest(r);
+                Assert.False(mind.shouldsave || mind.doManualSave);
+                Assert.True(mind.subMindCopperData.shouldgoToWiremapPage);
+            }
+        }
+    }
+}
