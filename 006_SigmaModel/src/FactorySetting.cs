@@ -30,7 +30,7 @@ namespace Sigma.Model
             }
 
             string[] Files;
-            Files= Directory.GetFiles(@"\ResidentFlash2\Sigma\", @"*.bin");
+            Files= Directory.GetFiles(@"\ResidentFlash2\Sigma\", @"*.bin*");
             List<string> rFilesToDelete = new List<string>();
             rFilesToDelete.AddRange(Files);
             foreach (String item in rFilesToDelete)

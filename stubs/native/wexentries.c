@@ -2,6 +2,7 @@
  * that MainWeXDLL.dll and FiberWeXDLL.dll both export, compiled into each stand-in library. */
 #include <stdio.h>
 #include <string.h>
+#include <unistd.h>
 #include "wexcommon.h"
 #include "wex_fields.h"
 #include "wex_layout.h"
@@ -40,9 +41,10 @@ WEXAPI int32_t VaakyaBootupComplete(void) { return SYNELOR_NO_ERROR; }
 WEXAPI int32_t TormefenBootupComplete(void) { return SYNELOR_NO_ERROR; }
 /* The USB function (PC connect, storage): there is no USB device side here; the choice is accepted. */
 WEXAPI int32_t ChangeUSBFunctionClass(int32_t usbFunctionClass) { wex_trace("USB function class %d", usbFunctionClass); return SYNELOR_NO_ERROR; }
-/* Reboot and power off: the stand-in leaves the machine alone. */
-WEXAPI void VaakyaRebootDevice(void) { wex_trace("reboot asked (ignored)"); }
-WEXAPI void TormefenRebootDevice(void) { wex_trace("reboot asked (ignored)"); }
+/* Reboot: the unit restarts, so the program ends here (the machine itself is left alone); the
+ * next start is the unit coming back up. Power off is ignored. */
+WEXAPI void VaakyaRebootDevice(void) { wex_trace("reboot: program ends"); _exit(0); }
+WEXAPI void TormefenRebootDevice(void) { wex_trace("reboot: program ends"); _exit(0); }
 WEXAPI void powerOff(void) { wex_trace("power off asked (ignored)"); }
 
 WEXAPI void SwitchOffBackLight(void) { wex_trace("backlight off"); }

@@ -706,6 +706,8 @@ namespace Sigma.Model.Data
             c.SpeakerEnabled = true;
             c.VoicePromtpEnabled = true;
             c.VolumeLevel = 3;
+            c.SleepInterval = 10;
+            c.AutoPowerOffInterval = 30;
             return c;
         }
     }

@@ -940,6 +940,8 @@ namespace BelnoLor.Skins
             uiDateTimePicker.RoundedCornerRadius = 5;
             uiDateTimePicker.BorderThickness = BORDER_THICKNESS;
             uiDateTimePicker.BorderColor = getBorderColor();
+            uiDateTimePicker.ForeColor = getTextColor();
+            uiDateTimePicker.TriangleColor = getTextColor();
 
             UIDateTimeForm uiDateTimeForm = uiDateTimePicker.DateTimeForm;
             uiDateTimeForm.BorderColor = getBorderColor();
