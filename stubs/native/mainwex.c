@@ -426,28 +426,40 @@ WEXAPI int32_t saveCopperCalibration(void)
 WEXAPI BOOL32 DCRU_ProbeCalibration(void) { return 1; }
 WEXAPI BOOL32 resetCat6aLinkProbeCount(void) { return 1; }
 
-/* Tools: wiremap once, or again and again until stopped. */
+/* Tools: a test of only some parameters (CopperTestResultParameter bits): the device measures
+ * the cable as in an autotest and reports what the tool asked for, then completes the test. */
+static void run_tool_test(int params, int part_event, int part_ms)
+{
+    void *r = results();
+    measure();
+    SET("SummaryResults.copperResultParameters", params);
+    wex_post(part_event, part_ms);
+    wex_post(EV_AUTOTEST_COMPLETED, part_ms + 300);
+}
+
+/* Tools: a wiremap, once (the program's only call: singleTest 1, startTest 0), or again and
+ * again until stopped. */
 WEXAPI int32_t Tools_Wiremap_New(int32_t singleTest, int32_t startTest)
 {
+    if (singleTest) {
+        run_tool_test(0x1 | 0x2, EV_WIREMAP_COMPLETED, 500);
+        return SYNELOR_NO_ERROR;
+    }
     if (!startTest) {
         wex_stop_repeating(1);
         return SYNELOR_NO_ERROR;
     }
     set_wiremap(results(), test_count % 2 == 1);
-    if (singleTest)
-        wex_post(EV_WIREMAP_COMPLETED, 500);
-    else
-        wex_post_repeating(EV_WIREMAP_COMPLETED, 1500, 1);
+    wex_post_repeating(EV_WIREMAP_COMPLETED, 1500, 1);
     return SYNELOR_NO_ERROR;
 }
 
-/* Tools: length and delay at the NVP given (in %). */
+/* Tools: length and delay at the NVP given (in %): dual-ended, length, delay, delay skew. */
 WEXAPI int32_t Tools_Length_Delay(float nvp)
 {
     if (nvp > 1 && nvp < 100)
         nvp_setting = nvp;
-    set_length(results(), test_count, test_count % 2 == 1, nvp_setting);
-    wex_post(EV_LENGTHTEST_COMPLETED, 600);
+    run_tool_test(0x1 | 0x4 | 0x8 | 0x10, EV_LENGTHTEST_COMPLETED, 600);
     return SYNELOR_NO_ERROR;
 }
 
