@@ -383,7 +383,8 @@ namespace Sigma.Model.Network
 
         private string url(string path)
         {
-            return mBaseUrl + (path ?? string.Empty).TrimStart('/').Replace('\\', '/');
+            // The client takes paths below its base address, not whole URLs.
+            return "/" + (path ?? string.Empty).TrimStart('/').Replace('\\', '/');
         }
 
         public void UploadFile(INetworkObserverUpdate o, List<string> srcfiles, List<string> destFiles)

@@ -1,0 +1,124 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Renvaren.UIElements;
+using Sigma.Controller;
+using Sigma.Model.Data;
+using Sigma.Model.Network;
+using Sigma.Model.ViewMind;
+using VELTELIX.Calibration.View;
+using Xunit;
+
+namespace BelnoLor.Tests
+{
+    /// <summary>
+    /// The Tools screens' network transfers against servers on this machine (the cloud stand-in of
+    /// stubs/CloudServer, Debian's lighttpd WebDAV with stubs/webdav/lighttpd.conf) and the probe
+    /// calibration on the device stand-in.
+    /// </summary>
+    public class ToolsTests
+    {
+        private static AbstractGenericActionController controller(MainForm form)
+        {
+            return (AbstractGenericActionController)typeof(MainForm)
+                .GetField("mAbstractActionController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        private static string tempDir()
+        {
+            string d = Path.Combine(Path.GetTempPath(), "toolstests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(d);
+            return d;
+        }
+
+        [Fact]
+        public void CloudLoginChecksTheAccountAndUploadsAResultOverHttp()
+        {
+            string dir = tempDir();
+            File.WriteAllText(Path.Combine(dir, "accounts.txt"), "tester:secret\n");
+            var server = new CloudServer.Server(18090, dir);
+            server.Start();
+            try
+            {
+                File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
+                using (var form = new MainForm())
+                {
+                    var model = controller(form).ModelMediatorFacade;
+                    NetworkHttpFileTransfer http = model.NetworkHttpFileTransfer;
+                    Assert.Equal(HttpFileTransferError.AUTHEN_FAILED,
+                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", "18090")));
+                    Assert.Equal(HttpFileTransferError.FIELDS_EMPTY,
+                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "", "18090")));
+                    var creds = NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", "18090");
+                    Assert.Equal(HttpFileTransferError.NO_ERROR, http.AuthenticateCloudCred(creds));
+
+                    model.NetworkViewMind.NetworkCredentialStorage.PushDataToMemoryAndFile(creds);
+                    string result = Path.Combine(dir, "site1.db");
+                    File.WriteAllText(result, "test results");
+                    Assert.Equal(HttpFileTransferError.NO_ERROR, http.Upload(result, 1, 1));
+                    Assert.Equal("test results", File.ReadAllText(Path.Combine(dir, "uploads", "tester", "site1.db")));
+                    Assert.Equal(HttpFileTransferError.FILE_NOT_FOUND, http.Upload(result + ".none", 1, 1));
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void WebDavTransferUploadsTheLoginCheckFileAndRefusesAWrongPassword()
+        {
+            string dir = tempDir();
+            Directory.CreateDirectory(Path.Combine(dir, "files", "tester", "Test Data"));
+            File.WriteAllText(Path.Combine(dir, "users"), "tester:secret\n");
+            string conf = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ToolsTests).Assembly.Location), "..", "stubs", "webdav", "lighttpd.conf"));
+            var psi = new ProcessStartInfo("lighttpd", "-D -f \"" + conf + "\"") { UseShellExecute = false };
+            psi.EnvironmentVariables["WEBDAV_DIR"] = dir;
+            using (Process dav = Process.Start(psi))
+            {
+                try
+                {
+                    Thread.Sleep(1000);
+                    File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
+                    using (var form = new MainForm())
+                    {
+                        INetworkViewMind net = controller(form).ModelMediatorFacade.NetworkViewMind;
+                        net.NetworkCredentialStorage.PushDataToMemoryAndFile(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", "8091"));
+                        net.NetworkFileTransfer.SetNetworkCredential(net.NetworkCredentialStorage.FetchData());
+                        Assert.True(net.Authenticate(NetworkViewMindAuthT.Site));
+                        Assert.True(File.Exists(Path.Combine(dir, "files", "tester", "Test Data", "ignore_me.txt")));
+
+                        net.NetworkFileTransfer.SetNetworkCredential(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", "8091"));
+                        Assert.False(net.Authenticate(NetworkViewMindAuthT.Site));
+                    }
+                }
+                finally
+                {
+                    if (!dav.HasExited) dav.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void ProbeCalibrationRunsSixPlugsThreeVerificationsAndTheSave()
+        {
+            using (var view = new UICalibrationProcessView())
+            {
+                var next = (UIButton)typeof(UICalibrationProcessView).GetField("uiButtonNext", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                Assert.StartsWith("Please insert Calibration plug 1", view.CurrentStep);
+                // plugs 1 to 6, verification of plugs 4 to 6: each passes on the device stand-in
+                for (int step = 0; step < 9; step++)
+                {
+                    next.PerformClick();
+                    for (int i = 0; i < 100 && view.ShowProgress; i++) Thread.Sleep(50);
+                }
+                Assert.StartsWith("Calibration Successful!", view.CurrentStep);
+                Assert.True(view.ShowSaveControl);
+                Assert.False(view.ShowCalibrationControl);
+            }
+        }
+    }
+}
