@@ -1,6 +1,7 @@
 // Stand-in for OpenNETCF.Net (OpenNETCF Smart Device Framework), not the real library: the members
 // the program calls. Wired interfaces and their addresses come from System.Net.NetworkInformation;
-// the wireless radio is a device and is stood in for by a radio that finds no access points.
+// the wireless radio is a device and is stood in for by a radio that finds the access points
+// named in WEX_WIFI ("ssid" for an open network, "ssid:key" for a WPA2 one, comma separated).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -79,8 +80,10 @@ namespace OpenNETCF.Net.NetworkInformation
 
     public class AccessPoint : IAccessPoint
     {
-        internal AccessPoint(string name, AuthenticationMode mode, WEPStatus privacy, EAPParameters eapolParams)
+        internal AccessPoint(string name, AuthenticationMode mode, WEPStatus privacy, EAPParameters eapolParams, string key, bool infrastructure)
         {
+            Key = key;
+            Infrastructure = infrastructure;
             Name = name;
             AuthenticationMode = mode;
             Privacy = privacy;
@@ -94,6 +97,10 @@ namespace OpenNETCF.Net.NetworkInformation
         public WEPStatus Privacy { get; private set; }
 
         public EAPParameters EapolParams { get; private set; }
+
+        internal string Key { get; private set; }
+
+        internal bool Infrastructure { get; private set; }
     }
 
     public class AccessPointCollection : IEnumerable<IAccessPoint>
@@ -140,8 +147,9 @@ namespace OpenNETCF.Net.NetworkInformation
     }
 
     /// <summary>
-    /// The unit's wireless radio (Wireless Zero Config). The stand-in finds no access points and
-    /// never associates; preferred networks added to it are kept for the program's lifetime.
+    /// The unit's wireless radio (Wireless Zero Config). The stand-in finds the access points of
+    /// WEX_WIFI and associates with a preferred one that is near and whose key fits, or with an
+    /// ad-hoc network of its own; preferred networks are kept for the program's lifetime.
     /// </summary>
     public class WirelessZeroConfigNetworkInterface : INetworkInterface
     {
@@ -166,7 +174,18 @@ namespace OpenNETCF.Net.NetworkInformation
 
         public AccessPointCollection NearbyAccessPoints
         {
-            get { return new AccessPointCollection(new List<AccessPoint>()); }
+            get
+            {
+                List<AccessPoint> near = new List<AccessPoint>();
+                foreach (string entry in (Environment.GetEnvironmentVariable("WEX_WIFI") ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] a = entry.Split(new[] { ':' }, 2);
+                    bool open = a.Length == 1;
+                    near.Add(new AccessPoint(a[0], open ? AuthenticationMode.Open : AuthenticationMode.WPA2PSK,
+                        open ? WEPStatus.WEPDisabled : WEPStatus.AESEnabled, null, open ? "" : a[1], true));
+                }
+                return new AccessPointCollection(near);
+            }
         }
 
         public AccessPointCollection PreferredAccessPoints
@@ -181,11 +200,23 @@ namespace OpenNETCF.Net.NetworkInformation
         }
 
         /// <summary>
-        /// The network the radio is associated with; null, as the stand-in never associates.
+        /// The network the radio is associated with; null when none.
         /// </summary>
         public string AssociatedAccessPoint
         {
-            get { return null; }
+            get
+            {
+                AccessPointCollection near = NearbyAccessPoints;
+                foreach (AccessPoint p in PreferredAccessPoints)
+                {
+                    AccessPoint n = near.FindBySSID(p.Name);
+                    if (!p.Infrastructure || (n != null && (n.Key == "" || n.Key == p.Key)))
+                    {
+                        return p.Name;
+                    }
+                }
+                return null;
+            }
         }
 
         public bool AddPreferredNetwork(string ssid, bool infrastructure, string key, int keyIndex,
@@ -198,7 +229,7 @@ namespace OpenNETCF.Net.NetworkInformation
             lock (mLock)
             {
                 mPreferred.RemoveAll(delegate(AccessPoint a) { return a.Name == ssid; });
-                mPreferred.Add(new AccessPoint(ssid, authMode, privacyMode, eapParams));
+                mPreferred.Add(new AccessPoint(ssid, authMode, privacyMode, eapParams, key ?? "", infrastructure));
             }
             return true;
         }
