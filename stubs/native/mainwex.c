@@ -1,8 +1,10 @@
 /* Native stand-in for the instrument's copper library MainWeXDLL.dll (not the real device code).
  * It answers the program's calls, keeps a little state, and "measures" a cable: test n (counted
- * from 0) of an even number is a good link, an odd one has pair 3-6 open at 23.4 m. Results go
+ * from 0) of an even number is a good link, an odd one has pair 3-6 open at 23.4 m (tests 1, 5, 9
+ * ...) or pairs 1-2 and 3-6 crossed (tests 3, 7, ...). Results go
  * into the CopperTestResultFull block the program reads (field paths from wex_layout.h); the
- * program's own code then judges, stores and shows them. */
+ * program's own code then judges, stores and shows them. With WEX_FAREND_SILENT set the far end
+ * never answers and the test ends in the library's timeout event. */
 #include <math.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -24,6 +26,7 @@ extern char wex_limit_name[64];
 #define EV_LENGTH_COMPLETED 20
 #define EV_SWEEP_COMPLETED 21
 #define EV_AUTOTEST_COMPLETED 22
+#define EV_AUTOTEST_TIMEOUT 28
 #define EV_CAL_PLUG_COMPLETE 34
 #define EV_SAVE_CAL_DATA_COMPLETE 36
 #define EV_LEVEL4_VERIFY_PASS 38
@@ -39,6 +42,7 @@ extern char wex_limit_name[64];
 /* WiremapCode */
 #define WM_OK1 0
 #define WM_OPEN36_1 3
+#define WM_TRANSPOSE1236 37
 /* CopperCalPlug.SET_REFERENCE_TEST (006 Data/CopperCalPlug.cs) */
 #define CAL_SET_REFERENCE_TEST 6
 #define CAL_SET_REFERENCE_PROCESS 7
@@ -163,15 +167,18 @@ static void set_limits(void *r)
     SET("limitLDI.Limit_p2p_unbalance_ratio", 3);
 }
 
-/* Wiremap: which far-end pin each near-end pin reaches, as text ("" when open). */
-static void set_wiremap(void *r, int open36)
+/* Wiremap: which far-end pin each near-end pin reaches, as text ("" when open). fault: 0 none,
+ * 1 pair 3-6 open, 2 pairs 1-2 and 3-6 crossed (1-3, 2-6, 3-1, 6-2). */
+static void set_wiremap(void *r, int fault)
 {
+    static const char crossed[9] = "036145278";
     char path[96];
     int p;
+    int open36 = fault == 1;
     for (p = 1; p <= 8; p++) {
         char v[4] = { 0 };
         if (!(open36 && (p == 3 || p == 6)))
-            v[0] = (char)('0' + p);
+            v[0] = fault == 2 ? crossed[p] : (char)('0' + p);
         snprintf(path, sizeof path, "SummaryResults.Wiremap.wmap_pin%d", p);
         wx_set_str(r, T, path, v);
         snprintf(path, sizeof path, "SummaryResults.Wiremap.wmap_pin%dR", p);
@@ -179,8 +186,8 @@ static void set_wiremap(void *r, int open36)
     }
     wx_set_str(r, T, "SummaryResults.Wiremap.wmap_shield", "");
     wx_set_str(r, T, "SummaryResults.Wiremap.wmap_shieldR", "");
-    SET("SummaryResults.Wiremap.wiremapCode", open36 ? WM_OPEN36_1 : WM_OK1);
-    SET("SummaryResults.ResultWireMap", open36 ? R_FAIL : R_PASS);
+    SET("SummaryResults.Wiremap.wiremapCode", fault == 2 ? WM_TRANSPOSE1236 : open36 ? WM_OPEN36_1 : WM_OK1);
+    SET("SummaryResults.ResultWireMap", fault ? R_FAIL : R_PASS);
     SET("SummaryResults.shieldIntegrity.ResultShieldOverall", R_NA);
     SET("SummaryResults.shieldIntegrity.ResultShieldLocal", R_NA);
     SET("SummaryResults.shieldIntegrity.ResultShieldRemote", R_NA);
@@ -315,17 +322,18 @@ static int measure(void)
 {
     void *r = results();
     int k = test_count++;
-    int open36 = k % 2 == 1;
+    int fault = k % 2 == 0 ? 0 : k % 4 == 1 ? 1 : 2;
+    int open36 = fault == 1;
     int i, fails = 0;
     double L = TRUE_LENGTH + (k % 5) * 3.1;
 
-    wex_trace("copper autotest %d: %s", k, open36 ? "pair 3-6 open" : "good link");
+    wex_trace("copper autotest %d: %s", k, fault == 2 ? "pairs 1-2 and 3-6 crossed" : open36 ? "pair 3-6 open" : "good link");
     SET("MeasData.misMeasData.RFSweepFreq.nTotalFreqPts", NPTS);
     SET("MeasData.misMeasData.RFSweepFreq.nTotalFreqPtsDisplay", NPTS);
     for (i = 0; i < NPTS; i++)
         wx_set(r, T, "MeasData.misMeasData.RFSweepFreq.nSweepFreq", i, (int)(freq_mhz(i) * 1000 + 0.5));
     set_limits(r);
-    set_wiremap(r, open36);
+    set_wiremap(r, fault);
     set_length(r, k, open36, nvp_setting);
     set_resistance(r, k, open36);
     set_plot_scales(r);
@@ -350,7 +358,7 @@ static int measure(void)
     }
     set_locator(r, L);
 
-    int overall = (open36 || fails) ? R_FAIL : R_PASS;
+    int overall = (fault || fails) ? R_FAIL : R_PASS;
     SET("SummaryResults.ResultOverAll", overall);
     SET("iLearnNVP", nvp_setting);
     /* what this test measured (CopperTestResultParameter bits): dual-ended, wiremap, length,
@@ -370,6 +378,12 @@ static int measure(void)
 
 static void run_autotest(void)
 {
+    /* WEX_FAREND_SILENT: the far end never answers, so the library gives up on the test */
+    if (getenv("WEX_FAREND_SILENT")) {
+        wex_trace("copper autotest: no answer from the far end");
+        wex_post(EV_AUTOTEST_TIMEOUT, 3000);
+        return;
+    }
     measure();
     wex_post(EV_WIREMAP_COMPLETED, 400);
     wex_post(EV_LENGTH_COMPLETED, 800);
