@@ -84,9 +84,12 @@ namespace Sigma.Model.Utilities
             return true;
         }
 
+        /// <summary>
+        /// Device paths compare alike whichever separator they were read back with (Mono gives '/').
+        /// </summary>
         public static bool IsEqualIgnoreCase(string a, string b)
         {
-            return string.Compare(a, b, StringComparison.OrdinalIgnoreCase) == 0;
+            return string.Compare(a == null ? a : a.Replace('/', '\\'), b == null ? b : b.Replace('/', '\\'), StringComparison.OrdinalIgnoreCase) == 0;
         }
 
         public static bool IsEqualTrimBothStrings(string a, string b)
