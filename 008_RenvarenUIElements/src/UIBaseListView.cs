@@ -1587,7 +1587,7 @@ namespace Renvaren.UIElements
 						bool bSelectedRow = (m_selectedIndex == iIndex) ? true : false;
 						if (bSelectedRow)
 							bFoundSelection = true;
-						if ((bSelected && bSelectedRow) || (!bSelected && (!bSelectedRow)))
+						if (iIndex < DataObjectCount && ((bSelected && bSelectedRow) || (!bSelected && (!bSelectedRow))))
 						{
 							UIControl child = SelectTemplate(iIndex);
 
@@ -2151,8 +2151,8 @@ namespace Renvaren.UIElements
 
 		/// <summary>
 		/// With horizontal scrolling, the row count is how many cells fit in the content height, at
-		/// least 1, and columns = items / rows. For example, height 100 with cells 24 high gives 4
-		/// rows, and 24 items give 6 columns.
+		/// least 1, and columns = items / rows rounded up. For example, height 100 with cells 24 high
+		/// gives 4 rows, and 24 items give 6 columns; 3 items give 1.
 		/// </summary>
 		internal virtual void UpdateDocumentSize()
 		{
@@ -2178,7 +2178,7 @@ namespace Renvaren.UIElements
 					{
 						m_rows = contentSize.Height / height;
 						if (m_rows <= 0) m_rows = 1;
-						m_columns = (DataObjectCount / m_rows);
+						m_columns = (DataObjectCount + m_rows - 1) / m_rows;
 					}
 				}
 				else

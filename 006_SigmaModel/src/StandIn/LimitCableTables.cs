@@ -116,6 +116,8 @@ namespace Sigma.Model.Data
             {
                 t.Rows.Add(l.LimitStd, l.LimitName);
             }
+            // The custom entry of the list opens the custom limits (TestSetupMenuTypeA).
+            t.Rows.Add(ModelCuDataHardcodedStrings.STR_CUSTOM_LIMIT);
             return t;
         }
     }
@@ -143,6 +145,7 @@ namespace Sigma.Model.Data
             {
                 t.Rows.Add(c.Manufacturer, c.Name, c.NVP, c.CableType, c.impedance, c.numPairs, c.PairComb, c.PerformanceGrade);
             }
+            t.Rows.Add(ModelCuDataHardcodedStrings.STR_CUSTOMIZED_CABLE);
             return t;
         }
     }
@@ -166,6 +169,7 @@ namespace Sigma.Model.Data
             {
                 t.Rows.Add(c.Manufacturer, c.Name, c.ConnectorType, c.PerformanceGrade);
             }
+            t.Rows.Add(ModelCuDataHardcodedStrings.STR_CUSTOMIZED_CONNECTOR);
             return t;
         }
     }
@@ -190,6 +194,7 @@ namespace Sigma.Model.Data
             {
                 t.Rows.Add(c.Manufacturer, c.Name, c.RefractiveIndex, c.CableType, c.PerformanceGrade);
             }
+            t.Rows.Add(ModelFxConstants.STR_CUSTOMIZED_CABLE);
             return t;
         }
     }

@@ -270,17 +270,17 @@ namespace Sigma.Model.Data
     public class FiberLimitSaved
     {
         [ProtoMember(1)]
-        public List<string> fiber_network_limit;
+        public List<string> fiber_network_limit = new List<string>();
         [ProtoMember(2)]
-        public List<int> fiber_network_limit_idx;
+        public List<int> fiber_network_limit_idx = new List<int>();
         [ProtoMember(3)]
-        public List<FiberLimitTypeE> fiber_network_limit_type;
+        public List<FiberLimitTypeE> fiber_network_limit_type = new List<FiberLimitTypeE>();
         [ProtoMember(4)]
-        public List<bool> lstIsLimitActive;
+        public List<bool> lstIsLimitActive = new List<bool>();
         [ProtoMember(5)]
-        public List<bool> lstIsSMProbe;
+        public List<bool> lstIsSMProbe = new List<bool>();
         [ProtoMember(6)]
-        public List<bool> lstIsEditable;
+        public List<bool> lstIsEditable = new List<bool>();
 
         public static FiberLimitSaved GetContainer()
         {

@@ -94,6 +94,20 @@ namespace Sigma.Model.Mediator
 
             DataParamsFacade = new DataParamsFacadeV1(unitType);
             ProfileControllerOps = new ProfileControllerV1(DataParamsFacade);
+            if (isCopper && !System.IO.File.Exists(FILE_TEST_SETTING))
+            {
+                // A new device starts on the CAT 5e UTP profile, the one the limit loader falls back to.
+                ProfileData cat5e = ProfileControllerOps.GetProfileDataBasedFromString("CAT 5e", CableType.UTP, SYNELOR_ProbeType.PROBE_NO_PROBE);
+                if (cat5e != null)
+                {
+                    TestSettingsDataCu cu = ManagedTestSetting.FetchData().TestSettingsCu;
+                    cu.ProfileName = cat5e.Name;
+                    cu.limitDbData = cat5e.limitDbData;
+                    cu.cableDbData = cat5e.cableDbData;
+                    cu.connectorDbData = cat5e.connectorDbData;
+                    cu.Crossover = CopperCrossoverViewMindFactory.DefaultCopperCrossover.GetCrossOverStatus(cu);
+                }
+            }
             CustomCopperCableManager = new CustomCableCreator(FILE_CUSTOM_COPPER_CABLE);
             CustomCopperConnectorManager = new CustomConnectorCreator(FILE_CUSTOM_COPPER_CONNECTOR);
             CustomFiberCableManager = new CustomFiberCableCreator(FILE_CUSTOM_FIBER_CABLE);
