@@ -68,6 +68,18 @@ namespace BelnoLor.Tests
                 f.LabelUiOps.SetLabelingParameter(ui);
                 Assert.Equal("R1-01", f.LabelManagerController.GetCurrentTrimmedLabel());
                 Assert.Equal("R1-02", f.LabelManagerController.PeekNext().Label);
+
+                // A list file in use falls back to a simple label (A1, A2, ...) when the site changes.
+                Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\Label List");
+                File.WriteAllLines(LabelingUtilities.LbtFormFullFilenameFromName("Riser"), new[] { "Building,0,0", "R-01" });
+                ui.LabelType = LabelingTypeE.ListBasedTesting;
+                ui.lbtFileName = LabelingUtilities.LbtFormFullFilenameFromName("Riser");
+                ui.siteName = "Bldg7";
+                f.LabelUiOps.SetLabelingParameter(ui);
+                Assert.Equal("R-01", f.LabelManagerController.GetCurrentTrimmedLabel());
+                f.LabelUiOps.SetToSimpleLabelIfLbt();
+                f.LabelManagerController.IncrementLabel();
+                Assert.Equal("A2", f.LabelManagerController.GetCurrentTrimmedLabel());
             }
         }
 

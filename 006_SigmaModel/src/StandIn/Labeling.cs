@@ -194,7 +194,7 @@ namespace Sigma.Model.Labeling
 
     /// <summary>
     /// Simple label: a fixed text followed by a number counting from Min to Max, then from Min
-    /// again.
+    /// again; with no Max set (0, as SetToSimpleLabelIfLbt leaves it) it keeps counting.
     /// </summary>
     public class SimpleLabelingUsingInterface : ABaseMemoryBasedLabelList
     {
@@ -222,7 +222,7 @@ namespace Sigma.Model.Labeling
 
         protected override void protIncrement(MemoryBasedLabelListDataSettings s)
         {
-            s.CurrentDigit = (s.CurrentDigit >= s.Max) ? s.Min : s.CurrentDigit + 1;
+            s.CurrentDigit = (s.Max > 0 && s.CurrentDigit >= s.Max) ? s.Min : s.CurrentDigit + 1;
         }
 
         protected override void protSetCurrentString(MemoryBasedLabelListDataSettings s, string label)
