@@ -52,6 +52,8 @@ namespace BelnoLor.Tests
                 Assert.Equal("Bldg7", f.ProjectSettings.FetchData().SiteData.Name);
                 Assert.Equal("1 Main St", f.SiteFacade.SiteManager.GetElementFromList("Bldg7").Address);
                 Assert.True(File.Exists(FilenameTransformer.GetSiteFullName("Bldg7")));
+                f.OperatorManager.DeleteElementsAndPushToFile(new[] { "Unspecified" });
+                Assert.Empty(f.OperatorManager.GetDataList().Name);
 
                 var ui = LabelUiCommonData.GetContainer();
                 ui.LabelType = LabelingTypeE.SimpleLabel;
@@ -69,7 +71,7 @@ namespace BelnoLor.Tests
                 Assert.Equal("R1-01", f.LabelManagerController.GetCurrentTrimmedLabel());
                 Assert.Equal("R1-02", f.LabelManagerController.PeekNext().Label);
 
-                // A list file in use falls back to a simple label (A1, A2, ...) when the site changes.
+                // A list in use falls back to a simple label when the site changes.
                 Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\Label List");
                 File.WriteAllLines(LabelingUtilities.LbtFormFullFilenameFromName("Riser"), new[] { "Building,0,0", "R-01" });
                 ui.LabelType = LabelingTypeE.ListBasedTesting;

@@ -11,12 +11,12 @@ namespace Sigma.Model.Operator
     public class OperatorDbData
     {
         [ProtoMember(1)]
-        public List<string> Name;
+        public List<string> Name = new List<string>();
 
         public static OperatorDbData GetContainer()
         {
-            // The list is created here because protobuf leaves Name null when the saved list has
-            // no entries.
+            // An empty saved list reads back as an empty Name list (protobuf keeps the list the
+            // field starts with), so deleting every operator leaves a list to fill.
             return new OperatorDbData() { Name = new List<string>() };
         }
 
