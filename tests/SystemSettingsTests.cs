@@ -1,0 +1,57 @@
+using System.IO;
+using System.Reflection;
+using BelnoLor.Setup.SystemSettings;
+using Renvaren.UIElements;
+using Sigma.Controller;
+using Sigma.Model.Data;
+using Sigma.Model.SigmaDateTime;
+using Xunit;
+
+namespace BelnoLor.Tests
+{
+    public class SystemSettingsTests
+    {
+        static T F<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static void Press(object view, string handler)
+        {
+            view.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, null });
+        }
+
+        [Fact]
+        public void TimingLanguageAndDateFormatChoicesAreSavedToTheSettingsFile()
+        {
+            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
+            using (var form = new MainForm())
+            {
+                var timing = F<TimingSetupMenu>(form, "uiTimingSetupMenu");
+                timing.SetupBeforeShow();
+                // The stored 10 and 30 minutes show as the second row of each list.
+                Assert.Equal(1, F<UIListView>(timing, "uiListViewSleepInterval").SelectedIndex);
+                Assert.Equal(1, F<UIListView>(timing, "uiListViewAutoPowerOff").SelectedIndex);
+                F<UIListView>(timing, "uiListViewSleepInterval").SelectedIndex = 0;
+                F<UIListView>(timing, "uiListViewAutoPowerOff").SelectedIndex = 2;
+                Press(timing, "uiButtonConfirm_Click");
+
+                var languages = F<LanguagesMenu>(form, "uiLanguageMenu");
+                languages.SetupBeforeShow();
+                F<UIRadioButton>(languages, "uiRadioButtonFrench").Checked = true;
+                Press(languages, "uiButtonConfirm_Click");
+
+                var dateTime = F<DateTimeSetupMenu>(form, "uiDateTimeSetupMenu");
+                dateTime.SetupBeforeShow();
+                F<UIRadioButton>(dateTime, "uiRadioButtonmmddyyyy").Checked = true;
+                F<UIRadioButton>(dateTime, "uiRadioButton12hr").Checked = true;
+                Press(dateTime, "uiButtonConfirm_Click");
+            }
+            SystemSettingsData saved = new DataStorage<SystemSettingsData>(@"\ResidentFlash2\Sigma\sysSettingGlobal.bin").FetchData();
+            Assert.Equal(100, saved.SleepInterval);
+            Assert.Equal(20, saved.AutoPowerOffInterval);
+            Assert.Equal(LanguageID.LANGUAGE_ID_FRENCH, saved.currentLanguage);
+            Assert.Equal(SigmaDateTimeFormatE.mm_dd_yyyy_12hr, saved.DateTimeFormat);
+        }
+    }
+}
