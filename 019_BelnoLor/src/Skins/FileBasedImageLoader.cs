@@ -54,7 +54,8 @@ namespace BelnoLor.Skins
             // stopping a form from opening.
             try
             {
-                result = new Bitmap( path );
+                // Read through the file API, which takes the device's backslashed path.
+                result = new Bitmap( new System.IO.MemoryStream( System.IO.File.ReadAllBytes( path ) ) );
             }
             catch
             {
