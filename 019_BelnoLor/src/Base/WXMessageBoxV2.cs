@@ -40,9 +40,6 @@ namespace BelnoLor.Base
             StartPosition = FormStartPosition.Manual;
             Location = new System.Drawing.Point(0, 150);
             TopMost = true;
-            // Mono's ShowDialog disables every open form, this box among them once it has been
-            // shown by ShowModalMode; it is enabled again as it shows.
-            VisibleChanged += delegate { Enabled = true; };
             // Trims 10 pixels from the designer height of 219 client pixels.
             Size = new System.Drawing.Size(Size.Width, Size.Height - 10);
             mParentForm = parentForm;
