@@ -1,7 +1,7 @@
 /* Native stand-in for the instrument's copper library MainWeXDLL.dll (not the real device code).
  * It answers the program's calls, keeps a little state, and "measures" a cable: test n (counted
- * from 0) of an even number is a good link, an odd one has pair 3-6 open at 23.4 m (tests 1, 5, 9
- * ...) or pairs 1-2 and 3-6 crossed (tests 3, 7, ...). Results go
+ * from 0) of an even number is a good link (but tests 4, 10, ... fail on NEXT 1-2/3-6), an odd one
+ * has pair 3-6 open at 23.4 m (tests 1, 5, 9, ...) or pairs 1-2 and 3-6 crossed (3, 7, ...). Results go
  * into the CopperTestResultFull block the program reads (field paths from wex_layout.h); the
  * program's own code then judges, stores and shows them. With WEX_FAREND_SILENT set the far end
  * never answers and the test ends in the library's timeout event. */
@@ -343,7 +343,8 @@ static int measure(void)
     fails += rf_test(r, "IL", "nSweepFreq", 4, 0, lim_il, NULL, 6.5, open36 ? p36 : 0, -24.0, NULL) < 0;
     fails += rf_test(r, "RL", "nSweepFreq", 4, 1, lim_rl, NULL, 4.2, open36 ? p36 : 0, -6.0, NULL) < 0;
     rf_test(r, "RLphase", "nSweepFreq", 4, 1, lim_rl, NULL, 0, 0, 0, NULL);
-    fails += rf_test(r, "NEXT", "fPairCombo", 6, 1, lim_next, NULL, 7.1, 0, 0, NULL) < 0;
+    /* tests 4, 10, ... : a good wiremap, but crosstalk 1-2/3-6 over the limit */
+    fails += rf_test(r, "NEXT", "fPairCombo", 6, 1, lim_next, NULL, 7.1, !fault && k % 6 == 4, -1.5, NULL) < 0;
     rf_test(r, "NEXTphase", "fPairCombo", 6, 1, lim_next, NULL, 0, 0, 0, NULL);
     fails += rf_test(r, "PSNEXT", "nSweepFreq", 4, 1, lim_psnext, NULL, 7.9, 0, 0, NULL) < 0;
     fails += rf_test(r, "ACRF", "fPairComboACRF", 12, 1, lim_acrf, NULL, 9.4, 0, 0, NULL) < 0;
