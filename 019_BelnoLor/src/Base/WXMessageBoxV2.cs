@@ -40,9 +40,6 @@ namespace BelnoLor.Base
             StartPosition = FormStartPosition.Manual;
             Location = new System.Drawing.Point(0, 150);
             TopMost = true;
-            // Mono's ShowDialog disables every open form, this box among them once it has been
-            // shown by ShowModalMode; it is enabled again as it shows.
-            VisibleChanged += delegate { Enabled = true; };
             // Trims 10 pixels from the designer height of 219 client pixels.
             Size = new System.Drawing.Size(Size.Width, Size.Height - 10);
             mParentForm = parentForm;
@@ -57,6 +54,9 @@ namespace BelnoLor.Base
             imageButton1.Click += new EventHandler(button1_Click);
             imageButton2.Click += new EventHandler(button2_Click);
             imageButton3.Click += new EventHandler(button3_Click);
+            // Mono's ShowDialog disables every open form, this box too when it was shown before;
+            // once shown it takes taps again.
+            VisibleChanged += delegate { if (Visible) Enabled = true; };
         }
 
         private void button3_Click(object sender, EventArgs e)
