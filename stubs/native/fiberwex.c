@@ -58,9 +58,14 @@ static int polarity_check = 1;
 #define FS WX_FIELDS_FiberTestSettings
 #define MT WX_FIELDS_MpoTestResultUnmanaged
 
+/* Its network limit results end at the first negative limit index: none before a test. */
 static void *fiber_results(void)
 {
-    return wex_block("FiberTier1TestResult", WX_SIZE_FiberTier1TestResult);
+    static int ready;
+    void *r = wex_block("FiberTier1TestResult", WX_SIZE_FiberTier1TestResult);
+    if (!ready++)
+        wx_set(r, FT, "Results0.limitIdx", 0, -1);
+    return r;
 }
 
 static void *mpo_results(void)
@@ -135,6 +140,16 @@ static int std_limit(const void *st, int w, int sm, double km)
         + (int)wx_get(st, FS, "connectorSpliceData.nSplices", 0) * (int)wx_get(st, FS, "connectorSpliceData.lossPerSplice", 0);
 }
 
+/* The loss of the link at wavelength w (0 or 1), 0.01 dB: it has the connectors and splices the
+ * settings name (0.35 dB per mated connector pair, 0.10 dB per splice) and the fiber's
+ * attenuation per km at that wavelength. */
+static int link_loss(const void *st, int w, int sm)
+{
+    static const int atten[2][2] = { { 250, 80 }, { 35, 22 } };
+    return (int)floor(FIBER_LENGTH_M / 1000.0 * atten[sm][w] + 0.5)
+        + 35 * (int)wx_get(st, FS, "connectorSpliceData.nConnectors", 0) + 10 * (int)wx_get(st, FS, "connectorSpliceData.nSplices", 0);
+}
+
 static const char *LEGS[8] = {
     "fiber1.Wavelength1_LocalToRemote", "fiber1.Wavelength1_RemoteToLocal",
     "fiber1.Wavelength2_LocalToRemote", "fiber1.Wavelength2_RemoteToLocal",
@@ -148,20 +163,17 @@ static void fiber_measure(void)
     int k = fiber_tests++;
     int bad = k % 2 == 1, sm = wex_probe_type(0) != PROBE_FIBER_MM;
     double km = FIBER_LENGTH_M / 1000.0;
-    /* the link has the connectors and splices the settings name: 0.35 dB per mated connector
-     * pair, 0.10 dB per splice; attenuation (0.01 dB/km) at the two wavelengths */
-    int atten[2] = { sm ? 35 : 250, sm ? 22 : 80 }, loss[8], lim[2], worst[2] = { 9999, 9999 };
-    int joints = 35 * (int)wx_get(st, FS, "connectorSpliceData.nConnectors", 0) + 10 * (int)wx_get(st, FS, "connectorSpliceData.nSplices", 0);
+    int loss[8], lim[2], worst[2] = { 9999, 9999 };
     int i, w, ok = 1, net_ok = 1, net_any = 0, length = (int)(FIBER_LENGTH_M * 100 + 0.5);
     wex_trace("fiber autotest %d: %s", k, bad ? "fiber 1 at wavelength 1: dirty connector" : "good link");
     if (wx_get(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0) == 0)
         set_reference(r);
     for (w = 0; w < 2; w++)
         lim[w] = std_limit(st, w + 1, sm, km);
-    wex_trace("limits %d %d (0.01 dB), connector/splice loss %d", lim[0], lim[1], joints);
+    wex_trace("limits %d %d (0.01 dB)", lim[0], lim[1]);
     for (i = 0; i < 8; i++) {
         w = (i / 2) % 2;
-        loss[i] = (int)floor(km * atten[w] + 0.5) + joints + (i * 3 + k) % 3 + (bad && i < 2 ? 130 : 0);
+        loss[i] = link_loss(st, w, sm) + (i * 3 + k) % 3 + (bad && i < 2 ? 130 : 0);
         ok &= set_loss(r, LEGS[i], loss[i], lim[w], &worst[w]);
     }
     wx_set(r, FT, "wavelength1_WorstMargin", 0, worst[0]);
@@ -232,23 +244,38 @@ static void fiber_measure(void)
     wx_set(r, FT, "overallResult", 0, ok ? R_PASS : R_FAIL);
 }
 
-/* The power meter: what arrives at the receiver, 0.01 dB steps of drift from reading to reading. */
+/* The power meter, 0.01 dB steps of drift from reading to reading: the source straight into the
+ * meter until a reference is set, then through the link under test (after an even number of
+ * references the link has the dirty connector at wavelength 1). The loss is judged against the
+ * settings' link validation limit. */
+static int pm_refs;
+static const double SOURCE_DBM[2] = { -20.43, -24.12 };
+
 static void power_reading(void)
 {
     static int tick;
-    void *r = fiber_results();
-    double a1 = -20.43 - 0.01 * (tick % 7), a2 = -24.12 - 0.01 * ((tick + 3) % 5);
+    void *r = fiber_results(), *st = fiber_settings();
+    int w, sm = wex_probe_type(0) != PROBE_FIBER_MM;
+    char p[96], q[96];
     tick++;
-    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda1.AbsPowdBm", 0, a1);
-    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda2.AbsPowdBm", 0, a2);
-    double ref1 = wx_get(r, FT, "powerMeter.PowerMeterCalDatalamda1.refPowdBm", 0);
-    double ref2 = wx_get(r, FT, "powerMeter.PowerMeterCalDatalamda2.refPowdBm", 0);
-    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda1.RelPowdB", 0, ref1 != 0 ? a1 - ref1 : 0);
-    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda2.RelPowdB", 0, ref2 != 0 ? a2 - ref2 : 0);
-    wx_set(r, FT, "powerMeter.PowerMeterResultLambda1.resultData", 0, (int)floor(a1 * 100 + 0.5));
-    wx_set(r, FT, "powerMeter.PowerMeterResultLambda2.resultData", 0, (int)floor(a2 * 100 + 0.5));
-    wx_set(r, FT, "powerMeter.PowerMeterResultLambda1.resultPassFailType", 0, R_PASS);
-    wx_set(r, FT, "powerMeter.PowerMeterResultLambda2.resultPassFailType", 0, R_PASS);
+    for (w = 0; w < 2; w++) {
+        snprintf(q, sizeof q, "powerMeter.PowerMeterCalDatalamda%d.refPowdBm", w + 1);
+        double ref = wx_get(r, FT, q, 0), drift = 0.01 * ((tick + 3 * w) % 5);
+        double a = ref != 0 ? ref - (link_loss(st, w, sm) + (pm_refs % 2 == 0 && w == 0 ? 130 : 0)) / 100.0 - drift : SOURCE_DBM[w] - drift;
+        int loss = ref != 0 ? (int)floor((ref - a) * 100 + 0.5) : 0;
+        snprintf(p, sizeof p, "fiberLimit.linkValidationLimitLambda%d%s", w + 1, sm ? "SM" : "MM");
+        int limit = (int)wx_get(st, FS, p, 0);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterCalDatalamda%d.AbsPowdBm", w + 1);
+        wx_set(r, FT, p, 0, a);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterCalDatalamda%d.RelPowdB", w + 1);
+        wx_set(r, FT, p, 0, ref != 0 ? a - ref : 0);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterResultLambda%d.resultData", w + 1);
+        wx_set(r, FT, p, 0, loss);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterResultLambda%d.margin", w + 1);
+        wx_set(r, FT, p, 0, limit - loss);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterResultLambda%d.resultPassFailType", w + 1);
+        wx_set(r, FT, p, 0, ref == 0 ? R_NONE : loss <= limit ? R_PASS : R_FAIL);
+    }
 }
 
 /* MPO: 12 channels, straight through (method A), channel 7 too lossy on an odd test. */
@@ -406,24 +433,21 @@ WEXAPI int32_t getAbsoluteOpticalPowerLambda2(void) { power_reading(); wex_post(
 WEXAPI int32_t getRelativePowerOpticalPowerLambda1(void) { power_reading(); wex_post(EV_POWERMETER_UPDATE, 200); return SYNELOR_NO_ERROR; }
 WEXAPI int32_t getRelativePowerOpticalPowerLambda2(void) { power_reading(); wex_post(EV_POWERMETER_UPDATE, 200); return SYNELOR_NO_ERROR; }
 
-static int32_t set_power_reference(const char *abs, const char *ref)
+/* A reference: the source straight into the meter (its level now), after which the meter reads
+ * through the link. */
+static int32_t set_power_reference(int w)
 {
-    void *r = fiber_results();
+    char p[96];
+    snprintf(p, sizeof p, "powerMeter.PowerMeterCalDatalamda%d.refPowdBm", w + 1);
+    wx_set(fiber_results(), FT, p, 0, SOURCE_DBM[w]);
+    pm_refs++;
     power_reading();
-    wx_set(r, FT, ref, 0, wx_get(r, FT, abs, 0));
     wex_post(EV_POWERMETER_SETREF_DONE, 200);
     return SYNELOR_NO_ERROR;
 }
 
-WEXAPI int32_t setRefPowerFiberPowerMeterLamda1(void)
-{
-    return set_power_reference("powerMeter.PowerMeterCalDatalamda1.AbsPowdBm", "powerMeter.PowerMeterCalDatalamda1.refPowdBm");
-}
-
-WEXAPI int32_t setRefPowerFiberPowerMeterLamda2(void)
-{
-    return set_power_reference("powerMeter.PowerMeterCalDatalamda2.AbsPowdBm", "powerMeter.PowerMeterCalDatalamda2.refPowdBm");
-}
+WEXAPI int32_t setRefPowerFiberPowerMeterLamda1(void) { return set_power_reference(0); }
+WEXAPI int32_t setRefPowerFiberPowerMeterLamda2(void) { return set_power_reference(1); }
 
 WEXAPI int32_t turnOnOpticaPowerLambda1(BOOL32 on) { lambda1_on = on != 0; wex_trace("lambda 1 %d", on); return SYNELOR_NO_ERROR; }
 WEXAPI int32_t turnOnOpticaPowerLambda2(BOOL32 on) { lambda2_on = on != 0; wex_trace("lambda 2 %d", on); return SYNELOR_NO_ERROR; }
@@ -480,7 +504,12 @@ WEXAPI int32_t loadFiberLimit(const uint8_t *limit, int32_t active)
     return id;
 }
 
-WEXAPI BOOL32 EraseFiberLimits(void) { net_limits = 0; return 1; }
+WEXAPI BOOL32 EraseFiberLimits(void)
+{
+    net_limits = 0;
+    wx_set(fiber_results(), FT, "Results0.limitIdx", 0, -1);
+    return 1;
+}
 
 /* ---- memory blocks --------------------------------------------------------------------- */
 

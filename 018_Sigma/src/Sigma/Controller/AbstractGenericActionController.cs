@@ -1329,10 +1329,10 @@ namespace Sigma.Controller
                 projectData = mAbstractController.ModelMediatorFacade.ProjectSettings.FetchData();
                 isSmartProbe = mAbstractController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberSMProbe();
                 mAbstractController.ModelMediatorFacade.TestViewMind.TestType = test_type;
-                // MM or SM comes from the near probe type. Pass-through and inspection then
+                // MM or SM comes from the near probe type. The power meter and inspection then
                 // override it.
                 a.testType = FiberDictionary.IsMMProbe(dd.NearDeviceInfo.probeInfo.probeType) ? TestType.FIBER_MM : TestType.FIBER_SM;
-                a.testType = test_type == TestType.FIBER_MM ? test_type : a.testType;
+                a.testType = test_type == TestType.POWER_METER ? test_type : a.testType;
                 a.testType = test_type == TestType.INSPECTION_PROBE ? test_type : a.testType;
 
 
@@ -1416,7 +1416,7 @@ namespace Sigma.Controller
 
                 SigmaTestResult resultSigmaManaged = SigmaTestResult.GetEmptyContainerFx();
 
-                if ((test_type == TestType.FIBER_MM) || (test_type == TestType.FIBER_MM))
+                if ((test_type == TestType.FIBER_MM) || (test_type == TestType.POWER_METER))
                 {
                     resultSigmaManaged.fxTestResultFullManaged = getTestResultsFullManagedFromUnmanagedTestResult();
                 }
@@ -1444,10 +1444,10 @@ namespace Sigma.Controller
                 conf.splice = s.TestSettingsFx.fiber_limit_data.NumSplices;
                 conf.spliceLoss = (Int16)ConversionUtility.RoundFloatToInt(s.TestSettingsFx.fiber_limit_data.LossPerSplice, 100);
 
-                // Pass-through records only the wavelength that was measured and leaves the other
+                // A power meter result records only the wavelength that was measured and leaves the other
                 // at 0. For example, an SM probe at Lambda2 gives wavelength1 0 and wavelength2
                 // 1550, and an MM probe at Lambda1 gives 850 and 0.
-                if (test_type == TestType.FIBER_MM)
+                if (test_type == TestType.POWER_METER)
                 {
                     WavelengthType wL = mAbstractController.ModelMediatorFacade.PowerMeterOps.getWavelengthType();
                     conf.wavelength1 = 0;
