@@ -1,8 +1,8 @@
 /* Native stand-in for the instrument's fiber library FiberWeXDLL.dll (not the real device code):
  * fiber loss (two fibers, two wavelengths each way), power meter and light source, MPO (12
  * channels) and the inspection probe. Test n (from 0) of an even number passes; an odd one fails
- * (fiber: fiber 1 at wavelength 1 has a dirty connector, 1.30 dB more than the link's own loss; MPO: channel 7 loses too
- * much). The fiber losses are judged as the device does, against the settings the program wrote
+ * (fiber: fiber 1 at wavelength 1 has a dirty connector, 1.30 dB more than the link's own loss;
+ * MPO: channel 7 loses too much, fibers 3 and 4 crossed). The fiber losses are judged as the device does, against the settings the program wrote
  * (FiberTestSettings): the link validation limit when it is on, else the loss budget of the
  * standard (length x loss per km + connectors + splices); and against each network limit file
  * the program loaded (loadFiberLimit). Values are in the units the program's structs hold: losses
@@ -57,6 +57,7 @@ static int polarity_check = 1;
 #define FT WX_FIELDS_FiberTier1TestResult
 #define FS WX_FIELDS_FiberTestSettings
 #define MT WX_FIELDS_MpoTestResultUnmanaged
+#define MS WX_FIELDS_MpoTestSettingsUnmanaged
 
 /* Its network limit results end at the first negative limit index: none before a test. */
 static void *fiber_results(void)
@@ -278,22 +279,36 @@ static void power_reading(void)
     }
 }
 
-/* MPO: 12 channels, straight through (method A), channel 7 too lossy on an odd test. */
+/* MPO: 12 channels, straight through (method A), judged against the settings' loss limit for the
+ * channels under test (bit 0 = fiber 1; none set: all twelve). An odd test has channel 7 too lossy
+ * and fibers 3 and 4 crossed (a polarity fault when the polarity check is on). */
+#define R_UNTESTED 5
 static void mpo_measure(int map_only)
 {
-    void *r = mpo_results();
+    void *r = mpo_results(), *st = wex_block("MpoTestSettings", WX_SIZE_MpoTestSettingsUnmanaged);
     int k = map_only ? mpo_tests : mpo_tests++;
     int bad = k % 2 == 1, ch, ok = 1;
-    const int limit = 200; /* 2.00 dB */
-    wex_trace("MPO %s %d: %s", map_only ? "fiber map" : "autotest", k, bad ? "channel 7 too lossy" : "good link");
+    int limit = (int)wx_get(st, MS, "LossLimit", 0), under = (int)wx_get(st, MS, "ChannelsUnderTest", 0) & 0xfff;
+    wex_trace("MPO %s %d: %s, limit %d, channels %03x", map_only ? "fiber map" : "autotest", k, bad ? "channel 7 too lossy, fibers 3 and 4 crossed" : "good link", limit, under);
+    if (!under)
+        under = 0xfff;
     for (ch = 0; ch < 12; ch++) {
         int loss = 62 + (ch * 7) % 23 + (bad && ch == 6 ? 240 : 0);
         int margin = limit - loss;
-        int on = (mpo_tx_state >> ch) & 1;
-        wx_set(r, MT, "ConnectionMap", ch, ch + 1);
-        wx_set(r, MT, "connectMapResult", ch, R_PASS);
+        int on = (mpo_tx_state >> ch) & 1, crossed = bad && (ch == 2 || ch == 3);
+        wx_set(r, MT, "ConnectionMap", ch, crossed ? 6 - ch : ch + 1);
+        wx_set(r, MT, "connectMapResult", ch, crossed ? R_FAIL : R_PASS);
+        if (crossed && polarity_check)
+            ok = 0;
         if (map_only)
             continue;
+        if (!((under >> ch) & 1)) {
+            wx_set(r, MT, "power", ch, -6000);
+            wx_set(r, MT, "loss", ch, 0);
+            wx_set(r, MT, "margin", ch, 0);
+            wx_set(r, MT, "result", ch, R_UNTESTED);
+            continue;
+        }
         wx_set(r, MT, "power", ch, on ? -2050 - loss : -6000);
         wx_set(r, MT, "loss", ch, loss);
         wx_set(r, MT, "margin", ch, margin);
