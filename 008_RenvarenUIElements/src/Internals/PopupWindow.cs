@@ -247,9 +247,23 @@ namespace Renvaren.UIElements.Internals
                 }
                 else
                 {
-                    // Creation failed: the popup stays invisible and the next Show retries
-                    // creation.
-                    _Visible = false;
+                    // Creation failed: the next Show retries creation. Where the runtime's own
+                    // controls have no native window (Mono), the control is shown on the owner's
+                    // form instead, above its other controls.
+                    Control owner = Control.FromHandle(_hOwnerWnd);
+                    _Visible = owner != null;
+                    if (_Visible)
+                    {
+                        owner.Controls.Add(_ChildCtrl);
+                        _ChildCtrl.Bounds = new Rectangle(owner.PointToClient(_Bounds.Location), _Bounds.Size);
+                        _ChildCtrl.BringToFront();
+                        _ChildCtrl.Show();
+                        // A tap elsewhere takes the focus away and closes it, as losing
+                        // activation closes the native window.
+                        _ChildCtrl.LostFocus -= ChildLostFocus;
+                        _ChildCtrl.LostFocus += ChildLostFocus;
+                        _ChildCtrl.Focus();
+                    }
                 }
 			}
 			else
@@ -319,6 +333,14 @@ namespace Renvaren.UIElements.Internals
 		{
 			this.OnDeactivated(EventArgs.Empty);
 			this.Hide();
+		}
+
+		void ChildLostFocus(object sender, EventArgs e)
+		{
+			if (_Visible)
+			{
+				this.Deactivate();
+			}
 		}
 
 		IntPtr NativeWndProc(IntPtr hWnd, NativeMethods.WM msg, IntPtr wParam, IntPtr lParam)
