@@ -7,6 +7,7 @@
 #include <string.h>
 #include <strings.h>
 #include <time.h>
+#include <unistd.h>
 #include "wexcommon.h"
 #include "wex_fields.h"
 #include "wex_layout.h"
@@ -93,6 +94,18 @@ static void raise_locked(int id)
     wince_set_named_event(GUI_EVENT_NAME);
 }
 
+/* The USB stick is the folder \Hard Disk of the device's file system (/Hard Disk here): it
+ * appearing or going is the instrument's USB insert or remove event (SIG_PTOV_USB_INSERT 57,
+ * SIG_PTOV_USB_REMOVED 58), looked at once a second; a stick there at start is an insert. */
+static void usb_watch_locked(void)
+{
+    static int was;
+    int is = access("/Hard Disk", F_OK) == 0;
+    if (is != was)
+        raise_locked(is ? 57 : 58);
+    was = is;
+}
+
 static void *scheduler(void *arg)
 {
     (void)arg;
@@ -101,6 +114,7 @@ static void *scheduler(void *arg)
         long now = wex_now_ms();
         long next = now + 1000;
         int i;
+        usb_watch_locked();
         for (i = 0; i < npending;) {
             if (pending[i].due <= now) {
                 raise_locked(pending[i].id);

@@ -229,8 +229,9 @@ namespace Sigma.Model.Data
         private DriveInfoDataInMB getUsbStorageSizes()
         {
             DirectoryInfo dirInfo = new DirectoryInfo("\\Hard Disk");
-            // Only counts as a USB drive when "\Hard Disk" exists and has the Temporary attribute.
-            if ((dirInfo.Exists) && ((dirInfo.Attributes & FileAttributes.Temporary) == FileAttributes.Temporary))
+            // Counts as a USB drive when "\Hard Disk" exists. Windows CE marks the mounted stick with
+            // the Temporary attribute, which no other file system (Mono on Linux here) ever reports.
+            if (dirInfo.Exists)
             {
                 //Description: We must use the default path of USB storage, other string may cause this to fail
                 //the correct string is "\Hard Disk".
