@@ -26,6 +26,27 @@ namespace BelnoLor.Tests
                 .GetField("mAbstractActionController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
+        /// <summary>
+        /// Runs body on a new MainForm, then stops its device event thread, which would otherwise
+        /// keep taking the device's events from the forms of later tests.
+        /// </summary>
+        private static void withForm(Action<Sigma.Model.Mediator.SigmaModelMediatorFacade> body)
+        {
+            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
+            using (var form = new MainForm())
+            {
+                var model = controller(form).ModelMediatorFacade;
+                try
+                {
+                    body(model);
+                }
+                finally
+                {
+                    model.DalrovoFacade.Common.StopEventThread();
+                }
+            }
+        }
+
         private static string tempDir()
         {
             string d = Path.Combine(Path.GetTempPath(), "toolstests_" + Guid.NewGuid().ToString("N"));
@@ -42,10 +63,8 @@ namespace BelnoLor.Tests
             server.Start();
             try
             {
-                File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-                using (var form = new MainForm())
+                withForm(model =>
                 {
-                    var model = controller(form).ModelMediatorFacade;
                     NetworkHttpFileTransfer http = model.NetworkHttpFileTransfer;
                     Assert.Equal(HttpFileTransferError.AUTHEN_FAILED,
                         http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", "18090")));
@@ -60,7 +79,7 @@ namespace BelnoLor.Tests
                     Assert.Equal(HttpFileTransferError.NO_ERROR, http.Upload(result, 1, 1));
                     Assert.Equal("test results", File.ReadAllText(Path.Combine(dir, "uploads", "tester", "site1.db")));
                     Assert.Equal(HttpFileTransferError.FILE_NOT_FOUND, http.Upload(result + ".none", 1, 1));
-                }
+                });
             }
             finally
             {
@@ -82,10 +101,9 @@ namespace BelnoLor.Tests
                 try
                 {
                     Thread.Sleep(1000);
-                    File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-                    using (var form = new MainForm())
+                    withForm(model =>
                     {
-                        INetworkViewMind net = controller(form).ModelMediatorFacade.NetworkViewMind;
+                        INetworkViewMind net = model.NetworkViewMind;
                         net.NetworkCredentialStorage.PushDataToMemoryAndFile(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", "8091"));
                         net.NetworkFileTransfer.SetNetworkCredential(net.NetworkCredentialStorage.FetchData());
                         Assert.True(net.Authenticate(NetworkViewMindAuthT.Site));
@@ -93,13 +111,31 @@ namespace BelnoLor.Tests
 
                         net.NetworkFileTransfer.SetNetworkCredential(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", "8091"));
                         Assert.False(net.Authenticate(NetworkViewMindAuthT.Site));
-                    }
+                    });
                 }
                 finally
                 {
                     if (!dav.HasExited) dav.Kill();
                 }
             }
+        }
+
+        [Fact]
+        public void LearnNvpStartsOnlyWithAKnownLengthAndGivesItBackInTheUnitShown()
+        {
+            // (The NVP itself comes back through the device event, which reaches the first MainForm
+            // of the process only; the running program shows it.)
+            withForm(model =>
+            {
+                var nvp = model.LearnNvpMind;
+                nvp.ResetState();
+                Assert.False(nvp.StartNvpProcess());
+                nvp.setLength(LengthUnit.FEET, 164f);
+                Assert.True(nvp.StartNvpProcess());
+                float length;
+                nvp.getLength(out length);
+                Assert.Equal(164f, length, 1);
+            });
         }
 
         [Fact]
@@ -118,6 +154,8 @@ namespace BelnoLor.Tests
                 Assert.StartsWith("Calibration Successful!", view.CurrentStep);
                 Assert.True(view.ShowSaveControl);
                 Assert.False(view.ShowCalibrationControl);
+                object presenter = typeof(UICalibrationProcessView).GetField("_presenter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                ((VELTELIX.Calibration.Model.IDalrovoEventHandler)presenter.GetType().GetField("_dalrovoEventHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(presenter)).StopEventThread();
             }
         }
     }

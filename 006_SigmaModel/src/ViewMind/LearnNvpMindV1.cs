@@ -93,7 +93,7 @@ namespace Sigma.Model.ViewMind
         /// </summary>
         public bool getLength(out float length)
         {
-            length = mUnit == LengthUnit.LENGTH_METER ? mLenInMeters : ConversionUtility.ConvertFeetToMeter(mLenInMeters);
+            length = mUnit == LengthUnit.LENGTH_METER ? mLenInMeters : ConversionUtility.ConvertMeterToFeet(mLenInMeters);
             // The return value reports whether an NVP has been set, not whether a length is valid.
             return isNvpReady;
         }
