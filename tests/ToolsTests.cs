@@ -47,6 +47,18 @@ namespace BelnoLor.Tests
             }
         }
 
+        /// <summary>
+        /// A port no other program listens on (other test runs may share the machine).
+        /// </summary>
+        private static int freePort()
+        {
+            var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
         private static string tempDir()
         {
             string d = Path.Combine(Path.GetTempPath(), "toolstests_" + Guid.NewGuid().ToString("N"));
@@ -59,7 +71,8 @@ namespace BelnoLor.Tests
         {
             string dir = tempDir();
             File.WriteAllText(Path.Combine(dir, "accounts.txt"), "tester:secret\n");
-            var server = new CloudServer.Server(18090, dir);
+            string port = freePort().ToString();
+            var server = new CloudServer.Server(int.Parse(port), dir);
             server.Start();
             try
             {
@@ -67,10 +80,10 @@ namespace BelnoLor.Tests
                 {
                     NetworkHttpFileTransfer http = model.NetworkHttpFileTransfer;
                     Assert.Equal(HttpFileTransferError.AUTHEN_FAILED,
-                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", "18090")));
+                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", port)));
                     Assert.Equal(HttpFileTransferError.FIELDS_EMPTY,
-                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "", "18090")));
-                    var creds = NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", "18090");
+                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "", port)));
+                    var creds = NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", port);
                     Assert.Equal(HttpFileTransferError.NO_ERROR, http.AuthenticateCloudCred(creds));
 
                     model.NetworkViewMind.NetworkCredentialStorage.PushDataToMemoryAndFile(creds);
@@ -95,7 +108,9 @@ namespace BelnoLor.Tests
             File.WriteAllText(Path.Combine(dir, "users"), "tester:secret\n");
             string conf = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ToolsTests).Assembly.Location), "..", "stubs", "webdav", "lighttpd.conf"));
             var psi = new ProcessStartInfo("lighttpd", "-D -f \"" + conf + "\"") { UseShellExecute = false };
+            string port = freePort().ToString();
             psi.EnvironmentVariables["WEBDAV_DIR"] = dir;
+            psi.EnvironmentVariables["WEBDAV_PORT"] = port;
             using (Process dav = Process.Start(psi))
             {
                 try
@@ -104,12 +119,12 @@ namespace BelnoLor.Tests
                     withForm(model =>
                     {
                         INetworkViewMind net = model.NetworkViewMind;
-                        net.NetworkCredentialStorage.PushDataToMemoryAndFile(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", "8091"));
+                        net.NetworkCredentialStorage.PushDataToMemoryAndFile(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", port));
                         net.NetworkFileTransfer.SetNetworkCredential(net.NetworkCredentialStorage.FetchData());
                         Assert.True(net.Authenticate(NetworkViewMindAuthT.Site));
                         Assert.True(File.Exists(Path.Combine(dir, "files", "tester", "Test Data", "ignore_me.txt")));
 
-                        net.NetworkFileTransfer.SetNetworkCredential(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", "8091"));
+                        net.NetworkFileTransfer.SetNetworkCredential(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", port));
                         Assert.False(net.Authenticate(NetworkViewMindAuthT.Site));
                     });
                 }
