@@ -407,7 +407,6 @@ namespace Sigma.Model.Network
             bool ok = mClient != null;
             for (int k = 0; ok && k < src.Count; k++)
             {
-                i.SetProgress(k, src.Count, 0, 0);
                 string local = dst[k];
                 ok = wait(r => mClient.BeginDownload(url(path + "/" + src[k]), ar =>
                 {
@@ -421,7 +420,7 @@ namespace Sigma.Model.Network
                     r(ar);
                 }, null));
             }
-            i.SetProgress(src.Count, src.Count, 0, 0);
+            // no progress for downloads: the LBT copy's observer shows none and refuses it
             i.Done(ok);
         }
 
