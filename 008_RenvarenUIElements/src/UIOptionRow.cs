@@ -623,10 +623,14 @@ namespace Renvaren.UIElements
         int DrawDefaultText(Graphics gx, string text, string labelText,
             ref Rectangle textRect, bool bMeasureH)
         {
+            // A row with no title shows its label in the text's place.
+            if (text == null) text = labelText;
             if (bMeasureH == false)
             {
                 textRect = new Rectangle(textRect.Left, textRect.Top + m_hOffset,
                                         textRect.Width, textRect.Height - (2 * m_hOffset));
+                // A row with only a label (no text) shows its label.
+                if (text == null) text = labelText;
                 if (text != null && m_bShowText)
                     GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, TextAlignment, m_row.WrapText ? DrawStringOptions.None : DrawStringOptions.NoWrap);
 

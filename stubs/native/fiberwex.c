@@ -1,11 +1,15 @@
 /* Native stand-in for the instrument's fiber library FiberWeXDLL.dll (not the real device code):
  * fiber loss (two fibers, two wavelengths each way), power meter and light source, MPO (12
  * channels) and the inspection probe. Test n (from 0) of an even number passes; an odd one fails
- * (fiber: fiber 1 at wavelength 1 loses too much; MPO: channel 7 loses too much). Values are in
- * the units the program's structs hold: losses and margins in 0.01 dB, powers in 0.01 dBm, the
- * fiber length in 0.01 m. */
+ * (fiber: fiber 1 at wavelength 1 has a dirty connector, 1.30 dB more than the link's own loss;
+ * MPO: channel 7 loses too much, fibers 3 and 4 crossed). The fiber losses are judged as the device does, against the settings the program wrote
+ * (FiberTestSettings): the link validation limit when it is on, else the loss budget of the
+ * standard (length x loss per km + connectors + splices); and against each network limit file
+ * the program loaded (loadFiberLimit). Values are in the units the program's structs hold: losses
+ * and margins in 0.01 dB, powers in 0.01 dBm, the fiber length in 0.01 m. */
 #include <math.h>
 #include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
 #include <time.h>
 #include "wexcommon.h"
@@ -35,6 +39,8 @@ int wex_reads_events(void) { return wex_unit() != WEX_UNIT_COPPER; }
 
 #define R_PASS 0
 #define R_FAIL 1
+#define R_NONE 7
+#define NETWORK_LIMIT_ONLY 1
 #define ERROR_DEVICE_NOT_CONNECTED 2
 
 #define TAG_POWERMETER 2
@@ -49,11 +55,18 @@ static uint16_t mpo_tx_state = 0x0fff;
 static int polarity_check = 1;
 
 #define FT WX_FIELDS_FiberTier1TestResult
+#define FS WX_FIELDS_FiberTestSettings
 #define MT WX_FIELDS_MpoTestResultUnmanaged
+#define MS WX_FIELDS_MpoTestSettingsUnmanaged
 
+/* Its network limit results end at the first negative limit index: none before a test. */
 static void *fiber_results(void)
 {
-    return wex_block("FiberTier1TestResult", WX_SIZE_FiberTier1TestResult);
+    static int ready;
+    void *r = wex_block("FiberTier1TestResult", WX_SIZE_FiberTier1TestResult);
+    if (!ready++)
+        wx_set(r, FT, "Results0.limitIdx", 0, -1);
+    return r;
 }
 
 static void *mpo_results(void)
@@ -69,99 +82,233 @@ static void stamp(void *r, const wx_field *t)
     wx_set_str(r, t, "setRefTime", when);
 }
 
-/* Reference power levels, 0.01 dBm. */
+/* Reference power levels, 0.01 dBm; a set reference also reports them as fiber 1's local to
+ * remote and fiber 2's remote to local results. */
 static void set_reference(void *r)
 {
-    wx_set(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0, -2050);
-    wx_set(r, FT, "caliData.dbm_Wavelength1_RemoteToLocal", 0, -2071);
-    wx_set(r, FT, "caliData.dbm_Wavelength2_LocalToRemote", 0, -2412);
-    wx_set(r, FT, "caliData.dbm_Wavelength2_RemoteToLocal", 0, -2430);
+    static const char *dir[4] = { "Wavelength1_LocalToRemote", "Wavelength1_RemoteToLocal", "Wavelength2_LocalToRemote", "Wavelength2_RemoteToLocal" };
+    static const int dbm[4] = { -2050, -2071, -2412, -2430 };
+    char p[96];
+    int i;
+    for (i = 0; i < 4; i++) {
+        snprintf(p, sizeof p, "caliData.dbm_%s", dir[i]);
+        wx_set(r, FT, p, 0, dbm[i]);
+        snprintf(p, sizeof p, "fiber%d.%s.resultData", i % 2 + 1, dir[i]);
+        wx_set(r, FT, p, 0, dbm[i]);
+    }
     stamp(r, FT);
 }
 
-/* One loss result (0.01 dB) against its limit. */
+static void *fiber_settings(void)
+{
+    return wex_block("FiberTestSettings", WX_SIZE_FiberTestSettings);
+}
+
+/* Network limits loaded (loadFiberLimit), kept in the settings' fibernetworklimit slots. */
+#define MAX_NET_LIMITS 100
+static int net_limits, net_active[MAX_NET_LIMITS];
+
+/* One loss result (0.01 dB) against its limit (none: 0x7fff). */
 static int set_loss(void *r, const char *where, int loss, int limit, int *worst)
 {
     char path[128];
-    int margin = limit - loss;
+    int margin = limit == 0x7fff ? 0x7fff : limit - loss;
     snprintf(path, sizeof path, "%s.resultData", where);
     wx_set(r, FT, path, 0, loss);
     snprintf(path, sizeof path, "%s.margin", where);
     wx_set(r, FT, path, 0, margin);
     snprintf(path, sizeof path, "%s.resultPassFailType", where);
-    wx_set(r, FT, path, 0, margin >= 0 ? R_PASS : R_FAIL);
+    wx_set(r, FT, path, 0, limit == 0x7fff ? R_NONE : margin >= 0 ? R_PASS : R_FAIL);
     if (margin < *worst)
         *worst = margin;
     return margin >= 0;
 }
 
-static void fiber_measure(void)
+/* The standard's limit at one wavelength (w 1 or 2), 0.01 dB: the link validation limit, or the
+ * loss budget of the link; none (0x7fff) when neither test is on. */
+static int std_limit(const void *st, int w, int sm, double km)
 {
-    void *r = fiber_results();
-    int k = fiber_tests++;
-    int bad = k % 2 == 1;
-    /* limits: 2 connectors, 85 m of multimode fiber: 850 nm 2.60 dB, 1300 nm 1.90 dB */
-    const int lim1 = 260, lim2 = 190;
-    int w1 = 1000, w2 = 1000, ok = 1;
-    wex_trace("fiber autotest %d: %s", k, bad ? "fiber 1 at wavelength 1 too lossy" : "good link");
-    ok &= set_loss(r, "fiber1.Wavelength1_LocalToRemote", bad ? 312 : 162 + k % 3, lim1, &w1);
-    ok &= set_loss(r, "fiber1.Wavelength1_RemoteToLocal", bad ? 318 : 165, lim1, &w1);
-    ok &= set_loss(r, "fiber1.Wavelength2_LocalToRemote", 95, lim2, &w2);
-    ok &= set_loss(r, "fiber1.Wavelength2_RemoteToLocal", 97, lim2, &w2);
-    ok &= set_loss(r, "fiber2.Wavelength1_LocalToRemote", 170, lim1, &w1);
-    ok &= set_loss(r, "fiber2.Wavelength1_RemoteToLocal", 173, lim1, &w1);
-    ok &= set_loss(r, "fiber2.Wavelength2_LocalToRemote", 101, lim2, &w2);
-    ok &= set_loss(r, "fiber2.Wavelength2_RemoteToLocal", 103, lim2, &w2);
-    wx_set(r, FT, "wavelength1_WorstMargin", 0, w1);
-    wx_set(r, FT, "wavelength2_WorstMargin", 0, w2);
-    wx_set(r, FT, "fiberLength", 0, (int)(FIBER_LENGTH_M * 100 + 0.5));
-    wx_set(r, FT, "resultPassFail_fiberLength", 0, R_PASS);
-    wx_set(r, FT, "propDelay", 0, (int)(FIBER_LENGTH_M * REFRACTIVE_INDEX / 0.299792458 + 0.5));
-    wx_set(r, FT, "fRefractiveIndex", 0, REFRACTIVE_INDEX);
-    wx_set(r, FT, "resultPassFail_networklimits", 0, ok ? R_PASS : R_FAIL);
-    wx_set(r, FT, "overallResult", 0, ok ? R_PASS : R_FAIL);
-    wx_set(r, FT, "updatedFiberLimit.lengthLimit", 0, 300);
-    wx_set(r, FT, "updatedFiberLimit.linkValidationLimitLambda1MM", 0, lim1);
-    wx_set(r, FT, "updatedFiberLimit.linkValidationLimitLambda2MM", 0, lim2);
-    if (wx_get(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0) == 0)
-        set_reference(r);
+    char path[96];
+    if (wx_get(st, FS, "fiberLimit.linkValidationActive", 0)) {
+        snprintf(path, sizeof path, "fiberLimit.linkValidationLimitLambda%d%s", w, sm ? "SM" : "MM");
+        return (int)wx_get(st, FS, path, 0);
+    }
+    if (!wx_get(st, FS, "fiberLimit.lossLengthTestsActive", 0))
+        return 0x7fff;
+    snprintf(path, sizeof path, "fiberLimit.lossPerKmLimitLambda%d%s", w, sm ? "SM" : "MM");
+    return (int)floor(km * wx_get(st, FS, path, 0) + 0.5)
+        + (int)wx_get(st, FS, "connectorSpliceData.nConnectors", 0) * (int)wx_get(st, FS, "connectorSpliceData.lossPerConnector", 0)
+        + (int)wx_get(st, FS, "connectorSpliceData.nSplices", 0) * (int)wx_get(st, FS, "connectorSpliceData.lossPerSplice", 0);
 }
 
-/* The power meter: what arrives at the receiver, 0.01 dB steps of drift from reading to reading. */
+/* The loss of the link at wavelength w (0 or 1), 0.01 dB: it has the connectors and splices the
+ * settings name (0.35 dB per mated connector pair, 0.10 dB per splice) and the fiber's
+ * attenuation per km at that wavelength. */
+static int link_loss(const void *st, int w, int sm)
+{
+    static const int atten[2][2] = { { 250, 80 }, { 35, 22 } };
+    return (int)floor(FIBER_LENGTH_M / 1000.0 * atten[sm][w] + 0.5)
+        + 35 * (int)wx_get(st, FS, "connectorSpliceData.nConnectors", 0) + 10 * (int)wx_get(st, FS, "connectorSpliceData.nSplices", 0);
+}
+
+static const char *LEGS[8] = {
+    "fiber1.Wavelength1_LocalToRemote", "fiber1.Wavelength1_RemoteToLocal",
+    "fiber1.Wavelength2_LocalToRemote", "fiber1.Wavelength2_RemoteToLocal",
+    "fiber2.Wavelength1_LocalToRemote", "fiber2.Wavelength1_RemoteToLocal",
+    "fiber2.Wavelength2_LocalToRemote", "fiber2.Wavelength2_RemoteToLocal",
+};
+
+static void fiber_measure(void)
+{
+    void *r = fiber_results(), *st = fiber_settings();
+    int k = fiber_tests++;
+    int bad = k % 2 == 1, sm = wex_probe_type(0) != PROBE_FIBER_MM;
+    double km = FIBER_LENGTH_M / 1000.0;
+    int loss[8], lim[2], worst[2] = { 9999, 9999 };
+    int i, w, ok = 1, net_ok = 1, net_any = 0, length = (int)(FIBER_LENGTH_M * 100 + 0.5);
+    wex_trace("fiber autotest %d: %s", k, bad ? "fiber 1 at wavelength 1: dirty connector" : "good link");
+    if (wx_get(r, FT, "caliData.dbm_Wavelength1_LocalToRemote", 0) == 0)
+        set_reference(r);
+    for (w = 0; w < 2; w++)
+        lim[w] = std_limit(st, w + 1, sm, km);
+    wex_trace("limits %d %d (0.01 dB)", lim[0], lim[1]);
+    for (i = 0; i < 8; i++) {
+        w = (i / 2) % 2;
+        loss[i] = link_loss(st, w, sm) + (i * 3 + k) % 3 + (bad && i < 2 ? 130 : 0);
+        ok &= set_loss(r, LEGS[i], loss[i], lim[w], &worst[w]);
+    }
+    wx_set(r, FT, "wavelength1_WorstMargin", 0, worst[0]);
+    wx_set(r, FT, "wavelength2_WorstMargin", 0, worst[1]);
+    wx_set(r, FT, "fiberLength", 0, length);
+    int len_limit = (int)wx_get(st, FS, "fiberLimit.lengthLimit", 0);
+    wx_set(r, FT, "resultPassFail_fiberLength", 0, len_limit <= 0 ? R_NONE : length <= len_limit * 100 ? R_PASS : R_FAIL);
+    wx_set(r, FT, "propDelay", 0, (int)(FIBER_LENGTH_M * REFRACTIVE_INDEX / 0.299792458 + 0.5));
+    wx_set(r, FT, "fRefractiveIndex", 0, REFRACTIVE_INDEX);
+    wx_set(r, FT, "fiberTestParameters", 0, wx_get(st, FS, "fiberTestParameters", 0));
+    /* the limit the link was judged by: the settings' limit, its loss-per-km fields replaced by
+     * the link's budget */
+    const char *lf[] = { "linkValidationActive", "linkValidationLimitLambda1SM", "linkValidationLimitLambda2SM",
+        "linkValidationLimitLambda1MM", "linkValidationLimitLambda2MM", "lossLengthTestsActive", "lengthLimit" };
+    char a[96], b[96];
+    for (i = 0; i < 7; i++) {
+        snprintf(a, sizeof a, "updatedFiberLimit.%s", lf[i]);
+        snprintf(b, sizeof b, "fiberLimit.%s", lf[i]);
+        wx_set(r, FT, a, 0, wx_get(st, FS, b, 0));
+    }
+    for (w = 0; w < 2; w++) {
+        snprintf(a, sizeof a, "updatedFiberLimit.lossPerKmLimitLambda%d%s", w + 1, sm ? "SM" : "MM");
+        wx_set(r, FT, a, 0, lim[w] == 0x7fff ? 0 : lim[w]);
+    }
+    /* each network limit: its loss at the two wavelengths against the worst leg, its length */
+    for (i = 0; i < MAX_NET_LIMITS; i++) {
+        char p[64];
+        snprintf(p, sizeof p, "Results%d.limitIdx", i);
+        if (i >= net_limits) {
+            wx_set(r, FT, p, 0, -1);
+            break;
+        }
+        int nl[2], nok = 1;
+        snprintf(a, sizeof a, "fiberLimit.fibernetworklimit%d.Limit_%snm", i, sm ? "1310" : "850");
+        nl[0] = (int)wx_get(st, FS, a, 0);
+        snprintf(a, sizeof a, "fiberLimit.fibernetworklimit%d.Limit_%snm", i, sm ? "1550" : "1300");
+        nl[1] = (int)wx_get(st, FS, a, 0);
+        wx_set(r, FT, p, 0, i);
+        snprintf(p, sizeof p, "Results%d.isLimitActive", i);
+        wx_set(r, FT, p, 0, net_active[i]);
+        for (w = 0; w < 2; w++) {
+            int l0 = loss[w * 2];
+            int j;
+            for (j = 0; j < 8; j++)
+                if ((j / 2) % 2 == w && loss[j] > l0)
+                    l0 = loss[j];
+            snprintf(p, sizeof p, "Results%d.margin_lambda%d", i, w + 1);
+            wx_set(r, FT, p, 0, nl[w] < 0 ? 9999 : nl[w] - l0);
+            if (nl[w] >= 0 && nl[w] < l0)
+                nok = 0;
+        }
+        snprintf(a, sizeof a, "fiberLimit.fibernetworklimit%d.LengthLimit", i);
+        int nlen = (int)wx_get(st, FS, a, 0), len_ok = nlen <= 0 || length <= nlen * 100;
+        snprintf(p, sizeof p, "Results%d.resultPassFail_fiberLength", i);
+        wx_set(r, FT, p, 0, len_ok ? R_PASS : R_FAIL);
+        snprintf(p, sizeof p, "Results%d.resultPassFailLoss", i);
+        wx_set(r, FT, p, 0, nok ? R_PASS : R_FAIL);
+        if (net_active[i]) {
+            net_any = 1;
+            net_ok &= nok && len_ok;
+        }
+    }
+    wx_set(r, FT, "resultPassFail_networklimits", 0, !net_any ? R_NONE : net_ok ? R_PASS : R_FAIL);
+    if ((int)wx_get(st, FS, "fiberTestParameters", 0) & NETWORK_LIMIT_ONLY)
+        ok = net_ok;
+    else
+        ok &= net_ok;
+    wx_set(r, FT, "overallResult", 0, ok ? R_PASS : R_FAIL);
+}
+
+/* The power meter, 0.01 dB steps of drift from reading to reading: the source straight into the
+ * meter until a reference is set, then through the link under test (after an even number of
+ * references the link has the dirty connector at wavelength 1). The loss is judged against the
+ * settings' link validation limit. */
+static int pm_refs;
+static const double SOURCE_DBM[2] = { -20.43, -24.12 };
+
 static void power_reading(void)
 {
     static int tick;
-    void *r = fiber_results();
-    double a1 = -20.43 - 0.01 * (tick % 7), a2 = -24.12 - 0.01 * ((tick + 3) % 5);
+    void *r = fiber_results(), *st = fiber_settings();
+    int w, sm = wex_probe_type(0) != PROBE_FIBER_MM;
+    char p[96], q[96];
     tick++;
-    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda1.AbsPowdBm", 0, a1);
-    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda2.AbsPowdBm", 0, a2);
-    double ref1 = wx_get(r, FT, "powerMeter.PowerMeterCalDatalamda1.refPowdBm", 0);
-    double ref2 = wx_get(r, FT, "powerMeter.PowerMeterCalDatalamda2.refPowdBm", 0);
-    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda1.RelPowdB", 0, ref1 != 0 ? a1 - ref1 : 0);
-    wx_set(r, FT, "powerMeter.PowerMeterCalDatalamda2.RelPowdB", 0, ref2 != 0 ? a2 - ref2 : 0);
-    wx_set(r, FT, "powerMeter.PowerMeterResultLambda1.resultData", 0, (int)floor(a1 * 100 + 0.5));
-    wx_set(r, FT, "powerMeter.PowerMeterResultLambda2.resultData", 0, (int)floor(a2 * 100 + 0.5));
-    wx_set(r, FT, "powerMeter.PowerMeterResultLambda1.resultPassFailType", 0, R_PASS);
-    wx_set(r, FT, "powerMeter.PowerMeterResultLambda2.resultPassFailType", 0, R_PASS);
+    for (w = 0; w < 2; w++) {
+        snprintf(q, sizeof q, "powerMeter.PowerMeterCalDatalamda%d.refPowdBm", w + 1);
+        double ref = wx_get(r, FT, q, 0), drift = 0.01 * ((tick + 3 * w) % 5);
+        double a = ref != 0 ? ref - (link_loss(st, w, sm) + (pm_refs % 2 == 0 && w == 0 ? 130 : 0)) / 100.0 - drift : SOURCE_DBM[w] - drift;
+        int loss = ref != 0 ? (int)floor((ref - a) * 100 + 0.5) : 0;
+        snprintf(p, sizeof p, "fiberLimit.linkValidationLimitLambda%d%s", w + 1, sm ? "SM" : "MM");
+        int limit = (int)wx_get(st, FS, p, 0);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterCalDatalamda%d.AbsPowdBm", w + 1);
+        wx_set(r, FT, p, 0, a);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterCalDatalamda%d.RelPowdB", w + 1);
+        wx_set(r, FT, p, 0, ref != 0 ? a - ref : 0);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterResultLambda%d.resultData", w + 1);
+        wx_set(r, FT, p, 0, loss);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterResultLambda%d.margin", w + 1);
+        wx_set(r, FT, p, 0, limit - loss);
+        snprintf(p, sizeof p, "powerMeter.PowerMeterResultLambda%d.resultPassFailType", w + 1);
+        wx_set(r, FT, p, 0, ref == 0 ? R_NONE : loss <= limit ? R_PASS : R_FAIL);
+    }
 }
 
-/* MPO: 12 channels, straight through (method A), channel 7 too lossy on an odd test. */
+/* MPO: 12 channels, straight through (method A), judged against the settings' loss limit for the
+ * channels under test (bit 0 = fiber 1; none set: all twelve). An odd test has channel 7 too lossy
+ * and fibers 3 and 4 crossed (a polarity fault when the polarity check is on). */
+#define R_UNTESTED 5
 static void mpo_measure(int map_only)
 {
-    void *r = mpo_results();
+    void *r = mpo_results(), *st = wex_block("MpoTestSettings", WX_SIZE_MpoTestSettingsUnmanaged);
     int k = map_only ? mpo_tests : mpo_tests++;
     int bad = k % 2 == 1, ch, ok = 1;
-    const int limit = 200; /* 2.00 dB */
-    wex_trace("MPO %s %d: %s", map_only ? "fiber map" : "autotest", k, bad ? "channel 7 too lossy" : "good link");
+    int limit = (int)wx_get(st, MS, "LossLimit", 0), under = (int)wx_get(st, MS, "ChannelsUnderTest", 0) & 0xfff;
+    wex_trace("MPO %s %d: %s, limit %d, channels %03x", map_only ? "fiber map" : "autotest", k, bad ? "channel 7 too lossy, fibers 3 and 4 crossed" : "good link", limit, under);
+    if (!under)
+        under = 0xfff;
     for (ch = 0; ch < 12; ch++) {
         int loss = 62 + (ch * 7) % 23 + (bad && ch == 6 ? 240 : 0);
         int margin = limit - loss;
-        int on = (mpo_tx_state >> ch) & 1;
-        wx_set(r, MT, "ConnectionMap", ch, ch + 1);
-        wx_set(r, MT, "connectMapResult", ch, R_PASS);
+        int on = (mpo_tx_state >> ch) & 1, crossed = bad && (ch == 2 || ch == 3);
+        wx_set(r, MT, "ConnectionMap", ch, crossed ? 6 - ch : ch + 1);
+        wx_set(r, MT, "connectMapResult", ch, crossed ? R_FAIL : R_PASS);
+        if (crossed && polarity_check)
+            ok = 0;
         if (map_only)
             continue;
+        if (!((under >> ch) & 1)) {
+            wx_set(r, MT, "power", ch, -6000);
+            wx_set(r, MT, "loss", ch, 0);
+            wx_set(r, MT, "margin", ch, 0);
+            wx_set(r, MT, "result", ch, R_UNTESTED);
+            continue;
+        }
         wx_set(r, MT, "power", ch, on ? -2050 - loss : -6000);
         wx_set(r, MT, "loss", ch, loss);
         wx_set(r, MT, "margin", ch, margin);
@@ -301,24 +448,21 @@ WEXAPI int32_t getAbsoluteOpticalPowerLambda2(void) { power_reading(); wex_post(
 WEXAPI int32_t getRelativePowerOpticalPowerLambda1(void) { power_reading(); wex_post(EV_POWERMETER_UPDATE, 200); return SYNELOR_NO_ERROR; }
 WEXAPI int32_t getRelativePowerOpticalPowerLambda2(void) { power_reading(); wex_post(EV_POWERMETER_UPDATE, 200); return SYNELOR_NO_ERROR; }
 
-static int32_t set_power_reference(const char *abs, const char *ref)
+/* A reference: the source straight into the meter (its level now), after which the meter reads
+ * through the link. */
+static int32_t set_power_reference(int w)
 {
-    void *r = fiber_results();
+    char p[96];
+    snprintf(p, sizeof p, "powerMeter.PowerMeterCalDatalamda%d.refPowdBm", w + 1);
+    wx_set(fiber_results(), FT, p, 0, SOURCE_DBM[w]);
+    pm_refs++;
     power_reading();
-    wx_set(r, FT, ref, 0, wx_get(r, FT, abs, 0));
     wex_post(EV_POWERMETER_SETREF_DONE, 200);
     return SYNELOR_NO_ERROR;
 }
 
-WEXAPI int32_t setRefPowerFiberPowerMeterLamda1(void)
-{
-    return set_power_reference("powerMeter.PowerMeterCalDatalamda1.AbsPowdBm", "powerMeter.PowerMeterCalDatalamda1.refPowdBm");
-}
-
-WEXAPI int32_t setRefPowerFiberPowerMeterLamda2(void)
-{
-    return set_power_reference("powerMeter.PowerMeterCalDatalamda2.AbsPowdBm", "powerMeter.PowerMeterCalDatalamda2.refPowdBm");
-}
+WEXAPI int32_t setRefPowerFiberPowerMeterLamda1(void) { return set_power_reference(0); }
+WEXAPI int32_t setRefPowerFiberPowerMeterLamda2(void) { return set_power_reference(1); }
 
 WEXAPI int32_t turnOnOpticaPowerLambda1(BOOL32 on) { lambda1_on = on != 0; wex_trace("lambda 1 %d", on); return SYNELOR_NO_ERROR; }
 WEXAPI int32_t turnOnOpticaPowerLambda2(BOOL32 on) { lambda2_on = on != 0; wex_trace("lambda 2 %d", on); return SYNELOR_NO_ERROR; }
@@ -327,9 +471,60 @@ WEXAPI int32_t LightSourceTurnedOFF(void) { light_on = 0; return SYNELOR_NO_ERRO
 WEXAPI int32_t startVFLPeriodicUpdate(void) { return SYNELOR_NO_ERROR; }
 WEXAPI int32_t stopVFLPeriodicUpdate(void) { return SYNELOR_NO_ERROR; }
 
-/* The limit text is the program's own; the stand-in keeps nothing of it. */
-WEXAPI int32_t loadFiberLimit(const uint8_t *limit, int32_t active) { (void)limit; (void)active; return 0; }
-WEXAPI BOOL32 EraseFiberLimits(void) { return 1; }
+/* A network limit file (CSV: two title lines, then name, loss at 850, 1300, 1310, 1550 nm in dB,
+ * empty when not tested, the connector and splice loss and the length limit in m) goes into the
+ * next fibernetworklimit slot of the settings; its id (slot) is returned, -1 when unreadable. */
+WEXAPI int32_t loadFiberLimit(const uint8_t *limit, int32_t active)
+{
+    char path[260], line[256], *f[8], *c;
+    int i, n = 0;
+    for (i = 0; i < 259 && limit && limit[i] >= 0x20; i++)
+        path[i] = limit[i] == '\\' ? '/' : (char)limit[i];
+    path[i] = 0;
+    FILE *fp = net_limits < MAX_NET_LIMITS ? fopen(path, "r") : NULL;
+    if (!fp)
+        return -1;
+    for (i = 0; i < 3 && fgets(line, sizeof line, fp); i++)
+        ;
+    fclose(fp);
+    if (i < 3)
+        return -1;
+    for (c = line; n < 8; n++) {
+        f[n] = c;
+        c += strcspn(c, ",\r\n");
+        if (*c != ',') {
+            *c = 0;
+            break;
+        }
+        *c++ = 0;
+    }
+    if (n < 7)
+        return -1;
+    void *st = fiber_settings();
+    int id = net_limits++;
+    const char *names[] = { "Limit_850nm", "Limit_1300nm", "Limit_1310nm", "Limit_1550nm", "Max_connector_loss", "Max_splice_loss" };
+    char p[96];
+    for (i = 0; i < 6; i++) {
+        snprintf(p, sizeof p, "fiberLimit.fibernetworklimit%d.%s", id, names[i]);
+        wx_set(st, FS, p, 0, *f[i + 1] ? floor(atof(f[i + 1]) * 100 + 0.5) : -1);
+    }
+    snprintf(p, sizeof p, "fiberLimit.fibernetworklimit%d.LengthLimit", id);
+    wx_set(st, FS, p, 0, atoi(f[7]));
+    snprintf(p, sizeof p, "fiberLimit.fibernetworklimit%d.limit_index", id);
+    wx_set(st, FS, p, 0, id);
+    snprintf(p, sizeof p, "fiberLimit.fibernetworklimit%d.IsStandard", id);
+    wx_set(st, FS, p, 0, strstr(path, "CustomLimits") == NULL);
+    net_active[id] = active != 0;
+    wex_trace("network limit %d: %s (%s)", id, f[0], active ? "active" : "not active");
+    return id;
+}
+
+WEXAPI BOOL32 EraseFiberLimits(void)
+{
+    net_limits = 0;
+    wx_set(fiber_results(), FT, "Results0.limitIdx", 0, -1);
+    return 1;
+}
 
 /* ---- memory blocks --------------------------------------------------------------------- */
 
