@@ -8,6 +8,8 @@ using BelnoLor.Autotest;
 using Renvaren.UIElements;
 using Sigma.Controller;
 using Sigma.Model.Data;
+using Sigma.Model.Labeling;
+using Sigma.Model.Mediator;
 using Sigma.Model.Profile;
 using Sigma.Model.State;
 using Talrevio.APIs.DatabaseModule;
@@ -37,13 +39,40 @@ namespace BelnoLor.Tests
                     return s;
                 System.Threading.Thread.Sleep(20);
             }
-            throw new TimeoutException();
+            throw new TimeoutException(sm.GetCurrentState() + " ready=" + c.ControllerOps.IsControllerReady());
         }
 
         [Fact]
         public void AutotestShowsPassFailAndWiremapFaultsAndItsResultIsSaved()
         {
             File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
+            // The screens keep the first controller they are given; the device makes one MainForm,
+            // this test process one per test, so this one's screens get this one's controller
+            // (and the earlier ones are kept as they were for the tests after). Forms already let
+            // go end their device library's pending events when collected: that happens first.
+            var statics = new[] { "mAbstractActionController", "mIStateMachineController" };
+            var kept = new object[2];
+            for (int i = 0; i < 2; i++)
+            {
+                FieldInfo fi = typeof(BelnoLor.Common.CommonView).GetField(statics[i], BindingFlags.NonPublic | BindingFlags.Static);
+                kept[i] = fi.GetValue(null);
+                fi.SetValue(null, null);
+            }
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            try
+            {
+                autotestThroughMainForm();
+            }
+            finally
+            {
+                for (int i = 0; i < 2; i++)
+                    typeof(BelnoLor.Common.CommonView).GetField(statics[i], BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, kept[i]);
+            }
+        }
+
+        static void autotestThroughMainForm()
+        {
             using (var form = new MainForm())
             {
                 var c = (AbstractGenericActionController)field(form, "mAbstractActionController");
@@ -56,7 +85,15 @@ namespace BelnoLor.Tests
                 st.TestSettingsCu.limitDbData = p.limitDbData;
                 st.TestSettingsCu.cableDbData = p.cableDbData;
                 st.TestSettingsCu.connectorDbData = p.connectorDbData;
+                st.TestSettingsCu.IsAutoSaveEnabled = false;
                 f.ManagedTestSetting.PushDataToMemoryAndFile(st);
+                var labels = LabelUiCommonData.GetContainer();
+                labels.LabelType = LabelingTypeE.SimpleLabel;
+                labels.memBasedData = MemoryBasedLabelListDataSettings.GetContainer();
+                labels.memBasedData.StartingString = labels.memBasedData.CurrentString = "H";
+                labels.memBasedData.Min = 1;
+                labels.memBasedData.Max = 9999;
+                f.LabelUiOps.SetLabelingParameter(labels);
 
                 bool sawPass = false, sawWiremap = false, sawNext = false;
                 for (int i = 0; i < 6; i++)
