@@ -60,7 +60,8 @@ int wex_probe_type(int remote)
     switch (wex_unit()) {
     case WEX_UNIT_FIBER: return PROBE_FIBER_MM;
     case WEX_UNIT_MPO: return remote ? PROBE_MPO_RX : PROBE_MPO_TX;
-    default: return PROBE_CAT6A_LINK;
+    /* WEX_COPPER_PROBE=channel: channel probes (the copper default is the permanent-link probe) */
+    default: return getenv("WEX_COPPER_PROBE") && strcmp(getenv("WEX_COPPER_PROBE"), "channel") == 0 ? PROBE_CAT6A_CHANNEL : PROBE_CAT6A_LINK;
     }
 }
 

@@ -25,6 +25,7 @@ int wex_unit(void);
 
 /* SYNELOR_ProbeType values (006 Data/SYNELOR_ProbeType.cs). */
 #define PROBE_NO_PROBE 0
+#define PROBE_CAT6A_CHANNEL 1
 #define PROBE_CAT6A_LINK 2
 #define PROBE_FIBER_MM 70
 #define PROBE_MPO_TX 80
