@@ -60,6 +60,9 @@ namespace BelnoLor.Tests
             }
             GC.Collect();
             GC.WaitForPendingFinalizers();
+            // the device's events pass, as at boot (the event controller is one per process)
+            EventController.getUniqueInstance().SetEventEnableFlag(true);
+            EventController.getUniqueInstance().SetSelectEventEnableFlag(true);
             try
             {
                 autotestThroughMainForm();
