@@ -2,11 +2,12 @@
  * fiber loss (two fibers, two wavelengths each way), power meter and light source, MPO (12
  * channels) and the inspection probe. Test n (from 0) of an even number passes; an odd one fails
  * (fiber: fiber 1 at wavelength 1 has a dirty connector, 1.30 dB more than the link's own loss;
- * MPO: channel 7 loses too much, fibers 3 and 4 crossed). The fiber losses are judged as the device does, against the settings the program wrote
- * (FiberTestSettings): the link validation limit when it is on, else the loss budget of the
- * standard (length x loss per km + connectors + splices); and against each network limit file
- * the program loaded (loadFiberLimit). Values are in the units the program's structs hold: losses
- * and margins in 0.01 dB, powers in 0.01 dBm, the fiber length in 0.01 m. */
+ * MPO: fiber 2 loses too much, fibers 3 and 4 crossed). The fiber losses are judged as the device
+ * does, against the settings the program wrote (FiberTestSettings): the link validation limit
+ * when it is on, else the loss budget of the standard (length x loss per km + connectors +
+ * splices); and against each network limit file the program loaded (loadFiberLimit). Values are
+ * in the units the program's structs hold: losses and margins in 0.01 dB, powers in 0.01 dBm,
+ * the fiber length in 0.01 m. */
 #include <math.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -69,9 +70,17 @@ static void *fiber_results(void)
     return r;
 }
 
+/* MPO maps give, for each transmit fiber, the receive fiber (0 to 11) it reaches; the reference
+ * map starts straight through. */
 static void *mpo_results(void)
 {
-    return wex_block("MpoTestResultUnmanaged", WX_SIZE_MpoTestResultUnmanaged);
+    static int ready;
+    void *r = wex_block("MpoTestResultUnmanaged", WX_SIZE_MpoTestResultUnmanaged);
+    int ch;
+    for (ch = 0; !ready && ch < 12; ch++)
+        wx_set(r, MT, "ReferenceMap", ch, ch);
+    ready = 1;
+    return r;
 }
 
 static void stamp(void *r, const wx_field *t)
@@ -280,7 +289,7 @@ static void power_reading(void)
 }
 
 /* MPO: 12 channels, straight through (method A), judged against the settings' loss limit for the
- * channels under test (bit 0 = fiber 1; none set: all twelve). An odd test has channel 7 too lossy
+ * channels under test (bit 0 = fiber 1; none set: all twelve). An odd test has fiber 2 too lossy
  * and fibers 3 and 4 crossed (a polarity fault when the polarity check is on). */
 #define R_UNTESTED 5
 static void mpo_measure(int map_only)
@@ -289,14 +298,14 @@ static void mpo_measure(int map_only)
     int k = map_only ? mpo_tests : mpo_tests++;
     int bad = k % 2 == 1, ch, ok = 1;
     int limit = (int)wx_get(st, MS, "LossLimit", 0), under = (int)wx_get(st, MS, "ChannelsUnderTest", 0) & 0xfff;
-    wex_trace("MPO %s %d: %s, limit %d, channels %03x", map_only ? "fiber map" : "autotest", k, bad ? "channel 7 too lossy, fibers 3 and 4 crossed" : "good link", limit, under);
+    wex_trace("MPO %s %d: %s, limit %d, channels %03x", map_only ? "fiber map" : "autotest", k, bad ? "fiber 2 too lossy, fibers 3 and 4 crossed" : "good link", limit, under);
     if (!under)
         under = 0xfff;
     for (ch = 0; ch < 12; ch++) {
-        int loss = 62 + (ch * 7) % 23 + (bad && ch == 6 ? 240 : 0);
+        int loss = 62 + (ch * 7) % 23 + (bad && ch == 1 ? 240 : 0);
         int margin = limit - loss;
         int on = (mpo_tx_state >> ch) & 1, crossed = bad && (ch == 2 || ch == 3);
-        wx_set(r, MT, "ConnectionMap", ch, crossed ? 6 - ch : ch + 1);
+        wx_set(r, MT, "ConnectionMap", ch, crossed ? 5 - ch : ch);
         wx_set(r, MT, "connectMapResult", ch, crossed ? R_FAIL : R_PASS);
         if (crossed && polarity_check)
             ok = 0;
@@ -547,7 +556,7 @@ WEXAPI int32_t PerformMPOSetReference(void)
     void *r = mpo_results();
     int ch;
     for (ch = 0; ch < 12; ch++)
-        wx_set(r, MT, "ReferenceMap", ch, ch + 1);
+        wx_set(r, MT, "ReferenceMap", ch, ch);
     wx_set(r, MT, "ReferenceMethod", 0, 1);
     stamp(r, MT);
     wex_post(EV_MPO_SET_REF_COMPLETE, 1500);

@@ -54,8 +54,6 @@ namespace Sigma.Model.Data
         PSACRN,
         FiberWL_Low,
         FiberWL_Hi,
-        MPO_Loss,
-        MPO_Polarity,
         Positive_3dB_RULE,
         Positive_4dB_RULE,
         Negative_4dB_RULE,
@@ -72,6 +70,10 @@ namespace Sigma.Model.Data
         Insertion_Loss = IL,
         Return_Loss = RL,
         Return_Loss_1 = RL,
+        // The MPO summary's loss and polarity rows are read as the insertion loss and the first
+        // return loss rows (AutotestMenu's MPO strategy opens the MPO loss and map screens).
+        MPO_Loss = Insertion_Loss,
+        MPO_Polarity = Return_Loss_1,
         // The locator charts are the RL and NEXT locators (LocatorCharting switches on RL and NEXT).
         LocatorRLMarginType = RL,
         LocatorNextMarginType = NEXT,
