@@ -580,7 +580,8 @@ WEXAPI int32_t SetMPOTxChannelStatus(uint16_t state)
 }
 
 WEXAPI int32_t GetMPOTxChannelStatus(uint16_t *state) { *state = mpo_tx_state; return 0; }
-WEXAPI int32_t PerformMPOFiberMap(void) { mpo_measure(1); wex_post(EV_MPO_AUTOTEST_COMPLETED, 1200); return 0; }
+/* The fiber map is the reference procedure in loopback: it ends as a reference does. */
+WEXAPI int32_t PerformMPOFiberMap(void) { mpo_measure(1); wex_post(EV_MPO_SET_REF_COMPLETE, 1200); return 0; }
 WEXAPI void enablePolarityCheck(int32_t on) { polarity_check = on; }
 
 /* ---- inspection probe: none is attached to the stand-in -------------------------------- */

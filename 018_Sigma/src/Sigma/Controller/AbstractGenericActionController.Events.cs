@@ -82,20 +82,21 @@ namespace Sigma.Controller
                     n();
                     break;
                 case DalrovoEventId.SIG_PTOV_MPO_SET_REF_COMPLETE:
-                    AutoTestOps.setReferenceCompleted(SetReferenceCompletedE.NearEndPass);
-                    if (mIViewMPOReferenceUpdate != null)
-                    {
-                        mIViewMPOReferenceUpdate.updateReference();
-                    }
-                    break;
                 case DalrovoEventId.SIG_PTOV_MPO_SET_REF_FAILED:
                 case DalrovoEventId.SIG_PTOV_MPO_SET_REF_HIGH_LOSS_ERROR:
                 case DalrovoEventId.SIG_PTOV_MPO_SET_REF_PATTERN_ABSENCE_ERROR:
                 case DalrovoEventId.SIG_PTOV_MPO_CONNECTIONMAP_ERROR:
-                    AutoTestOps.setReferenceCompleted(SetReferenceCompletedE.NearEndFail);
-                    if (mIViewMPOReferenceUpdate != null)
                     {
-                        mIViewMPOReferenceUpdate.updateReference();
+                        // The reference (or the fiber map, its loopback form) ends on the MPO
+                        // reference screen in the matching mode, with the progress box closed.
+                        bool fiberMap = ModelMediatorFacade.DalrovoFacade.Common.DeviceState == DeviceState.MPOFiberMap;
+                        AutoTestOps.setReferenceCompleted(id == DalrovoEventId.SIG_PTOV_MPO_SET_REF_COMPLETE ? SetReferenceCompletedE.NearEndPass : SetReferenceCompletedE.NearEndFail);
+                        ModelMediatorFacade.SigmaMessageBox.CloseAsync();
+                        ModelMediatorFacade.StateMachineController.SetCurrentState(fiberMap ? UIStates.Tools_MPO_Fiber_Map : UIStates.Tools_MPO_Set_Reference);
+                        if (mIViewMPOReferenceUpdate != null)
+                        {
+                            mIViewMPOReferenceUpdate.updateReference();
+                        }
                     }
                     break;
                 case DalrovoEventId.SIG_PTOV_PWRMTR_READING_UPDATED:
