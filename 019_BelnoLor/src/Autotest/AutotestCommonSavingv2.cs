@@ -254,6 +254,12 @@ namespace BelnoLor.Autotest
                 case SaveFromE.hearderTopMpoTestResSum:
                 case SaveFromE.hearderMiscGuiInstrument:
                 case SaveFromE.hearderAutotestUi:
+                case SaveFromE.AutoTestFiberLossResult:
+                case SaveFromE.AutotestFiberNetworkLimit:
+                case SaveFromE.FiberPowerMeterConfigPage:
+                case SaveFromE.AUTOTEST_MPOMAP:
+                case SaveFromE.Mpo:
+                case SaveFromE.MpoPolarity:
 
                     // In the list of shared screens the button starts enabled; it is disabled only
                     // on the remote unit when autosave is on and the validation reports a pass,
