@@ -583,8 +583,8 @@ namespace BelnoLor.Setup.TestSettings
                 var unitInfoOnBootUp = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp;
                 // At most one of these flags is true. Any other boot type refreshes only the
                 // project rows.
-                var bFxCleanPlexDalrovoWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.MPO;
-                var bFxWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Fiber;
+                var bFxCleanPlexDalrovoWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Fiber;
+                var bFxWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.MPO;
                 var bCopperWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Copper;
 
                 var testSetting = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
@@ -811,8 +811,8 @@ namespace BelnoLor.Setup.TestSettings
         {
             /* Init Variables */
             var unitInfoOnBootUp = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp;
-            var bFxCleanPlexDalrovoWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.MPO;
-            var bFxWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Fiber;
+            var bFxCleanPlexDalrovoWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Fiber;
+            var bFxWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.MPO;
             var bCopperWorkflow = unitInfoOnBootUp == UnitInfoOnBootUp.Copper;
 
             /* Update the UI and display font by language */
