@@ -265,6 +265,7 @@ namespace Sigma.Model.Data
 
     /// <summary>
     /// Fiber network limits of the fiber settings; the lists run in parallel, one entry per limit.
+    /// They start empty, so a list saved empty reads back empty, not null.
     /// </summary>
     [ProtoContract]
     public class FiberLimitSaved
@@ -295,16 +296,17 @@ namespace Sigma.Model.Data
         }
          
         /// <summary>
-        /// The fourth list holds, per limit, whether it is active for the single mode probe.
+        /// The fourth list holds, per limit, whether it is for the single mode probe; a limit the
+        /// user chose (editable, loaded as active) is active.
         /// </summary>
-        public static FiberLimitSaved CreateFiberLimitSaved(List<string> names, List<int> idx, List<FiberLimitTypeE> types, List<bool> isLimitActive, List<bool> isEditable)
+        public static FiberLimitSaved CreateFiberLimitSaved(List<string> names, List<int> idx, List<FiberLimitTypeE> types, List<bool> isSMProbe, List<bool> isEditable)
         {
             FiberLimitSaved f = GetContainer();
             f.fiber_network_limit = names;
             f.fiber_network_limit_idx = idx;
             f.fiber_network_limit_type = types;
-            f.lstIsLimitActive = isLimitActive;
-            f.lstIsSMProbe = new List<bool>(isLimitActive);
+            f.lstIsLimitActive = new List<bool>(isEditable);
+            f.lstIsSMProbe = isSMProbe;
             f.lstIsEditable = isEditable;
             return f;
         }
@@ -706,6 +708,8 @@ namespace Sigma.Model.Data
             c.SpeakerEnabled = true;
             c.VoicePromtpEnabled = true;
             c.VolumeLevel = 3;
+            c.SleepInterval = 10;
+            c.AutoPowerOffInterval = 30;
             return c;
         }
     }

@@ -1,0 +1,177 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Renvaren.UIElements;
+using Sigma.Controller;
+using Sigma.Model.Data;
+using Sigma.Model.Network;
+using Sigma.Model.ViewMind;
+using VELTELIX.Calibration.View;
+using Xunit;
+
+namespace BelnoLor.Tests
+{
+    /// <summary>
+    /// The Tools screens' network transfers against servers on this machine (the cloud stand-in of
+    /// stubs/CloudServer, Debian's lighttpd WebDAV with stubs/webdav/lighttpd.conf) and the probe
+    /// calibration on the device stand-in.
+    /// </summary>
+    public class ToolsTests
+    {
+        private static AbstractGenericActionController controller(MainForm form)
+        {
+            return (AbstractGenericActionController)typeof(MainForm)
+                .GetField("mAbstractActionController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>
+        /// Runs body on a new MainForm, then stops its device event thread, which would otherwise
+        /// keep taking the device's events from the forms of later tests.
+        /// </summary>
+        private static void withForm(Action<Sigma.Model.Mediator.SigmaModelMediatorFacade> body)
+        {
+            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
+            using (var form = new MainForm())
+            {
+                var model = controller(form).ModelMediatorFacade;
+                try
+                {
+                    body(model);
+                }
+                finally
+                {
+                    model.DalrovoFacade.Common.StopEventThread();
+                }
+            }
+        }
+
+        /// <summary>
+        /// A port no other program listens on (other test runs may share the machine).
+        /// </summary>
+        private static int freePort()
+        {
+            var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static string tempDir()
+        {
+            string d = Path.Combine(Path.GetTempPath(), "toolstests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(d);
+            return d;
+        }
+
+        [Fact]
+        public void CloudLoginChecksTheAccountAndUploadsAResultOverHttp()
+        {
+            string dir = tempDir();
+            File.WriteAllText(Path.Combine(dir, "accounts.txt"), "tester:secret\n");
+            string port = freePort().ToString();
+            var server = new CloudServer.Server(int.Parse(port), dir);
+            server.Start();
+            try
+            {
+                withForm(model =>
+                {
+                    NetworkHttpFileTransfer http = model.NetworkHttpFileTransfer;
+                    Assert.Equal(HttpFileTransferError.AUTHEN_FAILED,
+                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", port)));
+                    Assert.Equal(HttpFileTransferError.FIELDS_EMPTY,
+                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "", port)));
+                    var creds = NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", port);
+                    Assert.Equal(HttpFileTransferError.NO_ERROR, http.AuthenticateCloudCred(creds));
+
+                    model.NetworkViewMind.NetworkCredentialStorage.PushDataToMemoryAndFile(creds);
+                    string result = Path.Combine(dir, "site1.db");
+                    File.WriteAllText(result, "test results");
+                    Assert.Equal(HttpFileTransferError.NO_ERROR, http.Upload(result, 1, 1));
+                    Assert.Equal("test results", File.ReadAllText(Path.Combine(dir, "uploads", "tester", "site1.db")));
+                    Assert.Equal(HttpFileTransferError.FILE_NOT_FOUND, http.Upload(result + ".none", 1, 1));
+                });
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void WebDavTransferUploadsTheLoginCheckFileAndRefusesAWrongPassword()
+        {
+            string dir = tempDir();
+            Directory.CreateDirectory(Path.Combine(dir, "files", "tester", "Test Data"));
+            File.WriteAllText(Path.Combine(dir, "users"), "tester:secret\n");
+            string conf = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ToolsTests).Assembly.Location), "..", "stubs", "webdav", "lighttpd.conf"));
+            var psi = new ProcessStartInfo("lighttpd", "-D -f \"" + conf + "\"") { UseShellExecute = false };
+            string port = freePort().ToString();
+            psi.EnvironmentVariables["WEBDAV_DIR"] = dir;
+            psi.EnvironmentVariables["WEBDAV_PORT"] = port;
+            using (Process dav = Process.Start(psi))
+            {
+                try
+                {
+                    Thread.Sleep(1000);
+                    withForm(model =>
+                    {
+                        INetworkViewMind net = model.NetworkViewMind;
+                        net.NetworkCredentialStorage.PushDataToMemoryAndFile(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", port));
+                        net.NetworkFileTransfer.SetNetworkCredential(net.NetworkCredentialStorage.FetchData());
+                        Assert.True(net.Authenticate(NetworkViewMindAuthT.Site));
+                        Assert.True(File.Exists(Path.Combine(dir, "files", "tester", "Test Data", "ignore_me.txt")));
+
+                        net.NetworkFileTransfer.SetNetworkCredential(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", port));
+                        Assert.False(net.Authenticate(NetworkViewMindAuthT.Site));
+                    });
+                }
+                finally
+                {
+                    if (!dav.HasExited) dav.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void LearnNvpStartsOnlyWithAKnownLengthAndGivesItBackInTheUnitShown()
+        {
+            // (The NVP itself comes back through the device event, which reaches the first MainForm
+            // of the process only; the running program shows it.)
+            withForm(model =>
+            {
+                var nvp = model.LearnNvpMind;
+                nvp.ResetState();
+                Assert.False(nvp.StartNvpProcess());
+                nvp.setLength(LengthUnit.FEET, 164f);
+                Assert.True(nvp.StartNvpProcess());
+                float length;
+                nvp.getLength(out length);
+                Assert.Equal(164f, length, 1);
+            });
+        }
+
+        [Fact]
+        public void ProbeCalibrationRunsSixPlugsThreeVerificationsAndTheSave()
+        {
+            using (var view = new UICalibrationProcessView())
+            {
+                var next = (UIButton)typeof(UICalibrationProcessView).GetField("uiButtonNext", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                Assert.StartsWith("Please insert Calibration plug 1", view.CurrentStep);
+                // plugs 1 to 6, verification of plugs 4 to 6: each passes on the device stand-in
+                for (int step = 0; step < 9; step++)
+                {
+                    next.PerformClick();
+                    for (int i = 0; i < 100 && view.ShowProgress; i++) Thread.Sleep(50);
+                }
+                Assert.StartsWith("Calibration Successful!", view.CurrentStep);
+                Assert.True(view.ShowSaveControl);
+                Assert.False(view.ShowCalibrationControl);
+                object presenter = typeof(UICalibrationProcessView).GetField("_presenter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                ((VELTELIX.Calibration.Model.IDalrovoEventHandler)presenter.GetType().GetField("_dalrovoEventHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(presenter)).StopEventThread();
+            }
+        }
+    }
+}
