@@ -11,6 +11,8 @@ namespace BelnoLor.Tests
 {
     public class SystemSettingsTests
     {
+        const string Settings = @"\ResidentFlash2\Sigma\sysSettingGlobal.bin";
+
         static T F<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -47,7 +49,10 @@ namespace BelnoLor.Tests
                 F<UIRadioButton>(dateTime, "uiRadioButton12hr").Checked = true;
                 Press(dateTime, "uiButtonConfirm_Click");
             }
-            SystemSettingsData saved = new DataStorage<SystemSettingsData>(@"\ResidentFlash2\Sigma\sysSettingGlobal.bin").FetchData();
+            SystemSettingsData saved = new DataStorage<SystemSettingsData>(Settings).FetchData();
+            // The tests share the device's files: the next one starts from the default settings.
+            File.Delete(Settings);
+            File.Delete(Settings + "protobackup");
             Assert.Equal(100, saved.SleepInterval);
             Assert.Equal(20, saved.AutoPowerOffInterval);
             Assert.Equal(LanguageID.LANGUAGE_ID_FRENCH, saved.currentLanguage);
