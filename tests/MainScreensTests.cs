@@ -12,7 +12,7 @@ using Xunit;
 
 namespace BelnoLor.Tests
 {
-    public class MainScreensTests
+    public class MainScreensTests : System.IDisposable
     {
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         const string EulaFlag = @"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT";
@@ -21,12 +21,22 @@ namespace BelnoLor.Tests
         static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, Any).Invoke(o, args); }
 
         // The program builds one MainForm, whose controller the views keep in statics set once;
-        // the tests build several, so those are cleared first.
+        // the tests build several, so the statics are pointed at the newest.
+        static readonly string[] Shared = { "mAbstractActionController", "mIStateMachineController" };
+        readonly object[] mKept = new object[Shared.Length];
+
+        static FieldInfo SharedField(int i) { return typeof(BelnoLor.Common.CommonView).GetField(Shared[i], BindingFlags.NonPublic | BindingFlags.Static); }
+
+        public MainScreensTests() { for (int i = 0; i < Shared.Length; i++) mKept[i] = SharedField(i).GetValue(null); }
+
+        public void Dispose() { for (int i = 0; i < Shared.Length; i++) SharedField(i).SetValue(null, mKept[i]); }
+
         static MainForm NewMainForm()
         {
-            foreach (string name in new[] { "mAbstractActionController", "mIStateMachineController" })
-                typeof(BelnoLor.Common.CommonView).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            return new MainForm();
+            var form = new MainForm();
+            for (int i = 0; i < Shared.Length; i++)
+                SharedField(i).SetValue(null, form.GetType().GetField(Shared[i], Any).GetValue(form));
+            return form;
         }
 
         [Fact]
@@ -53,6 +63,7 @@ namespace BelnoLor.Tests
             {
                 var controller = Field<AbstractGenericActionController>(form, "mAbstractActionController");
                 var title = Field<UILabel>(Field<MainSetupMenu>(form, "uiMainSetupMenu"), "uiLabelSystemSettings");
+                controller.ControllerFacade.LanguageChange.ChangeLanguage(LanguageID.ID_English, true, true);
                 Assert.Equal("System settings", title.Text);
 
                 controller.ControllerFacade.LanguageChange.ChangeLanguage(LanguageID.ID_German, true, true);
