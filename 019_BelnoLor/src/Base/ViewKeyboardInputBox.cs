@@ -86,10 +86,6 @@ namespace BelnoLor.Base
             // The box shows itself in its constructor; unlike Windows CE, Mono's ShowDialog refuses
             // a form that is already visible.
             this.input_textbox.Visible = false;
-            // Mono's ShowDialog disables every open form, this box among them since it has shown
-            // itself once; it is enabled again as it shows.
-            InputMultiLineTextBox box = this.input_textbox;
-            box.VisibleChanged += delegate { box.Enabled = true; };
             if (input_textbox.ShowDialog() == DialogResult.OK)
             {
                 string rsltString = this.input_textbox.InputContent.SafeTrimmer();
