@@ -254,6 +254,12 @@ namespace BelnoLor.Autotest
                 case SaveFromE.hearderTopMpoTestResSum:
                 case SaveFromE.hearderMiscGuiInstrument:
                 case SaveFromE.hearderAutotestUi:
+                case SaveFromE.RESULT_VIEW:
+                case SaveFromE.WireMap:
+                case SaveFromE.DCResist:
+                case SaveFromE.COPPER_DCAUTOTEST:
+                case SaveFromE.AUTOTEST_LENGTH_DELAY:
+                case SaveFromE.CopperLocatorView:
                 case SaveFromE.AutoTestFiberLossResult:
                 case SaveFromE.AutotestFiberNetworkLimit:
                 case SaveFromE.FiberPowerMeterConfigPage:
