@@ -629,8 +629,6 @@ namespace Renvaren.UIElements
             {
                 textRect = new Rectangle(textRect.Left, textRect.Top + m_hOffset,
                                         textRect.Width, textRect.Height - (2 * m_hOffset));
-                // A row with only a label (no text) shows its label.
-                if (text == null) text = labelText;
                 if (text != null && m_bShowText)
                     GraphicsEx.DrawAlignedString(gx, text, m_textFont, m_textBrush, m_shadowBrush, textRect, TextAlignment, m_row.WrapText ? DrawStringOptions.None : DrawStringOptions.NoWrap);
 
