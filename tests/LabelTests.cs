@@ -39,6 +39,14 @@ namespace BelnoLor.Tests
             return s;
         }
 
+        static string Lbt(string name, params string[] lines)
+        {
+            Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\Label List");
+            string path = LabelingUtilities.LbtFormFullFilenameFromName(name);
+            File.WriteAllLines(path, lines);
+            return path;
+        }
+
         [Fact]
         public void NewSiteBecomesTheProjectSiteAndTheNextLabelFollowsTheChosenSource()
         {
@@ -72,10 +80,8 @@ namespace BelnoLor.Tests
                 Assert.Equal("R1-02", f.LabelManagerController.PeekNext().Label);
 
                 // A list in use falls back to a simple label when the site changes.
-                Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\Label List");
-                File.WriteAllLines(LabelingUtilities.LbtFormFullFilenameFromName("Riser"), new[] { "Building,0,0", "R-01" });
                 ui.LabelType = LabelingTypeE.ListBasedTesting;
-                ui.lbtFileName = LabelingUtilities.LbtFormFullFilenameFromName("Riser");
+                ui.lbtFileName = Lbt("Riser", "Building,0,0", "R-01");
                 ui.siteName = "Bldg7";
                 f.LabelUiOps.SetLabelingParameter(ui);
                 Assert.Equal("R-01", f.LabelManagerController.GetCurrentTrimmedLabel());
@@ -107,9 +113,7 @@ namespace BelnoLor.Tests
             free.IncrementLabel();
             Assert.Equal("X1", free.GetCurrentTrimmedLabel());
 
-            Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\Label List");
-            string lbt = LabelingUtilities.LbtFormFullFilenameFromName("Floor2");
-            File.WriteAllLines(lbt, new[] { "Building,0,0,Floor,0,0", "F2-001\u00fe7", "F2-002\u00fe7" });
+            string lbt = Lbt("Floor2", "Building,0,0,Floor,0,0", "F2-001\u00fe7", "F2-002\u00fe7");
             var list = Prepare(LabelingTypeE.ListBasedTesting, StandardLabelTemplateE.Undefined, null, lbt);
             Assert.Equal("F2-001", list.GetCurrentTrimmedLabel());
             Assert.False(list.IncrementLabel());
@@ -124,6 +128,7 @@ namespace BelnoLor.Tests
             using (new MainForm())
             {
                 var f = Controller().ModelMediatorFacade;
+                ABaseLabelingValidation.SetMediator(f);
                 f.DalrovoFacade.Common.DeviceState = DeviceState.Autotest;
                 var r = new SigmaTestResult();
                 r.cuTestResultFullManaged = new TestResultsFullManaged();
@@ -139,12 +144,10 @@ namespace BelnoLor.Tests
                 Assert.True(mind.doManualSave);
                 Assert.False(mind.shouldsave);
 
-                ui.LabelType = LabelingTypeE.SimpleLabel;
-                ui.memBasedData = Range("A", "", 1, 9999);
+                ui.LabelType = LabelingTypeE.ListBasedTesting;
+                ui.lbtFileName = Lbt("Riser", "Building,0,0", "R-01");
+                ui.siteName = "Unspecified";
                 f.LabelUiOps.SetLabelingParameter(ui);
-                var ts = f.ManagedTestSetting.FetchData();
-                ts.TestSettingsCu.IsAutoSaveEnabled = true;
-                f.ManagedTestSetting.PushDataToMemoryAndFile(ts);
                 Assert.True(copper.GetValidationAfterAutotest(r).shouldsave);
                 s.ResultOverAll = ResultType.FAIL; s.ResultWireMap = ResultType.FAIL;
                 mind = copper.GetValidationAfterAutotest(r);
