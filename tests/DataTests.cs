@@ -5,7 +5,9 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Sigma.Controller;
+using Sigma.Model.Communications;
 using Sigma.Model.Data;
+using Sigma.Model.Data.Cloud;
 using Sigma.Model.Utilities;
 using Talrevio.APIs.DatabaseModule;
 using Xunit;
@@ -37,6 +39,9 @@ namespace BelnoLor.Tests
                 var c = (AbstractGenericActionController)typeof(MainForm)
                     .GetField("mAbstractActionController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 c.ModelMediatorFacade.Db.removeAllTestResults();
+                // a cloud job's task, as the cloud hands it to the unit
+                Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\OrioleConfJson");
+                File.WriteAllText(@"\ResidentFlash2\SigmaData\OrioleConfJson\Job.json", "{\"info\":{\"media\":\"TwistedPair\",\"workflowId\":7}}");
                 for (int i = 0; i < 3; i++)
                 {
                     Pump(() => c.ControllerOps.IsControllerReady());
@@ -44,6 +49,10 @@ namespace BelnoLor.Tests
                     Pump(() => c.ControllerOps.IsControllerReady());
                     var result = c.ModelMediatorFacade.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
                     OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
+                    // the cloud's JSON of the saved result
+                    string json = new JsonCopperTestResultWriter().GetStringJsonTestResult(result, new OrioleDbDataElement { KeyName = "Job", ProjectId = 7 });
+                    Assert.Contains("\"label\":\"A" + (i + 1) + "\"", json);
+                    Assert.Contains("\"projectId\":7", json);
                 }
 
                 var manager = c.ModelMediatorFacade.DataViewDataManager;
@@ -55,6 +64,49 @@ namespace BelnoLor.Tests
                 Assert.Equal(new[] { "A3", "A2", "A1" }, Array.ConvertAll(rows, r => r["Cable_Label"].ToString()));
                 Assert.Empty(manager.GetFilteredAndSortedDataRows(DataViewFilteringE.Fiber, DataViewSortingE.CableLabel, true));
             }
+        }
+
+        static SingleDataPreviewOnList Row(string label, ResultType r, TestType t)
+        {
+            return new SingleDataPreviewOnList { cableId = label, passfailtype = r, testType = t, dateTime = DateTime.Now };
+        }
+
+        [Fact]
+        public void FilterPicksTestTypesAndResultSortKeepsLabelsAscending()
+        {
+            var transfer = new RemoteViewDataTransfer();
+            transfer.UpdateRemoteViewData(new RemoteViewData { dataPreviewList = new System.Collections.Generic.List<SingleDataPreviewOnList> {
+                Row("B", ResultType.PASS, TestType.COPPER), Row("A", ResultType.FAIL, TestType.COPPER), Row("C", ResultType.PASS, TestType.COPPER),
+                Row("F", ResultType.PASS, TestType.FIBER_MM), Row("M", ResultType.FAIL, TestType.MPO), Row("P", ResultType.PASS, TestType.POWER_METER) } }, false);
+            var m = new RemoteDataViewManager(transfer);
+            Func<DataViewFilteringE, DataViewSortingE, bool, string> labels = (f, s, asc) =>
+                string.Concat(Array.ConvertAll(m.GetFilteredAndSortedDataRows(f, s, asc), r => r["Cable_Label"].ToString()));
+            Assert.Equal("BAC", labels(DataViewFilteringE.Copper, DataViewSortingE.NoSorting, true));
+            Assert.Equal("BCA", labels(DataViewFilteringE.Copper, DataViewSortingE.OverallResults, true));
+            Assert.Equal("ABC", labels(DataViewFilteringE.Copper, DataViewSortingE.OverallResults, false));
+            Assert.Equal("F", labels(DataViewFilteringE.Fiber, DataViewSortingE.CableLabel, true));
+            Assert.Equal("PM", labels(DataViewFilteringE.Others, DataViewSortingE.CableLabel, false));
+        }
+
+        [Fact]
+        public void PagesHoldAHundredRowsInGroupsOfFourButtons()
+        {
+            var p = new PaginationUtility(100);
+            p.SetCurrentPage(0);
+            PaginationData d = p.SetTotalRecordsAndSetViewBasedOnCurrentPage(950);
+            Assert.Equal(new[] { 0, 100, 4, 1 }, new[] { d.rowoffset, d.numItemsToDisplay, d.buttonCount, d.startButtonLabel });
+            Assert.Null(p.PageButtonPageDecrement());
+            p.PageButtonPageIncrement();
+            d = p.PageButtonPageIncrement();
+            Assert.Equal(new[] { 800, 100, 2, 9 }, new[] { d.rowoffset, d.numItemsToDisplay, d.buttonCount, d.startButtonLabel });
+            Assert.Null(p.PageButtonPageIncrement());
+            d = p.PageButtonClick(1);
+            Assert.Equal(new[] { 900, 50 }, new[] { d.rowoffset, d.numItemsToDisplay });
+            d = p.PageButtonPageDecrement();
+            Assert.Equal(new[] { 400, 5 }, new[] { d.rowoffset, d.startButtonLabel });
+            p.SetCurrentPage(0);
+            d = p.SetTotalRecordsAndSetViewBasedOnCurrentPage(0);
+            Assert.Equal(new[] { 0, 0 }, new[] { d.buttonCount, d.numItemsToDisplay });
         }
     }
 }

@@ -238,12 +238,12 @@ namespace Sigma.Model.Utilities
         }
 
         /// <summary>
-        /// Copies a file into a directory, keeping its name.
+        /// Copies a file into a directory, keeping its name (the device's paths use backslashes).
         /// </summary>
         public static bool CopyFile(string sourceFile, string destDir)
         {
             DirectoryHelper.CreateDirectoryIfNotExistOnly(destDir);
-            return FileCopyWrapper(sourceFile, Path.Combine(destDir, Path.GetFileName(sourceFile)), true);
+            return FileCopyWrapper(sourceFile, Path.Combine(destDir, Path.GetFileName(sourceFile.Replace('\\', '/'))), true);
         }
 
         /// <summary>
