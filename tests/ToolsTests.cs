@@ -26,6 +26,39 @@ namespace BelnoLor.Tests
                 .GetField("mAbstractActionController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
+        /// <summary>
+        /// Runs body on a new MainForm, then stops its device event thread, which would otherwise
+        /// keep taking the device's events from the forms of later tests.
+        /// </summary>
+        private static void withForm(Action<Sigma.Model.Mediator.SigmaModelMediatorFacade> body)
+        {
+            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
+            using (var form = new MainForm())
+            {
+                var model = controller(form).ModelMediatorFacade;
+                try
+                {
+                    body(model);
+                }
+                finally
+                {
+                    model.DalrovoFacade.Common.StopEventThread();
+                }
+            }
+        }
+
+        /// <summary>
+        /// A port no other program listens on (other test runs may share the machine).
+        /// </summary>
+        private static int freePort()
+        {
+            var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
         private static string tempDir()
         {
             string d = Path.Combine(Path.GetTempPath(), "toolstests_" + Guid.NewGuid().ToString("N"));
@@ -38,20 +71,19 @@ namespace BelnoLor.Tests
         {
             string dir = tempDir();
             File.WriteAllText(Path.Combine(dir, "accounts.txt"), "tester:secret\n");
-            var server = new CloudServer.Server(18090, dir);
+            string port = freePort().ToString();
+            var server = new CloudServer.Server(int.Parse(port), dir);
             server.Start();
             try
             {
-                File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-                using (var form = new MainForm())
+                withForm(model =>
                 {
-                    var model = controller(form).ModelMediatorFacade;
                     NetworkHttpFileTransfer http = model.NetworkHttpFileTransfer;
                     Assert.Equal(HttpFileTransferError.AUTHEN_FAILED,
-                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", "18090")));
+                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", port)));
                     Assert.Equal(HttpFileTransferError.FIELDS_EMPTY,
-                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "", "18090")));
-                    var creds = NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", "18090");
+                        http.AuthenticateCloudCred(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "", port)));
+                    var creds = NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", port);
                     Assert.Equal(HttpFileTransferError.NO_ERROR, http.AuthenticateCloudCred(creds));
 
                     model.NetworkViewMind.NetworkCredentialStorage.PushDataToMemoryAndFile(creds);
@@ -60,7 +92,7 @@ namespace BelnoLor.Tests
                     Assert.Equal(HttpFileTransferError.NO_ERROR, http.Upload(result, 1, 1));
                     Assert.Equal("test results", File.ReadAllText(Path.Combine(dir, "uploads", "tester", "site1.db")));
                     Assert.Equal(HttpFileTransferError.FILE_NOT_FOUND, http.Upload(result + ".none", 1, 1));
-                }
+                });
             }
             finally
             {
@@ -76,30 +108,49 @@ namespace BelnoLor.Tests
             File.WriteAllText(Path.Combine(dir, "users"), "tester:secret\n");
             string conf = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ToolsTests).Assembly.Location), "..", "stubs", "webdav", "lighttpd.conf"));
             var psi = new ProcessStartInfo("lighttpd", "-D -f \"" + conf + "\"") { UseShellExecute = false };
+            string port = freePort().ToString();
             psi.EnvironmentVariables["WEBDAV_DIR"] = dir;
+            psi.EnvironmentVariables["WEBDAV_PORT"] = port;
             using (Process dav = Process.Start(psi))
             {
                 try
                 {
                     Thread.Sleep(1000);
-                    File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-                    using (var form = new MainForm())
+                    withForm(model =>
                     {
-                        INetworkViewMind net = controller(form).ModelMediatorFacade.NetworkViewMind;
-                        net.NetworkCredentialStorage.PushDataToMemoryAndFile(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", "8091"));
+                        INetworkViewMind net = model.NetworkViewMind;
+                        net.NetworkCredentialStorage.PushDataToMemoryAndFile(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "secret", port));
                         net.NetworkFileTransfer.SetNetworkCredential(net.NetworkCredentialStorage.FetchData());
                         Assert.True(net.Authenticate(NetworkViewMindAuthT.Site));
                         Assert.True(File.Exists(Path.Combine(dir, "files", "tester", "Test Data", "ignore_me.txt")));
 
-                        net.NetworkFileTransfer.SetNetworkCredential(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", "8091"));
+                        net.NetworkFileTransfer.SetNetworkCredential(NetworkCredentialData.GetContainer("127.0.0.1", "tester", "wrong", port));
                         Assert.False(net.Authenticate(NetworkViewMindAuthT.Site));
-                    }
+                    });
                 }
                 finally
                 {
                     if (!dav.HasExited) dav.Kill();
                 }
             }
+        }
+
+        [Fact]
+        public void LearnNvpStartsOnlyWithAKnownLengthAndGivesItBackInTheUnitShown()
+        {
+            // (The NVP itself comes back through the device event, which reaches the first MainForm
+            // of the process only; the running program shows it.)
+            withForm(model =>
+            {
+                var nvp = model.LearnNvpMind;
+                nvp.ResetState();
+                Assert.False(nvp.StartNvpProcess());
+                nvp.setLength(LengthUnit.FEET, 164f);
+                Assert.True(nvp.StartNvpProcess());
+                float length;
+                nvp.getLength(out length);
+                Assert.Equal(164f, length, 1);
+            });
         }
 
         [Fact]
@@ -118,6 +169,8 @@ namespace BelnoLor.Tests
                 Assert.StartsWith("Calibration Successful!", view.CurrentStep);
                 Assert.True(view.ShowSaveControl);
                 Assert.False(view.ShowCalibrationControl);
+                object presenter = typeof(UICalibrationProcessView).GetField("_presenter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                ((VELTELIX.Calibration.Model.IDalrovoEventHandler)presenter.GetType().GetField("_dalrovoEventHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(presenter)).StopEventThread();
             }
         }
     }
