@@ -1259,7 +1259,9 @@ namespace Sigma.Controller
      
                     DelegateVoidReturnVoidParam ControlProcessBeforeHideAndCleanUp = () =>
                     {
-                        if (mPastCustomUserControl is IViewCommonProcessViewAfterHide)
+                        // A view that stays shown (the new state reuses it) is not cleaned up.
+                        if (mPastCustomUserControl is IViewCommonProcessViewAfterHide &&
+                            !mCurrentCustomUserControl.Equals(mPastCustomUserControl))
                         {
                             IViewCommonProcessViewAfterHide lIViewCommonProcessViewAfterHide = 
                                 (IViewCommonProcessViewAfterHide)mPastCustomUserControl;
