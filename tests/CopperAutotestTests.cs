@@ -45,38 +45,7 @@ namespace BelnoLor.Tests
         [Fact]
         public void AutotestShowsPassFailAndWiremapFaultsAndItsResultIsSaved()
         {
-            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-            // The screens keep the first controller they are given; the device makes one MainForm,
-            // this test process one per test, so this one's screens get this one's controller
-            // (and the earlier ones are kept as they were for the tests after). Forms already let
-            // go end their device library's pending events when collected: that happens first.
-            var statics = new[] { "mAbstractActionController", "mIStateMachineController" };
-            var kept = new object[2];
-            for (int i = 0; i < 2; i++)
-            {
-                FieldInfo fi = typeof(BelnoLor.Common.CommonView).GetField(statics[i], BindingFlags.NonPublic | BindingFlags.Static);
-                kept[i] = fi.GetValue(null);
-                fi.SetValue(null, null);
-            }
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            // the device's events pass, as at boot (the event controller is one per process)
-            EventController.getUniqueInstance().SetEventEnableFlag(true);
-            EventController.getUniqueInstance().SetSelectEventEnableFlag(true);
-            try
-            {
-                autotestThroughMainForm();
-            }
-            finally
-            {
-                for (int i = 0; i < 2; i++)
-                    typeof(BelnoLor.Common.CommonView).GetField(statics[i], BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, kept[i]);
-            }
-        }
-
-        static void autotestThroughMainForm()
-        {
-            using (var form = new MainForm())
+            var form = TheUnit.Form;
             {
                 var c = (AbstractGenericActionController)field(form, "mAbstractActionController");
                 var sm = (IStateMachine)field(form, "mIStateMachineController");

@@ -8,6 +8,8 @@ using Sigma.Controller;
 using Sigma.Model.Communications;
 using Sigma.Model.Data;
 using Sigma.Model.Data.Cloud;
+using Sigma.Model.Labeling;
+using Sigma.Model.Mediator;
 using Sigma.Model.Utilities;
 using Talrevio.APIs.DatabaseModule;
 using Xunit;
@@ -33,18 +35,24 @@ namespace BelnoLor.Tests
         [Fact]
         public void SavedCopperAutotestsAreListedSortedAndFiltered()
         {
-            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-            using (var form = new MainForm())
             {
-                var c = (AbstractGenericActionController)typeof(MainForm)
-                    .GetField("mAbstractActionController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var c = TheUnit.Controller;
                 c.ModelMediatorFacade.Db.removeAllTestResults();
+                // labels A1, A2, ... as the simple label source numbers them
+                var labels = LabelUiCommonData.GetContainer();
+                labels.LabelType = LabelingTypeE.SimpleLabel;
+                labels.memBasedData = MemoryBasedLabelListDataSettings.GetContainer();
+                labels.memBasedData.StartingString = labels.memBasedData.CurrentString = "A";
+                labels.memBasedData.Min = 1;
+                labels.memBasedData.Max = 9999;
+                c.ModelMediatorFacade.LabelUiOps.SetLabelingParameter(labels);
                 // a cloud job's task, as the cloud hands it to the unit
                 Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\OrioleConfJson");
                 File.WriteAllText(@"\ResidentFlash2\SigmaData\OrioleConfJson\Job.json", "{\"info\":{\"media\":\"TwistedPair\",\"workflowId\":7}}");
                 for (int i = 0; i < 3; i++)
                 {
                     Pump(() => c.ControllerOps.IsControllerReady());
+                    c.AutoTestOps.DiscardTestResult();
                     OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
                     Pump(() => c.ControllerOps.IsControllerReady());
                     var result = c.ModelMediatorFacade.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);

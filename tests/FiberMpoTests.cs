@@ -25,7 +25,10 @@ namespace BelnoLor.Tests
                 s.connectorSpliceData.nSplices = 0;
             }
             var fiber = new FiberWareFx();
+            // the device state is one for the whole unit: the unit's copper tests find it as it was
+            DeviceState before = fiber.DeviceState;
             fiber.PerformTest(AutoTestType.PerformFxStart);
+            fiber.DeviceState = before;
 
             FiberTestResultManaged r = SigmaTestResultUtilityFiber.UnmanagedTestResultToManagedTestResults((FiberTier1TestResult)fiber.GetUnmanagedFullTestResults(), true);
             FiberTestLimitManaged limit = r.fiber_test_result_configuration.updatedFiberLimit;
@@ -61,7 +64,9 @@ namespace BelnoLor.Tests
         public void MpoSummaryRowsOpenTheLossAndMapScreens()
         {
             var mpo = new FiberWareMPO();
+            DeviceState before = mpo.DeviceState;
             mpo.PerformTest(AutoTestType.PerformLocalMPOAutotest);
+            mpo.DeviceState = before;
             SigmaTestResult s = SigmaTestResult.GetEmptyContainerFx();
             s.mpoTestResultFullManaged = SigmaTestResultUtilityMPO.UnmanagedTestResultToManagedTestResults((MpoTestResultUnmanaged)mpo.GetUnmanagedFullTestResults());
             s.mpoTestResultFullManaged.mpo_test_settings = MPOTestSettingsManaged.GetEmptyContainer();

@@ -12,12 +12,6 @@ namespace BelnoLor.Tests
 {
     public class LabelTests
     {
-        static AbstractGenericActionController Controller()
-        {
-            return (AbstractGenericActionController)typeof(CommonView)
-                .GetField("mAbstractActionController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        }
-
         static LabelManager Prepare(LabelingTypeE type, StandardLabelTemplateE template, MemoryBasedLabelListDataSettings s, string lbt)
         {
             var m = new LabelManager();
@@ -50,10 +44,8 @@ namespace BelnoLor.Tests
         [Fact]
         public void NewSiteBecomesTheProjectSiteAndTheNextLabelFollowsTheChosenSource()
         {
-            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-            using (new MainForm())
             {
-                var c = Controller();
+                var c = TheUnit.Controller;
                 var f = c.ModelMediatorFacade;
                 StrategyEditableControlTypeA.ChangeEditableControlTypeA(null, c);
                 new SiteCreateNewEdControl().ConfirmEntry(new[] { "Bldg7", " 1 Main St ", "" });
@@ -124,12 +116,13 @@ namespace BelnoLor.Tests
         [Fact]
         public void AfterAnAutotestTheLabelSourceDecidesBetweenSavingAndAskingForALabel()
         {
-            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-            using (new MainForm())
             {
-                var f = Controller().ModelMediatorFacade;
+                var f = TheUnit.Controller.ModelMediatorFacade;
                 ABaseLabelingValidation.SetMediator(f);
+                DeviceState before = f.DalrovoFacade.Common.DeviceState;
                 f.DalrovoFacade.Common.DeviceState = DeviceState.Autotest;
+                try
+                {
                 var r = new SigmaTestResult();
                 r.cuTestResultFullManaged = new TestResultsFullManaged();
                 r.cuTestResultFullManaged.SummaryResults = new CopperTestResultsSummaryManaged();
@@ -153,6 +146,11 @@ namespace BelnoLor.Tests
                 mind = copper.GetValidationAfterAutotest(r);
                 Assert.False(mind.shouldsave || mind.doManualSave);
                 Assert.True(mind.subMindCopperData.shouldgoToWiremapPage);
+                }
+                finally
+                {
+                    f.DalrovoFacade.Common.DeviceState = before;
+                }
             }
         }
     }

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace BelnoLor.Tests
 {
-    public class MainScreensTests : System.IDisposable
+    public class MainScreensTests
     {
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         const string EulaFlag = @"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT";
@@ -20,34 +20,15 @@ namespace BelnoLor.Tests
         static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
         static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, Any).Invoke(o, args); }
 
-        // The program builds one MainForm, whose controller the views keep in statics set once;
-        // the tests build several, so the statics are pointed at the newest.
-        static readonly string[] Shared = { "mAbstractActionController", "mIStateMachineController" };
-        readonly object[] mKept = new object[Shared.Length];
-
-        static FieldInfo SharedField(int i) { return typeof(BelnoLor.Common.CommonView).GetField(Shared[i], BindingFlags.NonPublic | BindingFlags.Static); }
-
-        public MainScreensTests() { for (int i = 0; i < Shared.Length; i++) mKept[i] = SharedField(i).GetValue(null); }
-
-        public void Dispose() { for (int i = 0; i < Shared.Length; i++) SharedField(i).SetValue(null, mKept[i]); }
-
-        static MainForm NewMainForm()
-        {
-            var form = new MainForm();
-            for (int i = 0; i < Shared.Length; i++)
-                SharedField(i).SetValue(null, form.GetType().GetField(Shared[i], Any).GetValue(form));
-            return form;
-        }
-
         [Fact]
         public void EulaComesFirstUntilAcceptedAndAcceptingIsKept()
         {
-            File.WriteAllText(EulaFlag, "");
-            using (var form = NewMainForm())
+            var form = TheUnit.Form;
             {
-                var states = Field<IStateMachine>(form, "mIStateMachineController");
+                var states = TheUnit.States;
                 var eula = Field<object>(form, "uiEulaUi");
-                Assert.Equal(UIStates.EulaUiWOBackButton, states.GetCurrentState());
+                Assert.Equal(UIStates.EulaUiWOBackButton, TheUnit.StartState);
+                states.SetCurrentState(UIStates.EulaUiWOBackButton);
                 Call(eula, "uiButtonBack_Click", null, null);
                 Assert.Equal(UIStates.EulaUiWOBackButton, states.GetCurrentState());
                 Call(eula, "uiButtonOk_Click", null, null);
@@ -59,7 +40,7 @@ namespace BelnoLor.Tests
         [Fact]
         public void LanguageChangeRelabelsTheScreensFromTheLanguageFiles()
         {
-            using (var form = NewMainForm())
+            var form = TheUnit.Form;
             {
                 var controller = Field<AbstractGenericActionController>(form, "mAbstractActionController");
                 var title = Field<UILabel>(Field<MainSetupMenu>(form, "uiMainSetupMenu"), "uiLabelSystemSettings");
@@ -70,13 +51,14 @@ namespace BelnoLor.Tests
                 Assert.Equal("Systemeinstellungen", title.Text);
                 // The texts are read again after the change cleaned up the manager's strings.
                 Assert.Equal("Sprache", controller.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.COMMON_WORD_LANGUAGE));
+                controller.ControllerFacade.LanguageChange.ChangeLanguage(LanguageID.ID_English, true, true);
             }
         }
 
         [Fact]
         public void KeyboardTapsTypeIntoTheBoxThatAsked()
         {
-            using (var form = NewMainForm())
+            var form = TheUnit.Form;
             {
                 var controller = Field<AbstractGenericActionController>(form, "mAbstractActionController");
                 var keyboard = Field<CustomKeyboard>(form, "rescoCustomKeyb");
@@ -101,7 +83,7 @@ namespace BelnoLor.Tests
         [Fact]
         public void UsbIconOpensTheUsbScreenOnlyWhereTheRestrictionsAllow()
         {
-            using (var form = NewMainForm())
+            var form = TheUnit.Form;
             {
                 var states = Field<IStateMachine>(form, "mIStateMachineController");
                 var header = Field<object>(form, "uiHeaderStatusBar");
@@ -110,9 +92,11 @@ namespace BelnoLor.Tests
 
                 // While an autotest runs (as the autotest key sets it) the screen stays.
                 states.SetCurrentState(UIStates.TouchLens_Setup);
+                MainUIStates before = states.MainUiStates;
                 states.MainUiStates = MainUIStates.SecondaryUiOn;
                 Call(header, "uiImgUsb_Click", null, null);
                 Assert.Equal(UIStates.TouchLens_Setup, states.GetCurrentState());
+                states.MainUiStates = before;
             }
         }
     }

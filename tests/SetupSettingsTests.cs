@@ -17,12 +17,9 @@ namespace BelnoLor.Tests
         [Fact]
         public void NewDeviceStartsOnCat5eAndAChosenLimitIsStillThereAfterARestart()
         {
-            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-            File.Delete(SETTINGS);
-            using (var form = new MainForm())
+            var form = TheUnit.Form;
             {
-                var controller = (AbstractGenericActionController)typeof(MainForm).GetField("mAbstractActionController", ANY).GetValue(form);
-                TestSettingsDataCu cu = controller.ModelMediatorFacade.ManagedTestSetting.FetchData().TestSettingsCu;
+                TestSettingsDataCu cu = TheUnit.StartCopperSettings;
                 Assert.Equal("CAT 5e", cu.ProfileName);
                 Assert.Equal("TIA - Cat 5e Channel", cu.limitDbData.LimitName);
                 Assert.Equal(69f, cu.cableDbData.NVP);

@@ -1,8 +1,4 @@
-using System.IO;
-using System.Reflection;
-using Sigma.Controller;
 using Sigma.Model.Data;
-using Sigma.Model.State;
 using Xunit;
 
 namespace BelnoLor.Tests
@@ -10,17 +6,11 @@ namespace BelnoLor.Tests
     public class StartTests
     {
         [Fact]
-        public void MainFormBuildsEveryScreenAndStartsOnSetup()
+        public void MainFormBuildsEveryScreenAndANewDeviceStartsOnTheEula()
         {
-            // The EULA comes first only while its flag file is there.
-            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-
-            using (var form = new MainForm())
-            {
-                var stateMachine = (IStateMachine)typeof(MainForm)
-                    .GetField("mIStateMachineController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                Assert.Equal(UIStates.TouchLens_Setup, stateMachine.GetCurrentState());
-            }
+            // The EULA comes first only while its flag file is there, as on a new device.
+            Assert.NotNull(TheUnit.Form);
+            Assert.Equal(UIStates.EulaUiWOBackButton, TheUnit.StartState);
         }
     }
 }

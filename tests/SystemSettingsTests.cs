@@ -26,8 +26,7 @@ namespace BelnoLor.Tests
         [Fact]
         public void TimingLanguageAndDateFormatChoicesAreSavedToTheSettingsFile()
         {
-            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-            using (var form = new MainForm())
+            var form = TheUnit.Form;
             {
                 var timing = F<TimingSetupMenu>(form, "uiTimingSetupMenu");
                 timing.SetupBeforeShow();

@@ -20,31 +20,12 @@ namespace BelnoLor.Tests
     /// </summary>
     public class ToolsTests
     {
-        private static AbstractGenericActionController controller(MainForm form)
-        {
-            return (AbstractGenericActionController)typeof(MainForm)
-                .GetField("mAbstractActionController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         /// <summary>
-        /// Runs body on a new MainForm, then stops its device event thread, which would otherwise
-        /// keep taking the device's events from the forms of later tests.
+        /// Runs body on the unit's model.
         /// </summary>
         private static void withForm(Action<Sigma.Model.Mediator.SigmaModelMediatorFacade> body)
         {
-            File.Delete(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT");
-            using (var form = new MainForm())
-            {
-                var model = controller(form).ModelMediatorFacade;
-                try
-                {
-                    body(model);
-                }
-                finally
-                {
-                    model.DalrovoFacade.Common.StopEventThread();
-                }
-            }
+            body(TheUnit.Controller.ModelMediatorFacade);
         }
 
         /// <summary>
@@ -146,10 +127,14 @@ namespace BelnoLor.Tests
                 nvp.ResetState();
                 Assert.False(nvp.StartNvpProcess());
                 nvp.setLength(LengthUnit.FEET, 164f);
+                DeviceState before = model.DalrovoFacade.Common.DeviceState;
                 Assert.True(nvp.StartNvpProcess());
                 float length;
                 nvp.getLength(out length);
                 Assert.Equal(164f, length, 1);
+                // the device state is one for the whole unit: the tests after find it as it was
+                Thread.Sleep(1000);
+                model.DalrovoFacade.Common.DeviceState = before;
             });
         }
 

@@ -1,0 +1,46 @@
+using System.IO;
+using System.Reflection;
+using Sigma.Controller;
+using Sigma.Model.Data;
+using Sigma.Model.State;
+
+namespace BelnoLor.Tests
+{
+    /// <summary>
+    /// The program's MainForm, built once for the whole test run as the device builds it once: the
+    /// device's event controller and the screens' controller are statics that the first one sets.
+    /// It starts as a new device does (EULA flag there, no copper settings file).
+    /// </summary>
+    static class TheUnit
+    {
+        static MainForm form;
+        public static UIStates StartState;
+        public static TestSettingsDataCu StartCopperSettings;
+
+        public static MainForm Form
+        {
+            get
+            {
+                if (form == null)
+                {
+                    File.WriteAllText(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT", "");
+                    File.Delete(@"\ResidentFlash2\Sigma\testSettingCu.bin");
+                    form = new MainForm();
+                    StartState = States.GetCurrentState();
+                    StartCopperSettings = Sigma.Model.Utilities.MemoryStreamHelper.GetObjectFromArrayByte<TestSettingsDataCu>(
+                        Sigma.Model.Utilities.MemoryStreamHelper.GetArrayByteFromMemory(Controller.ModelMediatorFacade.ManagedTestSetting.FetchData().TestSettingsCu));
+                }
+                return form;
+            }
+        }
+
+        public static T Field<T>(string name)
+        {
+            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+        }
+
+        public static AbstractGenericActionController Controller { get { return Field<AbstractGenericActionController>("mAbstractActionController"); } }
+
+        public static IStateMachine States { get { return Field<IStateMachine>("mIStateMachineController"); } }
+    }
+}
