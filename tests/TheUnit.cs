@@ -9,7 +9,7 @@ namespace BelnoLor.Tests
     /// <summary>
     /// The program's MainForm, built once for the whole test run as the device builds it once: the
     /// device's event controller and the screens' controller are statics that the first one sets.
-    /// It starts as a new device does (EULA flag there, no copper settings file).
+    /// It starts as a new device does (EULA flag there, no test or system settings files).
     /// </summary>
     static class TheUnit
     {
@@ -24,7 +24,11 @@ namespace BelnoLor.Tests
                 if (form == null)
                 {
                     File.WriteAllText(@"\ResidentFlash2\Sigma\EULA_FILE_FLAG.TXT", "");
-                    File.Delete(@"\ResidentFlash2\Sigma\testSettingCu.bin");
+                    foreach (string f in new[] { "testSettingCu.bin", "sysSettingGlobal.bin" })
+                    {
+                        File.Delete(@"\ResidentFlash2\Sigma\" + f);
+                        File.Delete(@"\ResidentFlash2\Sigma\" + f + "protobackup");
+                    }
                     form = new MainForm();
                     StartState = States.GetCurrentState();
                     StartCopperSettings = Sigma.Model.Utilities.MemoryStreamHelper.GetObjectFromArrayByte<TestSettingsDataCu>(
