@@ -30,6 +30,13 @@ namespace BelnoLor.Tests
                         File.Delete(@"\ResidentFlash2\Sigma\" + f + "protobackup");
                     }
                     form = new MainForm();
+                    // the start ends when the controller is ready (the screens' thread keeps pumping)
+                    var w = System.Diagnostics.Stopwatch.StartNew();
+                    while (w.ElapsedMilliseconds < 30000 && !(Controller.ControllerOps.IsControllerReady() && States.GetCurrentState() != UIStates.ProgressUi))
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
                     StartState = States.GetCurrentState();
                     StartCopperSettings = Sigma.Model.Utilities.MemoryStreamHelper.GetObjectFromArrayByte<TestSettingsDataCu>(
                         Sigma.Model.Utilities.MemoryStreamHelper.GetArrayByteFromMemory(Controller.ModelMediatorFacade.ManagedTestSetting.FetchData().TestSettingsCu));
