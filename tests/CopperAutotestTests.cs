@@ -45,8 +45,9 @@ namespace BelnoLor.Tests
         [Fact]
         public void AutotestShowsPassFailAndWiremapFaultsAndItsResultIsSaved()
         {
-            var form = TheUnit.Form;
+            TheUnit.Run(() =>
             {
+                var form = TheUnit.Form;
                 var c = (AbstractGenericActionController)field(form, "mAbstractActionController");
                 var sm = (IStateMachine)field(form, "mIStateMachineController");
                 var menu = (AutotestMenu)field(form, "uiAutoTestMenu");
@@ -106,7 +107,7 @@ namespace BelnoLor.Tests
                 last.autotestInfoCommonManaged.CableLabel = "H9-COPPER";
                 Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(last));
                 Assert.True(f.Db.CheckIfLabelIdExist("H9-COPPER"));
-            }
+            });
         }
     }
 }

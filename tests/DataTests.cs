@@ -35,6 +35,7 @@ namespace BelnoLor.Tests
         [Fact]
         public void SavedCopperAutotestsAreListedSortedAndFiltered()
         {
+            TheUnit.Run(() =>
             {
                 var c = TheUnit.Controller;
                 c.ModelMediatorFacade.Db.removeAllTestResults();
@@ -71,7 +72,7 @@ namespace BelnoLor.Tests
                 DataRow[] rows = manager.GetFilteredAndSortedDataRows(DataViewFilteringE.Copper, DataViewSortingE.CableLabel, false);
                 Assert.Equal(new[] { "A3", "A2", "A1" }, Array.ConvertAll(rows, r => r["Cable_Label"].ToString()));
                 Assert.Empty(manager.GetFilteredAndSortedDataRows(DataViewFilteringE.Fiber, DataViewSortingE.CableLabel, true));
-            }
+            });
         }
 
         static SingleDataPreviewOnList Row(string label, ResultType r, TestType t)

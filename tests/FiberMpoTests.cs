@@ -9,6 +9,13 @@ namespace BelnoLor.Tests
 {
     public class FiberMpoTests
     {
+        public FiberMpoTests()
+        {
+            // The device's event handler is built once, for the kind of the first hardware object
+            // made: the unit's, as on the device.
+            TheUnit.Run(() => Assert.NotNull(TheUnit.Form));
+        }
+
         [Fact]
         public void FiberAutotestIsJudgedAgainstTheLossBudgetTheSettingsSent()
         {
@@ -42,6 +49,9 @@ namespace BelnoLor.Tests
         public void NetworkLimitsTheUserChoseLoadActiveWithTheDeviceIds()
         {
             var facade = new SigmaModelMediatorFacade();
+            // the copper unit's hardware object this model made stops the device's one event
+            // thread when it is finalized: the unit's thread goes on
+            System.GC.SuppressFinalize(facade.DalrovoFacade.Common);
             facade.DalrovoFacade.Common = new FiberWareFx();
             ConsolidatedSettings cs = facade.ManagedTestSetting.FetchData();
             cs.TestSettingsFx.fiber_cable.PerformanceGrade = FiberCableGradeType.OM3;

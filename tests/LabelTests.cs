@@ -36,7 +36,13 @@ namespace BelnoLor.Tests
         static string Lbt(string name, params string[] lines)
         {
             Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\Label List");
+            Directory.CreateDirectory(@"\ResidentFlash2\Sigma\Label List");
             string path = LabelingUtilities.LbtFormFullFilenameFromName(name);
+            // the site's copy from an earlier run would keep its place in the list
+            foreach (string copy in Directory.GetFiles(@"\ResidentFlash2\Sigma\Label List", name + ".lbt*", SearchOption.AllDirectories))
+            {
+                File.Delete(copy);
+            }
             File.WriteAllLines(path, lines);
             return path;
         }
@@ -44,6 +50,7 @@ namespace BelnoLor.Tests
         [Fact]
         public void NewSiteBecomesTheProjectSiteAndTheNextLabelFollowsTheChosenSource()
         {
+            TheUnit.Run(() =>
             {
                 var c = TheUnit.Controller;
                 var f = c.ModelMediatorFacade;
@@ -80,7 +87,7 @@ namespace BelnoLor.Tests
                 f.LabelUiOps.SetToSimpleLabelIfLbt();
                 f.LabelManagerController.IncrementLabel();
                 Assert.Equal("A2", f.LabelManagerController.GetCurrentTrimmedLabel());
-            }
+            });
         }
 
         [Fact]
@@ -116,6 +123,7 @@ namespace BelnoLor.Tests
         [Fact]
         public void AfterAnAutotestTheLabelSourceDecidesBetweenSavingAndAskingForALabel()
         {
+            TheUnit.Run(() =>
             {
                 var f = TheUnit.Controller.ModelMediatorFacade;
                 ABaseLabelingValidation.SetMediator(f);
@@ -151,7 +159,7 @@ namespace BelnoLor.Tests
                 {
                     f.DalrovoFacade.Common.DeviceState = before;
                 }
-            }
+            });
         }
     }
 }

@@ -23,8 +23,9 @@ namespace BelnoLor.Tests
         [Fact]
         public void EulaComesFirstUntilAcceptedAndAcceptingIsKept()
         {
-            var form = TheUnit.Form;
+            TheUnit.Run(() =>
             {
+                var form = TheUnit.Form;
                 var states = TheUnit.States;
                 var eula = Field<object>(form, "uiEulaUi");
                 Assert.Equal(UIStates.EulaUiWOBackButton, TheUnit.StartState);
@@ -33,15 +34,16 @@ namespace BelnoLor.Tests
                 Assert.Equal(UIStates.EulaUiWOBackButton, states.GetCurrentState());
                 Call(eula, "uiButtonOk_Click", null, null);
                 Assert.Equal(UIStates.TouchLens_Setup, states.GetCurrentState());
-            }
+            });
             Assert.False(File.Exists(EulaFlag));
         }
 
         [Fact]
         public void LanguageChangeRelabelsTheScreensFromTheLanguageFiles()
         {
-            var form = TheUnit.Form;
+            TheUnit.Run(() =>
             {
+                var form = TheUnit.Form;
                 var controller = Field<AbstractGenericActionController>(form, "mAbstractActionController");
                 var title = Field<UILabel>(Field<MainSetupMenu>(form, "uiMainSetupMenu"), "uiLabelSystemSettings");
                 controller.ControllerFacade.LanguageChange.ChangeLanguage(LanguageID.ID_English, true, true);
@@ -52,14 +54,15 @@ namespace BelnoLor.Tests
                 // The texts are read again after the change cleaned up the manager's strings.
                 Assert.Equal("Sprache", controller.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.COMMON_WORD_LANGUAGE));
                 controller.ControllerFacade.LanguageChange.ChangeLanguage(LanguageID.ID_English, true, true);
-            }
+            });
         }
 
         [Fact]
         public void KeyboardTapsTypeIntoTheBoxThatAsked()
         {
-            var form = TheUnit.Form;
+            TheUnit.Run(() =>
             {
+                var form = TheUnit.Form;
                 var controller = Field<AbstractGenericActionController>(form, "mAbstractActionController");
                 var keyboard = Field<CustomKeyboard>(form, "rescoCustomKeyb");
                 var timer = new Timer { Interval = 500 };
@@ -77,14 +80,15 @@ namespace BelnoLor.Tests
                 Assert.True(input.IsDataAccepted);
                 Assert.Equal("7", input.DataStringTrimmed);
                 Assert.Equal(7m, input.parsedNumericData);
-            }
+            });
         }
 
         [Fact]
         public void UsbIconOpensTheUsbScreenOnlyWhereTheRestrictionsAllow()
         {
-            var form = TheUnit.Form;
+            TheUnit.Run(() =>
             {
+                var form = TheUnit.Form;
                 var states = Field<IStateMachine>(form, "mIStateMachineController");
                 var header = Field<object>(form, "uiHeaderStatusBar");
                 Call(header, "uiImgUsb_Click", null, null);
@@ -97,7 +101,7 @@ namespace BelnoLor.Tests
                 Call(header, "uiImgUsb_Click", null, null);
                 Assert.Equal(UIStates.TouchLens_Setup, states.GetCurrentState());
                 states.MainUiStates = before;
-            }
+            });
         }
     }
 }

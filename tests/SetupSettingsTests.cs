@@ -17,8 +17,9 @@ namespace BelnoLor.Tests
         [Fact]
         public void NewDeviceStartsOnCat5eAndAChosenLimitIsStillThereAfterARestart()
         {
-            var form = TheUnit.Form;
+            TheUnit.Run(() =>
             {
+                var form = TheUnit.Form;
                 TestSettingsDataCu cu = TheUnit.StartCopperSettings;
                 Assert.Equal("CAT 5e", cu.ProfileName);
                 Assert.Equal("TIA - Cat 5e Channel", cu.limitDbData.LimitName);
@@ -31,7 +32,7 @@ namespace BelnoLor.Tests
                 var lists = (TestMenuExternalController)menu.GetType().GetField("mExternalController", ANY).GetValue(menu);
                 lists.PrepareDataTableLevel2("TIA");
                 lists.Level2Click("TIA", "TIA - Cat 6A Channel");
-            }
+            });
 
             // A restart reads the file again.
             ConsolidatedSettings read = new ManagedTestSetting(SETTINGS).FetchData();

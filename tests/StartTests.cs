@@ -9,7 +9,7 @@ namespace BelnoLor.Tests
         public void MainFormBuildsEveryScreenAndANewDeviceStartsOnTheEula()
         {
             // The EULA comes first only while its flag file is there, as on a new device.
-            Assert.NotNull(TheUnit.Form);
+            TheUnit.Run(() => Assert.NotNull(TheUnit.Form));
             Assert.Equal(UIStates.EulaUiWOBackButton, TheUnit.StartState);
         }
     }

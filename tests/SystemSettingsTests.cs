@@ -26,8 +26,9 @@ namespace BelnoLor.Tests
         [Fact]
         public void TimingLanguageAndDateFormatChoicesAreSavedToTheSettingsFile()
         {
-            var form = TheUnit.Form;
+            TheUnit.Run(() =>
             {
+                var form = TheUnit.Form;
                 var timing = F<TimingSetupMenu>(form, "uiTimingSetupMenu");
                 timing.SetupBeforeShow();
                 // The stored 10 and 30 minutes show as the second row of each list.
@@ -47,7 +48,7 @@ namespace BelnoLor.Tests
                 F<UIRadioButton>(dateTime, "uiRadioButtonmmddyyyy").Checked = true;
                 F<UIRadioButton>(dateTime, "uiRadioButton12hr").Checked = true;
                 Press(dateTime, "uiButtonConfirm_Click");
-            }
+            });
             SystemSettingsData saved = new DataStorage<SystemSettingsData>(Settings).FetchData();
             // The tests share the device's files: the next one starts from the default settings.
             File.Delete(Settings);

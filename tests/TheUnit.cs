@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using Sigma.Controller;
 using Sigma.Model.Data;
 using Sigma.Model.State;
@@ -10,9 +14,45 @@ namespace BelnoLor.Tests
     /// The program's MainForm, built once for the whole test run as the device builds it once: the
     /// device's event controller and the screens' controller are statics that the first one sets.
     /// It starts as a new device does (EULA flag there, no test or system settings files).
+    /// Its screens take their messages on the one thread that built them, as on the device: tests
+    /// use it through Run.
     /// </summary>
     static class TheUnit
     {
+        static Thread screens;
+        static readonly BlockingCollection<Action> steps = new BlockingCollection<Action>();
+
+        /// <summary>
+        /// Runs a test's steps on the screens' thread, which keeps handling the screens' messages
+        /// between them.
+        /// </summary>
+        public static void Run(Action test)
+        {
+            lock (steps)
+            {
+                if (screens == null)
+                {
+                    screens = new Thread(() =>
+                    {
+                        while (true)
+                        {
+                            Action step;
+                            if (steps.TryTake(out step, 20)) step();
+                            else System.Windows.Forms.Application.DoEvents();
+                        }
+                    });
+                    screens.IsBackground = true;
+                    screens.SetApartmentState(ApartmentState.STA);
+                    screens.Start();
+                }
+            }
+            Exception failed = null;
+            var done = new ManualResetEvent(false);
+            steps.Add(() => { try { test(); } catch (Exception e) { failed = e; } done.Set(); });
+            done.WaitOne();
+            if (failed != null) ExceptionDispatchInfo.Capture(failed).Throw();
+        }
+
         static MainForm form;
         public static UIStates StartState;
         public static TestSettingsDataCu StartCopperSettings;

@@ -25,7 +25,7 @@ namespace BelnoLor.Tests
         /// </summary>
         private static void withForm(Action<Sigma.Model.Mediator.SigmaModelMediatorFacade> body)
         {
-            body(TheUnit.Controller.ModelMediatorFacade);
+            TheUnit.Run(() => body(TheUnit.Controller.ModelMediatorFacade));
         }
 
         /// <summary>
