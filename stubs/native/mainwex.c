@@ -385,6 +385,15 @@ static void run_autotest(void)
         wex_post(EV_AUTOTEST_TIMEOUT, 3000);
         return;
     }
+    /* the settings the program pushed: the length is measured at the cable's NVP */
+    void *st = wex_block("CopperTestSettings", WX_SIZE_CopperTestSettings);
+    double nvp = wx_get(st, WX_FIELDS_CopperTestSettings, "iNVP", 0);
+    wex_trace("copper settings: limit %s, NVP %.1f, cable type %d grade %d, connector %d", wex_limit_name,
+              nvp, (int)wx_get(st, WX_FIELDS_CopperTestSettings, "cableInfo.cableType", 0),
+              (int)wx_get(st, WX_FIELDS_CopperTestSettings, "cableInfo.cableGrade", 0),
+              (int)wx_get(st, WX_FIELDS_CopperTestSettings, "connectorInfo.connectorGrade", 0));
+    if (nvp > 1 && nvp < 100)
+        nvp_setting = (float)nvp;
     measure();
     wex_post(EV_WIREMAP_COMPLETED, 400);
     wex_post(EV_LENGTH_COMPLETED, 800);

@@ -1,8 +1,8 @@
 // Stand-in for the device library's settings and GUI structures that no file of the project
 // holds, written from their callers (DalrovoWareCu, FiberWareMPO, InspectionProbeOps, 018's
 // controller). The structs are filled and read through UnmanagedDataMarshaller, so their layout is
-// what the native side shares. The fiber and MPO settings are classes: their callers change the
-// object the marshaller holds and write it back on Dispose.
+// what the native side shares. The copper, fiber and MPO settings are classes: their callers change
+// the object the marshaller holds and write it back on Dispose.
 using System;
 using System.Runtime.InteropServices;
 using ProtoBuf;
@@ -19,7 +19,7 @@ namespace Sigma.Model.Data
     /// Copper autotest settings the copper device library tests with.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
-    public struct CopperTestSettings
+    public class CopperTestSettings
     {
         public AutotestMode testMode;
         public TestConfiguration testConfiguration;
