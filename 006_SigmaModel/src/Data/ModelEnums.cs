@@ -22,7 +22,6 @@ namespace Sigma.Model.Data
         Warn = 8,
         Error = 9,
         Unk = 10,
-        AUTOTEST = 11,
 
         Pass = PASS,
         PASSED = PASS,
@@ -35,6 +34,8 @@ namespace Sigma.Model.Data
         MarginalFail = MFAI,
         Info = INFO,
         NOT_TESTED = UNTESTED,
+        // an LBT list row not yet tested: tapping it runs the autotest for its label
+        AUTOTEST = UNTESTED,
         eNoLimit = NA,
     }
 

@@ -170,9 +170,10 @@ namespace BelnoLor.Autotest
         /// </summary>
         public static AutoTestInitiator TransformAutotestInitiatorIfFiberLocalOnly(AbstractGenericActionController a)
         {
-            AutoTestInitiator ret = AutoTestInitiator.FxStart;
+            AutoTestInitiator ret = AutoTestInitiator.Button;
             if(a.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Fiber)
             {
+                ret = AutoTestInitiator.FxStart;
                 ConsolidatedSettings c = a.ModelMediatorFacade.ManagedTestSetting.FetchData();
                 if (c.TestSettingsFx.testMethod == TestMethod.SingleDirection)
                 {
