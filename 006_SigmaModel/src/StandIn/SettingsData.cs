@@ -374,6 +374,7 @@ namespace Sigma.Model.Data
             c.RecentListLimit = new List<LimitDbData>();
             c.RecentListCable = new List<CableDbData>();
             c.RecentListLimitConnector = new List<ConnectorDbData>();
+            c.WiremapEnabled = true;
             return c;
         }
     }

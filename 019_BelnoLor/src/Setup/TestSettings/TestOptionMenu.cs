@@ -167,7 +167,7 @@ namespace BelnoLor.Setup.TestSettings
             
             newTestSettingCU.MarginalPassFailEnabled = uiSwitchButtonMarginalPassFail.Checked;
             newTestSettingCU.ThreeDbRuleEnabled = uiSwitchButtondBRule.Checked;
-            newTestSettingCU.WiremapEnabled = uiSwitchButtonDisableWiremap.Checked;
+            newTestSettingCU.WiremapEnabled = !uiSwitchButtonDisableWiremap.Checked;
             newTestSettingCU.StartAutoTestOnConnect = uiSwitchButtonAutotestOnConnection.Checked;
             newTestSettingCU.DirectAttachEnabled = uiSwitchButtonDirectAttach.Checked;
             newTestSettingCU.SingleEndedTestEnabled = uiSwitchButtonSEtest.Checked;
@@ -337,7 +337,7 @@ namespace BelnoLor.Setup.TestSettings
                 }
                 
                 uiSwitchButtonMarginalPassFail.Checked = testSettingCopperUnit.MarginalPassFailEnabled;
-                uiSwitchButtonDisableWiremap.Checked = testSettingCopperUnit.WiremapEnabled;
+                uiSwitchButtonDisableWiremap.Checked = !testSettingCopperUnit.WiremapEnabled;
                 uiSwitchButtonAutotestOnConnection.Checked = testSettingCopperUnit.StartAutoTestOnConnect;
                 // PoE is set after the shield switch, so its CheckedChanged handler can clear
                 // shield test if both were stored as on.
