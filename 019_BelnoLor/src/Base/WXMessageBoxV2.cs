@@ -40,8 +40,10 @@ namespace BelnoLor.Base
             StartPosition = FormStartPosition.Manual;
             Location = new System.Drawing.Point(0, 150);
             TopMost = true;
-            // Trims 10 pixels from the designer height of 219 client pixels.
-            Size = new System.Drawing.Size(Size.Width, Size.Height - 10);
+            // Trims 10 pixels from the form's height. On the device the form's size still held the
+            // caption and border it had when the designer set the 219-pixel client size; here the
+            // borderless form keeps only that client size, so the trim comes off the frame it had.
+            Size = new System.Drawing.Size(Size.Width, Size.Height + SystemInformation.CaptionHeight - 10);
             mParentForm = parentForm;
             mTheme = theme;
 
