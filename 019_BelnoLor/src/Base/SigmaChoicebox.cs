@@ -27,6 +27,8 @@ namespace BelnoLor.Base
             InitializeComponent();
 
             //set the Location and Size stuff when managed
+            // Mono places a form at its own default spot unless the start position is manual.
+            this.StartPosition = FormStartPosition.Manual;
             this.Location = new System.Drawing.Point(0, 150);
             // Keeps the list above the parent form while it is shown.
             this.TopMost = true;
