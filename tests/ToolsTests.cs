@@ -21,11 +21,14 @@ namespace BelnoLor.Tests
     public class ToolsTests
     {
         /// <summary>
-        /// Runs body on the unit's model.
+        /// Runs body on the unit's model, built on the screens' thread; the transfers wait for the
+        /// network on this thread, beside the screens (Mono's web requests can hand their steps to
+        /// the waiting screens' thread).
         /// </summary>
         private static void withForm(Action<Sigma.Model.Mediator.SigmaModelMediatorFacade> body)
         {
-            TheUnit.Run(() => body(TheUnit.Controller.ModelMediatorFacade));
+            TheUnit.Run(() => Assert.NotNull(TheUnit.Form));
+            body(TheUnit.Controller.ModelMediatorFacade);
         }
 
         /// <summary>
