@@ -8,7 +8,7 @@ namespace BelnoLor.Tests
     /// <summary>
     /// The cloud login screen's "save password" box shows whether it is ticked.
     /// </summary>
-    public class UsbCopyTests
+    public class CloudLoginTests
     {
         static bool samePixels(Bitmap a, Bitmap b)
         {
