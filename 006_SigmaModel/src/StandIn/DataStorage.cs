@@ -179,6 +179,7 @@ namespace Sigma.Model.Data
             c.TestSettingsMPO = TestSettingsDataMPO.GetContainer();
             c.AutoTestInfoManaged = AutoTestInfoCommonManaged.GetEmptyContainer();
             c.AutoTestInfoManaged.siteData = Factory_SiteDataDefault();
+            c.AutoTestInfoManaged.cableHierarchy = Factory_GetCableHierarchy();
             return c;
         }
 
