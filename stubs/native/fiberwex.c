@@ -548,7 +548,28 @@ WEXAPI int32_t getProfileInfo(void **p) { *p = wex_block("ProfileNameList", WX_S
 
 /* ---- MPO ------------------------------------------------------------------------------- */
 
-WEXAPI int32_t StartMPOAutotest(void) { mpo_measure(0); wex_post(EV_MPO_AUTOTEST_COMPLETED, 1500); return SYNELOR_NO_ERROR; }
+/* The unit's role is the first line of its unit info file, which the program reads too (0 local,
+ * 1 remote). A remote MPO unit is the light source: its start switches the light on, and it
+ * measures and finishes nothing (the local unit's power meter does). */
+static int unit_is_remote(void)
+{
+    FILE *f = fopen("/ResidentFlash3/DeviceInfo/DeviceConfig.dat", "r");
+    int c = f ? fgetc(f) : '0';
+    if (f)
+        fclose(f);
+    return c == '1';
+}
+
+WEXAPI int32_t StartMPOAutotest(void)
+{
+    if (unit_is_remote()) {
+        wex_trace("MPO light source on");
+        return SYNELOR_NO_ERROR;
+    }
+    mpo_measure(0);
+    wex_post(EV_MPO_AUTOTEST_COMPLETED, 1500);
+    return SYNELOR_NO_ERROR;
+}
 WEXAPI int32_t StopMPOAutotest(void) { wex_cancel_pending(); return 0; }
 
 WEXAPI int32_t PerformMPOSetReference(void)
