@@ -24,9 +24,17 @@ namespace BelnoLor.Tests
                 var unitHardware = f.DalrovoFacade.Common;
                 TestType type = f.TestViewMind.TestType;
                 f.DalrovoFacade.Common = mpo;
+                SigmaTestResult r;
                 try
                 {
-                    SigmaTestResult r = new AbstractGenericActionController.MPOAutotestControllerOps(c).PrepareAndGetSigmaTestResultFromTestResults(TestType.MPO);
+                    r = new AbstractGenericActionController.MPOAutotestControllerOps(c).PrepareAndGetSigmaTestResultFromTestResults(TestType.MPO);
+                }
+                finally
+                {
+                    f.DalrovoFacade.Common = unitHardware;
+                }
+                try
+                {
                     r.autotestInfoCommonManaged.CableLabel = "H18-MPO";
                     c.AutoTestOps.SetResultToUnSaved();
                     Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(r));
@@ -34,7 +42,6 @@ namespace BelnoLor.Tests
                 }
                 finally
                 {
-                    f.DalrovoFacade.Common = unitHardware;
                     f.TestViewMind.TestType = type;
                     c.AutoTestOps.SetResultToAlreadySaved();
                 }
