@@ -27,6 +27,7 @@ namespace BelnoLor.Tests
 
                 // The limit list: TIA on level 1, then a limit on level 2.
                 var state = (IStateMachine)typeof(MainForm).GetField("mIStateMachineController", ANY).GetValue(form);
+                state.SetCurrentState(UIStates.TouchLens_Setup);
                 state.SetCurrentState(UIStates.Setup_Limit_Menu);
                 var menu = typeof(MainForm).GetField("uiTestMenuSetupTypeA", ANY).GetValue(form);
                 var lists = (TestMenuExternalController)menu.GetType().GetField("mExternalController", ANY).GetValue(menu);

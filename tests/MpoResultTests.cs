@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BelnoLor.Tests
 {
-    public class MpoPowerMeterTests
+    public class MpoResultTests
     {
         [Fact]
         public void MpoResultIsSavedUnderItsLabel()
@@ -23,6 +23,7 @@ namespace BelnoLor.Tests
                 mpo.DeviceState = before;
                 var unitHardware = f.DalrovoFacade.Common;
                 TestType type = f.TestViewMind.TestType;
+                SigmaTestResult unitResult = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
                 f.DalrovoFacade.Common = mpo;
                 SigmaTestResult r;
                 try
@@ -43,6 +44,7 @@ namespace BelnoLor.Tests
                 finally
                 {
                     f.TestViewMind.TestType = type;
+                    f.TestResultsContainer.SetTestResult(TestResultContainerOriginE.Autotest, unitResult);
                     c.AutoTestOps.SetResultToAlreadySaved();
                 }
             });
