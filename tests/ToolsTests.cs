@@ -99,7 +99,12 @@ namespace BelnoLor.Tests
             {
                 try
                 {
-                    Thread.Sleep(1000);
+                    // lighttpd is up when its port takes a connection
+                    for (int t = 0; t < 100; t++)
+                    {
+                        try { using (new System.Net.Sockets.TcpClient("127.0.0.1", int.Parse(port))) break; }
+                        catch (System.Net.Sockets.SocketException) { Thread.Sleep(100); }
+                    }
                     withForm(model =>
                     {
                         INetworkViewMind net = model.NetworkViewMind;
