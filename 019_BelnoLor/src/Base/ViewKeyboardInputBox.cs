@@ -86,8 +86,6 @@ namespace BelnoLor.Base
             // The box shows itself in its constructor; unlike Windows CE, Mono's ShowDialog refuses
             // a form that is already visible.
             this.input_textbox.Visible = false;
-            // Its place is given on the device's screen, whose origin is the main form's.
-            this.input_textbox.Location = mParentForm.PointToScreen(this.input_textbox.Location);
             if (input_textbox.ShowDialog() == DialogResult.OK)
             {
                 string rsltString = this.input_textbox.InputContent.SafeTrimmer();

@@ -51,6 +51,10 @@ namespace Sigma.Controller
             ClientSize = new Size(272, 480);
             ControlBox = false;
             FormBorderStyle = FormBorderStyle.None;
+            // The unit's screen starts at the screen's origin, where the boxes and keyboards place
+            // themselves; Mono would put the form at its own default spot.
+            StartPosition = FormStartPosition.Manual;
+            Location = Point.Empty;
             TopMost = false;
             ResumeLayout(false);
             // Showing and pumping messages before the splash screen is created makes sure the
