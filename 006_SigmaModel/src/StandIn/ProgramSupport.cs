@@ -36,8 +36,12 @@ namespace Sigma.Model
     /// </summary>
     public static class GlobalConstants
     {
-        /// <summary>Developer build: shows the developer tools and pages. Off in the shipped build.</summary>
+        /// <summary>Developer build (built with -p:DeveloperVersion=true): shows the developer tools and pages. Off in the shipped build.</summary>
+#if DEVELOPER_VERSION
+        public const bool BOOL_DEVELOPER_VERSION = true;
+#else
         public const bool BOOL_DEVELOPER_VERSION = false;
+#endif
 
         /// <summary>Loop recovery build: Main only deletes the loop recovery flag file and exits.</summary>
         public const bool LOOP_RECOVERY_ENABLED = false;
