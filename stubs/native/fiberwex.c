@@ -42,7 +42,6 @@ int wex_reads_events(void) { return wex_unit() != WEX_UNIT_COPPER; }
 #define R_FAIL 1
 #define R_NONE 7
 #define NETWORK_LIMIT_ONLY 1
-#define ERROR_DEVICE_NOT_CONNECTED 2
 
 #define TAG_POWERMETER 2
 #define TAG_MPO_POWERMETER 3
@@ -542,9 +541,6 @@ WEXAPI int32_t getFiberTestResultsMem(void **p) { *p = fiber_results(); return S
 WEXAPI int32_t getMPOTestSettingsMem(void **p) { *p = wex_block("MpoTestSettings", WX_SIZE_MpoTestSettingsUnmanaged); return SYNELOR_NO_ERROR; }
 WEXAPI int32_t getMPOTestResultsMem(void **p) { *p = mpo_results(); return SYNELOR_NO_ERROR; }
 WEXAPI int32_t getDolphinSettingsMem(void **p) { *p = wex_block("DolphinSettings", WX_SIZE_DolphinSettings); return SYNELOR_NO_ERROR; }
-/* Tip and profile name lists of the inspection probe: none (no probe attached). */
-WEXAPI int32_t getTipInfo(void **p) { *p = wex_block("TipNameList", WX_SIZE_TipNameList); return SYNELOR_NO_ERROR; }
-WEXAPI int32_t getProfileInfo(void **p) { *p = wex_block("ProfileNameList", WX_SIZE_ProfileNameList); return SYNELOR_NO_ERROR; }
 
 /* ---- MPO ------------------------------------------------------------------------------- */
 
@@ -605,15 +601,141 @@ WEXAPI int32_t GetMPOTxChannelStatus(uint16_t *state) { *state = mpo_tx_state; r
 WEXAPI int32_t PerformMPOFiberMap(void) { mpo_measure(1); wex_post(EV_MPO_SET_REF_COMPLETE, 1200); return 0; }
 WEXAPI void enablePolarityCheck(int32_t on) { polarity_check = on; }
 
-/* ---- inspection probe: none is attached to the stand-in -------------------------------- */
+/* ---- inspection probe ------------------------------------------------------------------ */
+/* A plain end-face inspection probe, always attached: starting the probe library raises its
+ * attach. It draws no end-face image (the real probe library draws the live view, the still
+ * image and the result overlay onto the screen itself; that is not rebuilt here), so its results
+ * carry no image. Live mode raises the live-view event and, once the picture has settled in
+ * focus, the focus event; freeze raises the frozen-view event; a test capture raises the
+ * test-view event and, after the analysis, the test-results event with the result in the
+ * InspectionProbeTestResult block. Test n (from 0) of an even number passes; an odd one fails (a
+ * scratch across the cladding, zone B). The zones are those of the profile chosen (IEC
+ * 61300-3-35 diameters: single-mode core 25 um, multimode core 65 um, cladding 115 um, adhesive
+ * 135 um, contact 250 um); the fiber is 125 um with a 9 um (SM) or 50 um (MM) core. */
+
+#define EV_DOLPHIN_PROBE_ATTACHED 125
+#define EV_LIVE_VIEW_INVOKED 127
+#define EV_TEST_VIEW_INVOKED 128
+#define EV_FROZEN_VIEW_INVOKED 129
+#define EV_FOCUS_CHANGED 134
+#define EV_TEST_RESULTS_RECEIVED 145
 
 #define IPR_SIZE WX_SIZE_InspectionProbeTestResult
+#define IP WX_FIELDS_InspectionProbeTestResult
+#define ZD WX_FIELDS_ZoneDetail
 
-WEXAPI int32_t initDolphinApplication(void) { return SYNELOR_NO_ERROR; }
-WEXAPI int32_t start_TestMode(void) { return ERROR_DEVICE_NOT_CONNECTED; }
-WEXAPI int32_t start_LiveMode(void) { return ERROR_DEVICE_NOT_CONNECTED; }
-WEXAPI int32_t start_FreezeMode(void) { return ERROR_DEVICE_NOT_CONNECTED; }
-WEXAPI int32_t stop_LiveMode(void) { return SYNELOR_NO_ERROR; }
+static const char *IP_PROFILES[] = { "IEC 61300-3-35 SM UPC", "IEC 61300-3-35 SM APC", "IEC 61300-3-35 MM" };
+static const char *IP_TIPS[] = { "Bulkhead LC/UPC", "Bulkhead SC/UPC", "Patch cord 2.5 mm", "Patch cord 1.25 mm" };
+#define N_PROFILES (int)(sizeof IP_PROFILES / sizeof *IP_PROFILES)
+#define N_TIPS (int)(sizeof IP_TIPS / sizeof *IP_TIPS)
+static int ip_profile, ip_tip, ip_tests, ip_live;
+static long ip_live_since;
+
+WEXAPI int32_t getTipInfo(void **p)
+{
+    void *b = wex_block("TipNameList", WX_SIZE_TipNameList);
+    int i, c;
+    for (i = 0; i < N_TIPS; i++)
+        for (c = 0; IP_TIPS[i][c]; c++)
+            wx_set(b, WX_FIELDS_TipNameList, "_tipdata", i * 50 + c, IP_TIPS[i][c]);
+    wx_set(b, WX_FIELDS_TipNameList, "totalTipData", 0, N_TIPS);
+    *p = b;
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t getProfileInfo(void **p)
+{
+    void *b = wex_block("ProfileNameList", WX_SIZE_ProfileNameList);
+    int i, c;
+    for (i = 0; i < N_PROFILES; i++)
+        for (c = 0; IP_PROFILES[i][c]; c++)
+            wx_set(b, WX_FIELDS_ProfileNameList, "_profile", i * 100 + c, IP_PROFILES[i][c]);
+    wx_set(b, WX_FIELDS_ProfileNameList, "totalProfiles", 0, N_PROFILES);
+    *p = b;
+    return SYNELOR_NO_ERROR;
+}
+
+/* The zones, the feature maps (the fiber and the defects found, at high and low magnification)
+ * and the report of one test. */
+static void ip_measure(void)
+{
+    static const char *zname[4] = { "Zone A (core)", "Zone B (cladding)", "Zone C (adhesive)", "Zone D (contact)" };
+    static const int color[4] = { 0xff0000, 0x00ff00, 0x0000ff, 0xffff00 };
+    void *r = wex_block("InspectionProbeTestResult", IPR_SIZE);
+    int k = ip_tests++, bad = k % 2 == 1, sm = strstr(IP_PROFILES[ip_profile], " SM") != NULL, z;
+    double outer[4] = { sm ? 25 : 65, 115, 135, 250 };
+    char *zones = NULL, feat[256], report[1024];
+    const wx_field *f;
+    wex_trace("inspection test %d: %s", k, bad ? "scratch across the cladding" : "clean end face");
+    memset(r, 0, IPR_SIZE);
+    for (f = IP; f->path; f++)
+        if (strcmp(f->path, "zone") == 0)
+            zones = (char *)r + f->offset;
+    int n = snprintf(report, sizeof report, "Profile: %s\nTip: %s\n", IP_PROFILES[ip_profile], IP_TIPS[ip_tip]);
+    for (z = 0; z < 4; z++) {
+        const char *res = bad && z == 1 ? "FAIL" : "PASS";
+        wx_set_str(zones + z * WX_SIZE_ZoneDetail, ZD, "name", zname[z]);
+        wx_set_str(zones + z * WX_SIZE_ZoneDetail, ZD, "result", res);
+        wx_set(zones + z * WX_SIZE_ZoneDetail, ZD, "outerDiamteterUM", 0, outer[z]);
+        wx_set(zones + z * WX_SIZE_ZoneDetail, ZD, "outerDiaColorValue", 0, color[z]);
+        n += snprintf(report + n, sizeof report - n, "%s, %.0f um: %s\n", zname[z], outer[z], res);
+    }
+    snprintf(report + n, sizeof report - n, "Result: %s\n", bad ? "FAIL" : "PASS");
+    wx_set(r, IP, "numZone", 0, 4);
+    wx_set(r, IP, "claddingDiam", 0, 125.0);
+    wx_set(r, IP, "coreDiam", 0, sm ? 9.0 : 50.0);
+    snprintf(feat, sizeof feat, "fiber 125.0 um, core %.1f um%s\n", sm ? 9.0 : 50.0, bad ? "\nscratch, zone B, 38 um long, 3 um wide" : "");
+    const char *mag[2] = { "H", "L" };
+    int i;
+    char path[64];
+    for (i = 0; i < 2; i++) {
+        /* the processing image is 800 x 600, the fiber at its centre; 0.4 um a pixel high, 0.8 low */
+        snprintf(path, sizeof path, "centerX%s", mag[i]); wx_set(r, IP, path, 0, 400);
+        snprintf(path, sizeof path, "centerY%s", mag[i]); wx_set(r, IP, path, 0, 300);
+        snprintf(path, sizeof path, "width%s", mag[i]); wx_set(r, IP, path, 0, 800);
+        snprintf(path, sizeof path, "height%s", mag[i]); wx_set(r, IP, path, 0, 600);
+        snprintf(path, sizeof path, "NMPerPixel%s", mag[i]); wx_set(r, IP, path, 0, 400 * (i + 1));
+        snprintf(path, sizeof path, "sizeFeature%s", mag[i]); wx_set(r, IP, path, 0, strlen(feat));
+        wx_set_str(r, IP, i ? "featuremaplow.data" : "featuremaphigh.data", feat);
+    }
+    wx_set(r, IP, "sizeReport", 0, strlen(report));
+    wx_set_str(r, IP, "report.data", report);
+}
+
+WEXAPI int32_t initDolphinApplication(void)
+{
+    wex_post(EV_DOLPHIN_PROBE_ATTACHED, 300);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t start_LiveMode(void)
+{
+    ip_live = 1;
+    ip_live_since = wex_now_ms();
+    wex_post(EV_LIVE_VIEW_INVOKED, 200);
+    wex_post(EV_FOCUS_CHANGED, 800);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t stop_LiveMode(void) { ip_live = 0; return SYNELOR_NO_ERROR; }
+
+WEXAPI int32_t start_FreezeMode(void)
+{
+    ip_live = 0;
+    wex_post(EV_FROZEN_VIEW_INVOKED, 200);
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t start_TestMode(void)
+{
+    ip_live = 0;
+    ip_measure();
+    wex_post(EV_TEST_VIEW_INVOKED, 200);
+    wex_post(EV_TEST_RESULTS_RECEIVED, 1500);
+    return SYNELOR_NO_ERROR;
+}
+
+/* The image and the result overlay are the probe library's drawing: the stand-in draws none. */
 WEXAPI int32_t displayStillImage(BOOL32 magnified, BOOL32 overlayed) { (void)magnified; (void)overlayed; return SYNELOR_NO_ERROR; }
 WEXAPI int32_t showResult(BOOL32 magnified, BOOL32 overlayed) { (void)magnified; (void)overlayed; return SYNELOR_NO_ERROR; }
 
@@ -633,20 +755,40 @@ WEXAPI int32_t setResultData(const void *res)
     return SYNELOR_NO_ERROR;
 }
 
-WEXAPI int32_t getProbeFirmwareVersion(const char **p) { *p = ""; return ERROR_DEVICE_NOT_CONNECTED; }
-WEXAPI int32_t getProbeModelNumber(const char **p) { *p = ""; return ERROR_DEVICE_NOT_CONNECTED; }
-WEXAPI int32_t setTip(const uint8_t *name) { (void)name; return SYNELOR_NO_ERROR; }
-WEXAPI int32_t setProfile(const char *name) { (void)name; return SYNELOR_NO_ERROR; }
-WEXAPI int32_t setMagnification(int32_t on) { (void)on; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getProbeFirmwareVersion(const char **p) { *p = "1.0"; return SYNELOR_NO_ERROR; }
+WEXAPI int32_t getProbeModelNumber(const char **p) { *p = "Inspection probe stand-in"; return SYNELOR_NO_ERROR; }
+
+/* A tip or profile of the lists is chosen by its name (the tip comes as bytes with no end). */
+WEXAPI int32_t setTip(const uint8_t *name)
+{
+    int i;
+    for (i = 0; name && i < N_TIPS; i++)
+        if (strncmp((const char *)name, IP_TIPS[i], strlen(IP_TIPS[i])) == 0)
+            ip_tip = i;
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t setProfile(const char *name)
+{
+    int i;
+    for (i = 0; name && i < N_PROFILES; i++)
+        if (strcmp(name, IP_PROFILES[i]) == 0)
+            ip_profile = i;
+    return SYNELOR_NO_ERROR;
+}
+
+WEXAPI int32_t setMagnification(int32_t on) { wex_trace("inspection magnification %s", on ? "high" : "low"); return SYNELOR_NO_ERROR; }
 WEXAPI int32_t setAutoCenter(int32_t on) { (void)on; return SYNELOR_NO_ERROR; }
 WEXAPI int32_t setOverlay(int32_t on) { (void)on; return SYNELOR_NO_ERROR; }
+/* The mode of the capture button on the probe itself, which nobody presses on the stand-in. */
 WEXAPI int32_t setCaptureButtonMode(int32_t test) { (void)test; return SYNELOR_NO_ERROR; }
 
+/* The focus position, and its quality (0 to 100): in focus 0.8 s after live mode starts. */
 WEXAPI int32_t getFocusStatus(int32_t *hw, int32_t *quality)
 {
-    *hw = 0;
-    *quality = 0;
-    return ERROR_DEVICE_NOT_CONNECTED;
+    *hw = 512;
+    *quality = !ip_live ? 0 : wex_now_ms() - ip_live_since >= 800 ? 94 : 60;
+    return SYNELOR_NO_ERROR;
 }
 
 WEXAPI int32_t LoadFont(uint8_t *name) { (void)name; return 0; }

@@ -3097,4 +3097,13 @@ static const wx_field WX_FIELDS_ProfileNameList[] = {
     { 0, 0, 0, 0, 0 }
 };
 
+#define WX_SIZE_ZoneDetail 128
+static const wx_field WX_FIELDS_ZoneDetail[] = {
+    { "name", 0, WX_U8, 1, 100 },
+    { "result", 100, WX_U8, 1, 10 },
+    { "outerDiamteterUM", 112, WX_F64, 8, 1 },
+    { "outerDiaColorValue", 120, WX_I32, 4, 1 },
+    { 0, 0, 0, 0, 0 }
+};
+
 #endif
