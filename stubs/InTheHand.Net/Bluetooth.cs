@@ -1,6 +1,7 @@
 // Stand-in for InTheHand.Net (32feet.NET), not the real library: the members the program calls.
-// The Bluetooth radio is a device; the stand-in radio is present, remembers its name and mode,
-// and no remote device is ever discovered or connects.
+// The Bluetooth radio is a USB dongle, and the unit has one dongle at a time: the radio is there
+// only with WEX_BLUETOOTH=1 (as btdrt's stand-in says). It remembers its name and mode, and no
+// remote device is ever discovered or connects.
 using System;
 using System.Net.Sockets;
 using System.Threading;
@@ -47,7 +48,7 @@ namespace InTheHand.Net.Bluetooth
     }
 
     /// <summary>
-    /// The unit's one radio.
+    /// The unit's one radio; null when there is none.
     /// </summary>
     public sealed class BluetoothRadio
     {
@@ -62,7 +63,7 @@ namespace InTheHand.Net.Bluetooth
 
         public static BluetoothRadio PrimaryRadio
         {
-            get { return sPrimary; }
+            get { return Environment.GetEnvironmentVariable("WEX_BLUETOOTH") == "1" ? sPrimary : null; }
         }
 
         public RadioMode Mode

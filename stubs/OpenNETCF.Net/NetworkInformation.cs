@@ -2,6 +2,8 @@
 // the program calls. Wired interfaces and their addresses come from System.Net.NetworkInformation;
 // the wireless radio is a device and is stood in for by a radio that finds the access points
 // named in WEX_WIFI ("ssid" for an open network, "ssid:key" for a WPA2 one, comma separated).
+// The radio is a USB dongle and the unit has one at a time: with WEX_BLUETOOTH=1 the dongle is the
+// Bluetooth radio (InTheHand.Net, btdrt) and there is no wireless interface.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,7 +58,8 @@ namespace OpenNETCF.Net.NetworkInformation
         }
 
         /// <summary>
-        /// The machine's interfaces (loopback left out), then the wireless radio.
+        /// The machine's interfaces (loopback left out), then the wireless radio unless the dongle
+        /// is the Bluetooth one.
         /// </summary>
         public static INetworkInterface[] GetAllNetworkInterfaces()
         {
@@ -68,7 +71,10 @@ namespace OpenNETCF.Net.NetworkInformation
                     list.Add(new NetworkInterface(a));
                 }
             }
-            list.Add(WirelessZeroConfigNetworkInterface.Radio);
+            if (Environment.GetEnvironmentVariable("WEX_BLUETOOTH") != "1")
+            {
+                list.Add(WirelessZeroConfigNetworkInterface.Radio);
+            }
             return list.ToArray();
         }
     }

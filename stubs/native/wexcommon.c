@@ -287,7 +287,7 @@ static void fill_device(void *b, const char *side, int remote)
     WexPowerStatus ps;
 #define F(name) (snprintf(path, sizeof path, "%s.%s", side, name), path)
     wx_set(b, WX_FIELDS_DualDeviceInfo, F("deviceType"), 0, remote ? DEVICE_REMOTE : DEVICE_LOCAL);
-    wx_set_str(b, WX_FIELDS_DualDeviceInfo, F("chSerialNumber"), remote ? "SN0000002" : "SN0000001");
+    wx_set_str(b, WX_FIELDS_DualDeviceInfo, F("chSerialNumber"), remote ? "SN00000002" : "SN00000001");
     wx_set(b, WX_FIELDS_DualDeviceInfo, F("bCommercialUnit"), 0, 1);
     wx_set_str(b, WX_FIELDS_DualDeviceInfo, F("chHardwareRev"), "HW-1.0");
     wx_set_str(b, WX_FIELDS_DualDeviceInfo, F("chSoftwareRev"), "1.0.0");

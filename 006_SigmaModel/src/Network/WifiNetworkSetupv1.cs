@@ -141,6 +141,7 @@ namespace Sigma.Model.Network {
 		}
 		
 		public bool IsWifiDonglePresent(){
+			setWcfg();
 			if(wcfg!=null) {
 				return true;
 			}

@@ -153,6 +153,7 @@ namespace Sigma.Controller
                 case DalrovoEventId.SIG_PTOV_USB_INSERT:
                 case DalrovoEventId.SIG_PTOV_USB_REMOVED:
                     mIViewTopBar.ToggleUsb(id == DalrovoEventId.SIG_PTOV_USB_INSERT);
+                    handOnDonglePresence();
                     break;
                 case DalrovoEventId.SIG_PTOV_TALKSET_CALL_STARTED:
                     mIViewTopBar.SetIconTalksetOnCall();
@@ -170,6 +171,16 @@ namespace Sigma.Controller
                     ThreadPoolHelper.StaticStart(m);
                     break;
             }
+        }
+
+        /// <summary>
+        /// The wireless card and the Bluetooth radio are USB dongles: the Tools menu shows the
+        /// button of the one that is present.
+        /// </summary>
+        private void handOnDonglePresence()
+        {
+            mIViewCloudButtonOps.SetWifiAdhocButtonVisibility(ModelMediatorFacade.NetworkViewMind.NetworkSetup.IsWifiDonglePresent());
+            mIViewCloudButtonOps.SetBluetoothButtonVisibility(ModelMediatorFacade.NetworkViewMind.NetworkSetup.IsBluetoothDonglePresent());
         }
     }
 }

@@ -906,6 +906,8 @@ namespace Sigma.Controller
                     { 
                         mGenericController.ModelMediatorFacade.DalrovoFacade.Common.ToggleAutoTestOnConnection(consolidatedSettings.TestSettingsCu.StartAutoTestOnConnect);
                     }
+                    // The Tools menu has registered its buttons by now: dongles there at start.
+                    mGenericController.handOnDonglePresence();
                 }
 
                 return SynelorError.SYNELOR_NO_ERROR;
