@@ -585,14 +585,16 @@ namespace Sigma.Model.Data
 namespace Sigma.Model.Communications
 {
     /// <summary>
-    /// Link the cloud / remote communication runs over.
+    /// Link the cloud / remote communication runs over. The cloud controller names the TCP server
+    /// (over the wireless network) Wifi and the Bluetooth RFCOMM link Bluetooth; the Tools screens
+    /// ask for them as Tcp and RFCOMMBTH.
     /// </summary>
     public enum CommInterfaceType
     {
         Unknown = 0,
         Tcp,
-        Wifi,
+        Wifi = Tcp,
         Bluetooth,
-        RFCOMMBTH,
+        RFCOMMBTH = Bluetooth,
     }
 }

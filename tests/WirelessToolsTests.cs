@@ -1,0 +1,62 @@
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Sigma.Controller;
+using Sigma.Model.Data;
+using Xunit;
+
+namespace BelnoLor.Tests
+{
+    /// <summary>
+    /// The wireless ad-hoc and Bluetooth tools: the controller shows the Tools button of the USB
+    /// dongle that is there (the stand-ins' default dongle is the wireless card), and the ad-hoc
+    /// network is written to the wireless card.
+    /// </summary>
+    public class WirelessToolsTests
+    {
+        class ButtonOps : BelnoLor.IViewCloudButtonOps
+        {
+            public bool? Wifi, Bluetooth;
+            public void SetWifiAdhocButtonVisibility(bool v) { Wifi = v; }
+            public void SetBluetoothButtonVisibility(bool v) { Bluetooth = v; }
+        }
+
+        [Fact]
+        public void TheUsbEventShowsTheDongleButtonAndTheAdhocNetworkIsWritten()
+        {
+            var ops = new ButtonOps();
+            bool loggedin = false;
+            TheUnit.Run(() =>
+            {
+                AbstractGenericActionController c = TheUnit.Controller;
+                FieldInfo f = typeof(AbstractGenericActionController).GetField("mIViewCloudButtonOps", BindingFlags.NonPublic | BindingFlags.Instance);
+                object menuOps = f.GetValue(c);
+                c.StrategyChanger.SetIViewCloudButtonOps(ops);
+                try
+                {
+                    c.ControllerOps_ActOnEvent(Directory.Exists("/Hard Disk") ? DalrovoEventId.SIG_PTOV_USB_INSERT : DalrovoEventId.SIG_PTOV_USB_REMOVED);
+                }
+                finally
+                {
+                    c.StrategyChanger.SetIViewCloudButtonOps((BelnoLor.IViewCloudButtonOps)menuOps);
+                }
+                var net = c.ModelMediatorFacade.NetworkViewMind;
+                loggedin = net.NetworkCredentialStorage.FetchData().loggedin;
+                Assert.True(net.NetworkSetup.CreateAdhocNetwork(" Certifier-SN0001 ", false, ""));
+                Assert.True(net.NetworkSetup.IsConnectedto("Certifier-SN0001"));
+                net.NetworkSetup.DisconnectfromNetwork();
+            });
+            Assert.True(ops.Wifi);
+            Assert.False(ops.Bluetooth);
+            // the radio's watch (once a second) sees the network go and clears the cloud login flag
+            Thread.Sleep(2500);
+            TheUnit.Run(() =>
+            {
+                var store = TheUnit.Controller.ModelMediatorFacade.NetworkViewMind.NetworkCredentialStorage;
+                var d = store.FetchData();
+                d.loggedin = loggedin;
+                store.PushDataToMemoryAndFile(d);
+            });
+        }
+    }
+}
