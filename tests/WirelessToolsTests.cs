@@ -1,7 +1,9 @@
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using Microsoft.Win32;
 using Sigma.Controller;
+using Sigma.Model.Communications;
 using Sigma.Model.Data;
 using Xunit;
 
@@ -10,7 +12,7 @@ namespace BelnoLor.Tests
     /// <summary>
     /// The wireless ad-hoc and Bluetooth tools: the controller shows the Tools button of the USB
     /// dongle that is there (the stand-ins' default dongle is the wireless card), and the ad-hoc
-    /// network is written to the wireless card.
+    /// network is written to the wireless card and its address to the unit's registry.
     /// </summary>
     public class WirelessToolsTests
     {
@@ -44,6 +46,11 @@ namespace BelnoLor.Tests
                 loggedin = net.NetworkCredentialStorage.FetchData().loggedin;
                 Assert.True(net.NetworkSetup.CreateAdhocNetwork(" Certifier-SN0001 ", false, ""));
                 Assert.True(net.NetworkSetup.IsConnectedto("Certifier-SN0001"));
+                // the ad-hoc screen's DHCP facade writes the ad-hoc address to the unit's registry
+                new WifiWxRegistrySetting().SetRegistry();
+                new DHCPFacade();
+                Assert.Equal("192.168.42.1", Registry.LocalMachine.OpenSubKey("Comm\\RT28701\\Parms\\TcpIp").GetValue("IpAddress"));
+                new WifiWxRegistrySetting().SetRegistry();
                 net.NetworkSetup.DisconnectfromNetwork();
             });
             Assert.True(ops.Wifi);

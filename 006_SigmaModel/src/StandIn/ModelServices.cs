@@ -55,11 +55,16 @@ namespace Sigma.Model.Communications
     }
 
     /// <summary>
-    /// The DHCP service of the ad-hoc wireless network, created once by the ad-hoc set-up screen.
+    /// The DHCP service of the ad-hoc wireless network, created once by the ad-hoc set-up screen:
+    /// it writes the ad-hoc WLAN registry setting (static address, DHCP allocator for the clients).
     /// The address service itself belongs to the unit's operating system.
     /// </summary>
     public class DHCPFacade
     {
+        public DHCPFacade()
+        {
+            new WifiZalronexAdhocRegistrySetting().SetRegistry();
+        }
     }
 }
 
