@@ -280,6 +280,7 @@ namespace BelnoLor.Tools
             string t;
             switch (s)
             {
+                case SetReferenceCompletedE.NearEndPass:
                 case SetReferenceCompletedE.COMPLETE:
                     t = lang.GetString(LanguageKey.TEXT_SET_REF_COMPLETE);
                     break;
@@ -361,6 +362,7 @@ namespace BelnoLor.Tools
             string t;
             switch (s)
             {
+                case SetReferenceCompletedE.NearEndPass:
                 case SetReferenceCompletedE.CALIBRATION_COMPLETE:
                     t = lang.GetString(LanguageKey.CALIBRATION_COMPLETE);
                     break;

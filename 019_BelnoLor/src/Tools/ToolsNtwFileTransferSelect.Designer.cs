@@ -131,7 +131,7 @@ namespace BelnoLor.Tools
             this.uiPanelButtonDwnldlbt.BorderThickness = 2;
             this.uiPanelButtonDwnldlbt.Children.Add(this.uiLabelDwldlbt);
             this.uiPanelButtonDwnldlbt.Children.Add(this.uiImageDwldlbts);
-            this.uiPanelButtonDwnldlbt.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 9, 275, 12, 51, 243, 56);
+            this.uiPanelButtonDwnldlbt.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 275, 12, 51, 243, 56);
             this.uiPanelButtonDwnldlbt.Name = "uiPanelButtonDwnldlbt";
             this.uiPanelButtonDwnldlbt.Padding = new Renvaren.UIElements.Thickness(2);
             this.uiPanelButtonDwnldlbt.RoundedCornerRadius = 10;
@@ -160,7 +160,7 @@ namespace BelnoLor.Tools
             this.uiPanelUploadRes.BorderThickness = 2;
             this.uiPanelUploadRes.Children.Add(this.uiLabelUploadRes);
             this.uiPanelUploadRes.Children.Add(this.uiImageUploadResarrow);
-            this.uiPanelUploadRes.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Center, Renvaren.UIElements.VAlignment.Center, 9, 152, 12, 174, 243, 56);
+            this.uiPanelUploadRes.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 152, 12, 174, 243, 56);
             this.uiPanelUploadRes.Name = "uiPanelUploadRes";
             this.uiPanelUploadRes.Padding = new Renvaren.UIElements.Thickness(2);
             this.uiPanelUploadRes.RoundedCornerRadius = 10;

@@ -45,7 +45,7 @@ namespace Sigma.Controller
             TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("inside ChangeBehaviorAndPrepareViewAndProcessTestResult " + i++);
 
             bool bIsDeviceStateInReady = (deviceState == DeviceState.Autotest);
-            bool bIsDeviceStateInLightSource = (deviceState == DeviceState.AtDataMenu);
+            bool bIsDeviceStateInLightSource = (deviceState == DeviceState.AtDataMenu || deviceState == DeviceState.ToolsLengthAndDelay);
             // Must run before protProcessAutotestResultView, which reads the result through this
             // strategy.
             this.mAbstractController.StrategyAutotestDataToGuiManager.ChangeStrategy(strategyToUse);

@@ -83,6 +83,7 @@ namespace Sigma.Controller
 
             initializer = new FileInitializerv1();
             initializer.GenerateInitializedFilesIfNeeded();
+            new DirectoryInitializerv1().InitDirectories();
             // Must run after the default files exist and before any settings are read, so that the
             // reads see the state after any deletions.
             Factory_RestoreFactorySettings.DefaultFactorySetting.DeletionsIfFirstUpgrade();
