@@ -52,7 +52,7 @@ int wex_reads_events(void) { return wex_unit() != WEX_UNIT_COPPER; }
 
 static int fiber_tests, mpo_tests;
 static int lambda1_on, lambda2_on, light_on;
-static uint16_t mpo_tx_state = 0x0fff;
+static uint16_t mpo_tx_state; /* as the program sends it: inverted, a set bit is a dark channel */
 static int polarity_check = 1;
 
 #define FT WX_FIELDS_FiberTier1TestResult
@@ -304,7 +304,7 @@ static void mpo_measure(int map_only)
     for (ch = 0; ch < 12; ch++) {
         int loss = 62 + (ch * 7) % 23 + (bad && ch == 1 ? 240 : 0);
         int margin = limit - loss;
-        int on = (mpo_tx_state >> ch) & 1, crossed = bad && (ch == 2 || ch == 3);
+        int on = !((mpo_tx_state >> ch) & 1), crossed = bad && (ch == 2 || ch == 3);
         wx_set(r, MT, "ConnectionMap", ch, crossed ? 5 - ch : ch);
         wx_set(r, MT, "connectMapResult", ch, crossed ? R_FAIL : R_PASS);
         if (crossed && polarity_check)
@@ -596,6 +596,7 @@ WEXAPI int32_t StopMPOPowerMeter(void) { wex_stop_repeating(TAG_MPO_POWERMETER);
 WEXAPI int32_t SetMPOTxChannelStatus(uint16_t state)
 {
     mpo_tx_state = state;
+    wex_trace("MPO channels lit %03x", ~state & 0xfff);
     wex_post(EV_MPO_TX_CH_STATE_CHANGED, 200);
     return 0;
 }

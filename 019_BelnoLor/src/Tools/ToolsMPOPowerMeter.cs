@@ -173,8 +173,6 @@ namespace BelnoLor.Tools
         {
             if (IsFiber)
             {
-                // The result is prepared as FiberInspection, although SetupBeforeShow sets
-                // TestType to MpoPolarity.
                 mAbstractActionController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.MPO_POWER_METER);
                 mAbstractActionController.AutoTestOps.SetResultToUnSaved();
                 mAbstractActionController.AutotestCommonSaving.PerformSaveResult();
@@ -220,7 +218,7 @@ namespace BelnoLor.Tools
             if (IsFiber)
             {
                 // For fibre probes the result is marked unsaved and the test type is set to
-                // MpoPolarity before the saving helper is prepared for this screen.
+                // the MPO power meter before the saving helper is prepared for this screen.
                 mAbstractActionController.AutoTestOps.SetResultToUnSaved();
                 mAbstractActionController.ModelMediatorFacade.TestViewMind.TestType = TestType.MPO_POWER_METER;
                 mAbstractActionController.AutotestCommonSaving.SetupBeforeShow(SAVEFROME);
@@ -273,9 +271,8 @@ namespace BelnoLor.Tools
         public void updateReadings()
         {
             // Index i here must match index i of mpoLoss.power and mpoLoss.loss and of the label
-            // arrays. The first entry is COM_1_8 and CH_12 is absent, so label 1 is tested against
-            // the COM_1_8 bit and label 12 against CH_11. Reordering this array changes which loss
-            // is checked against which channelUnderTest bit.
+            // arrays: label 1 is tested against the TX1 bit and label 12 against TX12. Reordering
+            // this array changes which loss is checked against which channelUnderTest bit.
             MPOChannel[] arrMpoChannel = { MPOChannel.TX1, MPOChannel.TX2, MPOChannel.TX3, MPOChannel.TX4,
                                              MPOChannel.TX5, MPOChannel.TX6, MPOChannel.TX7, MPOChannel.TX8,
                                              MPOChannel.TX9, MPOChannel.TX10, MPOChannel.TX11, MPOChannel.TX12};
