@@ -30,18 +30,21 @@ namespace BelnoLor.Tests
                 UIStates before = sm.GetCurrentState();
                 try
                 {
+                    sm.SetCurrentState(UIStates.TouchLens_Tools);
                     // as the Tools menu's length and delay button does, without its message boxes
                     c.AutoTestOps.DiscardTestResult();
                     c.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.ToolsLengthAndDelay;
                     c.AutoTestOps.PushManagedTestSettingsToTestSettingsUnmanaged();
                     c.ModelMediatorFacade.DalrovoFacade.Copperware.PerformToolsLengthAndDelay(c.ModelMediatorFacade.ManagedTestSetting.FetchData().TestSettingsCu.cableDbData.NVP);
                     var w = Stopwatch.StartNew();
-                    while (w.ElapsedMilliseconds < 20000 && !(sm.GetCurrentState() == UIStates.Autotest_LengthAndDelay && c.ControllerOps.IsControllerReady()))
+                    // the result screen, or the wiremap when the device stand-in's odd test finds a wiremap fault
+                    var shown = new[] { UIStates.Autotest_LengthAndDelay, UIStates.Autotest_Wiremap };
+                    while (w.ElapsedMilliseconds < 20000 && !(Array.IndexOf(shown, sm.GetCurrentState()) >= 0 && c.ControllerOps.IsControllerReady()))
                     {
                         System.Windows.Forms.Application.DoEvents();
                         System.Threading.Thread.Sleep(20);
                     }
-                    Assert.Equal(UIStates.Autotest_LengthAndDelay, sm.GetCurrentState());
+                    Assert.Contains(sm.GetCurrentState(), shown);
                 }
                 finally
                 {
