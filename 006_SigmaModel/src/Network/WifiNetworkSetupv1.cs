@@ -209,10 +209,11 @@ namespace Sigma.Model.Network {
 
 		/// <summary>
 		/// The stand-in radio raises no events, so its state is looked at once a second: a wireless
-		/// card that appears is taken up, and a change of association is reported.
+		/// card that appears is taken up, and a change of association is reported. The wireless
+		/// network and the cloud login are first set up as at start (initialiseWifiNetwork).
 		/// </summary>
 		public void initWifiEventhandler() {
-			setWcfg();
+			initialiseWifiNetwork();
 			wasConnected = IsAlreadyConnectedToNetwork();
 			wifiEventTimer = new Timer(OnWifiEvent, null, 1000, 1000);
 		}
