@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -30,15 +29,8 @@ namespace BelnoLor.Tests
         {
             c.AutoTestOps.DiscardTestResult();
             c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button);
-            var w = Stopwatch.StartNew();
-            while (w.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                UIStates s = sm.GetCurrentState();
-                if (c.ControllerOps.IsControllerReady() && (s == UIStates.TouchLens_Autotest || s == UIStates.Autotest_Wiremap))
-                    return s;
-                System.Threading.Thread.Sleep(20);
-            }
+            if (TheUnit.PumpUntil(() => c.ControllerOps.IsControllerReady() && (sm.GetCurrentState() == UIStates.TouchLens_Autotest || sm.GetCurrentState() == UIStates.Autotest_Wiremap), 20000))
+                return sm.GetCurrentState();
             throw new TimeoutException(sm.GetCurrentState() + " ready=" + c.ControllerOps.IsControllerReady());
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using BelnoLor.Tools;
@@ -36,14 +35,9 @@ namespace BelnoLor.Tests
                     c.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.ToolsLengthAndDelay;
                     c.AutoTestOps.PushManagedTestSettingsToTestSettingsUnmanaged();
                     c.ModelMediatorFacade.DalrovoFacade.Copperware.PerformToolsLengthAndDelay(c.ModelMediatorFacade.ManagedTestSetting.FetchData().TestSettingsCu.cableDbData.NVP);
-                    var w = Stopwatch.StartNew();
                     // the result screen, or the wiremap when the device stand-in's odd test finds a wiremap fault
                     var shown = new[] { UIStates.Autotest_LengthAndDelay, UIStates.Autotest_Wiremap };
-                    while (w.ElapsedMilliseconds < 20000 && !(Array.IndexOf(shown, sm.GetCurrentState()) >= 0 && c.ControllerOps.IsControllerReady()))
-                    {
-                        System.Windows.Forms.Application.DoEvents();
-                        System.Threading.Thread.Sleep(20);
-                    }
+                    TheUnit.PumpUntil(() => Array.IndexOf(shown, sm.GetCurrentState()) >= 0 && c.ControllerOps.IsControllerReady(), 20000);
                     Assert.Contains(sm.GetCurrentState(), shown);
                 }
                 finally

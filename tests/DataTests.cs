@@ -21,8 +21,7 @@ namespace BelnoLor.Tests
         // The controller joins pool threads that invoke on the screens' thread: keep it pumping.
         static void Pump(Func<bool> done)
         {
-            for (int t = 0; t < 6000 && !done(); t++) { Application.DoEvents(); Thread.Sleep(10); }
-            Assert.True(done());
+            Assert.True(TheUnit.PumpUntil(done, 60000));
         }
 
         static void OnPool(Action a)

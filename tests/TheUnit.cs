@@ -71,18 +71,29 @@ namespace BelnoLor.Tests
                     }
                     form = new MainForm();
                     // the start ends when the controller is ready (the screens' thread keeps pumping)
-                    var w = System.Diagnostics.Stopwatch.StartNew();
-                    while (w.ElapsedMilliseconds < 30000 && !(Controller.ControllerOps.IsControllerReady() && States.GetCurrentState() != UIStates.ProgressUi))
-                    {
-                        System.Windows.Forms.Application.DoEvents();
-                        System.Threading.Thread.Sleep(20);
-                    }
+                    PumpUntil(() => Controller.ControllerOps.IsControllerReady() && States.GetCurrentState() != UIStates.ProgressUi, 30000);
                     StartState = States.GetCurrentState();
                     StartCopperSettings = Sigma.Model.Utilities.MemoryStreamHelper.GetObjectFromArrayByte<TestSettingsDataCu>(
                         Sigma.Model.Utilities.MemoryStreamHelper.GetArrayByteFromMemory(Controller.ModelMediatorFacade.ManagedTestSetting.FetchData().TestSettingsCu));
                 }
                 return form;
             }
+        }
+
+        /// <summary>
+        /// Handles the screens' messages until done holds or the time (ms) is up; says whether it holds.
+        /// </summary>
+        public static bool PumpUntil(Func<bool> done, int ms)
+        {
+            // the messages come first: a state left by an earlier step is not taken for the awaited one
+            var w = System.Diagnostics.Stopwatch.StartNew();
+            do
+            {
+                System.Windows.Forms.Application.DoEvents();
+                if (done()) return true;
+                System.Threading.Thread.Sleep(20);
+            } while (w.ElapsedMilliseconds < ms);
+            return done();
         }
 
         public static T Field<T>(string name)
