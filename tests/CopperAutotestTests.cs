@@ -25,7 +25,7 @@ namespace BelnoLor.Tests
 
         // Runs one autotest as the autotest key does and waits (handling the UI's messages) until
         // the result screen shows.
-        static UIStates runAutotest(AbstractGenericActionController c, IStateMachine sm)
+        internal static UIStates runAutotest(AbstractGenericActionController c, IStateMachine sm)
         {
             c.AutoTestOps.DiscardTestResult();
             c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button);

@@ -598,6 +598,9 @@ namespace Sigma.Controller
                 mAbstractActionController.ModelMediatorFacade.DataViewDataManager.Invalidate();
                 mAbstractActionController.ModelMediatorFacade.DataViewDataManager.Update();
                 mAbstractActionController.AutoTestOps.PushManagedTestSettingsToTestSettingsUnmanaged();
+                // Each later change of the stored test settings reaches the lower layer at once,
+                // through the autotest ops in use then.
+                mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.AddDelegateVoidReturnVoidParam(() => mAbstractActionController.AutoTestOps.PushManagedTestSettingsToTestSettingsUnmanaged());
                 mAbstractActionController.ModelMediatorFacade.NetworkViewMind.TopBar = uiHeaderStatusBar;
                 mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkSetup.initWifiEventhandler();
                 mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkSetup.ConnectToNetworkIfProfileExist();
