@@ -58,5 +58,32 @@ namespace BelnoLor.Tests
             Assert.Equal(LanguageID.LANGUAGE_ID_FRENCH, saved.currentLanguage);
             Assert.Equal(SigmaDateTimeFormatE.mm_dd_yyyy_12hr, saved.DateTimeFormat);
         }
+
+        [Fact]
+        public void StorageShowsTheUnitsFreeSpaceInGermanAndEnglish()
+        {
+            TheUnit.Run(() =>
+            {
+                var languages = F<LanguagesMenu>(TheUnit.Form, "uiLanguageMenu");
+                var storage = F<StorageMenu>(TheUnit.Form, "uiStorageMenu");
+                foreach (string language in new[] { "uiRadioButtonGerman", "uiRadioButtonEnglish" })
+                {
+                    languages.SetupBeforeShow();
+                    F<UIRadioButton>(languages, language).Checked = true;
+                    Press(languages, "uiButtonConfirm_Click");
+                    string text = null;
+                    // again while the disk's free space moves between the screen's reading and the test's
+                    Assert.True(TheUnit.PumpUntil(() =>
+                    {
+                        storage.SetupBeforeShow();
+                        DriveInfoDataInMB dmb = DriveInfoHelper.DriveFreeMegaBytes(@"\ResidentFlash");
+                        text = F<UIProgressBar>(storage, "uiProgressBarLocalStorage").DisplayText;
+                        return text.Contains(dmb.lpFreeMegBytesAvailable + " MB") && text.Contains(dmb.lpTotalNumberOfFreeMegBytes + " MB");
+                    }, 5000), text);
+                }
+            });
+            File.Delete(Settings);
+            File.Delete(Settings + "protobackup");
+        }
     }
 }
