@@ -1,5 +1,7 @@
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
+using BelnoLor.Base;
 using BelnoLor.Common;
 using Sigma.Controller;
 using Sigma.Model.Data;
@@ -87,6 +89,33 @@ namespace BelnoLor.Tests
                 f.LabelUiOps.SetToSimpleLabelIfLbt();
                 f.LabelManagerController.IncrementLabel();
                 Assert.Equal("A2", f.LabelManagerController.GetCurrentTrimmedLabel());
+            });
+        }
+
+        [Fact]
+        public void ALabelTypedOnTheTextKeyboardKeepsOnlyTheTypedCharacters()
+        {
+            TheUnit.Run(() =>
+            {
+                const BindingFlags Own = BindingFlags.NonPublic | BindingFlags.Instance;
+                var box = TheUnit.Controller.ViewKeyboardInputBox;
+                var keyboard = InputPanel.InputPanelInstance;
+                var timer = new Timer { Interval = 500 };
+                timer.Tick += delegate
+                {
+                    timer.Stop();
+                    // t, the "123" key (NumLock: the numbers' layout), 1
+                    foreach (var tap in new[] { new MouseEventArgs(MouseButtons.Left, 1, 122, 24, 0), new MouseEventArgs(MouseButtons.Left, 1, 34, 144, 0), new MouseEventArgs(MouseButtons.Left, 1, 13, 24, 0) })
+                    {
+                        keyboard.GetType().GetMethod("OnMouseDown", Own).Invoke(keyboard, new object[] { tap });
+                        keyboard.GetType().GetMethod("OnMouseUp", Own).Invoke(keyboard, new object[] { tap });
+                    }
+                    keyboard.FindForm().GetType().GetMethod("uiButtonOK_Click", Own).Invoke(keyboard.FindForm(), new object[] { null, null });
+                };
+                timer.Start();
+
+                var input = box.ShowMultilineKeyboard("", "", false, KeyboardMode.Full);
+                Assert.Equal("t1", input.DataStringTrimmed);
             });
         }
 

@@ -8,7 +8,8 @@ namespace Renvaren.Controls.Keyboard
 	using System.Windows.Forms;
 
 	/// <summary>
-	/// Keys that only get WM_KEYDOWN/WM_KEYUP and no WM_CHAR: F1 to F24.
+	/// Keys that only get WM_KEYDOWN/WM_KEYUP and no WM_CHAR: F1 to F24, and the keys that change
+	/// the keyboard's layout (Shift, NumLock, Alt).
 	/// </summary>
 	internal static class FunctionKeys
 	{
@@ -16,9 +17,12 @@ namespace Renvaren.Controls.Keyboard
 
 		private static uint[] MakeFunctionKeys()
 		{
-			uint[] keys = new uint[24];
-			for (int i = 0; i < keys.Length; i++)
+			uint[] keys = new uint[27];
+			for (int i = 0; i < 24; i++)
 				keys[i] = (uint)Keys.F1 + (uint)i;
+			keys[24] = (uint)Keys.ShiftKey;
+			keys[25] = (uint)Keys.NumLock;
+			keys[26] = (uint)Keys.Alt;
 			return keys;
 		}
 	}
