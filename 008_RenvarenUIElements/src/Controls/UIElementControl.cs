@@ -884,7 +884,10 @@ namespace Renvaren.UIElements.Controls
 		protected override void OnEnabledChanged(EventArgs e)
 		{
 			base.OnEnabledChanged (e);
-			if (m_elementCtrl != null)
+			// The elements follow the control's own state, not a disabled parent's: Mono's
+			// ShowDialog disables every other open form (Windows CE only the owner's window),
+			// which would clear an option view's selection under the box it opened.
+			if (m_elementCtrl != null && (Parent == null || Parent.Enabled))
 				m_elementCtrl.Enabled = Enabled;
 		}
 
