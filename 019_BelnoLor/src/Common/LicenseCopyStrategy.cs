@@ -18,7 +18,7 @@ namespace BelnoLor.Common {
                 // This array is replaced by the result of the next call, so its size of 20 does
                 // not limit how many licences are read.
                 LicenseDetails[] lics = new LicenseDetails[20];
-                lics = mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.GetLicdetails("\\USBDisk\\Features\\");
+                lics = mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.GetLicdetails("\\Hard Disk\\Features\\");
                 List<string> AllfileNames = new List<string>();
                 for (int i = 0; i < lics.GetLength(0); i++) {
                     // A null file name ends the list, so any entries after the first null are

@@ -43,9 +43,9 @@ namespace BelnoLor.Common {
             // the copy loop returns.
             mAbstractController.ModelMediatorFacade.Db.closeAndDiposeDbConnection();
             DualDeviceInfoManaged InfoManaged = mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.GetManagedDualDeviceInfo();
-            // Each device gets its own folder, for example serial 1234 gives \USBDisk\Test
+            // Each device gets its own folder, for example serial 1234 gives \Hard Disk\Test
             // Data\1234\.
-            mTargetDir = @"\USBDisk\Test Data\" + InfoManaged.NearDeviceInfo.SerialNumber + @"\";
+            mTargetDir = @"\Hard Disk\Test Data\" + InfoManaged.NearDeviceInfo.SerialNumber + @"\";
             DirectoryHelper.CreateDirectoryIfNotExistOnly(mTargetDir);
             BaseCopyFiles();
             mAbstractController.ModelMediatorFacade.Db.ReOpenDbAndCheckForVersion();

@@ -114,13 +114,13 @@ namespace BelnoLor.Tools
            
                 // A missing drive folder gets its own message, shown before any licence check is
                 // made.
-                if (Directory.Exists("\\USBDisk\\Features\\"))
+                if (Directory.Exists("\\Hard Disk\\Features\\"))
                 {
 
 
                     // Moves to the new licence screen only if a valid licence is found in the
                     // drive folder.
-                    if (CommonView.mAbstractActionController.ModelMediatorFacade.LicensingOps.Checkifvalidlicexists("\\USBDisk\\Features\\"))
+                    if (CommonView.mAbstractActionController.ModelMediatorFacade.LicensingOps.Checkifvalidlicexists("\\Hard Disk\\Features\\"))
                         CommonView.mIStateMachineController.SetCurrentState(UIStates.Setup_LicenseCopy);
 
                     else
