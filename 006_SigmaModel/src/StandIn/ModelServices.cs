@@ -1047,17 +1047,18 @@ namespace Sigma.Model.Site
                 if (!addEvenifExist) return;
                 l.SiteList.Remove(old);
             }
-            if (VerifyName(data) != null) return;
+            if (!FileHelper.Isvalidfilename(data.Name)) return;
             l.SiteList.Add(data);
             PushDataToListToFile(l);
         }
 
         /// <summary>
-        /// Null when the site name can be a file name, else the name itself.
+        /// The site name as a site can hold it: a site is a database file, so the characters a file
+        /// name cannot hold are left out (as the site entry screen does).
         /// </summary>
         public override string VerifyName(SiteDbData data)
         {
-            return FileHelper.Isvalidfilename(data.Name) ? null : data.Name;
+            return FileHelper.RemoveInvalidCharsFromFileName(data.Name);
         }
 
         public override void DeleteAllDataAndResetDefaultList()

@@ -175,7 +175,7 @@ namespace BelnoLor.Common
                 innerArray[i] = FileHelper.Decodestring(innerArray[i]);
             }
 
-            ClearOptionSectionAndPushStringArray(innerArray);
+            ClearOptionSectionAndPushStringArray(innerArray, false);
         }
 
         public override bool SetFileListThenUpdateViewHandler(String data)
