@@ -4,6 +4,8 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using BelnoLor.Autotest;
+using BelnoLor.Data;
 using Sigma.Controller;
 using Sigma.Model.Communications;
 using Sigma.Model.Data;
@@ -71,6 +73,55 @@ namespace BelnoLor.Tests
                 DataRow[] rows = manager.GetFilteredAndSortedDataRows(DataViewFilteringE.Copper, DataViewSortingE.CableLabel, false);
                 Assert.Equal(new[] { "A3", "A2", "A1" }, Array.ConvertAll(rows, r => r["Cable_Label"].ToString()));
                 Assert.Empty(manager.GetFilteredAndSortedDataRows(DataViewFilteringE.Fiber, DataViewSortingE.CableLabel, true));
+            });
+        }
+
+        static void Press(object view, string handler, params object[] args)
+        {
+            view.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, args.Length > 0 ? args : new object[] { null, null });
+        }
+
+        [Fact]
+        public void BackFromAStoredResultReturnsToTheDataList()
+        {
+            TheUnit.Run(() =>
+            {
+                var form = TheUnit.Form;
+                var c = TheUnit.Controller;
+                var sm = TheUnit.States;
+                c.ModelMediatorFacade.Db.removeAllTestResults();
+                // F2 until the stand-in's test shows its summary, which the test saves
+                int tries = 0;
+                do
+                {
+                    c.AutoTestOps.DiscardTestResult();
+                    Press(form, "MainForm_KeyDown", form, new KeyEventArgs(Keys.F2));
+                    Pump(() => c.ControllerOps.IsControllerReady() && sm.GetCurrentState() != UIStates.ProgressUi);
+                } while (++tries < 6 && sm.GetCurrentState() != UIStates.TouchLens_Autotest);
+                Assert.Equal(UIStates.TouchLens_Autotest, sm.GetCurrentState());
+                var result = c.ModelMediatorFacade.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
+
+                // F3, Detail to the results list, tap the result and open it
+                Press(form, "MainForm_KeyDown", form, new KeyEventArgs(Keys.F3));
+                var data = TheUnit.Field<MainDataMenu>("uiDataMenuMain");
+                var counts = (MainDataMenu.ABaseMainDataMenuStrategy)typeof(MainDataMenu).GetField("mIMainDataMenuStrategy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(data);
+                Pump(() => counts.GetCount() == 1);
+                Press(data, "uiButtonDetail_Click");
+                var list = TheUnit.Field<TestDataMenuPagination>("uiDataMenuResultsPagination");
+                var grid = (Renvaren.Controls.SmartGrid.SmartGrid)typeof(TestDataMenuPagination).GetField("smartGridTestData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
+                Pump(() => sm.GetCurrentState() == UIStates.Data_DetailedResults && grid.Rows.Count > 0);
+                int rows = grid.Rows.Count;
+                grid.ActivateCell(0, 3);
+                Press(list, "uiButtonMiddle_Click");
+                Pump(() => sm.GetCurrentState() == UIStates.TouchLens_Autotest);
+
+                // the summary's Back returns to the list, the list's Back to the Data screen
+                Press(TheUnit.Field<AutotestMenu>("uiAutoTestMenu"), "uiButtonAutotest_Click");
+                Assert.Equal(UIStates.Data_DetailedResults, sm.GetCurrentState());
+                Assert.Equal(rows, grid.Rows.Count);
+                Press(list, "uiButtonBack_Click");
+                Assert.Equal(UIStates.TouchLens_Data, sm.GetCurrentState());
             });
         }
 

@@ -16,6 +16,7 @@ namespace Sigma.Controller
         private readonly object mLock = new object();
         private UIStates mPreviousState = UIStates.Undefined;
         private MainUIStates mMainUiStates = MainUIStates.Setup;
+        private static readonly UIStates[] FrontPanelStates = { UIStates.TouchLens_Autotest, UIStates.TouchLens_Setup, UIStates.TouchLens_Data, UIStates.TouchLens_Tools };
 
         public StateMachineV1(DelegateOnUIStateChanged onUIStateChanged)
         {
@@ -50,7 +51,9 @@ namespace Sigma.Controller
 
         /// <summary>
         /// forceChangeAndClearAll starts a new history with this state; otherwise the state becomes
-        /// the next level, or, when it is already in the history, the levels above it are dropped.
+        /// the next level, or, when it is already in the history since the front-panel screen
+        /// shown last, the levels above it are dropped (it is gone back to). A screen opened from
+        /// a later front-panel screen, such as a stored result's summary from Data, is a new level.
         /// setMainState lets the four front-panel screens set the main state.
         /// </summary>
         public void SetCurrentState(UIStates value, bool forceChangeAndClearAll, bool setMainState)
@@ -63,7 +66,7 @@ namespace Sigma.Controller
                     mLevels.Clear();
                 }
                 int idx = mLevels.LastIndexOf(value);
-                if (idx >= 0)
+                if (idx >= 0 && idx >= mLevels.FindLastIndex(s => System.Array.IndexOf(FrontPanelStates, s) >= 0))
                 {
                     mLevels.RemoveRange(idx + 1, mLevels.Count - idx - 1);
                 }
