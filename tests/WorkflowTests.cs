@@ -1,4 +1,6 @@
 using System.IO;
+using Sigma.Model.Data;
+using Sigma.Model.Utilities;
 using Xunit;
 
 namespace BelnoLor.Tests
@@ -16,6 +18,8 @@ namespace BelnoLor.Tests
             TheUnit.Run(() =>
             {
                 var f = TheUnit.Controller.ModelMediatorFacade;
+                byte[] settings = MemoryStreamHelper.GetArrayByteFromMemory(f.ManagedTestSetting.FetchData());
+                byte[] project = MemoryStreamHelper.GetArrayByteFromMemory(f.ProjectSettings.FetchData());
                 Directory.CreateDirectory(@"\ResidentFlash2\SigmaData\OrioleConfJson");
                 File.WriteAllText(JOB, "{\"info\":{\"name\":\"Riser job\",\"media\":\"TwistedPair\",\"workflowId\":31,\"operatorName\":\"Ann\","
                     + "\"site\":{\"name\":\"Riser 7\"},\"cables\":[{\"label\":\"R7-01\",\"workflowId\":31}],\"testProfile\":{"
@@ -32,6 +36,11 @@ namespace BelnoLor.Tests
                 finally
                 {
                     File.Delete(JOB);
+                    // the other tests go on with the unit's own label source, settings and site
+                    f.LabelUiOps.SetToSimpleLabelIfLbt();
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(MemoryStreamHelper.GetObjectFromArrayByte<ConsolidatedSettings>(settings));
+                    f.ProjectSettings.PushDataToMemoryAndFile(MemoryStreamHelper.GetObjectFromArrayByte<ProjectSettingsData>(project));
+                    f.DbFacadeOps.CreateOrOpenIfExistDbBasedFromSiteName();
                 }
             });
         }
