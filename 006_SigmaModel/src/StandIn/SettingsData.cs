@@ -155,6 +155,8 @@ namespace Sigma.Model.Data
         {
             FiberLimitData c = new FiberLimitData();
             c.Name = string.Empty;
+            // a limit that names no grade takes any cable, as a chosen standard's Unspecified does
+            c.CableType = FiberCableGradeType.Unspecified;
             return c;
         }
     }
@@ -211,8 +213,16 @@ namespace Sigma.Model.Data
     {
         [ProtoMember(1)]
         public string Name;
+        /// <summary>
+        /// The loss the test takes; a loss set here (a chosen custom value) is also the limit's own loss.
+        /// </summary>
         [ProtoMember(2)]
-        public short Loss;
+        public short Loss
+        {
+            get { return mLoss; }
+            set { mLoss = value; mLossForGrade = value; }
+        }
+        private short mLoss;
         [ProtoMember(3)]
         public MPOChannel channelUnderTest;
 
@@ -234,11 +244,12 @@ namespace Sigma.Model.Data
         }
          
         /// <summary>
-        /// Takes the limit's loss, reduced when the cable is OM4.
+        /// Takes the limit's loss, kept for later cable choices, reduced when the cable is OM4.
         /// </summary>
         public void ChangeLossIfPerformanceGradeIsOM4(short loss, FiberCableGradeType grade)
         {
-            Loss = (grade == FiberCableGradeType.OM4) ? (short)(loss - OM4_LOSS_REDUCTION) : loss;
+            Loss = loss;
+            if (grade == FiberCableGradeType.OM4) mLoss = (short)(loss - OM4_LOSS_REDUCTION);
         }
          
         /// <summary>
@@ -246,7 +257,6 @@ namespace Sigma.Model.Data
         /// </summary>
         public void SetLoss(FiberCableGradeType grade)
         {
-            if (mLossForGrade == 0) mLossForGrade = Loss;
             ChangeLossIfPerformanceGradeIsOM4(mLossForGrade, grade);
         }
          
@@ -404,8 +414,11 @@ namespace Sigma.Model.Data
         public FiberTestParameters fiberTestParameters;
         [ProtoMember(11)]
         public bool IsLinkValidation;
-        [ProtoMember(12)]
-        public bool FiberTestParam_IsNetworkLimitOnlyEnabled;
+        /// <summary>The network-limit-only bit of fiberTestParameters, which the test settings' switch writes.</summary>
+        public bool FiberTestParam_IsNetworkLimitOnlyEnabled
+        {
+            get { return (fiberTestParameters & FiberTestParameters.bNetworkLimitOnly) != 0; }
+        }
         [ProtoMember(13)]
         public bool IsAutoCenter;
         [ProtoMember(14)]

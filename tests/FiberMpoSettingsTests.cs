@@ -1,0 +1,101 @@
+using System.Reflection;
+using BelnoLor.Common;
+using BelnoLor.Setup.SystemSettings;
+using Renvaren.UIElements;
+using Sigma.Model.Data;
+using Sigma.Model.Utilities;
+using Xunit;
+
+namespace BelnoLor.Tests
+{
+    public class FiberMpoSettingsTests
+    {
+        const BindingFlags ANY = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static void Press(object view, string handler)
+        {
+            view.GetType().GetMethod(handler, ANY).Invoke(view, new object[] { null, null });
+        }
+
+        static T Copy<T>(T o)
+        {
+            return MemoryStreamHelper.GetObjectFromArrayByte<T>(MemoryStreamHelper.GetArrayByteFromMemory(o));
+        }
+
+        [Fact]
+        public void NetworkLimitsOnlySwitchGoesOnAndOff()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                TestSettingsDataFx before = Copy(f.ManagedTestSetting.FetchData().TestSettingsFx);
+                object menu = TheUnit.Field<object>("uiTestSettingsMenu");
+                var sw = (UISwitchButton)menu.GetType().GetField("uiSwitchButtonNetworkLimitsOnly", ANY).GetValue(menu);
+                try
+                {
+                    foreach (bool on in new[] { true, false, true })
+                    {
+                        sw.Checked = on;
+                        Press(menu, "uiSwitchButtonNetworkLimitsOnly_CheckStateChanged");
+                        TestSettingsDataFx fx = f.ManagedTestSetting.FetchData().TestSettingsFx;
+                        // what the switch, the main setup and the autotest key read
+                        Assert.Equal(on, fx.FiberTestParam_IsNetworkLimitOnlyEnabled);
+                        Assert.Equal(!on, fx.IsLinkValidation);
+                    }
+                }
+                finally
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsFx = before;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                }
+            });
+        }
+
+        [Fact]
+        public void MpoLossLimitFollowsTheChosenLimitAndCable()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                TestSettingsDataMPO before = Copy(f.ManagedTestSetting.FetchData().TestSettingsMPO);
+                // the list screens step back after a choice: from the main setup there is no level to leave
+                TheUnit.States.SetCurrentState(UIStates.TouchLens_Setup, true);
+                AbstractListControlTypeBStrategy.SetAbstractGenericActionController(TheUnit.Controller);
+                System.Func<string, short> limit = name =>
+                {
+                    var list = new MPONetworkLimitList();
+                    list.SetSelectedItem(list.Item_List.IndexOf(name));
+                    return f.ManagedTestSetting.FetchData().TestSettingsMPO.loss_limit.Loss;
+                };
+                System.Func<FiberCableGradeType, short> cable = grade =>
+                {
+                    MPOCableDbData c = MPOCableDbData.GetContainer();
+                    c.Name = grade + " MPO-12";
+                    c.PerformanceGrade = grade;
+                    f.TestSettingOps.PushManagedTestSettings(c, TestSettingParameterUpdate.MPOCable);
+                    return f.ManagedTestSetting.FetchData().TestSettingsMPO.loss_limit.Loss;
+                };
+                try
+                {
+                    limit("40GBASE-SR4 OM3");
+                    Assert.Equal(190, cable(FiberCableGradeType.OM3));
+                    Assert.Equal(180, limit("100GBASE-SR4 OM3"));
+                    Assert.Equal(130, cable(FiberCableGradeType.OM4));
+                    Assert.Equal(180, cable(FiberCableGradeType.OM3));
+
+                    var custom = new MPOCustomLimitMenu();
+                    ((UITextBox)typeof(MPOCustomLimitMenu).GetField("uiTextBoxCustomLimit", ANY).GetValue(custom)).Text = "2.2";
+                    Press(custom, "uiButtonConfirm_Click");
+                    Assert.Equal(220, cable(FiberCableGradeType.OM3));
+                }
+                finally
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsMPO = before;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                }
+            });
+        }
+    }
+}
