@@ -1,7 +1,8 @@
 /* Native stand-in for the instrument's copper library MainWeXDLL.dll (not the real device code).
  * It answers the program's calls, keeps a little state, and "measures" a cable: test n (counted
  * from 0) of an even number is a good link (but tests 4, 10, ... fail on NEXT 1-2/3-6), an odd one
- * has pair 3-6 open at 23.4 m (tests 1, 5, 9, ...) or pairs 1-2 and 3-6 crossed (3, 7, ...). Results go
+ * has pair 3-6 open at 23.4 m (tests 1, 5, 9, ...) or pairs 1-2 and 3-6 crossed (3, 7, ...; no wiremap
+ * fault when the program's settings have the crossover test on with that kind). Results go
  * into the CopperTestResultFull block the program reads (field paths from wex_layout.h); the
  * program's own code then judges, stores and shows them. With WEX_FAREND_SILENT set the far end
  * never answers and the test ends in the library's timeout event. */
@@ -43,6 +44,8 @@ extern char wex_limit_name[64];
 #define WM_OK1 0
 #define WM_OPEN36_1 3
 #define WM_TRANSPOSE1236 37
+/* CrossOverOptions.CrossOverType1 (006 Data/CrossOverOptions.cs): the crossover menu's 1-2/3-6 cross */
+#define COW_1236_CROSS 0x02
 /* CopperCalPlug.SET_REFERENCE_TEST (006 Data/CopperCalPlug.cs) */
 #define CAL_SET_REFERENCE_TEST 6
 #define CAL_SET_REFERENCE_PROCESS 7
@@ -168,13 +171,19 @@ static void set_limits(void *r)
 }
 
 /* Wiremap: which far-end pin each near-end pin reaches, as text ("" when open). fault: 0 none,
- * 1 pair 3-6 open, 2 pairs 1-2 and 3-6 crossed (1-3, 2-6, 3-1, 6-2). */
-static void set_wiremap(void *r, int fault)
+ * 1 pair 3-6 open, 2 pairs 1-2 and 3-6 crossed (1-3, 2-6, 3-1, 6-2), which the device takes as
+ * good when the settings the program pushed have the crossover test on with that kind. Returns
+ * whether the wiremap fails. */
+static int set_wiremap(void *r, int fault)
 {
     static const char crossed[9] = "036145278";
     char path[96];
     int p;
     int open36 = fault == 1;
+    void *st = wex_block("CopperTestSettings", WX_SIZE_CopperTestSettings);
+    int crossover = wx_get(st, WX_FIELDS_CopperTestSettings, "testOption.bCrossOverTestEnabled", 0)
+                    && ((int)wx_get(st, WX_FIELDS_CopperTestSettings, "testOption.nCrossOverType", 0) & COW_1236_CROSS);
+    int failed = open36 || (fault == 2 && !crossover);
     for (p = 1; p <= 8; p++) {
         char v[4] = { 0 };
         if (!(open36 && (p == 3 || p == 6)))
@@ -187,10 +196,11 @@ static void set_wiremap(void *r, int fault)
     wx_set_str(r, T, "SummaryResults.Wiremap.wmap_shield", "");
     wx_set_str(r, T, "SummaryResults.Wiremap.wmap_shieldR", "");
     SET("SummaryResults.Wiremap.wiremapCode", fault == 2 ? WM_TRANSPOSE1236 : open36 ? WM_OPEN36_1 : WM_OK1);
-    SET("SummaryResults.ResultWireMap", fault ? R_FAIL : R_PASS);
+    SET("SummaryResults.ResultWireMap", failed ? R_FAIL : R_PASS);
     SET("SummaryResults.shieldIntegrity.ResultShieldOverall", R_NA);
     SET("SummaryResults.shieldIntegrity.ResultShieldLocal", R_NA);
     SET("SummaryResults.shieldIntegrity.ResultShieldRemote", R_NA);
+    return failed;
 }
 
 /* Length (m) and delay (ns) per pair at the NVP the program set. */
@@ -333,7 +343,7 @@ static int measure(void)
     for (i = 0; i < NPTS; i++)
         wx_set(r, T, "MeasData.misMeasData.RFSweepFreq.nSweepFreq", i, (int)(freq_mhz(i) * 1000 + 0.5));
     set_limits(r);
-    set_wiremap(r, fault);
+    int wiremap_fail = set_wiremap(r, fault);
     set_length(r, k, open36, nvp_setting);
     set_resistance(r, k, open36);
     set_plot_scales(r);
@@ -359,7 +369,7 @@ static int measure(void)
     }
     set_locator(r, L);
 
-    int overall = (fault || fails) ? R_FAIL : R_PASS;
+    int overall = (wiremap_fail || fails) ? R_FAIL : R_PASS;
     SET("SummaryResults.ResultOverAll", overall);
     SET("iLearnNVP", nvp_setting);
     /* what this test measured (CopperTestResultParameter bits): dual-ended, wiremap, length,
@@ -388,10 +398,12 @@ static void run_autotest(void)
     /* the settings the program pushed: the length is measured at the cable's NVP */
     void *st = wex_block("CopperTestSettings", WX_SIZE_CopperTestSettings);
     double nvp = wx_get(st, WX_FIELDS_CopperTestSettings, "iNVP", 0);
-    wex_trace("copper settings: limit %s, NVP %.1f, cable type %d grade %d, connector %d", wex_limit_name,
+    wex_trace("copper settings: limit %s, NVP %.1f, cable type %d grade %d, connector %d, crossover %d kinds %#x", wex_limit_name,
               nvp, (int)wx_get(st, WX_FIELDS_CopperTestSettings, "cableInfo.cableType", 0),
               (int)wx_get(st, WX_FIELDS_CopperTestSettings, "cableInfo.cableGrade", 0),
-              (int)wx_get(st, WX_FIELDS_CopperTestSettings, "connectorInfo.connectorGrade", 0));
+              (int)wx_get(st, WX_FIELDS_CopperTestSettings, "connectorInfo.connectorGrade", 0),
+              (int)wx_get(st, WX_FIELDS_CopperTestSettings, "testOption.bCrossOverTestEnabled", 0),
+              (int)wx_get(st, WX_FIELDS_CopperTestSettings, "testOption.nCrossOverType", 0));
     if (nvp > 1 && nvp < 100)
         nvp_setting = (float)nvp;
     measure();

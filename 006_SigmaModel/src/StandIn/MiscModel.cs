@@ -202,7 +202,8 @@ namespace Sigma.Model.ViewMind
 {
     /// <summary>
     /// Crossover test of the copper settings. Every crossover wiring kind can be chosen with any
-    /// limit; the crossover test is greyed out when no kind is chosen.
+    /// limit; the crossover test is greyed out only when the limit offers no kind, else on or off
+    /// as stored (the kinds are chosen in the crossover menu once it is on).
     /// </summary>
     public class CopperCrossover : ICopperCrossover
     {
@@ -212,7 +213,7 @@ namespace Sigma.Model.ViewMind
 
         public CrossOverE GetCrossOverStatus(TestSettingsDataCu c)
         {
-            if ((ModifyCrossoverOptionsforlimit(c) & ALL_OPTIONS) == 0)
+            if ((GetAvailableCrossoverOptionsforlimit(c) & ALL_OPTIONS) == 0)
             {
                 return CrossOverE.GRAYED_OUT_AND_DISABLED;
             }
