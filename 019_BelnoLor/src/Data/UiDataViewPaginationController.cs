@@ -108,8 +108,8 @@ namespace BelnoLor.Data
 				}
 				case (DataViewFilteringE.Others):
 				{
-					// In this filter only IP, MPO and programmable-mass test types are expected;
-					// any other type throws.
+					// In this filter only IP, MPO and power meter test types are expected; any
+					// other type throws.
 					TestType tmpTestType_E = (TestType) Enum.Parse(typeof (TestType), dr["Test_Type_E"].ToString(), true);
 					switch (tmpTestType_E)
 					{
@@ -119,6 +119,7 @@ namespace BelnoLor.Data
 						case TestType.MPO:
 							tmpCat = "MPO";
 							break;
+						case TestType.POWER_METER:
 						case TestType.MPO_POWER_METER:
 							tmpCat = "PM";
 							break;

@@ -173,7 +173,7 @@ namespace BelnoLor.Tools
         {
             if (IsFiber)
             {
-                mAbstractActionController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.MPO_POWER_METER);
+                mAbstractActionController.AutoTestOps.PrepareAndGetSigmaTestResultFromTestResults(TestType.MPO);
                 mAbstractActionController.AutoTestOps.SetResultToUnSaved();
                 mAbstractActionController.AutotestCommonSaving.PerformSaveResult();
             }

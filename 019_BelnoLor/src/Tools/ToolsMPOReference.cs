@@ -174,9 +174,10 @@ namespace BelnoLor.Tools
                 this.uiLabelAbsPower10.Text  = parseMPOReadings(mpoTestRes.power[9]);
                 this.uiLabelAbsPower11.Text  = parseMPOReadings(mpoTestRes.power[10]);
                 this.uiLabelAbsPower12.Text  = parseMPOReadings(mpoTestRes.power[11]);
-                // ReferenceMap is passed for both map arguments, and the image is built at the
-                // current size of uiImagePolarity, which spans rows 1 to 12 of the reference grid.
-                Image mapImage              = mAbstractActionController.ModelMediatorFacade.MPOOps.getMPOFiberMap(mpoTestRes.ReferenceMap, mpoTestRes.ReferenceMap, tempCS.TestSettingsMPO.loss_limit.channelUnderTest, uiImagePolarity.Size);
+                // The fiber map mode draws the measured ConnectionMap against the ReferenceMap, the
+                // set reference mode the ReferenceMap itself; the image is built at the current
+                // size of uiImagePolarity, which spans rows 1 to 12 of the reference grid.
+                Image mapImage              = mAbstractActionController.ModelMediatorFacade.MPOOps.getMPOFiberMap(strategy is MPOFiberMapMode ? mpoTestRes.ConnectionMap : mpoTestRes.ReferenceMap, mpoTestRes.ReferenceMap, tempCS.TestSettingsMPO.loss_limit.channelUnderTest, uiImagePolarity.Size);
                 // The previous fiber map is disposed before the new one is assigned, so each
                 // refresh releases the image it replaces instead of holding every bitmap built so
                 // far.

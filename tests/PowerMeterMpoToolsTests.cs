@@ -1,0 +1,165 @@
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BelnoLor.Base;
+using BelnoLor.Data;
+using BelnoLor.Tools;
+using Renvaren.Controls.SmartGrid;
+using Renvaren.UIElements;
+using Sigma.Controller;
+using Sigma.Model.Data;
+using Sigma.Model.FiberWare;
+using Sigma.Model.Mediator;
+using Talrevio.APIs.DatabaseModule;
+using Xunit;
+
+namespace BelnoLor.Tests
+{
+    /// <summary>
+    /// The fiber unit's power meter and MPO single power meter results in Data, and the MPO unit's
+    /// fiber map. The test unit is a copper unit: the fiber and MPO hardware objects stand in for
+    /// its own while a test runs, as the screens swap them on those units.
+    /// </summary>
+    public class PowerMeterMpoToolsTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+        static void Call(object o, string name) { o.GetType().GetMethod(name, Any).Invoke(o, new object[] { null, null }); }
+
+        [Fact]
+        public void PowerMeterReadingIsListedUnderOthers()
+        {
+            TheUnit.Run(() =>
+            {
+                var c = TheUnit.Controller;
+                var f = c.ModelMediatorFacade;
+                UIStates state = TheUnit.States.GetCurrentState();
+                TestType type = f.TestViewMind.TestType;
+                SigmaTestResult unitResult = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                var unitHardware = f.DalrovoFacade.Common;
+                // the reading as the power meter screen prepares it (network limits other tests
+                // loaded into the device are no part of it)
+                var fiber = new FiberWareFx();
+                fiber.EraseFiberLimits();
+                f.DalrovoFacade.Common = fiber;
+                try
+                {
+                    SigmaTestResult r = new AbstractGenericActionController.FiberAutotestControllerOps(c).PrepareAndGetSigmaTestResultFromTestResults(TestType.POWER_METER);
+                    r.autotestInfoCommonManaged.CableLabel = "PM13";
+                    c.AutoTestOps.SetResultToUnSaved();
+                    Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(r));
+                    // the Others tab's details, as the Data screen opens them
+                    f.TestViewMind.TestType = TestType.MPO;
+                    c.DataViewList.ForceReloadOfList();
+                    TheUnit.States.SetCurrentState(UIStates.Data_DetailedResults);
+                    var grid = Field<SmartGrid>(TheUnit.Field<TestDataMenuPagination>("uiDataMenuResultsPagination"), "smartGridTestData");
+                    TheUnit.PumpUntil(() => grid.Rows.Count > 0, 10000);
+                    Assert.Contains(grid.Rows.Cast<Row>(), row => row.StringData[ABaseDataViewPaginationController.COL_IDX_CABLELABEL] == "PM13"
+                        && row.StringData[ABaseDataViewPaginationController.COL_IDX_CATEGORY] == "PM");
+                }
+                finally
+                {
+                    f.Db.removeTestResultsBasedFromLabel("PM13");
+                    f.DalrovoFacade.Common = unitHardware;
+                    f.TestViewMind.TestType = type;
+                    f.TestResultsContainer.SetTestResult(TestResultContainerOriginE.Autotest, unitResult);
+                    c.AutoTestOps.SetResultToAlreadySaved();
+                    TheUnit.States.SetCurrentState(state);
+                }
+            });
+        }
+
+        [Fact]
+        public void MpoSinglePowerMeterSavesItsChannels()
+        {
+            TheUnit.Run(() =>
+            {
+                var c = TheUnit.Controller;
+                var f = c.ModelMediatorFacade;
+                // the fiber and MPO units' screen (the copper unit builds none)
+                var screen = new ToolsMPOPowerMeter();
+                var ops = c.AutoTestOps;
+                var unitHardware = f.DalrovoFacade.Common;
+                var validation = c.LabelingValidation;
+                TestType type = f.TestViewMind.TestType;
+                SigmaTestResult unitResult = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                // the screen of a fiber unit, with the label validation such a unit starts with
+                FieldInfo isFiber = typeof(ToolsMPOPowerMeter).GetField("IsFiber", Any);
+                isFiber.SetValue(screen, true);
+                c.LabelingValidation = LabelingValidationFactory.GetLabelingValidation(TestType.FIBER_MM);
+                // the label typed in when Save asks for it
+                var timer = new Timer { Interval = 500 };
+                timer.Tick += delegate
+                {
+                    timer.Stop();
+                    var box = Application.OpenForms.OfType<InputMultiLineTextBox>().First();
+                    Field<UITextBox>(box, "uiTextBoxInput").Text = "SPM1";
+                    Call(box, "uiButtonOK_Click");
+                };
+                f.Db.removeTestResultsBasedFromLabel("SPM1");
+                try
+                {
+                    screen.IViewCommonProcessAfterShow_ProcessAfterShow();
+                    timer.Start();
+                    Call(screen, "uiButtonSave_Click");
+                    // the saved result holds the meter's channels, and Data lists it under Others
+                    var meter = (MpoTestResultUnmanaged)f.DalrovoFacade.Common.GetUnmanagedFullTestResults();
+                    Assert.Equal(meter.power, f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest).mpoTestResultFullManaged.power);
+                    Assert.Contains(f.DataViewDataManager.GetFilteredAndSortedDataRows(DataViewFilteringE.Others, DataViewSortingE.CableLabel, true),
+                        row => row["Cable_Label"].ToString() == "SPM1" && row["Test_Type_E"].ToString() == ((byte)TestType.MPO).ToString());
+                }
+                finally
+                {
+                    timer.Dispose();
+                    screen.ProcessBeforeHide();
+                    isFiber.SetValue(screen, false);
+                    f.Db.removeTestResultsBasedFromLabel("SPM1");
+                    c.AutoTestOps = ops;
+                    f.DalrovoFacade.Common = unitHardware;
+                    c.LabelingValidation = validation;
+                    f.TestViewMind.TestType = type;
+                    f.TestResultsContainer.SetTestResult(TestResultContainerOriginE.Autotest, unitResult);
+                    c.AutoTestOps.SetResultToAlreadySaved();
+                }
+            });
+        }
+
+        static byte[] Pixels(Image i)
+        {
+            using (var s = new MemoryStream())
+            {
+                i.Save(s, System.Drawing.Imaging.ImageFormat.Bmp);
+                return s.ToArray();
+            }
+        }
+
+        [Fact]
+        public void FiberMapDrawsTheMeasuredMapAgainstTheReference()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                // the device stand-in's odd MPO tests cross fibers 3 and 4
+                var mpo = new FiberWareMPO();
+                DeviceState before = mpo.DeviceState;
+                MpoTestResultUnmanaged r;
+                do
+                {
+                    mpo.PerformTest(AutoTestType.PerformLocalMPOAutotest);
+                    r = (MpoTestResultUnmanaged)mpo.GetUnmanagedFullTestResults();
+                } while (r.ConnectionMap[2] != 3);
+                mpo.DeviceState = before;
+
+                var screen = new ToolsMPOReference();
+                screen.setStrategy(new ToolsMPOReference.MPOFiberMapMode());
+                screen.updateReference();
+                var map = Field<UIImage>(screen, "uiImagePolarity");
+                var channels = f.ManagedTestSetting.FetchData().TestSettingsMPO.loss_limit.channelUnderTest;
+                Assert.Equal(Pixels(f.MPOOps.getMPOFiberMap(r.ConnectionMap, r.ReferenceMap, channels, map.Size)), Pixels(map.Image));
+            });
+        }
+    }
+}
