@@ -29,8 +29,13 @@ namespace BelnoLor.Tests
         static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
         static void Call(object o, string name) { o.GetType().GetMethod(name, Any).Invoke(o, new object[] { null, null }); }
 
-        [Fact]
-        public void PowerMeterReadingIsListedUnderOthers()
+        /// <summary>
+        /// A result that prepare makes (it puts the fiber or MPO hardware in the place of the
+        /// unit's own), saved as label and listed in the Others tab, in category, as the Data
+        /// screen opens it; check gets the list's operations and the result's row, selected.
+        /// </summary>
+        static void ListedUnderOthers(string label, string category, System.Func<AbstractGenericActionController, SigmaTestResult> prepare,
+            System.Action<TestDataMenuPagination.AbstractDataListOps, Cell> check)
         {
             TheUnit.Run(() =>
             {
@@ -40,35 +45,98 @@ namespace BelnoLor.Tests
                 TestType type = f.TestViewMind.TestType;
                 SigmaTestResult unitResult = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
                 var unitHardware = f.DalrovoFacade.Common;
-                // the reading as the power meter screen prepares it (network limits other tests
-                // loaded into the device are no part of it)
-                var fiber = new FiberWareFx();
-                fiber.EraseFiberLimits();
-                f.DalrovoFacade.Common = fiber;
                 try
                 {
-                    SigmaTestResult r = new AbstractGenericActionController.FiberAutotestControllerOps(c).PrepareAndGetSigmaTestResultFromTestResults(TestType.POWER_METER);
-                    r.autotestInfoCommonManaged.CableLabel = "PM13";
+                    SigmaTestResult r = prepare(c);
+                    r.autotestInfoCommonManaged.CableLabel = label;
                     c.AutoTestOps.SetResultToUnSaved();
                     Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(r));
                     // the Others tab's details, as the Data screen opens them
                     f.TestViewMind.TestType = TestType.MPO;
                     c.DataViewList.ForceReloadOfList();
                     TheUnit.States.SetCurrentState(UIStates.Data_DetailedResults);
-                    var grid = Field<SmartGrid>(TheUnit.Field<TestDataMenuPagination>("uiDataMenuResultsPagination"), "smartGridTestData");
+                    var list = TheUnit.Field<TestDataMenuPagination>("uiDataMenuResultsPagination");
+                    var grid = Field<SmartGrid>(list, "smartGridTestData");
                     TheUnit.PumpUntil(() => grid.Rows.Count > 0, 10000);
-                    Assert.Contains(grid.Rows.Cast<Row>(), row => row.StringData[ABaseDataViewPaginationController.COL_IDX_CABLELABEL] == "PM13"
-                        && row.StringData[ABaseDataViewPaginationController.COL_IDX_CATEGORY] == "PM");
+                    int row = grid.Rows.Cast<Row>().ToList().FindIndex(x => x.StringData[ABaseDataViewPaginationController.COL_IDX_CABLELABEL] == label);
+                    Assert.Equal(category, grid.Rows[row].StringData[ABaseDataViewPaginationController.COL_IDX_CATEGORY]);
+                    grid.ActivateCell(row, ABaseDataViewPaginationController.COL_IDX_CABLELABEL);
+                    check(Field<TestDataMenuPagination.AbstractDataListOps>(list, "mIDataListOps"), grid.SelectedCell);
                 }
                 finally
                 {
-                    f.Db.removeTestResultsBasedFromLabel("PM13");
+                    f.Db.removeTestResultsBasedFromLabel(label);
                     f.DalrovoFacade.Common = unitHardware;
                     f.TestViewMind.TestType = type;
                     f.TestResultsContainer.SetTestResult(TestResultContainerOriginE.Autotest, unitResult);
                     c.AutoTestOps.SetResultToAlreadySaved();
                     TheUnit.States.SetCurrentState(state);
                 }
+            });
+        }
+
+        /// <summary>
+        /// A power meter reading taken without a set reference, as the power meter screens prepare
+        /// it, saved as "PM13".
+        /// </summary>
+        static void PowerMeterReadingListed(System.Action<TestDataMenuPagination.AbstractDataListOps, Cell> check)
+        {
+            ListedUnderOthers("PM13", "PM", c =>
+            {
+                // network limits other tests loaded into the device are no part of it
+                var fiber = new FiberWareFx();
+                fiber.EraseFiberLimits();
+                c.ModelMediatorFacade.DalrovoFacade.Common = fiber;
+                c.ModelMediatorFacade.PowerMeterOps.startPowerMeterPeriodicUpdate();
+                c.ModelMediatorFacade.PowerMeterOps.stopPowerMeterPeriodicUpdate();
+                SigmaTestResult r = new AbstractGenericActionController.FiberAutotestControllerOps(c).PrepareAndGetSigmaTestResultFromTestResults(TestType.POWER_METER);
+                // marked as the power meter result screen (a fiber unit's) marks it for its Save
+                var fx = r.fxTestResultFullManaged;
+                fx.fiber_test_result_summary.IsPowerMeter = 1;
+                fx.fiber_test_result_summary.overallResult = fx.fiber_test_result_Detail.powerMeter.PowerMeterResultLambda1.resultPassFailType;
+                return r;
+            }, check);
+        }
+
+        [Fact]
+        public void PowerMeterReadingWithoutReferenceOpensFromOthers()
+        {
+            PowerMeterReadingListed((ops, cell) =>
+            {
+                // the opening takes the row's verdict and category and looks the saved result up
+                Assert.NotNull(TheUnit.Controller.ModelMediatorFacade.Db.getFiberResult(ops.GetSinglePreviewDataFromCell(cell)));
+            });
+        }
+
+        [Fact]
+        public void MpoResultSavedBeforeAnyReferenceOpens()
+        {
+            ListedUnderOthers("MPO13", "MPO", c =>
+            {
+                c.ModelMediatorFacade.DalrovoFacade.Common = new FiberWareMPO();
+                SigmaTestResult r = new AbstractGenericActionController.MPOAutotestControllerOps(c).PrepareAndGetSigmaTestResultFromTestResults(TestType.MPO);
+                // no reference method before an MPO set reference (on a fiber unit, ever)
+                r.mpoTestResultFullManaged.ReferenceMethod = '\0';
+                return r;
+            }, (ops, cell) => Assert.Equal('\0', TheUnit.Controller.ModelMediatorFacade.Db.getMPOResult(ops.GetSinglePreviewDataFromCell(cell)).mpoTestResultFullManaged.ReferenceMethod));
+        }
+
+        [Fact]
+        public void RefusedResultIsRefusedWhileTheListWaits()
+        {
+            PowerMeterReadingListed((ops, cell) =>
+            {
+                // the copper unit refuses a power meter result; the opening runs on a pool thread
+                // while the list's thread waits for it, as its Show details button has it
+                var box = Field<WXMessageBoxV2>(TheUnit.Controller.SigmaMessageBox, "mWaitMessageBox");
+                bool opened = true;
+                var done = new System.Threading.ManualResetEvent(false);
+                System.Threading.ThreadPool.QueueUserWorkItem(delegate { opened = ops.SelectCellFromGridView(cell); done.Set(); });
+                Assert.True(done.WaitOne(5000));
+                Assert.False(opened);
+                // then the refusal shows, and closes itself
+                Assert.True(TheUnit.PumpUntil(() => box.Visible, 5000));
+                Assert.True(TheUnit.PumpUntil(() => !box.Visible, 5000));
             });
         }
 

@@ -4,6 +4,8 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Data.Common;
+using System.Reflection;
+using System.Text;
 
 namespace System.Data.SqlServerCe
 {
@@ -73,7 +75,21 @@ namespace System.Data.SqlServerCe
         public override short GetInt16(int ordinal) { return mInner.GetInt16(ordinal); }
         public override int GetInt32(int ordinal) { return mInner.GetInt32(ordinal); }
         public override long GetInt64(int ordinal) { return mInner.GetInt64(ordinal); }
-        public override string GetString(int ordinal) { return mInner.GetString(ordinal); }
+        /// <summary>
+        /// Mono.Data.Sqlite ends a text at its first char 0; SQL Server CE gives the whole text (the
+        /// program stores a char 0 as a one-character text), so SQLite's bytes are read by length.
+        /// </summary>
+        public override string GetString(int ordinal)
+        {
+            mInner.GetString(ordinal); // its type and null checks
+            const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic;
+            object st = mInner.GetType().GetField("_activeStatement", Any).GetValue(mInner);
+            object sql = st.GetType().GetField("_sql", Any).GetValue(st);
+            MethodInfo getBytes = sql.GetType().GetMethod("GetBytes", Any);
+            byte[] b = new byte[(long)getBytes.Invoke(sql, new object[] { st, ordinal, 0, null, 0, 0 })];
+            getBytes.Invoke(sql, new object[] { st, ordinal, 0, b, 0, b.Length });
+            return Encoding.UTF8.GetString(b);
+        }
         public override IEnumerator GetEnumerator() { return ((IEnumerable)mInner).GetEnumerator(); }
     }
 }

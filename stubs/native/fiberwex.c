@@ -256,7 +256,8 @@ static void fiber_measure(void)
 /* The power meter, 0.01 dB steps of drift from reading to reading: the source straight into the
  * meter until a reference is set, then through the link under test (after an even number of
  * references the link has the dirty connector at wavelength 1). The loss is judged against the
- * settings' link validation limit. */
+ * settings' link validation limit, a reference set or not (the program's power meter screen says
+ * the previous reference is used; before any, the meter reads loss 0). */
 static int pm_refs;
 static const double SOURCE_DBM[2] = { -20.43, -24.12 };
 
@@ -283,7 +284,7 @@ static void power_reading(void)
         snprintf(p, sizeof p, "powerMeter.PowerMeterResultLambda%d.margin", w + 1);
         wx_set(r, FT, p, 0, limit - loss);
         snprintf(p, sizeof p, "powerMeter.PowerMeterResultLambda%d.resultPassFailType", w + 1);
-        wx_set(r, FT, p, 0, ref == 0 ? R_NONE : loss <= limit ? R_PASS : R_FAIL);
+        wx_set(r, FT, p, 0, loss <= limit ? R_PASS : R_FAIL);
     }
 }
 

@@ -61,17 +61,21 @@ namespace BelnoLor.Base
 
         /// <summary>
         /// While a result dialog from ShowMessageBox is open, the flag is set and wait messages are
-        /// ignored.
+        /// ignored. As the program's SigmaMessageBoxZZ, the box MainForm named, the show runs on
+        /// the UI thread: a caller off it does not wait for it (the UI thread may be waiting for
+        /// that caller, as the Data list's opening does).
         /// </summary>
         public void ShowModalMode(string title, string description)
         {
-          
+          ViewUtility.ViewMethodAutoInvokeIfNeeded(mParent, delegate
+          {
             if (!mWaitMessageBox.GetShowDialogFlag()) // btn event 발생 무시
             {
                 
                 mWaitMessageBox.Setup(title, description, null, MessageBoxButtons.OK, false);
                 mWaitMessageBox.ShowModalMode();
             }
+          });
         }
         public void CloseAsync()
         {
