@@ -134,8 +134,9 @@ namespace BelnoLor.Tests
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate { opened = ops.SelectCellFromGridView(cell); done.Set(); });
                 Assert.True(done.WaitOne(5000));
                 Assert.False(opened);
-                // then the refusal shows, and closes itself
-                Assert.True(TheUnit.PumpUntil(() => box.Visible, 5000));
+                // then the box takes the refusal, and closes itself (whether it is seen before its
+                // timed close depends on when the pool starts the box's show)
+                Assert.True(TheUnit.PumpUntil(() => Field<System.Windows.Forms.Label>(box, "uiLabelText").Text.EndsWith("PM13"), 5000));
                 Assert.True(TheUnit.PumpUntil(() => !box.Visible, 5000));
             });
         }
