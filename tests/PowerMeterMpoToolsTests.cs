@@ -142,7 +142,7 @@ namespace BelnoLor.Tests
         }
 
         [Fact]
-        public void MpoSinglePowerMeterSavesItsChannels()
+        public void NewFiberUnitsMpoSinglePowerMeterSavesItsChannels()
         {
             TheUnit.Run(() =>
             {
@@ -158,6 +158,7 @@ namespace BelnoLor.Tests
                 // the screen of a fiber unit, with the label validation such a unit starts with
                 FieldInfo isFiber = typeof(ToolsMPOPowerMeter).GetField("IsFiber", Any);
                 isFiber.SetValue(screen, true);
+                screen.initThemesLocal();
                 c.LabelingValidation = LabelingValidationFactory.GetLabelingValidation(TestType.FIBER_MM);
                 // the label typed in when Save asks for it
                 var timer = new Timer { Interval = 500 };
@@ -171,6 +172,9 @@ namespace BelnoLor.Tests
                 f.Db.removeTestResultsBasedFromLabel("SPM1");
                 try
                 {
+                    // a new unit has no autotest result; the screen is shown as the state machine shows it
+                    f.TestResultsContainer.SetTestResult(TestResultContainerOriginE.Autotest, null);
+                    screen.SetupBeforeShow();
                     screen.IViewCommonProcessAfterShow_ProcessAfterShow();
                     timer.Start();
                     Call(screen, "uiButtonSave_Click");

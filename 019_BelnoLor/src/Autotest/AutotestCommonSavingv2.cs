@@ -272,7 +272,8 @@ namespace BelnoLor.Autotest
                     // because the local unit then saves that result itself.
                     bool autoSaveEnabled = true;
                     if (mAbstractGenericActionController.ModelMediatorFacade.TestViewMind.TestType != TestType.OTDR &&
-                        mAbstractGenericActionController.ModelMediatorFacade.TestViewMind.TestType != TestType.INSPECTION_PROBE)
+                        mAbstractGenericActionController.ModelMediatorFacade.TestViewMind.TestType != TestType.INSPECTION_PROBE &&
+                        mAbstractGenericActionController.ModelMediatorFacade.TestViewMind.TestType != TestType.MPO_POWER_METER)
                     {
                         SigmaTestResult sigSigmaTestResult = getSigmaTestResult();
                         AutoTestUiMindData mind = mAbstractGenericActionController.LabelingValidation.GetValidationAfterAutotest(sigSigmaTestResult);
@@ -286,8 +287,9 @@ namespace BelnoLor.Autotest
                     }
                     else
                     {
-                        // PatchMap and Inspect results skip label validation, so only the autosave
-                        // setting decides for the remote unit.
+                        // PatchMap and Inspect results, and the MPO power meter (its result is made
+                        // only by its Save), skip label validation, so only the autosave setting
+                        // decides for the remote unit.
                         if (!islocal && autoSaveSetting == true)
                         {
                             autoSaveEnabled = false;
