@@ -3,6 +3,7 @@ using BelnoLor.Common;
 using BelnoLor.Setup.SystemSettings;
 using Renvaren.UIElements;
 using Sigma.Model.Data;
+using Sigma.Model.State;
 using Sigma.Model.Utilities;
 using Xunit;
 
@@ -94,6 +95,43 @@ namespace BelnoLor.Tests
                     ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
                     cs.TestSettingsMPO = before;
                     f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                }
+            });
+        }
+
+        // Every row of the custom fiber cable list is a cable the user saved, and picking it makes
+        // it the test settings' cable.
+        [Fact]
+        public void EveryRowOfTheCustomFiberCableListSetsItsCable()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                FiberCableDbData before = Copy(f.ManagedTestSetting.FetchData().TestSettingsFx.fiber_cable);
+                FiberCableDbData mine = FiberCableDbData.GetContainer();
+                mine.Name = "MYFIB";
+                mine.PerformanceGrade = FiberCableGradeType.OM1_50;
+                f.CustomFiberCableManager.AddDataToListThenVerifyAndPushToFile(mine, false);
+                var list = TheUnit.Field<ListControlTypeA>("uiListControlTypeA");
+                var view = (UIOptionView)typeof(ListControlTypeA).GetField("muiOptionView", ANY).GetValue(list);
+                try
+                {
+                    TheUnit.States.SetCurrentState(UIStates.TouchLens_Setup);
+                    TheUnit.States.SetCurrentState(UIStates.Setup_CustomFiberCableSelectManage);
+                    var rows = ((OptionSection)typeof(ListControlTypeA).GetField("optionSection1", ANY).GetValue(list)).Items;
+                    Assert.Equal(f.CustomFiberCableManager.GetDataList().CustomCables.Count, rows.Count);
+                    for (int i = 0; i < rows.Count; i++)
+                    {
+                        TheUnit.States.SetCurrentState(UIStates.Setup_CustomFiberCableSelectManage);
+                        view.SelectedItem = rows[i];
+                        Assert.Equal(rows[i].Label, f.ManagedTestSetting.FetchData().TestSettingsFx.fiber_cable.Name);
+                    }
+                }
+                finally
+                {
+                    f.CustomFiberCableManager.DeleteElementsAndPushToFile(new[] { "MYFIB" });
+                    f.TestSettingOps.PushManagedTestSettings(before, TestSettingParameterUpdate.FxCable);
+                    TheUnit.States.SetCurrentState(UIStates.TouchLens_Setup);
                 }
             });
         }

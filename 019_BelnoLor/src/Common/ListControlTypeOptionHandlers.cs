@@ -39,7 +39,7 @@ namespace BelnoLor.Common
 
             }
             string[] innerArray = textList.ToArray();
-            ClearOptionSectionAndPushStringArray(innerArray);
+            ClearOptionSectionAndPushStringArray(innerArray, false);
         }
 
         public override bool SetFileListThenUpdateViewHandler(String data)
