@@ -125,6 +125,52 @@ namespace BelnoLor.Tests
             });
         }
 
+        [Fact]
+        public void CopperResultsListTheCategoryOfTheLimitTheyWereTestedWith()
+        {
+            TheUnit.Run(() =>
+            {
+                var c = TheUnit.Controller;
+                var f = c.ModelMediatorFacade;
+                f.Db.removeAllTestResults();
+                ConsolidatedSettings st = f.ManagedTestSetting.FetchData();
+                LimitDbData start = st.TestSettingsCu.limitDbData;
+                foreach (var limit in new[] { new LimitDbData("TIA", "TIA - Cat 6A Channel", false), new LimitDbData("ISO", "ISO - Class E Channel", false) })
+                {
+                    st.TestSettingsCu.limitDbData = limit;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(st);
+                    f.LimitLoader.LoadLimitFile();
+                    Pump(() => c.ControllerOps.IsControllerReady());
+                    c.AutoTestOps.DiscardTestResult();
+                    OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
+                    Pump(() => c.ControllerOps.IsControllerReady());
+                    var result = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                    result.autotestInfoCommonManaged.CableLabel = limit.LimitName;
+                    OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
+                }
+                st.TestSettingsCu.limitDbData = start;
+                f.ManagedTestSetting.PushDataToMemoryAndFile(st);
+                f.LimitLoader.LoadLimitFile();
+
+                // F3, Detail: the results list's category column
+                var form = TheUnit.Form;
+                Press(form, "MainForm_KeyDown", form, new KeyEventArgs(Keys.F3));
+                var data = TheUnit.Field<MainDataMenu>("uiDataMenuMain");
+                var counts = (MainDataMenu.ABaseMainDataMenuStrategy)typeof(MainDataMenu).GetField("mIMainDataMenuStrategy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(data);
+                Pump(() => counts.GetCount() == 2);
+                Press(data, "uiButtonDetail_Click");
+                var list = TheUnit.Field<TestDataMenuPagination>("uiDataMenuResultsPagination");
+                var grid = (Renvaren.Controls.SmartGrid.SmartGrid)typeof(TestDataMenuPagination).GetField("smartGridTestData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
+                Pump(() => TheUnit.States.GetCurrentState() == UIStates.Data_DetailedResults && grid.Rows.Count == 2);
+                var cats = new System.Collections.Generic.List<string>();
+                for (int i = 0; i < 2; i++)
+                    cats.Add(grid.Rows[i].StringData[ABaseDataViewPaginationController.COL_IDX_CABLELABEL] + ": " + grid.Rows[i].StringData[ABaseDataViewPaginationController.COL_IDX_CATEGORY]);
+                cats.Sort();
+                Assert.Equal(new[] { "ISO - Class E Channel: E", "TIA - Cat 6A Channel: 6A" }, cats);
+                Press(list, "uiButtonBack_Click");
+            });
+        }
+
         static SingleDataPreviewOnList Row(string label, ResultType r, TestType t)
         {
             return new SingleDataPreviewOnList { cableId = label, passfailtype = r, testType = t, dateTime = DateTime.Now };

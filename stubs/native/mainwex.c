@@ -142,9 +142,27 @@ static double rf_test(void *r, const char *name, const char *array, int nplots, 
     return worst;
 }
 
+/* The grades (006 Data/TestLimitGrade.cs) a limit's name carries ("TIA - Cat 6A Channel",
+ * "ISO - Class E Channel"); a name that carries none reports 0, LIMIT_CAT_3. */
+static const struct { const char *word, *name; int grade; } limit_grades[] = {
+    { "Cat 3", "LIMIT_CAT_3", 0 }, { "Cat 5", "LIMIT_CAT_5", 1 }, { "Cat 5e", "LIMIT_CAT_5E", 2 },
+    { "Cat 6", "LIMIT_CAT_6", 3 }, { "Cat 6A", "LIMIT_CAT_6A", 4 }, { "Cat 7", "LIMIT_CAT_7", 5 },
+    { "Cat 7A", "LIMIT_CAT_7A", 6 }, { "Class C", "LIMIT_CLASS_C", 19 }, { "Class D", "LIMIT_CLASS_D", 20 },
+    { "Class E", "LIMIT_CLASS_E", 21 }, { "Class EA", "LIMIT_CLASS_EA", 22 }, { "Class F", "LIMIT_CLASS_F", 23 },
+    { "Class FA", "LIMIT_CLASS_FA", 24 },
+};
+
 static void set_limits(void *r)
 {
-    int i;
+    int i, g = 0;
+    for (i = 0; i < (int)(sizeof limit_grades / sizeof limit_grades[0]); i++) {
+        const char *w = strstr(wex_limit_name, limit_grades[i].word);
+        size_t n = strlen(limit_grades[i].word);
+        if (w && (w[n] == ' ' || w[n] == 0))
+            g = i;
+    }
+    wex_trace("copper result: limit %s, grade %s", wex_limit_name, limit_grades[g].name);
+    SET("UpdatedLimits.LimitGrade", limit_grades[g].grade);
     wx_set_str(r, T, "UpdatedLimits.chLimitName", wex_limit_name[0] ? wex_limit_name : "Limit");
     wx_set_str(r, T, "UpdatedLimits.chlimitVersion", "1.0");
     wx_set_str(r, T, "UpdatedLimits.chlimitDescription", "stand-in limit curves");
