@@ -103,14 +103,8 @@ namespace BelnoLor.Tests
                 OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
 
                 // F3, Detail to the results list, tap the result and open it
-                Press(form, "MainForm_KeyDown", form, new KeyEventArgs(Keys.F3));
-                var data = TheUnit.Field<MainDataMenu>("uiDataMenuMain");
-                var counts = (MainDataMenu.ABaseMainDataMenuStrategy)typeof(MainDataMenu).GetField("mIMainDataMenuStrategy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(data);
-                Pump(() => counts.GetCount() == 1);
-                Press(data, "uiButtonDetail_Click");
+                var grid = OpenDetailedResults(1);
                 var list = TheUnit.Field<TestDataMenuPagination>("uiDataMenuResultsPagination");
-                var grid = (Renvaren.Controls.SmartGrid.SmartGrid)typeof(TestDataMenuPagination).GetField("smartGridTestData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
-                Pump(() => sm.GetCurrentState() == UIStates.Data_DetailedResults && grid.Rows.Count > 0);
                 int rows = grid.Rows.Count;
                 grid.ActivateCell(0, 3);
                 Press(list, "uiButtonMiddle_Click");
@@ -153,22 +147,31 @@ namespace BelnoLor.Tests
                 f.LimitLoader.LoadLimitFile();
 
                 // F3, Detail: the results list's category column
-                var form = TheUnit.Form;
-                Press(form, "MainForm_KeyDown", form, new KeyEventArgs(Keys.F3));
-                var data = TheUnit.Field<MainDataMenu>("uiDataMenuMain");
-                var counts = (MainDataMenu.ABaseMainDataMenuStrategy)typeof(MainDataMenu).GetField("mIMainDataMenuStrategy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(data);
-                Pump(() => counts.GetCount() == 2);
-                Press(data, "uiButtonDetail_Click");
-                var list = TheUnit.Field<TestDataMenuPagination>("uiDataMenuResultsPagination");
-                var grid = (Renvaren.Controls.SmartGrid.SmartGrid)typeof(TestDataMenuPagination).GetField("smartGridTestData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
-                Pump(() => TheUnit.States.GetCurrentState() == UIStates.Data_DetailedResults && grid.Rows.Count == 2);
+                var grid = OpenDetailedResults(2);
                 var cats = new System.Collections.Generic.List<string>();
                 for (int i = 0; i < 2; i++)
                     cats.Add(grid.Rows[i].StringData[ABaseDataViewPaginationController.COL_IDX_CABLELABEL] + ": " + grid.Rows[i].StringData[ABaseDataViewPaginationController.COL_IDX_CATEGORY]);
                 cats.Sort();
                 Assert.Equal(new[] { "ISO - Class E Channel: E", "TIA - Cat 6A Channel: 6A" }, cats);
-                Press(list, "uiButtonBack_Click");
+                Press(TheUnit.Field<TestDataMenuPagination>("uiDataMenuResultsPagination"), "uiButtonBack_Click");
             });
+        }
+
+        /// <summary>
+        /// F3, then Detail once the Data screen counts the results: the results list's grid with its rows.
+        /// </summary>
+        static Renvaren.Controls.SmartGrid.SmartGrid OpenDetailedResults(int results)
+        {
+            var form = TheUnit.Form;
+            Press(form, "MainForm_KeyDown", form, new KeyEventArgs(Keys.F3));
+            var data = TheUnit.Field<MainDataMenu>("uiDataMenuMain");
+            var counts = (MainDataMenu.ABaseMainDataMenuStrategy)typeof(MainDataMenu).GetField("mIMainDataMenuStrategy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(data);
+            Pump(() => counts.GetCount() == results);
+            Press(data, "uiButtonDetail_Click");
+            var list = TheUnit.Field<TestDataMenuPagination>("uiDataMenuResultsPagination");
+            var grid = (Renvaren.Controls.SmartGrid.SmartGrid)typeof(TestDataMenuPagination).GetField("smartGridTestData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
+            Pump(() => TheUnit.States.GetCurrentState() == UIStates.Data_DetailedResults && grid.Rows.Count == results);
+            return grid;
         }
 
         static SingleDataPreviewOnList Row(string label, ResultType r, TestType t)
