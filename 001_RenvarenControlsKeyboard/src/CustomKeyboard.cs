@@ -75,7 +75,9 @@ namespace Renvaren.Controls.Keyboard
 			}
 			set
 			{
+				DisableKeyboardEventHandlers();
 				m_Keyboard = value;
+				EnableKeyboardEventHandlers();
 			}
 		}
 		protected virtual bool ShouldSerializeKeyboardLayouts() { return !(m_Keyboard == null || m_Keyboard.Count == 0); }
