@@ -275,6 +275,7 @@ namespace Renvaren.Controls.CompactChart
 			// builds a new buffer with the new size.
 			ClearBackBuffer();
 			base.OnResize(e);
+			Invalidate();
 		}
 		#endregion		
 
