@@ -91,6 +91,10 @@ namespace Renvaren.Controls.CompactChart
 			// The outermost ring is series 0 and each ring inward is the next visible series, e.g.
 			// R=60, ring width 15, r=40 gives index 1.
 			int seriesIndex = (int)((this._R - r) / this._deltaR);
+			if(seriesIndex >= count)
+			{
+				return "";
+			}
 			// Screen Y grows downward, so points below the center are mapped to angles above pi to
 			// get a 0..2pi angle measured counterclockwise from the positive X axis.
 			double radian =  y > 0 ? (2*Math.PI - Math.Acos(x / r)) : Math.Acos(x / r);
@@ -144,6 +148,10 @@ namespace Renvaren.Controls.CompactChart
 				return null;
 			}
 			int seriesIndex = (int)((this._R - r) / this._deltaR);
+			if(seriesIndex >= count)
+			{
+				return null;
+			}
 			double radian =  y > 0 ? (2*Math.PI - Math.Acos(x / r)) : Math.Acos(x / r);
 			double angle = this.Direction == PieDirection.Clockwise ? this.StartingRadian - radian : radian - this.StartingRadian;
 			if(angle < 0)
@@ -176,6 +184,10 @@ namespace Renvaren.Controls.CompactChart
 				return -1;
 			}
 			int seriesIndex = (int)((this._R - r) / this._deltaR);
+			if(seriesIndex >= count)
+			{
+				return -1;
+			}
 			double radian =  y > 0 ? (2*Math.PI - Math.Acos(x / r)) : Math.Acos(x / r);
 			double angle = this.Direction == PieDirection.Clockwise ? this.StartingRadian - radian : radian - this.StartingRadian;
 			if(angle < 0)
