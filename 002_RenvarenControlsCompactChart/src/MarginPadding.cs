@@ -153,7 +153,11 @@ namespace Renvaren.Controls.CompactChart
         /// <returns></returns>
         public static bool operator ==(MarginPadding left, MarginPadding right)
         {
-            // Compares the four sides by value; a null on either side throws.
+            // Compares the four sides by value; a null equals only another null.
+            if (ReferenceEquals(left, right))
+                return true;
+            if (ReferenceEquals(left, null) || ReferenceEquals(right, null))
+                return false;
             if (left.Left == right.Left && left.Top == right.Top && left.Right == right.Right && left.Bottom == right.Bottom)
                 return true;
             return false;
