@@ -131,7 +131,7 @@ namespace Renvaren.Controls.CompactChart
             
             // Radians per unit of value. The sign and scale come from the integer value of
             // Direction.
-            double decrement = (int)_Direction * Math.PI / sum;
+            double decrement = sum != 0 ? (int)_Direction * Math.PI / sum : 0.0;
             double alpha = StartingRadian;
             double beta = alpha;
 
