@@ -56,7 +56,7 @@ namespace Renvaren.Controls.CompactChart
 				int start = 0;
 				// Each extra wrapped line adds height, breaking at whitespace near the width
 				// limit.
-				while(ms.Width > maxWidth)
+				while(ms.Width > maxWidth && start < lenLine)
 				{
 			        int s = 0, end;
 				    do
@@ -85,6 +85,8 @@ namespace Renvaren.Controls.CompactChart
 							}
 						}
 					}
+					if(end <= start)
+						end = start + 1;
 					start = end;
 					ms = gr.MeasureString(line.Substring(start), Font);
 					height += (int)ms.Height;
