@@ -561,7 +561,7 @@ namespace Renvaren.Controls.CompactChart
                     continue;
 
                 Axis curAxis;
-                if (targetSeries.IsSecondary)
+                if (targetSeries.IsSecondary && secondary != null)
                     curAxis = secondary;
                 else
                     curAxis = primary;
