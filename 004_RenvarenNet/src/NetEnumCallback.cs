@@ -248,7 +248,7 @@ namespace Renvaren.Net
                 string format = "ddd',' dd MMM yyyy HH:mm:ss 'GMT'K";
                 try
                 {
-                    return DateTime.ParseExact(folderDateTime, format, System.Globalization.CultureInfo.InvariantCulture);
+                    return DateTime.ParseExact(folderDateTime, format, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal);
                 }
                 catch (Exception)
                 {
@@ -260,7 +260,7 @@ namespace Renvaren.Net
                         if (folderDateTime.Length > ind + 3)
                             try
                             {
-                                return DateTime.Parse(text + folderDateTime.Substring(ind + 3));
+                                return DateTime.Parse(text + folderDateTime.Substring(ind + 3), System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.AssumeUniversal);
                             }
                             catch (Exception)
                             {
@@ -268,7 +268,7 @@ namespace Renvaren.Net
                     }
                     try
                     {
-                        return DateTime.Parse(text);
+                        return DateTime.Parse(text, System.Globalization.CultureInfo.CurrentCulture, ind >= 0 ? System.Globalization.DateTimeStyles.AssumeUniversal : System.Globalization.DateTimeStyles.None);
                     }
                     catch (Exception)
                     {
