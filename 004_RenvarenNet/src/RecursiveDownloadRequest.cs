@@ -51,6 +51,8 @@ namespace Renvaren.Net
 
 				DebugTrace.WriteLine("RecursiveDownloadRequest.BeginDownload - enum ready:" + (er.Exception != null? er.Exception.ToString():""));
 				try {
+					if (er.Exception != null)
+						throw er.Exception;
 					NetFile subFile;
 					while ((subFile = er.GetNextFile()) != null)
 					{
