@@ -183,7 +183,7 @@ namespace Renvaren.Net
                 {
                     try
                     {
-                        if (ar.Stream != null)
+                        if (ar.Stream != null && ar.Stream != Stream.Null)
                         {
                             byte[] buffer = new byte[8 * 1024];
                             int read;
