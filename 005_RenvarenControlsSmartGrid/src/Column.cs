@@ -70,9 +70,10 @@ namespace Renvaren.Controls.SmartGrid
 		/// <param name="dataMember">Specifies how to get data from the assigned data table for all cells of new <see cref="Column">Column.</see></param>
 		public Column(int width, string headerText, string dataMember)
 		{
-			// Minimum width and fill weight keep their field defaults of 0 here. Only the
-			// parameterless constructor applies the grid defaults.
+			// Minimum width keeps its field default of 0 here. Fill weight takes the default of
+			// 100 so that Fill sizing works.
 			this.m_width = width;
+			this.m_fillWeight = 100;
 			this.m_HeaderText = headerText;
 			this.m_DataMember = dataMember;
 			this.m_ImageMember = "";
@@ -85,8 +86,8 @@ namespace Renvaren.Controls.SmartGrid
 		public Column(Column column)
 		{
 			// Style properties go through their setters, but Parent is still null here, so no
-			// layout update reaches a grid. Name, edit settings, minimum width, fill weight, grid
-			// line and alignment are not carried over from the source column.
+			// layout update reaches a grid. Name and edit settings are not carried over from the
+			// source column.
 			this.m_width = column.m_width;
 			this.m_HeaderText = column.m_HeaderText;
 			this.m_DataMember = column.m_DataMember;
@@ -97,8 +98,10 @@ namespace Renvaren.Controls.SmartGrid
 			this.AlternatingStyle = column.AlternatingStyle;
 			this.SelectionStyle = column.SelectionStyle;
 			this.m_bCustomizeCells = column.CustomizeCells;
-			this.m_bGridLine = true;
-			this.m_Alignment = Alignment.TopLeft;
+			this.m_bGridLine = column.m_bGridLine;
+			this.m_Alignment = column.m_Alignment;
+			this.m_minimumWidth = column.m_minimumWidth;
+			this.m_fillWeight = column.m_fillWeight;
 			this.m_autoSizeColumnMode = column.AutoSizeColumnMode;
 		}
 
@@ -144,7 +147,10 @@ namespace Renvaren.Controls.SmartGrid
 				if (value == EditMode.Auto)
 				{
 					if (this.CellEditCustomControl != null)
+					{
+						this.CellEditCustomControl.KeyDown -= new KeyEventHandler(CustomControl_KeyDown);
 						this.CellEditCustomControl.KeyDown += new KeyEventHandler(CustomControl_KeyDown);
+					}
 				}				
 				else
 				{
@@ -652,7 +658,7 @@ namespace Renvaren.Controls.SmartGrid
 			if (!e.Handled && this.Parent != null)
 			{
 				Cell c = this.Parent.SelectedCell;
-				if (this.EditMode != EditMode.Auto)
+				if (this.EditMode == EditMode.Auto)
 					switch (e.KeyData)
 					{
 						case Keys.Up:
