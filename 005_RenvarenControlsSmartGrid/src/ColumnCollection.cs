@@ -44,9 +44,9 @@ namespace Renvaren.Controls.SmartGrid
 		internal ColumnCollection(SmartGrid parent)
 		{
 			Parent = parent;
-			// The default width is 12. The three-argument constructor leaves minimum width and
-			// fill weight at 0. Default alignment is set directly because the public setter would
-			// turn it into TopLeft.
+			// The default width is 12. The three-argument constructor leaves minimum width at 0
+			// and sets fill weight to 100. Default alignment is set directly because the public
+			// setter would turn it into TopLeft.
 			m_HeaderColumn = new Column(12, "", "");
 			m_HeaderColumn.SetAlignment(Alignment.Default);
 			// Construction of header column must be before column definition
@@ -270,7 +270,10 @@ namespace Renvaren.Controls.SmartGrid
 			base.OnClearComplete();
 			// A clear reports no column and index -1.
 			if (Parent != null)
+			{
+				UpdateColumnDistances();
 				Parent.OnColumnsChanged(new ColumnsChangedEventArgs(null, -1, ChangeType.Clear));
+			}
 		}
 		
 		/// <summary>Metoda pro zmenu meritka sloupcu podle meritka.
