@@ -177,8 +177,8 @@ namespace Renvaren.Controls.SmartGrid
             {
                 // One descriptor per name, each bound to that name's ordinal. The collection is
                 // cached, so names must not change after the first call.
-                PropertyDescriptor[] aList = new PropertyDescriptor[this.m_names.Length];
-                for (int i = 0; i < this.m_names.Length; i++)
+                PropertyDescriptor[] aList = new PropertyDescriptor[this.FieldCount];
+                for (int i = 0; i < this.FieldCount; i++)
                 {
                     aList[i] = new RowDescriptor(this.m_names[i], GetOrdinal(this.m_names[i]));
                 }
