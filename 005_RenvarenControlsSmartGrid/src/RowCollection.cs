@@ -575,7 +575,7 @@ namespace Renvaren.Controls.SmartGrid
             r.Height = height;
             // Showing a row above the topmost moves topmost back to the nearest visible row before
             // it.
-            if (oldHeight == 0 && height > 0 && Parent.TopmostRowIndexInternal > index)
+            if (oldHeight == 0 && height > 0 && index >= 0 && Parent.TopmostRowIndexInternal > index)
                 Parent.TopmostRowIndexInternal = GetPreviousVisibleRowIndex(Parent.TopmostRowIndexInternal);
 
             Parent.OnRowResize(new RowResizeEventArgs(r, oldHeight));
