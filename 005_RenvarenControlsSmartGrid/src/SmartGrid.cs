@@ -233,7 +233,8 @@ namespace Renvaren.Controls.SmartGrid
 			}
 
 			// Release unmanaged ressources.
-			Renvaren.Drawing.BackBufferManager.Release();
+			if (m_doubleBuffered)
+				Renvaren.Drawing.BackBufferManager.Release();
 			if (imgChecked != null)
 			{
 				imgChecked.Dispose();
@@ -2738,7 +2739,7 @@ namespace Renvaren.Controls.SmartGrid
 							nActiveCellIndex = m_dragDropColumn.columnIndexEnd;
 						else if (nActiveCellIndex < m_dragDropColumn.columnIndexStart && nActiveCellIndex >= m_dragDropColumn.columnIndexEnd)
 							nActiveCellIndex++;
-						else
+						else if (nActiveCellIndex > m_dragDropColumn.columnIndexStart && nActiveCellIndex <= m_dragDropColumn.columnIndexEnd)
 							nActiveCellIndex--;
 						m_activeColumnIndex = nActiveCellIndex;
 
@@ -2748,7 +2749,7 @@ namespace Renvaren.Controls.SmartGrid
 								m_nEditedColumn = m_dragDropColumn.columnIndexEnd;
 							else if (m_nEditedColumn < m_dragDropColumn.columnIndexStart && m_nEditedColumn >= m_dragDropColumn.columnIndexEnd)
 								m_nEditedColumn++;
-							else
+							else if (m_nEditedColumn > m_dragDropColumn.columnIndexStart && m_nEditedColumn <= m_dragDropColumn.columnIndexEnd)
 								m_nEditedColumn--;
 						}
 					}
@@ -4131,11 +4132,11 @@ namespace Renvaren.Controls.SmartGrid
 				{
 					// Inserting at or before the active row moves it down one, so it stays on the
 					// same data. Index -1 means a bulk change and clears the selection.
-					if (index < m_activeRowIndex)
+					if (index <= m_activeRowIndex)
 						m_activeRowIndex++;
 					if (m_activeRowIndex >= m_colRows.Count || index == -1)
 						m_activeRowIndex = -1;
-					if (index < m_nEditedRow)
+					if (index <= m_nEditedRow)
 						m_nEditedRow++;
 					if (m_nEditedRow >= m_colRows.Count || index == -1)
 					{
