@@ -31,6 +31,7 @@ namespace Sigma.Model.Communications
         
 
         private bool mIsRunning;
+        private BluetoothListener mListener;
         [DllImport("btdrt.dll", SetLastError = true)]
         public static extern Int32 BthWriteCOD(Int32 cod);
         [DllImport("btdrt.dll", SetLastError = true)]
@@ -103,6 +104,7 @@ namespace Sigma.Model.Communications
             {
                 return;
             }
+            setBTMode(InTheHand.Net.Bluetooth.RadioMode.Discoverable);
 
             // Any earlier client, stream or connection is released before a new listener starts.
             if (bc != null)
@@ -133,6 +135,7 @@ namespace Sigma.Model.Communications
         private void listenerAccept_Runner()
         {
             BluetoothListener blueListener = new BluetoothListener(SERVICE_GUID);
+            mListener = blueListener;
             blueListener.ServiceName = SERVICE_NAME;
             bc.SetPin(PIN);
             blueListener.SetPin(BluetoothAddress.None, PIN);
@@ -144,7 +147,14 @@ namespace Sigma.Model.Communications
             {
                 // Blocks until a remote connects. Each received line is passed to the notification
                 // sink without its newline.
-                conn = blueListener.AcceptBluetoothClient();
+                try
+                {
+                    conn = blueListener.AcceptBluetoothClient();
+                }
+                catch (Exception)
+                {
+                    break;
+                }
                 peer = conn.GetStream();
                 StreamReader reader = new StreamReader(peer);
                 string data;
@@ -172,6 +182,8 @@ namespace Sigma.Model.Communications
                 {
                     break;
                 }
+                peer.Close();
+                conn.Close();
                 
                 Thread.Sleep(50);
             } while (null != conn);
@@ -211,6 +223,11 @@ namespace Sigma.Model.Communications
             {
                 bc.Dispose();
                 bc = null;
+            }
+            if (null != mListener)
+            {
+                mListener.Stop();
+                mListener = null;
             }
 
 
