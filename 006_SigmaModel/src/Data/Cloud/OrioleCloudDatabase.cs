@@ -220,7 +220,9 @@ namespace Sigma.Model.Data.Cloud
 			OrioleDbData orioleDbData = mDataStorageOriole.FetchData();
 			var list = new List<string>();
 			foreach(OrioleDbDataElement orioleDbDataElement in orioleDbData.OrioleLstDbDataElement){
-				list.Add(orioleDbDataElement.CableLabel);
+				if(orioleDbDataElement.ProjectId == productId){
+					list.Add(orioleDbDataElement.CableLabel);
+				}
 			}
 			return list;
 		}
