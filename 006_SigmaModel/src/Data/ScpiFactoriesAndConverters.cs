@@ -60,7 +60,7 @@ namespace Sigma.Model.Data
 						// autoSync; any other value leaves it false.
 						string[] array3 = StringHelper.SafeSplitterRemoveWhiteSpaceEntry(array[2], ' ');
 						array3 = StringHelper.SafeTrimmerArrayString(array3);
-						if(StringHelper.SafeTrimmer(array3[1].ToUpper()) == "ON") {
+						if(array3.Length > 1 && StringHelper.SafeTrimmer(array3[1].ToUpper()) == "ON") {
 							thecmd.autoSync = true;
 						}
 					}else{
