@@ -173,8 +173,11 @@ namespace Sigma.Model.Data
                             string[] fSplitted = StringHelper.SafeSplitter(fLine, new char[] { '_' });
                             // The first line is split on underscores, and the shown text is part 2
                             // then part 1. For example, "A_B_C" gives "C  B". A line with fewer
-                            // than three parts throws here.
-                            usbStorage.VersionTrimmedString = fSplitted[2] + "  " + fSplitted[1];
+                            // than three parts leaves the text empty.
+                            if (fSplitted.Length >= 3)
+                            {
+                                usbStorage.VersionTrimmedString = fSplitted[2] + "  " + fSplitted[1];
+                            }
                         }
                     }
                     
