@@ -69,6 +69,7 @@ namespace Sigma.Model.Data
         ~UnmanagedDataMarshaller() 
             {
   
+            mPostProcess = false;
             Dispose();
             }
 
