@@ -400,7 +400,7 @@ namespace Sigma.Model.Driver.Firmware
                     // are placed after the averages, so they must be appended before the checksum
                     // over bytes 0-227.
                     GetTime(countbytes_eeprom_configB);
-                    AppendAttValuesToCalDataArray(countbytes_eeprom_configB);
+                    AppendAttValuesToCalDataArray(countbytes_eeprom_configB + 8);
                     CalculateCheckSum(current_CalData, 228);/*Checksum for bytes 0-227*/
                     checksum.CopyTo(current_CalData, 228);/*copy calculated checksum value*/
 
@@ -540,12 +540,12 @@ namespace Sigma.Model.Driver.Firmware
             // the offset by 40.
             for (i = 0; i < 5; i++)        /*5 values 20,37,<20,>37,-20 deg C */
             {
-                temp_slope = slope_attn_results_configA[i, 0];
+                temp_slope = i < MaxNoTemperatures ? slope_attn_results_configA[i, 0] : 0;
                 slope = BitConverter.GetBytes(temp_slope);
                 slope.CopyTo(current_CalData, countbytes_eeprom_configA);/*start index is 0*/
                 countbytes_eeprom_configA += 4;
 
-                temp_intercept = slope_attn_results_configA[i, 1];
+                temp_intercept = i < MaxNoTemperatures ? slope_attn_results_configA[i, 1] : 0;
                 intercept = BitConverter.GetBytes(temp_intercept);
                 intercept.CopyTo(current_CalData, countbytes_eeprom_configA);
                 countbytes_eeprom_configA += 4;
@@ -559,12 +559,12 @@ namespace Sigma.Model.Driver.Firmware
 
             for (i = 0; i < 5; i++)          /*5 values 20,37,<20,>37,-20 deg C*/
             {
-                temp_slope = slope_attn_results_configB[i, 0];
+                temp_slope = i < MaxNoTemperatures ? slope_attn_results_configB[i, 0] : 0;
                 slope = BitConverter.GetBytes(temp_slope);
                 slope.CopyTo(current_CalData, countbytes_eeprom_configB);/*start index is 0*/
                 countbytes_eeprom_configB += 4;
 
-                temp_intercept = slope_attn_results_configB[i, 1];
+                temp_intercept = i < MaxNoTemperatures ? slope_attn_results_configB[i, 1] : 0;
                 intercept = BitConverter.GetBytes(temp_intercept);
                 intercept.CopyTo(current_CalData, countbytes_eeprom_configB);
                 countbytes_eeprom_configB += 4;
@@ -741,6 +741,9 @@ namespace Sigma.Model.Driver.Firmware
 
             double NUM_Slope;
             double NUM_Intercept;
+
+            if ((current_config_cal == 0 ? count_temperature_configA : count_temperature_configB) >= MaxNoTemperatures)
+                return;
 
             for (i = 0; i < MaxAttLevels; i++)
             {
