@@ -70,7 +70,7 @@ namespace Sigma.Model.FiberWare
         public override SynelorError PerformCalibration(CalDirection direction)
 		{
 			FiberWarePinvoke.PerformMPOSetReference();	// intentionally left unchecked for errors
-			return SynelorError.ERROR_CREATE_EVENT;
+			return SynelorError.SYNELOR_NO_ERROR;
 		}
 
         /// <summary>
