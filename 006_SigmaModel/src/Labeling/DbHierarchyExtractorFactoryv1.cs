@@ -85,9 +85,9 @@ namespace Sigma.Model.Labeling
                     // An empty piece leaves the field unset and the label unconsumed.
                     if (!string.IsNullOrEmpty(subString))
                     {
-                        int lenOfSub = (int)length;
-                        // Removes the full requested length even if the substring came back
-                        // shorter; a remove past the end throws and the result becomes null.
+                        int lenOfSub = Math.Min((int)length, sbLabel.Length);
+                        // Removes the requested length, or only what is left of the label
+                        // when fewer characters remain.
                         sbLabel.Remove(0, lenOfSub);
 
                         switch (field)
