@@ -150,7 +150,7 @@ namespace Sigma.Model.Mediator
                         LabelSettingsData labelSettingsData = mSigmaModelMediatorFacade.LabelSettingData.FetchData();
                         // The active job is reloaded when the download matches the active workflow
                         // id (-1 when not in workflow mode) or the loaded label file name.
-                        if (projectid.Value == (labelSettingsData.IsWorkflowMode() ? labelSettingsData.ProjectOrioleId : -1) || name == labelSettingsData.LbtFilename)
+                        if (projectid == (labelSettingsData.IsWorkflowMode() ? labelSettingsData.ProjectOrioleId : -1) || name == labelSettingsData.LbtFilename)
                         {
                             /// Oriole task is modified while currently loaded 
                             bool loadconfigok = LoadConfig(name);
