@@ -462,6 +462,7 @@ namespace Sigma.Model.Network
             }
             catch
             {
+                mObserverUpdateDownload.Done(false);
                 mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(GetErrorMsg(HttpFileTransferError.UNKNOWN_ERROR, HttpFTOp.DL_LBT));
             }
         }
