@@ -333,6 +333,8 @@ namespace Sigma.Model.Network {
 				System.Threading.Thread.Sleep(20);
 
 			setWcfg();
+			if (wcfg == null)
+				return false;
 
 			// The ad hoc network is always open with WEP disabled, whatever bAuthentication is.
 			bool sucess = wcfg.AddPreferredNetwork(ssid, false, passkey, 1, AuthenticationMode.Open, WEPStatus.WEPDisabled, null);
