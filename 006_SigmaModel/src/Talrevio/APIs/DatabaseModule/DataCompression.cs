@@ -33,12 +33,16 @@ namespace Talrevio.APIs.DatabaseModule{
 		/// <returns>All data bytes</returns>
 		public static byte[] compressByteStream(byte[] uncompress_bytes)
 		{
-			// The destination buffer is the size of the input; compress_count receives the number
-			// of bytes actually written.
-			byte[] compressed_bytes = new byte[uncompress_bytes.Length];
+			// The destination buffer is sized to the worst-case compressed size of the input;
+			// compress_count receives the number of bytes actually written.
+			byte[] compressed_bytes = new byte[uncompress_bytes.Length + uncompress_bytes.Length / 10 + 128];
 			uint compress_count = 0;
 			// compress with the maximum level
-			compress(compressed_bytes, (uint)compressed_bytes.Length, uncompress_bytes, (uint)uncompress_bytes.Length, ref compress_count, 9);
+			int compress_result = compress(compressed_bytes, (uint)compressed_bytes.Length, uncompress_bytes, (uint)uncompress_bytes.Length, ref compress_count, 9);
+			if (compress_result != 0)
+			{
+				throw new InvalidOperationException("Compression failed with code " + compress_result);
+			}
 
 			byte[] output_bytes = new byte[compress_count +
 			                               System.Runtime.InteropServices.Marshal.SizeOf(typeof (uint)) +
@@ -67,7 +71,13 @@ namespace Talrevio.APIs.DatabaseModule{
 				byte[] data_bytes = new byte[compressed_bytes.Length - System.Runtime.InteropServices.Marshal.SizeOf(uncompress_length) - Encoding.ASCII.GetByteCount(MAGIC_WORD)];
 				Array.Copy(compressed_bytes, System.Runtime.InteropServices.Marshal.SizeOf(uncompress_length) + Encoding.ASCII.GetByteCount(MAGIC_WORD), data_bytes, 0, data_bytes.Length);
 
-				uncompress(uncompress_bytes, (uint) uncompress_bytes.Length, data_bytes, (uint) data_bytes.Length, ref uncompress_length);
+				int uncompress_result = uncompress(uncompress_bytes, (uint) uncompress_bytes.Length, data_bytes, (uint) data_bytes.Length, ref uncompress_length);
+				// A row with no payload (what a failed compression stored, e.g. for an empty input)
+				// reads as the zero-filled buffer it always did.
+				if (data_bytes.Length > 0 && (uncompress_result != 0 || uncompress_length != uncompress_bytes.Length))
+				{
+					throw new InvalidOperationException("Decompression failed with code " + uncompress_result);
+				}
 
 				return uncompress_bytes;
 			}
