@@ -196,9 +196,9 @@ namespace Talrevio.APIs.DatabaseModule
                 // Free our memory
                 Marshal.FreeHGlobal(unmanagedPointer);
 
-                // A LimitActive of -1 marks a slot to skip. Every other value, including 0,
-                // produces an entry, so the returned list can be shorter than arr_size.
-                if (network_results_xsave.LimitActive != -1)
+                // A LimitActive of -1 or 0 marks a slot to skip. Every other value produces an
+                // entry, so the returned list can be shorter than arr_size.
+                if (network_results_xsave.LimitActive != -1 && network_results_xsave.LimitActive != 0)
                 {
                     FiberNetworkResultsManaged current_net_results = FiberNetworkResultsManaged.GetContainer();
                     current_net_results.limit_name = StringHelper.ConvertByteToString(network_results_xsave.limit_name);
