@@ -555,7 +555,7 @@ namespace Talrevio.APIs.DatabaseModule
 				// This is a DataTable filter expression, not SQL. Dates use the #MM/dd/yyyy
 				// HH:mm:ss# literal, so matching stops at whole seconds. The cable id has its
 				// quotes doubled, and a null id matches rows with an empty label.
-				string dataSelectString = string.Format("{0} = #{1}# AND {2} = {3} AND {4} = {5} AND {6} = '{7}'", "Time_Stamp", dateTime.ToString("MM/dd/yyyy HH:mm:ss"), "Test_Type_E", (int)testType, "Overall_Result_E", (int)resultType, "Cable_Label", escapedCableId);
+				string dataSelectString = string.Format("{0} = #{1}# AND {2} = {3} AND {4} = {5} AND {6} = '{7}'", "Time_Stamp", dateTime.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), "Test_Type_E", (int)testType, "Overall_Result_E", (int)resultType, "Cable_Label", escapedCableId);
 				DataRow[] ary = dataTable.Select(dataSelectString);
 				foreach (DataRow myrow in ary)
 				{
@@ -577,6 +577,10 @@ namespace Talrevio.APIs.DatabaseModule
 
 			lock (lockobj)
 			{
+				if (id.Length == 0)
+				{
+					return ErrorCodeDB.SQL_ERROR;
+				}
 				SqlCeCommand cmd = mConnection.CreateCommand();
 				List<string> list = new List<string> ();
 				foreach (int i in id)
