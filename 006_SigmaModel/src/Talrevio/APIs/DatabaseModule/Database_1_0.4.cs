@@ -68,11 +68,15 @@ namespace Talrevio.APIs.DatabaseModule
         }
 
         /// <summary>
-        /// This takes no lock, so it can run alongside a locked delete on the same connection.
+        /// This takes lockobj, so it does not run alongside a locked delete on the same connection.
         /// </summary>
         public bool CheckIfLabelIdExist(string cableId)
         {
-            int count = getIdCountNumber(cableId);
+            int count;
+            lock (lockobj)
+            {
+                count = getIdCountNumber(cableId);
+            }
             if (count != 0)
             {
                 return true;
