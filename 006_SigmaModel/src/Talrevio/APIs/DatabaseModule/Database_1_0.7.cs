@@ -15,8 +15,8 @@ namespace Talrevio.APIs.DatabaseModule
         /// <summary>
         /// Rebuilds one copper result from the current row of an open reader and never advances the
         /// reader. With wiremapOnly set, the RF summaries, overall resistance and unbalance values,
-        /// sweeps, limits and plot stream are skipped. The locator, wiremap, shield, DC, unbalance,
-        /// length, delay, probe and LDI limit fields are always read.
+        /// sweeps, limits, plot stream and locator curves are skipped. The locator counts, wiremap,
+        /// shield, DC, unbalance, length, delay, probe and LDI limit fields are always read.
         /// </summary>
         SigmaTestResult getCopperSigmaTestResultsFromSqlReader(SqlCeDataReader  reader, bool wiremapOnly)
         {
@@ -174,16 +174,17 @@ namespace Talrevio.APIs.DatabaseModule
                     limits.LimitInterface = (TestLimitInterface)Enum.Parse(typeof(TestLimitInterface), sqlhelp.GetTrimmedString(LIMIT_INTERFACE), true);                 
                 }
             }
-            // Locator data is read even when wiremapOnly is set. The stored point count decides
-            // how many points each locator curve is decoded to.
+            // The locator counts are read even when wiremapOnly is set. The stored point count
+            // decides how many points each locator curve is decoded to.
             int pt = sqlhelp.GetInt32(I_NEXT_LOCATOR_PT_NUMBER);
             int peak = sqlhelp.GetInt32(I_NEXT_LOCATOR_PEAK);
             CopperLocatorManaged copldr = CopperLocatorManaged.GetEmptyContainer();
             copldr.iNEXTlocator_PtNumber = pt;
             copldr.iNEXTlocator_Peak_Number = peak;
-            // The NEXT locator curves are decoded only when the stored peak number is above zero.
-            // Otherwise the six pair fields keep their empty-container values.
-            if (copldr.iNEXTlocator_Peak_Number > 0)
+            // The NEXT locator curves are decoded only when the plot stream was parsed and the
+            // stored peak number is above zero. Otherwise the six pair fields keep their
+            // empty-container values.
+            if (!wiremapOnly && copldr.iNEXTlocator_Peak_Number > 0)
             {
                 //NEXTLocatorPosition
                 TestPairComboRFManaged rfmgr = TestPairComboRFManaged.GetEmptyContainer();
@@ -211,9 +212,10 @@ namespace Talrevio.APIs.DatabaseModule
             int rlpeak = sqlhelp.GetInt32(I_RL_LOCATOR_PEAK);
             copldr.iRLlocator_PtNumber = rlpt;
             copldr.iRLlocator_Peak_Number = rlpeak;
-            // The RL locator is gated on its point count rather than its peak number. When the
-            // count is zero or negative, the four pair fields stay empty.
-            if (rlpt > 0)
+            // The RL locator is gated on its point count rather than its peak number, and needs
+            // the parsed plot stream. When the count is zero or negative, the four pair fields
+            // stay empty.
+            if (!wiremapOnly && rlpt > 0)
             {
                 //RLLocatorPosition
                 TestPairwiseRFManaged rfmgr = TestPairwiseRFManaged.GetEmptyContainer();
