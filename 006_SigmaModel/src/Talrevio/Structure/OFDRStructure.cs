@@ -38,6 +38,7 @@ namespace Talrevio.Structure
             OFDRTestResults obj = new OFDRTestResults();
             int iSize = Marshal.SizeOf(obj);
             IntPtr iPtr = Marshal.AllocHGlobal(iSize);
+            Marshal.Copy(new byte[iSize], 0, iPtr, iSize);
             obj = (OFDRTestResults)Marshal.PtrToStructure(iPtr, obj.GetType());
             Marshal.FreeHGlobal(iPtr);
             return obj;
