@@ -216,9 +216,10 @@ namespace Sigma.Model.Unmanaged
             {
                 eventThread.Join(); //Wait for thread to exit
                 eventThread = null;
-                // The handle field is not cleared after closing. A later InitializeEventThread
-                // sees a non-zero value and skips creating a new event.
+                // The handle field is cleared after closing, so a later InitializeEventThread
+                // creates a new event.
                 MemoryMappedFileHelper.CloseHandle(handleDalrovoEvtToGui);
+                handleDalrovoEvtToGui = IntPtr.Zero;
             }
 
             return SynelorError.SYNELOR_NO_ERROR;
