@@ -197,6 +197,11 @@ namespace Sigma.Model.Utilities
             // Stores the total as the record count used by later paging calls.
             int numRecord = totalrecords;
             int page = GetCurrentPage();
+            if (page == INVALID)
+            {
+                page = 0;
+                SetCurrentPage(page);
+            }
             PaginationData newdata;
             // 1. Determine the number of requested page button to display
             // 2. Determine the label name for all the buttons (except the left and right).
