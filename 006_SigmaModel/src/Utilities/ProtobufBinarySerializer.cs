@@ -99,7 +99,10 @@ namespace Sigma.Model.Utilities
                     typErg = this.deserializeUsingFilename<T>(backupfilename);
                     // Rewrites the backup from what was just read back, which also refreshes the
                     // temp file.
-                    this.Serialize<T>(backupfilename, typErg);  
+                    lock (ProtobufMutex.protobuflock)
+                    {
+                        this.serializeNonThreaded<T>(backupfilename, typErg);
+                    }
                 }
             }
             return typErg;
@@ -110,9 +113,9 @@ namespace Sigma.Model.Utilities
             T ret = default(T);
             DelegateVoidReturnVoidParam thrIndependent = ()=>
                 {
-                    // Uses a separate lock from serialization, so a read can run while another
-                    // thread writes the same file.
-                    lock (lockdeserialize)
+                    // Takes the same lock as serialization, so a read cannot overlap a write of
+                    // the same file.
+                    lock (ProtobufMutex.protobuflock)
                     {
                         ret = this.DeserializeNoThread<T>(filename);
                     }
