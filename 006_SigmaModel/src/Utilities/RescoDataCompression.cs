@@ -30,13 +30,17 @@ namespace Sigma.Model.Utilities {
             MemoryStream compressedms = new MemoryStream(data);
             var zipStreadm = new ZipStream(compressedms, ZIP_NAME, ZipStreamMode.Read);
             var buffer = new byte[BYTE_BUFFER];
-            // A single Read is made into a 500000-byte buffer, so output is capped at that size
-            // and may be shorter if the stream returns partial data.
-            int decompressedBytesRead = zipStreadm.Read(buffer, 0, buffer.Length);
-            if (decompressedBytesRead > buffer.Length)
-                throw new Exception("decompress error");
-            var rethandle = new byte[decompressedBytesRead];
-            Array.Copy(buffer, rethandle, decompressedBytesRead);
+            // Reads into a 500000-byte buffer repeatedly until the stream is exhausted,
+            // collecting each chunk so the output is neither capped nor cut short.
+            MemoryStream decompressedms = new MemoryStream();
+            int decompressedBytesRead;
+            while ((decompressedBytesRead = zipStreadm.Read(buffer, 0, buffer.Length)) > 0) {
+                if (decompressedBytesRead > buffer.Length)
+                    throw new Exception("decompress error");
+                decompressedms.Write(buffer, 0, decompressedBytesRead);
+            }
+            var rethandle = decompressedms.ToArray();
+            decompressedms.Close();
             zipStreadm.Close();
             compressedms.Close();
             return rethandle;
