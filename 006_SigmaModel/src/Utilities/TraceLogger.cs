@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 namespace Sigma.Model.Utilities
@@ -14,6 +15,7 @@ namespace Sigma.Model.Utilities
         public TraceLogger(string filename)
         {
             mFileStream = System.IO.File.CreateText(filename);
+            mFileStream.AutoFlush = true;
             WriteString("Sigma Log: by Sam");
             WriteString("Test Write");
         }
@@ -31,7 +33,8 @@ namespace Sigma.Model.Utilities
         }
 
         /// <summary>
-        /// Without this call, buffered lines may not reach the file until the finalizer runs.
+        /// Each line is flushed as it is written (AutoFlush), so this call is not needed to keep
+        /// the lines.
         /// </summary>
         public void ManualFlush()
         {
@@ -40,8 +43,14 @@ namespace Sigma.Model.Utilities
 
         ~TraceLogger()
         {
-            mFileStream.Flush();
-            mFileStream.Close();
+            try
+            {
+                mFileStream.Flush();
+                mFileStream.Close();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
         }
     }
 }
