@@ -240,7 +240,7 @@ namespace Sigma.Model.ViewMind
 		public void DecreaseZoom()
 		{
 			// Zoom1x is the first entry. Without this guard, idx - 1 would be out of range.
-			if (this.mZoomFactor == GraphZoomFactor.Zoom1x)
+			if (this.mZoomFactor == GraphZoomFactor.Zoom1x || this.mZoomFactor == GraphZoomFactor.FitToWindow)
 				return;
 			
 			int idx = this.lstGraphZoomFactor.IndexOf(this.mZoomFactor);
@@ -1286,7 +1286,19 @@ namespace Sigma.Model.ViewMind
 					return data;
 				case GraphMindSetting.WorstPlotMargin:
 					if (state == GraphViewMindState.WorstPlot) {
-						data = processDataMarginValuePairsOnly(testResult, graphData, xCrossLine);
+						GraphViewMindData worstPlotData = new GraphViewMindData {
+							graphSetting = GraphMindSetting.PlotByPairs,
+							graphState = graphData.worstPlotState,
+							graphNextState = graphData.graphNextState,
+							isShowLocal = graphData.isShowLocal,
+							isShowRemote = graphData.isShowRemote,
+							marginType = graphData.marginType,
+							worstmarginorworstvalue = graphData.worstmarginorworstvalue,
+							worstPlotState = graphData.worstPlotState,
+							PairsIncluded = graphData.PairsIncluded,
+							LstGraphViewMindStateNextPlots = graphData.LstGraphViewMindStateNextPlots
+						};
+						data = processDataMarginValuePairsOnly(testResult, worstPlotData, xCrossLine);
 						// In the WorstPlot state, the reported state is the plot chosen by
 						// GetGraphWorstPlotInfo rather than the WorstPlot marker state.
 						data.graphState = graphData.worstPlotState;
@@ -1495,7 +1507,7 @@ namespace Sigma.Model.ViewMind
 				// Variables for display plot
 				GraphPlotInfo graphSingleDevice = null;
 
-				var localAndRemote = getLocalAndRemoteGraphPlotInfo(s, graphData);
+				var localAndRemote = getLocalAndRemoteGraphPlotInfo(s, graphData, true);
 				
 				if (localflag) {
 					graphSingleDevice = localAndRemote.Local;
@@ -1510,7 +1522,7 @@ namespace Sigma.Model.ViewMind
 				int idMinFromWorstMarginPerPlot = ArrayHelper.GetIndexOfMin(graphdatasingledev.fWorstMarginPerPlot, validPairs);
 				
 				// Set the worst plot state
-				this.mWorstPlotState = g.graphViewMindState[idMinFromWorstMarginPerPlot];
+				this.mWorstPlotState = graphSingleDevice.graphViewMindState[idMinFromWorstMarginPerPlot];
 				
 				// Generate the single plot for displaying at worst plot
 				var graphInfoCurPlot = GraphPlotInfo.GetEmptyContainer();
