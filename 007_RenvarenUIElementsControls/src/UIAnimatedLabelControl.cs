@@ -16,7 +16,7 @@ namespace Renvaren.UIElements.Controls
             m_animationText = (UIAnimatedLabel)(this.UIControl);
         }
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public override string Text
         {
             get { return base.Text; }
