@@ -192,9 +192,9 @@ namespace Renvaren.UIElements.Controls
 
 
         /// <summary>
-        /// Content serialization lets the designer persist the text through the base Text property.
+        /// Visible serialization lets the designer persist the text through the base Text property.
         /// </summary>
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public override string Text
         {
             get { return base.Text; }
