@@ -154,9 +154,9 @@ namespace Renvaren.UIElements
 			ColorObject o = GetSelectedColorObject(m_bindingManager);
 			if (!o.IsEmpty && m_colorPickerMode == ColorPickerMode.ColorSets && setIndex >= 0 && setIndex < o.ColorList.Count)
 			{
-				// ColorObject is a struct, so this writes to a local copy and the list item keeps
-				// its previous Color.
+				// ColorObject is a struct, so the modified copy is written back to the list item.
 				o.Color = o.ColorList[setIndex];
+				m_bindingManager.List[m_listView.SelectedIndex] = o;
 			}
 		}
 
