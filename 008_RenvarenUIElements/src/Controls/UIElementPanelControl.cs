@@ -69,6 +69,7 @@ namespace Renvaren.UIElements.Controls
 			// The panel built by CreatePanel is read back through UIControl, because the base
 			// constructor is what stores it.
 			m_panel = (UIPanel)this.UIControl;
+			m_panelType = panelType;
 			Size = m_panel.DefaultSize;
 		}
 
