@@ -58,9 +58,10 @@ namespace Renvaren.UIElements
 			get { return this.m_indexShift; }
 			set
 			{
-				// The guard tests the current shift, not the new value, so any value can be stored
-				// while the current one is in range.
-				if ((this.m_indexShift >= 0) && (this.m_indexShift < this.m_itemCount))
+				// The new value is tested, so a bad one never blocks later ones. A shift may reach
+				// past the item count (months from October give 3 items and shift 9); the indexer
+				// checks the shifted index against OptionalValues.
+				if (value >= 0)
 					this.m_indexShift = value;
 			}
 		}
