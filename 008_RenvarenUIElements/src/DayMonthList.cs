@@ -45,8 +45,8 @@ namespace Renvaren.UIElements
 			// Today's index from the current clock; -1 before any setup, and may fall outside the
 			// list.
 			m_todayIndex = (System.DateTime.Now - this.m_firstDate).Days;
-			// Returns true only when both the count or first value and the first date changed.
-			return SetItemCount(0, (lastDate - this.m_firstDate).Days, 1) && prFirstDate != m_firstDate;
+			// Returns true when the count or first value, or the first date, changed.
+			return SetItemCount(0, (lastDate - this.m_firstDate).Days, 1) | prFirstDate != m_firstDate;
 		}
 
 		public int DateToIndex(System.DateTime tm)
