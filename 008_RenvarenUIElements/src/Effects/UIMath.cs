@@ -186,7 +186,7 @@ namespace Renvaren.UIElements.Effects
 		#endregion
 	}
 	/// <summary>
-	/// y = -sin(t*PI/2)
+	/// y = sin(t*PI/2)
 	/// </summary>
 	public struct NegativeSinFunc: IEffectMath 
 	{
@@ -194,8 +194,8 @@ namespace Renvaren.UIElements.Effects
 
 		public float Function(float t)
 		{
-			// Negative over the whole range; at t = 1 it gives -1.
-			return (float)-Math.Sin(t * Math.PI / 2);
+			// Rises from 0 at t = 0; at t = 1 it gives 1.
+			return (float)Math.Sin(t * Math.PI / 2);
 		}
 
 		#endregion
