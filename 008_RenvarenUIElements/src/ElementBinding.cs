@@ -1066,7 +1066,7 @@ namespace Renvaren.UIElements
                     // An empty string going to a nullable type is left as it is, so it does not
                     // fail in ChangeType and the caller can map it to null.
                     if (cevent.Value is string && string.IsNullOrEmpty((string)cevent.Value) && Formatter.IsNullable(cevent.DesiredType)) return;
-                    cevent.Value = Convert.ChangeType(cevent.Value, bindingType, CultureInfo.CurrentCulture);
+                    cevent.Value = Convert.ChangeType(cevent.Value, bindingType, m_cultureInfo != null ? m_cultureInfo : CultureInfo.CurrentCulture);
                 }
 
             }
@@ -1111,11 +1111,11 @@ namespace Renvaren.UIElements
             {
                 m_formatHandler(this, cevent);
             }
-            // This uses CurrentCulture, not the binding culture, unlike the conversions in
-            // FormatObject.
+            // This uses the binding culture, or CurrentCulture when none is set, like the
+            // conversions in FormatObject.
             if (!m_formattingEnabled && !(cevent.Value is DBNull) && cevent.DesiredType != null && !cevent.DesiredType.IsInstanceOfType(cevent.Value) && cevent.Value is IConvertible)
             {
-                cevent.Value = Convert.ChangeType(cevent.Value, cevent.DesiredType, CultureInfo.CurrentCulture);
+                cevent.Value = Convert.ChangeType(cevent.Value, cevent.DesiredType, m_cultureInfo != null ? m_cultureInfo : CultureInfo.CurrentCulture);
             }
         }
 
