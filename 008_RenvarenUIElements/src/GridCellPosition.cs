@@ -161,9 +161,9 @@ namespace Renvaren.UIElements
 		public void WriteXml(UIWriter writer, string name)
 		{
 			writer.WriteStartElement(name);
-			// A size of 100 is not written, because ReadXml restores it as the default. For an
-			// Absolute size of 100, the type is also lost and reads back as Percentage.
-			if(m_size != 100)
+			// A Percentage size of 100 is not written, because ReadXml restores it as the default.
+			// An Absolute size is always written, so its type is kept.
+			if(m_size != 100 || this.m_valueType != GridLineValueType.Percentage)
 			{
 				if(this.m_valueType == GridLineValueType.Percentage)
 				{
@@ -529,8 +529,8 @@ namespace Renvaren.UIElements
 				this.m_lastVisibleRow = ListRowInfo.Empty;
 			}
 			m_lastVisibleRow.Index = -1;
-			// A change of width or row count changes every measured height.
-			if (this.m_contentWidth != width || this.m_height.Length != this.m_listView.DataObjectCount)
+			// A row of -1, or a change of width or row count, resets every measured height.
+			if (row == -1 || this.m_contentWidth != width || this.m_height.Length != this.m_listView.DataObjectCount)
 			{
 				this.m_contentWidth = width;
 				ResetAllRows();
@@ -603,6 +603,17 @@ namespace Renvaren.UIElements
 					}
 					break;
 				case System.ComponentModel.ListChangedType.ItemMoved:
+					if (this.m_height.Length == this.m_listView.DataObjectCount &&
+						e.OldIndex >= 0 && e.OldIndex < this.m_height.Length &&
+						e.NewIndex >= 0 && e.NewIndex < this.m_height.Length)
+					{
+						ushort moved = this.m_height[e.OldIndex];
+						if (e.OldIndex < e.NewIndex)
+							Array.Copy(this.m_height, e.OldIndex + 1, this.m_height, e.OldIndex, e.NewIndex - e.OldIndex);
+						else
+							Array.Copy(this.m_height, e.NewIndex, this.m_height, e.NewIndex + 1, e.OldIndex - e.NewIndex);
+						this.m_height[e.NewIndex] = moved;
+					}
 					this.Reset(e.NewIndex);
 					this.Reset(e.OldIndex);
 					this.m_lastVisibleRow = this.m_firstVisibleRow = ListRowInfo.Empty;
@@ -664,13 +675,15 @@ namespace Renvaren.UIElements
 		{
 			// This strips both flag bits, leaving the pixel heights. For example, 0x8000|40
 			// becomes 40, and 0x4000|55 becomes 55.
+			bool oldKnown = (oldSize & DynamicRowsList.Mask) != 0;
 			newSize &= Int32.MaxValue & ~(int)DynamicRowsList.Mask;
 			oldSize &= Int32.MaxValue & ~(int)DynamicRowsList.Mask;
 			int vd = newSize - oldSize;
-			// Both sizes were stripped of flag bits just above, so this test rests only on vd
-			// being non-zero. The cached first and last visible rows are shifted by the
-			// difference; the else branch drops them.
-			if((oldSize & DynamicRowsList.Mask) == 0 && vd != 0)
+			int pad = this.m_listView.CellPadding.Vertical;
+			// The flag bits of the old size are tested before stripping. When the old height was
+			// known, the cached first and last visible rows are shifted by the difference; the
+			// else branch drops them.
+			if(oldKnown && vd != 0)
 			{
 				// A row above the first visible row moves every row after it, so both cached
 				// positions shift by vd.
@@ -681,9 +694,9 @@ namespace Renvaren.UIElements
 				}
 				else if(row == this.m_firstVisibleRow.Index)
 				{
-					m_firstVisibleRow.Height = newSize;
+					m_firstVisibleRow.Height = newSize + pad;
 					if(row == this.m_lastVisibleRow.Index)
-						this.m_lastVisibleRow.Height = newSize;
+						this.m_lastVisibleRow.Height = newSize + pad;
 					else if(row < this.m_lastVisibleRow.Index)
 						this.m_lastVisibleRow.Position += vd;
 				}
@@ -693,7 +706,7 @@ namespace Renvaren.UIElements
 				}
 				else if(row == this.m_lastVisibleRow.Index)
 				{
-					this.m_lastVisibleRow.Height = newSize;
+					this.m_lastVisibleRow.Height = newSize + pad;
 				}
 
 				// When the last visible row is the last data row, its bottom edge is the document
@@ -1018,8 +1031,9 @@ namespace Renvaren.UIElements
 		#endregion
 		public bool IsVisible(int index, int posY, int ctrlHeight)
 		{
-			// This compares the index with a pixel position, as the code stands.
-			if(index < this.m_firstVisibleRow.Position || this.m_firstVisibleRow.Position < posY)
+			// The index is compared with the cached first row index. A first row that starts above
+			// posY is cut off, as is a last row that ends below the view, so either gives false.
+			if(index < this.m_firstVisibleRow.Index || this.m_firstVisibleRow.Position < posY)
 				return false;
 			posY += ctrlHeight;
 			int n = this.m_lastVisibleRow.Position + this.m_lastVisibleRow.Height;
@@ -1182,7 +1196,7 @@ namespace Renvaren.UIElements
 			int xNewHeight = -1;
 			if(count > this.m_listView.DataObjectCount)
 				count = this.m_listView.DataObjectCount;
-			if(count < this.m_height.Length)
+			if(count != this.m_height.Length)
 				this.ResetAllRows();
 
 			// When scrolled above the view offset, the gap is drawn as empty space before the
