@@ -139,7 +139,7 @@ namespace Renvaren.UIElements.Internals
 						{
 							if ((br = ap.m_brush) != null)
 							{
-								if (br.m_borderThickness > 0)
+								if (br.m_borderThickness >= 0)
 									m_borderThickness = br.m_borderThickness;
 								if (br.HasDefaultBorderBrush == false)
 									m_borderBrush = br.BorderBrush;
