@@ -329,6 +329,29 @@ namespace Renvaren.UIElements.Internals
 			uint msgMin,
 			uint msgMax,
 			uint removeMsg);
+
+		/// <summary>
+		/// Desktop message layout with pointer-sized wParam and lParam, used by 64-bit processes.
+		/// </summary>
+		private struct MSG64
+		{
+			public IntPtr hwnd;
+			public uint message;
+			public IntPtr wParam;
+			public IntPtr lParam;
+			public uint time;
+			public int ptX;
+			public int ptY;
+			public uint lPrivate;
+		}
+
+		[DllImport(NativeMethods.DllNameW32, EntryPoint = "PeekMessage")]
+		private static extern int PeekMessageW64(
+			ref MSG64 msg,
+			IntPtr hWnd,
+			uint msgMin,
+			uint msgMax,
+			uint removeMsg);
 		#endregion
 
 		#region DC
@@ -727,6 +750,22 @@ namespace Renvaren.UIElements.Internals
 		{
 			if (UnderCE)
 				return PeekMessageWCE(ref msg, hWnd, msgMin, msgMax, removeMsg);
+			if (System.IntPtr.Size == 8)
+			{
+				MSG64 msg64 = new MSG64();
+				int result = PeekMessageW64(ref msg64, hWnd, msgMin, msgMax, removeMsg);
+				if (result != 0)
+				{
+					msg.hwnd = msg64.hwnd;
+					msg.message = msg64.message;
+					msg.wParam = unchecked((uint)msg64.wParam.ToInt64());
+					msg.lParam = unchecked((uint)msg64.lParam.ToInt64());
+					msg.time = msg64.time;
+					msg.ptX = msg64.ptX;
+					msg.ptY = msg64.ptY;
+				}
+				return result;
+			}
 			return PeekMessageW32(ref msg, hWnd, msgMin, msgMax, removeMsg);
 		}
 
