@@ -414,7 +414,8 @@ namespace Renvaren.UIElements.Internals
                             Region finalReg = reg.Calculate(rect, style);
 
                             // The caller owns the returned region and must dispose it.
-                            finalReg.Intersect(clip);
+                            if (finalReg != null)
+                                finalReg.Intersect(clip);
 
                             return finalReg;
                         }
