@@ -494,9 +494,8 @@ namespace Renvaren.UIElements.Internals
 			{
 				if (!IsAtFinishPos())
 				{
-					// THREAD_MOVE_TO_POINT matches no case in ThreadMove, so that frame ends the
-					// thread-move mode.
-					DoScrollLoop((m_flags & AutoScrollFlags.CanSnap) != 0 ? AutoScrollFlags.THREAD_MOVE_TO_POINT : AutoScrollFlags.THREAD_MOVE);
+					// Snapping animates to the finish position the same way as the bounce-back.
+					DoScrollLoop((m_flags & AutoScrollFlags.CanSnap) != 0 ? AutoScrollFlags.THREAD_FINISHING : AutoScrollFlags.THREAD_MOVE);
 					return true;
 				}
 				else
