@@ -48,10 +48,12 @@ namespace Renvaren.UICharts
 			else
 				m_font = CreateRotatedCopy(g, font, angleInDegrees);
 			
-			// If font creation fails, the angle stays 0 and the font is null, so measuring and
-			// drawing use horizontal metrics.
+			// If font creation fails, the angle stays 0 and an unrotated clone is used, so
+			// measuring and drawing use horizontal metrics.
 			if (m_font != null)
 				m_angleInDegrees = angleInDegrees;
+			else
+				m_font = font.Clone() as Font;
 			
 			m_strFormat = new StringFormat(StringFormatFlags.NoWrap | StringFormatFlags.NoClip);
 			
@@ -372,8 +374,8 @@ namespace Renvaren.UICharts
 				catch (Exception)
 				{
 					m_bLoadFailed = true;
-					// Returns null here, unlike the other fallbacks, so the caller ends up with a
-					// null font and an angle of 0.
+					// Returns null here, unlike the other fallbacks, so the constructor uses an
+					// unrotated clone with an angle of 0.
 					return null;
 				}
 			}
