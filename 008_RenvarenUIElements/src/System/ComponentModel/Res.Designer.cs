@@ -93,6 +93,18 @@ namespace System.ComponentModel
                     {
                         WriteImageElement(writer, (Image)value, entry.Value);
                     }
+                    else if (value is Icon)
+                    {
+                        Icon icon = (Icon)value;
+                        using (Bitmap bmp = new Bitmap(icon.Width, icon.Height))
+                        {
+                            using (Graphics g = Graphics.FromImage(bmp))
+                            {
+                                g.DrawIcon(icon, 0, 0);
+                            }
+                            WriteImageElement(writer, bmp, entry.Value);
+                        }
+                    }
                     else if (value is ImageListEx)
                     {
                         ImageListEx imgList = (ImageListEx)value;
