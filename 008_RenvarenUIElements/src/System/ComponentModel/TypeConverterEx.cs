@@ -330,10 +330,10 @@ namespace System.ComponentModel
 		//Arrays
 		public static System.Collections.IEnumerable ToArray(Type type, string value)
 		{
-			// string[] is returned as split, without trimming; numeric parts are parsed by Convert
-			// and so follow the current culture.
+			// string[] is returned as split, without trimming; int and uint parts are parsed by
+			// Convert and so follow the current culture; double parts use the invariant culture.
 			string[] values = value.Split(new char[] { ',' });
-			int len = values.Length;
+			int len = value.Length == 0 ? 0 : values.Length;
 			if (type == typeof(string[]))
 			{
 				return values;
@@ -343,7 +343,7 @@ namespace System.ComponentModel
 				double[] arr = new double[len];
 				for (int i = 0; i < len; i++)
 				{
-					arr[i] = Convert.ToDouble(values[i]);
+					arr[i] = Convert.ToDouble(values[i], CultureInfo.InvariantCulture);
 				}
 				return arr;
 			}
@@ -380,7 +380,7 @@ namespace System.ComponentModel
 			double[] arr = new double[len];
 			for (int i = 0; i < len; i++)
 			{
-				arr[i] = Convert.ToDouble(values[i]);
+				arr[i] = Convert.ToDouble(values[i], CultureInfo.InvariantCulture);
 			}
 			return arr;
 		}
@@ -417,8 +417,8 @@ namespace System.ComponentModel
 		public static class SerializeArray<T>
 		{
 			/// <summary>
-			/// Joins items with ','; an empty array gives "", which reads back as an array holding
-			/// one empty item.
+			/// Joins items with ','; an empty array gives "", which ToArray reads back as an empty
+			/// array.
 			/// </summary>
 			public static string ToString(object obj)
 			{
@@ -430,10 +430,10 @@ namespace System.ComponentModel
 					int i = 0;
 					for (; i < len - 1; i++)
 					{
-						sb.Append(arr[i].ToString());
+						sb.Append(Convert.ToString(arr[i], CultureInfo.InvariantCulture));
 						sb.Append(',');
 					}
-					sb.Append(arr[i].ToString());
+					sb.Append(Convert.ToString(arr[i], CultureInfo.InvariantCulture));
 					return sb.ToString();
 				}
 				return "";
