@@ -258,6 +258,10 @@ namespace Renvaren.UIElements.Templates
 			// Layouts scale only when some bound is scalable.
 			if (specified != BoundsSpecified.None)//any bit scalable
 			{
+				if (object.ReferenceEquals(m_colorBoxLayout, m_defaultColorBoxLayout))
+					m_colorBoxLayout = new ElementLayout(0) { Width = m_colorBoxWidth, HorizontalAlignment = HAlignment.Left };
+				if (object.ReferenceEquals(m_labelLayout, m_defaultColorLabelLayout))
+					m_labelLayout = new ElementLayout(new Thickness(m_colorLabelMarginX + m_colorBoxWidth, 0, 0, 0));
 				m_colorBoxLayout.Scale(factor.Width, factor.Height);
 				m_labelLayout.Scale(factor.Width, factor.Height);
 			}
