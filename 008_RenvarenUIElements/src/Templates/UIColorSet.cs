@@ -116,6 +116,11 @@ namespace Renvaren.UIElements.Templates
 					}
 				}
 			}
+			else if (this.ShowColorName)
+			{
+				// OnPaint always reserves the name line above the boxes.
+				sz.Height += FontHeight + 1;
+			}
 
 			return sz;
 		}
