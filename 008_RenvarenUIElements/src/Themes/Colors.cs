@@ -211,7 +211,7 @@ namespace Renvaren.UIElements.Themes
             Highlight = SystemColors.Highlight;
             HighlightText = SystemColors.HighlightText;
 
-            if (Popup == Color.White)
+            if (Popup.ToArgb() == Color.White.ToArgb())
             {
                 Popup = Color.FromArgb(220, 220, 220);
             }
@@ -431,8 +431,9 @@ namespace Renvaren.UIElements.Themes
         }
 
         /// <summary>
-        /// Reads Color elements until the first end tag and sets properties by name. Unknown names
-        /// and unparsable values are skipped, and the backgrounds are rebuilt afterwards.
+        /// Reads Color elements until the first end tag and sets properties by name. Unknown names,
+        /// unparsable values and the derived HighlightColorMask (its setter would overwrite the
+        /// saved borders and highlight text) are skipped, and the backgrounds are rebuilt afterwards.
         /// </summary>
         public void ReadXml(UIReader reader)
         {
@@ -450,7 +451,7 @@ namespace Renvaren.UIElements.Themes
                         if (value != null)
                         {
                             PropertyInfo prop = frameAppearanceType.GetProperty(reader["Name"]);
-                            if (prop != null)
+                            if (prop != null && prop.Name != "HighlightColorMask")
                             {
                                 object[] idx = null;
                                 prop.SetValue(this, value, idx);
