@@ -30,6 +30,9 @@ namespace Renvaren.UIElements.Themes
 
 		public virtual void WriteXml(UIWriter writer, string name) 
 		{
+			// A null value has nothing to write; WriteProperty below would throw on it.
+			if (Value == null)
+				return;
 			Type type = Value.GetType();
 
 			// A nested StyleValues writes its own entries directly under the given name, with no
