@@ -425,19 +425,19 @@ namespace Renvaren.UIElements.Themes
                             // Name="UIButton" is stored under "Renvaren.UIElements.UIButton".
                             if (!String.IsNullOrEmpty(sResourceType))
                                 sType = sResourceType;
-                            styles.TryGetValue(sType, out oldStyle);
+                            styles.TryGetValue(String.IsNullOrEmpty(sResourceType) ? "Renvaren.UIElements." + sType : sResourceType, out oldStyle);
 
                             // The new style is read completely before it is added. The old style
                             // found under the same lookup key is disposed only after that, so
                             // anything that still holds it keeps working while the new one is
                             // read.
                             newStyle.ReadXml(reader);
-                            // Dictionary.Add throws if the key already exists, so each key may
-                            // appear only once among the loaded styles.
+                            // A style already stored under the same key is replaced by the new
+                            // one.
                             if (String.IsNullOrEmpty(sResourceType))
-                                styles.Add("Renvaren.UIElements." + sType, newStyle);
+                                styles["Renvaren.UIElements." + sType] = newStyle;
                             else
-                                styles.Add(sResourceType, newStyle);
+                                styles[sResourceType] = newStyle;
 
                             if (oldStyle != null)
                                 oldStyle.Dispose();
@@ -456,13 +456,13 @@ namespace Renvaren.UIElements.Themes
                             // chart namespace prefix.
                             if (!String.IsNullOrEmpty(sResourceType))
                                 sType = sResourceType;
-                            styles.TryGetValue(sType, out oldStyle);
+                            styles.TryGetValue(String.IsNullOrEmpty(sResourceType) ? "Renvaren.UICharts." + sType : sResourceType, out oldStyle);
 
                             newStyle.ReadXml(reader);
                             if (String.IsNullOrEmpty(sResourceType))
-                                styles.Add("Renvaren.UICharts." + sType, newStyle);
+                                styles["Renvaren.UICharts." + sType] = newStyle;
                             else
-                                styles.Add(sResourceType, newStyle);
+                                styles[sResourceType] = newStyle;
 
                             if (oldStyle != null)
                                 oldStyle.Dispose();
