@@ -175,6 +175,11 @@ namespace Renvaren.UIElements
 					bool paused = this.Pause(true);
 
 					m_animationType = value;
+					if (paused)
+					{
+						// The step sign depends on the direction bit of the animation type.
+						CalculateTimerInterval();
+					}
 					// Looping is enabled for any of the scroll-in-loop bits; the bounce types
 					// leave it off.
 					EnableScrollInLoop((m_animationType & AnimationType.ScrollAreInLoop) != AnimationType.None);
