@@ -991,6 +991,7 @@ namespace Renvaren.UIElements
 					}
 				}
 				base.OnClear();
+				this.InnerList.Clear();
 			}
 
 			#region Serialization
