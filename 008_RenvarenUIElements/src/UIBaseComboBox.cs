@@ -630,6 +630,7 @@ namespace Renvaren.UIElements
                 (this.DropDownAlign == DropDownAlign.Right || this.DropDownAlign == DropDownAlign.Left))
             {
                 this.DropDownContent.Width += this.Width - dropWidth;
+                dropWidth = this.Width;
             }
             int x;
             int y;
@@ -715,7 +716,7 @@ namespace Renvaren.UIElements
                     return pos;
                 case DropDownAlign.Right:
                 case DropDownAlign.Bottom:
-                    if (pos + dropDownSize > parentRight)
+                    if (pos + dropDownSize > parentRight && pos >= parentLeft)
                     {
                         // End-alignment falls back to start-alignment when the popup would pass
                         // the far bound from pos. Because each branch can hand off to the other, a
