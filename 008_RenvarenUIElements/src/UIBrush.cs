@@ -463,6 +463,8 @@ namespace Renvaren.UIElements
 
 			BrushProperty property = ResetFill();
 
+			if (m_borderThickness > 0)
+				property |= BrushProperty.BorderThickness;
 			m_borderThickness = m_defaultBorderThickness;
 			if (m_borderBrush != m_defaultBorderBrush)
 			{
@@ -728,7 +730,9 @@ namespace Renvaren.UIElements
 			{
 				// Off Windows CE the values go through the setters, which raise events. On Windows
 				// CE the brush objects themselves are handed over.
+				Renvaren.Drawing.GradientColor l_gradient = m_gradient;
 				this.BackColor = CopyColor(src, "BackColor", src.BackColor);
+				m_gradient = l_gradient;
 				this.BorderColor = CopyColor(src, "BorderColor", src.BorderColor);
 				this.BorderThickness = src.BorderThickness;
 			}
