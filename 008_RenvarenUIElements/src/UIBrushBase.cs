@@ -94,7 +94,7 @@ namespace Renvaren.UIElements
 				if ((m_flags & BrushFlags.Rounded) == BrushFlags.NoBrush)
 					return false;
 				
-				return ( (m_flags & BrushFlags.BrushMask) == BrushFlags.Gradient ||
+				return ( (m_flags & (BrushFlags.AlphaBrush | BrushFlags.Gradient)) == BrushFlags.Gradient ||
 					(m_flags & BrushFlags.ImageBrush) != BrushFlags.NoBrush );
 			}
 		}
@@ -520,32 +520,34 @@ namespace Renvaren.UIElements
 			m_tmpFlags |= BrushFlagsEx.DrawBorder;
 
 			// Semi-transparent borders are blended. Overlapping rectangles are painted once, and
-			// the top and bottom span the clipped width while the sides span its height.
+			// the top and bottom span the clipped width while the sides span the rows between them.
 			if (alpha > 0 && alpha < 0xff && (vBmp = e.VirtualBuffer) != null)
 			{
 				Color border = m_borderBrush.Color;
+				int ys = Math.Max(y0i, y0 + m_borderThickness);
+				int ye = Math.Min(y1i, y1 - m_borderThickness);
 				// top rect
 				if (y0i < y0 + m_borderThickness)
 				{
-					vBmp.BlendRect(x0i, y0, w, m_borderThickness, border);
+					vBmp.BlendRect(Rectangle.Intersect(new Rectangle(x0i, y0, w, m_borderThickness), rectClip), border);
 				}
 
 				// bottom rectangle
 				if (y1i > (y = y1 - m_borderThickness))
 				{
-					vBmp.BlendRect(x0i, y, w, m_borderThickness, border);
+					vBmp.BlendRect(Rectangle.Intersect(new Rectangle(x0i, y, w, m_borderThickness), rectClip), border);
 				}
 
 				// left rectangle
 				if (x0i < x0 + m_borderThickness)
 				{
-					vBmp.BlendRect(x0, y0i, m_borderThickness, h, border);
+					vBmp.BlendRect(Rectangle.Intersect(new Rectangle(x0, ys, m_borderThickness, ye - ys), rectClip), border);
 				}
 
 				// right rectangle
 				if (x1i > (x = x1 - m_borderThickness))
 				{
-					vBmp.BlendRect(x, y0i, m_borderThickness, h, border);
+					vBmp.BlendRect(Rectangle.Intersect(new Rectangle(x, ys, m_borderThickness, ye - ys), rectClip), border);
 				}
 				return;
 			}				
