@@ -483,14 +483,15 @@ namespace Renvaren.UIElements
 
         /// <summary>
         /// Copy on write: clones the theme's array before the first change, so editing one checkbox
-        /// does not change the images of every other checkbox. If cloning returns null, the next
-        /// line writes to a null array.
+        /// does not change the images of every other checkbox. If cloning returns null, a plain
+        /// copy of the current array is used instead.
         /// </summary>
         private void SetBtnBitmap(CheckBoxType type, Bitmap bmp) {
             if(m_bitmap[(int)type] != bmp) {
                 if((m_privateLabelFlags & LabelInternalFlags.StateIconsCloned) == 0) {
-                    if((m_bitmap = UIThemeManager.CurrentTheme.CloneStateIcons(this)) != null)
-                        m_privateLabelFlags |= LabelInternalFlags.StateIconsCloned;
+                    Bitmap[] cloned = UIThemeManager.CurrentTheme.CloneStateIcons(this);
+                    m_bitmap = cloned != null ? cloned : (Bitmap[])m_bitmap.Clone();
+                    m_privateLabelFlags |= LabelInternalFlags.StateIconsCloned;
                 }
                 m_bitmap[(int)type] = bmp;
                 Invalidate();
