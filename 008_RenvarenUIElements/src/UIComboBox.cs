@@ -964,7 +964,7 @@ namespace Renvaren.UIElements
 			m_dataContextBindingManager = null;
 
 			object newDataContext = DataContext;
-			if (newDataContext != null)
+			if (newDataContext != null && this.BindingContext != null)
 			{
 				m_dataContextBindingManager = this.BindingContext[newDataContext];
 				if (m_dataContextBindingManager != null)
