@@ -1025,6 +1025,8 @@ namespace Renvaren.UIElements
 							if (c != null)
 								c.m_fSkipValidation = true;
 							Focus();
+							if (c != null)
+								c.m_fSkipValidation = false;
 							m_fSkipValidation = false;
 							return false;
 						}
