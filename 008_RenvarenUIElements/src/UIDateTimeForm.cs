@@ -243,8 +243,8 @@ namespace Renvaren.UIElements
 		/// </summary>
 		public bool ShowNone
 		{
-			// Only these two button sets count as showing None.
-			get{ return (m_btnType == DateTimeButtons.Button_None || m_btnType == DateTimeButtons.Buttons_NoneToday); }
+			// Only these three button sets count as showing None.
+			get{ return (m_btnType == DateTimeButtons.Button_None || m_btnType == DateTimeButtons.Buttons_NoneToday || m_btnType == DateTimeButtons.Buttons_OKNoneCancel); }
 			set
 			{
 				if(ShowNone != value)
