@@ -69,7 +69,7 @@ using System.Collections.Generic;
 				{
 					// Resets parsing before the text is stored so the next paint rebuilds the
 					// parts.
-					OnFormatChanged();
+					m_doParse=true;
 					DateTime date = m_dateTimeComboBox.Value;
 					if (date.DayOfWeek==DayOfWeek.Saturday) 
 					{
@@ -568,7 +568,7 @@ using System.Collections.Generic;
 			// 24-hour value.
 			foreach(TextPart part in m_TextParts)
 			{
-				if(part.Format.IndexOf("t")>=0)
+				if(part.Format.IndexOf("t")>=0 && (p.Format.IndexOf("h")>=0 || p.Format.IndexOf("H")>=0))
 				{
 					if(val<12)
 						isAmPm=1;
@@ -727,7 +727,7 @@ using System.Collections.Generic;
 				// day 1 goes to the last day. Example: 30 Apr plus one gives 1 Apr.
 				if(p.Text==DateTime.DaysInMonth(d.Year, d.Month).ToString() && direction==1)
 					m_dateTimeComboBox.Value=d.AddDays(1-DateTime.DaysInMonth(d.Year, d.Month));
-				else if(p.Text=="01" && direction==-1)
+				else if((p.Text=="1" || p.Text=="01") && direction==-1)
 					m_dateTimeComboBox.Value=d.AddDays(DateTime.DaysInMonth(d.Year, d.Month)-1);
 				else
 					m_dateTimeComboBox.Value=d.AddDays(direction);
@@ -777,9 +777,9 @@ using System.Collections.Generic;
 			if(p.Format.IndexOf("t")>=0)
 			{
 				if(isPM && !bPM)
-					m_dateTimeComboBox.Value=d.AddHours(12);
-				else if(!isPM && bPM)
 					m_dateTimeComboBox.Value=d.AddHours(-12);
+				else if(!isPM && bPM)
+					m_dateTimeComboBox.Value=d.AddHours(12);
 			}
 		}
 		/// <summary>
