@@ -18,6 +18,7 @@ namespace Renvaren.UIElements
 		private DateTimeFormatInfo _DateTimeFormat = DateTimeFormatInfo.CurrentInfo;
 		private DateTimePickerFormat m_format = DateTimePickerFormat.Long;
 		private string m_customFormat = string.Empty;
+		private bool _closeCancelled;
 
 		/// <summary>
 		/// Initializes a new instance of the UIDateTimePicker class.
@@ -555,7 +556,9 @@ namespace Renvaren.UIElements
 					this.DroppedDown = false;
 					break;
 				case FormButtonsType.ButtonCancel: // cancel
+					this._closeCancelled = true;
 					this.DroppedDown = false;
+					this._closeCancelled = false;
 					break;
 				case FormButtonsType.ButtonCustom1: // today
 					this.Value = form.Value;
@@ -647,10 +650,14 @@ namespace Renvaren.UIElements
 			if (dtf != null)
 			{
 				dtf.CloseUp();
-				if (!dtf.IsNone)
-					this.Value = dtf.Value;
-				this.IsNone = dtf.IsNone;
+				if (!this._closeCancelled)
+				{
+					if (!dtf.IsNone)
+						this.Value = dtf.Value;
+					this.IsNone = dtf.IsNone;
+				}
 			}
+			this._closeCancelled = false;
 			base.OnCloseUp(args);
 		}
 
