@@ -521,7 +521,7 @@ namespace Renvaren.UIElements
 						if (minDate.Hour > 0)
 							first = minDate.Hour;
 						if (maxDate.Hour > 0)
-							last = maxDate.Hour;
+							last = maxDate.Hour + 1;
 
 						res = m_dateTimeList.SetItemCount(first, last - first, 1);
 						itemIndex = date.Hour;
@@ -591,7 +591,7 @@ namespace Renvaren.UIElements
 							if (maxDate.Year == year)
 								res = ((DayMonthList)m_dateTimeList).SetItemCount(minDate, maxDate);
 							else
-								res = ((DayMonthList)m_dateTimeList).SetItemCount(minDate, new DateTime(year, maxDate.Month, maxDate.Day)); 
+								res = ((DayMonthList)m_dateTimeList).SetItemCount(minDate, new DateTime(year, 12, 31)); 
 						}
 						else
 						{
