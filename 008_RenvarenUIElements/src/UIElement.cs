@@ -390,6 +390,7 @@ namespace Renvaren.UIElements
 				m_layout = curLayout;
 				m_privateFlags |= ElementInternalFlags.RecalculateBounds;
 
+				g.Dispose();
 				return bmpRet;
 			}
 			bmpRet.Dispose();
