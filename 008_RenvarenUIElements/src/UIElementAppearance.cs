@@ -267,12 +267,14 @@ namespace Renvaren.UIElements
 				if ((B = Style.UIBaseAppearance.Appearance(state)) != null)
 				{
 					UIAppearance.CopyBrush(ref A, B);
+					m_maxAvailableBorder = -1;
 					return;
 				}
 			}
 			// if the base style was null or the requested style doesn't exist,
 			// the brush is reset
 			UIAppearance.ResetBrush(A);
+			m_maxAvailableBorder = -1;
 		}
 
 		/// <summary>
