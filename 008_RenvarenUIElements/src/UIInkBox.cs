@@ -1505,8 +1505,8 @@ namespace Renvaren.UIElements
 
 					Dispose();
 					BITMAPINFO info = m_bmpInfo;
-					info.bmiHeader.biWidth = size.Height;
-					info.bmiHeader.biHeight = size.Width;
+					info.bmiHeader.biWidth = height;
+					info.bmiHeader.biHeight = size.Height < 0 ? -width : width;
 					info.bmiHeader.biSizeImage = (uint)newSize;
 					Init(info);
 				}
