@@ -423,6 +423,8 @@ namespace Renvaren.UIElements
 				// no-wrap needs.
 				int width = (m_privateLabelFlags & LabelInternalFlags.NoWrap) != 0 ? 0 : parentSize.Width; 
 				textSize = MeasureTextSize(gx, text, width);
+				textSize.Width += m_textPadding.Horizontal;
+				textSize.Height += m_textPadding.Vertical;
 			}
 			
 			if (m_stateImages != null) { 
