@@ -235,12 +235,12 @@ namespace Renvaren.UIElements
         private Rectangle CalculateLinkArea(Rectangle rect, Size size)
         {
             Alignment alignment = this.TextAlignment;
-            // Text not aligned right is shifted by the free width, halved unless aligned left,
+            // Text not aligned left is shifted by the free width, halved unless aligned right,
             // e.g. a 100-wide area with 40-wide centred text starts 30 in.
-            if ((((Alignment.Right & alignment) != Alignment.Right)))
+            if ((((Alignment.Left & alignment) != Alignment.Left)))
             {
                 int i1 = ((size.Width < rect.Width) ? (rect.Width - size.Width) : 0);
-                if (((Alignment.Left & alignment) != Alignment.Left))
+                if (((Alignment.Right & alignment) != Alignment.Right))
                 {
                     i1 = (i1 / 2);
                 }
@@ -254,10 +254,10 @@ namespace Renvaren.UIElements
             }
             // The vertical placement follows the same rules as the horizontal one, using Top and
             // Bottom.
-            if ((((Alignment.Bottom & alignment) != Alignment.Bottom)))
+            if ((((Alignment.Top & alignment) != Alignment.Top)))
             {
                 int padding = ((size.Height < rect.Height) ? (rect.Height - size.Height) : 0);
-                if (((Alignment.Top & alignment) != Alignment.Top))
+                if (((Alignment.Bottom & alignment) != Alignment.Bottom))
                 {
                     padding = (padding / 2);
                 }
