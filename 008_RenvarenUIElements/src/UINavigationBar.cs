@@ -443,9 +443,10 @@ namespace Renvaren.UIElements
 				buttonBounds.Offset(rect.X, rect.Y);
 				if(elementArea.IntersectsWith(buttonBounds))
 				{
-					// The enabled state follows the selection each time the button is painted; it
-					// does not change when the index changes.
-					button.Enabled = m_selectedIndex > 0;
+					// In the centred modes the enabled state follows the selection each time the
+					// button is painted; it does not change when the index changes.
+					if(m_navigationMode != NavigationMode.Default)
+						button.Enabled = m_selectedIndex > 0;
 					button.DrawElement(e, buttonBounds.Location);
 				}
 				button = RightNavigationButton;
@@ -453,7 +454,8 @@ namespace Renvaren.UIElements
 				buttonBounds.Offset(rect.X, rect.Y);
 				if(elementArea.IntersectsWith(buttonBounds))
 				{
-					button.Enabled = m_selectedIndex < Items.Count - 1;
+					if(m_navigationMode != NavigationMode.Default)
+						button.Enabled = m_selectedIndex < Items.Count - 1;
 					button.DrawElement(e, buttonBounds.Location);
 				}
 				// The item area excludes one arrow band at each end, e.g. width 240 with 25-pixel
@@ -993,6 +995,7 @@ namespace Renvaren.UIElements
 		protected override void OnMouseDown(UIMouseEventArgs e)
 		{
 			Point pointInContent = e.ContentLocation;
+			m_navigationButton = null;
 		
 			if(m_templates[leftNavigationButton] != null && m_templates[leftNavigationButton].Bounds.Contains(pointInContent))
 			{
@@ -1055,7 +1058,7 @@ namespace Renvaren.UIElements
 				return;
 			}
 			// A drag that ends away from the start snaps to the nearest item instead of clicking.
-			if(m_scrollPos != 0)
+			if(m_scrollPos != 0 && m_scrollPos != int.MinValue)
 			{
 				ScrollToSelection();
 				return;
@@ -1110,13 +1113,19 @@ namespace Renvaren.UIElements
 			int fit = totalCount;
 			if(firstVisible < 0)
 				firstVisible = 0;
-			while(fit > 0)
+			while(fit >= 0)
 			{
 				size -= Items[fit].m_size;
 				if(size < 0)
+				{
+					if(fit < totalCount)
+						fit++;
 					break;
+				}
 				fit--;
 			}
+			if(fit < 0)
+				fit = 0;
 			if(firstVisible > fit)
 				firstVisible = fit;
 			if(firstVisible != m_firstVisible)
