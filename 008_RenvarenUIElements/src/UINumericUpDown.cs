@@ -1714,7 +1714,15 @@ namespace Renvaren.UIElements
 						// A lone minus sign is acceptable only when negative values are allowed.
 						return !(m_minimum < 0);
 					}
-					num = decimal.Parse(Text);
+					if (m_hexadecimal)
+					{
+						long hex;
+						if (!Int64.TryParse(Text, System.Globalization.NumberStyles.HexNumber, null, out hex))
+							return false;
+						num = hex;
+					}
+					else if (!decimal.TryParse(Text, out num))
+						return false;
 				}
 			}
 			return ((num < this.m_minimum || num > this.m_maximum));
