@@ -658,7 +658,7 @@ namespace Renvaren.UIElements
                     if (m_row.WrapLabel)
                         size = GraphicsEx.MeasureString(gx, labelText, m_labelFont, textRect.Width);
                     else
-                        size = GraphicsEx.MeasureString(gx, "Q", m_labelFont, false);
+                        size = GraphicsEx.MeasureString(gx, labelText, m_labelFont, false);
                 }
                 m_row.m_labelWidth = (short)size.Width;
                 m_row.m_labelHeight = (short)size.Height;
