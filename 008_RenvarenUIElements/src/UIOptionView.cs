@@ -1425,7 +1425,7 @@ namespace Renvaren.UIElements
 						return false;
 				}
 			}
-			if (itemIndex >= 0)
+			if (itemIndex >= 0 && itemIndex < sc[sectionIndex].Items.Count)
 			{
 				if (Select(sc[sectionIndex].Items[itemIndex]))
 					EnsureVisible(m_selectedItem);
