@@ -107,6 +107,7 @@ namespace Renvaren.UIElements
 			e.Clip.Region.Intersect(clip);
 			RectangleF bounds=e.Clip.Region.GetBounds(graphics);
 			e.Clip.Rectangle=new Rectangle((int)bounds.Left,(int)bounds.Top,(int)bounds.Width,(int)bounds.Height);
+			graphics.Clip=e.Clip.Region;
 			return e;
 		}
 
