@@ -543,7 +543,7 @@ namespace Renvaren.UIElements
 				{
 					if (rcOld != Bounds && Parent != null)
 						Parent.InvalidateContent(Rectangle.Union(rcOld, Bounds));
-					else if (this is UIStackPanel)
+					else if (this is UIStackPanel && Parent != null)
 						Parent.InvalidateContent();
 					else
 						Invalidate();
