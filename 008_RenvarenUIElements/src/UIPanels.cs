@@ -209,11 +209,15 @@ namespace Renvaren.UIElements
 			if(delta <= 0) {
 				return;
 			}
-			// The dot bitmap is static and shared by all thumbs and by DrawPixel. Its size is
-			// fixed by the first thumb that creates it, and it is recoloured only when the
+			// The dot bitmap is static and shared by all thumbs and by DrawPixel. It is created
+			// again when it is smaller than the grip thickness, and it is recoloured only when the
 			// requested color differs from the last one.
-			if(_fakePixel == null) {
+			if(_fakePixel == null || _fakePixel.Width < _gripLineThickness || _fakePixel.Height < _gripLineThickness) {
+				if(_fakePixel != null) {
+					_fakePixel.Dispose();
+				}
 				_fakePixel = new Bitmap(_gripLineThickness,_gripLineThickness);
+				_fakePixelColor = Color.Transparent;
 			}
 			if(_fakePixelColor != _gripColor) {
 				_fakePixelColor = _gripColor;
@@ -265,7 +269,7 @@ namespace Renvaren.UIElements
 
         /// <summary>
         /// Draws one pixel through the shared bitmap. It overwrites pixel (0,0) of whatever bitmap
-        /// is cached but leaves _fakePixelColor unchanged.
+        /// is cached and resets _fakePixelColor so the dots are recoloured on their next paint.
         /// </summary>
         internal static void DrawPixel(Graphics gr, Color c, int x, int y)
         {
@@ -274,7 +278,8 @@ namespace Renvaren.UIElements
                 _fakePixel = new Bitmap(1,1);
             }
             _fakePixel.SetPixel(0,0,c);
-            gr.DrawImage(_fakePixel, x, y);
+            _fakePixelColor = Color.Transparent;
+            gr.DrawImage(_fakePixel, x, y, new Rectangle(0, 0, 1, 1), GraphicsUnit.Pixel);
         }
 
 		private SolidBrush _gripBrush;
