@@ -80,7 +80,8 @@ namespace Renvaren.UIElements
             // Fresh elements start with layout, bounds and style flags set, so the first bounds
             // query recalculates. StyleInitialized also enables invalidation.
             m_privateFlags = DefaultFlags() | 
-                ElementInternalFlags.LayoutUpdated | ElementInternalFlags.StyleInitialized | ElementInternalFlags.RecalculateBounds;
+                ElementInternalFlags.LayoutUpdated | ElementInternalFlags.StyleInitialized | ElementInternalFlags.RecalculateBounds |
+                (m_privateFlags & ElementInternalFlags.AppearanceCloned);
         }
 
         /// <summary>
@@ -2080,9 +2081,9 @@ namespace Renvaren.UIElements
 
         internal void ResetBackground(ElementState state)
         {
-            // Only uncloned appearances are reset from the style brush; otherwise the brush is
-            // cleared.
-            if ((m_privateFlags & ElementInternalFlags.AppearanceCloned) == 0)
+            // Only cloned appearances are reset, from the style brush when one exists; otherwise
+            // the brush is cleared.
+            if ((m_privateFlags & ElementInternalFlags.AppearanceCloned) != 0)
             {
                 ResetActualDrawObjects(Internals.DrawObjects.Flags.BkgndChanged);
 
