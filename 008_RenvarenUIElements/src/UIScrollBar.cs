@@ -484,7 +484,7 @@ namespace Renvaren.UIElements
 					upBtn.SetBounds(parentArea);
 					Rectangle r = upBtn.Bounds;
 					r.Offset(p.X, p.Y);
-					if (!clip.Contains(r))
+					if (!clip.IntersectsWith(r))
 						upBtn = null;
 				}
 
@@ -494,7 +494,7 @@ namespace Renvaren.UIElements
 					Rectangle r =
 						downBtn.Bounds;
 					r.Offset(p.X, p.Y);
-					if (!clip.Contains(r))
+					if (!clip.IntersectsWith(r))
 						downBtn = null;
 				}
 			}
@@ -561,9 +561,9 @@ namespace Renvaren.UIElements
 					if (highLit.Width > 0 && highLit.Height > 0)
 					{
 						Rectangle clip = e.ClipRectangle;
-						// A highlight is drawn only when it lies wholly inside the clip rectangle,
-						// so a partial repaint that cuts across it leaves it undrawn.
-						if (clip.Contains(highLit))
+						// A highlight is drawn whenever any part of it lies inside the clip
+						// rectangle.
+						if (clip.IntersectsWith(highLit))
 						{
 							m_HighTrackHighlight.Draw(e, highLit);
 						}
@@ -585,7 +585,7 @@ namespace Renvaren.UIElements
 					if (highLit.Width > 0 && highLit.Height > 0)
 					{
 						Rectangle clip = e.ClipRectangle;
-						if (clip.Contains(highLit))
+						if (clip.IntersectsWith(highLit))
 						{
 							m_LowTrackHighlight.Draw(e, highLit);
 						}
@@ -621,7 +621,7 @@ namespace Renvaren.UIElements
 					}
 				}
 				if (highliter != null)
-					if (e.ClipRectangle.Contains(highLit))
+					if (e.ClipRectangle.IntersectsWith(highLit))
 					{
 						highliter.Draw(e, highLit);
 					}
