@@ -668,7 +668,7 @@ namespace Renvaren.UIElements
 		{
 			get
 			{
-				return new System.Drawing.Size(m_documentSize.Width * m_gridSize.Width, m_documentSize.Height * m_gridSize.Height);
+				return m_documentSize;
 			}
 		}
 		/// <summary>
@@ -2318,6 +2318,7 @@ namespace Renvaren.UIElements
                     if (null != m_horizontalScroller)
 					{
 						m_horizontalScroller.ScrollPositionChanged -= new UIScrollPositionChangedEventHandler(OnScrollPositionChanged);
+						m_horizontalScroller.Disposed -= new EventHandler(OnHorizontalScrollerDisposed);
 					}
 					m_horizontalScroller = value;
 					if (null != m_horizontalScroller)
@@ -2353,6 +2354,7 @@ namespace Renvaren.UIElements
 					if (null != m_verticalScroller)
 					{
 						m_verticalScroller.ScrollPositionChanged -= new UIScrollPositionChangedEventHandler(OnScrollPositionChanged);
+						m_verticalScroller.Disposed -= new EventHandler(OnVerticalScrollerDisposed);
 					}
 					m_verticalScroller = value;
 					if (null != m_verticalScroller)
