@@ -104,7 +104,7 @@ namespace Renvaren.UIElements
 		{
 			// The Normal state defaults to index 0 and the other states to -1.
 			if(m_stateImages[(int)state] == null)
-				return 0;
+				return state == ElementState.Normal ? 0 : -1;
 			return m_stateImages[(int)state].ImageIndex;
 		}
 
