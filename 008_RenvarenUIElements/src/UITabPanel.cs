@@ -224,14 +224,14 @@ namespace Renvaren.UIElements
 
 		/// <summary>
 		/// changingEvent is false when the toolbar already raised SelectedIndexChanging through
-		/// OnToolbarSelectedIndexChanging, so the event fires once per change. force is not read
-		/// here.
+		/// OnToolbarSelectedIndexChanging, so the event fires once per change. force reselects
+		/// the index even when it matches the current selection.
 		/// </summary>
 		private void Select(int index, bool animate, bool force, bool changingEvent)
 		{
 			// Compared before clamping, so an out-of-range index that clamps to the current
 			// selection still goes through the rest of the method.
-			if (index == m_selectedIndex || m_tabPages.Count == 0)
+			if ((index == m_selectedIndex && !force) || m_tabPages.Count == 0)
 				return;
 
 			// Out-of-range indexes are clamped, e.g. with 4 pages, -3 becomes 0 and 9 becomes 3.
@@ -574,7 +574,7 @@ namespace Renvaren.UIElements
 			bool firstInsert = Toolbar.Items.Count == 0;
 			Toolbar.Items.Insert(index, tabPage.ToolbarItem);
 			if (firstInsert)
-				SelectedIndex = 0;
+				Select(0, false, true, true);
 		}
 
 		/// <summary>
