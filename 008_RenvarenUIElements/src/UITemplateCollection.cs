@@ -173,8 +173,8 @@ namespace Renvaren.UIElements
 					{
 						r = ctrl.Bounds;
 						r.Offset(location.X, location.Y);
-						// This path drops elements not wholly inside the clip.
-						if (!clip.Contains(r))
+						// This path drops elements wholly outside the clip.
+						if (!clip.IntersectsWith(r))
 							r = Rectangle.Empty;
 					}
 					m_ctrlR[i] = r;
