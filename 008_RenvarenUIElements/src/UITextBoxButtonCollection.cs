@@ -209,7 +209,7 @@ namespace Renvaren.UIElements
 		}
 
 		/// <summary>
-		/// The scale flag is ignored; the current factor is applied whenever it is not 1 by 1. A
+		/// The current factor is applied only when scale is true and it is not 1 by 1. A
 		/// factor of 2 by 2 doubles the image size of every newly added button. The vertical
 		/// alignment is always forced to center. Any horizontal alignment other than Left or Right
 		/// becomes Left, so buttons sit only at either edge of the text box.
@@ -218,7 +218,7 @@ namespace Renvaren.UIElements
 		{
 			if (button != null)
 			{
-                if (m_scaleFactor.Width != 1 || m_scaleFactor.Height != 1)
+                if (scale && (m_scaleFactor.Width != 1 || m_scaleFactor.Height != 1))
 					button.Scale(m_scaleFactor);
                 button.RegisterAsTemplate(m_owner); 
                 button.VerticalAlignment = VAlignment.Center;
@@ -471,8 +471,8 @@ namespace Renvaren.UIElements
 		}
 
 		/// <summary>
-		/// The setter swaps the stored item directly. The new item is not prepared and its events
-		/// are not hooked, and the old item keeps its handlers and raises no Removed. The typed
+		/// The setter unhooks the old item and raises Removed, then stores, prepares, notifies and
+		/// hooks the new item like IList.Insert. The typed
 		/// indexer's setter comes through here as well.
 		/// </summary>
 		object IList.this[int index]
@@ -483,7 +483,14 @@ namespace Renvaren.UIElements
 			}
 			set
 			{
+				UITextBoxButton oldButton = m_list[index] as UITextBoxButton;
+				RemoveButtonEvents(oldButton);
 				m_list[index] = value;
+				OnRemoved(new UITextBoxButtonEventArgs(oldButton, index));
+				UITextBoxButton button = value as UITextBoxButton;
+				PrepareButton(button, true);
+				OnInserted(new UITextBoxButtonEventArgs(button, index));
+				AddButtonEvents(button);
 			}
 		}
 
