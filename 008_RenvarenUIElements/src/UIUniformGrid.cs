@@ -87,7 +87,7 @@ namespace Renvaren.UIElements
             {
                 if (m_columns != value)
                 {
-                    if (m_columns < 1)
+                    if (value < 1)
                         throw new ArgumentException("Value must be a positive number.");
 
                     m_columns = value;
@@ -115,7 +115,7 @@ namespace Renvaren.UIElements
             {
                 if (m_rows != value)
                 {
-                    if (m_rows < 1)
+                    if (value < 1)
                         throw new ArgumentException("Value must be a positive number.");
 
                     m_rows = value;
