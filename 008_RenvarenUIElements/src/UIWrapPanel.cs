@@ -75,6 +75,18 @@ namespace Renvaren.UIElements
 			base.ScaleElement(factor, specified);
 		}
 
+		// Counts the visible children from first up to next; returns at least 1.
+		private int CountVisibleChildren(int first, int next)
+		{
+			int visible = 0;
+			for (int k = first; k < next; k++)
+			{
+				if (Children[k].ElementIsVisible)
+					visible++;
+			}
+			return visible > 0 ? visible : 1;
+		}
+
 		// Measures one row starting at index; index is moved past the row.
 		private int CalcChildrenWidth(ref int index, ref int height, Size contentSize, int hPadding)
 		{
@@ -248,7 +260,7 @@ namespace Renvaren.UIElements
 
 					bounds.Y = 0;
 					if (m_childrenVAlignment == VAlignment.Stretch)
-						extraHeight = (availableHeight - columnHeight) / (next - first);
+						extraHeight = (availableHeight - columnHeight) / CountVisibleChildren(first, next);
 					else if (m_childrenVAlignment == VAlignment.Bottom)
 						bounds.Y = availableHeight - columnHeight;
 					else if (m_childrenVAlignment == VAlignment.Center)
@@ -341,7 +353,7 @@ namespace Renvaren.UIElements
 
 					bounds.X = 0;
 					if (m_childrenHAlignment == HAlignment.Stretch)
-						extraWidth = (availableWidth - rowWidth) / (next - first);
+						extraWidth = (availableWidth - rowWidth) / CountVisibleChildren(first, next);
 					else if (m_childrenHAlignment == HAlignment.Right)
 						bounds.X = availableWidth - rowWidth;
 					else if (m_childrenHAlignment == HAlignment.Center)
