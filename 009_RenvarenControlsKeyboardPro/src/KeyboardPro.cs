@@ -1047,7 +1047,7 @@ namespace Renvaren.Controls.KeyboardPro
 				m_CallbackHandle.Free();
 			// The previous handle is freed first; the delegate is kept alive by the handle because
 			// native code holds only its function pointer.
-			m_CallbackHandle = GCHandle.Alloc(callback, GCHandleType.Pinned);
+			m_CallbackHandle = GCHandle.Alloc(callback, GCHandleType.Normal);
 			m_CallbackPointer = Marshal.GetFunctionPointerForDelegate(callback);
 			RegisterCallback(true);
 		}
@@ -1056,7 +1056,7 @@ namespace Renvaren.Controls.KeyboardPro
 		{
 			if (HasCallback)
 				m_CallbackHandle.Free();
-			m_CallbackHandle = GCHandle.Alloc(callback, GCHandleType.Pinned);
+			m_CallbackHandle = GCHandle.Alloc(callback, GCHandleType.Normal);
 			m_CallbackPointer = Marshal.GetFunctionPointerForDelegate(callback);
 			RegisterCallback(true);
 		}
@@ -1068,6 +1068,7 @@ namespace Renvaren.Controls.KeyboardPro
 			RegisterCallback(false);
 			if(HasCallback)
 				m_CallbackHandle.Free();
+			m_CallbackPointer = IntPtr.Zero;
 		}
 
 		internal void RegisterCallback(bool bRegister)
