@@ -170,7 +170,7 @@ namespace Renvaren.IO.Zip
 		{
 			ZipStream stream = null;
 			ZipFileEntry entry = null;
-			entry = _GetZipFileEntry(fileName);
+			entry = _GetZipFileEntry(fileName.Replace("/", @"\"));
 
 			bool isDir = false;
 			if (entry != null)
@@ -312,9 +312,14 @@ namespace Renvaren.IO.Zip
 		{
 			// Open entry streams are closed first so that their temp data is finished before
 			// Update copies it in.
+			ArrayList tempFiles = new ArrayList();
 			foreach (ZipFileEntry entry in m_zipEntries)
+			{
 				if(entry.m_stream != null)
 					entry.m_stream.Close();
+				if(entry.m_tempFile != null && entry.m_tempFile != "")
+					tempFiles.Add(entry.m_tempFile);
+			}
 				
 			Update();
 
@@ -322,9 +327,10 @@ namespace Renvaren.IO.Zip
 			m_zipEntries.Clear();
 			m_zipEntries = null;
 
-			// Deletes every _rzl*.tmp file in the temp folder, including files left there by other
-			// archives that share it.
-			CleanTemp();
+			// Deletes only the temp files of this archive's entries that are still left.
+			foreach (string tempFile in tempFiles)
+				if (System.IO.File.Exists(tempFile))
+					System.IO.File.Delete(tempFile);
 		}
 		
 		/// <summary>
@@ -687,35 +693,14 @@ namespace Renvaren.IO.Zip
 				if(dstParts.Length > srcParts.Length)
 					throw new ArgumentException("Invalid directory: " + origDest);
 
-				// Renames every entry under the source prefix, then climbs one parent at a time
-				// until the root. Once the depths match, the destination climbs along with the
-				// source.
-				while(true)
+				// Renames the source folder and every entry inside it; parent folders and siblings
+				// keep their names.
+				foreach(ZipFileEntry entr in m_zipEntries)
 				{
-					foreach(ZipFileEntry entr in m_zipEntries)
+					string entrName = entr.GetName(m_caseSensitive);
+					if(entrName == source || entrName.StartsWith(source + @"\"))
 					{
-						if(entr.GetName(m_caseSensitive).StartsWith(source))
-						{
-							entr.Rename(origDest + entr.GetName(true).Remove(0,source.Length));
-						}
-					}
-
-					srcParts = source.Split(new char[]{'\\'});
-					dstParts = dest.Split(new char[]{'\\'});
-					source = GetEntryParent(source);
-					if(source.EndsWith(@"\"))
-					{
-						source = source.Remove(source.Length - 1, 1);
-					}
-					if(source == "")
-						break;
-					if(dstParts.Length == srcParts.Length)
-					{
-						origDest = GetEntryParent(origDest);
-						if(origDest.EndsWith(@"\"))
-						{
-							origDest = origDest.Remove(origDest.Length-1,1);
-						}
+						entr.Rename(origDest + entr.GetName(true).Remove(0,source.Length));
 					}
 				}
 			}
@@ -1946,13 +1931,13 @@ namespace Renvaren.IO.Zip
 		/// </summary>
 		private string _ParsePath(String path, bool fsPath)
 		{
-			// On the platform with id 192, a leading backslash is not added, and a leading double
-			// backslash is kept for file system paths.
+			// A leading backslash is added only to archive paths and not on the platform with id
+			// 192, where a leading double backslash is kept for file system paths.
 			bool isSymbian = (Environment.OSVersion.Platform == SYMBIAN_OS); 
 			if (path == null)
 				path = "";
 
-			if (!isSymbian && !path.StartsWith(@"\"))
+			if (!isSymbian && !fsPath && !path.StartsWith(@"\"))
 				path = @"\" + path;
 
 			path = path.Replace("/", @"\");
