@@ -82,7 +82,13 @@ namespace Renvaren.Controls.CommonControls
 		{
 			get { return (TabPage)m_list[index]; }
 			set {
+				TabPage l_oldPage = (TabPage)m_list[index];
+				m_parent.Controls.Remove(l_oldPage);
+				m_ToolbarItemCollection.Remove(l_oldPage.TabItem);
 				m_list[index] = value;
+				value.Dock = DockStyle.Fill;
+				m_parent.Controls.Add(value);
+				m_ToolbarItemCollection.Insert(index, value.TabItem);
 				m_tabControl.OnChanged();
 			}
 		}
@@ -110,8 +116,7 @@ namespace Renvaren.Controls.CommonControls
 					// With no match, the setter changes nothing and raises no OnChanged.
 					if(l_curPage.Name == name)
 					{
-						m_list[i] = value;
-						m_tabControl.OnChanged();
+						this[i] = value;
 						return;
 					}
 				}
