@@ -57,11 +57,11 @@ namespace Renvaren.Controls.CommonControls
 		{
 			if (this.Parent == null)
 				return;
-			// Matches by Name, so a sibling with the same Name as this one is never unchecked.
-			// Buttons with an empty Name all count as this button.
+			// Matches by reference, so every other button in the group is unchecked,
+			// whatever its Name.
 			foreach (Control cont in this.Parent.Controls)
 				if(cont is TouchRadioButton)
-					if(cont.Name != this.Name && this.m_Group == ((TouchRadioButton)cont).Group)
+					if(!object.ReferenceEquals(cont, this) && this.m_Group == ((TouchRadioButton)cont).Group)
 						((TouchRadioButton)cont).Checked = false;
 		}
 
