@@ -863,7 +863,18 @@ namespace Renvaren.Controls.CommonControls
 		object IList.this[int index]
 		{
 			get { return m_list[index]; }
-			set { m_list[index] = value; }
+			set
+			{
+				TouchTextBoxButton old = m_list[index] as TouchTextBoxButton;
+				RemoveButtonEvents(old);
+				m_list[index] = value;
+				OnRemoved(new TouchTextBoxButtonEventArgs(old, index));
+				TouchTextBoxButton btn = value as TouchTextBoxButton;
+				if (btn != null)
+					btn.Scale(m_scaleFactor);
+				OnInserted(new TouchTextBoxButtonEventArgs(btn, index));
+				AddButtonEvents(btn);
+			}
 		}
 
 		#endregion
