@@ -91,10 +91,20 @@ namespace Renvaren.Controls
     
     protected override void OnInsertComplete(int index, object value)
     {
-      // The native list is only appended to, so an Insert in the middle leaves it in a different
-      // order from this list.
+      // The native list cannot insert in the middle, so an Insert before the end reloads it from
+      // this list to keep both in the same order.
       if (( m_nativeImageList!=null)&& value is System.Drawing.Image)
-        m_nativeImageList.Images.Add((Image)value);
+      {
+        if (index >= m_nativeImageList.Images.Count)
+          m_nativeImageList.Images.Add((Image)value);
+        else
+        {
+          m_nativeImageList.Images.Clear();
+          foreach (object item in base.InnerList)
+            if (item is System.Drawing.Image)
+              m_nativeImageList.Images.Add((Image)item);
+        }
+      }
       base.OnInsertComplete (index, value);
     }
     
