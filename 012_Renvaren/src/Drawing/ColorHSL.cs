@@ -48,11 +48,12 @@ namespace Renvaren.Drawing
 			max = (r>g? (r>b? r :b) :(g>b? g:b)) ;
 			min = (r<g? (r<b? r :b) :(g<b? g:b)) ;
 
-			// Grays, including black and white, come out as all zero, so white also reads as
-			// lightness 0.
+			// Grays, including black and white, have zero hue and saturation; lightness is
+			// the shared channel value.
 			if(max==min)
 			{
-				m_h = m_s = m_l =0;
+				m_h = m_s =0;
+				m_l = max;
 				return;
 			}
 
