@@ -4,8 +4,8 @@ using System.Drawing;
 namespace Renvaren.Drawing
 {
 	/// <summary>
-	/// Hue in degrees and saturation/value in 0..1 through the hue constructor, but the Color
-	/// constructor stores value as the raw 0..255 channel maximum.
+	/// Hue in degrees and saturation/value in 0..1 through the hue constructor, and the Color
+	/// constructor scales the channel maximum into 0..1 as well.
 	/// </summary>
 	public struct ColorHSV
 	{
@@ -49,9 +49,9 @@ namespace Renvaren.Drawing
 			max = (r > g ? r : g);
 			max = (max > b ? max : b);
 
-			// Value keeps the 0..255 scale here, e.g. pure red gives 255, outside the 0..1 range
+			// Value is scaled from 0..255 into 0..1, e.g. pure red gives 1, matching the range
 			// the Value setter enforces.
-			m_v = max;
+			m_v = max / 255;
 			delta = max - min;
 
 			if(max>0)
@@ -60,6 +60,13 @@ namespace Renvaren.Drawing
 			{
 				// Black has no hue, so hue is set to -1.
 				m_s = 0;
+				m_h = -1;
+				return;
+			}
+
+			if(delta==0)
+			{
+				// Gray has no hue either, so hue is set to -1.
 				m_h = -1;
 				return;
 			}
@@ -135,9 +142,9 @@ namespace Renvaren.Drawing
 		/// <returns></returns>
 		public static Color ToColor(double hue, double saturation, double value)
 		{
-			// Any color with saturation at or below zero comes back as Color.Empty, not as a gray.
+			// Any color with saturation at or below zero comes back as the gray of the given value.
 			if(saturation<=0)
-				return Color.Empty;
+				return Color.FromArgb(Channel(value), Channel(value), Channel(value));
 
 			// Hue 360 or above is treated as 0; hue is split into a whole sextant and a fraction,
 			// e.g. 90 gives sextant 1 and fraction 0.5.
@@ -154,29 +161,33 @@ namespace Renvaren.Drawing
 			falling = value *( 1 - saturation * fraction );
 			rising = value *( 1 - saturation * (1 - fraction) );
 
-			// Each channel is cast straight to byte, so value is expected on the 0..255 scale; a
-			// 0..1 value gives only 0 or 1 per channel.
+			// Each channel is scaled from the 0..1 range to 0..255 and rounded.
 			switch( (long) sextant )
 			{
 				case 0:
-					return Color.FromArgb((int)(byte) value, (int)(byte)rising,(int)(byte) low);
+					return Color.FromArgb(Channel(value), Channel(rising), Channel(low));
 
 				case 1:
-					return Color.FromArgb((int)(byte) falling, (int)(byte) value, (int)(byte) low);
+					return Color.FromArgb(Channel(falling), Channel(value), Channel(low));
 
 				case 2:
-					return Color.FromArgb((int)(byte) low , (int)(byte) value ,(int)(byte) rising);
+					return Color.FromArgb(Channel(low), Channel(value), Channel(rising));
 
 				case 3:
-					return Color.FromArgb((int)(byte) low, (int)(byte) falling, (int)(byte) value);
+					return Color.FromArgb(Channel(low), Channel(falling), Channel(value));
 
 				case 4:
-					return Color.FromArgb( (int)(byte) rising, (int)(byte) low,  (int)(byte) value );
+					return Color.FromArgb(Channel(rising), Channel(low), Channel(value));
 
 				case 5:
-					return Color.FromArgb( (int)(byte) value, (int)(byte) low, (int)(byte) falling);
+					return Color.FromArgb(Channel(value), Channel(low), Channel(falling));
 			}
 			return Color.Empty;
+		}
+
+		private static int Channel(double v)
+		{
+			return (int)Math.Round(v * 255);
 		}
 
 		/// <summary>
