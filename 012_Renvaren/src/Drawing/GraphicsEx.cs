@@ -340,12 +340,12 @@ namespace Renvaren.Drawing
             // Finds the segment holding destStart. The later middle colour is tested first so the
             // nearest break point before destStart wins.
             int start = srcX;
-            if (mcoPos2 >= 0 && destStart > mcoPos2)
+            if (mcoPos2 >= 0 && destStart >= mcoPos2)
             {
                 startColor = mc2;
                 start += mcoPos2;
             }
-            else if (mcoPos1 >= 0 && destStart > mcoPos1)
+            else if (mcoPos1 >= 0 && destStart >= mcoPos1)
             {
                 startColor = mc1;
                 start += mcoPos1;
@@ -391,12 +391,12 @@ namespace Renvaren.Drawing
             
             endColor = gradientColor.EndColor;
             offset = start - srcX;
-            if (destEnd < mcoPos1)
+            if (destEnd <= mcoPos1)
             {
                 endColor = mc1;
                 offset = mcoPos1;
             }
-            else if (destEnd < mcoPos2)
+            else if (destEnd <= mcoPos2)
             {
                 endColor = mc2;
                 offset = mcoPos2 - offset;
