@@ -101,11 +101,11 @@ namespace Renvaren.Drawing.Imaging
 
 		public unsafe void Fill(Rectangle dsrRect, int srcX, int srcY)
 		{
-			uint *pSrc = (uint*)m_srcBmp.Scan0;
+			ushort *pSrc = (ushort*)m_srcBmp.Scan0;
 			pSrc += srcY * srcStride;
 
-			uint c32 = pSrc[srcX];
-			Color col = ColorEx.FromArgb((int)(c32>>24), ((int)c32>>16)&0xFF, ((int)c32>>8)&0xFF, (int)c32 & 0xFF);
+			int c16 = pSrc[srcX];
+			Color col = ColorEx.FromArgb((int)m_alpha, (c16>>8)&0xF8, (c16>>3)&0xFC, (c16<<3)&0xF8);
 			Fill(dsrRect, col);
 		}
 	}
