@@ -361,10 +361,10 @@ namespace Renvaren.Drawing.Imaging
 			int dstStride16 = m_dstStride/2;
 			ushort *pDest16 = (ushort*)(void*)m_dstScan0;
 
-			// The fill color is packed to 565, so the key compares against a 16-bit value, not the
-			// 32-bit key the copies use.
+			// The fill color is packed to 565 for drawing; the key compares against its 32-bit
+			// value, as the copies do.
 			uint pixel16 = (uint)((col.R & 0xF8)<<8 | (col.G & 0xFC)<<3 | col.B>>3);
-			if (m_bColorKey && pixel16 == m_uColorKey)
+			if (m_bColorKey && (uint)col.ToArgb() == m_uColorKey)
 				return;
 
 			uint alpha = col.A;
