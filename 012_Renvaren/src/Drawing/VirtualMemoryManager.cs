@@ -106,15 +106,20 @@ namespace Renvaren.Drawing
         /// </summary>
         void VirtualReserve()
         {
+            VirtualReserve(VirtualReserveSize);
+        }
 
-            IntPtr pMemory = VirtualAlloc(IntPtr.Zero, VirtualReserveSize, VirtualAllocType.MEM_RESERVE, VirtualProtectType.PAGE_NOACCESS);
+        private void VirtualReserve(uint reserveSize)
+        {
+
+            IntPtr pMemory = VirtualAlloc(IntPtr.Zero, reserveSize, VirtualAllocType.MEM_RESERVE, VirtualProtectType.PAGE_NOACCESS);
             if (pMemory == IntPtr.Zero)
             {
                 GC.Collect();
-                pMemory = VirtualAlloc(IntPtr.Zero, VirtualReserveSize, VirtualAllocType.MEM_RESERVE, VirtualProtectType.PAGE_NOACCESS);
+                pMemory = VirtualAlloc(IntPtr.Zero, reserveSize, VirtualAllocType.MEM_RESERVE, VirtualProtectType.PAGE_NOACCESS);
                 if (pMemory == IntPtr.Zero) throw new OutOfMemoryException("Unable to reserve virtual memory block!");
             }
-            VirtualReservedBlockInfo blockInfo = new VirtualReservedBlockInfo(pMemory, VirtualReserveSize);
+            VirtualReservedBlockInfo blockInfo = new VirtualReservedBlockInfo(pMemory, reserveSize);
             m_pVirtMem.Add(blockInfo);
         }
 
@@ -154,7 +159,7 @@ namespace Renvaren.Drawing
                     // The loop then reaches it on its next pass, because Count has grown.
                     if (i >= m_pVirtMem.Count - 1)
                     {
-                        VirtualReserve();
+                        VirtualReserve(newSize > VirtualReserveSize ? newSize : VirtualReserveSize);
                     }
                 }
                 else
