@@ -317,6 +317,7 @@ namespace Renvaren.ImageManager
 							// length, so the reader-owned stream is not handed to the decoder.
 							MemoryStream size_test = new MemoryStream( (int) stream.Length );
 							(stream as MemoryStream ).WriteTo( size_test );
+							size_test.Position = 0;
 							stream = size_test;
 						}
 						break;
