@@ -169,11 +169,10 @@ namespace Renvaren.Location.GPS {
         /// <param name="other">The GeoPosition to compare to this instance.</param>
         /// <returns>True if the value of the p paramter is the same as the value of this instance of the GeoPosition class, otherwise false.</returns>
         public bool Equals(GeoPosition other) {
-            // base.Equals treats two invalid points as equal, but Altitude is compared with ==, so
-            // NaN altitudes never match. GeoPositions built without an altitude are therefore
-            // never equal, not even to themselves.
+            // base.Equals treats two invalid points as equal, and Altitude is compared with
+            // double.Equals, so NaN altitudes match each other.
             if (base.Equals(other)) {
-                if (Altitude == other.Altitude)
+                if (Altitude.Equals(other.Altitude))
                     return TimeStamp.Equals(other.TimeStamp);
             }
             return false;
