@@ -144,6 +144,7 @@ namespace Renvaren.Location.GPS {
                 if (this._DisposeGPS) {
                     this._GPS.Dispose(disposing);
                 }
+                this._GPS.PositionChanged -= OnPositionChanged;
                 this._GPS = null;
             }
             _Points = null;
@@ -214,23 +215,24 @@ namespace Renvaren.Location.GPS {
             // Throws if a position arrives before Start has created the list.
             lock (_Points) {
                 cnt = _Points.Count;
+                _LastPoint = point;
                 if (cnt >= 1) {
                     // The last stored point is used as the reference, so dropped fixes never
                     // become the new base.
-                    _LastPoint = _Points[cnt - 1];
-                    if (PreventDeviceSuspend && (point.TimeStamp - _LastPoint.TimeStamp) > MinIdleTimerResetInterval) {
+                    GeoPosition lastStored = _Points[cnt - 1];
+                    if (PreventDeviceSuspend && (point.TimeStamp - lastStored.TimeStamp) > MinIdleTimerResetInterval) {
                         SystemIdleTimerReset();
                     }
                     
                     // Time filter first: fixes closer than _MinimalTimeDifference to the last
                     // stored point are dropped.
-                    if ((point.TimeStamp - _LastPoint.TimeStamp) < _MinimalTimeDifference) {
+                    if ((point.TimeStamp - lastStored.TimeStamp) < _MinimalTimeDifference) {
                         ThrownPoints++;
                         return;
                     }
                     // Distance filter: fixes within MinimalDistance of the last stored point are
                     // dropped.
-                    if (point.GetDistanceInMeters(_LastPoint) < MinimalDistance.Meters) {
+                    if (point.GetDistanceInMeters(lastStored) < MinimalDistance.Meters) {
                         ThrownPoints++;
                         return;
                     }
@@ -240,12 +242,12 @@ namespace Renvaren.Location.GPS {
                         // the squared length of the path through the last point, in raw degrees
                         // with no cosine scaling.
                         a = SquareDistance(point.Latitude - trackPoint.Latitude, point.Longitude - trackPoint.Longitude);
-                        b = SquareDistance(_LastPoint.Latitude - trackPoint.Latitude, _LastPoint.Longitude - trackPoint.Longitude) +
-                            SquareDistance(_LastPoint.Latitude - point.Latitude, _LastPoint.Longitude - point.Longitude);
+                        b = Math.Pow(Math.Sqrt(SquareDistance(lastStored.Latitude - trackPoint.Latitude, lastStored.Longitude - trackPoint.Longitude)) +
+                            Math.Sqrt(SquareDistance(lastStored.Latitude - point.Latitude, lastStored.Longitude - point.Longitude)), 2);
                         // Drops the new fix when the detour via the last point is under the
                         // tolerance times the direct span. For example, with sides 3 and 4 against
-                        // a span of 5, b / a = 25 / 25 = 1, which is below 1.1025, so the fix is
-                        // dropped. a = 0 is skipped to avoid dividing by zero.
+                        // a span of 5, b / a = 49 / 25 = 1.96, which is above 1.1025, so the fix is
+                        // kept. a = 0 is skipped to avoid dividing by zero.
                         if (a != 0 && b >= a && (b / a) < _SquareTolerance) {
                             ThrownPoints++;
                             return;
