@@ -225,6 +225,7 @@ namespace Renvaren.Location {
             double avgLatitude = (Latitude + resultLatitude) / 2.0;
             double resultLongitude = Longitude + (longituteMovement / (GeoConstants.equatorial_circumference * Math.Cos(avgLatitude * GeoConstants.deg2rad))) * 360;
             // Wraps longitude back into the -180 to 180 range. For example, 181 becomes -179.
+            resultLongitude = resultLongitude % 360;
             while (resultLongitude > 180) {
                 resultLongitude -= 360;
             }
@@ -415,7 +416,7 @@ namespace Renvaren.Location {
         /// <param name="iEnd">The index of converted part of the string.</param>
         /// <returns>The value in degrees of converted geocordinates.</returns>
         private double Convert(string str, int iIndex, out int iEnd) {
-            // iHem collects the sign from '-', 'S' or 'W' and is applied to the next number read.
+            // iHem collects the sign from '-', 'S' or 'W' and is applied to the combined value.
             // sgn counts the numbers stored in val.
             int iHem = 1;
             int sgn = 0;
@@ -445,14 +446,12 @@ namespace Renvaren.Location {
                     }
                     string strDbl = str.Substring(iStart, iIndex - iStart);
                     try {
-                        dVal = System.Convert.ToDouble(strDbl);
+                        dVal = System.Convert.ToDouble(strDbl, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     catch {
                         // An unparsable number makes the whole coordinate 0, with iEnd left at -1.
                         return 0;
                     }
-                    dVal *= iHem;
-                    iHem = 1;
                     // Numbers fill degrees, minutes and seconds in order of appearance. A fourth
                     // number before a separator throws IndexOutOfRangeException.
                     val[sgn++] = dVal;
@@ -472,10 +471,10 @@ namespace Renvaren.Location {
                     case'"':
                         val[2] = dVal;
                         break;
-                    // A space ends the coordinate only after a hemisphere letter has been seen, so
-                    // "N 49 11" keeps reading.
+                    // A space ends the coordinate only right after a hemisphere letter that follows
+                    // a number, so "N 49 11" keeps reading.
                     case' ':
-                        if (chHem != ' '){
+                        if (chHem != ' ' && sgn > 0 && str[iIndex - 2] == chHem){
                             iEnd = iIndex;
                         }
                         break;
@@ -507,10 +506,10 @@ namespace Renvaren.Location {
             if (iIndex == iLength && sgn > 0){
                 iEnd = iIndex;
             }
-            // A single unsigned number with no hemisphere letter is returned as is. iHem was
-            // already applied when the number was read.
+            // A single number with no hemisphere letter is returned with the sign collected in
+            // iHem.
             if (sgn == 1 && chHem == ' '){
-                return dVal;
+                return iHem * dVal;
             }
             // Combines the parts as degrees + minutes / 60 + seconds / 3600. For example, 12, 15
             // and 45.4 give about 12.2626.
