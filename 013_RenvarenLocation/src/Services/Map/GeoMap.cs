@@ -83,9 +83,9 @@ namespace Renvaren.Location.Services.Map
 			get { return _Path; }
 			set
 			{
-				// Setting a null value throws here through value.Route; the check uses the
+				// A null value clears the path; the check uses the
 				// provider at the time of setting, so changing the provider later skips it.
-				if (ServiceProvider == eServiceProvider.Bing && !(value.Route is GeoRouteResult))
+				if (ServiceProvider == eServiceProvider.Bing && value != null && !(value.Route is GeoRouteResult))
 					throw new ArgumentException("Bing service requires the GeoMapPath.Route property of type GeoRouteResult.");
 				
 				_Path = value;
@@ -215,8 +215,9 @@ namespace Renvaren.Location.Services.Map
 		public Stream DownloadMap()
 		{
 			GeoRequestSyncState syncState = new GeoRequestSyncState();
-			DownloadMapAsync(syncState);
 			// If URL is empty, DownloadMapAsync starts nothing, so nothing signals this state.
+			if (DownloadMapAsync(syncState) == null)
+				return null;
 			DownloadMapCompletedEventArgs args = (DownloadMapCompletedEventArgs)syncState.WaitForCompletion();
 			return args.ImageStream;
 		}
