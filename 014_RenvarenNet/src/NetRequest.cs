@@ -85,6 +85,7 @@ namespace Renvaren.Net
 
 					try
 					{
+						if (er.Exception != null) throw er.Exception;
 						NetFile nf;
 						while ((nf = er.GetNextFile()) != null)
 						{
