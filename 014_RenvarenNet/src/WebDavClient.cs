@@ -92,7 +92,7 @@ namespace Renvaren.Net
 			{
 				fullRemotePath += "/";
 			}
-			uri = new Uri(Scheme + "://" + Server + fullRemotePath, UriKind.Absolute);
+			uri = new Uri(Scheme + "://" + Server + fullRemotePath.Replace("#", "%23").Replace("?", "%3F"), UriKind.Absolute);
 
 			HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(uri);
 			req.KeepAlive = true;
@@ -393,7 +393,9 @@ namespace Renvaren.Net
 									msg = Encoding.UTF8.GetString(buffer, 0, len);
 								}
 
-								bool succeeded = len == 0 || (msg.IndexOf("Created") >= 0);
+								// 207 Multi-Status reports members that a DELETE or MOVE of a folder failed on.
+								int status = (int)((HttpWebResponse)resp).StatusCode;
+								bool succeeded = status >= 200 && status < 300 && status != 207;
 								if (callback != null)
 								{
 									callback(new NetAsyncResult(succeeded, null, msg, ar.AsyncState, null, null));
