@@ -58,7 +58,7 @@ namespace Renvaren.Controls.RichTextBox {
             // falls back to the system text colour.
             CharFormatMask mask = (CharFormatMask)SendCharFormatMessage(EMMessage.EM_GETCHARFORMAT, (int)range, ref cf);
             if( (mask & CharFormatMask.CFM_COLOR) != 0 ) {
-                return Color.FromArgb(cf.crTextColor);
+                return ColorTranslator.FromWin32(cf.crTextColor);
             }
             return SystemColors.WindowText;
         }
@@ -82,7 +82,7 @@ namespace Renvaren.Controls.RichTextBox {
 			CharFormatMask mask = (CharFormatMask)SendCharFormat2Message(EMMessage.EM_GETCHARFORMAT, (int)range, ref cf);
 			// Auto background means no explicit colour, reported as Color.Empty.
 			if( ((mask & CharFormatMask.CFM_BACKCOLOR) != 0) && ((cf.dwEffects & (int)CharEffect.CFE_AUTOBACKCOLOR) == 0) ) {
-				return Color.FromArgb(cf.crBackColor);
+				return ColorTranslator.FromWin32(cf.crBackColor);
 			}
 			return Color.Empty;
 		}
@@ -339,9 +339,8 @@ namespace Renvaren.Controls.RichTextBox {
         }
 
         public override void SetControlOption(EditControlOptions opt, bool value) {
-            // ECOOP_OR adds the option bits; ECOOP_XOR toggles them, so clearing relies on the
-            // bits being set beforehand.
-            NativeMethods.SendMessage(EMMessage.EM_SETOPTIONS, value ? (int)EditOptionMessage.ECOOP_OR : (int)EditOptionMessage.ECOOP_XOR, (int)opt);
+            // ECOOP_OR adds the option bits; ECOOP_AND with the inverted bits clears them.
+            NativeMethods.SendMessage(EMMessage.EM_SETOPTIONS, value ? (int)EditOptionMessage.ECOOP_OR : (int)EditOptionMessage.ECOOP_AND, value ? (int)opt : ~(int)opt);
         }
     }
 }
