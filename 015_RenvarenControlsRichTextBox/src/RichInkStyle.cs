@@ -94,7 +94,7 @@ namespace Renvaren.Controls.RichTextBox {
         public bool SelectionBullet {
             get { return (_Data.byte090 == 0xff); }
             set {
-                if( value ) { _Data.byte090 = _Data.byte098 = _Data.byte099 = _Data.byte100 = _Data.byte101 = 0; } else {
+                if( !value ) { _Data.byte090 = _Data.byte098 = _Data.byte099 = _Data.byte100 = _Data.byte101 = 0; } else {
                     _Data.byte090 = 0xff;
                     _Data.byte098 = 0x98;
                     _Data.byte099 = 0xfe;
@@ -135,7 +135,7 @@ namespace Renvaren.Controls.RichTextBox {
                 long str = (long)LParam;
                 // The face name is padded to exactly 32 characters to fill its fixed slot; a
                 // longer name is cut to 32.
-                Marshal.Copy(this._FontFace.PadRight(32, '\0').ToCharArray(), 0, (IntPtr)(str + 4), 32);
+                Marshal.Copy((this._FontFace ?? string.Empty).PadRight(32, '\0').ToCharArray(), 0, (IntPtr)(str + 4), 32);
                 Marshal.StructureToPtr(_Data, (IntPtr)(str + 68), false);
                 // Zero from the control is taken as success, as in Load.
                 bool result = meth.SendMessage(EMMessage.EM_SETSTYLE, 0, (int)LParam) == IntPtr.Zero;
