@@ -535,7 +535,7 @@ namespace Renvaren.Controls.RichTextBox
 							chrg.cpMin = enLink.cpMin;
 							chrg.cpMax = enLink.cpMax;
 							string target = _Ctrl.CharRangeToString(chrg);
-							if (!string.IsNullOrEmpty(target))
+							if (!string.IsNullOrEmpty(target) && enLink.msg == (int)WM.WM_LBUTTONDOWN)
 							{
 								OnLinkClicked(new LinkClickedEventArgs(target));
 							}
@@ -624,7 +624,7 @@ namespace Renvaren.Controls.RichTextBox
 						return ret;
 					}
 					case WM.WM_MOUSEFIRST:
-						MouseEventArgs mea = new MouseEventArgs(Control.MouseButtons, 1, wParam, lParam, 0);
+						MouseEventArgs mea = new MouseEventArgs(Control.MouseButtons, 1, (short)lParam, lParam >> 16, 0);
 						OnMouseMove(mea);
 						if (this.DisableSelection)
 						{
@@ -635,7 +635,7 @@ namespace Renvaren.Controls.RichTextBox
 					case WM.WM_RBUTTONDOWN:
 						m_fMousePressed = true;
 						MouseButtons btn = (msg == WM.WM_LBUTTONDOWN) ? MouseButtons.Left : MouseButtons.Right;
-						MouseEventArgs ea = new MouseEventArgs(btn, 1, wParam, lParam, 0);
+						MouseEventArgs ea = new MouseEventArgs(btn, 1, (short)lParam, lParam >> 16, 0);
 						OnMouseDown(ea);
 						// DefWindowProc keeps the click from the native procedure, so the
 						// selection does not move; focus is still given to the native window.
@@ -651,14 +651,14 @@ namespace Renvaren.Controls.RichTextBox
 					case WM.WM_RBUTTONDBLCLK:
 						// Click or DoubleClick is raised only for a release inside the client area
 						// after a recorded press.
-						if (this.ClientRectangle.Contains(wParam, lParam) && this.m_fMousePressed) 
+						if (this.ClientRectangle.Contains((short)lParam, lParam >> 16) && this.m_fMousePressed) 
 						{
 							if(msg == WM.WM_LBUTTONUP || msg == WM.WM_RBUTTONUP)
 								OnClick(EventArgs.Empty);
 							else
 								OnDoubleClick(EventArgs.Empty);
 						}
-						MouseEventArgs ea1 = new MouseEventArgs((msg == WM.WM_LBUTTONUP || msg == WM.WM_LBUTTONDBLCLK) ? MouseButtons.Left : MouseButtons.Right , 1, wParam, lParam, 0);
+						MouseEventArgs ea1 = new MouseEventArgs((msg == WM.WM_LBUTTONUP || msg == WM.WM_LBUTTONDBLCLK) ? MouseButtons.Left : MouseButtons.Right , 1, (short)lParam, lParam >> 16, 0);
 						OnMouseUp(ea1);
 						m_fMousePressed = false;
 
@@ -1566,9 +1566,12 @@ namespace Renvaren.Controls.RichTextBox
 			{
 				// move caret to last position
 				int textLength = this.TextLength;
-				// Uses the last reported selection to skip EM_SETSEL when the caret is already at
+				// Uses the current selection to skip EM_SETSEL when the caret is already at
 				// the end.
-				if (this._LastSelStart != textLength || this._LastSelEnd != textLength)
+				int selStart = 0;
+				int selEnd = 0;
+				this.NativeMethods.SendMessage(EMMessage.EM_GETSEL, ref selStart, ref selEnd);
+				if (selStart != textLength || selEnd != textLength)
 				{
 					this.NativeMethods.SendMessage(EMMessage.EM_SETSEL, textLength, textLength);
 				}
@@ -1972,7 +1975,7 @@ namespace Renvaren.Controls.RichTextBox
 				}
 				if (this.IsHandleCreated)
 				{
-					_Ctrl.SendV2Message(EMMessage.EM_SETOPTIONS, value ? (int)ECOOP.OR : (int)ECOOP.XOR, (int)EditControlOptions.ECO_AUTOWORDSELECTION);
+					_Ctrl.SendV2Message(EMMessage.EM_SETOPTIONS, value ? (int)ECOOP.OR : (int)ECOOP.AND, value ? (int)EditControlOptions.ECO_AUTOWORDSELECTION : ~(int)EditControlOptions.ECO_AUTOWORDSELECTION);
 				}
 			}
 		}
