@@ -122,9 +122,12 @@ namespace Renvaren.UICharts
 			BaseLabelObject src = themeObject as BaseLabelObject;
 			if (src != null)
 			{
-				// The brush and font are shared with the source, not copied. Disposing either
-				// object disposes the brush of the other as well.
-				m_foreBrush = src.m_foreBrush;
+				// The brush is copied; the font is shared with the source and is not disposed
+				// by either object.
+				System.Drawing.SolidBrush oldBrush = m_foreBrush;
+				m_foreBrush = src.m_foreBrush == null ? null : new System.Drawing.SolidBrush(src.m_foreBrush.Color);
+				if (oldBrush != null)
+					oldBrush.Dispose();
 				m_font = src.m_font;
 				m_fontHeight = 0;
 			}
