@@ -403,9 +403,7 @@ namespace Renvaren.UICharts
 					resPts[static_countx].X = dd;
 					if (cd > 0)
 					{
-						// The sign here is the opposite of the final flush after the loop. Ranges
-						// flushed inside the loop and the last range therefore take opposite signs
-						// for the same direction.
+						// The sign here is the same as in the final flush after the loop.
 						resPts[static_countx].Y = (int)(dy + hi * m_yB);
 						dataRange[static_countx] = -(int)((hi - lo) * m_yB + 0.5);
 					}
@@ -434,12 +432,12 @@ namespace Renvaren.UICharts
 			if (cd > 0)
 			{
 				resPts[static_countx].Y = (int)(dy + hi * m_yB);
-				dataRange[static_countx] = (int)((hi - lo) * m_yB + 0.5);
+				dataRange[static_countx] = -(int)((hi - lo) * m_yB + 0.5);
 			}
 			else
 			{
 				resPts[static_countx].Y = (int)(dy + lo * m_yB);
-				dataRange[static_countx] = -(int)((hi - lo) * m_yB + 0.5);
+				dataRange[static_countx] = (int)((hi - lo) * m_yB + 0.5);
 			}
 
 			// Slots that were never filled are compacted away, keeping their order. A real range
@@ -692,7 +690,7 @@ namespace Renvaren.UICharts
 							DrawOnePixelCandelstickFunc(g, points[i].X, y, y + range, 2, 1, barWidth);
 					}
 				}
-				else
+				else if (numPoints > 1)
 					g.DrawLines(m_dojiPen, points);
 				return;
 			}
