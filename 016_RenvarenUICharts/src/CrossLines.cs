@@ -149,7 +149,7 @@ namespace Renvaren.UICharts
 			// primary chart's cross-lines are.
 			get
 			{
-				if(m_isVisible)
+				if(m_isVisible || m_owner == null)
 					return m_isVisible;
 
 				UIChartPanel _panel = m_owner.ChartPanel;
@@ -184,9 +184,9 @@ namespace Renvaren.UICharts
 					if(m_displayType != value)
 					{
 						m_displayType = value;				
-						// Any display type but Hidden marks the lines visible straight away,
+						// Only the Visible display type marks the lines visible straight away,
 						// before any mouse input.
-						m_isVisible = (m_displayType != CrossLinesDisplayType.Hidden);
+						m_isVisible = (m_displayType == CrossLinesDisplayType.Visible);
 						if(m_owner != null)
 						{
 							UIChartPanel _panel = m_owner.ChartPanel;
