@@ -83,7 +83,7 @@ namespace Renvaren.UICharts
 		}
 
 
-		[DefaultValue(DashStyle.Dash), XmlAttribute]
+		[DefaultValue(DashStyle.Solid), XmlAttribute]
 		public DashStyle Style
 		{
 			get { return m_majorGridPen.DashStyle; }
@@ -100,12 +100,11 @@ namespace Renvaren.UICharts
 			}
 		}
 		/// <summary>
-		/// Dash is compared against the major pen here although the shared default major pen is
-		/// created solid.
+		/// Compared against Solid, the style of the shared default major pen.
 		/// </summary>
 		private bool ShouldSerializeStyle()
 		{
-			return Style != DashStyle.Dash;
+			return Style != DashStyle.Solid;
 		}
 
 
@@ -271,7 +270,7 @@ namespace Renvaren.UICharts
 					// Minor lines are skipped when the minor pen is fully transparent or when the
 					// helper's step differs from the axis spacing, since the subdivision would
 					// then not line up.
-					if (m_minorGridPen.Color.A > 0 && m_axis.m_axisGridHelper.m_gridStep == m_axis.ActualGridSpacing)
+					if (m_minorGridPen.Color.A > 0 && gridCount > 1 && m_axis.m_axisGridHelper.m_gridStep == m_axis.ActualGridSpacing)
 					{			
 						// Pixel distance between minor lines; e.g. step 10, scale 3 and 5 minors
 						// give 6 pixels.
@@ -356,7 +355,7 @@ namespace Renvaren.UICharts
 				
 				if (minorCount > 1 && m_displayType == MarksDisplay.MajorAndMinors)
 				{				
-					if (m_minorGridPen.Color.A > 0 && m_axis.m_axisGridHelper.m_gridStep == m_axis.ActualGridSpacing)
+					if (m_minorGridPen.Color.A > 0 && gridCount > 1 && m_axis.m_axisGridHelper.m_gridStep == m_axis.ActualGridSpacing)
 					{			
 						double gridStep = m_axis.m_axisGridHelper.m_gridStep * m_axis.Scale / minorCount;
 						double i3 = gridHelper[tmp++].Position;
