@@ -581,8 +581,8 @@ namespace Renvaren.UICharts
 
 		public void SetText(System.Drawing.Graphics g, Series series, System.Drawing.Font font, string format)
 		{
-			// Without series data the format argument is ignored and the default ToString is used.
-			Label = (series != null && series.m_count > 0) ? series.GetText(Value, format) : Value.ToString();
+			// Without series data the value is formatted directly with the format argument.
+			Label = (series != null && series.m_count > 0) ? series.GetText(Value, format) : Value.ToString(format);
 			System.Drawing.SizeF labelSize = g.MeasureString(Label, font);
 			LabelSize = new System.Drawing.Size((int)(labelSize.Width + 0.999), (int)(labelSize.Height + 0.999));
 		}
