@@ -59,12 +59,12 @@ namespace Renvaren.UICharts
 			}
 			set
 			{
-				// Input is a percent clamped to 100; zero or negative values are ignored.
+				// Input up to 1 is a portion, above 1 a percent clamped to 100; zero or negative values are ignored.
 				if (value > 100.0f)
 					value = 100.0f;
 				if (value > 0.0f && m_percentualSize != value)
 				{
-					m_percentualSize = (value / 100.0f);
+					m_percentualSize = value <= 1.0f ? value : (value / 100.0f);
 					if ((m_panel = m_owner.ChartPanel) != null)
 						m_panel.RearrangeCharts();
 				}
