@@ -73,6 +73,7 @@ namespace Renvaren.UICharts
             base.Reset();
             
             m_type = MarkerType.Circle;
+            OnSetMerkerDelegate();
             m_fillBrush.Color = Color.Empty;
             m_selFillBrush.Color = Color.Empty;
             m_pen = m_selPen = m_emptyPen;
@@ -263,12 +264,14 @@ namespace Renvaren.UICharts
             if (bSelected)
             {
                 m_curParam1 = RecalculateRadius(SelectedRadius, ref m_curParam2, ref m_curParam3);
-                DrawPointMarkerProc(g, m_selFillBrush, (m_selPen.Color != m_selFillBrush.Color && m_selPen.Color.A != 0 && m_selPen.Width != 0) ? m_selPen : null, p.X, p.Y);
+                m_differentPenAnfFillColor = (m_selPen.Color != m_selFillBrush.Color && m_selPen.Color.A != 0 && m_selPen.Width != 0);
+                DrawPointMarkerProc(g, m_selFillBrush, m_selPen, p.X, p.Y);
             }
             else
             {
                 m_curParam1 = RecalculateRadius(m_radius, ref m_curParam2, ref m_curParam3);
-                DrawPointMarkerProc(g, m_fillBrush, (m_pen.Color != m_fillBrush.Color && m_pen.Color.A != 0 && m_pen.Width != 0) ? m_pen : null, p.X, p.Y);
+                m_differentPenAnfFillColor = (m_pen.Color != m_fillBrush.Color && m_pen.Color.A != 0 && m_pen.Width != 0);
+                DrawPointMarkerProc(g, m_fillBrush, m_pen, p.X, p.Y);
             }
         }
 
@@ -446,9 +449,9 @@ namespace Renvaren.UICharts
             int length = points.Length;
             if (radius < 5) radius = 5;
             int i = 0;
-            while (i < length && x > points[i].X - radius)
+            while (i < length && x >= points[i].X + radius)
                 i++;
-            if (i < length && x < points[i].X + radius && y >= points[i].Y - radius && y <= points[i].Y + radius)
+            if (i < length && x > points[i].X - radius && y >= points[i].Y - radius && y <= points[i].Y + radius)
                 return i + view.YFirstSeriesIndex;
             return -1;
         }
@@ -464,6 +467,7 @@ namespace Renvaren.UICharts
                 m_radius = themeObj.m_radius;
                 m_selectedRadius = themeObj.m_selectedRadius;
                 m_type = themeObj.m_type;
+                OnSetMerkerDelegate();
                 if (themeObj.m_pen != m_emptyPen) m_pen = new Pen(themeObj.m_pen.Color, themeObj.m_pen.Width);
                 if (themeObj.m_selPen != m_emptyPen) m_selPen = new Pen(themeObj.m_selPen.Color, themeObj.m_selPen.Width);
             }
