@@ -177,7 +177,7 @@ namespace Renvaren.UICharts
             get { return m_colors.Color; }
             set 
             {
-                if (m_defaultColors.Color != m_colors.Color)
+                if (value != m_colors.Color)
                 {
                     // The colours may share one instance with the defaults. In that case copy them
                     // before changing, so the defaults are left as they were.
@@ -221,7 +221,7 @@ namespace Renvaren.UICharts
             get { return m_colors.SelectedColor; }
             set 
             {
-                if (m_defaultColors.SelectedColor != m_colors.SelectedColor)
+                if (value != m_colors.SelectedColor)
                 {
                     if ((object)m_defaultColors == (object)m_colors)
                         m_colors = new SeriesColor(m_colors);
@@ -615,6 +615,9 @@ namespace Renvaren.UICharts
                     int idx = m_firstVisibleIndex;
 
                     m_scaleType = m_actualScaleType = value;
+                    // Only converters of this class are replaced; series with their own keep them.
+                    if (m_scaleType != ScaleType.Auto && (ToDouble == null || ToDouble.Method.DeclaringType == typeof(Series)))
+                        OnInitSeries();
                     if ((m_dataSource != null) && (m_scaleType == ScaleType.Auto))
                         m_actualScaleType = OnDetectAutoScale(m_dataSource);
                     OnPropertyChanged(PropertyChangedFlags.ScaleTypeChange, "ScaleType");
@@ -1012,9 +1015,9 @@ namespace Renvaren.UICharts
                 return idx;
             }
 
-            // With one point the range is used as is. With more, the arguments are sorted and
+            // With one point that point is used. With more, the arguments are sorted and
             // searched by value. The clamps below keep idx + itemCount within m_count.
-            idx = (int)argumentRange.m_min;
+            idx = 0;
             itemCount = (int)argumentRange.Range + 1;
             if (m_count > 1)
             {
@@ -1487,7 +1490,8 @@ namespace Renvaren.UICharts
 
         internal string ListObjectAsText(double value, string format)
         {
-            string val = (object)value as string;
+            IList list = m_dataSource as IList;
+            string val = (list != null && value >= 0 && value < list.Count) ? list[(int)value] as string : null;
             return string.Format(format, val);
         }
 
