@@ -451,7 +451,6 @@ namespace Renvaren.UICharts
 			SetX(e.m_axisX);
 			SetY(e.m_axisY);
 			m_pointWidth = pointWidth;
-			m_pointShift = pointShift;
 			m_arguments = e.AxisX.m_series;
 			
 			int firstArgument = m_arguments.FirstVisibleIndex;
@@ -474,12 +473,13 @@ namespace Renvaren.UICharts
 			{
 				// A cached point count that no longer matches the visible count, or a new shift,
 				// also invalidates the cache.
-				if (m_points.Length != nCount || m_pointShift != pointShift)
+				if (m_points.Length != nCount || m_pointShift != pointShift + (this.PointLocation == PointLocation.BetweenTickmarks ? (int)(e.m_axisX.ActualPointSpacing / 2) : 0))
 				{
 					OnVisibleArgumentRangeChanged();
 				}
 			}
 
+			m_pointShift = pointShift;
 			// Half the point spacing is added after the cache checks, so BetweenTickmarks places
 			// points midway between ticks.
 			if (this.PointLocation == PointLocation.BetweenTickmarks)
@@ -582,11 +582,11 @@ namespace Renvaren.UICharts
 				Point[] pts = Points;
 				if (pts != null)
 				{
-					int ArgumentIndex = m_series.FirstVisibleIndex;
+					int ArgumentIndex = m_firstValueIndex;
 					int LastArgumentIndex = m_series.LastVisibleIndex;
 					int PointsCount = pts.Length;
 					int j = 0;
-					// The cached points are walked alongside series indices from the first visible
+					// The cached points are walked alongside series indices from the first plotted
 					// one; the loop stops at the last visible index even if points remain.
 					for (int i = 0; i < PointsCount; i++)
 						{
@@ -594,15 +594,16 @@ namespace Renvaren.UICharts
 							{
 								break;
 							}
-							m_series.ToDouble(ArgumentIndex);
-							string str = GetPointLabel(ArgumentIndex);
+							int labelIndex = (m_dataRange != null) ? ColumnLabelIndex(ref ArgumentIndex, LastArgumentIndex, pts[j].X) : ArgumentIndex;
+							m_series.ToDouble(labelIndex);
+							string str = GetPointLabel(labelIndex);
 							SizeF s = g.MeasureString(str, m_curFont);
 							int w = (int)(s.Width + 0.999) + tot;
 							int h = (int)(s.Height + 0.999) + tot;
 
 							int px_x = pts[j].X;
 							int px_y = pts[j].Y;
-							Rectangle box = LabelBounds(ArgumentIndex, px_x, px_y, w, h, view);
+							Rectangle box = LabelBounds(labelIndex, px_x, px_y, w, h, view);
 
 							if (boxBrush != null)
 							{
@@ -615,11 +616,35 @@ namespace Renvaren.UICharts
 							}
 
 							g.DrawString(str, m_curFont, m_curForeBrush, box.Left + px, box.Top + px);
-							ArgumentIndex++;
+							if (m_dataRange == null)
+							{
+								ArgumentIndex++;
+							}
 							j++;
 						}
 				}
 			}
+		}
+
+		private int ColumnLabelIndex(ref int valueIndex, int lastIndex, int columnX)
+		{
+			double dA = m_xA + 0.5 + m_pointShift;
+			int best = -1;
+			while (valueIndex <= lastIndex)
+			{
+				int x = (int)(dA + m_arguments.ToDouble(m_firstArgumentIndex + valueIndex - m_firstValueIndex) * m_xB);
+				if (x > columnX)
+				{
+					break;
+				}
+				double y = m_series.ToDouble(valueIndex);
+				if (x == columnX && !double.IsNaN(y) && (best < 0 || y > m_series.ToDouble(best)))
+				{
+					best = valueIndex;
+				}
+				valueIndex++;
+			}
+			return best < 0 ? Math.Min(valueIndex, lastIndex) : best;
 		}
 
 		private void DrawLink(Graphics g, int x, int y, Rectangle box, Pen m_linkPen)
