@@ -194,7 +194,8 @@ namespace Renvaren.UICharts
                             m_ownArguments.PropertyChanged += ColumnPropertyChanged;
                             m_ownArguments.DataSourceChanged += ColumnDataSourceChanged;
 
-                            m_chart.OnSeriesAdded(m_ownArguments);
+                            if (m_chart != null)
+                                m_chart.OnSeriesAdded(m_ownArguments);
                         }
                     }
                 }
@@ -227,7 +228,8 @@ namespace Renvaren.UICharts
             }
             else if (m_ownArguments != null && series is FinancialSeries && m_ownArguments == ((FinancialSeries)series).Arguments)
             {
-                m_chart.OnSeriesRemoved(m_ownArguments);
+                if (m_chart != null)
+                    m_chart.OnSeriesRemoved(m_ownArguments);
                 m_ownArguments.PropertyChanged -= ColumnPropertyChanged;
                 m_ownArguments.DataSourceChanged -= ColumnDataSourceChanged;
 
@@ -294,7 +296,7 @@ namespace Renvaren.UICharts
                     ToDouble = SumOfAbsValues;
                 else if (ViewType == ViewType.FullStackedBar && ToDouble != SumOf100)
                     ToDouble = SumOf100;
-                if (ToDouble != SumOfValues)
+                else if (ToDouble != SumOfValues)
                     ToDouble = SumOfValues;
             }
 		    base.OnPropertyChanged(changeType, propertyName);
