@@ -241,7 +241,7 @@ namespace Renvaren.UICharts
 					m_stdDraw(g, x, y, h, bSelected);
 				else
 					if (h < 0)
-						m_stdDraw(g, x, y, -h, bSelected);
+						m_stdDraw(g, x, m_y0, -h, bSelected);
 			}
 			m_prevValue = y;
 		}
