@@ -2160,7 +2160,7 @@ namespace Renvaren.UICharts
 				{
 					if (m_sizes.ScrollerSize > 0 && m_tickmarks.m_type != MarksType.Inside)
 					{
-						m_axisPosition = chartArea.X - (int)(lineWidth);
+						m_axisPosition = chartArea.Right - 1 + (int)(lineWidth / 2f);
 						m_tickmarks.DrawVMarks(g, m_axisPosition, up, bottom, lineWidth);
 						axisPosition += labelOffsetInParent;
 						m_axisPosition = axisPosition;
