@@ -79,13 +79,14 @@ namespace Renvaren.UICharts
 		}
 		internal void SetChartPanelAxisX(UIAxis axisX, bool bPrimary)
 		{
+			UIAxis prevAxisX = m_axisX;
 			m_axisX = axisX;
 			// Keeps existing argument data: when the panel's axis has no series, it takes this
 			// chart's current arguments, or failing that the independent series.
 			if (axisX.m_series.IsEmpty)
 			{
-				if (!m_axisX.m_series.IsEmpty)
-					axisX.m_series = m_axisX.m_series;
+				if (!prevAxisX.m_series.IsEmpty)
+					axisX.m_series = prevAxisX.m_series;
 				else
 				{
 					Series series = this.Series.GetIndependentSeries;
@@ -820,9 +821,9 @@ namespace Renvaren.UICharts
 						e.ClickCanceled = true;
 						m_MouseAction = MouseAction.Scrolling;
 
-						m_mouseDownMinArgument = -1;
-						// The start argument is captured only when the press began inside the
-						// chart area. Otherwise it stays -1 and scrolling runs from that value.
+						m_mouseDownMinArgument = VisibleArguments.m_min;
+						// The start argument is the current visible minimum, wherever the press
+						// began, so scrolling runs from the current position.
 						if (m_series != null && m_chartArea.Contains(mouseDown))
 							m_mouseDownMinArgument = VisibleArguments.m_min;
 					}
