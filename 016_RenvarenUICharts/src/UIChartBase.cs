@@ -479,8 +479,8 @@ namespace Renvaren.UICharts
 		/// </summary>
 		protected internal override void OnClick(UIMouseEventArgs e)
 		{
-			// When a legend exists and the chart is enabled, the click is consumed here and never
-			// reaches base.OnClick, even when it misses the legend.
+			// When a legend exists and the chart is enabled, a click on the legend is consumed here
+			// and never reaches base.OnClick.
 			if (m_legend != null && m_legend.IsEnabledVisible && Enabled)
 			{
 				Rectangle lRect = m_legend.Bounds;
@@ -498,6 +498,8 @@ namespace Renvaren.UICharts
 						Invalidate();
 					}
 				}
+				else
+					base.OnClick(e);
 			}
 			else
 				base.OnClick(e);
