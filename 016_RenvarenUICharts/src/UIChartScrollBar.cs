@@ -511,12 +511,12 @@ namespace Renvaren.UICharts
 		}
 
 		/// <summary>
-		/// Created on first use with Color.Empty; such a pen still reads back through Color as the
-		/// owner colour, because its alpha is 0.
+		/// Created on first use with the colour the level currently shows, so a pen made only for
+		/// thickness or style still draws in the owner colour.
 		/// </summary>
 		internal Pen Pen
         {
-            get { return m_pen ?? (m_pen = new Pen(Color.Empty)); }
+            get { return m_pen ?? (m_pen = new Pen(this.Color)); }
         }
 
 		public void WriteXml(UIWriter writer, string name)
