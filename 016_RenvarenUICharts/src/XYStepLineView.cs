@@ -52,7 +52,7 @@ namespace Renvaren.UICharts
 
 			int idx = firstIdx;
 			// Moves the origin so that pixel X values match the shifted step corners.
-			xOrg -= m_pointShift + PointWidth / 2;
+			xOrg -= m_pointShift - PointWidth / 2;
 
 			if (m_series.m_markers != null)
 				max = m_series.m_markers.SelectedRadius;
@@ -132,7 +132,7 @@ namespace Renvaren.UICharts
 							continue;
 
 						int xNew = ArgumentByIndexToPixelX(i) - xOff;
-						gx.DrawLine(m_pen, xFirst, yFirst, xNew, yFirst);
+						gx.DrawLine(pen, xFirst, yFirst, xNew, yFirst);
 						gx.DrawLine(m_dotPen, xNew, yFirst, xNew, yNew);
 
 						xFirst = xNew;
@@ -150,7 +150,7 @@ namespace Renvaren.UICharts
 							continue;
 
 						int xNew = ArgumentByIndexToPixelX(i) - xOff;
-						gx.DrawLine(m_pen, xFirst, yFirst, xNew, yFirst);
+						gx.DrawLine(pen, xFirst, yFirst, xNew, yFirst);
 
 						xFirst = xNew;
 						yFirst = yNew;
@@ -159,7 +159,7 @@ namespace Renvaren.UICharts
 
 				// finish off line
 				int xLast = ArgumentByIndexToPixelX(lastIdx) + barWidth;
-				gx.DrawLine(m_pen, xFirst, yFirst, xLast, yFirst);
+				gx.DrawLine(pen, xFirst, yFirst, xLast, yFirst);
 			}
 		}
 
