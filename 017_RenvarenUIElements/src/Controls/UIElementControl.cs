@@ -690,7 +690,7 @@ namespace Renvaren.UIElements.Controls
 
                 // The root is told that layout resumed, and auto-size is applied, only when the
                 // control is sited in a parent.
-                if (Parent != null)
+                if (Parent != null && m_elementCtrl != null)
                 {
                     m_elementCtrl.OnLayoutResumed();
                     if (m_elementCtrl.AutoSize)
