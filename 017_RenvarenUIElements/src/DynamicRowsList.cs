@@ -144,13 +144,14 @@ namespace Renvaren.UIElements
         void OnHeightChanged(int row, int newSize, int oldSize)
         {
             // Only the height bits are compared. The flags are stripped first.
+            bool oldValid = (oldSize & Mask) != 0;
             newSize &= ~Mask;
             oldSize &= ~Mask;
 
             int diff = newSize - oldSize;
             // The visible-row anchors are shifted by the height difference. Rows above the first
             // visible row move both anchors; rows between the two anchors move only the last one.
-            if ((oldSize & Mask) == 0 && diff != 0)
+            if (oldValid && diff != 0)
             {
                 if (row < m_firstVisibleRow.Index)
                 {
@@ -288,11 +289,11 @@ namespace Renvaren.UIElements
             if (iIndex >= 0 && iIndex < m_height.Length)
             {
                 ushort val = m_height[iIndex];
+                if (tmp == null)
+                    tmp = m_listView.SelectTemplate(iIndex);
                 // The cached height is reused only when it matches the template's current height.
                 if ((val & Mask) != 0 && (val & ~Mask) == tmp.Height)
                     return val & ~Mask; //measured or custom
-                if (tmp == null)
-                    tmp = m_listView.SelectTemplate(iIndex);
                 // A selected row whose template does not stretch is measured every time and never
                 // cached, so its height can differ from the unselected one.
                 bool bSelected = iIndex == m_listView.SelectedIndex && tmp.VerticalAlignment != VAlignment.Stretch;
@@ -374,8 +375,8 @@ namespace Renvaren.UIElements
         }
         public bool IsVisible(int index, int posY, int ctrlHeight)
         {
-            // The first check compares a row index with a pixel position.
-            if (index < m_firstVisibleRow.Position || m_firstVisibleRow.Position < posY) return false;
+            // The first check compares row indexes and the top pixel position.
+            if (index < m_firstVisibleRow.Index || m_firstVisibleRow.Position < posY) return false;
             posY += ctrlHeight;
             int endPos = m_lastVisibleRow.Position + m_lastVisibleRow.Height;
             if (index > m_lastVisibleRow.Index || endPos > posY) return false;
@@ -495,7 +496,7 @@ namespace Renvaren.UIElements
             int extraHeight = 0;
             if (count > m_listView.DataObjectCount)
                 count = m_listView.DataObjectCount;
-            if (count < m_height.Length)
+            if (count < m_height.Length || m_height.Length != m_listView.DataObjectCount)
                 ResetAllRows();
             // When scrollPos is inside the view offset, the gap above the first row is handed to
             // extraHeight and scrolling starts at 0.
