@@ -182,7 +182,7 @@ namespace Renvaren.UIElements.Effects
 						if (curVal > 0)
 						{
 							float m = math.Function(curVal);
-							cnt = (int)(m * 100 / maxVal);
+							cnt = maxVal != 0 ? (int)(m * 100 / maxVal) : 100;
 						}
 					}
 
