@@ -656,6 +656,7 @@ namespace Renvaren.UIElements
                 propInfo = null;
                 validateInfo = null;
                 propObject = null;
+                propIsNullInfo = null;
                 return;
             }
 
@@ -697,6 +698,8 @@ namespace Renvaren.UIElements
             // through NullValue instead.
             if (foundNullProperty != null && foundNullProperty.PropertyType == typeof(bool) && !foundNullProperty.IsReadOnly)
                 propIsNullInfo = foundNullProperty;
+            else
+                propIsNullInfo = null;
 
             EventDescriptorCollection edc = TypeDescriptor.GetEvents(m_element);
             validateInfo = edc.Find("Validating", true);
