@@ -330,7 +330,7 @@ namespace Renvaren.UIElements.Internals
                 if (timeOffset == 0)
                     timeOffset = 1;
 				double V = delta * 1000.0 / timeOffset;
-				EMAs = EMAs + alpha * (V - EMAs);
+				EMAs = i == l ? V : EMAs + alpha * (V - EMAs);
 			}
 
             // If the recent speed is clearly lower than the overall one, the finger stopped before
