@@ -204,12 +204,15 @@ namespace Renvaren.UIElements
 			{
 				return;
 			}
-            // The bitmap is shared by all thumbs and is sized to the line thickness when it is
-            // first created. It is recolored only when the shared color differs from this grip's
-            // color.
-            if (_fakePixel == null)
+            // The bitmap is shared by all thumbs and is sized to the line thickness; it is
+            // recreated when its size differs. It is recolored only when the shared color differs
+            // from this grip's color.
+            if (_fakePixel == null || _fakePixel.Width != this._gripLineThickness || _fakePixel.Height != this._gripLineThickness)
 			{
+                if (_fakePixel != null)
+                    _fakePixel.Dispose();
                 _fakePixel = new System.Drawing.Bitmap(this._gripLineThickness, this._gripLineThickness);
+                _fakePixelColor = System.Drawing.Color.Transparent;
 			}
 			int i, j;
             if (UIScrollThumb._fakePixelColor != this._gripColor)
@@ -660,7 +663,7 @@ namespace System.ComponentModel
                 double[] data = new double[n];
                 for (int i = 0; i < n; ++i) 
                 {
-                    data[i] = Convert.ToDouble(values[i]);
+                    data[i] = Convert.ToDouble(values[i], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 return data;
             }
@@ -698,7 +701,7 @@ namespace System.ComponentModel
             double[] data = new double[n];
             for (int i = 0; i < n; ++i) 
             {
-                data[i] = Convert.ToDouble(values[i]);
+                data[i] = Convert.ToDouble(values[i], System.Globalization.CultureInfo.InvariantCulture);
             }
             return data;
         }
@@ -796,10 +799,10 @@ namespace System.ComponentModel
                     int i;
                     for (i = 0; i < n - 1; ++i) 
                     {
-                        sb.Append(value[i].ToString());
+                        sb.Append(Convert.ToString(value[i], System.Globalization.CultureInfo.InvariantCulture));
                         sb.Append(',');
                     }
-                    sb.Append(value[i].ToString());
+                    sb.Append(Convert.ToString(value[i], System.Globalization.CultureInfo.InvariantCulture));
                     return sb.ToString();
                 }
                 return "";
