@@ -25,6 +25,8 @@ namespace Renvaren.UICharts
             // as for horizontal text.
             if (m_font != null)
                 m_angleInDegrees = angleInDegrees;
+            else
+                m_font = font.Clone() as Font;
 
             m_strFormat = new StringFormat(StringFormatFlags.NoWrap | StringFormatFlags.NoClip);
 
