@@ -110,6 +110,11 @@ namespace System.ComponentModel
                     object o = image.Key;
                     if (o is Image)
     					WriteImageElement(writer, (Image) o, image.Value);
+                    else if (o is Icon)
+                    {
+                        using (Bitmap bmp = ((Icon)o).ToBitmap())
+                            WriteImageElement(writer, bmp, image.Value);
+                    }
                     else if( o is ImageListEx )
                     {
                         ImageListEx imgList = (ImageListEx)o;
