@@ -19,11 +19,13 @@ namespace Renvaren.UIElements.Templates
         internal static ElementLayout m_defaultColorLabelLayout
             = new ElementLayout(new Thickness(m_colorLabelMarginX + m_colorBoxWidth, 0, 0, 0));
         /// <summary>
-        /// Each item starts with the shared layout instances; ScaleElement scales them in place, so
-        /// the shared defaults may change too.
+        /// Each item starts with its own layout instances matching the defaults; ScaleElement scales
+        /// them in place without touching the shared defaults.
         /// </summary>
-        ElementLayout m_colorBoxLayout = m_defaultColorBoxLayout;
-        ElementLayout m_labelLayout = m_defaultColorLabelLayout;
+        ElementLayout m_colorBoxLayout
+            = new ElementLayout(0) { Width = m_colorBoxWidth, HorizontalAlignment = HAlignment.Left };
+        ElementLayout m_labelLayout
+            = new ElementLayout(new Thickness(m_colorLabelMarginX + m_colorBoxWidth, 0, 0, 0));
         private Color m_color = Color.Empty;
         protected Pen m_blackPen, m_whitePen;
 
