@@ -44,7 +44,7 @@ namespace Renvaren.UIElements.Themes
 			HighlightText = SystemColors.HighlightText;
 			// A pure white pop-up is replaced by light gray, for example when the control color is
 			// already near white and the shift of 40 clamps all channels to 255.
-			if (Popup == Color.White)
+			if (Popup.ToArgb() == Color.White.ToArgb())
 				Popup = Color.FromArgb(220, 220, 220);
             // Must run last so the cached background objects reflect the colors just assigned.
             SetBkgndObjects();
