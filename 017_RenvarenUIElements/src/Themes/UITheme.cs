@@ -287,7 +287,7 @@ namespace Renvaren.UIElements.Themes
 		static private void OnSetHeight(object obj, object value)
 		{
 			if (obj is UIBaseComboBox)
-				((UIRoller)obj).Height  = (int)value;
+				((UIBaseComboBox)obj).Height  = (int)value;
 		}
 		static private void OnSetColorBoxSize(object obj, object value)
 		{
@@ -792,7 +792,7 @@ namespace Renvaren.UIElements.Themes
 							// The style already stored under this name is looked up before the new
 							// one is read. It is disposed only after the new style has been read
 							// and stored.
-							styles.TryGetValue(elementName, out oldStyle);
+							styles.TryGetValue(string.IsNullOrEmpty(TypeName) ? "Renvaren.UIElements." + elementName : elementName, out oldStyle);
 
 							style.ReadXml(reader);
 							
@@ -800,9 +800,9 @@ namespace Renvaren.UIElements.Themes
 							// namespace prefix. With a Type attribute the name is used as it
 							// stands.
 							if (string.IsNullOrEmpty(TypeName))
-								styles.Add("Renvaren.UIElements." + elementName, style);
+								styles["Renvaren.UIElements." + elementName] = style;
 							else
-								styles.Add(TypeName, style);
+								styles[TypeName] = style;
 
 							if (oldStyle != null)
 								oldStyle.Dispose();
@@ -821,14 +821,14 @@ namespace Renvaren.UIElements.Themes
 							if (!string.IsNullOrEmpty(TypeName))
 								chartName = TypeName;
 
-							styles.TryGetValue(chartName, out oldStyle);
+							styles.TryGetValue(string.IsNullOrEmpty(TypeName) ? "Renvaren.UICharts." + chartName : chartName, out oldStyle);
 
 							style.ReadXml(reader);
 
 							if (string.IsNullOrEmpty(TypeName))
-								styles.Add("Renvaren.UICharts." + chartName, style);
+								styles["Renvaren.UICharts." + chartName] = style;
 							else
-								styles.Add(TypeName, style);
+								styles[TypeName] = style;
 							if (oldStyle != null)
 								oldStyle.Dispose();
 						}
