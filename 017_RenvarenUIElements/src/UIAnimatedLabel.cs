@@ -141,6 +141,7 @@ namespace Renvaren.UIElements
 				{
 					bool wasPaused = Pause(true);
 					m_animationType = value;
+					CalculateTimerInterval();
 					EnableScrollInLoop((m_animationType & (AnimationType.FromLeftToRight | AnimationType.FromRightToLeft | AnimationType.FromUpToDown | AnimationType.FromDownToUp)) != 0);
 					UpdateLayout();
 					if (wasPaused) Pause(false);
@@ -299,6 +300,11 @@ namespace Renvaren.UIElements
 							case Alignment.TopLeft:
 							case Alignment.TopRight:
 							case Alignment.TopCenter:
+							case Alignment.BottomLeft:
+							case Alignment.BottomRight:
+							case Alignment.BottomCenter:
+								break;
+							default:
 								rect.Y += (rect.Height - textSize.Height) / 2;
 								break;
 						}
