@@ -1208,6 +1208,7 @@ namespace Renvaren.UIElements
                     }
                 }
                 base.OnClear();
+                InnerList.Clear();
             }
 
             #region IUISerializable implementation
