@@ -909,7 +909,7 @@ namespace Renvaren.UIElements
 				case DropDownAlign.Bottom:
 					// Example: pos 10, combo 120, list 200 gives 10 + 120 - 200 = -70, which is
 					// clamped to parentLeft when it falls on or before it.
-					if (pos + dropDownSize > parentRight)
+					if (pos + comboSize > parentRight && pos >= parentLeft)
 						return AlignPosition(DropDownAlign.Left, pos, comboSize, dropDownSize, parentLeft, parentRight);
 					else if (pos + comboSize - dropDownSize <= parentLeft)
 						return parentLeft;
