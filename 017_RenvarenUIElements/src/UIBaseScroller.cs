@@ -183,7 +183,7 @@ namespace Renvaren.UIElements
 				{
 					m_maximum = value;
 					if (m_value > m_maximum)
-						this.Value = m_maximum - 1;
+						this.Value = m_maximum;
 					OnScrollPropertyChanged(ScrollerPropery.Maximal);
 					InvalidateContent();
 				}
