@@ -278,7 +278,7 @@ namespace Renvaren.Controls.CompactChart
 				bool useOneSerie = max > total / 4;
                 // The Direction value is plus or minus 2, so this maps the total onto 2pi with its
                 // sign setting the turn direction, e.g. a total of 4 gives pi/2 per unit.
-                double fraction = (int)Direction * Math.PI / total;
+                double fraction = total != 0 ? (int)Direction * Math.PI / total : 0.0;
 				double rad = StartingRadian;
 				double angle = StartingRadian;
 				if(useOneSerie)
