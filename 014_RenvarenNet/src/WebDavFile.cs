@@ -82,7 +82,7 @@ namespace Renvaren.Net
                 // keeps day and month names in English whatever the device culture is.
                 string fmt = "ddd',' dd MMM yyyy HH:mm:ss 'GMT'K";
                 try {
-                    return DateTime.ParseExact(folderDateTime, fmt, CultureInfo.InvariantCulture);
+                    return DateTime.ParseExact(folderDateTime, fmt, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal);
                 }
                 catch(Exception) {
                     // Fallback when the exact pattern fails: remove the literal "GMT" so
@@ -96,14 +96,14 @@ namespace Renvaren.Net
                         // trimmed text alone is parsed below.
                         if (folderDateTime.Length > gmtIndex + 3) {
                             try {
-                                return DateTime.Parse(trimmed + folderDateTime.Substring(gmtIndex + 3));
+                                return DateTime.Parse(trimmed + folderDateTime.Substring(gmtIndex + 3), CultureInfo.CurrentCulture, DateTimeStyles.AssumeUniversal);
                             }
                             catch (Exception) {
                             }
                         }
                     }
                     try {
-                        return DateTime.Parse(trimmed);
+                        return DateTime.Parse(trimmed, CultureInfo.CurrentCulture, gmtIndex >= 0 ? DateTimeStyles.AssumeUniversal : DateTimeStyles.None);
                     }
                     catch (Exception) {
                     }
