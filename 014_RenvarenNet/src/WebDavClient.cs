@@ -76,7 +76,7 @@ namespace Renvaren.Net
 		public string MakeFullURL(string remotePath)
 		{
 			string fullRemotePath = remotePath.StartsWith(_RemotePathPrefix) ? remotePath : MakeFullRemotePath(remotePath);
-			return Uri.EscapeUriString(Scheme + "://" + Server + fullRemotePath);
+			return Uri.EscapeUriString(Scheme + "://" + Server + fullRemotePath).Replace("#", "%23").Replace("?", "%3F");
 		}
 
 		private HttpWebRequest CreateDavRequest(string remotePath, bool isFolder)
