@@ -77,7 +77,7 @@ namespace Renvaren.Net
         public string MakeFullURL(string remotePath)
         {
             string s = remotePath.StartsWith(_RemotePathPrefix) ? remotePath : MakeFullRemotePath(remotePath);
-            return Uri.EscapeUriString(Scheme + "://" + Server + s);
+            return Uri.EscapeUriString(Scheme + "://" + Server + s).Replace("#", "%23").Replace("?", "%3F");
         }
         #endregion
 
@@ -88,7 +88,7 @@ namespace Renvaren.Net
             if (isFolder && !path.EndsWith("/"))
                 path += "/";
 
-            Uri uri = new Uri(Scheme + "://" + Server + path, UriKind.Absolute);
+            Uri uri = new Uri(Scheme + "://" + Server + path.Replace("#", "%23").Replace("?", "%3F"), UriKind.Absolute);
             HttpWebRequest wr = (HttpWebRequest)WebRequest.Create(uri);
             wr.KeepAlive = true;
             wr.PreAuthenticate = true;
@@ -303,8 +303,10 @@ namespace Renvaren.Net
                             int read;
                             if ((read = stream.Read(buffer, 0, buffer.Length)) >= 0)
                             {
-                                s = String.Empty;
-                                bool ok = (read == 0) || ((s = Encoding.UTF8.GetString(buffer, 0, read)).IndexOf("Created") >= 0);
+                                s = read > 0 ? Encoding.UTF8.GetString(buffer, 0, read) : String.Empty;
+                                // 207 Multi-Status reports members that a DELETE or MOVE of a folder failed on.
+                                int status = (int)((HttpWebResponse)resp).StatusCode;
+                                bool ok = status >= 200 && status < 300 && status != 207;
                                 if (callback != null)
                                     callback(new NetAsyncResult(ok, null, s, ar.AsyncState));
                                 return;
