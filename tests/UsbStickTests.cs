@@ -48,5 +48,32 @@ namespace BelnoLor.Tests
                 }
             });
         }
+
+        [Fact]
+        public void UsbMenuOpensWithAVersionLogOfOnePart()
+        {
+            bool inserted = Directory.Exists("/Hard Disk");
+            bool had = Directory.Exists("/Hard Disk/RXPert");
+            TheUnit.Run(() =>
+            {
+                var states = TheUnit.States;
+                UIStates before = states.GetCurrentState();
+                Directory.CreateDirectory("/Hard Disk/RXPert/Upgrade");
+                File.WriteAllText("/Hard Disk/RXPert/Upgrade/version_log.txt", "1.0\n");
+                try
+                {
+                    // the USB icon's screen: a version log line with no '_' parts shows no version
+                    states.SetCurrentState(UIStates.Event_Usb_Attached);
+                    Assert.Equal(UIStates.Event_Usb_Attached, states.GetCurrentState());
+                }
+                finally
+                {
+                    states.SetCurrentState(before);
+                    if (!inserted) Directory.Delete("/Hard Disk", true);
+                    else if (!had) Directory.Delete("/Hard Disk/RXPert", true);
+                    TheUnit.PumpUntil(() => false, 2500);
+                }
+            });
+        }
     }
 }
