@@ -550,7 +550,7 @@ namespace Renvaren.UIElements
         {
             this.BindToObject.CheckBinding();
             // Without an element, a property name or a data source there is nothing to bind to.
-            // Descriptors are cleared, but propIsNullInfo is left as it is.
+            // Descriptors are cleared, propIsNullInfo too.
             if (this.m_element == null || this.m_propertyName.Length <= 0 || this.BindToObject.DataSource == null)
             {
                 this.UpdateIsBinding();
@@ -558,6 +558,7 @@ namespace Renvaren.UIElements
                 this.propInfo = null;
                 this.validateInfo = null;
                 this.propObject = null;
+                this.propIsNullInfo = null;
                 return;
             }
             m_element.DataBindings.CheckDuplicates(this);
@@ -618,6 +619,10 @@ namespace Renvaren.UIElements
             if (isNullInfo != null && isNullInfo.PropertyType == typeof(bool) && !isNullInfo.IsReadOnly)
             {
                 this.propIsNullInfo = isNullInfo;
+            }
+            else
+            {
+                this.propIsNullInfo = null;
             }
 
             EventDescriptorCollection events = TypeDescriptor.GetEvents(this.m_element);
