@@ -1064,7 +1064,7 @@ namespace Renvaren.UIElements
 					// ChangeType would throw on it; ParseObject then turns it into null.
 					if (cevent.Value is string && string.IsNullOrEmpty((string)cevent.Value) && Renvaren.UIElements.Binding.Formatter.IsNullable(cevent.DesiredType))
 					    return; //values will be set in ParseObject
-					cevent.Value = Convert.ChangeType(cevent.Value, type, System.Globalization.CultureInfo.CurrentCulture);
+					cevent.Value = Convert.ChangeType(cevent.Value, type, (m_cultureInfo == null) ? System.Globalization.CultureInfo.CurrentCulture : m_cultureInfo);
 				}
 			}
 		} // OnParse
@@ -1099,7 +1099,7 @@ namespace Renvaren.UIElements
             {
 
 				if (cevent.DesiredType.IsInstanceOfType(cevent.Value) == false)
-					cevent.Value = Convert.ChangeType(cevent.Value, cevent.DesiredType, System.Globalization.CultureInfo.CurrentCulture);
+					cevent.Value = Convert.ChangeType(cevent.Value, cevent.DesiredType, (m_cultureInfo == null) ? System.Globalization.CultureInfo.CurrentCulture : m_cultureInfo);
 			}
 		} // OnFormat
 
