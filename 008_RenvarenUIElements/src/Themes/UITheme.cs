@@ -807,7 +807,7 @@ namespace Renvaren.UIElements.Themes
         private static void OnSetHeight(object obj, object value)
         {
             if (obj is UIBaseComboBox)
-                ((UIRoller)obj).Height = (int)value;
+                ((UIBaseComboBox)obj).Height = (int)value;
         }
 
         private static void OnSetColorBoxSize(object obj, object value)
