@@ -809,6 +809,7 @@ namespace Renvaren.UIElements
 				{
 					//enlarge width of dropdown popup to combo box width
 					DropDownContent.Width += (Width - ddWidth);
+					ddWidth = Width;
 				}
 			}
 
