@@ -716,10 +716,10 @@ namespace Renvaren.UIElements
                     return pos;
                 case DropDownAlign.Right:
                 case DropDownAlign.Bottom:
-                    if (pos + dropDownSize > parentRight && pos >= parentLeft)
+                    if (pos + comboSize > parentRight && pos >= parentLeft)
                     {
-                        // End-alignment falls back to start-alignment when the popup would pass
-                        // the far bound from pos. Because each branch can hand off to the other, a
+                        // End-alignment falls back to start-alignment when the box itself passes
+                        // the far bound. Because each branch can hand off to the other, a
                         // box that is outside both bounds depends on these guards to stop the
                         // recursion.
                         return AlignPosition(DropDownAlign.Left, pos, comboSize, dropDownSize, parentLeft, parentRight);
