@@ -648,12 +648,12 @@ namespace System.ComponentModel
 
         /// <summary>
         /// An empty value still splits into one empty entry. String arrays get one empty string,
-        /// and the numeric conversions throw on it.
+        /// and numeric arrays come back empty.
         /// </summary>
         public static System.Collections.IEnumerable ToArray(Type type, string value) 
         {
             string[] values = value.Split(',');
-            int n = values.Length;
+            int n = value.Length == 0 ? 0 : values.Length;
             if (type == typeof(string[])) 
             {
                 return values;
@@ -696,7 +696,7 @@ namespace System.ComponentModel
         public static object ToDoubleArray(string value) 
         {
             string[] values = value.Split(',');
-            int n = values.Length;
+            int n = value.Length == 0 ? 0 : values.Length;
 
             double[] data = new double[n];
             for (int i = 0; i < n; ++i) 
@@ -709,7 +709,7 @@ namespace System.ComponentModel
         public static object ToInt32Array(string value) 
         {
             string[] values = value.Split(',');
-            int n = values.Length;
+            int n = value.Length == 0 ? 0 : values.Length;
 
             int[] data = new int[n];
             for (int i = 0; i < n; ++i) 
@@ -722,7 +722,7 @@ namespace System.ComponentModel
         public static object ToUInt32Array(string value) 
         {
             string[] values = value.Split(',');
-            int n = values.Length;
+            int n = value.Length == 0 ? 0 : values.Length;
 
             uint[] data = new uint[n];
             for (int i = 0; i < n; ++i) 
