@@ -1586,7 +1586,10 @@ namespace Renvaren.Controls.RichTextBox
 			{
 				// move caret to last position
 				int textLength = this.TextLength;
-				if (this._LastSelStart != textLength || this._LastSelEnd != textLength)
+				int selStart = 0;
+				int selEnd = 0;
+				this.NativeMethods.SendMessage(EMMessage.EM_GETSEL, ref selStart, ref selEnd);
+				if (selStart != textLength || selEnd != textLength)
 				{
 					this.NativeMethods.SendMessage(EMMessage.EM_SETSEL, textLength, textLength);
 				}
