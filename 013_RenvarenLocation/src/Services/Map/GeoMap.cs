@@ -225,7 +225,8 @@ namespace Renvaren.Location.Services.Map
 		public Bitmap DownloadMapImage()
 		{
 			GeoRequestSyncState syncState = new GeoRequestSyncState();
-			DownloadMapAsync(syncState);
+			if (DownloadMapAsync(syncState) == null)
+				return null;
 			DownloadMapCompletedEventArgs args = (DownloadMapCompletedEventArgs)syncState.WaitForCompletion();
 			return args.Image;
 		}
