@@ -1065,8 +1065,11 @@ namespace Renvaren.UICharts
 			m_distanceFromAxis = theme.m_distanceFromAxis;
 			m_highlightForeColor = theme.m_highlightForeColor;
 			m_highlightBackColor= theme.m_highlightBackColor;
-			// Brush and font are shared by reference with the theme object.
-			m_foreBrush = theme.m_foreBrush;
+			// The brush is copied; the font is shared by reference with the theme object.
+			SolidBrush oldBrush = m_foreBrush;
+			m_foreBrush = theme.m_foreBrush == null ? null : new SolidBrush(theme.m_foreBrush.Color);
+			if (oldBrush != null)
+				oldBrush.Dispose();
 			m_font = theme.m_font;
 			m_fontHeight = 0;
 		}
