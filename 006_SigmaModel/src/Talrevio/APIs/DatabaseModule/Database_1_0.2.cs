@@ -482,6 +482,7 @@ namespace Talrevio.APIs.DatabaseModule
             FiberNetworkResultsXsave strNet = new FiberNetworkResultsXsave();
             int NetResultElementSize = Marshal.SizeOf(strNet);
             IntPtr unmanagedPointer = Marshal.AllocHGlobal(NetResultElementSize);
+            Marshal.Copy(new byte[NetResultElementSize], 0, unmanagedPointer, NetResultElementSize);
             // 04 - MAR - 2015
             // Fix memory leak
             strNet = (FiberNetworkResultsXsave)Marshal.PtrToStructure(unmanagedPointer, strNet.GetType());
