@@ -509,7 +509,7 @@ namespace Renvaren.Controls.RichTextBox {
 		}
 
 		public override void SetControlOption(EditControlOptions opt, bool value) {
-			NativeMethods.SendMessage(EMMessage.EM_SETOPTIONS, value ? (int)EditOptionMessage.ECOOP_OR : (int)EditOptionMessage.ECOOP_XOR, (int)opt);
+			NativeMethods.SendMessage(EMMessage.EM_SETOPTIONS, value ? (int)EditOptionMessage.ECOOP_OR : (int)EditOptionMessage.ECOOP_AND, value ? (int)opt : ~(int)opt);
 		}
 	}
 }
