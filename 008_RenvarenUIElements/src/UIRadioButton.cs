@@ -351,9 +351,9 @@ namespace Renvaren.UIElements
 					UIRadioButton rbCtrl = ctrl as UIRadioButton;
 					if (ctrl is UIRadioButton)
 					{
-						// Siblings are told apart by Name, so a sibling with the same name as this
-						// one is never cleared.
-						if (ctrl.Name != Name && m_Group == rbCtrl.Group)
+						// Siblings are told apart by reference, so every other button in the group
+						// is cleared, whatever its Name.
+						if (!object.ReferenceEquals(ctrl, this) && m_Group == rbCtrl.Group)
 						{
 							rbCtrl.Checked = false;
 						}
