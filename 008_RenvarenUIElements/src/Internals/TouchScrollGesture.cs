@@ -268,7 +268,7 @@ namespace Renvaren.UIElements.Internals
 
 				if (time == 0) time = 1;
 				qs = (val * 1000.0) / time;
-				emaOppos = emaOppos + exp * (qs - emaOppos);
+				emaOppos = i == rs ? qs : emaOppos + exp * (qs - emaOppos);
 			}
 			// With more than 6 samples, a recent average that is weak compared with the full one
 			// counts as a reversal, and a small ±100 speed is returned.
