@@ -465,9 +465,9 @@ namespace Renvaren.UIElements.Controls
 			if (m_bSuspendLayout == 0)
 			{
 				base.ResumeLayout (performLayout);
-				// Without a parent, the element's layout-resumed step and the AutoSize sync are
-				// skipped; only the Invalidate below runs.
-				if (Parent != null)
+				// Without a parent, or without a root element, the element's layout-resumed step
+				// and the AutoSize sync are skipped; only the Invalidate below runs.
+				if (Parent != null && m_elementCtrl != null)
 				{
 					m_elementCtrl.OnLayoutResumed();
 					if (m_elementCtrl.AutoSize && this.Size != m_elementCtrl.Size)
