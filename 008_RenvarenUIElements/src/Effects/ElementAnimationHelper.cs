@@ -272,7 +272,7 @@ namespace Renvaren.UIElements.Effects
 						if(timedif>0)
 						{
 							float realWork=math.Function(timedif);
-							state=(int)((float)(realWork*100)/totalDuration);
+							state=totalDuration!=0 ? (int)((float)(realWork*100)/totalDuration) : 100;
 						}
 					}
 
