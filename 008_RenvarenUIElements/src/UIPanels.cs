@@ -506,10 +506,9 @@ namespace Renvaren.UIElements
 				if(m_maximum != value) {
 					m_maximum = value;
 					if(m_value > m_maximum) {
-						// When the position lies beyond the new maximum, this sets it to one below
-						// the maximum; Value's setter then clamps anything below Minimum back up
-						// to it.
-						Value = m_maximum - 1;
+						// When the position lies beyond the new maximum, it is clamped to the
+						// maximum.
+						Value = m_maximum;
 					}
 					OnScrollPropertyChanged(ScrollerPropery.Maximal);
 					InvalidateContent();
