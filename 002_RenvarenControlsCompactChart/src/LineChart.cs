@@ -204,7 +204,7 @@ namespace Renvaren.Controls.CompactChart
 				{
 					continue;
                 }
-				axis = series.IsSecondary ? secondary : primary;
+				axis = series.IsSecondary && secondary != null ? secondary : primary;
 				color = series.Color;
 				selColor = series.SelectedColor;
 				int oldX = 0;
