@@ -62,7 +62,7 @@ namespace Renvaren.Controls.CompactChart
                 if (points.Length != (length + 2))
                     points = new Point[length + 2];
 
-                if (s.IsSecondary)
+                if (s.IsSecondary && secondary != null)
                 {
                     a = secondary;
                     posCross = secondaryPos;
