@@ -1186,8 +1186,8 @@ namespace Renvaren.UIElements
 					//write destination
 					Dispose();
 					BITMAPINFO destInfo = m_bmpInfo;
-					destInfo.bmiHeader.biWidth = size.Height;
-					destInfo.bmiHeader.biHeight = size.Width;
+					destInfo.bmiHeader.biWidth = absHeight;
+					destInfo.bmiHeader.biHeight = size.Height < 0 ? -absWidth : absWidth;
 					destInfo.bmiHeader.biSizeImage = (uint)sizeOfDest;
 					Init(destInfo);
 				}
