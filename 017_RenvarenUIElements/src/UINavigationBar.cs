@@ -408,9 +408,10 @@ namespace Renvaren.UIElements
 				r.Offset(rect.X, rect.Y);
 				if (cliprect.IntersectsWith(r))
 				{
-					// The arrows' enabled state is recomputed on each paint from the selection so
-					// it stays in step with keyboard or code changes.
-					tb.Enabled = m_selectedIndex > 0;
+					// In the centred modes the arrows' enabled state is recomputed on each paint
+					// from the selection so it stays in step with keyboard or code changes.
+					if (m_navigationMode != NavigationMode.OneItem)
+						tb.Enabled = m_selectedIndex > 0;
 					tb.DrawElement(e, r.Location);
 				}
 
@@ -419,7 +420,8 @@ namespace Renvaren.UIElements
 				r.Offset(rect.X, rect.Y);
 				if (cliprect.IntersectsWith(r))
 				{
-					tb.Enabled = m_selectedIndex < Items.Count - 1;
+					if (m_navigationMode != NavigationMode.OneItem)
+						tb.Enabled = m_selectedIndex < Items.Count - 1;
 					tb.DrawElement(e, r.Location);
 				}
 
@@ -957,6 +959,7 @@ namespace Renvaren.UIElements
         protected override void OnMouseDown(UIMouseEventArgs e)
         {
             Point pt = e.ContentLocation;
+			m_navigationButton = null;
 			bool onLeft = false;
 			if (m_templates[ButtonTypes.LeftNavigationButton] != null)
 			{
@@ -1033,7 +1036,7 @@ namespace Renvaren.UIElements
 
 			// A nonzero offset means the gesture was a swipe, so it ends with a snap to the
 			// nearest item instead of an item click.
-			if (m_scrollPos != 0) 
+			if (m_scrollPos != 0 && m_scrollPos != int.MinValue) 
 			{
 				ScrollToSelection();
 				return;
@@ -1084,12 +1087,17 @@ namespace Renvaren.UIElements
 			int visibleSize = (m_orientation == UIOrientation.Horizontal) ? ContentSize.Width : ContentSize.Height;
 			int lastItem = Items.Count - 1;
 			// Subtracts item sizes from the end until they no longer fit; spacing is not counted.
-			while (lastItem > 0)
+			while (lastItem >= 0)
 			{
 				visibleSize -= Items[lastItem].m_size;
-				if (visibleSize < 0) break;
+				if (visibleSize < 0)
+				{
+					if (lastItem < Items.Count - 1) lastItem++;
+					break;
+				}
 				lastItem--;
 			}
+			if (lastItem < 0) lastItem = 0;
 
 			if (firstVisible < 0) firstVisible = 0;
 			if (firstVisible > lastItem) firstVisible = lastItem;
