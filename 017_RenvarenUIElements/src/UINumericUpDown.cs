@@ -1611,7 +1611,15 @@ namespace Renvaren.UIElements
 						else
 							return false;
 					}
-					val = decimal.Parse(str);
+					if (m_hexadecimal)
+					{
+						long hex;
+						if (!Int64.TryParse(str, System.Globalization.NumberStyles.HexNumber, null, out hex))
+							return false;
+						val = hex;
+					}
+					else if (!decimal.TryParse(str, out val))
+						return false;
 				}
 			}
 			if (m_minimum <= val && val <= m_maximum)
