@@ -595,7 +595,7 @@ namespace Renvaren.UIElements
 					if (m_row.WrapLabel)
 						labelSize = GraphicsEx.MeasureString(gx, labelText, m_labelFont, textRect.Width);
 					else
-						labelSize = GraphicsEx.MeasureString(gx, "Q", m_labelFont, false);
+						labelSize = GraphicsEx.MeasureString(gx, labelText, m_labelFont, false);
 				}
 				m_row.m_labelWidth = (short)labelSize.Width;
 				m_row.m_labelHeight = (short)labelSize.Height;
