@@ -1429,8 +1429,8 @@ namespace Renvaren.UIElements
 				}
 				else
 					itemIndex += moveOffset;
-				// Going past the end of a section moves to the first row of the next section. That
-				// section being empty is not handled here.
+				// Going past the end of a section moves to the first row of the next section. If
+				// that section is empty, the move fails.
 				if (itemIndex >= 0 && itemIndex >= sectionContainer[sectionIndex].Items.Count)
 				{
 					itemIndex = 0;
@@ -1440,7 +1440,7 @@ namespace Renvaren.UIElements
 				}
 			}
 
-			if (itemIndex >= 0)
+			if (itemIndex >= 0 && itemIndex < sectionContainer[sectionIndex].Items.Count)
 			{
                 // The move reports success even when the selection change is cancelled.
                 if (Select(sectionContainer[sectionIndex].Items[itemIndex]))
