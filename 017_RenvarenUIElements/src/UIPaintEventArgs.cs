@@ -32,6 +32,7 @@ namespace Renvaren.UIElements
             pe.Clip.Region.Intersect(clip);
             RectangleF r = pe.Clip.Region.GetBounds(graphics);
             pe.Clip.Rectangle = new Rectangle((int)r.Left, (int)r.Top, (int)r.Width, (int)r.Height);
+            graphics.Clip = pe.Clip.Region;
             return pe;
         }
 		
