@@ -274,8 +274,8 @@ namespace Renvaren.UIElements
 		}
 
         /// <summary>
-        /// Draws one pixel as an image. This reuses the shared bitmap and overwrites its top-left
-        /// pixel.
+        /// Draws one pixel as an image. This reuses the shared bitmap, overwrites its top-left
+        /// pixel and resets _fakePixelColor so the dots are recoloured on their next paint.
         /// </summary>
         internal static void DrawPixel(System.Drawing.Graphics gr, System.Drawing.Color c, int x, int y)
 		{
@@ -284,7 +284,8 @@ namespace Renvaren.UIElements
                 _fakePixel = new System.Drawing.Bitmap(1, 1);
 			}
             _fakePixel.SetPixel(0, 0, c);
-			gr.DrawImage(_fakePixel, x, y);
+            _fakePixelColor = System.Drawing.Color.Transparent;
+			gr.DrawImage(_fakePixel, x, y, new System.Drawing.Rectangle(0, 0, 1, 1), System.Drawing.GraphicsUnit.Pixel);
 		}
 	}
 }
