@@ -42,7 +42,7 @@ namespace Renvaren.UIElements
 			// while the style is applied return false.
 			OnInitializeStyle(style, name);
 			m_baseAppearance.MaxAvailableBorder = -1;
-			m_privateFlags = DefaultFlags() | ElementInternalFlags.LayoutUpdated | ElementInternalFlags.StyleInitialized | ElementInternalFlags.RecalculateBounds;
+			m_privateFlags = DefaultFlags() | ElementInternalFlags.LayoutUpdated | ElementInternalFlags.StyleInitialized | ElementInternalFlags.RecalculateBounds | (m_privateFlags & ElementInternalFlags.AppearanceCloned);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -2124,12 +2124,12 @@ namespace Renvaren.UIElements
 		}
 
 		/// <summary>
-		/// Acts only while the appearance is not cloned. It copies the style's brush for the state,
+		/// Acts only while the appearance is cloned. It copies the style's brush for the state,
 		/// or resets the brush when the style has none.
 		/// </summary>
 		internal void ResetBackground(ElementState state)
 		{
-			if ((m_privateFlags & ElementInternalFlags.AppearanceCloned) == 0)
+			if ((m_privateFlags & ElementInternalFlags.AppearanceCloned) != 0)
 			{
 				ResetActualDrawObjects(DrawObjects.Flags.BkgndChanged);
 				UIAppearance msp = m_baseAppearance.Appearance(state);
