@@ -546,7 +546,7 @@ namespace Renvaren.UIElements
 
 			Graphics g = null;
 			// On Windows CE the device-context clip region is asked directly. Elsewhere a button
-			// is repainted only if the clip rectangle fully contains it.
+			// is repainted if the clip rectangle overlaps it.
 			if (UIRectangle.WinCEPlatform)
 			{
 				g = e.OutGraphics;
@@ -602,7 +602,7 @@ namespace Renvaren.UIElements
 					Rectangle absBounds = upBtn.Bounds;
 					Point p = this.m_Bounds.Location;
 					absBounds.Offset(p.X, p.Y);
-					if (clipRect.Contains(absBounds) == false)
+					if (clipRect.IntersectsWith(absBounds) == false)
 					{
 						upBtn = null;
 					}
@@ -613,7 +613,7 @@ namespace Renvaren.UIElements
 					Rectangle absBounds = downBtn.Bounds;
 					Point p = this.m_Bounds.Location;
 					absBounds.Offset(p.X, p.Y);
-					if (clipRect.Contains(absBounds) == false)
+					if (clipRect.IntersectsWith(absBounds) == false)
 					{
 						downBtn = null;
 					}
@@ -694,9 +694,9 @@ namespace Renvaren.UIElements
 					if (r.Width > 0 && r.Height > 0)
 					{
 						Rectangle clipRect = e.ClipRectangle;
-						// A part is drawn only when the clip rectangle contains all of it, so a
-						// partial repaint skips it.
-						if (clipRect.Contains(r))
+						// A part is drawn whenever any part of it lies inside the clip
+						// rectangle.
+						if (clipRect.IntersectsWith(r))
 						{
 							m_HighTrackHighlight.Draw(e, r);   // -->  clipping is done in OnPaintBackground
 						}
@@ -720,7 +720,7 @@ namespace Renvaren.UIElements
 					if (r.Width > 0 && r.Height > 0)
 					{
 						Rectangle clipRect = e.ClipRectangle;
-						if (clipRect.Contains(r))
+						if (clipRect.IntersectsWith(r))
 						{
 							m_LowTrackHighlight.Draw(e, r);   // -->  clipping is done in OnPaintBackground
 						}
@@ -761,7 +761,7 @@ namespace Renvaren.UIElements
 					if (rb != null)
 					{
 						Rectangle clipRect = e.ClipRectangle;
-						if (clipRect.Contains(r))
+						if (clipRect.IntersectsWith(r))
 						{
 							rb.Draw(e, r);   // -->  clipping is done in OnPaintBackground
 						}
