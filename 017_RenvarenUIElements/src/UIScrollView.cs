@@ -340,7 +340,7 @@ namespace Renvaren.UIElements
 		/// Gets size of the scrollview's document in Pixel
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public Size DocumentSizeInPixels{ get { return new Size(m_documentSize.Width * m_gridSize.Width, m_documentSize.Height * m_gridSize.Height); }}
+		public Size DocumentSizeInPixels{ get { return m_documentSize; }}
 
 		/// <summary>
 		/// Gets the scrollview's origin in expansion direction.
@@ -2152,6 +2152,7 @@ namespace Renvaren.UIElements
 					if (m_horizontalScroller != null)
 					{
 						m_horizontalScroller.ScrollPositionChanged -= new UIScrollPositionChangedEventHandler(OnScrollPositionChanged);
+						m_horizontalScroller.Disposed -= new EventHandler(OnHorizontalScrollerDisposed);
 					}
 					m_horizontalScroller = value;
 					if (m_horizontalScroller != null)
@@ -2184,6 +2185,7 @@ namespace Renvaren.UIElements
 					if (m_verticalScroller != null)
 					{
 						m_verticalScroller.ScrollPositionChanged -= new UIScrollPositionChangedEventHandler(OnScrollPositionChanged);
+						m_verticalScroller.Disposed -= new EventHandler(OnVerticalScrollerDisposed);
 					}
 					m_verticalScroller = value;
 					if (m_verticalScroller != null)
