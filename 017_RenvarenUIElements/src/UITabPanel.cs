@@ -475,7 +475,7 @@ namespace Renvaren.UIElements
 			bool emptyBefore = Toolbar.Items.Count == 0;
 			Toolbar.Items.Insert(index, tabPage.ToolbarItem);
 			if (emptyBefore)
-				SelectedIndex = 0;
+				Select(0, false, true, true);
 		}
 
 		/// <exclude/>
