@@ -179,7 +179,7 @@ namespace Renvaren.UIElements
 					{
 						bounds = uiElem.Bounds;
 						bounds.Offset(location.X, location.Y);
-						if (!clipRect.Contains(bounds))
+						if (!clipRect.IntersectsWith(bounds))
 							bounds = Rectangle.Empty;
 					}
 					m_ctrlR[i] = bounds;
