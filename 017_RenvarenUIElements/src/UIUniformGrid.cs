@@ -60,7 +60,7 @@ namespace Renvaren.UIElements
 			{
 				if(m_columns != value)
 				{
-					if(m_columns< 1)
+					if(value < 1)
 						throw new ArgumentException("Value must be a positive number.");
 					m_columns = value;
 					// The cell size is updated immediately so that GetElementArea is consistent
@@ -82,7 +82,7 @@ namespace Renvaren.UIElements
 			{
 				if(m_rows != value)
 				{
-					if(m_rows < 1)
+					if(value < 1)
 						throw new ArgumentException("Value must be a positive number.");
 					m_rows = value;
 					m_cellSize.Height = ContentSize.Height / m_rows;
