@@ -257,6 +257,18 @@ namespace Renvaren.UIElements
             base.ScaleElement(factor, specified);
         }
 
+        // Counts the visible children from first up to next; returns at least 1.
+        private int CountVisibleChildren(int first, int next)
+        {
+            int visible = 0;
+            for (int k = first; k < next; k++)
+            {
+                if (Children[k].ElementIsVisible)
+                    visible++;
+            }
+            return visible > 0 ? visible : 1;
+        }
+
         /// <summary>
         /// Packs visible children from index j into one row until the next would exceed the content
         /// width. On return j is the first child of the next row and height is the tallest child in
@@ -426,7 +438,7 @@ namespace Renvaren.UIElements
 
 					r.Y = 0;
 					if (m_childrenVAlignment == VAlignment.Stretch)
-						align = (cX - expHeight) / (j - i);
+						align = (cX - expHeight) / CountVisibleChildren(i, j);
 					else if (m_childrenVAlignment == VAlignment.Bottom)
 						r.Y = cX - expHeight;
 					else if (m_childrenVAlignment == VAlignment.Center)
@@ -517,7 +529,7 @@ namespace Renvaren.UIElements
 
 					r.X = 0;
 					if (m_childrenHAlignment == HAlignment.Stretch)
-						align = (cX - expWidth) / (j - i);
+						align = (cX - expWidth) / CountVisibleChildren(i, j);
 					else if (m_childrenHAlignment == HAlignment.Right)
 						r.X = cX - expWidth;
 					else if (m_childrenHAlignment == HAlignment.Center)
