@@ -18,7 +18,7 @@ using Xunit;
 namespace BelnoLor.Tests
 {
     /// <summary>
-    /// The fiber unit's power meter and MPO single power meter results in Data, and the MPO unit's
+    /// The fiber unit's power meter, inspection and MPO single power meter results in Data, and the MPO unit's
     /// fiber map. The test unit is a copper unit: the fiber and MPO hardware objects stand in for
     /// its own while a test runs, as the screens swap them on those units.
     /// </summary>
@@ -119,6 +119,22 @@ namespace BelnoLor.Tests
                 r.mpoTestResultFullManaged.ReferenceMethod = '\0';
                 return r;
             }, (ops, cell) => Assert.Equal('\0', TheUnit.Controller.ModelMediatorFacade.Db.getMPOResult(ops.GetSinglePreviewDataFromCell(cell)).mpoTestResultFullManaged.ReferenceMethod));
+        }
+
+        [Fact]
+        public void InspectionImageThatDoesNotCompressOpensWhole()
+        {
+            byte[] image = null;
+            ListedUnderOthers("IP13", "IP", c =>
+            {
+                c.ModelMediatorFacade.DalrovoFacade.Common = new FiberWareFx();
+                c.ModelMediatorFacade.InspectionProbeOps.startTestMode();
+                SigmaTestResult r = new AbstractGenericActionController.FiberAutotestControllerOps(c).PrepareAndGetSigmaTestResultFromTestResults(TestType.INSPECTION_PROBE);
+                // a camera image is noise to the compressor
+                image = r.ipTestResultFullManaged.imageH;
+                new System.Random(7).NextBytes(image);
+                return r;
+            }, (ops, cell) => Assert.Equal(image, TheUnit.Controller.ModelMediatorFacade.Db.getInspectionResult(ops.GetSinglePreviewDataFromCell(cell)).ipTestResultFullManaged.imageH));
         }
 
         [Fact]
