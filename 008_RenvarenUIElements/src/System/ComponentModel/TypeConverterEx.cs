@@ -376,7 +376,7 @@ namespace System.ComponentModel
 		public static object ToDoubleArray(string value)
 		{
 			string[] values = value.Split(new char[] { ',' });
-			int len = values.Length;
+			int len = value.Length == 0 ? 0 : values.Length;
 			double[] arr = new double[len];
 			for (int i = 0; i < len; i++)
 			{
@@ -387,7 +387,7 @@ namespace System.ComponentModel
 		public static object ToInt32Array(string value)
 		{
 			string[] values = value.Split(new char[] { ',' });
-			int len = values.Length;
+			int len = value.Length == 0 ? 0 : values.Length;
 			int[] arr = new int[len];
 			for (int i = 0; i < len; i++)
 			{
@@ -398,7 +398,7 @@ namespace System.ComponentModel
 		public static object ToUInt32Array(string value)
 		{
 			string[] values = value.Split(new char[] { ',' });
-			int len = values.Length;
+			int len = value.Length == 0 ? 0 : values.Length;
 			uint[] arr = new uint[len];
 			for (int i = 0; i < len; i++)
 			{
@@ -417,8 +417,7 @@ namespace System.ComponentModel
 		public static class SerializeArray<T>
 		{
 			/// <summary>
-			/// Joins items with ','; an empty array gives "", which ToArray reads back as an empty
-			/// array.
+			/// Joins items with ','; an empty array gives "", which reads back as an empty array.
 			/// </summary>
 			public static string ToString(object obj)
 			{
