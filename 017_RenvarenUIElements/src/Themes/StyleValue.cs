@@ -29,7 +29,9 @@ namespace Renvaren.UIElements.Themes
 
         public virtual void WriteXml(UIWriter writer, string name)
         {
-            // A null Value throws here before any output is written.
+            // A null value has nothing to write; WriteProperty below would throw on it.
+            if (Value == null)
+                return;
             Type valueType = Value.GetType();
             if (Value is StyleValues)
             {
