@@ -146,9 +146,9 @@ namespace Renvaren.UIElements.Internals
                         app = eb.Appearance(style);
                         if (app != null && (defaultBrush = app.m_brush) != null)
                         {
-                            // A state thickness of 0 or less keeps the base value, so a state
-                            // cannot remove the base border this way.
-                            if (defaultBrush.m_borderThickness > 0)
+                            // A state thickness of 0 replaces the base value, so a state can
+                            // remove the base border this way; -1 (not set) keeps the base value.
+                            if (defaultBrush.m_borderThickness >= 0)
                                 m_borderThickness = defaultBrush.m_borderThickness;
 
                             if (!defaultBrush.HasDefaultBorderBrush)
@@ -165,7 +165,7 @@ namespace Renvaren.UIElements.Internals
                         }
 
                         // A pressed, focused element takes its border from the Focused appearance.
-                        // Here a thickness of 0 is accepted, unlike the state check above.
+                        // Here a thickness of 0 is accepted, as in the state check above.
                         if (!element.HasFlags(ElementInternalFlags.PassiveTemplate) && style == ElementState.Pressed && element.Focused)
                         {
                             UIBrush foc = null;
