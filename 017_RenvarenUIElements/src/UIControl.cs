@@ -928,6 +928,8 @@ namespace Renvaren.UIElements
 							if (newFE != null)
 								newFE.m_fSkipValidation = true;
 							Focus();
+							if (newFE != null)
+								newFE.m_fSkipValidation = false;
 							m_fSkipValidation = false;
 
 							return false;
