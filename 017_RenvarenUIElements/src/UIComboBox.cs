@@ -785,7 +785,7 @@ namespace Renvaren.UIElements
 			HookDataContextBindingManager(m_dataContextBindingManager, false);
 			m_dataContextBindingManager = null;
 			object context = DataContext;
-			if (context != null)
+			if (context != null && BindingContext != null)
 			{
 				m_dataContextBindingManager = BindingContext[context];
 				if (m_dataContextBindingManager != null)
