@@ -801,7 +801,7 @@ namespace Renvaren.UIElements
 			m_dataContextBindingManager = null;
 
 			object dc = this.DataContext;
-			if (dc != null)
+			if (dc != null && this.BindingContext != null)
 			{
 				m_dataContextBindingManager = this.BindingContext[dc];
 				if (m_dataContextBindingManager != null)
