@@ -460,7 +460,9 @@ namespace Renvaren.UIElements
           DroppedDown = false;
           break;
         case FormButtonsType.ButtonCancel:
+          _closeCancelled = true;
           DroppedDown = false;
+          _closeCancelled = false;
           break;
         // The order matters for events. Value goes first, so coming out of None raises
         // ValueChanged once, through IsNone.
@@ -539,7 +541,7 @@ namespace Renvaren.UIElements
     }
     /// <summary>
     /// CloseUp runs on the form first so its Value and IsNone are final before they are copied. The
-    /// date is taken only when the form is not None.
+    /// date is taken only when the form is not None. Nothing is copied when Cancel closed it.
     /// </summary>
     protected override void OnCloseUp(EventArgs args)
     {
@@ -547,10 +549,14 @@ namespace Renvaren.UIElements
       if (dt != null)
       {
         dt.CloseUp();
-        if (!dt.IsNone)
-          Value = dt.Value;
-        IsNone = dt.IsNone;
+        if (!_closeCancelled)
+        {
+          if (!dt.IsNone)
+            Value = dt.Value;
+          IsNone = dt.IsNone;
+        }
       }
+      _closeCancelled = false;
       base.OnCloseUp(args);
     }
 
@@ -571,6 +577,7 @@ namespace Renvaren.UIElements
     #endregion
     #region private variables
     private bool _IsNone;
+    private bool _closeCancelled;
     /// <summary>
     /// A new picker shows the current local time until a value is set.
     /// </summary>
