@@ -771,6 +771,7 @@ namespace Renvaren.UIElements
 				this.m_Bounds = bounds;
 				this.m_layout = layout;
 				this.SetFlags(ElementInternalFlags.RecalculateBounds);
+				graph.Dispose();
 				return img;
 			}
 			else
