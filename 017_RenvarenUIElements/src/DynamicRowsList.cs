@@ -106,6 +106,19 @@ namespace Renvaren.UIElements
                     }
                     break;
                 case ListChangedType.ItemMoved:
+                    // The heights from the old to the new slot are rotated first, so each height
+                    // follows its item.
+                    if (m_height.Length == m_listView.DataObjectCount &&
+                        e.OldIndex >= 0 && e.OldIndex < m_height.Length &&
+                        e.NewIndex >= 0 && e.NewIndex < m_height.Length)
+                    {
+                        ushort moved = m_height[e.OldIndex];
+                        if (e.OldIndex < e.NewIndex)
+                            Array.Copy(m_height, e.OldIndex + 1, m_height, e.OldIndex, e.NewIndex - e.OldIndex);
+                        else
+                            Array.Copy(m_height, e.NewIndex, m_height, e.NewIndex + 1, e.OldIndex - e.NewIndex);
+                        m_height[e.NewIndex] = moved;
+                    }
                     // Both the old and the new slot may hold a different item now, so each is
                     // measured again unless it has a custom height.
                     Reset(e.NewIndex);
@@ -149,6 +162,7 @@ namespace Renvaren.UIElements
             oldSize &= ~Mask;
 
             int diff = newSize - oldSize;
+            int pad = m_listView.CellPadding.Vertical;
             // The visible-row anchors are shifted by the height difference. Rows above the first
             // visible row move both anchors; rows between the two anchors move only the last one.
             if (oldValid && diff != 0)
@@ -160,16 +174,16 @@ namespace Renvaren.UIElements
                 }
                 else if (row == m_firstVisibleRow.Index)
                 {
-                    m_firstVisibleRow.Height = newSize;
+                    m_firstVisibleRow.Height = newSize + pad;
                     if (row == m_lastVisibleRow.Index)
-                        m_lastVisibleRow.Height = newSize;
+                        m_lastVisibleRow.Height = newSize + pad;
                     else if (row < m_lastVisibleRow.Index)
                         m_lastVisibleRow.Position += diff;
                 }
                 else if (row < m_lastVisibleRow.Index)
                     m_lastVisibleRow.Position += diff;
                 else if (row == m_lastVisibleRow.Index)
-                    m_lastVisibleRow.Height = newSize;
+                    m_lastVisibleRow.Height = newSize + pad;
                 // When the last anchor is the final data row, its bottom edge is the exact
                 // document height.
                 if (m_lastVisibleRow.Index >= 0 && m_lastVisibleRow.Index == m_listView.DataObjectCount - 1)
