@@ -550,7 +550,7 @@ namespace Renvaren.UIElements
         {
             this.BindToObject.CheckBinding();
             // Without an element, a property name or a data source there is nothing to bind to.
-            // Descriptors are cleared, but propIsNullInfo is left as it is.
+            // Descriptors are cleared, propIsNullInfo too.
             if (this.m_element == null || this.m_propertyName.Length <= 0 || this.BindToObject.DataSource == null)
             {
                 this.UpdateIsBinding();
@@ -558,6 +558,7 @@ namespace Renvaren.UIElements
                 this.propInfo = null;
                 this.validateInfo = null;
                 this.propObject = null;
+                this.propIsNullInfo = null;
                 return;
             }
             m_element.DataBindings.CheckDuplicates(this);
@@ -618,6 +619,10 @@ namespace Renvaren.UIElements
             if (isNullInfo != null && isNullInfo.PropertyType == typeof(bool) && !isNullInfo.IsReadOnly)
             {
                 this.propIsNullInfo = isNullInfo;
+            }
+            else
+            {
+                this.propIsNullInfo = null;
             }
 
             EventDescriptorCollection events = TypeDescriptor.GetEvents(this.m_element);
@@ -1066,7 +1071,7 @@ namespace Renvaren.UIElements
                     // An empty string going to a nullable type is left as it is, so it does not
                     // fail in ChangeType and the caller can map it to null.
                     if (cevent.Value is string && string.IsNullOrEmpty((string)cevent.Value) && Formatter.IsNullable(cevent.DesiredType)) return;
-                    cevent.Value = Convert.ChangeType(cevent.Value, bindingType, CultureInfo.CurrentCulture);
+                    cevent.Value = Convert.ChangeType(cevent.Value, bindingType, m_cultureInfo != null ? m_cultureInfo : CultureInfo.CurrentCulture);
                 }
 
             }
@@ -1111,11 +1116,11 @@ namespace Renvaren.UIElements
             {
                 m_formatHandler(this, cevent);
             }
-            // This uses CurrentCulture, not the binding culture, unlike the conversions in
-            // FormatObject.
+            // This uses the binding culture, or CurrentCulture when none is set, like the
+            // conversions in FormatObject.
             if (!m_formattingEnabled && !(cevent.Value is DBNull) && cevent.DesiredType != null && !cevent.DesiredType.IsInstanceOfType(cevent.Value) && cevent.Value is IConvertible)
             {
-                cevent.Value = Convert.ChangeType(cevent.Value, cevent.DesiredType, CultureInfo.CurrentCulture);
+                cevent.Value = Convert.ChangeType(cevent.Value, cevent.DesiredType, m_cultureInfo != null ? m_cultureInfo : CultureInfo.CurrentCulture);
             }
         }
 

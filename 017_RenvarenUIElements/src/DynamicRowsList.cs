@@ -106,6 +106,19 @@ namespace Renvaren.UIElements
                     }
                     break;
                 case ListChangedType.ItemMoved:
+                    // The heights from the old to the new slot are rotated first, so each height
+                    // follows its item.
+                    if (m_height.Length == m_listView.DataObjectCount &&
+                        e.OldIndex >= 0 && e.OldIndex < m_height.Length &&
+                        e.NewIndex >= 0 && e.NewIndex < m_height.Length)
+                    {
+                        ushort moved = m_height[e.OldIndex];
+                        if (e.OldIndex < e.NewIndex)
+                            Array.Copy(m_height, e.OldIndex + 1, m_height, e.OldIndex, e.NewIndex - e.OldIndex);
+                        else
+                            Array.Copy(m_height, e.NewIndex, m_height, e.NewIndex + 1, e.OldIndex - e.NewIndex);
+                        m_height[e.NewIndex] = moved;
+                    }
                     // Both the old and the new slot may hold a different item now, so each is
                     // measured again unless it has a custom height.
                     Reset(e.NewIndex);
@@ -144,13 +157,15 @@ namespace Renvaren.UIElements
         void OnHeightChanged(int row, int newSize, int oldSize)
         {
             // Only the height bits are compared. The flags are stripped first.
+            bool oldValid = (oldSize & Mask) != 0;
             newSize &= ~Mask;
             oldSize &= ~Mask;
 
             int diff = newSize - oldSize;
+            int pad = m_listView.CellPadding.Vertical;
             // The visible-row anchors are shifted by the height difference. Rows above the first
             // visible row move both anchors; rows between the two anchors move only the last one.
-            if ((oldSize & Mask) == 0 && diff != 0)
+            if (oldValid && diff != 0)
             {
                 if (row < m_firstVisibleRow.Index)
                 {
@@ -159,16 +174,16 @@ namespace Renvaren.UIElements
                 }
                 else if (row == m_firstVisibleRow.Index)
                 {
-                    m_firstVisibleRow.Height = newSize;
+                    m_firstVisibleRow.Height = newSize + pad;
                     if (row == m_lastVisibleRow.Index)
-                        m_lastVisibleRow.Height = newSize;
+                        m_lastVisibleRow.Height = newSize + pad;
                     else if (row < m_lastVisibleRow.Index)
                         m_lastVisibleRow.Position += diff;
                 }
                 else if (row < m_lastVisibleRow.Index)
                     m_lastVisibleRow.Position += diff;
                 else if (row == m_lastVisibleRow.Index)
-                    m_lastVisibleRow.Height = newSize;
+                    m_lastVisibleRow.Height = newSize + pad;
                 // When the last anchor is the final data row, its bottom edge is the exact
                 // document height.
                 if (m_lastVisibleRow.Index >= 0 && m_lastVisibleRow.Index == m_listView.DataObjectCount - 1)
@@ -288,11 +303,11 @@ namespace Renvaren.UIElements
             if (iIndex >= 0 && iIndex < m_height.Length)
             {
                 ushort val = m_height[iIndex];
+                if (tmp == null)
+                    tmp = m_listView.SelectTemplate(iIndex);
                 // The cached height is reused only when it matches the template's current height.
                 if ((val & Mask) != 0 && (val & ~Mask) == tmp.Height)
                     return val & ~Mask; //measured or custom
-                if (tmp == null)
-                    tmp = m_listView.SelectTemplate(iIndex);
                 // A selected row whose template does not stretch is measured every time and never
                 // cached, so its height can differ from the unselected one.
                 bool bSelected = iIndex == m_listView.SelectedIndex && tmp.VerticalAlignment != VAlignment.Stretch;
@@ -374,8 +389,8 @@ namespace Renvaren.UIElements
         }
         public bool IsVisible(int index, int posY, int ctrlHeight)
         {
-            // The first check compares a row index with a pixel position.
-            if (index < m_firstVisibleRow.Position || m_firstVisibleRow.Position < posY) return false;
+            // The first check compares row indexes and the top pixel position.
+            if (index < m_firstVisibleRow.Index || m_firstVisibleRow.Position < posY) return false;
             posY += ctrlHeight;
             int endPos = m_lastVisibleRow.Position + m_lastVisibleRow.Height;
             if (index > m_lastVisibleRow.Index || endPos > posY) return false;
@@ -495,7 +510,7 @@ namespace Renvaren.UIElements
             int extraHeight = 0;
             if (count > m_listView.DataObjectCount)
                 count = m_listView.DataObjectCount;
-            if (count < m_height.Length)
+            if (count < m_height.Length || m_height.Length != m_listView.DataObjectCount)
                 ResetAllRows();
             // When scrollPos is inside the view offset, the gap above the first row is handed to
             // extraHeight and scrolling starts at 0.

@@ -656,6 +656,7 @@ namespace Renvaren.UIElements
                 propInfo = null;
                 validateInfo = null;
                 propObject = null;
+                propIsNullInfo = null;
                 return;
             }
 
@@ -697,6 +698,8 @@ namespace Renvaren.UIElements
             // through NullValue instead.
             if (foundNullProperty != null && foundNullProperty.PropertyType == typeof(bool) && !foundNullProperty.IsReadOnly)
                 propIsNullInfo = foundNullProperty;
+            else
+                propIsNullInfo = null;
 
             EventDescriptorCollection edc = TypeDescriptor.GetEvents(m_element);
             validateInfo = edc.Find("Validating", true);
@@ -1061,7 +1064,7 @@ namespace Renvaren.UIElements
 					// ChangeType would throw on it; ParseObject then turns it into null.
 					if (cevent.Value is string && string.IsNullOrEmpty((string)cevent.Value) && Renvaren.UIElements.Binding.Formatter.IsNullable(cevent.DesiredType))
 					    return; //values will be set in ParseObject
-					cevent.Value = Convert.ChangeType(cevent.Value, type, System.Globalization.CultureInfo.CurrentCulture);
+					cevent.Value = Convert.ChangeType(cevent.Value, type, (m_cultureInfo == null) ? System.Globalization.CultureInfo.CurrentCulture : m_cultureInfo);
 				}
 			}
 		} // OnParse
@@ -1096,7 +1099,7 @@ namespace Renvaren.UIElements
             {
 
 				if (cevent.DesiredType.IsInstanceOfType(cevent.Value) == false)
-					cevent.Value = Convert.ChangeType(cevent.Value, cevent.DesiredType, System.Globalization.CultureInfo.CurrentCulture);
+					cevent.Value = Convert.ChangeType(cevent.Value, cevent.DesiredType, (m_cultureInfo == null) ? System.Globalization.CultureInfo.CurrentCulture : m_cultureInfo);
 			}
 		} // OnFormat
 

@@ -204,12 +204,15 @@ namespace Renvaren.UIElements
 			{
 				return;
 			}
-            // The bitmap is shared by all thumbs and is sized to the line thickness when it is
-            // first created. It is recolored only when the shared color differs from this grip's
-            // color.
-            if (_fakePixel == null)
+            // The bitmap is shared by all thumbs and is sized to the line thickness; it is
+            // recreated when its size differs. It is recolored only when the shared color differs
+            // from this grip's color.
+            if (_fakePixel == null || _fakePixel.Width != this._gripLineThickness || _fakePixel.Height != this._gripLineThickness)
 			{
+                if (_fakePixel != null)
+                    _fakePixel.Dispose();
                 _fakePixel = new System.Drawing.Bitmap(this._gripLineThickness, this._gripLineThickness);
+                _fakePixelColor = System.Drawing.Color.Transparent;
 			}
 			int i, j;
             if (UIScrollThumb._fakePixelColor != this._gripColor)
@@ -271,8 +274,8 @@ namespace Renvaren.UIElements
 		}
 
         /// <summary>
-        /// Draws one pixel as an image. This reuses the shared bitmap and overwrites its top-left
-        /// pixel.
+        /// Draws one pixel as an image. This reuses the shared bitmap, overwrites its top-left
+        /// pixel and resets _fakePixelColor so the dots are recoloured on their next paint.
         /// </summary>
         internal static void DrawPixel(System.Drawing.Graphics gr, System.Drawing.Color c, int x, int y)
 		{
@@ -281,7 +284,8 @@ namespace Renvaren.UIElements
                 _fakePixel = new System.Drawing.Bitmap(1, 1);
 			}
             _fakePixel.SetPixel(0, 0, c);
-			gr.DrawImage(_fakePixel, x, y);
+            _fakePixelColor = System.Drawing.Color.Transparent;
+			gr.DrawImage(_fakePixel, x, y, new System.Drawing.Rectangle(0, 0, 1, 1), System.Drawing.GraphicsUnit.Pixel);
 		}
 	}
 }
@@ -645,12 +649,12 @@ namespace System.ComponentModel
 
         /// <summary>
         /// An empty value still splits into one empty entry. String arrays get one empty string,
-        /// and the numeric conversions throw on it.
+        /// and numeric arrays come back empty.
         /// </summary>
         public static System.Collections.IEnumerable ToArray(Type type, string value) 
         {
             string[] values = value.Split(',');
-            int n = values.Length;
+            int n = value.Length == 0 ? 0 : values.Length;
             if (type == typeof(string[])) 
             {
                 return values;
@@ -660,7 +664,7 @@ namespace System.ComponentModel
                 double[] data = new double[n];
                 for (int i = 0; i < n; ++i) 
                 {
-                    data[i] = Convert.ToDouble(values[i]);
+                    data[i] = Convert.ToDouble(values[i], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 return data;
             }
@@ -693,12 +697,12 @@ namespace System.ComponentModel
         public static object ToDoubleArray(string value) 
         {
             string[] values = value.Split(',');
-            int n = values.Length;
+            int n = value.Length == 0 ? 0 : values.Length;
 
             double[] data = new double[n];
             for (int i = 0; i < n; ++i) 
             {
-                data[i] = Convert.ToDouble(values[i]);
+                data[i] = Convert.ToDouble(values[i], System.Globalization.CultureInfo.InvariantCulture);
             }
             return data;
         }
@@ -706,7 +710,7 @@ namespace System.ComponentModel
         public static object ToInt32Array(string value) 
         {
             string[] values = value.Split(',');
-            int n = values.Length;
+            int n = value.Length == 0 ? 0 : values.Length;
 
             int[] data = new int[n];
             for (int i = 0; i < n; ++i) 
@@ -719,7 +723,7 @@ namespace System.ComponentModel
         public static object ToUInt32Array(string value) 
         {
             string[] values = value.Split(',');
-            int n = values.Length;
+            int n = value.Length == 0 ? 0 : values.Length;
 
             uint[] data = new uint[n];
             for (int i = 0; i < n; ++i) 
@@ -796,10 +800,10 @@ namespace System.ComponentModel
                     int i;
                     for (i = 0; i < n - 1; ++i) 
                     {
-                        sb.Append(value[i].ToString());
+                        sb.Append(Convert.ToString(value[i], System.Globalization.CultureInfo.InvariantCulture));
                         sb.Append(',');
                     }
-                    sb.Append(value[i].ToString());
+                    sb.Append(Convert.ToString(value[i], System.Globalization.CultureInfo.InvariantCulture));
                     return sb.ToString();
                 }
                 return "";

@@ -809,6 +809,7 @@ namespace Renvaren.UIElements
 				{
 					//enlarge width of dropdown popup to combo box width
 					DropDownContent.Width += (Width - ddWidth);
+					ddWidth = Width;
 				}
 			}
 
@@ -909,7 +910,7 @@ namespace Renvaren.UIElements
 				case DropDownAlign.Bottom:
 					// Example: pos 10, combo 120, list 200 gives 10 + 120 - 200 = -70, which is
 					// clamped to parentLeft when it falls on or before it.
-					if (pos + dropDownSize > parentRight)
+					if (pos + comboSize > parentRight && pos >= parentLeft)
 						return AlignPosition(DropDownAlign.Left, pos, comboSize, dropDownSize, parentLeft, parentRight);
 					else if (pos + comboSize - dropDownSize <= parentLeft)
 						return parentLeft;
