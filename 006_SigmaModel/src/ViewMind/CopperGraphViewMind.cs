@@ -1286,18 +1286,9 @@ namespace Sigma.Model.ViewMind
 					return data;
 				case GraphMindSetting.WorstPlotMargin:
 					if (state == GraphViewMindState.WorstPlot) {
-						GraphViewMindData worstPlotData = new GraphViewMindData {
-							graphSetting = GraphMindSetting.PlotByPairs,
-							graphState = graphData.worstPlotState,
-							graphNextState = graphData.graphNextState,
-							isShowLocal = graphData.isShowLocal,
-							isShowRemote = graphData.isShowRemote,
-							marginType = graphData.marginType,
-							worstmarginorworstvalue = graphData.worstmarginorworstvalue,
-							worstPlotState = graphData.worstPlotState,
-							PairsIncluded = graphData.PairsIncluded,
-							LstGraphViewMindStateNextPlots = graphData.LstGraphViewMindStateNextPlots
-						};
+						GraphViewMindData worstPlotData = graphData.Clone();
+						worstPlotData.graphSetting = GraphMindSetting.PlotByPairs;
+						worstPlotData.graphState = graphData.worstPlotState;
 						data = processDataMarginValuePairsOnly(testResult, worstPlotData, xCrossLine);
 						// In the WorstPlot state, the reported state is the plot chosen by
 						// GetGraphWorstPlotInfo rather than the WorstPlot marker state.

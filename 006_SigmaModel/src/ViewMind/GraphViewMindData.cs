@@ -18,5 +18,11 @@ namespace Sigma.Model.ViewMind
         public MarginType marginType;
         public List<PairwiseRF> PairsIncluded;
         public List<GraphViewMindState> LstGraphViewMindStateNextPlots;
+
+        /// <summary>A copy of these settings; the two lists stay shared.</summary>
+        public GraphViewMindData Clone()
+        {
+            return (GraphViewMindData)MemberwiseClone();
+        }
     }
 }
