@@ -259,9 +259,9 @@ namespace Renvaren.UIElements.Templates
 			if (specified != BoundsSpecified.None)//any bit scalable
 			{
 				if (object.ReferenceEquals(m_colorBoxLayout, m_defaultColorBoxLayout))
-					m_colorBoxLayout = new ElementLayout(0) { Width = m_colorBoxWidth, HorizontalAlignment = HAlignment.Left };
+					m_colorBoxLayout = new ElementLayout(m_defaultColorBoxLayout);
 				if (object.ReferenceEquals(m_labelLayout, m_defaultColorLabelLayout))
-					m_labelLayout = new ElementLayout(new Thickness(m_colorLabelMarginX + m_colorBoxWidth, 0, 0, 0));
+					m_labelLayout = new ElementLayout(m_defaultColorLabelLayout);
 				m_colorBoxLayout.Scale(factor.Width, factor.Height);
 				m_labelLayout.Scale(factor.Width, factor.Height);
 			}

@@ -22,10 +22,8 @@ namespace Renvaren.UIElements.Templates
         /// Each item starts with its own layout instances matching the defaults; ScaleElement scales
         /// them in place without touching the shared defaults.
         /// </summary>
-        ElementLayout m_colorBoxLayout
-            = new ElementLayout(0) { Width = m_colorBoxWidth, HorizontalAlignment = HAlignment.Left };
-        ElementLayout m_labelLayout
-            = new ElementLayout(new Thickness(m_colorLabelMarginX + m_colorBoxWidth, 0, 0, 0));
+        ElementLayout m_colorBoxLayout = new ElementLayout(m_defaultColorBoxLayout);
+        ElementLayout m_labelLayout = new ElementLayout(m_defaultColorLabelLayout);
         private Color m_color = Color.Empty;
         protected Pen m_blackPen, m_whitePen;
 
