@@ -1066,12 +1066,7 @@ namespace Renvaren.UICharts
 			m_highlightForeColor = theme.m_highlightForeColor;
 			m_highlightBackColor= theme.m_highlightBackColor;
 			// The brush is copied; the font is shared by reference with the theme object.
-			SolidBrush oldBrush = m_foreBrush;
-			m_foreBrush = theme.m_foreBrush == null ? null : new SolidBrush(theme.m_foreBrush.Color);
-			if (oldBrush != null)
-				oldBrush.Dispose();
-			m_font = theme.m_font;
-			m_fontHeight = 0;
+			base.Copy(theme);
 		}
 
 		/// <summary>
