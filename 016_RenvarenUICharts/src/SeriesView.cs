@@ -469,23 +469,24 @@ namespace Renvaren.UICharts
 				nCount = m_series.VisibleCount;
 			}
 
+			// Half the point spacing is added before the cache checks, so BetweenTickmarks places
+			// points midway between ticks.
+			if (this.PointLocation == PointLocation.BetweenTickmarks)
+			{
+				pointShift += (int)(e.m_axisX.ActualPointSpacing/ 2);
+			}
+
 			if (m_points != null)
 			{
 				// A cached point count that no longer matches the visible count, or a new shift,
 				// also invalidates the cache.
-				if (m_points.Length != nCount || m_pointShift != pointShift + (this.PointLocation == PointLocation.BetweenTickmarks ? (int)(e.m_axisX.ActualPointSpacing / 2) : 0))
+				if (m_points.Length != nCount || m_pointShift != pointShift)
 				{
 					OnVisibleArgumentRangeChanged();
 				}
 			}
 
 			m_pointShift = pointShift;
-			// Half the point spacing is added after the cache checks, so BetweenTickmarks places
-			// points midway between ticks.
-			if (this.PointLocation == PointLocation.BetweenTickmarks)
-			{
-				m_pointShift += (int)(e.m_axisX.ActualPointSpacing/ 2);
-			}
 
 			return m_series.Count;
 		}
