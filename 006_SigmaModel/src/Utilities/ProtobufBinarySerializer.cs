@@ -124,7 +124,6 @@ namespace Sigma.Model.Utilities
             return ret;
         }
 
-        private static readonly object lockdeserialize = new object();
         #endregion
 
         #region stream version
