@@ -336,10 +336,10 @@ namespace Renvaren.UIElements
 			set
 			{
                 // The early returns skip the events when the state does not change. The changed
-                // variable records whether the box was Pressed before the call. CheckedChanged
-                // fires only when the Pressed state flips, so a move between Unchecked and
+                // variable records the Checked value before the call. CheckedChanged
+                // fires only when Checked flips, so a move between Checked and
                 // Indeterminate raises CheckStateChanged alone.
-                bool changed = false;
+                bool changed = this.Checked;
 				if ((m_privateFlags & ElementInternalFlags.Pressed) == ElementInternalFlags.Pressed)
 				{
 					if (value == CheckState.Checked)
@@ -365,7 +365,7 @@ namespace Renvaren.UIElements
 				else if(value == CheckState.Indeterminate)
 					this.SetFlags(LabelInternalFlags.Indeterminate);
 
-                if (changed != this.IsPressed)
+                if (changed != this.Checked)
     				this.OnCheckedChanged(EventArgs.Empty);
 				this.OnCheckStateChanged(EventArgs.Empty);
 				Invalidate();
