@@ -39,7 +39,7 @@ namespace Renvaren.UIElements
 		public ColorObject ColorObject
 		{
 			get { return m_selectedColorObject; }
-			set { m_selectedColorObject = value; ColorLabel.Color = m_selectedColorObject.Color; if (ColorLabel != null) ColorLabel.Text = m_selectedColorObject.ToString(); Invalidate(); }
+			set { m_selectedColorObject = value; if (ColorLabel != null) { ColorLabel.Color = m_selectedColorObject.Color; ColorLabel.Text = m_selectedColorObject.ToString(); } Invalidate(); }
 		}
 
 		/// <summary>
