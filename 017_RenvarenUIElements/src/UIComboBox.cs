@@ -121,7 +121,7 @@ namespace Renvaren.UIElements
 					string[] members = _ValueMember.Split('.');
 					return BindingHelper.GetPropertyValue(BindingManager, members, o);
 				}
-				return null;
+				return o;
 			}
 			set
 			{
