@@ -194,7 +194,7 @@ namespace Renvaren.UIElements
         // An empty button caption is filled in with the default text on read.
         if (btn != null && string.IsNullOrEmpty(btn.Text)) btn.Text = "None";
 
-        return btn.Text;
+        return btn != null ? btn.Text : "None";
       }
       set
       {
@@ -211,7 +211,7 @@ namespace Renvaren.UIElements
 
         if (btn != null && string.IsNullOrEmpty(btn.Text)) btn.Text = "Today";
 
-        return btn.Text;
+        return btn != null ? btn.Text : "Today";
       }
       set
       {
