@@ -2311,12 +2311,13 @@ namespace Renvaren.UIElements
 
 		internal void CalculateBounds(Rectangle parentArea)
 		{
-			bool bSizeChange	= m_Bounds.Size != parentArea.Size;
+			Size oldSize		= m_Bounds.Size;
 			ResetFlags(ElementInternalFlags.RecalculateBounds);
 			m_Bounds			= m_layout.GetBounds(parentArea);
+			bool bSizeChange	= oldSize != m_Bounds.Size;
 
 			if (bSizeChange)
-				OnResize(parentArea.Size);
+				OnResize(m_Bounds.Size);
 		}
 
 
