@@ -103,6 +103,7 @@ namespace Renvaren.UIElements
 				if (m_textPadding != value)
 				{
 					m_textPadding = value;
+					SetAutoSizeInvalid();
 					Invalidate();
 				}
 			}
