@@ -250,9 +250,9 @@ namespace Renvaren.UIElements
                 // Text wider than the rectangle gets no offset; the width is clamped below
                 // instead.
                 int dw = size.Width < rect.Width ? rect.Width - size.Width : 0;
-                // Without the HorzCenter bit the offset is halved; with it the full leftover space
+                // With the HorzCenter bit the offset is halved; without it the full leftover space
                 // is used.
-                if ((align & Alignment.HorzCenter) != Alignment.HorzCenter)
+                if ((align & Alignment.HorzCenter) == Alignment.HorzCenter)
                     dw = dw / 2;
                 rect.X += dw;
             }
@@ -260,10 +260,10 @@ namespace Renvaren.UIElements
             if (size.Width < rect.Width) rect.Width = size.Width;
 
             // The vertical step mirrors the horizontal one, using the Bottom and VertCenter bits.
-            if ((align & Alignment.Bottom) != Alignment.Bottom)
+            if ((align & Alignment.Bottom) == Alignment.Bottom || (align & Alignment.VertCenter) == Alignment.VertCenter)
             {
                 int dh = size.Height < rect.Height ? rect.Height - size.Height : 0;
-                if ((align & Alignment.VertCenter) != Alignment.VertCenter)
+                if ((align & Alignment.VertCenter) == Alignment.VertCenter)
                     dh = dh / 2;
                 rect.Y += dh;
             }
