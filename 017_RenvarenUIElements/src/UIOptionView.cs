@@ -1425,6 +1425,7 @@ namespace Renvaren.UIElements
 			{
 				if (itemIndex < 0)
 				{
+					if (sectionContainer.Count == 0) return false;
 					itemIndex = sectionIndex = 0;
 				}
 				else
@@ -1665,7 +1666,7 @@ namespace Renvaren.UIElements
 		}
 
 		/// <summary>
-		/// After subscribers run, a change is still cancelled if the target row's control fails
+		/// After subscribers run, a change is still cancelled if the current row's control fails
 		/// DoValidation.
 		/// </summary>
 		protected virtual void OnSelectionChanging(UIOptionViewSelectionEventArgs e)
@@ -1674,7 +1675,7 @@ namespace Renvaren.UIElements
 				SelectionChanging(this, e);
 			if (!e.Cancel)
 			{
-				OptionLabel itemSelection = e.NewSelection;
+				OptionLabel itemSelection = e.m_oldItem;
 				if (itemSelection != null)
 				{
 					UIElement selectedElement = itemSelection.RightControl;
