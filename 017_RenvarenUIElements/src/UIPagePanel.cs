@@ -262,7 +262,12 @@ namespace Renvaren.UIElements
 			}
 
 			SetScrollPosition(scrollPos, animationDelay);
+			int iOldPageIndex = m_selectedPageIndex;
 			m_selectedPageIndex = pageIndex;
+			if (iOldPageIndex != pageIndex)
+			{
+				OnSelectedPageIndexChanged(new SelectedIndexChangedEventArgs(pageIndex, iOldPageIndex, ChangeAction.None));
+			}
 		}
 
 		/// <summary>
