@@ -26,6 +26,7 @@ namespace Renvaren.UIElements
         }
         internal static UIPaintEventArgs Create(System.Drawing.Graphics graphics, System.Drawing.Rectangle clip, System.Drawing.Graphics flushOutput)
         {
+            graphics.IntersectClip(clip);
             UIPaintEventArgs pe = Create(graphics, flushOutput);
             // Clip is a field, so the intersection and the new bounds change the clip kept in this
             // instance.
