@@ -839,7 +839,7 @@ namespace Renvaren.UIElements
 					int yn = du;
 					if (m_value < m_maximum)
 					{
-						yn = (range <= 0) ? 0 : (yn * (m_value - m_minimum)) / range;
+						yn = (range <= 0) ? 0 : (int)(((long)yn * (m_value - m_minimum)) / range);
 						if (yn == 0 && m_value > m_minimum)
 							yn = 1;
 					}
@@ -869,7 +869,7 @@ namespace Renvaren.UIElements
 					int du = yn;
 					if (m_value < m_maximum)
 					{
-						du = (range <= 0) ? 0 : (du * (m_value - m_minimum)) / range;
+						du = (range <= 0) ? 0 : (int)(((long)du * (m_value - m_minimum)) / range);
 						if (du == 0 && m_value > m_minimum)
 							du = 1;
 					}
@@ -896,7 +896,7 @@ namespace Renvaren.UIElements
 					int yn = clientRect.Width;
 					if (m_value < m_maximum)
 					{
-						yn = (range <= 0) ? 0 : (yn * (m_value - m_minimum)) / range;
+						yn = (range <= 0) ? 0 : (int)(((long)yn * (m_value - m_minimum)) / range);
 						if (yn == 0 && m_value > m_minimum)
 							yn = 1;
 					}
@@ -910,7 +910,7 @@ namespace Renvaren.UIElements
 					int yn = clientRect.Height;
 					if (m_value < m_maximum)
 					{
-						yn = (range <= 0) ? 0 : (yn * (m_value - m_minimum)) / range;
+						yn = (range <= 0) ? 0 : (int)(((long)yn * (m_value - m_minimum)) / range);
 						if (yn == 0 && m_value > m_minimum)
 							yn = 1;
 					}
@@ -1433,7 +1433,11 @@ namespace Renvaren.UIElements
 			if (_barStyle == ProgressBarBarStyle.Continuous || _barStyle == ProgressBarBarStyle.ContinuousBlocks)
 			{
 				bar = barRect;
-				if (!CalculateBarRectangle(ref bar, true))
+				int curValue = m_value;
+				m_value = pos;
+				bool calculated = CalculateBarRectangle(ref bar, true);
+				m_value = curValue;
+				if (!calculated)
 					return false;
 			}
 			else if (_barStyle == ProgressBarBarStyle.MarqueeBlocks || _barStyle == ProgressBarBarStyle.MarqueeContinuous)
@@ -1443,7 +1447,10 @@ namespace Renvaren.UIElements
 			else
 			{
 				bar = barRect;
+				int curValue = m_value;
+				m_value = pos;
 				CalculateBarRectangle(ref bar, false);
+				m_value = curValue;
 			}  
 			return true;
 		}
