@@ -493,6 +493,16 @@ namespace Renvaren.UIElements
             // torn down.
             if (IsDisposed) return;
 
+			if (this.TabPages.Count == 0)
+			{
+				if (m_selectedIndex != -1)
+				{
+					m_selectedIndex = -1;
+					OnSelectedIndexChanged(EventArgs.Empty);
+				}
+				return;
+			}
+
 			// Removing the last selected page moves the selection to the new last page; removing
 			// the selected page elsewhere shows the page that slid into its index. Both are forced
 			// because the index may be unchanged, and no changing event is raised because it
@@ -925,9 +935,14 @@ namespace Renvaren.UIElements
 					UITabPage oldPage = this[index];
 					if (oldPage != value)
 					{
+						bool wasSelected = index == m_tabOwner.m_selectedIndex;
+						if (wasSelected)
+							m_tabOwner.m_selectedIndex = -1;
 						m_tabOwner.OnRemoveTabPage(index, oldPage);
 						m_pages[index] = value;
 						m_tabOwner.OnInsertTabPage(index, value);
+						if (wasSelected)
+							m_tabOwner.Select(index, false, true, false);
 					}
 				}
 			}
