@@ -78,11 +78,17 @@ namespace Sigma.Controller
             
             if(mAbstractController.AutoTestOps.AutoTestOpsStatus.ResultSaved == false)
             {
-                // Receiving is paused during the write and resumed after. If saveDatabase throws,
-                // the resume line is not reached.
+                // Receiving is paused during the write and resumed after, even if saveDatabase
+                // throws.
                 mAbstractController.ModelMediatorFacade.SigmaComms.SetReceiveStatus(false);
-                err = saveDatabase(data);
-                mAbstractController.ModelMediatorFacade.SigmaComms.SetReceiveStatus(true);
+                try
+                {
+                    err = saveDatabase(data);
+                }
+                finally
+                {
+                    mAbstractController.ModelMediatorFacade.SigmaComms.SetReceiveStatus(true);
+                }
                 if (err == ErrorCodeDB.SUCCESSFUL)
                 {
                     mAbstractController.AutoTestOps.SetResultToAlreadySaved();
