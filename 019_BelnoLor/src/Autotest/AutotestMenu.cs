@@ -815,6 +815,11 @@ namespace BelnoLor.Autotest
 
                 int pageCounter = 0;
 
+                mAutotestMenu.optionSectionWorstMargin.Items.Clear();
+                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin1);
+                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin2);
+                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageLocatorOrNetworkLimits);
+
                 // This loop has no bound of its own. It ends only once two entries marked show are
                 // found, so the list must contain at least two of them.
                 for (int i = 0; ; i++)
@@ -955,6 +960,11 @@ namespace BelnoLor.Autotest
 
                 List<WorstMarginDataAutoTestDisplay> resDisplay =
                    mAbstractActionController.AutotestDisplayResults.GetListMargin();
+
+                mAutotestMenu.optionSectionWorstMargin.Items.Clear();
+                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin1);
+                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin2);
+                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageLocatorOrNetworkLimits);
 
                 // Same fill rule as fiber: it runs until two entries marked show are found, and
                 // values are in hundredths of a dB.
