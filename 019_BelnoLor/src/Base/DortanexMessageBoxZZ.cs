@@ -28,13 +28,20 @@ namespace BelnoLor.Base
         }
         ~DortanexMessageBoxZZ()
         {
-            Dispose();
+            Dispose(false);
         }
 
         public void Dispose()
         {
+            Dispose(true);
+        }
+
+        private void Dispose(bool disposing)
+        {
+            if (!disposing) return;
             if (mNonBlockingMessageBox != null) mNonBlockingMessageBox.Dispose();
             if (mShowDialogBox != null) mShowDialogBox.Dispose();
+            GC.SuppressFinalize(this);
         }
         System.Threading.Timer timeoutModal;
         string guititle = "";
@@ -54,6 +61,7 @@ namespace BelnoLor.Base
         public void ShowModalMode(string title, string description, int delay)
         {
             guititle = title;
+            if (timeoutModal != null) timeoutModal.Dispose();
             // A period of Timeout.Infinite makes the timer fire once. The delay, in milliseconds,
             // counts from this call, not from when the box appears.
             timeoutModal = new System.Threading.Timer(OntimerelapsedModal, null, delay, Timeout.Infinite);
@@ -113,11 +121,12 @@ namespace BelnoLor.Base
         public void CloseAsync(int timeinMsec)
         {
             DebuggerFactory.DefaultDebugger.WriteLine("Close Async: " + timeinMsec.ToString());
-            if (mChoiceBox != null)
+            DortanexChoiceBox choiceBox = mChoiceBox;
+            if (choiceBox != null)
             {
-                ViewUtility.ViewMethodAutoInvokeIfNeeded(mChoiceBox, new DelegateVoidReturnVoidParam(delegate()
+                ViewUtility.ViewMethodAutoInvokeIfNeeded(choiceBox, new DelegateVoidReturnVoidParam(delegate()
                     {
-                        mChoiceBox.DialogResult = DialogResult.Cancel;
+                        choiceBox.DialogResult = DialogResult.Cancel;
                     }));
             }
             DelegateVoidReturnVoidParam d1 = new DelegateVoidReturnVoidParam(delegate()
@@ -199,6 +208,7 @@ namespace BelnoLor.Base
         public void ShowMessageBoxOk(string title, string description, int delay)
         {
             gtitle =title ;
+            if (timeout != null) timeout.Dispose();
             timeout = new System.Threading.Timer(Ontimerelapsed, null, delay, Timeout.Infinite);
 
             ShowMessageBoxOk(title, description);
