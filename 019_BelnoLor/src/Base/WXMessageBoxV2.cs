@@ -127,6 +127,7 @@ namespace BelnoLor.Base
             {
                 if (GetShowDialogFlag())//bail out since showDialog is used
                 {
+                    manualresentEventOVerAll.Set();
                     return;
                 }
                 // The interlock keeps a second call from showing the box again or disabling the
@@ -154,8 +155,8 @@ namespace BelnoLor.Base
                     ViewUtility.ViewMethodAutoInvokeIfNeeded(mParentForm, delegateVoidCloseAsyncReturn_p);
                     manualresetEventModalMode.WaitOne();
                 }
-                // Set on every path, including the early return skipped here, so only the bail-out
-                // for a yes/no dialog leaves the caller blocked.
+                // Set on every path, including the early bail-out for a yes/no dialog, so the
+                // caller is never left blocked.
                 manualresentEventOVerAll.Set();
             };
             manualresentEventOVerAll.Reset();
