@@ -75,6 +75,7 @@ namespace BelnoLor.Common
                         mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.NO_ITEMS_AVAILABLE));
                 }
 
+                lstOptionCheckBox.Clear();
                 foreach (string standardName in stringStandardNameArray)
                 {
                     OptionCheckBox optionCheckBox = new OptionCheckBox();
