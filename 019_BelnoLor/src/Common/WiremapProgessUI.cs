@@ -50,10 +50,10 @@ namespace BelnoLor.Common
                 {
                     AnimateProgressbar();
                 };
-                mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(animate);
+                animate();
             };
-            // The loop runs through ViewMethodAutoInvokeIfNeeded, so the work may be passed to the
-            // UI thread even though it is started from the pool.
+            // The loop runs on the pool; each step of the bar goes through
+            // ViewMethodAutoInvokeIfNeeded so the control is only touched on the UI thread.
             ThreadPoolHelper.StaticStart(dvrv);
         }
 
@@ -67,8 +67,13 @@ namespace BelnoLor.Common
             while (mAbstractActionController.ModelMediatorFacade.ToneGeneratorOps.GetWiremappingStatus())
             {
                 count++;
-                this.uiProgressBarLoading.Value = count;
-                this.uiProgressBarLoading.Update();
+                int value = count;
+                DelegateVoidReturnVoidParam step = delegate
+                {
+                    this.uiProgressBarLoading.Value = value;
+                    this.uiProgressBarLoading.Update();
+                };
+                mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(step);
                 if (count > 70)
                 {
                     count = 0;
