@@ -1425,6 +1425,11 @@ namespace BelnoLor.Data
 				String checkStatus;
 				foreach (Row row in mTestDataMenuPagination.smartGridTestData.Rows)
 				{
+					if (row.StringData == null)
+					{
+						continue;
+					}
+
 					checkStatus = row.StringData[0];
 
 					// A row counts as checked when its column 0 text contains "TRUE" in any case.
