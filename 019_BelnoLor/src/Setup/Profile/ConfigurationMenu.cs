@@ -9,8 +9,8 @@ namespace BelnoLor.Setup.Profile
     public partial class ConfigurationMenu : Common.CommonView, IViewCommonSetupBeforeShow, IChangeThemeDynamic
     {
         /// <summary>
-        /// Set only by the six reference buttons. If the user confirms without pressing one, the
-        /// enum's default value is what gets saved.
+        /// Loaded from the saved settings before the screen is shown, then set by the six reference
+        /// buttons. If the user confirms without pressing one, the saved value is kept.
         /// </summary>
         private CalibMethod calibMethod;
         /// <summary>
@@ -151,6 +151,8 @@ namespace BelnoLor.Setup.Profile
             }
 						//set ui
 						ConsolidatedSettings CData = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
+            calibMethod = CData.TestSettingsFx.calibMethod;
+            rxMethod = CData.TestSettingsFx.rxConfig;
             // A test method other than these two leaves the radio buttons as they were.
             switch (CData.TestSettingsFx.testMethod)
             {
