@@ -135,8 +135,8 @@ namespace BelnoLor.Setup.SystemSettings
             DualDeviceInfoManaged info = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common
                 .GetManagedDualDeviceInfo();
             // For these two models both Eula buttons lose their image and are disabled, and the
-            // text-mode strings are used. Any other model keeps the buttons in their current
-            // state.
+            // text-mode strings are used. Any other model gets both buttons enabled again and the
+            // Eula image back.
             if (info.NearDeviceInfo.brandType == BrandType.EVTARA ||
                 info.NearDeviceInfo.brandType == BrandType.EVTARA500)
             {
@@ -160,6 +160,10 @@ namespace BelnoLor.Setup.SystemSettings
             }
             else
             {
+                uiButtonEula.Image = ThemeManager.GetImageFromFooterButtonImgList(AbstractSkinTemplate.FooterButtonImgIDX.Info);
+                uiButtonEula.Enabled = true;
+                uiButtonResetEulaFlag.Enabled = true;
+
                 changeTitleAndContents(LanguageKey.about_us_title_wirexpertse,
                     new LanguageKey[]{
                         LanguageKey.about_us_content_wirexpertse1, 
