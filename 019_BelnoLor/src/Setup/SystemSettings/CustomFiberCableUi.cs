@@ -121,10 +121,15 @@ namespace BelnoLor.Setup.SystemSettings
 
                     fiberCableDbData.CableType = uiRadioButtonSingleMode.Checked ? FiberCableType.SMF : FiberCableType.MMF;
 
-                    // float.Parse throws on empty or non-numeric text, and the text box's clear
-                    // button can leave it empty; nothing here catches that, so the save would not
-                    // happen.
-                    fiberCableDbData.RefractiveIndex = float.Parse(uiTextBoxRefractiveIndex.Text);
+                    // The text box's clear button can leave it empty; an entry whose refractive
+                    // index text does not parse is not saved.
+                    float refractiveIndex;
+                    if (!float.TryParse(uiTextBoxRefractiveIndex.Text, out refractiveIndex))
+                    {
+                        mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.INVALID_NUMBER_FORMAT));
+                        return;
+                    }
+                    fiberCableDbData.RefractiveIndex = refractiveIndex;
                     // The grade list is rebuilt whenever the mode changes, so the selected text
                     // always comes from the list for the current mode.
                     fiberCableDbData.PerformanceGrade = CustomFiberUiDictionary.getFiberCableGradeTypeFromString(uiRollerPickerPerformanceGrade.SelectedItem.ToString());
