@@ -104,7 +104,7 @@ namespace BelnoLor.Setup.SystemSettings
             {
                 // The limit is stored in hundredths of a dB as Int16, so 1.5 dB becomes 150 and 20
                 // dB becomes 2000. The cast truncates, so 1.237 becomes 123.
-                consolidatedSettings.TestSettingsMPO.loss_limit.Loss = (Int16)(double.Parse(this.uiTextBoxCustomLimit.Text) * 100);
+                consolidatedSettings.TestSettingsMPO.loss_limit.Loss = (Int16)(decimal.Parse(this.uiTextBoxCustomLimit.Text) * 100);
             }
             catch (System.FormatException)
             {
@@ -125,9 +125,9 @@ namespace BelnoLor.Setup.SystemSettings
         public void SetupBeforeShow()
         {
             ConsolidatedSettings consolidatedSettings = mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.FetchData();
-            // The stored limit is shown with one decimal, such as 1.5, and replaces the designer
+            // The stored limit is shown with two decimals, such as 1.50, and replaces the designer
             // default "1.50" each time the screen is shown.
-            this.uiTextBoxCustomLimit.Text = string.Format("{0:0.0}", consolidatedSettings.TestSettingsMPO.loss_limit.LossInfFloatRep);
+            this.uiTextBoxCustomLimit.Text = string.Format("{0:0.00}", consolidatedSettings.TestSettingsMPO.loss_limit.LossInfFloatRep);
             this.uiCheckBoxPolarity.Checked = consolidatedSettings.TestSettingsMPO.IsPolarityChecked;
         }
 
