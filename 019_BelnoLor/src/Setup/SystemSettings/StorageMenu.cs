@@ -339,7 +339,7 @@ namespace BelnoLor.Setup.SystemSettings
 			this.uiProgressBarLocalStorage.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
 			this.uiProgressBarLocalStorage.ForeColor = System.Drawing.Color.White;
 			this.uiProgressBarLocalStorage.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 72, 0, 0, 240, 20);
-			this.uiProgressBarLocalStorage.Maximum = 700D;
+			this.uiProgressBarLocalStorage.Maximum = 100D;
 			this.uiProgressBarLocalStorage.Name = "uiProgressBarLocalStorage";
 			this.uiProgressBarLocalStorage.ProgressFill.BackColor = System.Drawing.Color.Turquoise;
 			this.uiProgressBarLocalStorage.TabIndex = 5;
@@ -360,7 +360,7 @@ namespace BelnoLor.Setup.SystemSettings
 			this.uiProgressBarUSBStorage.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
 			this.uiProgressBarUSBStorage.ForeColor = System.Drawing.Color.White;
 			this.uiProgressBarUSBStorage.Layout = new Renvaren.UIElements.ElementLayout(Renvaren.UIElements.HAlignment.Left, Renvaren.UIElements.VAlignment.Top, 9, 133, 0, 0, 240, 20);
-			this.uiProgressBarUSBStorage.Maximum = 4000D;
+			this.uiProgressBarUSBStorage.Maximum = 100D;
 			this.uiProgressBarUSBStorage.Name = "uiProgressBarUSBStorage";
 			this.uiProgressBarUSBStorage.TabIndex = 7;
 			this.uiProgressBarUSBStorage.TextFormat = "{1} MB of {3} MB Used";
