@@ -260,9 +260,9 @@ namespace BelnoLor.Setup.TestSettings
                 }
 
                 
-                // When this rule returns true the DCRU and shield rows are shown and enabled, and
-                // when false they are hidden and unchecked.
-                if (mAbstractActionController.ModelMediatorFacade.TestingRules.Copper_IsDCRUP2PShieldTesting_ShouldBeDisabled(dualDeviceInfo))
+                // When this rule returns false the DCRU and shield rows are shown and enabled, and
+                // when true they are hidden and unchecked.
+                if (!mAbstractActionController.ModelMediatorFacade.TestingRules.Copper_IsDCRUP2PShieldTesting_ShouldBeDisabled(dualDeviceInfo))
                 {
                     optionLabelDCRUP2P.Enabled = true;
                     optionLabelShieldTest.Enabled = true;
