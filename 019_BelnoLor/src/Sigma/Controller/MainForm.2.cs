@@ -736,7 +736,7 @@ namespace Sigma.Controller
         /// <summary>
         /// Copper comes from UnitTypeOnBootUp, but fiber and MPO are told apart by the probe. Fiber
         /// is checked first, so a probe that reports both gets the fiber strategy. If neither is
-        /// reported the strategy stays null and the setters below throw.
+        /// reported the fiber strategy is used.
         /// </summary>
         private ABaseMainFormStrategy getIMainFormStrategy()
         {
@@ -753,7 +753,7 @@ namespace Sigma.Controller
             {
                 bool isFiber = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsFiberProbe();
                 bool isMPO = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.IsMPOProbe();
-                if (isFiber)
+                if (isFiber || !isMPO)
                 {
                     lMainFormStretgy = new MainFormFiberStrategy();
                 }
