@@ -70,6 +70,7 @@ namespace BelnoLor.Tools
         public class TcpTest
         {
             private bool started;
+            private Socket socket;
             public void Start(int portnum)
             {
                 DelegateVoidReturnVoidParam del = () =>
@@ -80,12 +81,14 @@ namespace BelnoLor.Tools
                     listener.Start();
 
                     // wait for incoming connection, return up socket
-                    Socket socket = listener.AcceptSocket();
+                    socket = listener.AcceptSocket();
                     NetworkStream netstream = new NetworkStream(socket);
                     BinaryWriter writer = new BinaryWriter(netstream);
                     BinaryReader reader = new BinaryReader(netstream);
                     writer.Write("I am here!");
                     started = true;
+                    try
+                    {
                     while (started == true)
                     {
                         // only send when "P" receieved!
@@ -97,6 +100,13 @@ namespace BelnoLor.Tools
                         }
                         Thread.Sleep(50);
                     };
+                    }
+                    catch (IOException)
+                    {
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
 
                     // cleanup
                     writer.Close();
@@ -112,6 +122,11 @@ namespace BelnoLor.Tools
             public void Stop()
             {
                 started = false;
+                Socket s = socket;
+                if (s != null)
+                {
+                    s.Close();
+                }
             }
         }
         // TcpTest End
