@@ -178,6 +178,7 @@ namespace BelnoLor.Tools
             }
             // Reset because the grid loop restarts from the first slot.
             temp = 0; 
+            if (button_factory != null)
             foreach (KeyValuePair<ToolButtonE, ABaseToolButton> pair in button_factory.ToolButtons)
             {
                 if (pair.Key != ToolButtonE.Bluetooth)
@@ -198,6 +199,7 @@ namespace BelnoLor.Tools
             // controller's invoke helper in case the caller is not on the UI thread.
             DelegateVoidReturnVoidParam del = delegate()
             {
+                if (button_factory != null)
                 this.ResetToolButtons(); 
             };
             CommonView.mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(del); 
@@ -251,6 +253,7 @@ namespace BelnoLor.Tools
         /// </summary>
         public void ChangeFontAndDisplayText(ABaseLanguageManager langMgr)
         {
+            if (button_factory != null)
             button_factory.ChangeLocalizedLanguage(this.ThemeManager, langMgr);
         }
         /// <summary>
