@@ -52,8 +52,8 @@ namespace BelnoLor.Tools
         /// </summary>
         public void initEvents()
         {
-            // uiButtonBack_Click is not attached here, so the back button does nothing on this
-            // page.
+            // The back button returns to the previous UI state.
+            this.uiButtonBack.Click += uiButtonBack_Click;
             this.uiButtonlogin.Click += uiButtonConfirm_Click;
             this.uitxtboxHostName.Click += uitxtboxHostName_Click;
             this.uiTextBoxPortNo.Click += uiTextBoxPortNo_Click;
@@ -167,10 +167,9 @@ namespace BelnoLor.Tools
             if (success == HttpFileTransferError.NO_ERROR)
             {
                 // The stored copy is rewritten only after a successful login and only when a field
-                // differs or the stored record was not marked logged in. The comparison uses the
-                // password as typed, not networkCreds.Password, so with the box unchecked a stored
-                // password that matches the typed one leaves the record unchanged.
-                if(fetchedCredData.Password != password ||
+                // differs or the stored record was not marked logged in. The comparison uses
+                // networkCreds.Password, so with the box unchecked a stored password is cleared.
+                if(fetchedCredData.Password != networkCreds.Password ||
                     fetchedCredData.Login != username ||
                     fetchedCredData.Server != hostName ||
                     fetchedCredData.Portno != port ||
