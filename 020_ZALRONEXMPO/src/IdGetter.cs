@@ -21,7 +21,7 @@ namespace ZALRONEX.MPO
                 {
                 if (id.Trim() != String.Empty)
                     {
-                    String trimmedId = id.Replace("\"", String.Empty);
+                    String trimmedId = id.Replace("\"", String.Empty).Trim();
                     Int32 delimiter = trimmedId.LastIndexOfAny(new char[] { '.' });
                     String key = trimmedId.Substring(0, delimiter);
                     String value = trimmedId.Substring(delimiter + 1).Trim();
