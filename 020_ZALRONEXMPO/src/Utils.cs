@@ -75,7 +75,7 @@ namespace ZALRONEX.MPO
             if (isOkay)
                 {
                 temp = Math.Round(temp, 2);
-                ret = (short)(temp * divider);
+                ret = (short)Math.Round(temp * divider);
                 return ret;
                 }
             else
