@@ -23,19 +23,18 @@ namespace VELTELIX.Calibration.Model
             {
                 #region "Read Files as Strings Then Transform it to 2D [Row][Column] Element"
 
-                // Readers are never closed here, so the file handles stay open until the readers
-                // are collected.
-                string text = new StreamReader(@"ResidentFlash3\CaliData\Direct.csv", System.Text.Encoding.ASCII).ReadToEnd();
-                string text2 = new StreamReader(@"ResidentFlash3\CaliData\Match.csv", System.Text.Encoding.ASCII).ReadToEnd();
-                string text3 = new StreamReader(@"ResidentFlash3\CaliData\Thru.csv", System.Text.Encoding.ASCII).ReadToEnd();
-                string text4 = new StreamReader(@"ResidentFlash3\CaliData\RNEXT.csv", System.Text.Encoding.ASCII).ReadToEnd();
-                string text5 = new StreamReader(@"ResidentFlash3\CaliData\FreqResp.csv", System.Text.Encoding.ASCII).ReadToEnd();
-                string text6 = new StreamReader(@"ResidentFlash3\CaliData\LengthMatch.csv", System.Text.Encoding.ASCII).ReadToEnd();
+                // Each file is read whole and closed before parsing.
+                string text = File.ReadAllText(@"ResidentFlash3\CaliData\Direct.csv", System.Text.Encoding.ASCII);
+                string text2 = File.ReadAllText(@"ResidentFlash3\CaliData\Match.csv", System.Text.Encoding.ASCII);
+                string text3 = File.ReadAllText(@"ResidentFlash3\CaliData\Thru.csv", System.Text.Encoding.ASCII);
+                string text4 = File.ReadAllText(@"ResidentFlash3\CaliData\RNEXT.csv", System.Text.Encoding.ASCII);
+                string text5 = File.ReadAllText(@"ResidentFlash3\CaliData\FreqResp.csv", System.Text.Encoding.ASCII);
+                string text6 = File.ReadAllText(@"ResidentFlash3\CaliData\LengthMatch.csv", System.Text.Encoding.ASCII);
 
-                string text8 = new StreamReader(@"ResidentFlash3\MfgCaliVerifyData\MCV_Open.csv", System.Text.Encoding.ASCII).ReadToEnd();
-                string text9 = new StreamReader(@"ResidentFlash3\MfgCaliVerifyData\MCV_Load.csv", System.Text.Encoding.ASCII).ReadToEnd();
-                string text10 = new StreamReader(@"ResidentFlash3\MfgCaliVerifyData\MCV_Short.csv", System.Text.Encoding.ASCII).ReadToEnd();
-                string text11 = new StreamReader(@"ResidentFlash3\MfgCaliVerifyData\MCV_RNEXT.csv", System.Text.Encoding.ASCII).ReadToEnd();
+                string text8 = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Open.csv", System.Text.Encoding.ASCII);
+                string text9 = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Load.csv", System.Text.Encoding.ASCII);
+                string text10 = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Short.csv", System.Text.Encoding.ASCII);
+                string text11 = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_RNEXT.csv", System.Text.Encoding.ASCII);
 
                 string[][] arrayDirect = SplitCSVTextToTwoDimensional(text);
                 string[][] arrayMatch = SplitCSVTextToTwoDimensional(text2);
@@ -95,7 +94,7 @@ namespace VELTELIX.Calibration.Model
         /// </summary>
         public string ReadSerialNo()
         {
-            String text = new StreamReader(@"ResidentFlash3\MfgCaliVerifyData\MCV_Short.csv", System.Text.Encoding.ASCII).ReadToEnd();
+            String text = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Short.csv", System.Text.Encoding.ASCII);
 
             String[] lines = text.Split('\n', '\r');
             // Throws IndexOutOfRangeException if the file has fewer than three entries after the
