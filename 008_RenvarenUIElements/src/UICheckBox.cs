@@ -264,11 +264,10 @@ namespace Renvaren.UIElements
 					return CheckState.Unchecked;
 			}
 			set {
-				bool bNotify = false;
+				bool bNotify = this.Checked;
 
-				// Returns early when the state does not change. bNotify records whether the box
-				// was Checked before the change, so CheckedChanged fires only when it enters or
-				// leaves Checked.
+				// Returns early when the state does not change. bNotify records the Checked value
+				// before the change, so CheckedChanged fires only when Checked flips.
 				if((m_privateFlags & ElementInternalFlags.Pressed) == ElementInternalFlags.Pressed) {
 					if(value == CheckState.Checked) {
 						return;
@@ -290,7 +289,7 @@ namespace Renvaren.UIElements
 				else if(value == CheckState.Indeterminate) {
 					this.SetFlags(LabelInternalFlags.Indeterminate, true);
 				}
-				if(bNotify != this.IsPressed) {
+				if(bNotify != this.Checked) {
 					OnCheckedChanged(EventArgs.Empty);
 				}
 				OnCheckStateChanged(EventArgs.Empty);
