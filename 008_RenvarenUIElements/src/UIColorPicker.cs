@@ -49,12 +49,12 @@ namespace Renvaren.UIElements
 			set
 			{
 				m_selectedColorObject = value;
-				// Assumes the content element is a UIColorItem; the null check below comes after
-				// this access.
-				this.ColorLabel.Color = m_selectedColorObject.Color;
 				UIColorItem label = this.ColorLabel;
 				if (label != null)
+				{
+					label.Color = m_selectedColorObject.Color;
 					label.Text = m_selectedColorObject.ToString();
+				}
 				this.Invalidate();
 			}
 		}
