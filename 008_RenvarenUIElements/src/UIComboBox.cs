@@ -169,7 +169,7 @@ namespace Renvaren.UIElements
                     return BindingHelper.GetPropertyValue(BindingManager, valMem, item);
 
                 }
-                return null;
+                return item;
             }
 
             set
