@@ -933,7 +933,7 @@ namespace Renvaren.UIElements
 					string[] parsed = m_valueMember.Split(new char[] {'.'});
 					return GetPropertyValue(parsed, o);
 				}
-				return null;
+				return o;
 			}
 			set
 			{
