@@ -839,7 +839,7 @@ namespace Renvaren.UIElements
 					string[] propertyPath = m_valueMember.Split('.');
 					return GetPropertyValue(propertyPath, o);
 				}
-				return null;
+				return o;
 			}
 			// If no match is found, SelectedIndex is set to -1. A null value, or a missing binding
 			// manager, also yields -1.
