@@ -215,7 +215,7 @@ namespace Renvaren.UIElements
 				UIButton none = this.DateTimeForm.ButtonBar.Button(FormButtonsType.ButtonCustom2);
 				if (none != null && string.IsNullOrEmpty(none.Text))
 					none.Text = "None";
-				return none.Text;
+				return none != null ? none.Text : "None";
 			}
 			set { this.DateTimeForm.ButtonBar.Button(FormButtonsType.ButtonCustom2).Text = value; }
 		}
@@ -230,7 +230,7 @@ namespace Renvaren.UIElements
 				UIButton today = this.DateTimeForm.ButtonBar.Button(FormButtonsType.ButtonCustom1);
 				if (today != null && string.IsNullOrEmpty(today.Text))
 					today.Text = "Today";
-				return today.Text;
+				return today != null ? today.Text : "Today";
 			}
 			set { this.DateTimeForm.ButtonBar.Button(FormButtonsType.ButtonCustom1).Text = value; }
 		}
