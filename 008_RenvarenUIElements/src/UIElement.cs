@@ -2244,17 +2244,15 @@ namespace Renvaren.UIElements
 
 		internal void CalculateBounds(Rectangle parentArea)
 		{
-			// The size change is judged against the parent area, not the resulting bounds, and
-			// OnResize receives the area size.
-			bool bSizeChanged = ((m_Bounds.Size) != parentArea.Size);
+			Size prevSz = m_Bounds.Size;
 
 			// reset the recalculate bounds flag
 			m_privateFlags &= ~ElementInternalFlags.RecalculateBounds;
 
 			m_Bounds = m_layout.GetBounds(parentArea);
-			if (bSizeChanged)
+			if (prevSz != m_Bounds.Size)
 			{
-				OnResize(parentArea.Size);
+				OnResize(m_Bounds.Size);
 			}
 		}
 		internal void SetRollerPosition(Point p, Size sz)
