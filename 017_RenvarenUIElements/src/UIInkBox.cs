@@ -1392,7 +1392,7 @@ namespace Renvaren.UIElements
 		private List<SVG.SVGPathInfo> m_segments = new List<SVG.SVGPathInfo>();
 		private List<SVG.SVGPathInfo> m_redoSegments = new List<SVG.SVGPathInfo>();
 		private ZoomPercent m_zoomLevel = ZoomPercent.Zoom100;
-		private RotateAngle m_rotateLevel = RotateAngle.Angle270;
+		private RotateAngle m_rotateLevel = RotateAngle.Angle0;
 
 		private delegate SVG.PointF PointOpFunction(SVG.PointF p);
 
