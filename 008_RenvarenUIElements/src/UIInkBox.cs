@@ -27,7 +27,7 @@ namespace Renvaren.UIElements
 		private bool m_imageSizeCustom = false;
 		private Size m_imageSize;
 		private ZoomPercent m_zoomLevel = ZoomPercent.Zoom100;
-		private RotateAngle m_rotateLevel = RotateAngle.Angle270;
+		private RotateAngle m_rotateLevel = RotateAngle.Angle0;
 		private bool m_autoRotate;
 		private InkBoxImage m_loadedImage = null;
 		private static float m_defaultPenWidth = GraphicsEx.CurrentDpi.Width / 96;
