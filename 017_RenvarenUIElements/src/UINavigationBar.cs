@@ -907,7 +907,7 @@ namespace Renvaren.UIElements
 					}
 				}
 
-				if (pt.X >= 0 && pt.X < content.Width)
+				if (pt.X + m_originOffset.X >= 0 && pt.X + m_originOffset.X < content.Width)
 				{
 					for (int i = 0; i < Items.Count; i++)
 					{
@@ -936,7 +936,7 @@ namespace Renvaren.UIElements
 					}
 				}
 
-				if (pt.Y >= 0 && pt.Y < content.Height)
+				if (pt.Y + m_originOffset.Y >= 0 && pt.Y + m_originOffset.Y < content.Height)
 				{
 					for (int i = 0; i < Items.Count; i++)
 					{
