@@ -951,7 +951,7 @@ namespace Renvaren.UIElements
 					if(RightNavigationButton.Visible)
 						size.Width -= navigationSize;
 				}
-				if(pt.X >= 0 && pt.X < size.Width)
+				if(pt.X + m_originOffset.X >= 0 && pt.X + m_originOffset.X < size.Width)
 				{
 					// Returns the first item whose end lies beyond the point; spacing gaps
 					// therefore count toward the next item.
@@ -975,7 +975,7 @@ namespace Renvaren.UIElements
 					if(RightNavigationButton.Visible)
 						size.Height -= navigationSize;
 				}
-				if(pt.Y >= 0 && pt.Y < size.Height)
+				if(pt.Y + m_originOffset.Y >= 0 && pt.Y + m_originOffset.Y < size.Height)
 				{
 					for(int i = 0; i < Items.Count; i++)
 					{
