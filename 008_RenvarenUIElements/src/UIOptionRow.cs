@@ -501,7 +501,7 @@ namespace Renvaren.UIElements
             if (labelText != null && m_row.m_labelHeight == 0)
             {
                 if (m_row.WrapLabel)
-                    m_row.m_labelHeight = (short)GraphicsEx.MeasureString(gx, labelText, m_labelFont, textRect.Width).Height;
+                    m_row.m_labelHeight = (short)GraphicsEx.MeasureString(gx, labelText, m_labelFont, drawRect.Width).Height;
                 else
                     m_row.m_labelHeight = LabelText.Font != null ? (short)LabelText.FontHeight(this.ElementContainer) : (short)GraphicsEx.MeasureString(gx, "Q", m_labelFont, false).Height;
             }
