@@ -1218,7 +1218,7 @@ namespace Renvaren.UIElements
 
 			UIOptionViewSelectionEventArgs e = new UIOptionViewSelectionEventArgs(m_selectedItem, item);
 			// SelectionChanging fires only when something is already selected. OnSelectionChanging
-			// also cancels when the new row's editor fails validation.
+			// also cancels when the current row's editor fails validation.
 			if (m_selectedItem != null)
 				OnSelectionChanging(e);
 			if (e.Cancel == false)
@@ -1636,7 +1636,7 @@ namespace Renvaren.UIElements
 				SelectionChanging(this, e);
 			if (e.Cancel == false)
 			{
-                OptionLabel sel = e.NewSelection;
+                OptionLabel sel = e.m_oldItem;
                 if (sel != null)
                 {
                     UIElement rc;
