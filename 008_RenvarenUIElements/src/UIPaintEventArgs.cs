@@ -101,6 +101,7 @@ namespace Renvaren.UIElements
 
 		internal static UIPaintEventArgs Create(Graphics graphics,Rectangle clip,Graphics flushOutput)
 		{
+			graphics.IntersectClip(clip);
 			UIPaintEventArgs e=Create(graphics,flushOutput);
 			// Intersects the region taken from graphics with the rectangle, then refreshes
 			// Rectangle so the bounds match the narrowed region.
