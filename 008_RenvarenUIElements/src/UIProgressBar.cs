@@ -1604,14 +1604,18 @@ namespace Renvaren.UIElements
 		}
 
 		/// <summary>
-		/// pos is not used. The bar is always computed from the current Value or marquee position.
+		/// The bar is computed for the value pos, or from the marquee position.
 		/// </summary>
 		private bool GetBarRectangle(double pos, Rectangle barRect, out Rectangle bar)
 		{
 			if(this._barStyle == ProgressBarBarStyle.Continuous || _barStyle == ProgressBarBarStyle.ContinuousBlocks)
 			{
 				bar = barRect;
-				if (!CalculateBarRectangle(ref bar, true))
+				double curValue = m_value;
+				m_value = pos;
+				bool calculated = CalculateBarRectangle(ref bar, true);
+				m_value = curValue;
+				if (!calculated)
 					return false;
 			}
 			else if (_barStyle == ProgressBarBarStyle.MarqueeBlocks || _barStyle == ProgressBarBarStyle.MarqueeContinuous)
@@ -1621,7 +1625,10 @@ namespace Renvaren.UIElements
 			else
 			{
 				bar = barRect;
+				double curValue = m_value;
+				m_value = pos;
 				CalculateBarRectangle(ref bar, false);
+				m_value = curValue;
 			}
 			return true;
 		}
