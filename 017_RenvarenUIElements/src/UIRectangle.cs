@@ -2181,7 +2181,7 @@ namespace Renvaren.UIElements
 				this.Size = style.Size;
 			if (appearance != null)
 			{
-				if (m_baseAppearance != null && !IsAppearanceCloned)
+				if (m_baseAppearance != null && IsAppearanceCloned)
 					DisposeAppearance();
 				ResetFlags(ElementInternalFlags.AppearanceCloned);
 				m_baseAppearance = appearance;
