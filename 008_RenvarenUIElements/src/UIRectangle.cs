@@ -2140,9 +2140,9 @@ namespace Renvaren.UIElements
 
 			if (appearance != null) 
 			{
-				// An earlier appearance that was not cloned is released before the style's
+				// An earlier appearance that this element cloned is released before the style's
 				// appearance is adopted.
-				if (m_baseAppearance != null && !IsAppearanceCloned)
+				if (m_baseAppearance != null && IsAppearanceCloned)
 				{
 					DisposeAppearence();
 				}
