@@ -928,14 +928,14 @@ namespace Renvaren.UIElements
 
 					if (m_buttonType == ButtonType.UpButton)
 					{
-						// The up button decreases the value one unit at a time and the down button
-						// increases it. SmallChange is not used here.
-						m_scrollUnits = -1;
+						// The up button decreases the value by SmallChange and the down button
+						// increases it.
+						m_scrollUnits = -((UIScrollBar)m_scroller).SmallChange;
 						m_timer = new Timer();
 					}
 					else if (m_buttonType == ButtonType.DownButton)
 					{
-						m_scrollUnits = 1;
+						m_scrollUnits = ((UIScrollBar)m_scroller).SmallChange;
 						m_timer = new Timer();
 					}
 					else
