@@ -888,13 +888,13 @@ namespace Renvaren.UIElements
 					}
 					if (m_buttonType == UIScrollIndicator.ButtonType.UpButton)
 					{
-						// Arrow buttons always step by one unit, whatever SmallChange is set to.
-						m_scrollUnits = -1;
+						// Arrow buttons step by SmallChange.
+						m_scrollUnits = -((UIScrollBar)m_scroller).SmallChange;
 						m_timer = new System.Windows.Forms.Timer();
 					}
 					else if (m_buttonType == UIScrollIndicator.ButtonType.DownButton)
 					{
-						m_scrollUnits = 1;
+						m_scrollUnits = ((UIScrollBar)m_scroller).SmallChange;
 						m_timer = new System.Windows.Forms.Timer();
 					}
 					else
