@@ -592,8 +592,17 @@ namespace Renvaren.UIElements
 			// While the panel is being disposed, no new selection is made.
 			if (IsDisposed)
 				return;
+			if (this.TabPages.Count == 0)
+			{
+				if (m_selectedIndex != -1)
+				{
+					m_selectedIndex = -1;
+					OnSelectedIndexChanged(EventArgs.Empty);
+				}
+				return;
+			}
 			// Removing the last page selects the new last one; removing the selected page selects
-			// whatever now occupies its index. With no pages left, Select returns at once.
+			// whatever now occupies its index.
 			if (this.SelectedIndex >= this.TabPages.Count)
 				Select(this.TabPages.Count - 1, false, true, false);
 			else if (this.SelectedIndex == index)
@@ -874,10 +883,15 @@ namespace Renvaren.UIElements
 					if (old != value)
 					{
 						// Runs while the old page is still in the list, so Count does not yet
-						// reflect the removal.
+						// reflect the removal; the selection is made again once the new page is in.
+						bool wasSelected = index == m_tabOwner.m_selectedIndex;
+						if (wasSelected)
+							m_tabOwner.m_selectedIndex = -1;
 						m_tabOwner.OnRemoveTabPage(index, old);
 						m_pages[index] = value;
 						m_tabOwner.OnInsertTabPage(index, value);
+						if (wasSelected)
+							m_tabOwner.Select(index, false, true, false);
 					}
 				}
 			}
