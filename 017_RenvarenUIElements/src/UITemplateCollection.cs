@@ -24,7 +24,7 @@ namespace Renvaren.UIElements
 			// Pre-fill with null slots so that Copy can assign through InnerList by index without
 			// adding items.
 			for (int i = 0; i < count; i++)
-				List.Add(null);
+				InnerList.Add(null);
 		}
 
 
@@ -55,14 +55,16 @@ namespace Renvaren.UIElements
 				// Redraw stays suspended during the removals so that the owner repaints once at
 				// the end rather than once per item. The previous state is restored afterwards so
 				// that an outer suspension is kept.
-				bool oldSuspend = m_owner.SuspendedRedraw;
-				m_owner.SuspendedRedraw = true;
+				bool oldSuspend = m_owner != null && m_owner.SuspendedRedraw;
+				if (m_owner != null)
+					m_owner.SuspendedRedraw = true;
 				for (int i = count - 1; i >= 0; i--)
 					RemoveAt(i);
-				m_owner.SuspendedRedraw = oldSuspend;
+				if (m_owner != null)
+					m_owner.SuspendedRedraw = oldSuspend;
 				// A repaint is requested only when nobody else holds the suspension and the owner
 				// can still be drawn.
-				if (!oldSuspend && !m_owner.m_isDisposed)
+				if (!oldSuspend && m_owner != null && !m_owner.m_isDisposed)
 					m_owner.Invalidate();
 			}
 		}
