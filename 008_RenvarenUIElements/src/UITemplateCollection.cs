@@ -32,7 +32,7 @@ namespace Renvaren.UIElements
 		{
 			this.m_owner = owner;
 			for (int i = 0; i < count; i++)
-				List.Add(null);
+				InnerList.Add(null);
 		}
 		#endregion
 
@@ -54,15 +54,17 @@ namespace Renvaren.UIElements
 			int count = this.Count;
 			if (count > 0) 
 			{
-				bool suspendedRedraw = m_owner.SuspendedRedraw;
-				m_owner.SuspendedRedraw = true;
+				bool suspendedRedraw = m_owner != null && m_owner.SuspendedRedraw;
+				if (m_owner != null)
+					m_owner.SuspendedRedraw = true;
 				// Removes from the end so the remaining indexes stay valid. Redraw is suspended
 				// for the loop, then restored. A single Invalidate follows only if redraw was not
 				// already suspended and the owner is alive.
 				for (int i = count-1; i >=0; i--)
 					RemoveAt(i);
-				m_owner.SuspendedRedraw = suspendedRedraw;
-				if (!suspendedRedraw && !m_owner.m_isDisposed)
+				if (m_owner != null)
+					m_owner.SuspendedRedraw = suspendedRedraw;
+				if (!suspendedRedraw && m_owner != null && !m_owner.m_isDisposed)
 					m_owner.Invalidate();
 			}
 		}
