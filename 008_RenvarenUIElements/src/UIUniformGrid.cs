@@ -62,7 +62,7 @@ namespace Renvaren.UIElements
             {
                 if (m_firsColumn != value)
                 {
-                    if (m_firsColumn < 0)
+                    if (value < 0)
                         throw new ArgumentException("Value must be a positive number.");
 
                     this.m_firsColumn = value;
