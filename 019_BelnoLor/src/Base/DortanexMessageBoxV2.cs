@@ -51,6 +51,7 @@ namespace BelnoLor.Base
         public void ShowModalMode(string title, string description, int delay)
         {
             guititle = title;
+            if (timeoutModal != null) timeoutModal.Dispose();
             timeoutModal = new System.Threading.Timer(OntimerelapsedModal, null, delay, Timeout.Infinite);
             ShowModalMode(title, description);
         }
@@ -89,11 +90,12 @@ namespace BelnoLor.Base
         /// </summary>
         public void prvCloseAsync(int timeinMsec)
         {
-            if (mChoiceBox != null)
+            SigmaChoiceBox choiceBox = mChoiceBox;
+            if (choiceBox != null)
             {
-                ViewUtility.ViewMethodAutoInvokeIfNeeded(mChoiceBox, new DelegateVoidReturnVoidParam(delegate()
+                ViewUtility.ViewMethodAutoInvokeIfNeeded(choiceBox, new DelegateVoidReturnVoidParam(delegate()
                 {
-                    mChoiceBox.DialogResult = DialogResult.Cancel;
+                    choiceBox.DialogResult = DialogResult.Cancel;
                 }));
             }
 
@@ -165,6 +167,7 @@ namespace BelnoLor.Base
         public void ShowMessageBoxOk(string title, string description, int delay)
         {
             gtitle = title;
+            if (timeout != null) timeout.Dispose();
             var xx = new System.Threading.Timer(Ontimerelapsed, null, delay, Timeout.Infinite);
             timeout = xx;
 
