@@ -99,6 +99,33 @@ namespace BelnoLor.Tests
             });
         }
 
+        // A limit of two decimals is stored as entered and shown with both of them again.
+        [Fact]
+        public void MpoCustomLimitKeepsItsHundredths()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                TestSettingsDataMPO before = Copy(f.ManagedTestSetting.FetchData().TestSettingsMPO);
+                var custom = new MPOCustomLimitMenu();
+                var box = (UITextBox)typeof(MPOCustomLimitMenu).GetField("uiTextBoxCustomLimit", ANY).GetValue(custom);
+                try
+                {
+                    box.Text = "1.15";
+                    Press(custom, "uiButtonConfirm_Click");
+                    Assert.Equal(115, f.ManagedTestSetting.FetchData().TestSettingsMPO.loss_limit.Loss);
+                    custom.SetupBeforeShow();
+                    Assert.Equal(1.15m, decimal.Parse(box.Text));
+                }
+                finally
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsMPO = before;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                }
+            });
+        }
+
         // Every row of the custom fiber cable list is a cable the user saved, and picking it makes
         // it the test settings' cable.
         [Fact]
