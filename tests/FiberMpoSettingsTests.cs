@@ -126,6 +126,36 @@ namespace BelnoLor.Tests
             });
         }
 
+        // Confirming the reference method screen without pressing a method keeps the saved one.
+        [Fact]
+        public void ReferenceMethodConfirmedUnchangedKeepsTheSavedMethod()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                TestSettingsDataFx before = Copy(f.ManagedTestSetting.FetchData().TestSettingsFx);
+                try
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsFx.calibMethod = CalibMethod.ThreeJumper;
+                    cs.TestSettingsFx.rxConfig = RxMethod.RM_E2E;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                    var menu = new BelnoLor.Setup.Profile.ConfigurationMenu();
+                    menu.SetupBeforeShow();
+                    Press(menu, "uiButtonConfirm_Click");
+                    TestSettingsDataFx fx = f.ManagedTestSetting.FetchData().TestSettingsFx;
+                    Assert.Equal(CalibMethod.ThreeJumper, fx.calibMethod);
+                    Assert.Equal(RxMethod.RM_E2E, fx.rxConfig);
+                }
+                finally
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsFx = before;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                }
+            });
+        }
+
         // Every row of the custom fiber cable list is a cable the user saved, and picking it makes
         // it the test settings' cable.
         [Fact]
