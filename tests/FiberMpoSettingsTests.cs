@@ -156,6 +156,30 @@ namespace BelnoLor.Tests
             });
         }
 
+        // A custom fiber cable whose refractive index box was cleared is refused with a message.
+        [Fact]
+        public void CustomFiberCableWithAnEmptyRefractiveIndexIsNotSaved()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                var ui = new CustomFiberCableUi();
+                ((UITextBox)typeof(CustomFiberCableUi).GetField("uiTextBoxName", ANY).GetValue(ui)).Text = "MYFIB2";
+                ((UITextBox)typeof(CustomFiberCableUi).GetField("uiTextBoxRefractiveIndex", ANY).GetValue(ui)).Text = "";
+                try
+                {
+                    Press(ui, "uiButtonConfirm_Click");
+                    Assert.Null(f.CustomFiberCableManager.GetElementFromList("MYFIB2"));
+                }
+                finally
+                {
+                    TheUnit.Controller.SigmaMessageBox.CloseAsync();
+                    if (f.CustomFiberCableManager.GetElementFromList("MYFIB2") != null)
+                        f.CustomFiberCableManager.DeleteElementsAndPushToFile(new[] { "MYFIB2" });
+                }
+            });
+        }
+
         // Every row of the custom fiber cable list is a cable the user saved, and picking it makes
         // it the test settings' cable.
         [Fact]
