@@ -99,6 +99,87 @@ namespace BelnoLor.Tests
             });
         }
 
+        // A limit of two decimals is stored as entered and shown with both of them again.
+        [Fact]
+        public void MpoCustomLimitKeepsItsHundredths()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                TestSettingsDataMPO before = Copy(f.ManagedTestSetting.FetchData().TestSettingsMPO);
+                var custom = new MPOCustomLimitMenu();
+                var box = (UITextBox)typeof(MPOCustomLimitMenu).GetField("uiTextBoxCustomLimit", ANY).GetValue(custom);
+                try
+                {
+                    box.Text = "1.15";
+                    Press(custom, "uiButtonConfirm_Click");
+                    Assert.Equal(115, f.ManagedTestSetting.FetchData().TestSettingsMPO.loss_limit.Loss);
+                    custom.SetupBeforeShow();
+                    Assert.Equal(1.15m, decimal.Parse(box.Text));
+                }
+                finally
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsMPO = before;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                }
+            });
+        }
+
+        // Confirming the reference method screen without pressing a method keeps the saved one.
+        [Fact]
+        public void ReferenceMethodConfirmedUnchangedKeepsTheSavedMethod()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                TestSettingsDataFx before = Copy(f.ManagedTestSetting.FetchData().TestSettingsFx);
+                try
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsFx.calibMethod = CalibMethod.ThreeJumper;
+                    cs.TestSettingsFx.rxConfig = RxMethod.RM_E2E;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                    var menu = new BelnoLor.Setup.Profile.ConfigurationMenu();
+                    menu.SetupBeforeShow();
+                    Press(menu, "uiButtonConfirm_Click");
+                    TestSettingsDataFx fx = f.ManagedTestSetting.FetchData().TestSettingsFx;
+                    Assert.Equal(CalibMethod.ThreeJumper, fx.calibMethod);
+                    Assert.Equal(RxMethod.RM_E2E, fx.rxConfig);
+                }
+                finally
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsFx = before;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                }
+            });
+        }
+
+        // A custom fiber cable whose refractive index box was cleared is refused with a message.
+        [Fact]
+        public void CustomFiberCableWithAnEmptyRefractiveIndexIsNotSaved()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                var ui = new CustomFiberCableUi();
+                ((UITextBox)typeof(CustomFiberCableUi).GetField("uiTextBoxName", ANY).GetValue(ui)).Text = "MYFIB2";
+                ((UITextBox)typeof(CustomFiberCableUi).GetField("uiTextBoxRefractiveIndex", ANY).GetValue(ui)).Text = "";
+                try
+                {
+                    Press(ui, "uiButtonConfirm_Click");
+                    Assert.Null(f.CustomFiberCableManager.GetElementFromList("MYFIB2"));
+                }
+                finally
+                {
+                    TheUnit.Controller.SigmaMessageBox.CloseAsync();
+                    if (f.CustomFiberCableManager.GetElementFromList("MYFIB2") != null)
+                        f.CustomFiberCableManager.DeleteElementsAndPushToFile(new[] { "MYFIB2" });
+                }
+            });
+        }
+
         // Every row of the custom fiber cable list is a cable the user saved, and picking it makes
         // it the test settings' cable.
         [Fact]
