@@ -327,6 +327,18 @@ namespace BelnoLor.Autotest
                 mthemeManager = a;
             }
 
+            /// <summary>
+            /// Puts back the designer's rows of the worst margin section (two margins, then the
+            /// locator or network limits row), which the copper summary may have left out.
+            /// </summary>
+            protected static void protRestoreWorstMarginRows()
+            {
+                mAutotestMenu.optionSectionWorstMargin.Items.Clear();
+                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin1);
+                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin2);
+                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageLocatorOrNetworkLimits);
+            }
+
             protected SigmaTestResult getSigmaTestResult()
 			{
 				return mAutotestMenu.getSigmaTestResult();
@@ -815,10 +827,7 @@ namespace BelnoLor.Autotest
 
                 int pageCounter = 0;
 
-                mAutotestMenu.optionSectionWorstMargin.Items.Clear();
-                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin1);
-                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin2);
-                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageLocatorOrNetworkLimits);
+                protRestoreWorstMarginRows();
 
                 // This loop has no bound of its own. It ends only once two entries marked show are
                 // found, so the list must contain at least two of them.
@@ -961,10 +970,7 @@ namespace BelnoLor.Autotest
                 List<WorstMarginDataAutoTestDisplay> resDisplay =
                    mAbstractActionController.AutotestDisplayResults.GetListMargin();
 
-                mAutotestMenu.optionSectionWorstMargin.Items.Clear();
-                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin1);
-                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageWorstMargin2);
-                mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageLocatorOrNetworkLimits);
+                protRestoreWorstMarginRows();
 
                 // Same fill rule as fiber: it runs until two entries marked show are found, and
                 // values are in hundredths of a dB.
