@@ -33,13 +33,11 @@ namespace Sigma.Model.Utilities
         }
         public int GetNumberOfTotalRecords()
         {
-            int num = mDt.Rows.Count;
-            return num;
+            return mDt.Rows.Count;
         }
         public int GetNumberOfRecords(string filter)
         {
-            int num = mDt.Select(filter).Length;
-            return num;
+            return mDt.Select(filter).Length;
         }
 
         public int GetNumberOfRecords(string leftComp, string rightComp)
