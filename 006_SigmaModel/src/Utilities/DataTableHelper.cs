@@ -24,10 +24,10 @@ namespace Sigma.Model.Utilities
         {
             int sum;
             string qrySum = "Sum(" + StringHelper.SafeTrimmer(fieldToSum) + ")";
-            object obj = mDt.Compute(qrySum, filter);
+            object computedSum = mDt.Compute(qrySum, filter);
             // When no row matches, Compute returns DBNull, whose text is empty, so Parse throws
             // FormatException; a sum with a fraction also fails to parse.
-            sum = Int32.Parse(obj.ToString());
+            sum = Int32.Parse(computedSum.ToString());
 
             return sum;
         }
