@@ -33,46 +33,46 @@ namespace Sigma.Model.Data
 			// way.
 			str = str.TrimStart(new char[]{':'});
 
-			string[] array = StringHelper.SafeSplitter(str, ':');
+			string[] tokens = StringHelper.SafeSplitter(str, ':');
 
 			//clean up and notice the first question mark
 			int j;
 			// Tokens are trimmed and uppercased only up to and including the first one containing
 			// '?'. Later tokens stay as received.
-			for(j=0;j<array.Length;j++){
-				array[j] = StringHelper.SafeTrimmer(array[j]).ToUpper();
-				if(StringHelper.StringContains(array[j], "?")){
+			for(j=0;j<tokens.Length;j++){
+				tokens[j] = StringHelper.SafeTrimmer(tokens[j]).ToUpper();
+				if(StringHelper.StringContains(tokens[j], "?")){
 					break;
 				}
 			}
 				
-			string arraystr = array[0];
+			string arraystr = tokens[0];
 			switch(arraystr){
 				case "ESCW":{
 					// Prefix checks let both short and long keyword forms match, e.g. "CONF" and
 					// "CONFIGURE".
-					if(StringHelper.StringStartsSWith(array[1], "INFO?")){
+					if(StringHelper.StringStartsSWith(tokens[1], "INFO?")){
 						thecmd.scpiCommandE = ScpiCommandE.InstrumentInfo;
-					}else if((StringHelper.StringStartsSWith(array[1], "CONF"))
-						&& (StringHelper.StringStartsSWith(array[2], "AUT"))){
+					}else if((StringHelper.StringStartsSWith(tokens[1], "CONF"))
+						&& (StringHelper.StringStartsSWith(tokens[2], "AUT"))){
 						thecmd.scpiCommandE = ScpiCommandE.TaskResultAutosync;
 						// For "AUT ON" the third token is split on spaces. Only "ON" sets
 						// autoSync; any other value leaves it false.
-						string[] array3 = StringHelper.SafeSplitterRemoveWhiteSpaceEntry(array[2], ' ');
-						array3 = StringHelper.SafeTrimmerArrayString(array3);
-						if(array3.Length > 1 && StringHelper.SafeTrimmer(array3[1].ToUpper()) == "ON") {
+						string[] autoSyncWords = StringHelper.SafeSplitterRemoveWhiteSpaceEntry(tokens[2], ' ');
+						autoSyncWords = StringHelper.SafeTrimmerArrayString(autoSyncWords);
+						if(autoSyncWords.Length > 1 && StringHelper.SafeTrimmer(autoSyncWords[1].ToUpper()) == "ON") {
 							thecmd.autoSync = true;
 						}
 					}else{
-						if(StringHelper.StringStartsSWith(array[1], "STOR")){
-							if(StringHelper.StringStartsSWith(array[2], "LIST?")){
+						if(StringHelper.StringStartsSWith(tokens[1], "STOR")){
+							if(StringHelper.StringStartsSWith(tokens[2], "LIST?")){
 								thecmd.scpiCommandE = ScpiCommandE.StorList;
-							}else if(StringHelper.StringStartsSWith(array[2], "LIST") && 
-								StringHelper.StringStartsSWith(array[3], "ALL?")){
+							}else if(StringHelper.StringStartsSWith(tokens[2], "LIST") && 
+								StringHelper.StringStartsSWith(tokens[3], "ALL?")){
 								thecmd.scpiCommandE = ScpiCommandE.StorListwsd;
 							}
 							
-							if(StringHelper.StringStartsSWith(array[2], "RD?")){
+							if(StringHelper.StringStartsSWith(tokens[2], "RD?")){
 								thecmd.scpiCommandE = ScpiCommandE.StorageReadQuery_RD;
 								string[] arrayReRdQuery = new string[2];
 								arrayReRdQuery[0] = ".*\\?\\s*\"(.*)\"\\s+(.*)";
@@ -80,8 +80,8 @@ namespace Sigma.Model.Data
 								// Both patterns are tried in turn, and a later match overwrites
 								// filename. Example: ESCW:STOR:RD? "a.bin" 3 gives filename a.bin
 								// and segments 3.
-								foreach(string ttt in arrayReRdQuery){
-									Regex myregexRdQuery = new Regex(ttt);
+								foreach(string pattern in arrayReRdQuery){
+									Regex myregexRdQuery = new Regex(pattern);
 									Match myregexmatch = myregexRdQuery.Match(str);
 									if (myregexmatch.Success){
 										thecmd.filename = StringHelper.SafeTrimmer(myregexmatch.Groups[1].Value);
@@ -98,14 +98,14 @@ namespace Sigma.Model.Data
 										}
 									}
 								}
-							}else if(StringHelper.StringStartsSWith(array[2], "READ?") || 
-								StringHelper.StringStartsSWith(array[2], "READ") && StringHelper.StringStartsSWith(array[3], "SEG?")){
+							}else if(StringHelper.StringStartsSWith(tokens[2], "READ?") || 
+								StringHelper.StringStartsSWith(tokens[2], "READ") && StringHelper.StringStartsSWith(tokens[3], "SEG?")){
 								thecmd.scpiCommandE = ScpiCommandE.StorageReadQuery_READ;
 								string[] arrayReReadQuery = new string[2];
 								arrayReReadQuery[0] = ".*\\?\\s*\"(.*)\"\\s+(.*)";
 								arrayReReadQuery[1] = ".*\\?\\s*\"(.*)\"";
-								foreach(string ttt in arrayReReadQuery){
-									Regex myregexReadQuery = new Regex(ttt);
+								foreach(string pattern in arrayReReadQuery){
+									Regex myregexReadQuery = new Regex(pattern);
 									Match myregexmatch = myregexReadQuery.Match(str);
 									if (myregexmatch.Success){
 										thecmd.filename = StringHelper.SafeTrimmer(myregexmatch.Groups[1].Value);
@@ -120,7 +120,7 @@ namespace Sigma.Model.Data
 									}
 								}
 							}
-							else if(StringHelper.StringStartsSWith(array[2], "ACK")){
+							else if(StringHelper.StringStartsSWith(tokens[2], "ACK")){
 								thecmd.scpiCommandE = ScpiCommandE.StorageAck;
 								// The filename is the quoted text after whitespace. Without quotes
 								// it falls back to the second space-separated word with the quotes
@@ -132,16 +132,16 @@ namespace Sigma.Model.Data
 								}
 								else{
 									//Simplifying to only stripping double quotes out.
-									string[] array2 = StringHelper.SafeSplitterRemoveWhiteSpaceEntry(str,1,' ');
-									thecmd.filename = StringHelper.SafeTrimmer(array2[1]).Replace("\"", "");
+									string[] words = StringHelper.SafeSplitterRemoveWhiteSpaceEntry(str,1,' ');
+									thecmd.filename = StringHelper.SafeTrimmer(words[1]).Replace("\"", "");
 								}
 							}
 						}
 						
-						if(StringHelper.StringStartsSWith(array[1], "TASK")){
+						if(StringHelper.StringStartsSWith(tokens[1], "TASK")){
 							// Query detection looks only at the third token.
-							bool queryIsSpecified = StringHelper.StringContains(array[2], "?");
-							if(StringHelper.StringStartsSWith(array[2], "ACT")){
+							bool queryIsSpecified = StringHelper.StringContains(tokens[2], "?");
+							if(StringHelper.StringStartsSWith(tokens[2], "ACT")){
 								if(queryIsSpecified){
 									thecmd.scpiCommandE = ScpiCommandE.TaskActiveQuery;
 								}else{
@@ -153,9 +153,9 @@ namespace Sigma.Model.Data
 								}
 							}
 
-							if(StringHelper.StringStartsSWith(array[2], "LIST") && queryIsSpecified != false){
+							if(StringHelper.StringStartsSWith(tokens[2], "LIST") && queryIsSpecified != false){
 								thecmd.scpiCommandE = ScpiCommandE.TaskListQuery;
-							}else if((StringHelper.StringStartsSWith(array[2], "WR")) || StringHelper.StringStartsSWith(array[2], "WRIT")){
+							}else if((StringHelper.StringStartsSWith(tokens[2], "WR")) || StringHelper.StringStartsSWith(tokens[2], "WRIT")){
 								//ESCWRIT:TASK "{\"TaskId\":\"1\",\"ProductId\":\"2\",\"TaskStatus\":\"0\",\"TaskConfig\":{\"TechCode\":\"\",\"FrequencyMhz\":\"900\",\"CableLength\":\"0\",\"NominalImpedance\":\"120\",\"TestLimitType\":\"0\"}}" 
 								Regex myregexJsonTask = new Regex("ESCW[^ ]+ +\"(.*)\"");
 								// The raw JSON runs from the first quote after the command word to
