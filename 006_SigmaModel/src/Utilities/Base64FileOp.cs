@@ -60,7 +60,7 @@ namespace Sigma.Model.Utilities
             get
             {
                 // number of fragments
-                int segments = (int)Math.Ceiling(mFileInfo.Length * ((double)1.0) / (double)this.maxBytesPerSegment);
+                int segments = (int)Math.Ceiling(mFileInfo.Length * 1.0 / (double)this.maxBytesPerSegment);
                 return segments;
             }
         }

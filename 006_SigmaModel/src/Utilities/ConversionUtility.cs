@@ -38,13 +38,13 @@ namespace Sigma.Model.Utilities
             double[] ret = new double[sz];
             for (int i = 0; i < sz; i++)
             {
-                ret[i] = (float)(arrfloat[i]);
+                ret[i] = arrfloat[i];
             }
             return ret;
         }
         public static int RoundFloatToInt(float val, int multiplier)
         {
-            return RoundDecimalToInt((decimal)(float)(val), multiplier);
+            return RoundDecimalToInt((decimal)val, multiplier);
         }
         /// <summary>
         /// The cast truncates toward zero rather than rounding: 1.239 with multiplier 100 gives

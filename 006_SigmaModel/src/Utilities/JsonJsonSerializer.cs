@@ -18,7 +18,7 @@ namespace Sigma.Model.Utilities
         /// </summary>
         public string Serialize<T>(T objectToSerialize)
         {
-            string s = (string)Converter.Serialize((Object)objectToSerialize);
+            string s = (string)Converter.Serialize(objectToSerialize);
             s = s.Replace("\n",String.Empty).Replace("\r", String.Empty);
             return s;
         }
