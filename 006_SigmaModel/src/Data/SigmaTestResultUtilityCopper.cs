@@ -452,7 +452,7 @@ namespace Sigma.Model.Data
                 {
                     if (pairWiseCombRF.Contains((PairwiseRF)i))
                     {
-                        worstPlotArr.Add((double)testresfullmanaged.SummaryResults.WorstValue_IL.fMarginAtWorstValuePerPlot[i]);
+                        worstPlotArr.Add(testresfullmanaged.SummaryResults.WorstValue_IL.fMarginAtWorstValuePerPlot[i]);
                     }
                 }
 
