@@ -100,8 +100,7 @@ namespace Sigma.Model.Data
 
         public static DataViewDataFields GetContainer()
         {
-            DataViewDataFields aDataViewDataFields = new DataViewDataFields();
-            return aDataViewDataFields;
+            return new DataViewDataFields();
         }
 
         /// <summary>
@@ -127,8 +126,7 @@ namespace Sigma.Model.Data
 
         public static DataSummaryUiCount GetEmptyContainer()
         {
-            DataSummaryUiCount singleDataSummaryUiCount = new DataSummaryUiCount();
-            return singleDataSummaryUiCount;
+            return new DataSummaryUiCount();
         }
     }
 }

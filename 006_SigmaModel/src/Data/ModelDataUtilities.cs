@@ -35,8 +35,7 @@ namespace Sigma.Model.Data
         protected List<string[]> getArrStrLstFromCsvProc(string csvFile, char[] delim)
         {
         	IGenericCsvProcessor fIgenericCsv = IGenericCsvProcessorFactory.GetDefaultGenericCsvProcessor();
-        	List<string[]> fetchedLists =fIgenericCsv.CsvProcessingGetSplittedString(csvFile, delim);
-            return fetchedLists;
+        	return fIgenericCsv.CsvProcessingGetSplittedString(csvFile, delim);
 
         }
     }

@@ -538,8 +538,7 @@ namespace Sigma.Model.Data
 
         static TestPairwiseRFManaged util_GetTesPairWiseRfGetFromUnmanaged(ref TestPairwiseRF t, int totalpts)
         {
-            TestPairwiseRFManaged pwCombo = util_GetTesPairWiseRfGetFromUnmanaged(t.nSweepFreq, totalpts);
-            return pwCombo;
+            return util_GetTesPairWiseRfGetFromUnmanaged(t.nSweepFreq, totalpts);
         }
         /// <summary>
         /// The source holds fixed blocks of 2300 floats, one per pair, in the order 12, 36, 45, 78.
@@ -565,8 +564,7 @@ namespace Sigma.Model.Data
         }
         static TestPairComboRFManaged util_GetTesPairWiseComboRfGetFromUnmanaged(ref TestPairComboRF t, int totalpts)
         {
-            TestPairComboRFManaged pwCombo = util_GetTesPairWiseComboRfGetFromUnmanaged(t.fPairCombo, totalpts);
-            return pwCombo;
+            return util_GetTesPairWiseComboRfGetFromUnmanaged(t.fPairCombo, totalpts);
         }
 
         /// <summary>
