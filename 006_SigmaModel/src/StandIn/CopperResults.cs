@@ -306,8 +306,7 @@ namespace Sigma.Model.Data
 
         public static TestPairwiseRFManaged GetEmptyContainer()
         {
-            TestPairwiseRFManaged c = new TestPairwiseRFManaged();
-            return c;
+            return new TestPairwiseRFManaged();
         }
     }
 
@@ -329,8 +328,7 @@ namespace Sigma.Model.Data
 
         public static TestPairComboRFManaged GetEmptyContainer()
         {
-            TestPairComboRFManaged c = new TestPairComboRFManaged();
-            return c;
+            return new TestPairComboRFManaged();
         }
     }
 
@@ -364,8 +362,7 @@ namespace Sigma.Model.Data
 
         public static TestPairComboACRFManaged GetContainer()
         {
-            TestPairComboACRFManaged c = new TestPairComboACRFManaged();
-            return c;
+            return new TestPairComboACRFManaged();
         }
     }
 
@@ -891,8 +888,7 @@ namespace Sigma.Model.Data
 
         public static Type3dBruleManaged GetContainer()
         {
-            Type3dBruleManaged c = new Type3dBruleManaged();
-            return c;
+            return new Type3dBruleManaged();
         }
     }
 

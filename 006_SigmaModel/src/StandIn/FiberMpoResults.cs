@@ -232,8 +232,7 @@ namespace Sigma.Model.Data
 
         public static LossTestResultManaged GetContainer()
         {
-            LossTestResultManaged c = new LossTestResultManaged();
-            return c;
+            return new LossTestResultManaged();
         }
     }
 
@@ -363,8 +362,7 @@ namespace Sigma.Model.Data
 
         public static FiberTestLimitManaged GetContainer()
         {
-            FiberTestLimitManaged c = new FiberTestLimitManaged();
-            return c;
+            return new FiberTestLimitManaged();
         }
     }
 
@@ -395,8 +393,7 @@ namespace Sigma.Model.Data
 
         public static FiberTestResultSummaryManaged GetContainer()
         {
-            FiberTestResultSummaryManaged c = new FiberTestResultSummaryManaged();
-            return c;
+            return new FiberTestResultSummaryManaged();
         }
          
         /// <summary>
@@ -548,8 +545,7 @@ namespace Sigma.Model.Data
 
         public static MPOTestSettingsManaged GetEmptyContainer()
         {
-            MPOTestSettingsManaged c = new MPOTestSettingsManaged();
-            return c;
+            return new MPOTestSettingsManaged();
         }
     }
 
