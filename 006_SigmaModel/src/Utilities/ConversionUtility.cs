@@ -10,8 +10,7 @@ namespace Sigma.Model.Utilities
         /// </summary>
         public static float ConvertMeterToFeet(float meter)
         {
-            float output = meter * 3.28084f;
-            return output;
+            return meter * 3.28084f;
         }
         public static float ConvertFeetToMeter(float feet)
         {

@@ -21,8 +21,7 @@ namespace Sigma.Model.Utilities
         /// </summary>
         public static PaginationData GetContainer()
         {
-            PaginationData someData = new PaginationData();
-            return someData;
+            return new PaginationData();
         }
     }
 

@@ -74,8 +74,7 @@ namespace Sigma.Model.Utilities
         {
             using (FileStream fs = File.OpenRead(filename))
             {
-                T rObject = ProtoBuf.Serializer.Deserialize<T>(fs);
-                return rObject;
+                return ProtoBuf.Serializer.Deserialize<T>(fs);
             }
         }
 
