@@ -56,10 +56,10 @@ namespace Sigma.Model.Data
         FiberCableGradeType currCableType)
         {
             List<string[]> fetchedLists = getArrStrLstFromCsvProc(csvFile, new char[]{','});
-            List<FiberLimitData> Connectors = new List<FiberLimitData>();
+            List<FiberLimitData> fiberLimits = new List<FiberLimitData>();
             
 
-            FiberLimitData connector;
+            FiberLimitData fiberLimit;
 
 
             int size = fetchedLists.Count;
@@ -70,27 +70,27 @@ namespace Sigma.Model.Data
                 if (fetchedLists[i].Length > 1)
                 {
                 	int j = 0;
-                    connector = FiberLimitData.GetContainer();
-                    connector.Name = StringHelper.SafeTrimmer(fetchedLists[i][j++]);
-                    connector.NumConnectors = Convert.ToByte(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
-                    connector.NumSplices = Convert.ToByte(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
-                    connector.LossPerConnector = float.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
-                    connector.LossPerSplice = float.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
-                    connector.WaveLength1 = ushort.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
-                    connector.Loss1 = decimal.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
-                    connector.WaveLength2 = ushort.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
-                    connector.Loss2 = decimal.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
+                    fiberLimit = FiberLimitData.GetContainer();
+                    fiberLimit.Name = StringHelper.SafeTrimmer(fetchedLists[i][j++]);
+                    fiberLimit.NumConnectors = Convert.ToByte(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
+                    fiberLimit.NumSplices = Convert.ToByte(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
+                    fiberLimit.LossPerConnector = float.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
+                    fiberLimit.LossPerSplice = float.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
+                    fiberLimit.WaveLength1 = ushort.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
+                    fiberLimit.Loss1 = decimal.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
+                    fiberLimit.WaveLength2 = ushort.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
+                    fiberLimit.Loss2 = decimal.Parse(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
 
                     string strCableType = StringHelper.SafeTrimmer(fetchedLists[i][j++]).ToUpper();
                     // Any probe text containing "MM" means multimode, and anything else means
                     // single mode.
                     if (StringHelper.StringContains(strCableType, "MM"))
                     {
-                        connector.ProbeType = SYNELOR_ProbeType.PROBE_FIBER_MM;
+                        fiberLimit.ProbeType = SYNELOR_ProbeType.PROBE_FIBER_MM;
                     }
                     else
                     {
-                        connector.ProbeType = SYNELOR_ProbeType.PROBE_FIBER_SM;
+                        fiberLimit.ProbeType = SYNELOR_ProbeType.PROBE_FIBER_SM;
                     }
 
                     strCableType = string.Empty;
@@ -103,11 +103,11 @@ namespace Sigma.Model.Data
                     
                     if (strCableType != string.Empty)
                     {
-                        connector.CableType = (FiberCableGradeType)Enum.Parse(typeof(FiberCableGradeType), strCableType, true);
+                        fiberLimit.CableType = (FiberCableGradeType)Enum.Parse(typeof(FiberCableGradeType), strCableType, true);
                     }
                     else
                     {
-                        connector.CableType = FiberCableGradeType.Unspecified;
+                        fiberLimit.CableType = FiberCableGradeType.Unspecified;
                     }
                     
                     //backwards compatibility
@@ -118,17 +118,17 @@ namespace Sigma.Model.Data
                     }
                     if (strCableType != string.Empty)
                     {
-                        connector.StandardType = (FiberStandardType)Enum.Parse(typeof(FiberStandardType), strCableType, true);
+                        fiberLimit.StandardType = (FiberStandardType)Enum.Parse(typeof(FiberStandardType), strCableType, true);
                     }
                     else
                     {
-                        connector.StandardType = FiberStandardType.Unspecified;
+                        fiberLimit.StandardType = FiberStandardType.Unspecified;
                     }
-                    Connectors.Add(connector);
+                    fiberLimits.Add(fiberLimit);
                 }
             }
 
-            return Connectors;
+            return fiberLimits;
         }
 
 
@@ -141,7 +141,7 @@ namespace Sigma.Model.Data
         public List<FiberCableDbData> GetListFiberCableDbDataFromCsvFile(string csvFile)
         {
             List<string[]> fetchedLists = getArrStrLstFromCsvProc(csvFile, new char[]{'|'});
-            List<FiberCableDbData> connector = new List<FiberCableDbData>();
+            List<FiberCableDbData> fiberCables = new List<FiberCableDbData>();
             FiberCableDbData fiberCableDB;
 
             int size = fetchedLists.Count;
@@ -161,11 +161,11 @@ namespace Sigma.Model.Data
                     fiberCableDB.RefractiveIndex = float.Parse(fetchedLists[i][j++]);
                     fiberCableDB.PerformanceGrade = CustomFiberUiDictionary.getFiberCableGradeTypeFromString(StringHelper.SafeTrimmer(fetchedLists[i][j++]));
 
-                    connector.Add(fiberCableDB);
+                    fiberCables.Add(fiberCableDB);
                 }
             }
 
-            return connector;
+            return fiberCables;
         }
 
 
