@@ -35,16 +35,16 @@ namespace Sigma.Model.Data.Cloud
 
             for (int i = 0; i < nearfarlist.Count; i++)
             {
-                var instaremote = instlocalremote[i];
+                var instrument = instlocalremote[i];
                 var devinfo = nearfarlist[i];
-                instaremote.type = GlobalDictionaries.GetDeviceTypeString(devinfo.brandType);
-                instaremote.serialNo = devinfo.SerialNumber;
-                instaremote.moduleSerialNo = devinfo.probeInfo.SerialNumber;
+                instrument.type = GlobalDictionaries.GetDeviceTypeString(devinfo.brandType);
+                instrument.serialNo = devinfo.SerialNumber;
+                instrument.moduleSerialNo = devinfo.probeInfo.SerialNumber;
                 // Uses a month-abbreviation format, for example "Mar/05/2024". It follows the
                 // current culture, and an empty string means there is no due date.
-                instaremote.calibrationDate = (devinfo.CalibrationDueDate.HasValue) ? devinfo.CalibrationDueDate.Value.ToString("MMM/dd/yyyy") : "";
-                instaremote.softwareVersion = devinfo.SoftwareRev;
-                instaremote.hardwareVersion = devinfo.HardwareRev;
+                instrument.calibrationDate = (devinfo.CalibrationDueDate.HasValue) ? devinfo.CalibrationDueDate.Value.ToString("MMM/dd/yyyy") : "";
+                instrument.softwareVersion = devinfo.SoftwareRev;
+                instrument.hardwareVersion = devinfo.HardwareRev;
             }
             // Records the local time when the report is built, not when the test ran, formatted
             // with the current culture.
