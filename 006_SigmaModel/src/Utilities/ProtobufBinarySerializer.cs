@@ -84,10 +84,10 @@ namespace Sigma.Model.Utilities
         /// </summary>
         public T DeserializeNoThread<T>(string strFilename)
         {
-            T typErg = default(T);
+            T result = default(T);
             try
             {
-                typErg = this.deserializeUsingFilename<T>(strFilename);
+                result = this.deserializeUsingFilename<T>(strFilename);
             }
 
             catch
@@ -95,16 +95,16 @@ namespace Sigma.Model.Utilities
                 if (this.mBackupfile)
                 {
                     string backupfilename = strFilename + BACKUPEXT;
-                    typErg = this.deserializeUsingFilename<T>(backupfilename);
+                    result = this.deserializeUsingFilename<T>(backupfilename);
                     // Rewrites the backup from what was just read back, which also refreshes the
                     // temp file.
                     lock (ProtobufMutex.protobuflock)
                     {
-                        this.serializeNonThreaded<T>(backupfilename, typErg);
+                        this.serializeNonThreaded<T>(backupfilename, result);
                     }
                 }
             }
-            return typErg;
+            return result;
         }
 
         public T Deserialize<T>(string filename)
