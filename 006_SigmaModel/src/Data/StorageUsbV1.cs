@@ -241,8 +241,7 @@ namespace Sigma.Model.Data
                 DriveInfoDataInBytes driveInfo = DriveInfoHelper.DriveFreeBytes("\\Hard Disk");
                 if (driveInfo != null)
                 {
-                    DriveInfoDataInMB ret = DriveInfoHelper.ConvertDriveInfoDataInBytesToMB(driveInfo);
-                    return ret;
+                    return DriveInfoHelper.ConvertDriveInfoDataInBytesToMB(driveInfo);
                 }
             }
             return null;
