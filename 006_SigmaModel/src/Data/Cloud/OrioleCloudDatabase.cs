@@ -96,14 +96,14 @@ namespace Sigma.Model.Data.Cloud
 				}
 			}
 			//handle new records
-			IOrioleJsonInterpreter o = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter;
+			IOrioleJsonInterpreter interpreter = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter;
 			// ProjectId and the result directory both take the workflow id read from the task's
 			// JSON file; .Value throws if none is found.
 			string jsonFullPath = OrioleUtility.GetJsonFullPath(taskname, true); 
 			//get project id
-			long? workFlowId = o.GetWorkFlowIdFromFilename(jsonFullPath);
+			long? workFlowId = interpreter.GetWorkFlowIdFromFilename(jsonFullPath);
 			//get media type
-			OrioleMediaType mediaType = o.GetMediaTypeFileName(jsonFullPath);
+			OrioleMediaType mediaType = interpreter.GetMediaTypeFileName(jsonFullPath);
 
 			OrioleDbDataElement orioleDbDataElement = new OrioleDbDataElement();	
 			//populate 1.
