@@ -114,8 +114,7 @@ namespace Sigma.Model.Data.Cloud
             }
             #endregion
 
-            string finalResult = JsonSerializerFactory.DefaultJsonSerializer.Serialize(jsonCopper);
-            return finalResult;
+            return JsonSerializerFactory.DefaultJsonSerializer.Serialize(jsonCopper);
         }
 
         /// <summary>

@@ -38,8 +38,7 @@ namespace Sigma.Model.Data.Cloud {
         public KeyValuePair<OrioleMediaType, object> ParseJsonFromFile(string filenameOnly) {
             string file = OrioleUtility.GetJsonFullPath(filenameOnly, true);
             string json = FileHelper.ReadAllText(file);
-            KeyValuePair<OrioleMediaType, object> pair = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.ParseJson(json);
-            return pair;
+            return OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.ParseJson(json);
         }
 
         public OrioleMediaType GetMediaType(string str) {
