@@ -35,7 +35,7 @@ namespace Sigma.Model.Data
                     // discarded.
                     this.GetCableDbData("Generic UTP", "CAT 5e UTP");
                     this.GetConnectorDbData("Generic Unshielded", "UTP Mod Jack 5E");
-                    DataRow[] dr = this.mLCCLimit.getCompleteDataTable().StaticDataTable.Select();
+                    this.mLCCLimit.getCompleteDataTable().StaticDataTable.Select();
                     break;
                 case UnitInfoOnBootUp.Fiber:
                     this.mLCCFiberCable = new FiberCableDataTable();

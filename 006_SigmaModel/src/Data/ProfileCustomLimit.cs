@@ -44,8 +44,7 @@ namespace Sigma.Model.Data {
 		}
 
 		public override List<string> GetSortedList() {
-			List<string> fileList = FileHelper.GetFileList(CUSTOM_LIMIT_DIR, CUSTOM_LIMIT_FILE_EXT_WITH_ASTERSK, false, true);
-			return fileList;
+			return FileHelper.GetFileList(CUSTOM_LIMIT_DIR, CUSTOM_LIMIT_FILE_EXT_WITH_ASTERSK, false, true);
 		}
 
 		/// <summary>
@@ -53,9 +52,7 @@ namespace Sigma.Model.Data {
 		/// from the USB folder.
 		/// </summary>
 		public override bool CopyFromUsb(string nameOnly) {
-			bool ret = false;
-			ret = FileHelper.CopyFile(USB_CUSTOM_LIMIT_PATH, CUSTOM_LIMIT_DIR, nameOnly + CUSTOM_LIMIT_FILECSV_EXT, true);
-			return ret;
+			return FileHelper.CopyFile(USB_CUSTOM_LIMIT_PATH, CUSTOM_LIMIT_DIR, nameOnly + CUSTOM_LIMIT_FILECSV_EXT, true);
 		}
 
 		/// <summary>
