@@ -61,10 +61,10 @@ namespace Sigma.Model.Data {
 		/// </summary>
 		public override bool Delete(string nameToBeTrimmed) {
 			var fullName = CUSTOM_LIMIT_DIR + StringHelper.SafeTrimmer(nameToBeTrimmed);
-			string dataStringToBeWhackedToDAT = fullName + CUSTOM_LIMIT_FILECSV_EXT;
-			FileHelper.DeleteUnconditional(dataStringToBeWhackedToDAT);
-			dataStringToBeWhackedToDAT = fullName + CUSTOM_LIMIT_FILEDAT_EXT;
-			FileHelper.DeleteUnconditional(dataStringToBeWhackedToDAT);
+			string fileToDelete = fullName + CUSTOM_LIMIT_FILECSV_EXT;
+			FileHelper.DeleteUnconditional(fileToDelete);
+			fileToDelete = fullName + CUSTOM_LIMIT_FILEDAT_EXT;
+			FileHelper.DeleteUnconditional(fileToDelete);
 			return true;
 		}
 
