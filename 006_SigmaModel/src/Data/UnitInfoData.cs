@@ -87,7 +87,7 @@ namespace Sigma.Model.Data
 
             // The read runs on a pool thread and this method joins it, so the caller blocks until
             // the file has been read. The result is returned through the captured variable.
-            Sigma.Model.Utilities.DelegateVoidReturnVoidParam dd = new DelegateVoidReturnVoidParam(delegate()
+            Sigma.Model.Utilities.DelegateVoidReturnVoidParam readLines = new DelegateVoidReturnVoidParam(delegate()
             {
                 lock (lockObj)
                 {
@@ -104,7 +104,7 @@ namespace Sigma.Model.Data
                     }
                 }
             });
-            Sigma.Model.Utilities.ThreadPoolHelper.StaticStartJoin(dd);
+            Sigma.Model.Utilities.ThreadPoolHelper.StaticStartJoin(readLines);
             return ret;
         }
 
@@ -127,7 +127,7 @@ namespace Sigma.Model.Data
         /// <returns></returns>
         public bool SetUnitInfoToFile(string filename, UnitInfoData unitinfo)
         {
-            Sigma.Model.Utilities.DelegateVoidReturnVoidParam dd = new DelegateVoidReturnVoidParam(delegate()
+            Sigma.Model.Utilities.DelegateVoidReturnVoidParam writeLines = new DelegateVoidReturnVoidParam(delegate()
             {
                 lock (lockObj)
                 {
@@ -147,7 +147,7 @@ namespace Sigma.Model.Data
                     }
                 }
             });
-            Sigma.Model.Utilities.ThreadPoolHelper.StaticStartJoin(dd);
+            Sigma.Model.Utilities.ThreadPoolHelper.StaticStartJoin(writeLines);
             return true;
         }
 
