@@ -55,8 +55,7 @@ namespace Sigma.Model.Data
         {
             mDataViewDataFields = mIDbQueries.FetchDataViewFields();
             // Requires FetchData() and its SiteData to be non-null.
-            String siteId = mProjectSetting.FetchData().SiteData.Name;
-            mDataViewDataFields.siteId = siteId;
+            mDataViewDataFields.siteId = mProjectSetting.FetchData().SiteData.Name;
 
             return mDataViewDataFields;
         }
