@@ -66,8 +66,8 @@ namespace Sigma.Model.Data
 
             // The table is rebuilt on every call and the previous one is disposed first. A null
             // list returns null and leaves the previous table untouched.
-            List<SingleDataPreviewOnList> l = remoteViewData.dataPreviewList;
-            if (l != null)
+            List<SingleDataPreviewOnList> previewList = remoteViewData.dataPreviewList;
+            if (previewList != null)
             {
                 closeAndDisposeDataTable();
                 
@@ -80,9 +80,9 @@ namespace Sigma.Model.Data
                 this.mDataTable.Columns.Add(TIME_STAMP, typeof(DateTime));
 
 
-                for (int i = 0; i < l.Count; i++)
+                for (int i = 0; i < previewList.Count; i++)
                 {
-                    SingleDataPreviewOnList p = l[i];
+                    SingleDataPreviewOnList p = previewList[i];
                     // The grade is stored as text, so sorting by category is alphabetical.
                     string categoryStr = p.testLimitGrade.ToString();
                     // Values are positional and must follow the column order added above.
