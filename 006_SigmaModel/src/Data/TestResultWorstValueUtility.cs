@@ -46,9 +46,8 @@ namespace Sigma.Model.Data
         /// </summary>
         private static TestResultWorstValueManaged getTestResultWorstValueManaged(TestPairwiseRFManaged rf, int sz, bool min)
         {
-            TestResultWorstValueManaged testResultWorstValue = commonGetTestResultWorstValueManaged(
+            return commonGetTestResultWorstValueManaged(
                 new List<float[]>() { rf.fpair_12, rf.fpair_36, rf.fpair_45, rf.fpair_78 }, sz, min);
-            return testResultWorstValue;
         }
 
         /// <summary>
@@ -56,11 +55,10 @@ namespace Sigma.Model.Data
         /// </summary>
         private static TestResultWorstValueManaged getTestResultWorstValueManaged(TestPairComboRFManaged rf, int sz)
         {
-            TestResultWorstValueManaged testResultWorstValue = commonGetTestResultWorstValueManaged(
+            return commonGetTestResultWorstValueManaged(
                 new List<float[]>() {
                     rf.fpair_1236, rf.fpair_1245, rf.fpair_1278, rf.fpair_3645, rf.fpair_3678, rf.fpair_4578
                 }, sz);
-            return testResultWorstValue;
         }
 
         /// <summary>
@@ -69,12 +67,11 @@ namespace Sigma.Model.Data
         /// </summary>
         private static TestResultWorstValueManaged getTestResultWorstValueManaged(TestPairComboACRFManaged rf, int sz)
         {
-            TestResultWorstValueManaged testResultWorstValue = commonGetTestResultWorstValueManaged(
+            return commonGetTestResultWorstValueManaged(
                 new List<float[]>() {
                     rf.fpair_1278, rf.fpair_3612,rf.fpair_4512,rf.fpair_4536,rf.fpair_7836,
                     rf.fpair_7845,rf.fpair_7812,rf.fpair_1236, rf.fpair_1245, rf.fpair_3645, rf.fpair_3678, rf.fpair_4578
                 }, sz);
-            return testResultWorstValue;
         }
 
         /// <summary>
