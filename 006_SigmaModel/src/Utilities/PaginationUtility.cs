@@ -152,8 +152,7 @@ namespace Sigma.Model.Utilities
 
             if (newPage < pageCount)          // if new page isn't the last page yet, allow increment
             {
-                PaginationData data=SetCurrentPageAndSetViewBasedOnGivenPage(newPage);
-                return data;
+                return SetCurrentPageAndSetViewBasedOnGivenPage(newPage);
             }
             return null;
         }

@@ -70,7 +70,6 @@ namespace Sigma.Model.Utilities
                 // device's addresses to destPort.
                 using (UdpClient broadcastUdpClient = new UdpClient())
                 {
-                    IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
                     string strIps = NetworkHelper.GetAllIpAddressString();
                     byte[] bytes = Encoding.ASCII.GetBytes(strIps);
                     broadcastUdpClient.Send(bytes, bytes.Length, new IPEndPoint(IPAddress.Broadcast, destPort));
