@@ -28,31 +28,31 @@ namespace Sigma.Model.Utilities
 
     public class RetailMsgDebugger : ISigmaDebugger
     {
-        Sigma.Model.Unmanaged.ABaseDalrovoDllOpsCommon mA;
-        public RetailMsgDebugger(Sigma.Model.Unmanaged.ABaseDalrovoDllOpsCommon a)
+        Sigma.Model.Unmanaged.ABaseDalrovoDllOpsCommon mDllOps;
+        public RetailMsgDebugger(Sigma.Model.Unmanaged.ABaseDalrovoDllOpsCommon dllOps)
         {
-            this.mA = a;
+            this.mDllOps = dllOps;
         }
         public void WriteLine(string msg)
         {
-            mA.DebugRetailMsg("\n---------------" + msg);
+            mDllOps.DebugRetailMsg("\n---------------" + msg);
         }
     }
     public class TextFileDebugger : ISigmaDebugger
     {
-        System.IO.StreamWriter s;
+        System.IO.StreamWriter writer;
         public TextFileDebugger()
         {
             // CreateText overwrites any existing debug file, so each new instance starts an empty
             // log.
-            s = File.CreateText("\\ResidentFlash2\\debug.txt");
+            writer = File.CreateText("\\ResidentFlash2\\debug.txt");
         }
         public void WriteLine(string msg)
         {
-            s.WriteLine("\n---------------" + System.DateTime.Now.ToShortTimeString() + " " + msg);
+            writer.WriteLine("\n---------------" + System.DateTime.Now.ToShortTimeString() + " " + msg);
             // Flushing after each line keeps the file complete up to the last message if the
             // device stops without closing the writer.
-            s.Flush();
+            writer.Flush();
         }
     }
 
