@@ -207,7 +207,7 @@ namespace Sigma.Model.Utilities
  
             // 1.
             int currentPageGroupIdx = GetCurrentPageGroupIdx();
-			int NUM_BUTTONS_DISPLAYED = 0;
+			int numButtonsDisplayed = 0;
 			int iCount;
             for (iCount = 0; iCount < TOTAL_PAGE_LABEL_SHOWN_ON_SCREEN; iCount++)
             {
@@ -224,7 +224,7 @@ namespace Sigma.Model.Utilities
                 // records, 10 per page, group 0 gives 3 buttons.
                 if (recordsRemaining > 0)
                 {
-                    NUM_BUTTONS_DISPLAYED++;
+                    numButtonsDisplayed++;
                 }				
             }
 
@@ -242,7 +242,7 @@ namespace Sigma.Model.Utilities
             
             newdata.rowoffset = numIgnoresRecords;
             newdata.numItemsToDisplay = numRecordsThisPage;
-            newdata.buttonCount = NUM_BUTTONS_DISPLAYED;
+            newdata.buttonCount = numButtonsDisplayed;
             newdata.startButtonLabel = label;
             return newdata;
         }
