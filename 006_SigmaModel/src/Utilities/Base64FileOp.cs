@@ -60,8 +60,7 @@ namespace Sigma.Model.Utilities
             get
             {
                 // number of fragments
-                int segments = (int)Math.Ceiling(mFileInfo.Length * 1.0 / (double)this.maxBytesPerSegment);
-                return segments;
+                return (int)Math.Ceiling(mFileInfo.Length * 1.0 / (double)this.maxBytesPerSegment);
             }
         }
 
@@ -69,8 +68,7 @@ namespace Sigma.Model.Utilities
         {
             get
             {
-                long strlen = this.mFileInfo.Length;
-                return Base64Utility.PredictedBase64Length(strlen);
+                return Base64Utility.PredictedBase64Length(this.mFileInfo.Length);
             }
         }
         /// <returns>null if seg error</returns>

@@ -38,12 +38,9 @@ namespace Sigma.Model.Utilities
         /// <returns>Length of encoded string</returns>
         public static long PredictedBase64Length(long origStringLen)
         {
-            long lBase64Len = origStringLen;
             // Precedence makes this (4n/3 + 3) & ~3, which rounds 4n/3 up to a multiple of 4: n =
             // 10 gives 13 + 3 = 16, then 16.
-            long encodedLen = ((4 * lBase64Len / 3) + 3 & ~3);
-
-            return encodedLen;
+            return ((4 * origStringLen / 3) + 3 & ~3);
         }
     }
 }
