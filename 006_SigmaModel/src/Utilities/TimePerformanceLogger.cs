@@ -9,13 +9,13 @@ namespace Sigma.Model.Utilities
     internal class TimePerformanceLogger : ITimePerfLogger
     {
         private static object lockobj = new object();
-        private ITraceLogger i;
+        private ITraceLogger mTraceLogger;
 
         private int tickcount;
         public TimePerformanceLogger()
         {
-            this.i = TraceLoggerFactory.GetITraceLogger();
-            this.i.WriteString("start Time");
+            this.mTraceLogger = TraceLoggerFactory.GetITraceLogger();
+            this.mTraceLogger.WriteString("start Time");
             this.tickcount = Environment.TickCount;
         }
 
@@ -25,7 +25,7 @@ namespace Sigma.Model.Utilities
             {
                 // TickCount wraps after about 24.9 days, but the int subtraction still yields the
                 // correct elapsed span across one wrap.
-                this.i.WriteString(msg + " " + (Environment.TickCount - this.tickcount).ToString());
+                this.mTraceLogger.WriteString(msg + " " + (Environment.TickCount - this.tickcount).ToString());
             }
         }
     }
@@ -39,12 +39,12 @@ namespace Sigma.Model.Utilities
         /// The lock is static, so every instance shares it even though each has its own counter.
         /// </summary>
         private static object lockobj = new object();
-        private ITraceLogger i;
+        private ITraceLogger mTraceLogger;
         private int tickcount;
-        public TimePerformanceLoggerElapsed(ITraceLogger i)
+        public TimePerformanceLoggerElapsed(ITraceLogger traceLogger)
         {
-            this.i = i;
-            this.i.WriteString("start Time");
+            this.mTraceLogger = traceLogger;
+            this.mTraceLogger.WriteString("start Time");
             this.tickcount = Environment.TickCount;
          }
 
@@ -53,7 +53,7 @@ namespace Sigma.Model.Utilities
             lock (lockobj)
             {
                 int tlastmark = Environment.TickCount;
-                this.i.WriteString(msg + " " + (tlastmark - this.tickcount).ToString());
+                this.mTraceLogger.WriteString(msg + " " + (tlastmark - this.tickcount).ToString());
                 this.tickcount = tlastmark;
             }
         }
