@@ -13,38 +13,38 @@ namespace Sigma.Model.Utilities
             bool isSuccess = false;
             strToBeTrimmed = StringHelper.SafeTrimmer(strToBeTrimmed);
             f = default(T);
-            Type o = f.GetType();
+            Type targetType = f.GetType();
             try
             {
-                if (Object.Equals(typeof(float), o))
+                if (Object.Equals(typeof(float), targetType))
                 {
                     f = (T)(object)(float.Parse(strToBeTrimmed));
                 }
-                else if (Object.Equals(typeof(byte), o))
+                else if (Object.Equals(typeof(byte), targetType))
                 {
                     f = (T)(object)(byte.Parse(strToBeTrimmed));
                 }
-                else if (Object.Equals(typeof(short), o))
+                else if (Object.Equals(typeof(short), targetType))
                 {
                     f = (T)(object)(short.Parse(strToBeTrimmed));
                 }
-                else if (Object.Equals(typeof(decimal), o))
+                else if (Object.Equals(typeof(decimal), targetType))
                 {
                     f = (T)(object)(decimal.Parse(strToBeTrimmed));
                 }
-                else if (Object.Equals(typeof(UInt32), o))
+                else if (Object.Equals(typeof(UInt32), targetType))
                 {
                     f = (T)(object)(UInt32.Parse(strToBeTrimmed));
                 }
-                else if (Object.Equals(typeof(UInt64), o))
+                else if (Object.Equals(typeof(UInt64), targetType))
                 {
                     f = (T)(object)(UInt64.Parse(strToBeTrimmed));
                 }
-                else if (Object.Equals(typeof(Int64), o))
+                else if (Object.Equals(typeof(Int64), targetType))
                 {
                     f = (T)(object)(Int64.Parse(strToBeTrimmed));
                 }
-                else if (Object.Equals(typeof(int), o))
+                else if (Object.Equals(typeof(int), targetType))
                 {
                     f = (T)(object)(int.Parse(strToBeTrimmed));
                 }
