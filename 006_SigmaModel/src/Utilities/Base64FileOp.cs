@@ -9,13 +9,13 @@ namespace Sigma.Model.Utilities
         /// <summary>
         /// One shared instance for all callers, so the file set by SetFile is shared too.
         /// </summary>
-        private static IBase64FileOp s = new Base64FileOp();
+        private static IBase64FileOp sDefault = new Base64FileOp();
 
         public static IBase64FileOp GetDefaultIBase64FileOp
         {
             get
             {
-                return s;
+                return sDefault;
             }
         }
     }
