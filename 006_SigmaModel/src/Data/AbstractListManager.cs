@@ -14,8 +14,7 @@ namespace Sigma.Model.Data
         public AbstractListManager(string filename,bool useCachedMem)
         {
             // The file name is used unchanged as the full storage path.
-            var filePath = filename;
-            mIDataStorage = new DataStorage<T_ListDataType>(filePath, useCachedMem);
+            mIDataStorage = new DataStorage<T_ListDataType>(filename, useCachedMem);
         }
 
         /// <summary>
