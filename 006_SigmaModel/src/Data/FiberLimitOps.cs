@@ -51,7 +51,6 @@ namespace Sigma.Model.Data
 		/// <param name="name">the name of the standard</param>
 		public void ChangeFiberTestLimit(ref FiberTestLimit fibTestLimit, SYNELOR_ProbeType probeType, string name)
 		{
-			bool changed = true;
 			bool isMMProbe = FiberDictionary.IsMMProbe(probeType);
 			// The name is trimmed before matching, so padded names still match the constants.
 			switch (StringHelper.SafeTrimmer(name))
@@ -97,7 +96,6 @@ namespace Sigma.Model.Data
 					break;
 				// Names other than the three constants leave fibTestLimit untouched.
 				default:
-					changed = false;
 					break;
 			}
 			
