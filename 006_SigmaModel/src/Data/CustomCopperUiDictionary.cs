@@ -24,7 +24,7 @@ namespace Sigma.Model.Data
 		/// </summary>
 		static stringCableTypePair[] getstringCableTypePairList()
 		{         
-			stringCableTypePair[] ss = new stringCableTypePair[] 
+			return new stringCableTypePair[] 
 			{
 				new stringCableTypePair("UTP",  CableConnectorType.Unshielded),
 				new stringCableTypePair("STP",  CableConnectorType.Shielded),
@@ -32,7 +32,6 @@ namespace Sigma.Model.Data
 				new stringCableTypePair("Shielded",  CableConnectorType.Shielded),
 				new stringCableTypePair("Unshielded",  CableConnectorType.Unshielded)
 			};
-			return ss;
 		} //getstringCableTypePairList
 
 		public static string[] getCableTypeList()
@@ -79,7 +78,7 @@ namespace Sigma.Model.Data
 		/// </summary>
 		static stringCablePerf []getstringCablePerf()
 		{         
-			stringCablePerf[] ss = new stringCablePerf[] 
+			return new stringCablePerf[] 
 			{
 				new stringCablePerf("Cat 8", TestLimitGrade.LIMIT_CAT_8_1), //DEFAULT TIA Cat 8
 				new stringCablePerf("Cat 7A", TestLimitGrade.LIMIT_CAT_7A), 
@@ -92,7 +91,6 @@ namespace Sigma.Model.Data
 				new stringCablePerf("COAX", TestLimitGrade.LIMIT_CAT_3),  
 				new stringCablePerf("Unspecified", TestLimitGrade.LIMIT_CAT_3)  
 			};
-			return ss;
 		} //getstringCablePerf
 
 		public static string [] getPerformanceGradeList()
