@@ -36,14 +36,14 @@ namespace Sigma.Model.Data
 
 		public static string[] getCableTypeList()
 		{         
-			stringCableTypePair[] ss = getstringCableTypePairList();
-			return new string [] {ss[0].strCableType, ss[1].strCableType, ss[2].strCableType };
+			stringCableTypePair[] cableTypePairs = getstringCableTypePairList();
+			return new string [] {cableTypePairs[0].strCableType, cableTypePairs[1].strCableType, cableTypePairs[2].strCableType };
 		}//getCableTypeList
 
 		public static string[] getConnectorTypeList()
 		{         
-			stringCableTypePair[] ss = getstringCableTypePairList();
-			return new string [] {ss[3].strCableType, ss[4].strCableType };
+			stringCableTypePair[] cableTypePairs = getstringCableTypePairList();
+			return new string [] {cableTypePairs[3].strCableType, cableTypePairs[4].strCableType };
 		}
 
 		/// <summary>
@@ -52,8 +52,8 @@ namespace Sigma.Model.Data
 		/// </summary>
 		public static CableConnectorType getCableConnectorTypeFromString(string str) 
 		{         
-			stringCableTypePair[] ss = getstringCableTypePairList();
-			foreach (stringCableTypePair p in ss) {
+			stringCableTypePair[] cableTypePairs = getstringCableTypePairList();
+			foreach (stringCableTypePair p in cableTypePairs) {
 				if (p.strCableType==StringHelper.SafeTrimmer(str)) 
 					return p.cableConnType;
 			}//for
@@ -95,10 +95,10 @@ namespace Sigma.Model.Data
 
 		public static string [] getPerformanceGradeList()
 		{         
-			stringCablePerf[] ss = getstringCablePerf();
+			stringCablePerf[] cablePerfs = getstringCablePerf();
 			List<string> lst=new List<string>(10);
 			
-			foreach(stringCablePerf p in ss)
+			foreach(stringCablePerf p in cablePerfs)
 				lst.Add(p.strCableType);
 			
 			return  lst.ToArray();
@@ -109,8 +109,8 @@ namespace Sigma.Model.Data
 		/// </summary>
 		public static TestLimitGrade getTestLimitGradeFromString(string str) 
 		{         
-			stringCablePerf[] ss = getstringCablePerf();
-			foreach (stringCablePerf p in ss) {
+			stringCablePerf[] cablePerfs = getstringCablePerf();
+			foreach (stringCablePerf p in cablePerfs) {
 				if (p.strCableType==StringHelper.SafeTrimmer(str)) 
 					return p.limgrade;
 			}//for
