@@ -15,7 +15,7 @@ namespace Sigma.Model.Data
             List<string[]> arr = base.getArrStrLstFromCsvProc(csvFile, new char[] { ',' });
             List<LimitDbData> lstLmtDbData = new List<LimitDbData>();
 
-            for (int i = 2; i < arr.Count; i++)
+            for (int i = CSV_LINE_STARTING; i < arr.Count; i++)
             {
                 if (arr[i].Length > 1)
                 {
@@ -37,7 +37,7 @@ namespace Sigma.Model.Data
             List<string[]> arr = base.getArrStrLstFromCsvProc(csvFile, new char[] { '|' });
             List<CableDbData> lstLmtDbData = new List<CableDbData>();
 
-            for (int i = 2; i < arr.Count; i++)
+            for (int i = CSV_LINE_STARTING; i < arr.Count; i++)
             {
                 if (arr[i].Length > 1)
                 {
@@ -66,7 +66,7 @@ namespace Sigma.Model.Data
             List<string[]> arr = base.getArrStrLstFromCsvProc(csvFile, new char[] { '|' });
             List<ConnectorDbData> lstLmtDbData = new List<ConnectorDbData>();
 
-            for (int i = 2; i < arr.Count; i++)
+            for (int i = CSV_LINE_STARTING; i < arr.Count; i++)
             {
                 if (arr[i].Length > 1)
                 {
