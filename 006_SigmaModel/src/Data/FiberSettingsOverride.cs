@@ -50,7 +50,7 @@ namespace Sigma.Model.Data
             {
                 // Always set fiber cable RI to 1.493 to accomodate
                 // new fiber cable but only to probe type mismatch.
-                consoleSettings.TestSettingsFx.fiber_cable.RefractiveIndex = 1.493f;
+                consoleSettings.TestSettingsFx.fiber_cable.RefractiveIndex = ModelFxConstants.REFRACTIVE_IDX_DEFAULT;
                 // Only called after a cable switch, which leaves a matching cable in place.
                 setting.PushDataToFile(consoleSettings);
             }
