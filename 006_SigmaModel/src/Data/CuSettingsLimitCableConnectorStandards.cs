@@ -35,27 +35,27 @@ namespace Sigma.Model.Data
         public List<CableDbData> GetListCableDbDataFromCsvFile(string csvFile)
         {
             List<string[]> arr = base.getArrStrLstFromCsvProc(csvFile, new char[] { '|' });
-            List<CableDbData> lstLmtDbData = new List<CableDbData>();
+            List<CableDbData> cables = new List<CableDbData>();
 
             for (int i = CSV_LINE_STARTING; i < arr.Count; i++)
             {
                 if (arr[i].Length > 1)
                 {
-                    CableDbData lmtdbdata = CableDbData.GetContainer();
-                    lmtdbdata.Name = StringHelper.SafeTrimmer(arr[i][0]);
-                    lmtdbdata.Manufacturer = StringHelper.SafeTrimmer(arr[i][1]);
+                    CableDbData cable = CableDbData.GetContainer();
+                    cable.Name = StringHelper.SafeTrimmer(arr[i][0]);
+                    cable.Manufacturer = StringHelper.SafeTrimmer(arr[i][1]);
                     // An unknown type or grade text throws, and so does a non-numeric or
                     // out-of-range byte (over 255). One bad row aborts the whole load.
-                    lmtdbdata.CableType = CopperDictionary.GetCableConnectorTypeFromString(arr[i][3]);
-                    lmtdbdata.NVP = Convert.ToByte(arr[i][4]);
-                    lmtdbdata.impedance = Convert.ToByte(arr[i][5]);
-                    lmtdbdata.PerformanceGrade = CopperDictionary.GetTestLimitGradeFromString(arr[i][6]);
-                    lmtdbdata.numPairs = Convert.ToByte(arr[i][7]);
-                    lmtdbdata.PairComb = StringHelper.SafeTrimmer(arr[i][8]);
-                    lstLmtDbData.Add(lmtdbdata);
+                    cable.CableType = CopperDictionary.GetCableConnectorTypeFromString(arr[i][3]);
+                    cable.NVP = Convert.ToByte(arr[i][4]);
+                    cable.impedance = Convert.ToByte(arr[i][5]);
+                    cable.PerformanceGrade = CopperDictionary.GetTestLimitGradeFromString(arr[i][6]);
+                    cable.numPairs = Convert.ToByte(arr[i][7]);
+                    cable.PairComb = StringHelper.SafeTrimmer(arr[i][8]);
+                    cables.Add(cable);
                 }//if
             }//for
-            return lstLmtDbData;
+            return cables;
         }
         /// <summary>
         /// The file is split on '|' with the first two rows skipped. Columns used: 0 name, 1
@@ -64,21 +64,21 @@ namespace Sigma.Model.Data
         public List<ConnectorDbData> GetListConnectorDbDataFromCsvFile(string csvFile)
         {
             List<string[]> arr = base.getArrStrLstFromCsvProc(csvFile, new char[] { '|' });
-            List<ConnectorDbData> lstLmtDbData = new List<ConnectorDbData>();
+            List<ConnectorDbData> connectors = new List<ConnectorDbData>();
 
             for (int i = CSV_LINE_STARTING; i < arr.Count; i++)
             {
                 if (arr[i].Length > 1)
                 {
-                    ConnectorDbData lmtdbdata = ConnectorDbData.GetContainer();
-                    lmtdbdata.Name = StringHelper.SafeTrimmer(arr[i][0]);
-                    lmtdbdata.Manufacturer = StringHelper.SafeTrimmer(arr[i][1]);
-                    lmtdbdata.ConnectorType = CopperDictionary.GetCableConnectorTypeFromString(arr[i][2]);
-                    lmtdbdata.PerformanceGrade = CopperDictionary.GetTestLimitGradeFromString(arr[i][3]);
-                    lstLmtDbData.Add(lmtdbdata);
+                    ConnectorDbData connector = ConnectorDbData.GetContainer();
+                    connector.Name = StringHelper.SafeTrimmer(arr[i][0]);
+                    connector.Manufacturer = StringHelper.SafeTrimmer(arr[i][1]);
+                    connector.ConnectorType = CopperDictionary.GetCableConnectorTypeFromString(arr[i][2]);
+                    connector.PerformanceGrade = CopperDictionary.GetTestLimitGradeFromString(arr[i][3]);
+                    connectors.Add(connector);
                 }//if
             }//for
-            return lstLmtDbData;
+            return connectors;
         }
     } //class
 } //namespace
