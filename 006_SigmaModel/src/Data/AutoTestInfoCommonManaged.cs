@@ -71,12 +71,12 @@ namespace Sigma.Model.Data
         /// </summary>
         public static AutoTestInfoCommonManaged GetEmptyContainer()
         {
-            AutoTestInfoCommonManaged aCableLabelStructData = new AutoTestInfoCommonManaged();
-            aCableLabelStructData.cableHierarchy = CableHierarchy.GetContainer();
-            aCableLabelStructData.limitDbData = LimitDbData.GetContainer();
-            aCableLabelStructData.siteData = SiteDbData.GetContainer();
-            aCableLabelStructData.cableDbData = CableDbData.GetContainer();
-            return aCableLabelStructData;
+            AutoTestInfoCommonManaged info = new AutoTestInfoCommonManaged();
+            info.cableHierarchy = CableHierarchy.GetContainer();
+            info.limitDbData = LimitDbData.GetContainer();
+            info.siteData = SiteDbData.GetContainer();
+            info.cableDbData = CableDbData.GetContainer();
+            return info;
         }
 
         /// <summary>
