@@ -26,8 +26,7 @@ namespace Sigma.Model.Data
             if (mUnitInfoData == null || getNewInfoData)
             {
                 var unitInfo = new Sigma.Model.Data.UnitInformation();
-                var ud = unitInfo.GetUnitInfoFromFile();
-                mUnitInfoData = ud;
+                mUnitInfoData = unitInfo.GetUnitInfoFromFile();
             }
             return mUnitInfoData;
         }
