@@ -31,8 +31,6 @@ namespace Sigma.Model.Data
         /// </summary>
         static public void UpdateCopperRulesFromAutoTest(SigmaTestResult s)
         {
-            AutoTestInfoCommonManaged autoTestInfo = s.autotestInfoCommonManaged;
-
             s.cuTestResultFullManaged.postCopperRules = RulesCopperShowDetailsonGuiData.GetInstance();
 
             s.cuTestResultFullManaged.postCopperRules.copperTestParam = s.cuTestResultFullManaged.SummaryResults.copperResultParameters;
