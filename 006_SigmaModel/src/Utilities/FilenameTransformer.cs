@@ -6,15 +6,13 @@ namespace Sigma.Model.Utilities
         // FullName
         public static string GetSiteFullName(string nameOnly)  
             {
-            string fullNameOfSite = "\\ResidentFlash\\Test Data\\" + StringHelper.SafeTrimmer(nameOnly) + ".wsd";
-           return fullNameOfSite;
+            return "\\ResidentFlash\\Test Data\\" + StringHelper.SafeTrimmer(nameOnly) + ".wsd";
             }
 
         // Name Only
         public static string AppendDbExtensionToFileName(string nameOnly)
             {
-            string nameOfSite = StringHelper.SafeTrimmer(nameOnly) + ".wsd";
-            return nameOfSite;
+            return StringHelper.SafeTrimmer(nameOnly) + ".wsd";
             }
 
 

@@ -23,9 +23,7 @@ namespace Sigma.Model.Utilities
         {
             using (StreamReader streamReader = File.OpenText("\\ResidentFlash2\\version.txt"))
             {
-                string preStr = streamReader.ReadLine().Trim();
-
-                return preStr;
+                return streamReader.ReadLine().Trim();
             }
         }
     }
