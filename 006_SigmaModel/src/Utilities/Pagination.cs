@@ -39,18 +39,18 @@ namespace Sigma.Model.Utilities
         /// </summary>
         public void BigPageIncrementForward()
         {
-            int temp = mCurrentPage;
-            temp += mNumPagePerScreen;
-            if (temp > GetTotalPages() - 1) temp = GetTotalPages() - 1;
-            mCurrentPage = temp;
+            int newPage = mCurrentPage;
+            newPage += mNumPagePerScreen;
+            if (newPage > GetTotalPages() - 1) newPage = GetTotalPages() - 1;
+            mCurrentPage = newPage;
         }
 
         public void BigPageIncrementBackward()
         {
-            int temp = mCurrentPage;
-            temp -= mNumPagePerScreen;
-            if (temp < 0) temp = 0;
-            mCurrentPage = temp;
+            int newPage = mCurrentPage;
+            newPage -= mNumPagePerScreen;
+            if (newPage < 0) newPage = 0;
+            mCurrentPage = newPage;
         }
 
         /// <summary>
