@@ -58,20 +58,20 @@ namespace Sigma.Model.Data
             UnitInfoData ret = new UnitInfoData();
             // Expects at least three lines. A shorter file makes the indexing below throw.
             string[] retStr = GetStringData(fileName);
-            string temp;
+            string line;
             int ctr = 0;
 
-            temp = retStr[ctr++];
+            line = retStr[ctr++];
             // Anything other than "0" is treated as remote.
-            ret.deviceInfoType = temp.Equals(STR_LOCAL) ? SYNELOR_DeviceType.DEVICE_LOCAL : SYNELOR_DeviceType.DEVICE_REMOTE;
+            ret.deviceInfoType = line.Equals(STR_LOCAL) ? SYNELOR_DeviceType.DEVICE_LOCAL : SYNELOR_DeviceType.DEVICE_REMOTE;
 
-            temp = retStr[ctr++];
+            line = retStr[ctr++];
             // Anything other than "0" is treated as connected.
-            ret.deviceInfoConnectionType = temp.Equals(STR_DEMO) ? UnitInfoConnectionType.DEVICE_TYPE_DEMO : UnitInfoConnectionType.DEVICE_TYPE_CONNECTED;
+            ret.deviceInfoConnectionType = line.Equals(STR_DEMO) ? UnitInfoConnectionType.DEVICE_TYPE_DEMO : UnitInfoConnectionType.DEVICE_TYPE_CONNECTED;
 
-            temp = retStr[ctr++];
+            line = retStr[ctr++];
             // Codes "0", "2" and "3" map to Dalrovo; any other text maps to EVTARA.
-            ret.deviceInfoManufacturer = temp.Equals(STR_DALROVO) || temp.Equals(STR_DALROVO_350) || temp.Equals(STR_DALROVO_500) ? UnitInfoManufacturer.Dalrovo : UnitInfoManufacturer.EVTARA;
+            ret.deviceInfoManufacturer = line.Equals(STR_DALROVO) || line.Equals(STR_DALROVO_350) || line.Equals(STR_DALROVO_500) ? UnitInfoManufacturer.Dalrovo : UnitInfoManufacturer.EVTARA;
 
             return ret;
         }
