@@ -24,7 +24,7 @@ namespace Sigma.Model.Data
 		/// </summary>
 		static stringCableTypePair[] getstringCableTypePairList()
 		{         
-			stringCableTypePair[] ss = new stringCableTypePair[] 
+			return new stringCableTypePair[] 
 			{
 				new stringCableTypePair("UTP",  CableConnectorType.Unshielded),
 				new stringCableTypePair("STP",  CableConnectorType.Shielded),
@@ -32,19 +32,18 @@ namespace Sigma.Model.Data
 				new stringCableTypePair("Shielded",  CableConnectorType.Shielded),
 				new stringCableTypePair("Unshielded",  CableConnectorType.Unshielded)
 			};
-			return ss;
 		} //getstringCableTypePairList
 
 		public static string[] getCableTypeList()
 		{         
-			stringCableTypePair[] ss = getstringCableTypePairList();
-			return new string [] {ss[0].strCableType, ss[1].strCableType, ss[2].strCableType };
+			stringCableTypePair[] cableTypePairs = getstringCableTypePairList();
+			return new string [] {cableTypePairs[0].strCableType, cableTypePairs[1].strCableType, cableTypePairs[2].strCableType };
 		}//getCableTypeList
 
 		public static string[] getConnectorTypeList()
 		{         
-			stringCableTypePair[] ss = getstringCableTypePairList();
-			return new string [] {ss[3].strCableType, ss[4].strCableType };
+			stringCableTypePair[] cableTypePairs = getstringCableTypePairList();
+			return new string [] {cableTypePairs[3].strCableType, cableTypePairs[4].strCableType };
 		}
 
 		/// <summary>
@@ -53,8 +52,8 @@ namespace Sigma.Model.Data
 		/// </summary>
 		public static CableConnectorType getCableConnectorTypeFromString(string str) 
 		{         
-			stringCableTypePair[] ss = getstringCableTypePairList();
-			foreach (stringCableTypePair p in ss) {
+			stringCableTypePair[] cableTypePairs = getstringCableTypePairList();
+			foreach (stringCableTypePair p in cableTypePairs) {
 				if (p.strCableType==StringHelper.SafeTrimmer(str)) 
 					return p.cableConnType;
 			}//for
@@ -79,7 +78,7 @@ namespace Sigma.Model.Data
 		/// </summary>
 		static stringCablePerf []getstringCablePerf()
 		{         
-			stringCablePerf[] ss = new stringCablePerf[] 
+			return new stringCablePerf[] 
 			{
 				new stringCablePerf("Cat 8", TestLimitGrade.LIMIT_CAT_8_1), //DEFAULT TIA Cat 8
 				new stringCablePerf("Cat 7A", TestLimitGrade.LIMIT_CAT_7A), 
@@ -92,15 +91,14 @@ namespace Sigma.Model.Data
 				new stringCablePerf("COAX", TestLimitGrade.LIMIT_CAT_3),  
 				new stringCablePerf("Unspecified", TestLimitGrade.LIMIT_CAT_3)  
 			};
-			return ss;
 		} //getstringCablePerf
 
 		public static string [] getPerformanceGradeList()
 		{         
-			stringCablePerf[] ss = getstringCablePerf();
+			stringCablePerf[] cablePerfs = getstringCablePerf();
 			List<string> lst=new List<string>(10);
 			
-			foreach(stringCablePerf p in ss)
+			foreach(stringCablePerf p in cablePerfs)
 				lst.Add(p.strCableType);
 			
 			return  lst.ToArray();
@@ -111,8 +109,8 @@ namespace Sigma.Model.Data
 		/// </summary>
 		public static TestLimitGrade getTestLimitGradeFromString(string str) 
 		{         
-			stringCablePerf[] ss = getstringCablePerf();
-			foreach (stringCablePerf p in ss) {
+			stringCablePerf[] cablePerfs = getstringCablePerf();
+			foreach (stringCablePerf p in cablePerfs) {
 				if (p.strCableType==StringHelper.SafeTrimmer(str)) 
 					return p.limgrade;
 			}//for

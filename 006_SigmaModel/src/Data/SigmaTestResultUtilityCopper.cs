@@ -31,8 +31,6 @@ namespace Sigma.Model.Data
         /// </summary>
         static public void UpdateCopperRulesFromAutoTest(SigmaTestResult s)
         {
-            AutoTestInfoCommonManaged autoTestInfo = s.autotestInfoCommonManaged;
-
             s.cuTestResultFullManaged.postCopperRules = RulesCopperShowDetailsonGuiData.GetInstance();
 
             s.cuTestResultFullManaged.postCopperRules.copperTestParam = s.cuTestResultFullManaged.SummaryResults.copperResultParameters;
@@ -452,7 +450,7 @@ namespace Sigma.Model.Data
                 {
                     if (pairWiseCombRF.Contains((PairwiseRF)i))
                     {
-                        worstPlotArr.Add((double)testresfullmanaged.SummaryResults.WorstValue_IL.fMarginAtWorstValuePerPlot[i]);
+                        worstPlotArr.Add(testresfullmanaged.SummaryResults.WorstValue_IL.fMarginAtWorstValuePerPlot[i]);
                     }
                 }
 
@@ -538,8 +536,7 @@ namespace Sigma.Model.Data
 
         static TestPairwiseRFManaged util_GetTesPairWiseRfGetFromUnmanaged(ref TestPairwiseRF t, int totalpts)
         {
-            TestPairwiseRFManaged pwCombo = util_GetTesPairWiseRfGetFromUnmanaged(t.nSweepFreq, totalpts);
-            return pwCombo;
+            return util_GetTesPairWiseRfGetFromUnmanaged(t.nSweepFreq, totalpts);
         }
         /// <summary>
         /// The source holds fixed blocks of 2300 floats, one per pair, in the order 12, 36, 45, 78.
@@ -565,8 +562,7 @@ namespace Sigma.Model.Data
         }
         static TestPairComboRFManaged util_GetTesPairWiseComboRfGetFromUnmanaged(ref TestPairComboRF t, int totalpts)
         {
-            TestPairComboRFManaged pwCombo = util_GetTesPairWiseComboRfGetFromUnmanaged(t.fPairCombo, totalpts);
-            return pwCombo;
+            return util_GetTesPairWiseComboRfGetFromUnmanaged(t.fPairCombo, totalpts);
         }
 
         /// <summary>

@@ -24,22 +24,20 @@ namespace Sigma.Model.Utilities
         {
             int sum;
             string qrySum = "Sum(" + StringHelper.SafeTrimmer(fieldToSum) + ")";
-            object obj = mDt.Compute(qrySum, filter);
+            object computedSum = mDt.Compute(qrySum, filter);
             // When no row matches, Compute returns DBNull, whose text is empty, so Parse throws
             // FormatException; a sum with a fraction also fails to parse.
-            sum = Int32.Parse(obj.ToString());
+            sum = Int32.Parse(computedSum.ToString());
 
             return sum;
         }
         public int GetNumberOfTotalRecords()
         {
-            int num = mDt.Rows.Count;
-            return num;
+            return mDt.Rows.Count;
         }
         public int GetNumberOfRecords(string filter)
         {
-            int num = mDt.Select(filter).Length;
-            return num;
+            return mDt.Select(filter).Length;
         }
 
         public int GetNumberOfRecords(string leftComp, string rightComp)
