@@ -254,16 +254,16 @@ namespace Sigma.Model.Mediator
 
                 // These checks run after the settings are saved, so a mismatch throws only once
                 // the data is already written.
-                int num = limitNames.Count;
-                if (num != idsDalrovoLimit.Count)
+                int limitCount = limitNames.Count;
+                if (limitCount != idsDalrovoLimit.Count)
                 {
                     throw new Exception();
                 }
-                if (num != fiberLimitType.Count)
+                if (limitCount != fiberLimitType.Count)
                 {
                     throw new Exception();
                 }
-                if (num != lstIsLimitActive.Count)
+                if (limitCount != lstIsLimitActive.Count)
                 {
                     throw new Exception();
                 }
