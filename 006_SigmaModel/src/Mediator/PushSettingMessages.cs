@@ -109,7 +109,7 @@ namespace Sigma.Model.Mediator
         /// </summary>
         private List<SingleDataPreviewOnList> tempListOfSingleDataPreviewOnList()
         {
-            SingleDataPreviewOnList[] array = new SingleDataPreviewOnList[100];
+            SingleDataPreviewOnList[] previews = new SingleDataPreviewOnList[100];
             for (int n = 0; n < 100; n++)
             {
                 SingleDataPreviewOnList s = new SingleDataPreviewOnList();
@@ -118,9 +118,9 @@ namespace Sigma.Model.Mediator
                 s.passfailtype = Sigma.Model.Data.ResultType.PASS;
                 s.testLimitGrade = TestLimitGrade.LIMIT_CAT_3;
                 s.testType = Sigma.Model.Data.TestType.COPPER;
-                array[n] = s;
+                previews[n] = s;
             }
-            return new List<SingleDataPreviewOnList>(array);
+            return new List<SingleDataPreviewOnList>(previews);
         }
 
         private void PushSigmaData(SigmaCommData commData)
@@ -159,13 +159,12 @@ namespace Sigma.Model.Mediator
             int n = drs.Length;
             if (n > 0)
             {
-                SingleDataPreviewOnList[] array = new SingleDataPreviewOnList[n];
+                SingleDataPreviewOnList[] previews = new SingleDataPreviewOnList[n];
                 for (int i = 0; i < n; i++)
                 {
-                    SingleDataPreviewOnList s1 = GetSingleDataPreviewOnListBasedFromSchemaCableDateTimePassFailTestType(drs[i]);
-                    array[i] = s1;
+                    previews[i] = GetSingleDataPreviewOnListBasedFromSchemaCableDateTimePassFailTestType(drs[i]);
                 }
-                return new List<SingleDataPreviewOnList>(array);
+                return new List<SingleDataPreviewOnList>(previews);
             }
             return null;
         }
