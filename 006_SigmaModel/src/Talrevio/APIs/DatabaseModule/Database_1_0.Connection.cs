@@ -464,11 +464,11 @@ namespace Talrevio.APIs.DatabaseModule
 			lock (lockobj)
 			{
 				SqlCeCommand cmd = mConnection.CreateCommand();
-				string str = string.Empty;
+				string topClause = string.Empty;
 				// A limit of zero or less leaves out TOP, so every row is returned.
 				if (limit > 0 )
 				{
-					str = string.Format("TOP({0})", limit);
+					topClause = string.Format("TOP({0})", limit);
 				}
 				string sql = null;
 				switch (dbQueryType)
@@ -477,13 +477,13 @@ namespace Talrevio.APIs.DatabaseModule
 						// These column names must match the names in the results table definition.
 						// GetDataTableIndexReferences filters on the columns this Compact query
 						// returns.
-						sql = string.Format("SELECT {1}   {2},{3},{4},{5},{6},{7} FROM {0}", TEST_RESULT_TABLE, str,
+						sql = string.Format("SELECT {1}   {2},{3},{4},{5},{6},{7} FROM {0}", TEST_RESULT_TABLE, topClause,
 							"Cable_Label", "Overall_Result_E", "Time_Stamp", "Test_Type_E", "Autotest_ID_AutoInc", "Limit_Grade");
 						break;
 					case DatabaseQueryTypeE.LocalDataView:
 						sql = string.Format("SELECT {1}   {2}    FROM {0}", 
 							TEST_RESULT_TABLE,
-							str,
+							topClause,
 							string.Join(",", new string[] { "Cable_Label", "Overall_Result_E", "Test_Type_E", "Overall_Length" }));
 						break;
 				}
@@ -556,8 +556,8 @@ namespace Talrevio.APIs.DatabaseModule
 				// HH:mm:ss# literal, so matching stops at whole seconds. The cable id has its
 				// quotes doubled, and a null id matches rows with an empty label.
 				string dataSelectString = string.Format("{0} = #{1}# AND {2} = {3} AND {4} = {5} AND {6} = '{7}'", "Time_Stamp", dateTime.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), "Test_Type_E", (int)testType, "Overall_Result_E", (int)resultType, "Cable_Label", escapedCableId);
-				DataRow[] ary = dataTable.Select(dataSelectString);
-				foreach (DataRow myrow in ary)
+				DataRow[] matchingRows = dataTable.Select(dataSelectString);
+				foreach (DataRow myrow in matchingRows)
 				{
 					// The returned ids come from the Autotest_ID_AutoInc column, so the table must
 					// have been filled with that column, as the Compact query does.
