@@ -12,36 +12,36 @@ namespace Talrevio.Structure
         public static byte[] getBytesStructure(object structure)
         {
             int iSize = Marshal.SizeOf(structure);
-            byte[] arr = new byte[iSize];
+            byte[] bytes = new byte[iSize];
             IntPtr iPtr = Marshal.AllocHGlobal(iSize);
             Marshal.StructureToPtr(structure, iPtr, false);
-            Marshal.Copy(iPtr, arr, 0, iSize);
+            Marshal.Copy(iPtr, bytes, 0, iSize);
             Marshal.FreeHGlobal(iPtr);
-            return arr;
+            return bytes;
         }
 
         // convert bytes[] to OFDRTestResults
-        public static OFDRTestResults setBytesStructure(byte[] arr)
+        public static OFDRTestResults setBytesStructure(byte[] bytes)
         {
-            OFDRTestResults obj = new OFDRTestResults();
-            int iSize = Marshal.SizeOf(obj);
+            OFDRTestResults testResults = new OFDRTestResults();
+            int iSize = Marshal.SizeOf(testResults);
             IntPtr iPtr = Marshal.AllocHGlobal(iSize);
-            Marshal.Copy(arr, 0, iPtr, iSize);
-            obj = (OFDRTestResults)Marshal.PtrToStructure(iPtr, obj.GetType());
+            Marshal.Copy(bytes, 0, iPtr, iSize);
+            testResults = (OFDRTestResults)Marshal.PtrToStructure(iPtr, testResults.GetType());
             Marshal.FreeHGlobal(iPtr);
-            return obj;
+            return testResults;
         }
 
         // create OFDRTestResults from freshly allocated memory
         public static OFDRTestResults initStructure()
         {
-            OFDRTestResults obj = new OFDRTestResults();
-            int iSize = Marshal.SizeOf(obj);
+            OFDRTestResults testResults = new OFDRTestResults();
+            int iSize = Marshal.SizeOf(testResults);
             IntPtr iPtr = Marshal.AllocHGlobal(iSize);
             Marshal.Copy(new byte[iSize], 0, iPtr, iSize);
-            obj = (OFDRTestResults)Marshal.PtrToStructure(iPtr, obj.GetType());
+            testResults = (OFDRTestResults)Marshal.PtrToStructure(iPtr, testResults.GetType());
             Marshal.FreeHGlobal(iPtr);
-            return obj;
+            return testResults;
         }
 
         public struct OFDRTestResults
