@@ -380,15 +380,15 @@ namespace Sigma.Model.FiberWare
         public override List<String> GetVersionNumberfromDLL()
         {
             IntPtr pdllver, posver, pbootver;
-            List<String> str = new List<string>();
+            List<String> versions = new List<string>();
             FiberWarePinvoke.getVersionNumbers(out pdllver, out posver, out pbootver);
             // The native strings are read as UTF-16, and each one is prefixed with a label naming
             // what it is.
-            str.Add("DLL:"+Marshal.PtrToStringUni(pdllver));
-            str.Add("OS:"+Marshal.PtrToStringUni(posver));
-            str.Add("BootLoader:"+Marshal.PtrToStringUni(pbootver));
+            versions.Add("DLL:"+Marshal.PtrToStringUni(pdllver));
+            versions.Add("OS:"+Marshal.PtrToStringUni(posver));
+            versions.Add("BootLoader:"+Marshal.PtrToStringUni(pbootver));
 
-            return str;
+            return versions;
         }
 
         /// <summary>
