@@ -24,8 +24,8 @@ namespace Sigma.Model.Rules
         public bool Copper_IsLocatorShouldBeDisabled(DualDeviceInfoManaged d, string selectedLimitStandard)
         {
             // The limit standard name goes to the native query as a byte array.
-            byte[] str = StringHelper.ConvertStringToUnAllocByteArray(selectedLimitStandard);
-            return DalrovoWarePinvoke.queryCopperTestSettingParam(CopperTestSettingParameter.bLocator, str);
+            byte[] limitStandardBytes = StringHelper.ConvertStringToUnAllocByteArray(selectedLimitStandard);
+            return DalrovoWarePinvoke.queryCopperTestSettingParam(CopperTestSettingParameter.bLocator, limitStandardBytes);
         }
         public bool Copper_Is3db4dbCanBeAssigned(DualDeviceInfoManaged d)
         {
