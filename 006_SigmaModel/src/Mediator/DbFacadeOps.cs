@@ -26,8 +26,8 @@ namespace Sigma.Model.Mediator
         /// </summary>
         public Talrevio.APIs.DatabaseModule.ErrorCodeDB CreateOrOpenIfExistDbBasedFromSiteName()
         {
-            ProjectSettingsData data2 = mSigmaModelMediatorFacade.ProjectSettings.FetchData();
-            string fileName = Sigma.Model.Utilities.FilenameTransformer.GetSiteFullName(data2.SiteData.Name);
+            ProjectSettingsData projectSettings = mSigmaModelMediatorFacade.ProjectSettings.FetchData();
+            string fileName = Sigma.Model.Utilities.FilenameTransformer.GetSiteFullName(projectSettings.SiteData.Name);
             mSigmaModelMediatorFacade.Db.ReloadNewFileOrCreateNewWsdFile(fileName);
             return Talrevio.APIs.DatabaseModule.ErrorCodeDB.SUCCESSFUL;
         }
@@ -39,16 +39,16 @@ namespace Sigma.Model.Mediator
         {
             ListSiteDbData siteDbData =
                 mSigmaModelMediatorFacade.SiteFacade.SiteManager.GetDataList();
-            ProjectSettingsData data2 = mSigmaModelMediatorFacade.ProjectSettings.FetchData();
+            ProjectSettingsData projectSettings = mSigmaModelMediatorFacade.ProjectSettings.FetchData();
 
             List<string> siteOperation = new List<string>();
             string fileName = "";
-            string currentfilename = Sigma.Model.Utilities.FilenameTransformer.GetSiteFullName(data2.SiteData.Name);            
+            string currentfilename = Sigma.Model.Utilities.FilenameTransformer.GetSiteFullName(projectSettings.SiteData.Name);            
             foreach (SiteDbData site in siteDbData.SiteList)
             {
                 fileName = Sigma.Model.Utilities.FilenameTransformer.GetSiteFullName(site.Name);
                 // The current site is always included, even when its file already exists.
-                if ((!File.Exists(fileName))||(site.Name == data2.SiteData.Name))
+                if ((!File.Exists(fileName))||(site.Name == projectSettings.SiteData.Name))
                 {
                     siteOperation.Add(fileName);           
                 }
