@@ -1030,37 +1030,37 @@ namespace Sigma.Model.ViewMind
 			
 			// States and values are added in the same order as the plotted series, local before
 			// remote. The selection inside the utility sees them in that order.
-			DataMarginSortingUtility thingamajig = new DataMarginSortingUtility(grphData.PairsIncluded);
+			DataMarginSortingUtility marginSorter = new DataMarginSortingUtility(grphData.PairsIncluded);
 			
 			// (2) Filter the mindstates/(view mind states)
 			if (shouldshowlocal && localStates != null && localValues != null) {
 				for (int i = 0; i < localStates.Length; i++) {
 					GraphViewMindState state = localStates[i];
-					thingamajig.Add(state, localValues[i]);
+					marginSorter.Add(state, localValues[i]);
 				}
 			}
 			
 			if (shouldshowremote && remoteStates != null && remoteValues != null) {
 				for (int i = 0; i < remoteStates.Length; i++) {
 					GraphViewMindState state = remoteStates[i];
-					thingamajig.Add(state, remoteValues[i]);
+					marginSorter.Add(state, remoteValues[i]);
 				}
 			}
 			
 			float[] updatedlimits = getUpdatedLimits(grphData.marginType, s);
 			
 			// (3) Grab Data, Margin, Limits
-			bool probablysuccess = thingamajig.ProcessDataRow(m);
+			bool probablysuccess = marginSorter.ProcessDataRow(m);
 			// When ProcessDataRow finds nothing to report, null is returned. Callers must handle a
 			// missing marker.
 			if (probablysuccess) {
-				float data = thingamajig.GetVal();
+				float data = marginSorter.GetVal();
 				// Limit and data are taken at the same sweep index xCrossLine, so the margin
 				// belongs to the marker frequency.
 				float margin = this.computeMargin(updatedlimits[xCrossLine], data, m);
 				
 				var plotdatamargin = PlotDataMarginData.GetEmptyContainer();
-				plotdatamargin.graphState = thingamajig.GetMindState();
+				plotdatamargin.graphState = marginSorter.GetMindState();
 				plotdatamargin.data = data;
 				plotdatamargin.margin = margin;
 				plotdatamargin.idxFreqFromSweepFreq = xCrossLine;
@@ -1382,22 +1382,22 @@ namespace Sigma.Model.ViewMind
 					lstIdx.AddRange(data_local.arrIdx);
 					lstIdx.AddRange(data_remote.arrIdx);
 					
-					GraphViewMindWorstValueUtility f2 = new GraphViewMindWorstValueUtility();
+					GraphViewMindWorstValueUtility worstValueFinder = new GraphViewMindWorstValueUtility();
 					
 					// arrIdx holds sweep indices as floats. GetFreqIdx returns the chosen one as
 					// an int for the limit and frequency lookups.
 					for (int k = 0; k < lstMind.Count; k++)
-						f2.AddData(lstMind[k], lstIdx[k], lstVal[k], graphData.PairsIncluded);
+						worstValueFinder.AddData(lstMind[k], lstIdx[k], lstVal[k], graphData.PairsIncluded);
 						
 					// (c) Extract the data row in the required order
-					f2.ExtractDataRow(ArrayFloatIdxList_ZtoA_reverseforOrder);
+					worstValueFinder.ExtractDataRow(ArrayFloatIdxList_ZtoA_reverseforOrder);
 						
 					// += Y AXIS = (on both graphs,),  -- calculate the lowest margin). other wise choose constrainted freqidx the minof that
-					int freqidx = f2.GetFreqIdx();
+					int freqidx = worstValueFinder.GetFreqIdx();
 					float[] updatedlimits = this.getUpdatedLimits(m, testResult);
 					
-					returningData.data = f2.GetVal();
-					returningData.graphState = f2.GetViewMindState();
+					returningData.data = worstValueFinder.GetVal();
+					returningData.graphState = worstValueFinder.GetViewMindState();
 					// The margin is computed against the limit at the worst value's own sweep
 					// index, not at the cross line.
 					returningData.margin = this.computeMargin(updatedlimits[freqidx], returningData.data, m);
