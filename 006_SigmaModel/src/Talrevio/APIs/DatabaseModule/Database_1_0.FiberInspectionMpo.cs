@@ -183,7 +183,7 @@ namespace Talrevio.APIs.DatabaseModule
             // item in the byte array
             //convert byte[] to Data header
             int NetResultElementSize = Marshal.SizeOf(typeof(FiberNetworkResultsXsave));
-            for (int i = 0; i < (int)arr_size; i++)
+            for (int i = 0; i < arr_size; i++)
             {
                 // Each record gets its own unmanaged buffer, which is freed straight after
                 // PtrToStructure. Nothing unmanaged outlives one loop pass.
