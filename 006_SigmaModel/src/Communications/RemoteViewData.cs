@@ -79,8 +79,7 @@ namespace Sigma.Model.Communications
 
         public static SigmaCommData GetContainer()
         {
-            SigmaCommData sigmaCommData = new SigmaCommData();
-            return sigmaCommData;
+            return new SigmaCommData();
         }
     }
 

@@ -330,9 +330,7 @@ namespace Sigma.Model.FiberWare
 			// copy is returned boxed as object.
 			using (UnmanagedDataMarshaller<MpoTestResultUnmanaged> mm = new UnmanagedDataMarshaller<MpoTestResultUnmanaged>(false, UnmanageDataMarshallerTypeE.MpoTestResultUnmanaged))
 			{				 
-				var res = mm.GetStructure();
-				
-				return res;
+				return mm.GetStructure();
 			}
 		}
 
@@ -343,9 +341,7 @@ namespace Sigma.Model.FiberWare
 		{
 			using (UnmanagedDataMarshaller<MpoTestSettingsUnmanaged> mm = new UnmanagedDataMarshaller<MpoTestSettingsUnmanaged>(false, UnmanageDataMarshallerTypeE.MpoTestSettingsUnmanaged))
 			{
-				var res = mm.GetStructure();
-
-				return res;
+				return mm.GetStructure();
 			}
 		}
 

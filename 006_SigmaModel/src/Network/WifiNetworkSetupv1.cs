@@ -293,9 +293,7 @@ namespace Sigma.Model.Network {
 
 				// Success here means only that the network was added as preferred; the actual
 				// connection is reported later through SetConnectToNetworkProgress.
-				bool sucess = wcfg.AddPreferredNetwork(thisAccessPoint.Name, true, passkey, 1, thisAccessPoint.AuthenticationMode, thisAccessPoint.Privacy, thisAccessPoint.EapolParams);
-
-				return sucess;
+				return wcfg.AddPreferredNetwork(thisAccessPoint.Name, true, passkey, 1, thisAccessPoint.AuthenticationMode, thisAccessPoint.Privacy, thisAccessPoint.EapolParams);
 			} catch {
                 timeoutModal.Dispose();
                 return false;
@@ -337,9 +335,7 @@ namespace Sigma.Model.Network {
 				return false;
 
 			// The ad hoc network is always open with WEP disabled, whatever bAuthentication is.
-			bool sucess = wcfg.AddPreferredNetwork(ssid, false, passkey, 1, AuthenticationMode.Open, WEPStatus.WEPDisabled, null);
-
-			return sucess;
+			return wcfg.AddPreferredNetwork(ssid, false, passkey, 1, AuthenticationMode.Open, WEPStatus.WEPDisabled, null);
 		}
 
 	}

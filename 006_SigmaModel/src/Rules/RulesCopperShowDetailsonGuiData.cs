@@ -112,8 +112,7 @@ namespace Sigma.Model.Rules
         /// </summary>
         public static RulesCopperShowDetailsonGuiData GetInstance()
         {
-            RulesCopperShowDetailsonGuiData s = new RulesCopperShowDetailsonGuiData();
-            return s;
+            return new RulesCopperShowDetailsonGuiData();
         }
     }
 }

@@ -221,8 +221,7 @@ namespace Sigma.Model.Unmanaged
             {
 
                 var a = mm.GetStructure();
-                var b = DualDeviceInfoManaged.GetDualDeviceInfoManagedFromUnmanagedDualDeviceInfo(ref a);
-                return b;
+                return DualDeviceInfoManaged.GetDualDeviceInfoManagedFromUnmanagedDualDeviceInfo(ref a);
             }
         }
 

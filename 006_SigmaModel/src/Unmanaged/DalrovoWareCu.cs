@@ -205,8 +205,7 @@ namespace Sigma.Model.Unmanaged
         public override SynelorError LoadLimitFile(string filename)
         {
             byte[] nameFile = StringHelper.ConvertStringToUnAllocByteArray(filename);
-            SynelorError resp = DalrovoWarePinvoke.loadCopperLimit(nameFile);
-            return resp;
+            return DalrovoWarePinvoke.loadCopperLimit(nameFile);
         }
 
         public override SynelorError AutoPowerOffIntervalMinutes(int interval)
@@ -451,10 +450,7 @@ namespace Sigma.Model.Unmanaged
             // the returned value is a boxed copy.
             using (UnmanagedDataMarshaller<CopperTestResultFull> mStruct = new UnmanagedDataMarshaller<CopperTestResultFull>(false, UnmanageDataMarshallerTypeE.CopperTestResultFull))
             {
-                CopperTestResultFull unmanagedS = mStruct.GetStructure();
-
-
-                return unmanagedS;
+                return mStruct.GetStructure();
             }
 
         }

@@ -72,8 +72,7 @@ namespace Sigma.Model.ViewMind
 	{
 		public override string GetPairInfoLabel(GraphViewMindData data, PlotDataMarginData pmargindata)
 		{
-			string pairinfo = getPairInfoLabelForAllPlotAndWorstPlotMargin(data, pmargindata);
-			return pairinfo;
+			return getPairInfoLabelForAllPlotAndWorstPlotMargin(data, pmargindata);
 		}
 	}
 
@@ -160,8 +159,7 @@ namespace Sigma.Model.ViewMind
 	{
 		public override string GetPairInfoLabel(GraphViewMindData data, PlotDataMarginData pmargindata)
 		{
-			string pairinfo = getPairInfoLabelForAllPlotAndWorstPlotMargin(data, pmargindata);
-			return pairinfo;
+			return getPairInfoLabelForAllPlotAndWorstPlotMargin(data, pmargindata);
 		}
 	}
 

@@ -7,9 +7,7 @@ namespace Sigma.Model.ViewMind
         /// </summary>
         public static IGraphViewMind GetDefaultGraphViewMind()
         {
-            IGraphViewMind ret = new CopperGraphViewMind();
-
-            return ret;
+            return new CopperGraphViewMind();
         }
     }
 }

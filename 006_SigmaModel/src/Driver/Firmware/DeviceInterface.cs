@@ -384,8 +384,7 @@ namespace Sigma.Model.Driver.Firmware
             IntPtr Handle,
             int Wait)
         {
-            int retVal = WaitForSingleObjectCE(Handle, Wait);
-            return retVal;
+            return WaitForSingleObjectCE(Handle, Wait);
         }
 
         /// <summary>
@@ -395,8 +394,7 @@ namespace Sigma.Model.Driver.Firmware
         /// <returns></returns>
         protected static int CloseHandle(IntPtr hProcess)
         {
-            int retVal = CloseHandleCE(hProcess);
-            return retVal;
+            return CloseHandleCE(hProcess);
         }
 
         /// <summary>
