@@ -277,9 +277,7 @@ namespace Sigma.Model.Labeling
         /// </summary>
         public FileBasedLabelListDoneData GetFilebasedListDoneData()
         {
-            FileBasedLabelListDoneData m = mIFileBasedLabelList.GetAllList();
-
-            return m;
+            return mIFileBasedLabelList.GetAllList();
         }
 
         #endregion
@@ -319,13 +317,12 @@ namespace Sigma.Model.Labeling
         /// </summary>
         public string [] GetTemplateListStrings()
         {
-            string[] s = new string[]{
+            return new string[]{
                 "TIA-606-A Class 1\nSingle Room Horizontal Link",
                 "TIA-606-A Class 2\nSingle Building Horizontal Link",
                 "TIA-606-A Class 2\nSingle Building Backbone Cable" ,
                 "TIA-606-A Class 3\nCampus Backbone Cable"
             };
-            return s;
         }
 
         #endregion

@@ -16,8 +16,7 @@ namespace Sigma.Model.Labeling
         /// </summary>
         public static string LbtFormFullFilenameFromName(string name)
         {
-            string ret = LABEL_LIST_PATH + name + "." + LBT_EXTENSION;
-            return ret;
+            return LABEL_LIST_PATH + name + "." + LBT_EXTENSION;
 
 
         }

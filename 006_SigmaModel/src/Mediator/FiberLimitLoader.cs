@@ -133,8 +133,7 @@ namespace Sigma.Model.Mediator
         private bool checkIfCurrentProbeIsSM()
         {
             DualDeviceInfoManaged dm = mSigmaModelMediatorFacade.DalrovoFacade.Common.GetManagedDualDeviceInfo();
-            bool IsSMProbe = FiberDictionary.IsSMProbe(dm.NearDeviceInfo.probeInfo.probeType);
-            return IsSMProbe;
+            return FiberDictionary.IsSMProbe(dm.NearDeviceInfo.probeInfo.probeType);
         }
 
         /// <summary>

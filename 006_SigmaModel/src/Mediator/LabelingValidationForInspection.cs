@@ -13,9 +13,7 @@ namespace Sigma.Model.Mediator
         {
             Talrevio.SslUtilities.SSLInfo sslinfo = Sigma.Model.Data.InspectionProbeTestResultUnmanaged.setBytesZoneDetailStr(s.ipTestResultFullManaged.zone, 10);
 
-            var res = Talrevio.APIs.PostProcessingModule.IPPostProcessing.getIPOverallPassFail(sslinfo);
-
-            return res;
+            return Talrevio.APIs.PostProcessingModule.IPPostProcessing.getIPOverallPassFail(sslinfo);
         }
 
         /// <summary>

@@ -420,8 +420,7 @@ namespace Talrevio.APIs.DatabaseModule
         {
             lock (lockobj)
             {
-                SigmaTestResult tr = getResultsFromDb<bool>(filterMatch, Sigma.Model.Data.TestType.COPPER, false);
-                return tr;
+                return getResultsFromDb<bool>(filterMatch, Sigma.Model.Data.TestType.COPPER, false);
             }
         }
     }// end class Database_1_0

@@ -62,8 +62,7 @@ namespace Talrevio.APIs.DatabaseModule
                 cmd.Parameters.Add("label", cableId);
                 // In SQL Server Compact, COUNT returns an int, so the unboxing cast fits. Zero
                 // means the label is absent.
-                int cableCount = (int)cmd.ExecuteScalar();
-                return cableCount;
+                return (int)cmd.ExecuteScalar();
             }
         }
 
@@ -344,8 +343,7 @@ namespace Talrevio.APIs.DatabaseModule
 
         private byte[] GetBytesPairWise(TestPairwiseRFManaged t, int totalpts)
         {
-            byte[] one = DataConversion.getBytesForPairWise(t.fpair_12, t.fpair_36, t.fpair_45, t.fpair_78, totalpts);
-            return one;
+            return DataConversion.getBytesForPairWise(t.fpair_12, t.fpair_36, t.fpair_45, t.fpair_78, totalpts);
         }
 
         /// <summary>

@@ -100,8 +100,7 @@ namespace Talrevio.APIs.DatabaseModule
                     // Convert.ToByte(null) returns 0, so an unknown label maps to the TestType
                     // with value 0. A DBNull column value throws instead. With several matching
                     // rows, the first row's type is used.
-                    TestType t = (TestType)Convert.ToByte(o);
-                    return t;
+                    return (TestType)Convert.ToByte(o);
                 }
             }
         }
