@@ -605,22 +605,22 @@ namespace Sigma.Model.Driver.Firmware
         {
             float temp;
             Int16 tempresult;
-            byte[] temptemp = new byte[4];
-            byte[] temptemp2 = new byte[2];
+            byte[] rawTemperatureBytes = new byte[4];
+            byte[] storedTemperatureBytes = new byte[2];
 
             current_CalData[index++] = 1;
             current_CalData[index++] = MaxAttLevels;
-            ProbeInterface.ReadProbeTemparature(temptemp);
+            ProbeInterface.ReadProbeTemparature(rawTemperatureBytes);
 
 
             // The raw reading is fixed point with 8 fractional bits, stored as hundredths of a
             // degree. Example: raw 6400 gives 25.0, stored as Int16 2500.
-            temp = temptemp[3] << 24 | temptemp[2] << 16 | temptemp[1] << 8 | temptemp[0];
+            temp = rawTemperatureBytes[3] << 24 | rawTemperatureBytes[2] << 16 | rawTemperatureBytes[1] << 8 | rawTemperatureBytes[0];
             temp /= 256;
             temp *= 100;
             tempresult = (Int16)temp;
-            temptemp2 = System.BitConverter.GetBytes(tempresult);
-            temptemp2.CopyTo(current_CalData, index);
+            storedTemperatureBytes = System.BitConverter.GetBytes(tempresult);
+            storedTemperatureBytes.CopyTo(current_CalData, index);
             index += 2;
 
 
@@ -640,7 +640,7 @@ namespace Sigma.Model.Driver.Firmware
         protected static void Read_Data_forPower()
         {
             byte[] ChanNo = new byte[1];
-            byte[] blah_1 = new byte[2];
+            byte[] channelAdcBytes = new byte[2];
             int j;
             int status;
             // Reads four channels, two bytes each, into adcData. On a failed read the bytes from
@@ -648,7 +648,7 @@ namespace Sigma.Model.Driver.Firmware
             for (j = 0; j < 4; j++)
             {
                 ChanNo[0] = (byte)j;
-                status = DeviceInterface.ReadFiberDeviceChannelADC(ChanNo, blah_1);
+                status = DeviceInterface.ReadFiberDeviceChannelADC(ChanNo, channelAdcBytes);
                 if (status == 1)
                 {
                     Write_log("Read adc failed\r\n", current_config_cal);
@@ -657,8 +657,8 @@ namespace Sigma.Model.Driver.Firmware
                 {
                     Write_log("Read adc success\r\n", current_config_cal);
                 }
-                adcData[j * 2] = blah_1[0];
-                adcData[j * 2 + 1] = blah_1[1];
+                adcData[j * 2] = channelAdcBytes[0];
+                adcData[j * 2 + 1] = channelAdcBytes[1];
             }
 
         }
