@@ -81,20 +81,20 @@ namespace Talrevio.APIs.DatabaseModule
             // both sets. On write, a type that is not SM always goes to the MM columns.
             if (FiberDictionary.IsSMProbe(unitType))
             {
-                fiberUpdatedLimit.lossPerKmLimitLambda1SM = (short)sqlHelper.GetInt16(LOSS_LIMIT_SM1);
-                fiberUpdatedLimit.lossPerKmLimitLambda2SM = (short)sqlHelper.GetInt16(LOSS_LIMIT_SM2);
+                fiberUpdatedLimit.lossPerKmLimitLambda1SM = sqlHelper.GetInt16(LOSS_LIMIT_SM1);
+                fiberUpdatedLimit.lossPerKmLimitLambda2SM = sqlHelper.GetInt16(LOSS_LIMIT_SM2);
                 // The insert stores either the link validation limits or the loss-per-km limits in
                 // the same LOSS_LIMIT columns. Reading back, both fields get that one value,
                 // because the row does not record which one it was.
-                fiberUpdatedLimit.linkValidationLimitLambda1SM = (short)sqlHelper.GetInt16(LOSS_LIMIT_SM1);
-                fiberUpdatedLimit.linkValidationLimitLambda2SM = (short)sqlHelper.GetInt16(LOSS_LIMIT_SM2);
+                fiberUpdatedLimit.linkValidationLimitLambda1SM = sqlHelper.GetInt16(LOSS_LIMIT_SM1);
+                fiberUpdatedLimit.linkValidationLimitLambda2SM = sqlHelper.GetInt16(LOSS_LIMIT_SM2);
             }
             if (FiberDictionary.IsMMProbe(unitType))
             {
-                fiberUpdatedLimit.lossPerKmLimitLambda1MM = (short)sqlHelper.GetInt16(LOSS_LIMIT_MM1);
-                fiberUpdatedLimit.lossPerKmLimitLambda2MM = (short)sqlHelper.GetInt16(LOSS_LIMIT_MM2);
-                fiberUpdatedLimit.linkValidationLimitLambda1MM = (short)sqlHelper.GetInt16(LOSS_LIMIT_MM1);
-                fiberUpdatedLimit.linkValidationLimitLambda2MM = (short)sqlHelper.GetInt16(LOSS_LIMIT_MM2);
+                fiberUpdatedLimit.lossPerKmLimitLambda1MM = sqlHelper.GetInt16(LOSS_LIMIT_MM1);
+                fiberUpdatedLimit.lossPerKmLimitLambda2MM = sqlHelper.GetInt16(LOSS_LIMIT_MM2);
+                fiberUpdatedLimit.linkValidationLimitLambda1MM = sqlHelper.GetInt16(LOSS_LIMIT_MM1);
+                fiberUpdatedLimit.linkValidationLimitLambda2MM = sqlHelper.GetInt16(LOSS_LIMIT_MM2);
             }
 
             // A worst margin is read only for a wavelength that is set (greater than 0), so an
@@ -156,7 +156,7 @@ namespace Talrevio.APIs.DatabaseModule
                 // Only results with limit index 1 decide the network limit verdict. Any non-PASS
                 // loss on limit 1 gives FAIL. An empty list, or a list with no limit 1, gives
                 // PASS.
-                for (int i = 0; i < (int)fiberDetail.Results.Count; i++)
+                for (int i = 0; i < fiberDetail.Results.Count; i++)
                 {
                     if (fiberDetail.Results[i].limitIdx == 1 && fiberDetail.Results[i].resultPassFailLoss != ResultType.PASS)
                     {
@@ -300,8 +300,8 @@ namespace Talrevio.APIs.DatabaseModule
                         writer.writeTestResult(CALIBRATION_METHOD, fiberconfig.calibMethod);
                         writer.writeTestResult(TEST_METHOD,(fiberconfig.testMethod==TestMethod.SingleDirection ? "Single Direction" : "Bi-Direction"));
                         writer.writeTestResult(RX_CONFIG,(fiberconfig.rxConfig==RxMethod.SingleEnded) ? "Loopback" : "Dual Ended");
-                        writer.writeTestResult(WAVELENGTH_1, (short)fiberconfig.wavelength1);
-                        writer.writeTestResult(WAVELENGTH_2, (short)fiberconfig.wavelength2);
+                        writer.writeTestResult(WAVELENGTH_1, fiberconfig.wavelength1);
+                        writer.writeTestResult(WAVELENGTH_2, fiberconfig.wavelength2);
                         writer.writeTestResult(REFRACTIVE_INDEX, fiberconfig.fRefractiveIndex);
                         
                         // config configlimit per probe type
@@ -415,7 +415,7 @@ namespace Talrevio.APIs.DatabaseModule
                                 // index into them.
                                 FiberNetworkResultsXsave current_net_results_default = FiberNetworkResultsXsaveinitStructure();
 
-                                for (int j = 0; j < (int)current_net_results_default.limit_name.Length; j++)
+                                for (int j = 0; j < current_net_results_default.limit_name.Length; j++)
                                 {
                                     // assign to 0
                                     current_net_results_default.limit_name[j] = 0;
@@ -437,7 +437,7 @@ namespace Talrevio.APIs.DatabaseModule
                                     // from index 0. A name whose converted bytes are longer than
                                     // that array throws IndexOutOfRangeException. A shorter name
                                     // leaves the rest of the array zero.
-                                    for (int j = 0; j < (int)tmp.Length; j++)
+                                    for (int j = 0; j < tmp.Length; j++)
                                     {
                                         current_net_results_default.limit_name[j] = tmp[j];
                                     }
