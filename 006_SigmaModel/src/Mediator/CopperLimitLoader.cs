@@ -43,7 +43,7 @@ namespace Sigma.Model.Mediator
             
             // On failure, if the flag file exists, the unit falls back to the CAT 5e UTP profile;
             // otherwise it only shows the error code.
-            if (((SynelorError)rc) != SynelorError.SYNELOR_NO_ERROR)
+            if (rc != SynelorError.SYNELOR_NO_ERROR)
             {                
                 if (System.IO.File.Exists("\\ResidentFlash2\\Sigma\\LIMIT_FLAG.TXT"))
                 {
@@ -75,7 +75,7 @@ namespace Sigma.Model.Mediator
                 }
                 else
                 {
-                    mSigmaModelMediatorFacade.SigmaMessageBox.ShowMessageBoxOk(((SynelorError)rc).ToString());
+                    mSigmaModelMediatorFacade.SigmaMessageBox.ShowMessageBoxOk(rc.ToString());
                 }                
             }
             else

@@ -268,7 +268,7 @@ namespace Sigma.Model.Mediator
 
                         // The task id from the request is looked up among the stored job files.
                         // LoadConfig returns false when no file has that id.
-                        string name_with_ext = GetNameFromFlowId((long)data.taskid);
+                        string name_with_ext = GetNameFromFlowId(data.taskid);
                         bool loadconfigok = LoadConfig(name_with_ext);
                         if (loadconfigok)
                         {

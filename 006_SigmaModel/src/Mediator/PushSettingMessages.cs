@@ -51,7 +51,7 @@ namespace Sigma.Model.Mediator
 
             IDeepClone deepCloner = IDeepClonerFactory.GetDefaultDeepCloner();
             // Works on a deep copy so that clearing fields below does not alter the live settings.
-            ConsolidatedSettings DataToSend = (ConsolidatedSettings)deepCloner.DeepClone(settingsData);
+            ConsolidatedSettings DataToSend = deepCloner.DeepClone(settingsData);
             // Recent lists and saved fiber limit selections are local-only and are not sent.
             DataToSend.TestSettingsCu.RecentListLimit = null;
             DataToSend.TestSettingsCu.RecentListCable = null;
