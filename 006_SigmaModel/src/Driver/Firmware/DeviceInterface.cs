@@ -473,7 +473,7 @@ namespace Sigma.Model.Driver.Firmware
             }
             // The function number 2101 goes into bits 2 and up. With device type 30 in bits 16 and
             // up, the code is (30 << 16) | (2101 << 2) | 3.
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 1), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 1), METHOD_NEITHER, FILE_ANY_ACCESS);
             // The driver reads exactly 7 bytes, so the packing above must keep this layout.
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 7, retBuffer, 0) == 0)
             {
@@ -537,7 +537,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 2), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 2), METHOD_NEITHER, FILE_ANY_ACCESS);
             // Both buffers are passed with size 0. Any data moves only through the array
             // references given to the driver.
             if (DeviceIoControl(hDevFpga, controlCode, srcIndex, 0, dstIndex, 0) == 0)
@@ -569,7 +569,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 6), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 6), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 2, retBuffer, 0) == 0)
             {
                 return 2;
@@ -595,7 +595,7 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             }
             // Only the first byte of devType is sent. The caller must pass at least one byte.
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 13), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 13), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, devType, 1, retBuffer, 0) == 0)
             {
                 return 2;
@@ -624,7 +624,7 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             }
 
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 4), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 4), METHOD_NEITHER, FILE_ANY_ACCESS);
             // data is split into a low byte at index 0 and a high byte at index 1. For example,
             // 0x1234 gives 34 12.
             outBuffer[1] = (byte)(data / 0x100);
@@ -657,7 +657,7 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             }
 
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 5), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 5), METHOD_NEITHER, FILE_ANY_ACCESS);
             // Sends one zero byte and expects the driver to fill 2 bytes. AdcData must hold at
             // least 2 bytes.
             if (DeviceIoControl(hDevFpga, controlCode, outBuffer, 1, AdcData, 2) == 0)
@@ -701,7 +701,7 @@ namespace Sigma.Model.Driver.Firmware
             }
             // Uses the same function number, 2108, that UpdateInfoUponReceiveEvent uses to read.
             // The driver tells the two apart by their buffers.
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 8), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 8), METHOD_NEITHER, FILE_ANY_ACCESS);
             // Only 6 bytes are passed, so bytes 6 and 7 (the upper half of dataSize) never reach
             // the driver.
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 6, retBuffer, 0) == 0)
@@ -749,7 +749,7 @@ namespace Sigma.Model.Driver.Firmware
             }
 
             // Ok to read data out
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 8), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 8), METHOD_NEITHER, FILE_ANY_ACCESS);
             // recvInfo must hold at least 7 bytes. The input buffer is empty.
             int funRet = DeviceIoControl(hDevFpga, controlCode, retBuffer, 0, recvInfo, 7);
             
@@ -764,7 +764,7 @@ namespace Sigma.Model.Driver.Firmware
             // The result of the open call is ignored. On failure the call below uses the invalid
             // handle, and the control call result is what decides the return value.
             OpenFPGADevice();
-            uint controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 7), METHOD_NEITHER, FILE_ANY_ACCESS);
+            uint controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 7), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 0, outBuffer, 0) == 0)
             {
                 return 1;
@@ -790,7 +790,7 @@ namespace Sigma.Model.Driver.Firmware
             }
             // Function numbers 2128 and 2129 enable and disable a port. The selector byte chooses
             // the port: 0 for TxA, 1 for TxB, 2 for Rx.
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 28), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 28), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -817,7 +817,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 28), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 28), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -842,7 +842,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 28), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 28), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -865,7 +865,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 29), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 29), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -890,7 +890,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 29), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 29), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -915,7 +915,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 29), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 29), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -940,7 +940,7 @@ namespace Sigma.Model.Driver.Firmware
             }
             // Functions 2131 and 2132 start and stop injected power, with the selector byte
             // choosing the port: 0 for TxA, 1 for TxB.
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 31), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 31), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -964,7 +964,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 31), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 31), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -987,7 +987,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 32), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 32), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -1011,7 +1011,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 32), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 32), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -1036,7 +1036,7 @@ namespace Sigma.Model.Driver.Firmware
             }
             // Functions 2133 and 2134 turn loopback from Rx to Tx on and off, with the selector
             // byte choosing the port: 0 for TxA, 1 for TxB.
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 33), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 33), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -1060,7 +1060,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 33), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 33), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -1083,7 +1083,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 34), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 34), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -1107,7 +1107,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 34), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 34), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 0) == 0)
             {
                 return 1;
@@ -1128,7 +1128,7 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             }
 
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 35), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 35), METHOD_NEITHER, FILE_ANY_ACCESS);
             // Only the first byte of deviceid is sent, and 2 bytes are read into AdcData. Both
             // arrays must be at least that long.
             if (DeviceIoControl(hDevFpga, controlCode, deviceid, 1, AdcData, 2) == 0)
@@ -1152,7 +1152,7 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             }
             // Sends one zero byte and accepts a 1-byte reply. The reply is not examined.
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 43), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 43), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 1) == 0)
             {
                 return 1;
@@ -1173,7 +1173,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (2100 + 44), METHOD_NEITHER, FILE_ANY_ACCESS);
+            controlCode = CTL_CODE(FILE_DEVICE_STREAMS, (FBASE + 44), METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 1) == 0)
             {
                 return 1;

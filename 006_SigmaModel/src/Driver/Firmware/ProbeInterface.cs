@@ -157,7 +157,7 @@ namespace Sigma.Model.Driver.Firmware
 
             // No input buffer is passed, so the driver gets no operation number here. The output
             // is 16 bytes, so probeInfo needs at least that size.
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
 
             if (DeviceIoControl(hDevProbe, dwControlCode, null, 0, probeInfo, 16) == 0)
             {
@@ -170,7 +170,7 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             // Operation number 1 (get probe id) from the table above, sent as a 4-byte
             // little-endian input.
             UInt32 i = 1;
@@ -187,7 +187,7 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             UInt32 i = 2;
             byte[] temp = BitConverter.GetBytes(i);
 
@@ -204,7 +204,7 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             // Operation 3 (get serial no) returns 16 bytes, so probeInfo must hold at least 16.
             UInt32 i = 3;
             byte[] temp = BitConverter.GetBytes(i);
@@ -225,7 +225,7 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             // Writes go through function code 2201 rather than PBASE; operation 6 sets the serial
             // number from a 16-byte buffer.
-            UInt32 dwControlCode = CTL_CODE(30, 2201, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
             UInt32 i = 6;
             byte[] temp = BitConverter.GetBytes(i);
             if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 16) == 0)
@@ -239,7 +239,7 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, 2201, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
             UInt32 i = 5;
             byte[] temp = BitConverter.GetBytes(i);
             if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
@@ -253,7 +253,7 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, 2201, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
             UInt32 i = 4;
             byte[] temp = BitConverter.GetBytes(i);
             if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
@@ -267,7 +267,7 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             // Operation 7 returns a 4-byte little-endian value that AppendAttValuesToCalDataArray
             // treats as degrees times 256.
             UInt32 i = 7;
@@ -479,7 +479,7 @@ namespace Sigma.Model.Driver.Firmware
 
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             UInt32 blockno = 8;
             byte[] blkNo = BitConverter.GetBytes(blockno);
 
@@ -497,7 +497,7 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, 2201, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
             UInt32 blockno = 9;
             byte[] blkNo = BitConverter.GetBytes(blockno);
 
@@ -825,7 +825,7 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             }
 
-            UInt32 dwControlCode = CTL_CODE(30, 2204, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2204, METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevProbe, dwControlCode, null, 0, probeStatusInfo, 1) == 0)
             {
                 return 1;
