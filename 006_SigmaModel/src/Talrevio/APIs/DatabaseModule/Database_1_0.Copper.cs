@@ -346,8 +346,8 @@ namespace Talrevio.APIs.DatabaseModule
                     insert_obj.writeTestResult(LIMIT_LENGTH, (tfmStored.limitLDI.Limit_length * FLOAT_DIVIDER));
                     insert_obj.writeTestResult(LIMIT_RES_UBAL, (tfmStored.limitLDI.Limit_loop_resistance * FLOAT_DIVIDER));
                     insert_obj.writeTestResult(LIMIT_DCRU_INP_PER, (tfmStored.limitLDI.Limit_pair_unbalance_ratio * FLOAT_DIVIDER));
-                    insert_obj.writeTestResult(LIMIT_DCRU_INP_VAL, (tfmStored.limitLDI.Limit_pair_unbalance * 1000f));
-                    insert_obj.writeTestResult(LIMIT_DCRU_P2P_VAL, (tfmStored.limitLDI.Limit_p2p_unbalance * 1000f));
+                    insert_obj.writeTestResult(LIMIT_DCRU_INP_VAL, (tfmStored.limitLDI.Limit_pair_unbalance * DB_FLOAT_MULTIPLIER_ThreeDigit));
+                    insert_obj.writeTestResult(LIMIT_DCRU_P2P_VAL, (tfmStored.limitLDI.Limit_p2p_unbalance * DB_FLOAT_MULTIPLIER_ThreeDigit));
                     insert_obj.writeTestResult(LIMIT_DCRU_P2P_PER, (tfmStored.limitLDI.Limit_p2p_unbalance_ratio * FLOAT_DIVIDER));
 
                     // This assumes FourWorstMeasResults has at least four entries. A shorter array

@@ -386,8 +386,8 @@ namespace Talrevio.APIs.DatabaseModule
             // The loop resistance and the ratio limits are scaled by FLOAT_DIVIDER. The pair and
             // pair-to-pair unbalance limits are scaled by 1000, so a stored 25 becomes 0.025.
             sigmaContainer.cuTestResultFullManaged.limitLDI.Limit_loop_resistance = sqlhelp.GetFloat(LIMIT_RES_UBAL) / FLOAT_DIVIDER;
-            sigmaContainer.cuTestResultFullManaged.limitLDI.Limit_pair_unbalance = sqlhelp.GetFloat(LIMIT_DCRU_INP_VAL)/(1000f);
-            sigmaContainer.cuTestResultFullManaged.limitLDI.Limit_p2p_unbalance = sqlhelp.GetFloat(LIMIT_DCRU_P2P_VAL) / (1000f);
+            sigmaContainer.cuTestResultFullManaged.limitLDI.Limit_pair_unbalance = sqlhelp.GetFloat(LIMIT_DCRU_INP_VAL)/DB_FLOAT_DIVIDER_ThreeDigit;
+            sigmaContainer.cuTestResultFullManaged.limitLDI.Limit_p2p_unbalance = sqlhelp.GetFloat(LIMIT_DCRU_P2P_VAL) / DB_FLOAT_DIVIDER_ThreeDigit;
             sigmaContainer.cuTestResultFullManaged.limitLDI.Limit_pair_unbalance_ratio = sqlhelp.GetFloat(LIMIT_DCRU_INP_PER) / FLOAT_DIVIDER;
             sigmaContainer.cuTestResultFullManaged.limitLDI.Limit_p2p_unbalance_ratio = sqlhelp.GetFloat(LIMIT_DCRU_P2P_PER) / FLOAT_DIVIDER;
 

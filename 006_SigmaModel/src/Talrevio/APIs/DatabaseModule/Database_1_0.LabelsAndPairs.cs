@@ -190,7 +190,7 @@ namespace Talrevio.APIs.DatabaseModule
             writer.writeTestResult(CABLE_NVP, (short)(comAutoTestInfo.cableDbData.NVP * FLOAT_DIVIDER));
             // Impedance is stored in tenths, so 100.5 is saved as 1005 and 100.55 also becomes
             // 1005.
-            writer.writeTestResult(CABLE_IMPEDANCE, (short)(comAutoTestInfo.cableDbData.impedance * 10));//impedance times 10
+            writer.writeTestResult(CABLE_IMPEDANCE, (short)(comAutoTestInfo.cableDbData.impedance * DB_SHORT_MULTIPLIER));//impedance times 10
             writer.writeTestResult(CABLE_PERFORM_GRADE, comAutoTestInfo.cableDbData.PerformanceGrade.ToString());
 
             writer.writeTestResult(CONNECTOR_NAME, comAutoTestInfo.connectorDbData.Name);
