@@ -180,12 +180,12 @@ namespace Sigma.Model.Network
                 List<ErrorStatus> et = new List<ErrorStatus>();
                 ErrorStatus es = new ErrorStatus();
 
-                string wed = string.Empty;
+                string siteFileName = string.Empty;
                 string message = string.Empty;
                 for (int i = 0; i < lst.Count; i++)
                 {
-                    wed = Sigma.Model.Utilities.FilenameTransformer.GetSiteFullName(lst[i]);
-                    HttpFileTransferError UplRes = Upload(wed, i + 1, lst.Count);
+                    siteFileName = Sigma.Model.Utilities.FilenameTransformer.GetSiteFullName(lst[i]);
+                    HttpFileTransferError UplRes = Upload(siteFileName, i + 1, lst.Count);
                     switch (UplRes)
                     {
                         case HttpFileTransferError.NO_ERROR:
@@ -196,7 +196,7 @@ namespace Sigma.Model.Network
                         case HttpFileTransferError.FILE_NOT_FOUND:
                         case HttpFileTransferError.FILESIZE_ERROR:
                             es.Error = UplRes;
-                            es.filename = wed;
+                            es.filename = siteFileName;
                             et.Add(es);
                             if (UplRes != HttpFileTransferError.FILE_NOT_FOUND && UplRes != HttpFileTransferError.FILESIZE_ERROR)
                                 i = lst.Count;
