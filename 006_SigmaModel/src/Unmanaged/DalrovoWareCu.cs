@@ -228,9 +228,9 @@ namespace Sigma.Model.Unmanaged
             DalrovoWarePinvoke.SwitchOnBackLight();
         }
 
-        private void TurnOnTouchButtonLed(int num)
+        private void TurnOnTouchButtonLed(int ledNumber)
         {
-            DalrovoWarePinvoke.TurnOnTouchButtonLED(num);
+            DalrovoWarePinvoke.TurnOnTouchButtonLED(ledNumber);
         }
 
         public override void TurnOnTouchButtonLed(WireXpertLedEnum ledEnum)
