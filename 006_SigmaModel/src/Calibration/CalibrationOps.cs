@@ -34,9 +34,9 @@ namespace Sigma.Model.Calibration
         /// <summary>
         /// Sigma.Model.Calibration.CalibrationOps.setshowcalwarningflag(System.Boolean)
         /// </summary>
-        public void setshowcalwarningflag(bool flag)
+        public void setshowcalwarningflag(bool showWarning)
         {
-            showcalwarning = flag;
+            showcalwarning = showWarning;
         }
 
         /// <summary>
