@@ -256,7 +256,7 @@ namespace Sigma.Model.Network
 
                 filename = FileHelper.GetOnlyTheNameOnTheFileName(wsdpath,true,false);
                 url = url + "FileUpload.ashx?myfile=" + filename + ":" + username + ":" + password;
-                int temp = 1;
+                int readCount = 1;
                 int bytesSent = 0;
                 int bufferSize = buffersize;
                 byte[] buffer = new byte[bufferSize];
@@ -277,19 +277,19 @@ namespace Sigma.Model.Network
 
                     Stream rs = webRequest.GetRequestStream();
                     sizeOfFile = (int)fs.Length;
-                    float y = sizeOfFile / 100;
-                    int x = (int)(y / buffersize);
-                    x = x == 0 ? 4096 : x * buffersize;
+                    float onePercentOfSize = sizeOfFile / 100;
+                    int progressInterval = (int)(onePercentOfSize / buffersize);
+                    progressInterval = progressInterval == 0 ? 4096 : progressInterval * buffersize;
 
-                    while (temp != 0)
+                    while (readCount != 0)
                     {
-                        temp = fs.Read(buffer, 0, buffersize);
-                        if (temp > 0)
+                        readCount = fs.Read(buffer, 0, buffersize);
+                        if (readCount > 0)
                         {
-                            rs.Write(buffer, 0, temp);
+                            rs.Write(buffer, 0, readCount);
                             
-                            no_of_bytes_read += temp;
-                            if (no_of_bytes_read % x == 0)
+                            no_of_bytes_read += readCount;
+                            if (no_of_bytes_read % progressInterval == 0)
                             {
                                 mIObserverUpdateUpload.SetProgress(currentcount, totalcount, no_of_bytes_read, sizeOfFile);
                             }
