@@ -27,9 +27,9 @@ namespace Sigma.Model.Labeling
         /// </summary>
         public static string LbtGetDoneFileNameWithPath(string fullFileName , string site ) 
         {
-            string x = site + "\\" + FileHelper.GetOnlyTheNameOnTheFileName(fullFileName, true,false);
-            x = LBT_CARRYOVER_FILES_IN_CE_DEVICE_PATH + x + "done";
-            return x; 
+            string path = site + "\\" + FileHelper.GetOnlyTheNameOnTheFileName(fullFileName, true,false);
+            path = LBT_CARRYOVER_FILES_IN_CE_DEVICE_PATH + path + "done";
+            return path; 
         }
 
 
