@@ -497,8 +497,7 @@ namespace Sigma.Model.ViewMind
 			GraphPlotInfo localGraphInfo = null;
 			GraphPlotInfo remoteGraphInfo = null;
 			
-			var x = grphData.marginType;
-			switch (x) {
+			switch (grphData.marginType) {
 				case MarginType.RL:
 					localGraphInfo = GetGraphPlotInfoFromTestPairwiseRFManaged<TestPairwiseRFManaged>(localData.RL_SweepFreq, grphData, true, getAllPlotsUnconditional);
 					remoteGraphInfo = GetGraphPlotInfoFromTestPairwiseRFManaged<TestPairwiseRFManaged>(remoteData.RL_SweepFreq, grphData, false, getAllPlotsUnconditional);
