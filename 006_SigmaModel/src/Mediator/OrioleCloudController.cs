@@ -773,10 +773,10 @@ namespace Sigma.Model.Mediator
             foreach (string filename in files)
             {
                 string fullpath = OrioleUtility.GetJsonFullPath(filename, true);
-                long? temp = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath);
-                if (temp.HasValue)
+                long? workflowId = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath);
+                if (workflowId.HasValue)
                 {
-                    workflowidlist.Add(temp.Value);
+                    workflowidlist.Add(workflowId.Value);
                 }
             }
 
@@ -794,10 +794,10 @@ namespace Sigma.Model.Mediator
             foreach (string filename in files)
             {
                 string fullpath = OrioleUtility.GetJsonFullPath(filename, true);
-                long? temp = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath);
-                if (temp.HasValue)
+                long? workflowId = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath);
+                if (workflowId.HasValue)
                 {
-                    if (number == temp.Value)
+                    if (number == workflowId.Value)
                     {
                         return FileHelper.Decodestring(filename);
                     }
