@@ -12,7 +12,7 @@ namespace Sigma.Model.Wiremap
 
         public WireMapBinaryResult()
         {
-            List<WireMapPair>  temp = new List<WireMapPair>();
+            List<WireMapPair>  pairs = new List<WireMapPair>();
 
             for(int index = 0; index < WireMapConstants.NUM_WIRE_MAX; index++)
             {
@@ -20,10 +20,10 @@ namespace Sigma.Model.Wiremap
                 // Wire enum value equals the array index, so faults can be looked up by (int)wire.
                 // connections is left null.
                 pair.parent = (WireE) (byte)index;
-                temp.Add(pair);
+                pairs.Add(pair);
 
             }
-            WireConnectionFaults = temp.ToArray();
+            WireConnectionFaults = pairs.ToArray();
         }
     }
 }
