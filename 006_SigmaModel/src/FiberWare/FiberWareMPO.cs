@@ -219,7 +219,7 @@ namespace Sigma.Model.FiberWare
         {
             // The remote call runs on a pool thread so the caller is not blocked; the lock makes
             // overlapping requests run one after another.
-            DelegateVoidReturnVoidParam temp = new DelegateVoidReturnVoidParam(()=>
+            DelegateVoidReturnVoidParam remoteRequest = new DelegateVoidReturnVoidParam(()=>
                 {
                     lock (lockobjremoterequestdatafromlocal)
                     {
@@ -227,7 +227,7 @@ namespace Sigma.Model.FiberWare
                     }
                 }
             );
-            ThreadPoolHelper.StaticStart(temp);
+            ThreadPoolHelper.StaticStart(remoteRequest);
             // This reports only that the request was queued, not that it succeeded.
             return SynelorError.SYNELOR_NO_ERROR;
         }
