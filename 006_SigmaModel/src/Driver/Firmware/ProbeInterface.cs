@@ -173,10 +173,10 @@ namespace Sigma.Model.Driver.Firmware
             UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             // Operation number 1 (get probe id) from the table above, sent as a 4-byte
             // little-endian input.
-            UInt32 i = 1;
-            byte[] temp = BitConverter.GetBytes(i);
+            UInt32 operation = 1;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
 
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 4) == 0)
             {
                 return 2;
             }
@@ -188,11 +188,11 @@ namespace Sigma.Model.Driver.Firmware
             if (OpenProbeDevice() == 0)
                 return 1;
             UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
-            UInt32 i = 2;
-            byte[] temp = BitConverter.GetBytes(i);
+            UInt32 operation = 2;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
 
 
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 4) == 0)
             {
                 return 2;
             }
@@ -206,10 +206,10 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             // Operation 3 (get serial no) returns 16 bytes, so probeInfo must hold at least 16.
-            UInt32 i = 3;
-            byte[] temp = BitConverter.GetBytes(i);
+            UInt32 operation = 3;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
 
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 16) == 0)
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 16) == 0)
             {
                 return 2;
             }
@@ -226,9 +226,9 @@ namespace Sigma.Model.Driver.Firmware
             // Writes go through function code 2201 rather than PBASE; operation 6 sets the serial
             // number from a 16-byte buffer.
             UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
-            UInt32 i = 6;
-            byte[] temp = BitConverter.GetBytes(i);
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 16) == 0)
+            UInt32 operation = 6;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 16) == 0)
             {
                 return 2;
             }
@@ -240,9 +240,9 @@ namespace Sigma.Model.Driver.Firmware
             if (OpenProbeDevice() == 0)
                 return 1;
             UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
-            UInt32 i = 5;
-            byte[] temp = BitConverter.GetBytes(i);
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
+            UInt32 operation = 5;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 4) == 0)
             {
                 return 2;
             }
@@ -254,9 +254,9 @@ namespace Sigma.Model.Driver.Firmware
             if (OpenProbeDevice() == 0)
                 return 1;
             UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
-            UInt32 i = 4;
-            byte[] temp = BitConverter.GetBytes(i);
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
+            UInt32 operation = 4;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 4) == 0)
             {
                 return 2;
             }
@@ -270,10 +270,10 @@ namespace Sigma.Model.Driver.Firmware
             UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             // Operation 7 returns a 4-byte little-endian value that AppendAttValuesToCalDataArray
             // treats as degrees times 256.
-            UInt32 i = 7;
-            byte[] temp = BitConverter.GetBytes(i);
+            UInt32 operation = 7;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
 
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4,
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4,
                 probeTemparature, 4) == 0)
             {
                 return 2;
