@@ -1198,7 +1198,7 @@ namespace Sigma.Model.Driver.Firmware
             {
                 return 1;
             }
-            // 2147 is written as a literal here, while other methods write 2100 plus an offset. It
+            // 2147 is written as a literal here, while other methods write FBASE (2100) plus an offset. It
             // is the same function-number field.
             controlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2147, METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevFpga, controlCode, inBuffer, 1, retBuffer, 1) == 0)
