@@ -219,7 +219,7 @@ namespace Sigma.Model.FiberWare
         {
             // The remote call runs on a pool thread so the caller is not blocked; the lock makes
             // overlapping requests run one after another.
-            DelegateVoidReturnVoidParam temp = new DelegateVoidReturnVoidParam(()=>
+            DelegateVoidReturnVoidParam remoteRequest = new DelegateVoidReturnVoidParam(()=>
                 {
                     lock (lockobjremoterequestdatafromlocal)
                     {
@@ -227,7 +227,7 @@ namespace Sigma.Model.FiberWare
                     }
                 }
             );
-            ThreadPoolHelper.StaticStart(temp);
+            ThreadPoolHelper.StaticStart(remoteRequest);
             // This reports only that the request was queued, not that it succeeded.
             return SynelorError.SYNELOR_NO_ERROR;
         }
@@ -330,9 +330,7 @@ namespace Sigma.Model.FiberWare
 			// copy is returned boxed as object.
 			using (UnmanagedDataMarshaller<MpoTestResultUnmanaged> mm = new UnmanagedDataMarshaller<MpoTestResultUnmanaged>(false, UnmanageDataMarshallerTypeE.MpoTestResultUnmanaged))
 			{				 
-				var res = mm.GetStructure();
-				
-				return res;
+				return mm.GetStructure();
 			}
 		}
 
@@ -343,9 +341,7 @@ namespace Sigma.Model.FiberWare
 		{
 			using (UnmanagedDataMarshaller<MpoTestSettingsUnmanaged> mm = new UnmanagedDataMarshaller<MpoTestSettingsUnmanaged>(false, UnmanageDataMarshallerTypeE.MpoTestSettingsUnmanaged))
 			{
-				var res = mm.GetStructure();
-
-				return res;
+				return mm.GetStructure();
 			}
 		}
 
@@ -380,15 +376,15 @@ namespace Sigma.Model.FiberWare
         public override List<String> GetVersionNumberfromDLL()
         {
             IntPtr pdllver, posver, pbootver;
-            List<String> str = new List<string>();
+            List<String> versions = new List<string>();
             FiberWarePinvoke.getVersionNumbers(out pdllver, out posver, out pbootver);
             // The native strings are read as UTF-16, and each one is prefixed with a label naming
             // what it is.
-            str.Add("DLL:"+Marshal.PtrToStringUni(pdllver));
-            str.Add("OS:"+Marshal.PtrToStringUni(posver));
-            str.Add("BootLoader:"+Marshal.PtrToStringUni(pbootver));
+            versions.Add("DLL:"+Marshal.PtrToStringUni(pdllver));
+            versions.Add("OS:"+Marshal.PtrToStringUni(posver));
+            versions.Add("BootLoader:"+Marshal.PtrToStringUni(pbootver));
 
-            return str;
+            return versions;
         }
 
         /// <summary>

@@ -268,7 +268,7 @@ namespace Sigma.Model.Mediator
 
                         // The task id from the request is looked up among the stored job files.
                         // LoadConfig returns false when no file has that id.
-                        string name_with_ext = GetNameFromFlowId((long)data.taskid);
+                        string name_with_ext = GetNameFromFlowId(data.taskid);
                         bool loadconfigok = LoadConfig(name_with_ext);
                         if (loadconfigok)
                         {
@@ -773,10 +773,10 @@ namespace Sigma.Model.Mediator
             foreach (string filename in files)
             {
                 string fullpath = OrioleUtility.GetJsonFullPath(filename, true);
-                long? temp = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath);
-                if (temp.HasValue)
+                long? workflowId = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath);
+                if (workflowId.HasValue)
                 {
-                    workflowidlist.Add(temp.Value);
+                    workflowidlist.Add(workflowId.Value);
                 }
             }
 
@@ -794,10 +794,10 @@ namespace Sigma.Model.Mediator
             foreach (string filename in files)
             {
                 string fullpath = OrioleUtility.GetJsonFullPath(filename, true);
-                long? temp = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath);
-                if (temp.HasValue)
+                long? workflowId = OrioleJsonInterpreterFactory.DefaultOrioleJsonInterpreter.GetWorkFlowIdFromFilename(fullpath);
+                if (workflowId.HasValue)
                 {
-                    if (number == temp.Value)
+                    if (number == workflowId.Value)
                     {
                         return FileHelper.Decodestring(filename);
                     }

@@ -157,7 +157,7 @@ namespace Sigma.Model.Driver.Firmware
 
             // No input buffer is passed, so the driver gets no operation number here. The output
             // is 16 bytes, so probeInfo needs at least that size.
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
 
             if (DeviceIoControl(hDevProbe, dwControlCode, null, 0, probeInfo, 16) == 0)
             {
@@ -170,13 +170,13 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             // Operation number 1 (get probe id) from the table above, sent as a 4-byte
             // little-endian input.
-            UInt32 i = 1;
-            byte[] temp = BitConverter.GetBytes(i);
+            UInt32 operation = 1;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
 
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 4) == 0)
             {
                 return 2;
             }
@@ -187,12 +187,12 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
-            UInt32 i = 2;
-            byte[] temp = BitConverter.GetBytes(i);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
+            UInt32 operation = 2;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
 
 
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 4) == 0)
             {
                 return 2;
             }
@@ -204,12 +204,12 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             // Operation 3 (get serial no) returns 16 bytes, so probeInfo must hold at least 16.
-            UInt32 i = 3;
-            byte[] temp = BitConverter.GetBytes(i);
+            UInt32 operation = 3;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
 
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 16) == 0)
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 16) == 0)
             {
                 return 2;
             }
@@ -225,10 +225,10 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             // Writes go through function code 2201 rather than PBASE; operation 6 sets the serial
             // number from a 16-byte buffer.
-            UInt32 dwControlCode = CTL_CODE(30, 2201, 3, FILE_ANY_ACCESS);
-            UInt32 i = 6;
-            byte[] temp = BitConverter.GetBytes(i);
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 16) == 0)
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
+            UInt32 operation = 6;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 16) == 0)
             {
                 return 2;
             }
@@ -239,10 +239,10 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, 2201, 3, FILE_ANY_ACCESS);
-            UInt32 i = 5;
-            byte[] temp = BitConverter.GetBytes(i);
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
+            UInt32 operation = 5;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 4) == 0)
             {
                 return 2;
             }
@@ -253,10 +253,10 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, 2201, 3, FILE_ANY_ACCESS);
-            UInt32 i = 4;
-            byte[] temp = BitConverter.GetBytes(i);
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4, probeInfo, 4) == 0)
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
+            UInt32 operation = 4;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4, probeInfo, 4) == 0)
             {
                 return 2;
             }
@@ -267,13 +267,13 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             // Operation 7 returns a 4-byte little-endian value that AppendAttValuesToCalDataArray
             // treats as degrees times 256.
-            UInt32 i = 7;
-            byte[] temp = BitConverter.GetBytes(i);
+            UInt32 operation = 7;
+            byte[] operationBytes = BitConverter.GetBytes(operation);
 
-            if (DeviceIoControl(hDevProbe, dwControlCode, temp, 4,
+            if (DeviceIoControl(hDevProbe, dwControlCode, operationBytes, 4,
                 probeTemparature, 4) == 0)
             {
                 return 2;
@@ -479,7 +479,7 @@ namespace Sigma.Model.Driver.Firmware
 
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, PBASE, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, PBASE, METHOD_NEITHER, FILE_ANY_ACCESS);
             UInt32 blockno = 8;
             byte[] blkNo = BitConverter.GetBytes(blockno);
 
@@ -497,7 +497,7 @@ namespace Sigma.Model.Driver.Firmware
         {
             if (OpenProbeDevice() == 0)
                 return 1;
-            UInt32 dwControlCode = CTL_CODE(30, 2201, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2201, METHOD_NEITHER, FILE_ANY_ACCESS);
             UInt32 blockno = 9;
             byte[] blkNo = BitConverter.GetBytes(blockno);
 
@@ -605,22 +605,22 @@ namespace Sigma.Model.Driver.Firmware
         {
             float temp;
             Int16 tempresult;
-            byte[] temptemp = new byte[4];
-            byte[] temptemp2 = new byte[2];
+            byte[] rawTemperatureBytes = new byte[4];
+            byte[] storedTemperatureBytes = new byte[2];
 
             current_CalData[index++] = 1;
             current_CalData[index++] = MaxAttLevels;
-            ProbeInterface.ReadProbeTemparature(temptemp);
+            ProbeInterface.ReadProbeTemparature(rawTemperatureBytes);
 
 
             // The raw reading is fixed point with 8 fractional bits, stored as hundredths of a
             // degree. Example: raw 6400 gives 25.0, stored as Int16 2500.
-            temp = temptemp[3] << 24 | temptemp[2] << 16 | temptemp[1] << 8 | temptemp[0];
+            temp = rawTemperatureBytes[3] << 24 | rawTemperatureBytes[2] << 16 | rawTemperatureBytes[1] << 8 | rawTemperatureBytes[0];
             temp /= 256;
             temp *= 100;
             tempresult = (Int16)temp;
-            temptemp2 = System.BitConverter.GetBytes(tempresult);
-            temptemp2.CopyTo(current_CalData, index);
+            storedTemperatureBytes = System.BitConverter.GetBytes(tempresult);
+            storedTemperatureBytes.CopyTo(current_CalData, index);
             index += 2;
 
 
@@ -640,7 +640,7 @@ namespace Sigma.Model.Driver.Firmware
         protected static void Read_Data_forPower()
         {
             byte[] ChanNo = new byte[1];
-            byte[] blah_1 = new byte[2];
+            byte[] channelAdcBytes = new byte[2];
             int j;
             int status;
             // Reads four channels, two bytes each, into adcData. On a failed read the bytes from
@@ -648,7 +648,7 @@ namespace Sigma.Model.Driver.Firmware
             for (j = 0; j < 4; j++)
             {
                 ChanNo[0] = (byte)j;
-                status = DeviceInterface.ReadFiberDeviceChannelADC(ChanNo, blah_1);
+                status = DeviceInterface.ReadFiberDeviceChannelADC(ChanNo, channelAdcBytes);
                 if (status == 1)
                 {
                     Write_log("Read adc failed\r\n", current_config_cal);
@@ -657,8 +657,8 @@ namespace Sigma.Model.Driver.Firmware
                 {
                     Write_log("Read adc success\r\n", current_config_cal);
                 }
-                adcData[j * 2] = blah_1[0];
-                adcData[j * 2 + 1] = blah_1[1];
+                adcData[j * 2] = channelAdcBytes[0];
+                adcData[j * 2 + 1] = channelAdcBytes[1];
             }
 
         }
@@ -825,7 +825,7 @@ namespace Sigma.Model.Driver.Firmware
                 return 1;
             }
 
-            UInt32 dwControlCode = CTL_CODE(30, 2204, 3, FILE_ANY_ACCESS);
+            UInt32 dwControlCode = CTL_CODE(FILE_DEVICE_STREAMS, 2204, METHOD_NEITHER, FILE_ANY_ACCESS);
             if (DeviceIoControl(hDevProbe, dwControlCode, null, 0, probeStatusInfo, 1) == 0)
             {
                 return 1;

@@ -62,8 +62,7 @@ namespace Talrevio.APIs.DatabaseModule
                 cmd.Parameters.Add("label", cableId);
                 // In SQL Server Compact, COUNT returns an int, so the unboxing cast fits. Zero
                 // means the label is absent.
-                int cableCount = (int)cmd.ExecuteScalar();
-                return cableCount;
+                return (int)cmd.ExecuteScalar();
             }
         }
 
@@ -191,7 +190,7 @@ namespace Talrevio.APIs.DatabaseModule
             writer.writeTestResult(CABLE_NVP, (short)(comAutoTestInfo.cableDbData.NVP * FLOAT_DIVIDER));
             // Impedance is stored in tenths, so 100.5 is saved as 1005 and 100.55 also becomes
             // 1005.
-            writer.writeTestResult(CABLE_IMPEDANCE, (short)(comAutoTestInfo.cableDbData.impedance * 10));//impedance times 10
+            writer.writeTestResult(CABLE_IMPEDANCE, (short)(comAutoTestInfo.cableDbData.impedance * DB_SHORT_MULTIPLIER));//impedance times 10
             writer.writeTestResult(CABLE_PERFORM_GRADE, comAutoTestInfo.cableDbData.PerformanceGrade.ToString());
 
             writer.writeTestResult(CONNECTOR_NAME, comAutoTestInfo.connectorDbData.Name);
@@ -344,8 +343,7 @@ namespace Talrevio.APIs.DatabaseModule
 
         private byte[] GetBytesPairWise(TestPairwiseRFManaged t, int totalpts)
         {
-            byte[] one = DataConversion.getBytesForPairWise(t.fpair_12, t.fpair_36, t.fpair_45, t.fpair_78, totalpts);
-            return one;
+            return DataConversion.getBytesForPairWise(t.fpair_12, t.fpair_36, t.fpair_45, t.fpair_78, totalpts);
         }
 
         /// <summary>
