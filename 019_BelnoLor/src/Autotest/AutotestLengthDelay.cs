@@ -173,7 +173,7 @@ namespace BelnoLor.Autotest
 		private void uiButtonBack_Click(object sender, UIMouseEventArgs e)
 		{
 			// Stays true unless the user answers No, so every other state goes straight back.
-			bool flag = true;
+			bool goBack = true;
 			DeviceState deviceStateLastWorkingState = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.DeviceStateLastWorkingState;
 			// Only a finished test that has not been saved triggers the question.
 			if (deviceStateLastWorkingState == DeviceState.Idle && !mAbstractActionController.AutoTestOps.AutoTestOpsStatus.ResultSaved)
@@ -185,10 +185,10 @@ namespace BelnoLor.Autotest
 				}
 				else
 				{
-					flag = false;
+					goBack = false;
 				}
 			}
-			if (flag)
+			if (goBack)
 			{
 				mIStateMachineController.BackPrevUIState();
 			}
@@ -223,18 +223,18 @@ namespace BelnoLor.Autotest
 			setLengthAndDelay(uiLabelLength45, uiLabelDelay45, resultLength.Pair45, resultRoundtripDelay.Pair45, length.fPair45, roundtripDelay.uPair45, autotestUiPairShow.OverrideClearPair(PairwiseRF.PAIR_45), lengthMetricUnit);
 			setLengthAndDelay(uiLabelLength78, uiLabelDelay78, resultLength.Pair78, resultRoundtripDelay.Pair78, length.fPair78, roundtripDelay.uPair78, autotestUiPairShow.OverrideClearPair(PairwiseRF.PAIR_78), lengthMetricUnit);
 			// For coax, the overall length, skew and their row titles are left blank.
-			bool flag = false;
+			bool isCoax = false;
 			if (autotestUiPairShow.isCoax())
 			{
-				flag = true;
+				isCoax = true;
 			}
 			// The overall row has no delay cell, so the delay label is null and its result type is
 			// NONE.
-			setLengthAndDelay(uiLabelLengthOverall, null, resultLength.OverallLength, ResultType.NONE, length.fOverallLength, 0u, flag, lengthMetricUnit);
+			setLengthAndDelay(uiLabelLengthOverall, null, resultLength.OverallLength, ResultType.NONE, length.fOverallLength, 0u, isCoax, lengthMetricUnit);
 			// The skew row has only a delay cell; the length side is null, NONE and 0.
-			setLengthAndDelay(null, uiLabelDelaySkew, ResultType.NONE, resultRoundtripDelay.DelaySkew, 0f, roundtripDelay.uDelaySkew, flag, lengthMetricUnit);
-			uiLabelOverall.Text = ((!flag) ? mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.OVERALL) : "");
-			uiLabelDelaySkewTitle.Text = (flag ? "" : mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.DELAY_SKEW));
+			setLengthAndDelay(null, uiLabelDelaySkew, ResultType.NONE, resultRoundtripDelay.DelaySkew, 0f, roundtripDelay.uDelaySkew, isCoax, lengthMetricUnit);
+			uiLabelOverall.Text = ((!isCoax) ? mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.OVERALL) : "");
+			uiLabelDelaySkewTitle.Text = (isCoax ? "" : mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.DELAY_SKEW));
 			uiLabelDelayOverall.Text = string.Empty;
 			// The preview compares the raw metre value against 9000 before unit conversion. The
 			// table rows compare the converted value instead.
@@ -242,8 +242,8 @@ namespace BelnoLor.Autotest
 			{
 				// The value is converted to the chosen unit, then rounded to one decimal, e.g.
 				// 23.46 m gives "23.5" plus the unit string.
-				float num = (float)Talrevio.APIs.DatabaseModule.DataConversion.roundOneDecimal((double)ConversionUtility.ConvertLenMeterToSpecificLen(sigmaTestResult.cuTestResultFullManaged.SummaryResults.Length.fOverallLength, lengthMetricUnit));
-				uiLabelLengthPreview.Text = num.ToString("F1") + unitStringBasedFromLenUnit;
+				float roundedOverallLength = (float)Talrevio.APIs.DatabaseModule.DataConversion.roundOneDecimal((double)ConversionUtility.ConvertLenMeterToSpecificLen(sigmaTestResult.cuTestResultFullManaged.SummaryResults.Length.fOverallLength, lengthMetricUnit));
+				uiLabelLengthPreview.Text = roundedOverallLength.ToString("F1") + unitStringBasedFromLenUnit;
 			}
 			else
 			{
@@ -275,10 +275,10 @@ namespace BelnoLor.Autotest
 		/// </summary>
 		private void setLengthAndDelay(UILabel lblLen, UILabel lblDelay, ResultType resTypeLen, ResultType resTypeDelay, float length, uint roundtripdelay, bool overrideClear, LengthUnit lenUnit)
 		{
-			string text = "";
-			string text2 = "";
-			Color color = Color.Transparent;
-			Color color2 = Color.Transparent;
+			string lengthText = "";
+			string delayText = "";
+			Color lengthColor = Color.Transparent;
+			Color delayColor = Color.Transparent;
 			if (!overrideClear)
 			{
 				// The length arrives in metres and is converted to the display unit, then rounded
@@ -288,27 +288,27 @@ namespace BelnoLor.Autotest
 				// still coloured by its result type.
 				if (length > 9000f)
 				{
-					text = "-";
+					lengthText = "-";
 				}
 				else
 				{
-					text = length.ToString("F1");
+					lengthText = length.ToString("F1");
 				}
-				color = GlobalDictionaries.GetColorBasedFromResultType(resTypeLen);
+				lengthColor = GlobalDictionaries.GetColorBasedFromResultType(resTypeLen);
 				// The delay is shown as the raw unsigned integer, with no unit conversion or
 				// rounding.
-				text2 = roundtripdelay.ToString();
-				color2 = GlobalDictionaries.GetColorBasedFromResultType(resTypeDelay);
+				delayText = roundtripdelay.ToString();
+				delayColor = GlobalDictionaries.GetColorBasedFromResultType(resTypeDelay);
 			}
 			if (lblLen != null)
 			{
-				lblLen.Text = text;
-				lblLen.BackColor = color;
+				lblLen.Text = lengthText;
+				lblLen.BackColor = lengthColor;
 			}
 			if (lblDelay != null)
 			{
-				lblDelay.Text = text2;
-				lblDelay.BackColor = color2;
+				lblDelay.Text = delayText;
+				lblDelay.BackColor = delayColor;
 			}
 		}
 
