@@ -311,25 +311,25 @@ namespace BelnoLor.Autotest
 
             // "--" stays in all three resistance values when the AC wiremap rule is set; otherwise
             // resistance uses two decimals and both DCRU values use three.
-            string resenermaut = "--", resplensertu = "--", resplensertu2 = "--";
+            string resistanceText = "--", dcruP2PText = "--", dcruInPairText = "--";
             if (!sigmaTestRes.cuTestResultFullManaged.postCopperRules.AcWiremap)
             {
-                resenermaut = string.Format("{0:F2} Ω", sigmaTestRes.cuTestResultFullManaged.SummaryResults.ResistanceValue_Overall);
-                resplensertu2 = string.Format("{0:F3} Ω", sigmaTestRes.cuTestResultFullManaged.SummaryResults.Res_Unbal_PAIR_Val_Overall);
-                resplensertu = string.Format("{0:F3} Ω", sigmaTestRes.cuTestResultFullManaged.SummaryResults.Res_Unbal_P2P_Val_Overall);
+                resistanceText = string.Format("{0:F2} Ω", sigmaTestRes.cuTestResultFullManaged.SummaryResults.ResistanceValue_Overall);
+                dcruInPairText = string.Format("{0:F3} Ω", sigmaTestRes.cuTestResultFullManaged.SummaryResults.Res_Unbal_PAIR_Val_Overall);
+                dcruP2PText = string.Format("{0:F3} Ω", sigmaTestRes.cuTestResultFullManaged.SummaryResults.Res_Unbal_P2P_Val_Overall);
             }
 
 
 
-            SetIndividualRowValues(optionBasePageResistance, mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.AUTOTEST_DETAIL_RESISTANCE_TITLE), resenermaut,
+            SetIndividualRowValues(optionBasePageResistance, mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.AUTOTEST_DETAIL_RESISTANCE_TITLE), resistanceText,
                                 mAbstractActionController.AutotestDisplayResults.GetIndexImg(sigmaTestRes.cuTestResultFullManaged.SummaryResults.Resistance_Overall));
 
 
-            SetIndividualRowValues(optionBasePageDCRUInPair, mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.AUTOTEST_DETAIL_DCRU_IN_PAIR_TITLE), resplensertu2,
+            SetIndividualRowValues(optionBasePageDCRUInPair, mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.AUTOTEST_DETAIL_DCRU_IN_PAIR_TITLE), dcruInPairText,
                                 mAbstractActionController.AutotestDisplayResults.GetIndexImg(sigmaTestRes.cuTestResultFullManaged.SummaryResults.Result_Res_Unbal_PAIR));
 
 
-            SetIndividualRowValues(optionBasePageDCRUP2P, mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.AUTOTEST_DETAIL_DCRU_P2P_TITLE), resplensertu,
+            SetIndividualRowValues(optionBasePageDCRUP2P, mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.AUTOTEST_DETAIL_DCRU_P2P_TITLE), dcruP2PText,
                                 mAbstractActionController.AutotestDisplayResults.GetIndexImg(sigmaTestRes.cuTestResultFullManaged.SummaryResults.Result_Res_Unbal_P2P));
 
 
