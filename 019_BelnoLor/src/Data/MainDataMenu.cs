@@ -608,27 +608,27 @@ namespace BelnoLor.Data
             //passCount does not matter result it is same as total - fail .. 
             int passCount = subViewFields.getTotalPass();
 
-            double allate;
+            double passRatio;
 
             // With no records the ratio is forced to 1.0, but Maximum and Value both become 0, so
             // an empty category shows an empty bar rather than a division by zero.
             if (allCount == 0)
             {
-                allate = 1.0;
+                passRatio = 1.0;
             }
             else
             {
                 // Multiplying by 1.0 makes this a floating division; integer division would give 0
                 // for every category that has at least one failure. Example: 74 passes of 82
                 // records gives 0.902.
-                allate = passCount / (1.0 * allCount);
+                passRatio = passCount / (1.0 * allCount);
             }
 
             progbar.Maximum = allCount;
             // The ratio is multiplied back by allCount, so Value ends up near passCount and never
             // exceeds Maximum while passes stay within the record count. The int cast truncates,
             // so a product like 73.9999 would show as 73.
-            progbar.Value = (int)(allCount * allate);
+            progbar.Value = (int)(allCount * passRatio);
             // The pass count fills the first slot and the fail count the second, each followed by
             // its localized word, e.g. "74 Pass/ 8 Fail".
             progbar.TextFormat = String.Format("{0} {2}/ {1} {3}",
