@@ -326,7 +326,7 @@ namespace BelnoLor.Base
             float crosslineVal =(float)uiChart.AxisX.CrossLineValue;//This is in octaves-- Axis is log scale, x is logX
             // Maps the current cross-line value to its point index, for charts whose X values are
             // frequencies rather than indexes.
-            int crosslineIdx = uiChart.AxisX.Series.ToIndex((double)crosslineVal);
+            int crosslineIdx = uiChart.AxisX.Series.ToIndex(crosslineVal);
             return new Renvaren.Controls.OutlookControls.SVG.PointF() { X = crosslineIdx };
         }
         public static bool IncreaseOrDecreaseCrossLineValue(UIChart chart, bool increaseVal)
@@ -362,7 +362,7 @@ namespace BelnoLor.Base
             // and returns false.
             float val = (int)crosslineVal;
             if (val < 0 || val > chart.AxisX.Series.TotalRange.Max) { return false; }
-            chart.AxisX.CrossLineValue = (double)val;
+            chart.AxisX.CrossLineValue = val;
             return true;
         }
         public static bool SetCrossLineValueFromIndex(UIChart chart, float crosslineIdx)
