@@ -232,7 +232,7 @@ namespace BelnoLor.Data
 						// grid columns, so it exists only in the row's string data. byte.Parse
 						// throws if it is empty or not numeric.
 						String testTypeStringFromGrid =
-							StringHelper.SafeTrimmer(selectedCell.Row[5].ToString());
+							StringHelper.SafeTrimmer(selectedCell.Row[ABaseDataViewPaginationController.COL_IDX_TESTYPE].ToString());
 
 						TestType testTypeFromGrid =
 							(TestType)byte.Parse(testTypeStringFromGrid);
