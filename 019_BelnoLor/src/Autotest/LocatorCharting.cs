@@ -297,8 +297,7 @@ namespace BelnoLor.Autotest
             }
             static public CheckBoxStatus GetEmptyContainer()
             {
-                CheckBoxStatus result = new CheckBoxStatus();
-                return result;
+                return new CheckBoxStatus();
             }
         }
 
