@@ -198,25 +198,25 @@ namespace BelnoLor.Autotest
             int currentPeakCtr;
             var copperLocator = this.getCopperLocatorManaged();
             List<LocatorPeakData> myLocatorPeakDataList = null;
-            int[] ints = null;
-            float[] floatReferencesForLengthInPulpeted = null;
+            int[] peakIndexes = null;
+            float[] locatorPositions = null;
             switch (getMarginType())
             {
                 case MarginType.RL:
-                    ints = copperLocator.iRLlocator_Peak;
-                    floatReferencesForLengthInPulpeted = copperLocator.RLlocatorPosition_pair12;
+                    peakIndexes = copperLocator.iRLlocator_Peak;
+                    locatorPositions = copperLocator.RLlocatorPosition_pair12;
                     myLocatorPeakDataList = copperLocator.LocatorPeakDataListRL;
                     break;
                 case MarginType.NEXT:
-                    ints = copperLocator.iNEXTlocator_Peak;
-                    floatReferencesForLengthInPulpeted = copperLocator.NEXTlocatorPosition_pair1236;
+                    peakIndexes = copperLocator.iNEXTlocator_Peak;
+                    locatorPositions = copperLocator.NEXTlocatorPosition_pair1236;
                     myLocatorPeakDataList = copperLocator.LocatorPeakDataListNEXT;
                     break;
                 default:
                     throw new NotSupportedException();
             }
 
-            if (ints == null)
+            if (peakIndexes == null)
             {
                 return;
             }
@@ -230,7 +230,7 @@ namespace BelnoLor.Autotest
                 // counter, so an out-of-range counter throws here first; the counter is advanced
                 // only after the labels and cross line are set, so each press shows the current
                 // peak and then moves on.
-                idx = ints[currentPeakCtr];
+                idx = peakIndexes[currentPeakCtr];
                 currentPeakCtr = mAbstractActionController.ModelMediatorFacade.LocatorViewMind.GetPeakCtr();
                 setLabelData(myLocatorPeakDataList[currentPeakCtr].PeakData);
                 setLabelXAxis(myLocatorPeakDataList[currentPeakCtr].PeakPosition, getCurrentLengthUnit());
@@ -258,7 +258,7 @@ namespace BelnoLor.Autotest
                 setLabelData(data);
                 // The position array maps a sample index to a length in metres; feet are converted
                 // only when the label is formatted.
-                setLabelXAxis(floatReferencesForLengthInPulpeted[idx], getCurrentLengthUnit());
+                setLabelXAxis(locatorPositions[idx], getCurrentLengthUnit());
 
             }
             ThreadedChangeOfStartAndEndingLabel();
@@ -705,14 +705,14 @@ namespace BelnoLor.Autotest
             CopperLocatorManaged cu = this.getCopperLocatorManaged();
             if (cu == null)
                 return;
-            float[] floatReferencesForLengthInPulpeted = null;
+            float[] locatorPositions = null;
             switch (getMarginType())
             {
                 case MarginType.RL:
-                    floatReferencesForLengthInPulpeted = cu.RLlocatorPosition_pair12;
+                    locatorPositions = cu.RLlocatorPosition_pair12;
                     break;
                 case MarginType.NEXT:
-                    floatReferencesForLengthInPulpeted = cu.NEXTlocatorPosition_pair1236;
+                    locatorPositions = cu.NEXTlocatorPosition_pair1236;
                     break;
                 default:
                     throw new NotSupportedException();
@@ -727,13 +727,13 @@ namespace BelnoLor.Autotest
             // still take place.
             if (this.Visible)
             {
-                if (floatReferencesForLengthInPulpeted == null)
+                if (locatorPositions == null)
                     return;
                 Renvaren.UICharts.ValueRange xAxisVisibleRange = chart.AxisX.VisibleRange;
                 // VisibleRange bounds are truncated to int and used directly as indices, so they
                 // must lie within the position array.
-                float min = floatReferencesForLengthInPulpeted[(int)xAxisVisibleRange.Min];
-                float max = floatReferencesForLengthInPulpeted[(int)xAxisVisibleRange.Max];
+                float min = locatorPositions[(int)xAxisVisibleRange.Min];
+                float max = locatorPositions[(int)xAxisVisibleRange.Max];
 
                 LengthUnit unit = getCurrentLengthUnit();
                 var unitString = getUnitString(unit);
