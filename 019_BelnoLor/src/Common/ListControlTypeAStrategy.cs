@@ -345,14 +345,14 @@ namespace BelnoLor.Common
         {
             ListSiteDbData ls = mGetListSiteDbData();
 
-            List<string> lsBldrNum = new List<string>();
+            List<string> siteNames = new List<string>();
 
             foreach (SiteDbData site in ls.SiteList)
             {
-                lsBldrNum.Add(site.Name);
+                siteNames.Add(site.Name);
             }
 
-            string[] lstOp = lsBldrNum.ToArray();
+            string[] lstOp = siteNames.ToArray();
 
             ClearOptionSectionAndPushStringArray(lstOp);
         }
