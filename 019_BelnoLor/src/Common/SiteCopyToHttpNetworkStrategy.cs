@@ -49,8 +49,8 @@ namespace BelnoLor.Common {
                 foreach (var item in mUiOptionSection.Items) {
                     var optionCheckBox = item as Renvaren.UIElements.OptionCheckBox;
                     if (optionCheckBox.Checked) {
-                        string aaa = StringHelper.SafeTrimmer(optionCheckBox.Text);
-                        srcFiles.Add(aaa);
+                        string siteFileName = StringHelper.SafeTrimmer(optionCheckBox.Text);
+                        srcFiles.Add(siteFileName);
                     }
                 }
 
