@@ -76,7 +76,7 @@ namespace BelnoLor.Autotest
             bool mm = (probe == SYNELOR_ProbeType.PROBE_FIBER_MM) ? true : false;
             bool sm = (probe == SYNELOR_ProbeType.PROBE_FIBER_SM) ? true : false;
             bool method3 = (rxMethod == RxMethod.Method_3) ? true : false;
-            bool method23 = (rxMethod == RxMethod.Method_12) ? true : false;
+            bool method12 = (rxMethod == RxMethod.Method_12) ? true : false;
             bool unidir = (testmethod == TestMethod.SingleDirection) ? true : false;
             bool bidir = (testmethod == TestMethod.BiDirection) ? true : false;
 
@@ -124,7 +124,7 @@ namespace BelnoLor.Autotest
                             }
                         }
                     }
-                    else if (method23)
+                    else if (method12)
                     {
                         if (unidir)
                         {
