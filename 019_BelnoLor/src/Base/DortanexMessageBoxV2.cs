@@ -168,8 +168,7 @@ namespace BelnoLor.Base
         {
             gtitle = title;
             if (timeout != null) timeout.Dispose();
-            var xx = new System.Threading.Timer(Ontimerelapsed, null, delay, Timeout.Infinite);
-            timeout = xx;
+            timeout = new System.Threading.Timer(Ontimerelapsed, null, delay, Timeout.Infinite);
 
             ShowMessageBox(title, description);
 
