@@ -249,9 +249,7 @@ namespace BelnoLor.Autotest
 			{
 				uiLabelLengthPreview.Text = "-";
 			}
-			float nVP = sigmaTestResult.autotestInfoCommonManaged.cableDbData.NVP;
-			uiLabelNVPPreview.Text = nVP.ToString("F1");
-			_ = sigmaTestResult.cuTestResultFullManaged.SummaryResults.ResultOverAll;
+			uiLabelNVPPreview.Text = sigmaTestResult.autotestInfoCommonManaged.cableDbData.NVP.ToString("F1");
 			mIAutotestHeaderPanelCommon.SetCurrentLabelText(mAbstractActionController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.GetCurrentCableLabelTrimmed());
 			mIAutotestHeaderPanelCommon.SetLimitLabel(mAbstractActionController.StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.GetLimitDbData().LimitName);
 			mIAutotestHeaderPanelCommon.UiImagePassFail.Image = AutoTestUiStaticUtility.GetBigImageBasedFromResultsType(sigmaTestResult.cuTestResultFullManaged.SummaryResults.ResultOverAll, ThemeManager);
