@@ -266,8 +266,7 @@ namespace BelnoLor.Autotest
 
         private int findPeakIndex(List<float[]> floatData, int idx)
         {
-            int i = mAbstractActionController.ModelMediatorFacade.LocatorViewMind.FindPeakIndex(floatData, idx);
-            return i;
+            return mAbstractActionController.ModelMediatorFacade.LocatorViewMind.FindPeakIndex(floatData, idx);
         }
 
         void uiCheckBoxForChartShow_CheckStateChanged(object sender, System.EventArgs e)

@@ -29,8 +29,7 @@ namespace BelnoLor.Data
 
 		private FileBasedLabelListDoneData getFileBasedLabelListDoneData()
         {
-            FileBasedLabelListDoneData data = mAbstractActionCtrl.ModelMediatorFacade.LabelManagerController.GetFilebasedListDoneData();
-			return data;
+            return mAbstractActionCtrl.ModelMediatorFacade.LabelManagerController.GetFilebasedListDoneData();
         }
 
 		private void LoadDataToListUi()

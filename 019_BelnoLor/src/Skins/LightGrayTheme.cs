@@ -137,8 +137,7 @@ namespace BelnoLor.Skins
         /// </summary>
         public override Color[] getPlotChartColor()
         {
-            Color[] Colors = new Color[] { Color.Black, Color.Maroon, Color.Chocolate, Color.DarkGoldenrod, Color.ForestGreen, Color.DarkCyan, Color.SteelBlue, Color.DarkViolet, Color.DarkMagenta, Color.SaddleBrown };
-            return Colors;
+            return new Color[] { Color.Black, Color.Maroon, Color.Chocolate, Color.DarkGoldenrod, Color.ForestGreen, Color.DarkCyan, Color.SteelBlue, Color.DarkViolet, Color.DarkMagenta, Color.SaddleBrown };
         }
 
         /// <summary>
@@ -146,8 +145,7 @@ namespace BelnoLor.Skins
         /// </summary>
         public override Color[] getLocatorChartColor()
         {
-            Color[] Colors = new Color[6] { Color.Black, Color.Maroon, Color.Chocolate, Color.DarkGoldenrod, Color.ForestGreen, Color.DarkCyan };
-            return Colors;
+            return new Color[6] { Color.Black, Color.Maroon, Color.Chocolate, Color.DarkGoldenrod, Color.ForestGreen, Color.DarkCyan };
         }
 
 
