@@ -513,8 +513,7 @@ namespace BelnoLor.Data
 			Row spaceRow = cell.Row ;
 			if ( null != spaceRow.StringData )
 			{
-				string passFail1 = spaceRow[passFailColumnIndex].ToString();
-				passFail = passFail1 ;
+				passFail = spaceRow[passFailColumnIndex].ToString();
 			}
 
 			// Only exact "Pass" or "Fail" get a colour style. Values such as "Pass*", "Info" or
