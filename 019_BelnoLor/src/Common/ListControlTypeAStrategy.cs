@@ -108,7 +108,7 @@ namespace BelnoLor.Common
             // value chanding each cycle;
             foreach (string op in strArray)
             {
-                string op1 = StringHelper.SafeTrimmer(op);
+                string trimmedOp = StringHelper.SafeTrimmer(op);
 
                 OptionLabel lbl = null;
 
@@ -119,15 +119,15 @@ namespace BelnoLor.Common
                     case ListState.SelectionAddManage:
                     case ListState.SelectAndExit:
                     case ListState.SelectionManageWithNoAdd:
-                        lbl = ListControlCommon.GetOptionLabelDefaultTextOnly(op1); break;
+                        lbl = ListControlCommon.GetOptionLabelDefaultTextOnly(trimmedOp); break;
                     // In manage mode each entry becomes a checkbox so it can be marked for
                     // deletion. Only operators keep "Unspecified" here. For other types it is left
                     // out, so it cannot be checked and deleted.
                     case ListState.InsideManage:
-                        if (mListControlType != ListControlTypeEnum.Operator && op1 == "Unspecified")
+                        if (mListControlType != ListControlTypeEnum.Operator && trimmedOp == "Unspecified")
                             continue; // if it is inside manage, then unspecified should not be in the list to manage for deleting purpose.
                         lbl = new OptionCheckBox();
-                        lbl.Text = op1;
+                        lbl.Text = trimmedOp;
                         break;
                     default:
                         break;
