@@ -44,16 +44,16 @@ namespace BelnoLor.Common
             uiButtonBack.Image = ThemeManager.GetImageFromFooterButtonImgList(AbstractSkinTemplate.FooterButtonImgIDX.Back);
         }
 
-        public void SetEnableFlag(bool b)
+        public void SetEnableFlag(bool enabled)
         {
             DelegateVoidReturnVoidParam vm = delegate
             {
-                uiOptionViewLbtFiles.Enabled = b;
-                uiBtnCopyItemsToDevice.Enabled = b;
-                uiBtnSelectUnselectItems.Enabled = b;
-                uiButtonBack.Enabled = b;
-                uibtnMiddle.Enabled = b;
-                uiButtonRight.Enabled = b;                
+                uiOptionViewLbtFiles.Enabled = enabled;
+                uiBtnCopyItemsToDevice.Enabled = enabled;
+                uiBtnSelectUnselectItems.Enabled = enabled;
+                uiButtonBack.Enabled = enabled;
+                uibtnMiddle.Enabled = enabled;
+                uiButtonRight.Enabled = enabled;                
             };
 
             // Enable flags may be set from a non-UI thread, so the change runs through the
@@ -150,9 +150,9 @@ namespace BelnoLor.Common
             }
         }
 
-        public void SetProgressBarVisibility(bool b)
+        public void SetProgressBarVisibility(bool visible)
         {
-            uiProgressBar.Visible = b;
+            uiProgressBar.Visible = visible;
         }
 
         public void SetProgressBarText(string t)

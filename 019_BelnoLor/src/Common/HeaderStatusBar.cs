@@ -206,11 +206,11 @@ namespace BelnoLor.Common
 
 
         #region Visibility
-        public void SetEnabledProperty(bool b)
+        public void SetEnabledProperty(bool enabled)
         {
             DelegateVoidReturnVoidParam del = delegate
             {
-                this.Enabled = b;
+                this.Enabled = enabled;
             };
             mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(this, del);
         }

@@ -16,9 +16,9 @@ namespace BelnoLor.Common
     public class ListControlCommon
     {
         private static Bitmap DefaultArrowBitmap;
-        public static void SetDefaultArrowBitmap(Bitmap b)
+        public static void SetDefaultArrowBitmap(Bitmap bitmap)
         {
-            DefaultArrowBitmap = b;
+            DefaultArrowBitmap = bitmap;
         }
 
         public static OptionLabel GetOptionLabelDefaultTextOnly(String subtitle)

@@ -24,7 +24,7 @@ namespace BelnoLor.Skins
         /// <summary>
         /// There is no theme to choose, so the flag is ignored and calling this is optional.
         /// </summary>
-        public override void Init( bool b )
+        public override void Init( bool isLocal )
         {
 
         }
