@@ -99,7 +99,7 @@ namespace BelnoLor.Autotest
                 this.ThemeManager.applyOptionBasePageTheme(this.optionBasePageLocatorOrNetworkLimits);
                 this.ThemeManager.applyUIImageTheme(this.uiImageLengthPassFail);
 
-                // <ED-139> - Locator Test
+                // Locator Test
                 UnitInfoOnBootUp type = CommonView.mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp;
                 // A remote unit never offers the locator or network-limit row. It is hidden by
                 // blanking its label and text and giving it a transparent arrow, because it stays
@@ -611,7 +611,7 @@ namespace BelnoLor.Autotest
                 protSetDetailedButtonStatus(TestTypeGroup.COPPER);
                 SigmaTestResult p = s;
 
-                // <Sigma-4447> AC-WireMap
+                // AC-WireMap
                 if (s.cuTestResultFullManaged.postCopperRules.AcWiremap)
                 {
                     mAutotestMenu.uiLabelAcWiremap.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.AC_Wiremap);
@@ -620,7 +620,7 @@ namespace BelnoLor.Autotest
 
                 TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("inside insertTestResultToSummaryView " + seqNo++);
 
-                // <ED-139> - Locator Test
+                // Locator Test
                 bool enableLocator = LocatorUtility.isLocatorEnabled(p);
                 // init icons
                 mAutotestMenu.optionBasePageLocatorOrNetworkLimits.Text =
@@ -670,7 +670,6 @@ namespace BelnoLor.Autotest
                         optionPages[pageCounter].Text = strTemp;
                         optionPages[pageCounter].ImageIndex = iImageIndex;
 
-                        // Sigma-3458
                         optionPages[pageCounter].Label = (value.HasValue) ? String.Format("{0:F2} dB", value) : "";
                         // The tag holds the margin type. Selection later reads it to pick the
                         // graph.
@@ -686,7 +685,7 @@ namespace BelnoLor.Autotest
                     }
                 }
 
-                // <ED-139> - Locator Test
+                // Locator Test
                 mAutotestMenu.optionSectionWorstMargin.Items.Add(mAutotestMenu.optionBasePageLocatorOrNetworkLimits);
 
                 TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("inside insertTestResultToSummaryView " + seqNo++);
@@ -711,7 +710,6 @@ namespace BelnoLor.Autotest
 						if(selectedOption != null)
 						{
 							// Locator Test
-							// <ED-139> - Locator Test
 							if (selectedOption.Equals(mAutotestMenu.optionBasePageLocatorOrNetworkLimits))
 							{
 								AutoTestUiStaticUtility.AutoTestLocatorProcessing(sigmaTestResult, mAbstractActionController);
@@ -747,7 +745,7 @@ namespace BelnoLor.Autotest
 
             protected override void protSetOptionBasePageLocatorOrNetworkLimitsIfRemoteAndAutotest()
             {
-                // <ED-139> - Locator Test
+                // Locator Test
                 mAutotestMenu.optionBasePageLocatorOrNetworkLimits.Text = string.Empty;
             }
 
@@ -846,7 +844,6 @@ namespace BelnoLor.Autotest
                         optionPages[pageCounter].Text = strTemp;
                         optionPages[pageCounter].ImageIndex = iImageIndex;
 
-                        // Sigma-3458
                         optionPages[pageCounter].Label = (value.HasValue) ? String.Format("{0:F2} dB", value / 100f) : "";
                         optionPages[pageCounter].Tag = k;
 
@@ -989,7 +986,6 @@ namespace BelnoLor.Autotest
                         optionPages[pageCounter].Text = strTemp;
                         optionPages[pageCounter].ImageIndex = iImageIndex;
 
-                        // Sigma-3458
                         optionPages[pageCounter].Label = (value.HasValue) ? String.Format("{0:F2} dB", value / 100f) : "";
                         optionPages[pageCounter].Tag = k;
 
