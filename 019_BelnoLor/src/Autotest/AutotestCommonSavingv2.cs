@@ -684,7 +684,7 @@ namespace BelnoLor.Autotest
                     if (theStateMachine.AutoTestOps.AutoTestOpsStatus.ResultSaved == false)
                     {
                         SigmaTestResult saveResult = cuResult;
-                        bool localFileBased = false;
+                        bool proceedWithSave = false;
                         bool isNone = mind.isNoneLabel;
 
                         // A label has to be typed in when autosave is off, when labeling is None,
@@ -750,10 +750,10 @@ namespace BelnoLor.Autotest
                                     if (!cancelled)
                                     {
                                         saveResult.autotestInfoCommonManaged.CableLabel = label;
-                                        // Despite its name, this flag marks that the save should
+                                        // This flag marks that the save should
                                         // go ahead: it is set here for an accepted label and below
                                         // for the autosave path.
-                                        localFileBased = true;
+                                        proceedWithSave = true;
 
                                         if (isLocal && (isNone || mind.isSimpleLabel || mind.isTemplateBasedLabel))
                                         {
@@ -781,10 +781,10 @@ namespace BelnoLor.Autotest
                         }
                         else
                         {
-                            localFileBased = true;
+                            proceedWithSave = true;
                         }
 
-                        if (localFileBased)
+                        if (proceedWithSave)
                         {
 
                             retVal = false;
