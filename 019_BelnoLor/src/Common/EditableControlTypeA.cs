@@ -188,21 +188,21 @@ namespace BelnoLor.Common
         /// <summary>
         /// Arguments map top to bottom: name, address, note.
         /// </summary>
-        public void SetLabelNames(string str0, string str1,string str2)
+        public void SetLabelNames(string nameLabel, string addressLabel,string noteLabel)
         {
-            this.uiLbl1.Text = str0;
-            this.uiLbl2.Text = str1;
-            this.uiLbl3.Text = str2;
+            this.uiLbl1.Text = nameLabel;
+            this.uiLbl2.Text = addressLabel;
+            this.uiLbl3.Text = noteLabel;
         }
 
         /// <summary>
         /// Arguments map top to bottom: name, address, note. The name is not sanitized here.
         /// </summary>
-        public void SetTextNames(string str0, string str1, string str2)
+        public void SetTextNames(string name, string address, string note)
         {
-            this.uiTextBox1.Text = str0;
-            this.uiTextBox2.Text = str1;
-            this.uiTextBox3.Text = str2;
+            this.uiTextBox1.Text = name;
+            this.uiTextBox2.Text = address;
+            this.uiTextBox3.Text = note;
         }
         public void SetTopTextBoxReadonlyStatus(Boolean isreadonly)
         {
