@@ -31,7 +31,7 @@ namespace BelnoLor.Base
         public override void ChangeKeyboardFormParent(Form parent)
         {
             // Reparents the same control, so it leaves the previous form.
-            this.customKb.Parent = (Control)parent;
+            this.customKb.Parent = parent;
         }
 
         public override void ChangeLanguage(LanguageID langId)

@@ -842,7 +842,7 @@ namespace BelnoLor.Data
 
 			//Invoke
 			mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(
-				((CommonView)(Control)this), invokeThreadMethod);
+				this, invokeThreadMethod);
 		}
 
 		public void ClearForGc()
@@ -858,7 +858,7 @@ namespace BelnoLor.Data
 
 			//Invoke
 			mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(
-				((CommonView)(Control)this), invokeThreadMethod);
+				this, invokeThreadMethod);
 		}
 
 
