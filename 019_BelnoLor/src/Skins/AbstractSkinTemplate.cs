@@ -937,7 +937,7 @@ namespace BelnoLor.Skins
         public void applyUIDateTimePickerTheme(UIDateTimePicker uiDateTimePicker)
         {
             uiDateTimePicker.BackgroundGradient = getButtonGradientColor();
-            uiDateTimePicker.RoundedCornerRadius = 5;
+            uiDateTimePicker.RoundedCornerRadius = BORDER_ROUNDED_RADIUS;
             uiDateTimePicker.BorderThickness = BORDER_THICKNESS;
             uiDateTimePicker.BorderColor = getBorderColor();
             uiDateTimePicker.ForeColor = getTextColor();
@@ -1019,7 +1019,7 @@ namespace BelnoLor.Skins
             // not a Bitmap.
             uiSwitchButton.CheckedBoxImage = (Bitmap)GetImageFromSwitchImgList(SwitchImgIDX.On);
             uiSwitchButton.UncheckedBoxImage = (Bitmap)GetImageFromSwitchImgList(SwitchImgIDX.Off);
-            uiSwitchButton.RoundedCornerRadius = 5;
+            uiSwitchButton.RoundedCornerRadius = BORDER_ROUNDED_RADIUS;
             uiSwitchButton.IsFocusable = false;
         }
 
