@@ -232,7 +232,7 @@ namespace BelnoLor.Data
 						// grid columns, so it exists only in the row's string data. byte.Parse
 						// throws if it is empty or not numeric.
 						String testTypeStringFromGrid =
-							StringHelper.SafeTrimmer(selectedCell.Row[5].ToString());
+							StringHelper.SafeTrimmer(selectedCell.Row[ABaseDataViewPaginationController.COL_IDX_TESTYPE].ToString());
 
 						TestType testTypeFromGrid =
 							(TestType)byte.Parse(testTypeStringFromGrid);
@@ -513,8 +513,7 @@ namespace BelnoLor.Data
 			Row spaceRow = cell.Row ;
 			if ( null != spaceRow.StringData )
 			{
-				string passFail1 = spaceRow[passFailColumnIndex].ToString();
-				passFail = passFail1 ;
+				passFail = spaceRow[passFailColumnIndex].ToString();
 			}
 
 			// Only exact "Pass" or "Fail" get a colour style. Values such as "Pass*", "Info" or
@@ -843,7 +842,7 @@ namespace BelnoLor.Data
 
 			//Invoke
 			mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(
-				((CommonView)(Control)this), invokeThreadMethod);
+				this, invokeThreadMethod);
 		}
 
 		public void ClearForGc()
@@ -859,7 +858,7 @@ namespace BelnoLor.Data
 
 			//Invoke
 			mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(
-				((CommonView)(Control)this), invokeThreadMethod);
+				this, invokeThreadMethod);
 		}
 
 
