@@ -50,7 +50,7 @@ namespace BelnoLor.Tools
         { 
             List<Point> button_pos = new List<Point>();
 
-            int temp = 0;
+            int slot = 0;
             // Clearing also removes the developer button, which is why it is added back at the end
             // when the developer flag is set.
             this.uiElementPanelControl.Children.Clear(); 
@@ -75,14 +75,14 @@ namespace BelnoLor.Tools
             {
                 if (pair.Key != ToolButtonE.Bluetooth)
                 {
-                    this.addToolButtons(pair.Value.Button, button_pos[temp++]);
+                    this.addToolButtons(pair.Value.Button, button_pos[slot++]);
                 }
                 else
                 {
                     // The Bluetooth button is placed in the same cell as the button added just
                     // before it, because the counter steps back one before indexing. The following
                     // button then also starts from that cell.
-                    this.addToolButtons(pair.Value.Button, button_pos[temp -= 1]);
+                    this.addToolButtons(pair.Value.Button, button_pos[slot -= 1]);
                 }
 
             }
@@ -122,7 +122,7 @@ namespace BelnoLor.Tools
             ABaseToolsButtonFactory.sAbstractActionController = mAbstractActionController;
             List<Point> button_pos = new List<Point>();
 
-            int temp = 0;
+            int slot = 0;
             for (int i = 0; i < 5; i++)
             {
                 button_pos.Add(new Point(0, i * 90));
@@ -177,17 +177,17 @@ namespace BelnoLor.Tools
                 this.uibtnDeveloper.Visible = false ; 
             }
             // Reset because the grid loop restarts from the first slot.
-            temp = 0; 
+            slot = 0; 
             if (button_factory != null)
             foreach (KeyValuePair<ToolButtonE, ABaseToolButton> pair in button_factory.ToolButtons)
             {
                 if (pair.Key != ToolButtonE.Bluetooth)
                 {
-                    this.addToolButtons(pair.Value.Button, button_pos[temp++]);
+                    this.addToolButtons(pair.Value.Button, button_pos[slot++]);
                 }
                 else
                 {
-                    this.addToolButtons(pair.Value.Button, button_pos[temp -= 1]);
+                    this.addToolButtons(pair.Value.Button, button_pos[slot -= 1]);
                 }
 
             }
