@@ -79,7 +79,7 @@ namespace BelnoLor.Tools
             // Swaps the lower section for the completed one, then writes the result text and
             // picture; updatePages and updateImages run after the sections are placed so they act
             // on what is shown.
-            DelegateVoidReturnVoidParam s1 = () => {
+            DelegateVoidReturnVoidParam showCompletedSections = () => {
                     uiGridPanelSetReference.Children.Clear();
                     uiGridPanelSetReference.Children.Add(strategy.TopView.SectionView, 0, 0);
                     uiGridPanelSetReference.Children.Add(strategy.BottomViewCompleted.SectionView, 0, 1);
@@ -89,7 +89,7 @@ namespace BelnoLor.Tools
 
             // The result can be reported from a thread other than the UI thread, so the layout
             // change is routed through the controller's invoke helper.
-            mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(this, s1);
+            mAbstractActionController.ViewUtilityController.ViewMethodAutoInvokeIfNeeded(this, showCompletedSections);
          }
 
 
