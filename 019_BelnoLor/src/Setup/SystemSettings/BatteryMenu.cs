@@ -161,8 +161,8 @@ namespace BelnoLor.Setup.SystemSettings
             int battCap = (int)pman.BatteryCapacity;
             // Minutes are padded to two digits and hours are not, so 0 hours 7 minutes shows as
             // "0:07".
-            string display = String.Format("{0}% {1}: {2:d}:{3:d2}", (int)battCap, langMgr.GetString(LanguageKey.TIME_LEFT), Hours, Minutes);
-            uiProgressbar.Value = (int)battCap;
+            string display = String.Format("{0}% {1}: {2:d}:{3:d2}", battCap, langMgr.GetString(LanguageKey.TIME_LEFT), Hours, Minutes);
+            uiProgressbar.Value = battCap;
             return display;
             
         }

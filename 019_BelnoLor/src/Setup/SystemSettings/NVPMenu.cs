@@ -154,7 +154,7 @@ namespace BelnoLor.Setup.SystemSettings
             this.uiNumericUpDownNVP.Value = (decimal)nvp;
             // Reads back what the control actually holds after the assignment, so the text shows
             // the stored value rather than the raw typed one.
-            nvp = (float)(float)this.uiNumericUpDownNVP.Value;
+            nvp = (float)this.uiNumericUpDownNVP.Value;
             ((UIControl)this.uiTextBoxNVP).Text = nvp.ToString("F1");
         }
 

@@ -61,8 +61,8 @@ namespace BelnoLor.Setup.TestSettings
             ThemeManager.applyUISwitchOnOffImages(uiSwitchButtonSEtest);
             // The pairing switch uses T568B art for checked and T568A for unchecked, which matches
             // how the save code maps the checked state.
-            uiSwitchButtonCablePairType.CheckedBoxImage = (System.Drawing.Bitmap)(object)ThemeManager.GetImageFromSwitchImgList(SwitchImgIDX.T568B);
-            uiSwitchButtonCablePairType.UncheckedBoxImage = (System.Drawing.Bitmap)(object)ThemeManager.GetImageFromSwitchImgList(SwitchImgIDX.T568A);
+            uiSwitchButtonCablePairType.CheckedBoxImage = (System.Drawing.Bitmap)ThemeManager.GetImageFromSwitchImgList(SwitchImgIDX.T568B);
+            uiSwitchButtonCablePairType.UncheckedBoxImage = (System.Drawing.Bitmap)ThemeManager.GetImageFromSwitchImgList(SwitchImgIDX.T568A);
 
             // On a remote unit both option views are disabled for the whole life of this instance,
             // since this runs once from the constructor.
