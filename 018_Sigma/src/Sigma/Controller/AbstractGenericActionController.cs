@@ -455,13 +455,13 @@ namespace Sigma.Controller
 
                             if (toReadSigmaCommData.bPushRemoteLabel)
                             {
-                                var rlts = toReadSigmaCommData.LabelToSend;
+                                var receivedLabel = toReadSigmaCommData.LabelToSend;
                                 var currSigmaLabelVar = ModelMediatorFacade.LabelSettingData.FetchData();
                                 var isFileBasedLabeling = currSigmaLabelVar.IsFileBasedLabeling();
                                 // A received label is applied to the current result only while
                                 // that result is unsaved. Once it is saved, only the file-based
                                 // remote branch below still applies it.
-                                if (rlts != null && (AutoTestOps.AutoTestOpsStatus.ResultSaved == false))
+                                if (receivedLabel != null && (AutoTestOps.AutoTestOpsStatus.ResultSaved == false))
                                 {
 
                                     // The local unit saves the result to its database under the
@@ -471,25 +471,25 @@ namespace Sigma.Controller
                                     if (this.mIsLocal)
                                     {
                                         ViewKeyboardInputBox.CloseKeyBoardInput();
-                                        string s = null;
+                                        string label = null;
                                         // With file-based labelling, the local unit's own current
                                         // label wins over the received one.
                                         if (isFileBasedLabeling)
                                         {
                                             var trimmedLabel=ModelMediatorFacade.LabelManagerController.GetCurrentTrimmedLabel();
-                                            s = trimmedLabel;
+                                            label = trimmedLabel;
                                         }
                                         else
                                         {
-                                          s = StringHelper.SafeTrimmer( rlts.Label);
+                                          label = StringHelper.SafeTrimmer( receivedLabel.Label);
                                         }
                                         SigmaTestResult toSave =  StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.GetSigmaTestResult();
-                                        toSave.autotestInfoCommonManaged.CableLabel = s;
+                                        toSave.autotestInfoCommonManaged.CableLabel = label;
                                         // The label must be set on the result before the headers
                                         // update and before the save, so the stored record and the
                                         // displayed header carry the same label.
                                         AutotestCommonSaving.UpdateCurrentlabelandheader();
-                                        setAutotestHeaders(s);
+                                        setAutotestHeaders(label);
                                         DatabaseControllerOps.PerformDatabaseResultSaving(toSave);
 
                                         setResultToSavedAndCloseKeyboardAndSetAllAutotestButtonSaveToFalse();
@@ -499,18 +499,18 @@ namespace Sigma.Controller
                                     else
                                     {
                                         ViewKeyboardInputBox.CloseKeyBoardInput();
-                                        string s = StringHelper.SafeTrimmer( rlts.Label);
+                                        string label = StringHelper.SafeTrimmer( receivedLabel.Label);
                                         SigmaTestResult toSet = StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.GetSigmaTestResult();
-                                        toSet.autotestInfoCommonManaged.CableLabel = s;
-                                        setAutotestHeaders(s);
-                                        if (rlts.isSaved)
+                                        toSet.autotestInfoCommonManaged.CableLabel = label;
+                                        setAutotestHeaders(label);
+                                        if (receivedLabel.isSaved)
                                         {
                                             setResultToSavedAndCloseKeyboardAndSetAllAutotestButtonSaveToFalse();
                                         }
 
                                     }
                                 }
-                                else if (rlts != null)
+                                else if (receivedLabel != null)
                                 {
                                     // When the result is already saved, only a remote unit using
                                     // file-based labelling still takes the label, so its header
@@ -518,11 +518,11 @@ namespace Sigma.Controller
                                     if (isFileBasedLabeling && !mIsLocal)
                                     {
                                         ViewKeyboardInputBox.CloseKeyBoardInput();
-                                        string s = StringHelper.SafeTrimmer( rlts.Label);
+                                        string label = StringHelper.SafeTrimmer( receivedLabel.Label);
                                         SigmaTestResult toSet = StrategyAutotestDataToGuiManager.IStrategyAutotestDataToGui.GetSigmaTestResult();
-                                        toSet.autotestInfoCommonManaged.CableLabel = s;
-                                        setAutotestHeaders(s); 
-                                        if (rlts.isSaved)
+                                        toSet.autotestInfoCommonManaged.CableLabel = label;
+                                        setAutotestHeaders(label); 
+                                        if (receivedLabel.isSaved)
                                         {
                                             setResultToSavedAndCloseKeyboardAndSetAllAutotestButtonSaveToFalse();
                                         }
@@ -540,25 +540,25 @@ namespace Sigma.Controller
                                     {
 
                                         case LabelSigmaCommDataOpE.UserSelectionLabelDup:
-                                            var s = toReadSigmaCommData.LabelToSend.Label;
-                                            DelegateVoidReturnVoidParam dd = new DelegateVoidReturnVoidParam(() =>
+                                            var label = toReadSigmaCommData.LabelToSend.Label;
+                                            DelegateVoidReturnVoidParam confirmDuplicateLabel = new DelegateVoidReturnVoidParam(() =>
                                             {
-                                                var t = ModelMediatorFacade.SigmaMessageBox.ShowMessageBox("",
+                                                var answer = ModelMediatorFacade.SigmaMessageBox.ShowMessageBox("",
                                                     string.Format(ModelMediatorFacade.LanguageMgrController.GetString
-                                                    (LanguageKey.shot_label_exists_ignoring), s), MessageBoxIcon.Exclamation,
+                                                    (LanguageKey.shot_label_exists_ignoring), label), MessageBoxIcon.Exclamation,
                                                     MessageBoxButtons.YesNo);
                                                 // Only a yes answer marks the result saved and sends
                                                 // the label back to the far end; a no answer leaves
                                                 // the result unsaved.
-                                                if (ViewUtilityCrossCut.IsDialogResultOkOrYes(t))
+                                                if (ViewUtilityCrossCut.IsDialogResultOkOrYes(answer))
                                                 {
-                                                    setAutotestHeaders(s);
+                                                    setAutotestHeaders(label);
                                                     setResultToSavedAndCloseKeyboardAndSetAllAutotestButtonSaveToFalse();
 
-                                                    ModelMediatorFacade.PushMessageController.PushLabelToFarEnd(s, true,false);
+                                                    ModelMediatorFacade.PushMessageController.PushLabelToFarEnd(label, true,false);
                                                 }
                                             });
-                                            ViewUtilityController.ViewMethodAutoInvokeIfNeeded(dd);
+                                            ViewUtilityController.ViewMethodAutoInvokeIfNeeded(confirmDuplicateLabel);
                                             break;
                                     }
 
@@ -1599,9 +1599,9 @@ namespace Sigma.Controller
 
             public override void setReferenceCompleted(SetReferenceCompletedE s)
             {
-                DelegateVoidReturnVoidParam dd;
-                DelegateVoidReturnVoidParam mm = null;
-                DelegateVoidReturnVoidParam ppmm = null;
+                DelegateVoidReturnVoidParam showModal;
+                DelegateVoidReturnVoidParam showNearEndPassModal = null;
+                DelegateVoidReturnVoidParam showProcedureContinueModal = null;
 
 
                 // Settings are pushed again before the completion is handled, so the next test
@@ -1611,17 +1611,17 @@ namespace Sigma.Controller
                 switch (s)
                 {
                     case SetReferenceCompletedE.NearEndPass:
-                        if (mm == null)
+                        if (showNearEndPassModal == null)
                         {
-                            mm = new DelegateVoidReturnVoidParam(() =>
+                            showNearEndPassModal = new DelegateVoidReturnVoidParam(() =>
                             {
                                 this.mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowModalMode(this.mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.setref_proc_2));
                             });
                         }
-                        dd = mm;
+                        showModal = showNearEndPassModal;
                         // The modal box is shown on its own thread so this call does not block.
                         // CloseAsync(2000) then closes it.
-                        Thread thread = ThreadHelper.CreateThread(dd,true);
+                        Thread thread = ThreadHelper.CreateThread(showModal,true);
                         thread.Start();
                         this.mAbstractController.ModelMediatorFacade.SigmaMessageBox.CloseAsync(2000);
                         
@@ -1634,15 +1634,15 @@ namespace Sigma.Controller
                         break;
 
                     case SetReferenceCompletedE.ProcedureContinue:
-                        if (ppmm == null)
+                        if (showProcedureContinueModal == null)
                         {
-                            ppmm = new DelegateVoidReturnVoidParam(() =>
+                            showProcedureContinueModal = new DelegateVoidReturnVoidParam(() =>
                             {
                                 mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowModalMode(mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.setref_proc_2));
                             });
                         }
-                        dd = ppmm;
-                        ThreadHelper.CreateThread(dd,true).Start();
+                        showModal = showProcedureContinueModal;
+                        ThreadHelper.CreateThread(showModal,true).Start();
                         mAbstractController.ModelMediatorFacade.SigmaMessageBox.CloseAsync(2000);
                         break;
                     case SetReferenceCompletedE.ManyCalibration:
@@ -2185,7 +2185,7 @@ namespace Sigma.Controller
 
             public void AutoTest_CompletedActOnEvent()
             {
-                int cer = 0;
+                int logStep = 0;
 
                 bool isLocal = mAbstractController.mIsLocal;
                 SigmaTestResult resultSigmaManaged = null;
@@ -2217,21 +2217,21 @@ namespace Sigma.Controller
                 SigmaTestResult s = resultSigmaManaged;
 
    
-                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent " + (cer++));
+                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent " + (logStep++));
 
 
                 // Labelling validation is rebuilt from the test type that the prepare call just
                 // stored.
                 mAbstractController.LabelingValidation = LabelingValidationFactory.GetLabelingValidation(mAbstractController.ModelMediatorFacade.TestViewMind.TestType);
    
-                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent " + (cer++));
+                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent " + (logStep++));
 
 
                 DebuggerFactory.DefaultDebugger.WriteLine(mAbstractController.ModelMediatorFacade.TestViewMind.TestType.ToString());
 
                 AutoTestUiMindData mind = mAbstractController.LabelingValidation.GetValidationAfterAutotest(s);
    
-                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent " + (cer++));
+                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent " + (logStep++));
 
 
 
@@ -2244,7 +2244,7 @@ namespace Sigma.Controller
                 mAbstractController.ModelMediatorFacade.AudioController.PlayAudio(
               currentResultType == ResultType.Pass ? "\\ResidentFlash2\\Voice\\tone_autotest_pass.wav" : "\\ResidentFlash2\\Voice\\tone_autotest_fail.wav");
 
-                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("PrepareAndGetSigmaTestResultFromTestResults " + (cer++));
+                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("PrepareAndGetSigmaTestResultFromTestResults " + (logStep++));
 
                 // Autosave runs only when the device was still in the Autotest state when the
                 // results arrived. The saved flag decides the fallback branch below.
@@ -2253,7 +2253,7 @@ namespace Sigma.Controller
 
                     case DeviceState.Autotest:
            
-                        TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("DeviceState.Autotest " + (cer++));
+                        TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("DeviceState.Autotest " + (logStep++));
 
 
                         mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.TurnOnTouchButtonLed(WireXpertLedEnum.LED_AUTOTEST);
@@ -2262,7 +2262,7 @@ namespace Sigma.Controller
                         saved = mAbstractController.mAutotestEventFinishNotification.AutosaveProcessing();
 
 
-                        TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("DeviceState.Autotest" + (cer++));
+                        TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("DeviceState.Autotest" + (logStep++));
 
 
                         break;
@@ -2283,20 +2283,20 @@ namespace Sigma.Controller
                 // The bitmap is built in the current length unit before the state changes.
                 if (this.protHasWiremap() && mind.subMindCopperData.shouldgoToWiremapPage)
                 {
-                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (cer++));
+                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (logStep++));
    
                     DebuggerFactory.DefaultDebugger.WriteLine("Show Wiremap");
 
 
-                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (cer++));
+                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (logStep++));
 
                     LengthUnit l = mAbstractController.ModelMediatorFacade.ManagedSystemSetting.FetchData().LengthMetricUnit;
 
                     mAbstractController.StrategyAutotestDataToGuiManager.ChangeStrategy(AutotestMenuStrategyE.FromAutotest);
-                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (cer++));
+                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (logStep++));
 
                     mAbstractController.StrategyAutotestDataToGuiManager.WiremapBitmapManager.CreateBitMapAndAssignToMembers(resultSigmaManaged, l);
-                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (cer++));
+                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("protHasWiremapLog" + (logStep++));
 
                     mAbstractController.ModelMediatorFacade.StateMachineController.SetCurrentState(UIStates.Autotest_Wiremap);
                 }
@@ -2308,7 +2308,7 @@ namespace Sigma.Controller
                     ui.strategy = AutotestMenuStrategyE.FromAutotest;
 
 
-                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("mind.shouldgoToSummaryResultLog" + (cer++));
+                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("mind.shouldgoToSummaryResultLog" + (logStep++));
 
                     // Saving state is reset before the summary view processes the result.
                     // Listeners are told the test finished only on this path.
@@ -2317,11 +2317,11 @@ namespace Sigma.Controller
                         mind, true);
 
 
-                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("mind.shouldgoToSummaryResultLog" + (cer++));
+                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("mind.shouldgoToSummaryResultLog" + (logStep++));
 
                     mAbstractController.mAutotestEventFinishNotification.NotifyAutotestFinished();
 
-                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("mind.shouldgoToSummaryResultLog" + (cer++));
+                    TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("mind.shouldgoToSummaryResultLog" + (logStep++));
                 }
                 else
                 {
@@ -2347,15 +2347,15 @@ namespace Sigma.Controller
 
 
 
-                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent" + (cer++));
+                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent" + (logStep++));
 
                 mAbstractController.ControllerOps.SetBusyAtAutoTestFlag(false);
 
-                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent" + (cer++));
+                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent" + (logStep++));
 
                 mAbstractController.ControllerOps.SetControllerReadyState(true);
                 mAbstractController.ModelMediatorFacade.DalrovoFacade.Common.DeviceState = DeviceState.Idle;
-                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent" + (cer++));
+                TimePerfLoggerFactory.DefaultPerformanceLogger.LogTime("AutoTest_CompletedActOnEvent" + (logStep++));
 
                 // The box is closed after 2 s on a pool thread, so completion returns at once.
                 ThreadPoolHelper.StaticStart(new DelegateVoidReturnVoidParam(closeMessageBoxWithDelay));
