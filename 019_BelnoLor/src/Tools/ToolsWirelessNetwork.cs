@@ -268,12 +268,12 @@ namespace BelnoLor.Tools
             {
                 // Only the first connected network is marked. If it is not in the scan result,
                 // IndexOf gives -1 and nothing is marked.
-                int cockpit = strlst.IndexOf(connlist[0]);
-                if (cockpit >= 0)
+                int connectedIndex = strlst.IndexOf(connlist[0]);
+                if (connectedIndex >= 0)
                 {
                     // The suffix goes into the item text itself, so later code reading
                     // SelectedItem sees the changed string.
-                    strlst[cockpit] += "\n\r(Connected)";
+                    strlst[connectedIndex] += "\n\r(Connected)";
                 }
             }
             this.uiListViewNetworks.StringData = strlst.ToArray();
