@@ -66,11 +66,11 @@ namespace BelnoLor.Setup.SystemSettings
         private void uiPanelVolumeTouch_Click(object sender, UIMouseEventArgs e)
         { 
             var p = (UIPanel) sender;
-            int temp = (int) ((e.Convert(e.Location, CoordinateSystem.Screen)).X/(double) p.Size.Width*100);
+            int percent = (int) ((e.Convert(e.Location, CoordinateSystem.Screen)).X/(double) p.Size.Width*100);
             // Anything above 90% snaps to 100 so the last band reaches level 5. Without this, a
             // tap at 95% would give 95/20 = 4, and full volume could only be hit at the very edge.
-            if (temp > 90) temp = 100;
-            mVolume = (byte) (temp/20);
+            if (percent > 90) percent = 100;
+            mVolume = (byte) (percent/20);
             // The bar shows the level scaled by 20, so levels 0 to 5 fill it in steps of 20 up to
             // 100.
             uiProgressBarVolumeControl.Value = mVolume*20;
