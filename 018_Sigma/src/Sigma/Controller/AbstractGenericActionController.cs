@@ -888,13 +888,13 @@ namespace Sigma.Controller
             /// </summary>
             public SynelorError Initialize()
             {
-                bool isLocal1 = mGenericController.ModelMediatorFacade.UnitInfo.IsLocal();
+                bool isLocal = mGenericController.ModelMediatorFacade.UnitInfo.IsLocal();
                 mGenericController.ModelMediatorFacade.SystemSettingsOps.SetSleepAndAutoPowerOff();
                 mGenericController.ModelMediatorFacade.AudioController.SetAudioSettings();
                 protInitLookupTables();
                 mGenericController.ViewOps.SetViewBatteryReading();
 
-                if (isLocal1)
+                if (isLocal)
                 {
                     ConsolidatedSettings consolidatedSettings = mGenericController.ModelMediatorFacade.ManagedTestSetting.FetchData();
 
@@ -2150,15 +2150,15 @@ namespace Sigma.Controller
             {
                 ConsolidatedSettings s = mAbstractController.ModelMediatorFacade.ManagedTestSetting.FetchData();
                 bool bAutotestOnConnectInSettings = s.TestSettingsCu.StartAutoTestOnConnect;
-                bool isFt = true;
+                bool isFiberSetupValid = true;
                 bool isLocal = mAbstractController.mIsLocal;
 
                 // The local unit checks that the probe fits the selected cable grade and limit
                 // type first. It shows a message and stops if they do not match.
                 if (isLocal)
                 {
-                    isFt = FiberDictionary.CheckAutotestFiberValidity(mAbstractController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.getProbeID(), s.TestSettingsFx.fiber_cable.PerformanceGrade, s.TestSettingsFx.fiber_limit_data.CableType);
-                    if (!isFt)
+                    isFiberSetupValid = FiberDictionary.CheckAutotestFiberValidity(mAbstractController.ModelMediatorFacade.DalrovoFacade.ProbeWrapper.getProbeID(), s.TestSettingsFx.fiber_cable.PerformanceGrade, s.TestSettingsFx.fiber_limit_data.CableType);
+                    if (!isFiberSetupValid)
                     {
                         mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowMessageBoxOk(mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.selecteddualsourse));
                         return;
