@@ -454,10 +454,10 @@ namespace BelnoLor.Setup.TestSettings
         public void SetupBeforeShow()
         {
             bool isLocal = mAbstractActionController.ModelMediatorFacade.UnitInfo.IsLocal();
-            LabelSettingsData temp = mAbstractActionController.ModelMediatorFacade.LabelSettingData.FetchData();
+            LabelSettingsData labelSettings = mAbstractActionController.ModelMediatorFacade.LabelSettingData.FetchData();
             // The OK button is disabled with no image on a remote unit or in workflow mode, so the
             // settings cannot be saved from here.
-            if (!isLocal || (isLocal && temp.IsWorkflowMode()))
+            if (!isLocal || (isLocal && labelSettings.IsWorkflowMode()))
             {
                 uiButtonOk.Image = null;
                 uiButtonOk.Enabled = false;
@@ -510,8 +510,7 @@ namespace BelnoLor.Setup.TestSettings
             optionLabelLocator.Text = langMgr.GetString(LanguageKey.CU_LocatorEnabled);
             // The second argument is passed with the key for the longer labels; its meaning is
             // defined by the language manager.
-            var temp = langMgr.GetString(LanguageKey.CU_CablePairType, 27);
-            optionLabelCablePairingType.Text = temp;
+            optionLabelCablePairingType.Text = langMgr.GetString(LanguageKey.CU_CablePairType, 27);
             optionLabelMarginalPassFail.Text = langMgr.GetString(LanguageKey.CU_MarginalPassFail);
             this.optionLabeldBRule.Text = langMgr.GetString(LanguageKey.CU_3Db4dbRule);
             optionLabelDisableWiremapTest.Text = langMgr.GetString(LanguageKey.CU_WiremapTestDisable);
