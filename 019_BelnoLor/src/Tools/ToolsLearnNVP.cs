@@ -170,8 +170,7 @@ namespace BelnoLor.Tools
         private LengthUnit getLengthUnit()
         {
             SystemSettingsData systemSettings = mAbstractActionController.ModelMediatorFacade.ManagedSystemSetting.FetchData();
-            LengthUnit currentUnit = systemSettings.LengthMetricUnit;
-            return currentUnit;
+            return systemSettings.LengthMetricUnit;
         }
 
         public void SetupBeforeShow()

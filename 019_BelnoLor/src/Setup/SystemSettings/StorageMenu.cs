@@ -130,8 +130,7 @@ namespace BelnoLor.Setup.SystemSettings
 
 		private UsbStorageDataInfo getUsbStorageDataInfo()
 		{
-			UsbStorageDataInfo usbstoragedatainfo = mAbstractActionController.ModelMediatorFacade.UsbStorage.GetUsbDataStorageInfo(true);			
-			return usbstoragedatainfo;
+			return mAbstractActionController.ModelMediatorFacade.UsbStorage.GetUsbDataStorageInfo(true);
 		}
 
 		private void ShowUsbInfo()
