@@ -34,7 +34,7 @@ namespace BelnoLor.Tools
             initThemesLocal();
             initEvents();
             // Default status text, shown until SetupBeforeShow reads the real mode.
-            labeltext = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString((LanguageKey)LanguageKey.TOOLS_BLUETOOTH_STATUS);
+            labeltext = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.TOOLS_BLUETOOTH_STATUS);
         }
 
         public void initThemesLocal()
@@ -106,7 +106,7 @@ namespace BelnoLor.Tools
         {
             // Opens a modal processing box; every path below, the catch included, closes it with
             // CloseAsync(0), so a new branch must do the same.
-            mAbstractActionController.SigmaMessageBox.ShowModalMode(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString((LanguageKey)LanguageKey.MSG_BOX_PROCESSING));
+            mAbstractActionController.SigmaMessageBox.ShowModalMode(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.MSG_BOX_PROCESSING));
 
             try
             {
@@ -124,7 +124,7 @@ namespace BelnoLor.Tools
                         complCloud.CommInterface = new BluetoothRfCommSpp();
                         complCloud.Start();
                         mAbstractActionController.ViewOps.SetBluetoothVisibility(true);
-                        setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString((LanguageKey)LanguageKey.TOOLS_BLUETOOTH_STATUS_ON));
+                        setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.TOOLS_BLUETOOTH_STATUS_ON));
                         ChangeuiButtonConfirmState(true);
                         mAbstractActionController.SigmaMessageBox.CloseAsync(0);
                     }
@@ -137,11 +137,11 @@ namespace BelnoLor.Tools
                         mAbstractActionController.ViewOps.SetBluetoothVisibility(state);
                         if (state)
                         {
-                            setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString((LanguageKey)LanguageKey.TOOLS_BLUETOOTH_STATUS_ON));
+                            setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.TOOLS_BLUETOOTH_STATUS_ON));
                         }
                         else
                         {
-                            setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString((LanguageKey)LanguageKey.TOOLS_BLUETOOTH_STATUS_OFF));
+                            setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.TOOLS_BLUETOOTH_STATUS_OFF));
                         }
                         ChangeuiButtonConfirmState(state);
                         mAbstractActionController.SigmaMessageBox.CloseAsync(0);
@@ -149,14 +149,14 @@ namespace BelnoLor.Tools
                 }
                 else
                 {
-                    setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString((LanguageKey)LanguageKey.ERROR_DEVICE_NOT_FOUND));
+                    setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.ERROR_DEVICE_NOT_FOUND));
                     mAbstractActionController.SigmaMessageBox.CloseAsync(0);
                 }
             }
             catch (Exception)
             {
                 // Any failure while switching is reported as device not found.
-                setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString((LanguageKey)LanguageKey.ERROR_DEVICE_NOT_FOUND));
+                setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.ERROR_DEVICE_NOT_FOUND));
                 mAbstractActionController.SigmaMessageBox.CloseAsync(0);
             }
         }
@@ -178,11 +178,11 @@ namespace BelnoLor.Tools
             ChangeuiButtonConfirmState(btStatus);
             if (btStatus)
             {
-                setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString((LanguageKey)LanguageKey.TOOLS_BLUETOOTH_STATUS_ON));
+                setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.TOOLS_BLUETOOTH_STATUS_ON));
             }
             else
             {
-                setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString((LanguageKey)LanguageKey.TOOLS_BLUETOOTH_STATUS_OFF));
+                setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.TOOLS_BLUETOOTH_STATUS_OFF));
             }
             setUserPasskeyVisibility(false);
         }
