@@ -131,20 +131,20 @@ namespace BelnoLor.Tools {
                 // The server interface is replaced only when the cloud controller is idle and not
                 // already on TCP, so a running session is left alone. Start is called in either
                 // case.
-                ABaseComplexCloudController mCloudController = mAbstractActionController.ModelMediatorFacade.ComplexCloudController;
+                ABaseComplexCloudController cloudController = mAbstractActionController.ModelMediatorFacade.ComplexCloudController;
 
-                if(!mCloudController.IsInProgress() && mCloudController.GetCommInterface() != CommInterfaceType.Tcp) {
-                    mCloudController.Stop();
+                if(!cloudController.IsInProgress() && cloudController.GetCommInterface() != CommInterfaceType.Tcp) {
+                    cloudController.Stop();
 
-                    CommTcpServer mCommInterface = new CommTcpServer();
-                    CommInterfaceData mInterfaceData = new CommInterfaceData();
+                    CommTcpServer commInterface = new CommTcpServer();
+                    CommInterfaceData interfaceData = new CommInterfaceData();
                     // Remote clients connect to this port.
-                    mInterfaceData.Port = 8000;
-                    mCommInterface.SetCommInterfaceData(mInterfaceData);
-                    mCloudController.CommInterface = mCommInterface;
+                    interfaceData.Port = 8000;
+                    commInterface.SetCommInterfaceData(interfaceData);
+                    cloudController.CommInterface = commInterface;
                 }
 
-                mCloudController.Start();
+                cloudController.Start();
                 setuiLabelAdhocNameText(mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.ADHOC_CREATION_SUCCESS));
 
                 adhoccreated = true;
@@ -168,8 +168,8 @@ namespace BelnoLor.Tools {
         /// </summary>
         public void SetupBeforeShow() {
 
-            DualDeviceInfoManaged mDeviceManaged = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.GetManagedDualDeviceInfo();
-            string adhocName = "Certifier-" + StringHelper.SafeTrimmer((mDeviceManaged.NearDeviceInfo.SerialNumber.Substring(0, 2) + mDeviceManaged.NearDeviceInfo.SerialNumber.Substring(6, 4))).ToUpper();
+            DualDeviceInfoManaged deviceInfo = mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.GetManagedDualDeviceInfo();
+            string adhocName = "Certifier-" + StringHelper.SafeTrimmer((deviceInfo.NearDeviceInfo.SerialNumber.Substring(0, 2) + deviceInfo.NearDeviceInfo.SerialNumber.Substring(6, 4))).ToUpper();
 
             uiTextBoxAdhocName.Text = adhocName;
             uiStatusLabel.Text = labeltext;
