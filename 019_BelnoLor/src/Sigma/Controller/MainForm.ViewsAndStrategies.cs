@@ -953,11 +953,11 @@ namespace Sigma.Controller
 
                 while (this.mListIViewCommonProcessBeforeHideOnTouchLensPress.Count != 0)
                 {
-                    IViewCommonProcessBeforeHideTouchLensInput mAutoTestClass = mListIViewCommonProcessBeforeHideOnTouchLensPress.Dequeue();
+                    IViewCommonProcessBeforeHideTouchLensInput queuedView = mListIViewCommonProcessBeforeHideOnTouchLensPress.Dequeue();
 
-                    if (mAutoTestClass != null)
+                    if (queuedView != null)
                     {
-                        mAutoTestClass.ProcessBeforeHideTouchLenInput();
+                        queuedView.ProcessBeforeHideTouchLenInput();
                     }
 
                 }
@@ -971,8 +971,8 @@ namespace Sigma.Controller
             /// </summary>
             protected bool ProcessTouchLensInput(KeyEventData keyevtdata)
             {
-                Keys mSoftKeys = keyevtdata.keys;
-                bool bMan = keyevtdata.manualInput;
+                Keys softKeys = keyevtdata.keys;
+                bool isManualInput = keyevtdata.manualInput;
                 bool bFiber = mAbstractActionController.ModelMediatorFacade.UnitInfo.UnitTypeOnBootUp == UnitInfoOnBootUp.Fiber;
                 bool isReadyToProcessTouchLens = mAbstractActionController.ControllerOps.IsControllerReady();
 
@@ -988,25 +988,25 @@ namespace Sigma.Controller
 
                     return false;
                 }
-                DebuggerFactory.DefaultDebugger.WriteLine("isReadyToProcessTouchLens:" + mSoftKeys.ToString());
+                DebuggerFactory.DefaultDebugger.WriteLine("isReadyToProcessTouchLens:" + softKeys.ToString());
 
 
-                // Once this check passes, masterProcess is always true, so the later checks on it
+                // Once this check passes, isKeyAccepted is always true, so the later checks on it
                 // only depend on their other terms.
-                bool masterProcess = protCheckKey(mSoftKeys);
+                bool isKeyAccepted = protCheckKey(softKeys);
 
-                if (!masterProcess)
+                if (!isKeyAccepted)
                 {
                     return false;
                 }
 
-                bool isAutoTestKey = mSoftKeys == Keys.F2;
-                bool isDataKey = mSoftKeys == Keys.F3;
-                bool isSetupKey = mSoftKeys == Keys.F1;
+                bool isAutoTestKey = softKeys == Keys.F2;
+                bool isDataKey = softKeys == Keys.F3;
+                bool isSetupKey = softKeys == Keys.F1;
 
-                bool isToolsKey = mSoftKeys == Keys.F4;
-                bool isLightupLcd = mSoftKeys == Keys.F6;
-                bool isBrightnessKey = mSoftKeys == Keys.F5;
+                bool isToolsKey = softKeys == Keys.F4;
+                bool isLightupLcd = softKeys == Keys.F6;
+                bool isBrightnessKey = softKeys == Keys.F5;
 
                 bool isMainScreenKey = isSetupKey || isAutoTestKey || isDataKey || isToolsKey;
 
@@ -1076,7 +1076,7 @@ namespace Sigma.Controller
                                     mAbstractActionController.SigmaMessageBox.ShowMessageBoxOk(mAbstractActionController.ModelMediatorFacade
                                         .LanguageMgrController.GetString(LanguageKey.LIMIT_CHECK_ON_NO_LIMIT));
 
-                                    if (!bMan)
+                                    if (!isManualInput)
                                     {
                                         mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common
                                     .StopAutotest();
@@ -1100,14 +1100,14 @@ namespace Sigma.Controller
                 }
 
                 // Any key but autotest clears the stored test results, including F5 and F6.
-                if (masterProcess && !isAutoTestKey)
+                if (isKeyAccepted && !isAutoTestKey)
                 {
                     mAbstractActionController.ModelMediatorFacade.TestResultsContainer.ClearAllTestResults();
                 }
 
                 // The data list is freed for every key but Data when labels are not file based; a
                 // remote unit also marks its data cache stale.
-                if (masterProcess && !isDataKey && !lLabelSettingsData.IsFileBasedLabeling())
+                if (isKeyAccepted && !isDataKey && !lLabelSettingsData.IsFileBasedLabeling())
                 {
                     mAbstractActionController.DataViewList.ClearForGc();
                     if (!islocal)
@@ -1121,7 +1121,7 @@ namespace Sigma.Controller
                 lTouchLensInputData.isFiber = bFiber;
                 lTouchLensInputData.isLocal = islocal;
                 lTouchLensInputData.isFarEndConnected = isFarEndConnected;
-                lTouchLensInputData.isManualInput = bMan;
+                lTouchLensInputData.isManualInput = isManualInput;
                 lTouchLensInputData.currstate = currentstate;
 
                 if (isAutoTestKey)
