@@ -727,13 +727,13 @@ namespace Sigma.Controller
         {
             if (mCurrentCustomUserControl is IViewCommonProcessBeforeHide)
             {
-                IViewCommonProcessBeforeHide controlandpartcoordinates = (IViewCommonProcessBeforeHide)mCurrentCustomUserControl;
-                controlandpartcoordinates.ProcessBeforeHide();
+                IViewCommonProcessBeforeHide viewBeforeHide = (IViewCommonProcessBeforeHide)mCurrentCustomUserControl;
+                viewBeforeHide.ProcessBeforeHide();
             }
 
             // Kept so the old view can be hidden and given its after-hide work once the switch is
             // done.
-            CommonView mPastCustomUserControl = mCurrentCustomUserControl;
+            CommonView pastCustomUserControl = mCurrentCustomUserControl;
             // Several states share one view and differ only in the mode set on it first, such as a
             // list type, strategy or tab. The mode must be set before SetupBeforeShow runs below.
             switch (state)
@@ -1237,18 +1237,18 @@ namespace Sigma.Controller
 
             if (mCurrentCustomUserControl is IViewCommonSetupBeforeShow)
             {
-                IViewCommonSetupBeforeShow controlandpartcoordinates = (IViewCommonSetupBeforeShow)mCurrentCustomUserControl;
-                controlandpartcoordinates.SetupBeforeShow();
+                IViewCommonSetupBeforeShow viewBeforeShow = (IViewCommonSetupBeforeShow)mCurrentCustomUserControl;
+                viewBeforeShow.SetupBeforeShow();
 
             }
 
             // The new view is made visible before the old one is hidden, so there is no moment
             // with no view on screen. When the state reuses the same view, the view is not hidden.
             mCurrentCustomUserControl.Visible = true;
-            if (mPastCustomUserControl != null &&
-                !(mCurrentCustomUserControl.Equals(mPastCustomUserControl)))
+            if (pastCustomUserControl != null &&
+                !(mCurrentCustomUserControl.Equals(pastCustomUserControl)))
             {
-                mPastCustomUserControl.Visible = false;
+                pastCustomUserControl.Visible = false;
             }
             Refresh();
             mCurrentCustomUserControl.Focus();
@@ -1268,11 +1268,11 @@ namespace Sigma.Controller
                     DelegateVoidReturnVoidParam ControlProcessBeforeHideAndCleanUp = () =>
                     {
                         // A view that stays shown (the new state reuses it) is not cleaned up.
-                        if (mPastCustomUserControl is IViewCommonProcessViewAfterHide &&
-                            !mCurrentCustomUserControl.Equals(mPastCustomUserControl))
+                        if (pastCustomUserControl is IViewCommonProcessViewAfterHide &&
+                            !mCurrentCustomUserControl.Equals(pastCustomUserControl))
                         {
                             IViewCommonProcessViewAfterHide lIViewCommonProcessViewAfterHide = 
-                                (IViewCommonProcessViewAfterHide)mPastCustomUserControl;
+                                (IViewCommonProcessViewAfterHide)pastCustomUserControl;
                             lIViewCommonProcessViewAfterHide.ProcessViewAfterHide();
                         }
 
