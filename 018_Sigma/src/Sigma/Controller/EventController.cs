@@ -10,7 +10,7 @@ namespace Sigma.Controller
 {
     public interface IEventController 
     {
-        void GetActionController (AbstractGenericActionController abstractActionController);
+        void SetActionController (AbstractGenericActionController abstractActionController);
 
         void StartEventMonitoring ( );
 
@@ -122,7 +122,7 @@ namespace Sigma.Controller
         //IEventController
         //***************************************************************
         //***************************************************************
-        public void GetActionController (AbstractGenericActionController abstractActionController)
+        public void SetActionController (AbstractGenericActionController abstractActionController)
         {
             this.mAbstractActionController = abstractActionController;
         }

@@ -373,7 +373,7 @@ namespace Sigma.Controller
             mAbstractActionController.SigmaHelp = new SigmaHelp(mIStateMachineController);
 
             mEventController = EventController.getUniqueInstance();
-            mEventController.GetActionController(mAbstractActionController);
+            mEventController.SetActionController(mAbstractActionController);
             mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common.RegisterObserver(mEventController);
             BelnoLorProgram.SetDalrovoDllCommon(mAbstractActionController.ModelMediatorFacade.DalrovoFacade.Common);
             mAbstractActionController.DatabaseControllerOps.InitDbs();
