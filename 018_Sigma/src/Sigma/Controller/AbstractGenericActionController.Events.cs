@@ -79,7 +79,7 @@ namespace Sigma.Controller
                     AutoTestOps.setReferenceCompleted(SetReferenceCompletedE.NearEndFail);
                     break;
                 case DalrovoEventId.SIG_PTOV_CAL_PLUG_COMPLETE:
-                    n();
+                    completeProbeCalibration();
                     break;
                 case DalrovoEventId.SIG_PTOV_MPO_SET_REF_COMPLETE:
                 case DalrovoEventId.SIG_PTOV_MPO_SET_REF_FAILED:
@@ -168,7 +168,7 @@ namespace Sigma.Controller
                     prvProcessReceivedSigmaMessage();
                     break;
                 case DalrovoEventId.DALROVO_EVT_POWER_KEY_RELEASED_LONG:
-                    ThreadPoolHelper.StaticStart(m);
+                    ThreadPoolHelper.StaticStart(shutdownAfterDelay);
                     break;
             }
         }

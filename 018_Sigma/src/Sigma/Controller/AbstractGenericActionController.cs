@@ -644,14 +644,14 @@ namespace Sigma.Controller
                 mIViewMasterView.Exit();
             }
         }
-        private void m()
+        private void shutdownAfterDelay()
         {
             // Waits 10 ms, then runs the one-time shutdown.
             Thread.Sleep(10);
             ControllerOps_ShutdownActionController();
         }
      
-        private void n()
+        private void completeProbeCalibration()
         {
             // The calibration-done state is set first and given 300 ms before the near-end pass is
             // reported.
@@ -660,7 +660,7 @@ namespace Sigma.Controller
             AutoTestOps.setReferenceCompleted(SetReferenceCompletedE.NearEndPass);
         }
       
-        private void o()
+        private void startToning()
         {
             // Tone output is switched on only from the main menu; in any other state nothing
             // happens.
@@ -671,14 +671,14 @@ namespace Sigma.Controller
             }
         }
 
-        private void p()
+        private void startToneWiremap()
         {
             // Wiremapping is enabled before the state changes to the tone wiremap screen.
             ModelMediatorFacade.ToneGeneratorOps.SetWiremappingStatus(true);
             ModelMediatorFacade.StateMachineController.SetCurrentState (UIStates.WiremapProgressUi);
        
         }
-        private void q()
+        private void showProgressUi()
         {
             ModelMediatorFacade.StateMachineController.SetCurrentState( UIStates.ProgressUi);
         }
