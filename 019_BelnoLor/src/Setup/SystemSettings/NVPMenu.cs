@@ -112,7 +112,7 @@ namespace BelnoLor.Setup.SystemSettings
         /// </summary>
         private void uiNumericUpDownNVP_ValueChanged(object sender, System.EventArgs e)
         {
-            ((UIControl)this.uiTextBoxNVP).Text = this.uiNumericUpDownNVP.Value.ToString("F1");
+            this.uiTextBoxNVP.Text = this.uiNumericUpDownNVP.Value.ToString("F1");
 
         }
 
@@ -155,7 +155,7 @@ namespace BelnoLor.Setup.SystemSettings
             // Reads back what the control actually holds after the assignment, so the text shows
             // the stored value rather than the raw typed one.
             nvp = (float)this.uiNumericUpDownNVP.Value;
-            ((UIControl)this.uiTextBoxNVP).Text = nvp.ToString("F1");
+            this.uiTextBoxNVP.Text = nvp.ToString("F1");
         }
 
         private void uiButtonBack_Click(object sender, UIMouseEventArgs e)
@@ -205,7 +205,7 @@ namespace BelnoLor.Setup.SystemSettings
         public void ChangeFontAndDisplayText(ABaseLanguageManager langMgr)
         {
             ThemeManager.applyUILabelHeaderTheme(this.uiLabelNVPTitle);
-            ((UIControl)this.uiLabelNVPTitle).Text = langMgr.GetString(LanguageKey.Measure_NVP_title);
+            this.uiLabelNVPTitle.Text = langMgr.GetString(LanguageKey.Measure_NVP_title);
             return;
         }
         #endregion
