@@ -139,8 +139,8 @@ namespace BelnoLor.Tools
 
             // Reads the last fiber Tier 1 result from unmanaged memory so the reference power
             // levels can be shown.
-            var u = new UnmanagedDataMarshaller<FiberTier1TestResult>(false, UnmanageDataMarshallerTypeE.FiberTier1TestResult);
-            FiberTier1TestResult fiber_res = u.GetStructure();
+            var marshaller = new UnmanagedDataMarshaller<FiberTier1TestResult>(false, UnmanageDataMarshallerTypeE.FiberTier1TestResult);
+            FiberTier1TestResult fiber_res = marshaller.GetStructure();
 
             CalibMethod calib_method = test_settings.calibMethod;
             RxMethod rx_method = test_settings.rxConfig;
