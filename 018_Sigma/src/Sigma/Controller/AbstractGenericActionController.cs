@@ -1101,11 +1101,11 @@ namespace Sigma.Controller
                 {
                     a.CableLabel = mAbstractController.ModelMediatorFacade.LabelManagerController.GetCurrentTrimmedLabel();
 
-                    var su = mAbstractController.ModelMediatorFacade.LabelSettingData.FetchData();
+                    var labelSettings = mAbstractController.ModelMediatorFacade.LabelSettingData.FetchData();
                     // With file-based labelling, the cable hierarchy is looked up from the
                     // done-list filter and the current label. Otherwise the default hierarchy is
                     // used.
-                    if (su.IsFileBasedLabeling())
+                    if (labelSettings.IsFileBasedLabeling())
                     {
                         var filebasedListDoneData = mAbstractController.ModelMediatorFacade.LabelManagerController.GetFilebasedListDoneData();
                         IDbHierarchyExtractor dbHierarchyExtractor = Sigma.Model.Labeling.DbHierarchyExtractorFactory.GetDefaultDbHierarchyExtractor();
