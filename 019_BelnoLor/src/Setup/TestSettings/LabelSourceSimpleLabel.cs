@@ -179,9 +179,9 @@ namespace BelnoLor.Setup.TestSettings
         /// <summary>
         /// True only when start is strictly less than end; equal values count as invalid.
         /// </summary>
-        private Boolean checkifStartandEndAreValid(Int16 strstart, Int16 strend)
+        private Boolean checkifStartandEndAreValid(Int16 start, Int16 end)
         {
-            if (strstart >= strend)
+            if (start >= end)
             {
                 return false;
             }
