@@ -61,8 +61,8 @@ namespace BelnoLor.Setup.TestSettings
             ThemeManager.applyUISwitchOnOffImages(uiSwitchButtonSEtest);
             // The pairing switch uses T568B art for checked and T568A for unchecked, which matches
             // how the save code maps the checked state.
-            uiSwitchButtonCablePairType.CheckedBoxImage = (System.Drawing.Bitmap)(object)ThemeManager.GetImageFromSwitchImgList(SwitchImgIDX.T568B);
-            uiSwitchButtonCablePairType.UncheckedBoxImage = (System.Drawing.Bitmap)(object)ThemeManager.GetImageFromSwitchImgList(SwitchImgIDX.T568A);
+            uiSwitchButtonCablePairType.CheckedBoxImage = (System.Drawing.Bitmap)ThemeManager.GetImageFromSwitchImgList(SwitchImgIDX.T568B);
+            uiSwitchButtonCablePairType.UncheckedBoxImage = (System.Drawing.Bitmap)ThemeManager.GetImageFromSwitchImgList(SwitchImgIDX.T568A);
 
             // On a remote unit both option views are disabled for the whole life of this instance,
             // since this runs once from the constructor.
@@ -454,10 +454,10 @@ namespace BelnoLor.Setup.TestSettings
         public void SetupBeforeShow()
         {
             bool isLocal = mAbstractActionController.ModelMediatorFacade.UnitInfo.IsLocal();
-            LabelSettingsData temp = mAbstractActionController.ModelMediatorFacade.LabelSettingData.FetchData();
+            LabelSettingsData labelSettings = mAbstractActionController.ModelMediatorFacade.LabelSettingData.FetchData();
             // The OK button is disabled with no image on a remote unit or in workflow mode, so the
             // settings cannot be saved from here.
-            if (!isLocal || (isLocal && temp.IsWorkflowMode()))
+            if (!isLocal || (isLocal && labelSettings.IsWorkflowMode()))
             {
                 uiButtonOk.Image = null;
                 uiButtonOk.Enabled = false;
@@ -510,8 +510,7 @@ namespace BelnoLor.Setup.TestSettings
             optionLabelLocator.Text = langMgr.GetString(LanguageKey.CU_LocatorEnabled);
             // The second argument is passed with the key for the longer labels; its meaning is
             // defined by the language manager.
-            var temp = langMgr.GetString(LanguageKey.CU_CablePairType, 27);
-            optionLabelCablePairingType.Text = temp;
+            optionLabelCablePairingType.Text = langMgr.GetString(LanguageKey.CU_CablePairType, 27);
             optionLabelMarginalPassFail.Text = langMgr.GetString(LanguageKey.CU_MarginalPassFail);
             this.optionLabeldBRule.Text = langMgr.GetString(LanguageKey.CU_3Db4dbRule);
             optionLabelDisableWiremapTest.Text = langMgr.GetString(LanguageKey.CU_WiremapTestDisable);
