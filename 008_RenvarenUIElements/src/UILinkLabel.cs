@@ -239,12 +239,12 @@ namespace Renvaren.UIElements
             // e.g. a 100-wide area with 40-wide centred text starts 30 in.
             if ((((Alignment.Left & alignment) != Alignment.Left)))
             {
-                int i1 = ((size.Width < rect.Width) ? (rect.Width - size.Width) : 0);
+                int offset = ((size.Width < rect.Width) ? (rect.Width - size.Width) : 0);
                 if (((Alignment.Right & alignment) != Alignment.Right))
                 {
-                    i1 = (i1 / 2);
+                    offset = (offset / 2);
                 }
-                rect.X += i1;
+                rect.X += offset;
             }
             // The area is narrowed to the text, so a 100-wide area with 40-wide text is 40 wide;
             // text wider than the area keeps the area width.
