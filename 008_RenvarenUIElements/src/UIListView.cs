@@ -234,7 +234,7 @@ namespace Renvaren.UIElements
             if (tmp.HasFlags(ElementInternalFlags.PassiveTemplate) != bPassive)
             {
                 tmp.ResetActualDrawObjects(Internals.DrawObjects.Flags.DrawChanged);
-                ((UIElement)tmp).SetFlags(ElementInternalFlags.PassiveTemplate, bPassive);
+                tmp.SetFlags(ElementInternalFlags.PassiveTemplate, bPassive);
                 foreach (UIElement el in tmp.Children)
                 {
                     UIPanel child = el as UIPanel;
@@ -1111,13 +1111,13 @@ namespace Renvaren.UIElements
 					IList lst = BindingManager.List;
 					if (lst != null)
 					{
-						int num = 0;
+						int index = 0;
 						// With no property name, items are matched by reference and not by Equals.
 						foreach(object val in lst)
 						{
 							if (value == val)
-								return num;
-							++num;
+								return index;
+							++index;
 						}
 					}
 				}
