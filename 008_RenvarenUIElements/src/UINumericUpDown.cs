@@ -1701,7 +1701,7 @@ namespace Renvaren.UIElements
 
 		private bool OutOfRange()
 		{
-			decimal num = new decimal(0);
+			decimal enteredValue = new decimal(0);
 			string Text = m_textBox.Text;
 			// Empty text counts as 0, so it is out of range whenever 0 lies outside the range.
 			if (Text != "")
@@ -1719,13 +1719,13 @@ namespace Renvaren.UIElements
 						long hex;
 						if (!Int64.TryParse(Text, System.Globalization.NumberStyles.HexNumber, null, out hex))
 							return false;
-						num = hex;
+						enteredValue = hex;
 					}
-					else if (!decimal.TryParse(Text, out num))
+					else if (!decimal.TryParse(Text, out enteredValue))
 						return false;
 				}
 			}
-			return ((num < this.m_minimum || num > this.m_maximum));
+			return ((enteredValue < this.m_minimum || enteredValue > this.m_maximum));
 		}
 
 		//----------------------------------------------------------------------------------------------
