@@ -887,7 +887,7 @@ namespace Renvaren.UIElements
 
 			// With no width from the parent, this falls back to the current width, except in
 			// auto-size mode while no valid auto size exists yet.
-			if ((int)(width) == 0 && GetFlags(ElementInternalFlags.AutoSizeMode | ElementInternalFlags.ValidAutoSize) != (ElementInternalFlags.AutoSizeMode))
+			if (width == 0 && GetFlags(ElementInternalFlags.AutoSizeMode | ElementInternalFlags.ValidAutoSize) != (ElementInternalFlags.AutoSizeMode))
 			{
 				width = this.Width;
 			}
@@ -1827,14 +1827,14 @@ namespace Renvaren.UIElements
 					mb = ec.ElementContent(parent);
 				else
 				{
-					Size f1 = mb.Size;
-					Size f2 = parent.GetElementArea(this).Size;
-					if (f1.Width > f2.Width || f1.Height > f2.Height)
+					Size viewSize = mb.Size;
+					Size areaSize = parent.GetElementArea(this).Size;
+					if (viewSize.Width > areaSize.Width || viewSize.Height > areaSize.Height)
 					{
-						if (f1.Width > f2.Width)
-							mb.Width = f2.Width;
-						if (f1.Height > f2.Height)
-							mb.Height = f2.Height;
+						if (viewSize.Width > areaSize.Width)
+							mb.Width = areaSize.Width;
+						if (viewSize.Height > areaSize.Height)
+							mb.Height = areaSize.Height;
 					}
 				}
 			}
