@@ -882,10 +882,10 @@ namespace Renvaren.UIElements
 				{
 					Point location = pos;
 
-					UIElement e1 = FullBkgndElement(ref clip, ref location);
-					if (e1 != null && e1 != this)
+					UIElement backgroundElement = FullBkgndElement(ref clip, ref location);
+					if (backgroundElement != null && backgroundElement != this)
 					{
-						e1.DrawElement(e, location);
+						backgroundElement.DrawElement(e, location);
 						return;
 					}
 				}
@@ -1007,7 +1007,7 @@ namespace Renvaren.UIElements
 					int i = 0;
 					for (i = 0; i < m_rollers.Count; i++)
 					{
-						if ((UIElement)m_rollers[i] == el)
+						if (m_rollers[i] == el)
 							break;
 					}
 					if (i == m_rollers.Count)
@@ -1062,48 +1062,48 @@ namespace Renvaren.UIElements
 
 		protected internal virtual void OnRollerAdded(UIElementEventArgs e)
 		{
-			UIRoller r1 = null;
+			UIRoller roller = null;
 			if(e.Element is UIRoller)
 			{
 				// Of these flags, only IsScaled is used. A roller added to an already scaled panel
 				// is scaled once to match.
 				ElementInternalFlags commonFlags = GetFlags(ElementInternalFlags.Hidden | ElementInternalFlags.Disabled | ElementInternalFlags.IsScaled | ElementInternalFlags.HideInPanel | ElementInternalFlags.ParentDisabled | ElementInternalFlags.ParentHidden);
-				r1 = e.Element as UIRoller;
-				r1.HorizontalAlignment = HAlignment.Left;
-				r1.VerticalAlignment = VAlignment.Top;
-				r1.TouchScrollFriction = m_touchScrollFriction;
-				r1.ShowRollerTitles = ShowRollerTitles;
-				r1.TextAlignment = this.TextAlignment;
-				UILabel l = r1.TitleTemplate;
+				roller = e.Element as UIRoller;
+				roller.HorizontalAlignment = HAlignment.Left;
+				roller.VerticalAlignment = VAlignment.Top;
+				roller.TouchScrollFriction = m_touchScrollFriction;
+				roller.ShowRollerTitles = ShowRollerTitles;
+				roller.TextAlignment = this.TextAlignment;
+				UILabel l = roller.TitleTemplate;
 				if (m_titleFont != null)
 					l.Font = m_titleFont;
 				if (this.m_selection != null)
 				{
 					if (this.m_selection.ForeColor != Color.Transparent)
 						if(!this.m_selection.ForeColor.IsEmpty)
-							r1.SelectedDataTemplate.ForeColor = this.m_selection.ForeColor;
+							roller.SelectedDataTemplate.ForeColor = this.m_selection.ForeColor;
 					if (this.m_selection.Font != null)
-						r1.SelectedDataTemplate.Font = this.m_selection.Font;
+						roller.SelectedDataTemplate.Font = this.m_selection.Font;
 				}
                 // Panel-level colors override the roller's template only when they are set (alpha
                 // not zero).
                 if (m_rollerForeColor.A != 0)
-                    r1.DataTemplate.ForeColor = m_rollerForeColor;
+                    roller.DataTemplate.ForeColor = m_rollerForeColor;
 				if (m_titleForeColor.A != 0)
 					l.ForeColor = m_titleForeColor;
 				if (m_titleBackColor.A != 0)
 					l.BackColor = m_titleBackColor;
-				if (m_cellMinimumSize != UIBaseListView.DefaultMinCellSize && r1.CellMinimumSize == UIBaseListView.DefaultMinCellSize)
-					r1.CellMinimumSize = m_cellMinimumSize;
+				if (m_cellMinimumSize != UIBaseListView.DefaultMinCellSize && roller.CellMinimumSize == UIBaseListView.DefaultMinCellSize)
+					roller.CellMinimumSize = m_cellMinimumSize;
 				// Clearing the roller font lets it take the panel's font.
-				r1.Font = null;
-				r1.AutoSize = this.AutoSize;
-                if (m_rollerBackground != null && !m_rollerBackground.Equals(UIAppearance.GetBrush(r1.m_baseAppearance)))
-                    r1.NormalBackground.Copy(m_rollerBackground);
-				r1.SelectedIndexChanged += new SelectedIndexChangedEventHandler(OnSelectedIndexChanged);
-				r1.SelectedIndexChanging += new SelectedIndexChangingEventHandler(OnSelectedIndexChanging);
-				if((commonFlags & ElementInternalFlags.IsScaled) != 0 && !r1.HasFlags(ElementInternalFlags.IsScaled))
-					r1.Scale(Constants.ScaleFactor);
+				roller.Font = null;
+				roller.AutoSize = this.AutoSize;
+                if (m_rollerBackground != null && !m_rollerBackground.Equals(UIAppearance.GetBrush(roller.m_baseAppearance)))
+                    roller.NormalBackground.Copy(m_rollerBackground);
+				roller.SelectedIndexChanged += new SelectedIndexChangedEventHandler(OnSelectedIndexChanged);
+				roller.SelectedIndexChanging += new SelectedIndexChangingEventHandler(OnSelectedIndexChanging);
+				if((commonFlags & ElementInternalFlags.IsScaled) != 0 && !roller.HasFlags(ElementInternalFlags.IsScaled))
+					roller.Scale(Constants.ScaleFactor);
 			}
 			// Layout is marked dirty even for non-roller elements.
 			SetFlags(ElementInternalFlags.LayoutChangeMask, true);
@@ -1113,14 +1113,14 @@ namespace Renvaren.UIElements
 
 		protected internal virtual void OnRollerRemoved(UIElementEventArgs e)
 		{
-			UIRoller r1 = null;
+			UIRoller roller = null;
 			if (e.Element != null && e.Element is UIRoller)
 			{
-				r1 = e.Element as UIRoller;
+				roller = e.Element as UIRoller;
 				// Handlers are detached so a removed roller no longer drives panel selection
 				// events.
-				r1.SelectedIndexChanged -= new SelectedIndexChangedEventHandler(OnSelectedIndexChanged);
-				r1.SelectedIndexChanging -= new SelectedIndexChangingEventHandler(OnSelectedIndexChanging);
+				roller.SelectedIndexChanged -= new SelectedIndexChangedEventHandler(OnSelectedIndexChanged);
+				roller.SelectedIndexChanging -= new SelectedIndexChangingEventHandler(OnSelectedIndexChanging);
 
 			}
 			SetFlags(ElementInternalFlags.LayoutChangeMask, true);
