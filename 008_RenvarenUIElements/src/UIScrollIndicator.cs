@@ -302,7 +302,7 @@ namespace Renvaren.UIElements
 			{
 				if ((thumbSize = (thumbSize * (controlTotalPixels - (current - range))) / controlTotalPixels) < minSize)
 					thumbSize = minSize;
-				controlPixelsTotheLeft = controlTotalPixels - (int)thumbSize;
+				controlPixelsTotheLeft = controlTotalPixels - thumbSize;
 			}
 			else
 			{
@@ -310,16 +310,16 @@ namespace Renvaren.UIElements
 				// length can overflow an int for large ranges; e.g. current 75 of range 150 on 150
 				// free pixels gives a position of 75.
 				numCtrlTotalPixels = (Int64)current * (controlTotalPixels - thumbSize);
-				numCtrlNumeratorOfRatio = (Int64)numCtrlTotalPixels / range;
+				numCtrlNumeratorOfRatio = numCtrlTotalPixels / range;
 				controlPixelsTotheLeft = (int)numCtrlNumeratorOfRatio;
 			}
 			thumbPosition = controlPixelsTotheLeft;
 
 			if (Orientation != Orientation.Horizontal)
 			{
-				return new Rectangle(0, thumbPosition, width, (int)thumbSize);
+				return new Rectangle(0, thumbPosition, width, thumbSize);
 			}
-			return new Rectangle(thumbPosition, 0, (int)thumbSize, height);
+			return new Rectangle(thumbPosition, 0, thumbSize, height);
 		}
 
 		/// <summary>
