@@ -95,8 +95,7 @@ namespace Renvaren.UIElements
 			clip.Region=graphics.Clip;
 			bounds=clip.Region.GetBounds(graphics);
 			clip.Rectangle=new Rectangle((int)bounds.Left,(int)bounds.Top,(int)bounds.Width,(int)bounds.Height);
-			UIPaintEventArgs e=new UIPaintEventArgs(graphics,flushOutput,clip);
-			return e;
+			return new UIPaintEventArgs(graphics,flushOutput,clip);
 		}
 
 		internal static UIPaintEventArgs Create(Graphics graphics,Rectangle clip,Graphics flushOutput)

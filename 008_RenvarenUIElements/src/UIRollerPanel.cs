@@ -639,8 +639,7 @@ namespace Renvaren.UIElements
 					roller.SuspendedRedraw = suspened;
 				}
 
-				Size size = new Size(rollerPos.X, m_rollers[0].Height);
-				return size;
+				return new Size(rollerPos.X, m_rollers[0].Height);
 			}
 			return Size.Empty;
 		}
