@@ -34,7 +34,7 @@ namespace Renvaren.UIElements
 			get { return m_image; }
 			set
 			{
-				if ((object)m_image != (object)value)
+				if (m_image != value)
 				{
 					m_image = value;
 					if (m_sizeMode == ImageSizeMode.AutoSize)

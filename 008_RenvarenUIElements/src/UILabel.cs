@@ -169,7 +169,7 @@ namespace Renvaren.UIElements
 			set { 
 				// Reference comparison: assigning the same image object again does nothing and
 				// does not create the state icons.
-				if ((object) this.Image != (object) value) { 
+				if (this.Image != value) { 
 					GetUIIcon(ElementState.Normal).Image = value;
 				}
 			}
@@ -228,7 +228,7 @@ namespace Renvaren.UIElements
 				return null;
 			}
 			set {
-				if ((object) this.ImageList != (object) value) { 
+				if (this.ImageList != value) { 
 					this.StateImages.ImageList = value;
 					SetAutoSizeInvalid();
 					Invalidate();

@@ -254,7 +254,7 @@ namespace Renvaren.UIElements
 		protected virtual bool ShouldSerializeTitleFont()
 		{
 			// This compares by reference with the theme font.
-			return m_titleFont != null && (object)m_titleFont != (object)UIThemeManager.CurrentTheme.m_roller.Title;
+			return m_titleFont != null && m_titleFont != UIThemeManager.CurrentTheme.m_roller.Title;
 		}
 
 

@@ -157,7 +157,7 @@ namespace Renvaren.UIElements
                 return;
 
             UIElementControl container = ElementContainer;
-            if ((object)container == null || container.IsDisposed || false == IsEnabledVisible)
+            if (container == null || container.IsDisposed || false == IsEnabledVisible)
                 return;
             if (IsTemplate || !container.CanScroll)
                 return;
