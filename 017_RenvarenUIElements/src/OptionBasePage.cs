@@ -15,7 +15,7 @@ namespace Renvaren.UIElements
 		/// <summary>
 		/// Constructor.
 		/// </summary>
-		public OptionBasePage() : base((string)null) { }
+		public OptionBasePage() : base(null) { }
 		/// <summary>
 		/// Constructor. 
 		/// </summary>

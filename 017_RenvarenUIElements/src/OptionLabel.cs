@@ -32,7 +32,7 @@ namespace Renvaren.UIElements
 		/// <summary>
 		/// Constructs new instance of the OptionLabel class.
 		/// </summary>
-		public OptionLabel() : base((string)null)
+		public OptionLabel() : base(null)
 		{
 			m_optionRowType = OptionLabelType.Default;
 		}
@@ -327,6 +327,6 @@ namespace Renvaren.UIElements
 		/// <summary>
 		/// Shared instance with no title; changing it affects every user of Empty.
 		/// </summary>
-		public static readonly OptionLabel Empty = new OptionLabel((string)null);
+		public static readonly OptionLabel Empty = new OptionLabel(null);
 	}
 }
