@@ -1596,7 +1596,7 @@ namespace Renvaren.UIElements
 		void OnTextBoxKeyDown(object sender, KeyEventArgs e)
 		{
 			// Check if float value compensated
-			if (e.KeyValue == 190 && this.DecimalPlaces < 0)
+			if (e.KeyValue == (int)Keys.OemPeriod && this.DecimalPlaces < 0)
 				return;
 
 			this.OnKeyDown(e);
