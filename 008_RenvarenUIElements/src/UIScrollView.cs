@@ -1467,7 +1467,7 @@ namespace Renvaren.UIElements
 		{
 			// A direction of 0 resets to the origin. A single fixed axis zeroes the other, and
 			// negative values are raised to 0.
-			if ((int)m_touchScrollDirection == 0)
+			if (m_touchScrollDirection == ScrollDirection.None)
 			{
 				m_scrollPosition.X = m_scrollPosition.Y = 0;
 				return;
@@ -1661,7 +1661,7 @@ namespace Renvaren.UIElements
 			// position. Otherwise the document must exceed the content, and the move must have
 			// room in its direction. A disabled scroller refuses its axis. With no vertical
 			// movement, or nothing to scroll, the horizontal check follows.
-			if (CanScroll && (int)m_touchScrollDirection != 0)
+			if (CanScroll && m_touchScrollDirection != ScrollDirection.None)
 			{
 				if ((gesture & GestureDirection.VerticalTouch) != 0)
 				{
@@ -1871,7 +1871,7 @@ namespace Renvaren.UIElements
 			// Prefers the left and top edges when r is larger than the viewport. Example: viewport
 			// 300, view X 0, r from 350 to 450 gives X 150. The ScrollPosition setter clamps the
 			// result afterwards.
-			if ((int)TouchScrollDirection != 0 && CanScroll)
+			if (TouchScrollDirection != ScrollDirection.None && CanScroll)
 			{
 				System.Drawing.Size sz = ContentRectangle.Size;
 				Size fullsize = DocumentSize;
