@@ -139,12 +139,12 @@ namespace Renvaren.UIElements
             if (ctl is UIPanel == false || !ctl.Enabled)
                 return false;
 
-            UIPanel tmp = (UIPanel)ctl;
+            UIPanel template = (UIPanel)ctl;
             // An empty DocumentSize means the panel was never laid out; Rearrange also pulls the
             // bound values into the child controls.
-            if (tmp.DocumentSize == Size.Empty || tmp.HasFlags(ElementInternalFlags.RearrangePanel))
-                tmp.Rearrange();		//fill controls with values
-            ChangeActiveTemplate(tmp, row);
+            if (template.DocumentSize == Size.Empty || template.HasFlags(ElementInternalFlags.RearrangePanel))
+                template.Rearrange();		//fill controls with values
+            ChangeActiveTemplate(template, row);
 
             // A panel still flagged as a template must be registered as live content before it can
             // take focus. The false argument registers; true unregisters it in
@@ -229,13 +229,13 @@ namespace Renvaren.UIElements
         /// flag. The whole subtree is skipped when the panel already has the requested state, so
         /// children are assumed to stay in step with their parent.
         /// </summary>
-        void SetTemplatePassive(UIPanel tmp, bool bPassive)
+        void SetTemplatePassive(UIPanel template, bool bPassive)
         {
-            if (tmp.HasFlags(ElementInternalFlags.PassiveTemplate) != bPassive)
+            if (template.HasFlags(ElementInternalFlags.PassiveTemplate) != bPassive)
             {
-                tmp.ResetActualDrawObjects(Internals.DrawObjects.Flags.DrawChanged);
-                tmp.SetFlags(ElementInternalFlags.PassiveTemplate, bPassive);
-                foreach (UIElement el in tmp.Children)
+                template.ResetActualDrawObjects(Internals.DrawObjects.Flags.DrawChanged);
+                template.SetFlags(ElementInternalFlags.PassiveTemplate, bPassive);
+                foreach (UIElement el in template.Children)
                 {
                     UIPanel child = el as UIPanel;
                     if (child != null)
@@ -268,44 +268,44 @@ namespace Renvaren.UIElements
 		/// </summary>
 		private UIElement ActivateFocusableControl(UIMouseEventArgs evn, int index)
 		{
-			UIPanel tmp = SelectTemplate(index) as UIPanel;
+			UIPanel template = SelectTemplate(index) as UIPanel;
 			UIElement child;
-			if(tmp != null)
+			if(template != null)
 			{
 				if(m_bHasPanelTemplate != 1)
 				{
-					if(!tmp.HasFocusableChild)
+					if(!template.HasFocusableChild)
 						return null;
 					m_bHasPanelTemplate = 1;
 				}
 				child = null;
 				Rectangle bnd = GetCellBounds(index);
 				Point p = evn.ContentLocation;
-				Point templateLocation = tmp.ContentLocation;
+				Point templateLocation = template.ContentLocation;
 				// Converts the tap from list content coordinates into template coordinates by
 				// removing the cell origin and the template's own content offset.
 				p.Offset(-(bnd.X + templateLocation.X), -(bnd.Y + templateLocation.Y));
 
-				ChangeActiveTemplate(tmp, index);
-				if(tmp.Enabled)
+				ChangeActiveTemplate(template, index);
+				if(template.Enabled)
 				{
-					Point loc = tmp.Location;
+					Point loc = template.Location;
 					// The location is read after ChangeActiveTemplate because RecalculateBounds
 					// there may move the panel. The remaining cell-relative offset is then
 					// removed. For example, a cell at Y=200 and a panel at Y=204 shift the point
 					// up by 4 more.
 					p.Offset(-(loc.X - bnd.X), -(loc.Y - bnd.Y));
-					if(tmp.DocumentSize == Size.Empty || tmp.HasFlags(ElementInternalFlags.RearrangePanel))
-						tmp.Rearrange();		//fill controls with values
+					if(template.DocumentSize == Size.Empty || template.HasFlags(ElementInternalFlags.RearrangePanel))
+						template.Rearrange();		//fill controls with values
 	                
-					UIBaseScroller scroller = tmp.GetActiveScrollerAtPoint(p);
+					UIBaseScroller scroller = template.GetActiveScrollerAtPoint(p);
 					if(scroller != null)
-						child = tmp;
+						child = template;
 					else
-						child = tmp.GetChildAtPoint(p);
+						child = template.GetChildAtPoint(p);
 					// Taps on disabled or hidden children bubble up to the nearest enabled visible
 					// ancestor, stopping at the panel itself.
-					while(child != null && !child.IsEnabledVisible && child != tmp)
+					while(child != null && !child.IsEnabledVisible && child != template)
 						child = child.Parent;
 				}
 				if(child == null || !child.IsHitTestVisible)
@@ -345,20 +345,20 @@ namespace Renvaren.UIElements
 			// content in the same container are ignored by walking up the parent chain.
 			if(TemplateElementAction != null && m_activeTemplate != null)
 			{
-				UIElement tmp = (UIElement)sender;
+				UIElement element = (UIElement)sender;
 				// Template-flagged ancestors are skipped first so handlers receive the nearest
 				// real element rather than a row-template copy.
-				while(tmp != null && tmp.IsTemplate)
-					tmp = tmp.Parent;
-				sender = tmp;
-				while(tmp != null)
+				while(element != null && element.IsTemplate)
+					element = element.Parent;
+				sender = element;
+				while(element != null)
 				{
-					if(tmp == m_activeTemplate)
+					if(element == m_activeTemplate)
 					{
 						TemplateElementAction(sender, new UIListViewTemplateActionEventArgs(e, m_activeTemplateIndex, GetObject(m_activeTemplateIndex)));
 						break;
 					}
-					tmp = tmp.Parent;
+					element = element.Parent;
 				}
 			}
 		}
