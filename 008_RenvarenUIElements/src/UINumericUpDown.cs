@@ -1269,9 +1269,9 @@ namespace Renvaren.UIElements
 				// Spaces are stripped because key entry accepts them. Decimal.Parse uses the
 				// current culture with number style, so group separators written by the
 				// ThousandsSeparator format still parse back.
-				string tmp = m_textBox.Text.Replace(" ", "");
+				string text = m_textBox.Text.Replace(" ", "");
 				// A lone minus sign counts as zero. The Value setter then clamps it into range.
-				if (tmp == "-")
+				if (text == "-")
 				{
 					Value = 0;
 				}
@@ -1279,11 +1279,11 @@ namespace Renvaren.UIElements
 				{
 					// Hex input is read as an unsigned hex number. The minus key is refused in hex
 					// mode, so a sign never has to be handled here.
-					Value = (decimal)Int64.Parse(tmp, System.Globalization.NumberStyles.HexNumber);
+					Value = (decimal)Int64.Parse(text, System.Globalization.NumberStyles.HexNumber);
 				}
 				else
 				{
-					Value = Decimal.Parse(tmp);
+					Value = Decimal.Parse(text);
 				}
 				NoneValue = false;
 			}
