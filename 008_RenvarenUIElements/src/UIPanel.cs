@@ -913,23 +913,23 @@ namespace Renvaren.UIElements
 					// of the auto-size extent.
 					if (layout.HorizontalAlignment != HAlignment.Stretch)
 					{
-						int tmp = layout.Width;
+						int childWidth = layout.Width;
 						if (layout.HorizontalAlignment == HAlignment.Left)
-							tmp += layout.Margin.Left;
+							childWidth += layout.Margin.Left;
 						else if (layout.HorizontalAlignment == HAlignment.Right)
-							tmp += layout.Margin.Right;
-						if (sz.Width < tmp)
-							sz.Width = tmp;
+							childWidth += layout.Margin.Right;
+						if (sz.Width < childWidth)
+							sz.Width = childWidth;
 					}
 					if (layout.VerticalAlignment != VAlignment.Stretch)
 					{
-						int tmp = layout.Height;
+						int childHeight = layout.Height;
 						if (layout.VerticalAlignment == VAlignment.Top)
-							tmp += layout.Margin.Top;
+							childHeight += layout.Margin.Top;
 						else if (layout.VerticalAlignment == VAlignment.Bottom)
-							tmp += layout.Margin.Bottom;
-						if (sz.Height < tmp)
-							sz.Height = tmp;
+							childHeight += layout.Margin.Bottom;
+						if (sz.Height < childHeight)
+							sz.Height = childHeight;
 					}
 				}
 			}
