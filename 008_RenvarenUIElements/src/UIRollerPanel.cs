@@ -699,13 +699,13 @@ namespace Renvaren.UIElements
 				width = 0;
 				for (int i = 0 ; i < sizes.Length; i++)
 				{
-					float temp = sizes[i].newWidth*scale;
-					int a = sizes[i].newWidth = (int)(temp + 0.5);
-					if(a > sizes[maxindex].newWidth)
+					float scaledWidth = sizes[i].newWidth*scale;
+					int roundedWidth = sizes[i].newWidth = (int)(scaledWidth + 0.5);
+					if(roundedWidth > sizes[maxindex].newWidth)
 						maxindex = i;
-					if(a < sizes[minindex].newWidth)
+					if(roundedWidth < sizes[minindex].newWidth)
 						minindex = i;
-					width += a;
+					width += roundedWidth;
 				}
 				// Rounding can miss the target by a few pixels. The widest roller absorbs any
 				// excess and the narrowest takes any shortfall, so the sum is exactly
