@@ -19,7 +19,7 @@ namespace Renvaren.UIElements
 		private string m_formatString = "{0}";
 		private Thickness m_textPadding = Thickness.Empty;
 
-		public UILabel() : base((UIStyle) null, null) { 
+		public UILabel() : base(null, null) { 
 		}
 
 		internal UILabel(UIStyle style, string name) : base(style, name) { 

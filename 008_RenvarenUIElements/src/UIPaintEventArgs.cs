@@ -15,7 +15,7 @@ namespace Renvaren.UIElements
 		/// Empty carries a null Region, so callers must assign or check Region before intersecting
 		/// with it.
 		/// </summary>
-		public static readonly UIClip Empty=new UIClip((Region)null);
+		public static readonly UIClip Empty=new UIClip(null);
 
 		public UIClip(Region reg)
 		{

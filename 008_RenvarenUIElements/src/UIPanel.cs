@@ -434,7 +434,7 @@ namespace Renvaren.UIElements
 			{
 				foreach (UIElement child in m_children)
 				{
-					child.SaveAppearanceToTheme((string)null);
+					child.SaveAppearanceToTheme(null);
 				}
 			}
 			return base.OnSaveAppearanceToTheme(style);
