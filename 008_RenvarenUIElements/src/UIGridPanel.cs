@@ -539,7 +539,7 @@ namespace Renvaren.UIElements
 
             // Fixed lines that exceed the size leave nothing, and percentage and auto lines then
             // get 0 rather than negative sizes.
-            int have = (int)size - iSpace;
+            int have = size - iSpace;
             int from = 0;
             int autoSize = 0;// for auto rozdelenie
             int modulo = 0;

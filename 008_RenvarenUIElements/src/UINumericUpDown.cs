@@ -1062,14 +1062,14 @@ namespace Renvaren.UIElements
 						case UpDownAlignment.Up:
 							int top = org.Y + m_upDownWidth;
 							e.Graphics.FillRectangle(m_innerLinesBrush, r.Left, top, r.Width, m_innerLinesThickness);
-							left = (int) (org.X + (r.Width - m_innerLinesThickness) / 2);
+							left = (org.X + (r.Width - m_innerLinesThickness) / 2);
 							top = org.Y;
 							e.Graphics.FillRectangle(m_innerLinesBrush, left, top, m_innerLinesThickness, m_upDownWidth);
 							break;
 						case UpDownAlignment.Down:
 							top = r.Bottom;
 							e.Graphics.FillRectangle(m_innerLinesBrush, r.Left, top, r.Width, m_innerLinesThickness);
-							left = (int) (org.X + (r.Width - m_innerLinesThickness) / 2);
+							left = (org.X + (r.Width - m_innerLinesThickness) / 2);
 							e.Graphics.FillRectangle(m_innerLinesBrush, left, r.Bottom, m_innerLinesThickness, m_upDownWidth + m_innerLinesThickness);
 							break;
 						case UpDownAlignment.VerticalSplit:
@@ -1279,7 +1279,7 @@ namespace Renvaren.UIElements
 				{
 					// Hex input is read as an unsigned hex number. The minus key is refused in hex
 					// mode, so a sign never has to be handled here.
-					Value = (decimal)Int64.Parse(text, System.Globalization.NumberStyles.HexNumber);
+					Value = Int64.Parse(text, System.Globalization.NumberStyles.HexNumber);
 				}
 				else
 				{

@@ -784,7 +784,7 @@ namespace Renvaren.UIElements
 			if ((image = Themes.UIThemeManager.CurrentTheme.RollerBkgnd.SetBrushImage(b, true)) != null)
 				m_rollerHeight = image.Height;
 
-			Padding = new Thickness((int)m_theme.HPadding, (int)m_theme.VPadding, (int)m_theme.HPadding, (int)m_theme.VPadding);
+			Padding = new Thickness(m_theme.HPadding, m_theme.VPadding, m_theme.HPadding, m_theme.VPadding);
 			UIText t = p.Text;
 			t.Font = m_theme.Text;
 			t.ForeColor = Color.DimGray;

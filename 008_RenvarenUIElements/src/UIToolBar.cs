@@ -558,7 +558,7 @@ using Renvaren.Drawing;
 
 
                 end = start + animationTime;
-                animationTime = (uint)ef.Function((float)animationTime);
+                animationTime = (uint)ef.Function(animationTime);
                 step = (double)(destPos - orgPos)/ animationTime;
                 
                 // This loop blocks the calling thread for about 300 ms, repainting at each tick;
@@ -606,12 +606,12 @@ using Renvaren.Drawing;
 
                 end = start + animationTime;
                 destPos = orgPos;
-                animationTime = (int)ef.Function((float)animationTime);
+                animationTime = (int)ef.Function(animationTime);
                 step = (double)(destPos - orgPos) / animationTime;
 
                 while (end > (now = Environment.TickCount))
                 {
-                    int time = (int)ef.Function((float)(now - start));
+                    int time = (int)ef.Function(now - start);
                     int pos = orgPos + (int)(time * step);
                     if (pos != orgPos)
                     {
