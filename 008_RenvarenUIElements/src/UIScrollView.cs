@@ -358,7 +358,7 @@ namespace Renvaren.UIElements
 			Copy(src);
 			if (null != src)
 			{
-				UIScrollView scrollView = (UIScrollView)src;
+				UIScrollView scrollView = src;
 				m_touchScrollSensitivity = scrollView.m_touchScrollSensitivity;
 				m_allowedScrollDirection = scrollView.m_allowedScrollDirection;
 				m_touchScrollDirection = scrollView.m_touchScrollDirection;
