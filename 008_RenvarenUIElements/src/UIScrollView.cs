@@ -3014,8 +3014,8 @@ namespace Renvaren.UIElements
                     if (bVSVisible)
                     {
                         Rectangle rcScrollBarV = ctrl.VerticalScroller.Bounds;
-                        int halfWidth = newArea.Width;
-                        if (halfWidth - rcScrollBarV.X < halfWidth / 2)
+                        int areaWidth = newArea.Width;
+                        if (areaWidth - rcScrollBarV.X < areaWidth / 2)
                         {
                             newArea.Width = rcScrollBarV.X;
                         }
@@ -3028,8 +3028,8 @@ namespace Renvaren.UIElements
                     if (bHSVisible)
                     {
                         Rectangle rcScrollBarH = ctrl.HorizontalScroller.Bounds;
-                        int halfHeight = newArea.Height;
-                        if (halfHeight - rcScrollBarH.Y < halfHeight / 2)
+                        int areaHeight = newArea.Height;
+                        if (areaHeight - rcScrollBarH.Y < areaHeight / 2)
                         {
                             newArea.Height = rcScrollBarH.Y;
                         }
