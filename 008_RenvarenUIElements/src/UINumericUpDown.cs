@@ -1062,14 +1062,14 @@ namespace Renvaren.UIElements
 						case UpDownAlignment.Up:
 							int top = org.Y + m_upDownWidth;
 							e.Graphics.FillRectangle(m_innerLinesBrush, r.Left, top, r.Width, m_innerLinesThickness);
-							left = (int) (org.X + (r.Width - m_innerLinesThickness) / 2);
+							left = (org.X + (r.Width - m_innerLinesThickness) / 2);
 							top = org.Y;
 							e.Graphics.FillRectangle(m_innerLinesBrush, left, top, m_innerLinesThickness, m_upDownWidth);
 							break;
 						case UpDownAlignment.Down:
 							top = r.Bottom;
 							e.Graphics.FillRectangle(m_innerLinesBrush, r.Left, top, r.Width, m_innerLinesThickness);
-							left = (int) (org.X + (r.Width - m_innerLinesThickness) / 2);
+							left = (org.X + (r.Width - m_innerLinesThickness) / 2);
 							e.Graphics.FillRectangle(m_innerLinesBrush, left, r.Bottom, m_innerLinesThickness, m_upDownWidth + m_innerLinesThickness);
 							break;
 						case UpDownAlignment.VerticalSplit:
@@ -1269,9 +1269,9 @@ namespace Renvaren.UIElements
 				// Spaces are stripped because key entry accepts them. Decimal.Parse uses the
 				// current culture with number style, so group separators written by the
 				// ThousandsSeparator format still parse back.
-				string tmp = m_textBox.Text.Replace(" ", "");
+				string text = m_textBox.Text.Replace(" ", "");
 				// A lone minus sign counts as zero. The Value setter then clamps it into range.
-				if (tmp == "-")
+				if (text == "-")
 				{
 					Value = 0;
 				}
@@ -1279,11 +1279,11 @@ namespace Renvaren.UIElements
 				{
 					// Hex input is read as an unsigned hex number. The minus key is refused in hex
 					// mode, so a sign never has to be handled here.
-					Value = (decimal)Int64.Parse(tmp, System.Globalization.NumberStyles.HexNumber);
+					Value = Int64.Parse(text, System.Globalization.NumberStyles.HexNumber);
 				}
 				else
 				{
-					Value = Decimal.Parse(tmp);
+					Value = Decimal.Parse(text);
 				}
 				NoneValue = false;
 			}
@@ -1596,7 +1596,7 @@ namespace Renvaren.UIElements
 		void OnTextBoxKeyDown(object sender, KeyEventArgs e)
 		{
 			// Check if float value compensated
-			if (e.KeyValue == 190 && this.DecimalPlaces < 0)
+			if (e.KeyValue == (int)Keys.OemPeriod && this.DecimalPlaces < 0)
 				return;
 
 			this.OnKeyDown(e);
@@ -1701,7 +1701,7 @@ namespace Renvaren.UIElements
 
 		private bool OutOfRange()
 		{
-			decimal num = new decimal(0);
+			decimal enteredValue = new decimal(0);
 			string Text = m_textBox.Text;
 			// Empty text counts as 0, so it is out of range whenever 0 lies outside the range.
 			if (Text != "")
@@ -1719,13 +1719,13 @@ namespace Renvaren.UIElements
 						long hex;
 						if (!Int64.TryParse(Text, System.Globalization.NumberStyles.HexNumber, null, out hex))
 							return false;
-						num = hex;
+						enteredValue = hex;
 					}
-					else if (!decimal.TryParse(Text, out num))
+					else if (!decimal.TryParse(Text, out enteredValue))
 						return false;
 				}
 			}
-			return ((num < this.m_minimum || num > this.m_maximum));
+			return ((enteredValue < this.m_minimum || enteredValue > this.m_maximum));
 		}
 
 		//----------------------------------------------------------------------------------------------

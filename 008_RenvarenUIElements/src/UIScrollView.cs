@@ -157,7 +157,7 @@ namespace Renvaren.UIElements
                 return;
 
             UIElementControl container = ElementContainer;
-            if ((object)container == null || container.IsDisposed || false == IsEnabledVisible)
+            if (container == null || container.IsDisposed || false == IsEnabledVisible)
                 return;
             if (IsTemplate || !container.CanScroll)
                 return;
@@ -358,7 +358,7 @@ namespace Renvaren.UIElements
 			Copy(src);
 			if (null != src)
 			{
-				UIScrollView scrollView = (UIScrollView)src;
+				UIScrollView scrollView = src;
 				m_touchScrollSensitivity = scrollView.m_touchScrollSensitivity;
 				m_allowedScrollDirection = scrollView.m_allowedScrollDirection;
 				m_touchScrollDirection = scrollView.m_touchScrollDirection;
@@ -1467,7 +1467,7 @@ namespace Renvaren.UIElements
 		{
 			// A direction of 0 resets to the origin. A single fixed axis zeroes the other, and
 			// negative values are raised to 0.
-			if ((int)m_touchScrollDirection == 0)
+			if (m_touchScrollDirection == ScrollDirection.None)
 			{
 				m_scrollPosition.X = m_scrollPosition.Y = 0;
 				return;
@@ -1661,7 +1661,7 @@ namespace Renvaren.UIElements
 			// position. Otherwise the document must exceed the content, and the move must have
 			// room in its direction. A disabled scroller refuses its axis. With no vertical
 			// movement, or nothing to scroll, the horizontal check follows.
-			if (CanScroll && (int)m_touchScrollDirection != 0)
+			if (CanScroll && m_touchScrollDirection != ScrollDirection.None)
 			{
 				if ((gesture & GestureDirection.VerticalTouch) != 0)
 				{
@@ -1871,7 +1871,7 @@ namespace Renvaren.UIElements
 			// Prefers the left and top edges when r is larger than the viewport. Example: viewport
 			// 300, view X 0, r from 350 to 450 gives X 150. The ScrollPosition setter clamps the
 			// result afterwards.
-			if ((int)TouchScrollDirection != 0 && CanScroll)
+			if (TouchScrollDirection != ScrollDirection.None && CanScroll)
 			{
 				System.Drawing.Size sz = ContentRectangle.Size;
 				Size fullsize = DocumentSize;
@@ -3014,8 +3014,8 @@ namespace Renvaren.UIElements
                     if (bVSVisible)
                     {
                         Rectangle rcScrollBarV = ctrl.VerticalScroller.Bounds;
-                        int halfWidth = newArea.Width;
-                        if (halfWidth - rcScrollBarV.X < halfWidth / 2)
+                        int areaWidth = newArea.Width;
+                        if (areaWidth - rcScrollBarV.X < areaWidth / 2)
                         {
                             newArea.Width = rcScrollBarV.X;
                         }
@@ -3028,8 +3028,8 @@ namespace Renvaren.UIElements
                     if (bHSVisible)
                     {
                         Rectangle rcScrollBarH = ctrl.HorizontalScroller.Bounds;
-                        int halfHeight = newArea.Height;
-                        if (halfHeight - rcScrollBarH.Y < halfHeight / 2)
+                        int areaHeight = newArea.Height;
+                        if (areaHeight - rcScrollBarH.Y < areaHeight / 2)
                         {
                             newArea.Height = rcScrollBarH.Y;
                         }
