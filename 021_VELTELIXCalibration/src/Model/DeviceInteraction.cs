@@ -24,29 +24,29 @@ namespace VELTELIX.Calibration.Model
                 #region "Read Files as Strings Then Transform it to 2D [Row][Column] Element"
 
                 // Each file is read whole and closed before parsing.
-                string text = File.ReadAllText(@"ResidentFlash3\CaliData\Direct.csv", System.Text.Encoding.ASCII);
-                string text2 = File.ReadAllText(@"ResidentFlash3\CaliData\Match.csv", System.Text.Encoding.ASCII);
-                string text3 = File.ReadAllText(@"ResidentFlash3\CaliData\Thru.csv", System.Text.Encoding.ASCII);
-                string text4 = File.ReadAllText(@"ResidentFlash3\CaliData\RNEXT.csv", System.Text.Encoding.ASCII);
-                string text5 = File.ReadAllText(@"ResidentFlash3\CaliData\FreqResp.csv", System.Text.Encoding.ASCII);
-                string text6 = File.ReadAllText(@"ResidentFlash3\CaliData\LengthMatch.csv", System.Text.Encoding.ASCII);
+                string directText = File.ReadAllText(@"ResidentFlash3\CaliData\Direct.csv", System.Text.Encoding.ASCII);
+                string matchText = File.ReadAllText(@"ResidentFlash3\CaliData\Match.csv", System.Text.Encoding.ASCII);
+                string thruText = File.ReadAllText(@"ResidentFlash3\CaliData\Thru.csv", System.Text.Encoding.ASCII);
+                string rNextText = File.ReadAllText(@"ResidentFlash3\CaliData\RNEXT.csv", System.Text.Encoding.ASCII);
+                string freqRespText = File.ReadAllText(@"ResidentFlash3\CaliData\FreqResp.csv", System.Text.Encoding.ASCII);
+                string lengthMatchText = File.ReadAllText(@"ResidentFlash3\CaliData\LengthMatch.csv", System.Text.Encoding.ASCII);
 
-                string text8 = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Open.csv", System.Text.Encoding.ASCII);
-                string text9 = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Load.csv", System.Text.Encoding.ASCII);
-                string text10 = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Short.csv", System.Text.Encoding.ASCII);
-                string text11 = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_RNEXT.csv", System.Text.Encoding.ASCII);
+                string mcvOpenText = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Open.csv", System.Text.Encoding.ASCII);
+                string mcvLoadText = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Load.csv", System.Text.Encoding.ASCII);
+                string mcvShortText = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_Short.csv", System.Text.Encoding.ASCII);
+                string mcvRNextText = File.ReadAllText(@"ResidentFlash3\MfgCaliVerifyData\MCV_RNEXT.csv", System.Text.Encoding.ASCII);
 
-                string[][] arrayDirect = SplitCSVTextToTwoDimensional(text);
-                string[][] arrayMatch = SplitCSVTextToTwoDimensional(text2);
-                string[][] arrayThru = SplitCSVTextToTwoDimensional(text3);
-                string[][] arrayRNext = SplitCSVTextToTwoDimensional(text4);
-                string[][] arrayFreqResp = SplitCSVTextToTwoDimensional(text5);
-                string[][] arrayLengthMatch = SplitCSVTextToTwoDimensional(text6);
+                string[][] arrayDirect = SplitCSVTextToTwoDimensional(directText);
+                string[][] arrayMatch = SplitCSVTextToTwoDimensional(matchText);
+                string[][] arrayThru = SplitCSVTextToTwoDimensional(thruText);
+                string[][] arrayRNext = SplitCSVTextToTwoDimensional(rNextText);
+                string[][] arrayFreqResp = SplitCSVTextToTwoDimensional(freqRespText);
+                string[][] arrayLengthMatch = SplitCSVTextToTwoDimensional(lengthMatchText);
 
-                string[][] MCV_Open = SplitCSVTextToTwoDimensional(text8);
-                string[][] MCV_Load = SplitCSVTextToTwoDimensional(text9);
-                string[][] MCV_Short = SplitCSVTextToTwoDimensional(text10);
-                string[][] MCV_RNExt = SplitCSVTextToTwoDimensional(text11);
+                string[][] MCV_Open = SplitCSVTextToTwoDimensional(mcvOpenText);
+                string[][] MCV_Load = SplitCSVTextToTwoDimensional(mcvLoadText);
+                string[][] MCV_Short = SplitCSVTextToTwoDimensional(mcvShortText);
+                string[][] MCV_RNExt = SplitCSVTextToTwoDimensional(mcvRNextText);
 
                 #endregion
 
