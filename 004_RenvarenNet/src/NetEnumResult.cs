@@ -252,15 +252,15 @@ namespace Renvaren.Net
                 }
                 catch (Exception)
                 {
-                    string text = folderDateTime;
-                    int ind = text.IndexOf("GMT");
-                    if (ind >= 0)
+                    string trimmed = folderDateTime;
+                    int gmtIndex = trimmed.IndexOf("GMT");
+                    if (gmtIndex >= 0)
                     {
-                        text = text.Substring(0, ind);
-                        if (folderDateTime.Length > ind + 3)
+                        trimmed = trimmed.Substring(0, gmtIndex);
+                        if (folderDateTime.Length > gmtIndex + 3)
                             try
                             {
-                                return DateTime.Parse(text + folderDateTime.Substring(ind + 3), System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.AssumeUniversal);
+                                return DateTime.Parse(trimmed + folderDateTime.Substring(gmtIndex + 3), System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.AssumeUniversal);
                             }
                             catch (Exception)
                             {
@@ -268,7 +268,7 @@ namespace Renvaren.Net
                     }
                     try
                     {
-                        return DateTime.Parse(text, System.Globalization.CultureInfo.CurrentCulture, ind >= 0 ? System.Globalization.DateTimeStyles.AssumeUniversal : System.Globalization.DateTimeStyles.None);
+                        return DateTime.Parse(trimmed, System.Globalization.CultureInfo.CurrentCulture, gmtIndex >= 0 ? System.Globalization.DateTimeStyles.AssumeUniversal : System.Globalization.DateTimeStyles.None);
                     }
                     catch (Exception)
                     {
