@@ -417,9 +417,9 @@ namespace Renvaren.Location {
         /// <returns>The value in degrees of converted geocordinates.</returns>
         private double Convert(string str, int iIndex, out int iEnd) {
             // iHem collects the sign from '-', 'S' or 'W' and is applied to the combined value.
-            // sgn counts the numbers stored in val.
+            // valueCount counts the numbers stored in val.
             int iHem = 1;
-            int sgn = 0;
+            int valueCount = 0;
             int iLength = str.Length;
             double[] val = new double[3];
             char chHem = ' ';
@@ -454,7 +454,7 @@ namespace Renvaren.Location {
                     }
                     // Numbers fill degrees, minutes and seconds in order of appearance. A fourth
                     // number before a separator throws IndexOutOfRangeException.
-                    val[sgn++] = dVal;
+                    val[valueCount++] = dVal;
                     if (iIndex == iLength){
                         iEnd = iLength;
                     }
@@ -474,7 +474,7 @@ namespace Renvaren.Location {
                     // A space ends the coordinate only right after a hemisphere letter that follows
                     // a number, so "N 49 11" keeps reading.
                     case' ':
-                        if (chHem != ' ' && sgn > 0 && str[iIndex - 2] == chHem){
+                        if (chHem != ' ' && valueCount > 0 && str[iIndex - 2] == chHem){
                             iEnd = iIndex;
                         }
                         break;
@@ -503,12 +503,12 @@ namespace Renvaren.Location {
             }
 
             // Reaching the end of the text after at least one number counts as a complete value.
-            if (iIndex == iLength && sgn > 0){
+            if (iIndex == iLength && valueCount > 0){
                 iEnd = iIndex;
             }
             // A single number with no hemisphere letter is returned with the sign collected in
             // iHem.
-            if (sgn == 1 && chHem == ' '){
+            if (valueCount == 1 && chHem == ' '){
                 return iHem * dVal;
             }
             // Combines the parts as degrees + minutes / 60 + seconds / 3600. For example, 12, 15
