@@ -38,13 +38,11 @@ namespace ZALRONEX.MPO
         // key-value pairs are delimited with ';'s and seperated with ','
         public static IDictionary<String, String> parseKeyValuePairs(String data)
             {
-            var line = data;
-            var elementList = Utils.parseFields(line, new string[1] { ";" });
+            var elementList = Utils.parseFields(data, new string[1] { ";" });
             IDictionary<String, String> keyValuePairs = new Dictionary<String, String>();
             foreach (var element in elementList)
                 {
-                var pair = element;
-                var splitPair = pair.Split(new Char[1] { ',' }, 2);
+                var splitPair = element.Split(new Char[1] { ',' }, 2);
                 try
                     {
                     keyValuePairs.Add(splitPair[0], splitPair[1]);
@@ -69,14 +67,12 @@ namespace ZALRONEX.MPO
         public static short ParseShort(String value, short divider)
             {
             double temp = 0;
-            short ret = 0;
 
             bool isOkay = double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
             if (isOkay)
                 {
                 temp = Math.Round(temp, 2);
-                ret = (short)Math.Round(temp * divider);
-                return ret;
+                return (short)Math.Round(temp * divider);
                 }
             else
                 {
@@ -87,13 +83,11 @@ namespace ZALRONEX.MPO
         public static float Parsefloat(String value)
             {
             double temp = 0;
-            float ret = 0;
 
             bool isOkay = double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
             if (isOkay)
                 {
-                ret = (float)temp;
-                return ret;
+                return (float)temp;
                 }
             else
                 {
@@ -104,14 +98,12 @@ namespace ZALRONEX.MPO
         public static int Parseint(String value)
             {
             double temp = 0;
-            int ret = 0;
 
             bool isOkay = double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
             if (isOkay)
                 {
                 temp = Math.Round(temp, 2);
-                ret = (int)(temp * 10); //telnet sets 1 decimal place at value 11.2
-                return ret;
+                return (int)(temp * 10); //telnet sets 1 decimal place at value 11.2
                 }
             else
                 {
