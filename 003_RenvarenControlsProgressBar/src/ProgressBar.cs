@@ -930,14 +930,14 @@ namespace Renvaren.Controls.ProgressBar
 				return;
 			}
 
-			Region clipRegion2;
+			Region clipRegion;
 			if (_barImage != null || _barGradientColor.CanDraw())
 			{
 				// FixedToBlock draws the image or gradient once per block, so each block shows the
 				// whole image scaled to its own size.
 				if (_barFillStyle == ProgressBarBarFillStyle.FixedToBlock)
 				{
-					int blocksDrawn2 = 0;
+					int blocksDrawn = 0;
 					if (rtl)
 					{
 						if (rtlBlockWidth > 0)
@@ -959,9 +959,9 @@ namespace Renvaren.Controls.ProgressBar
 						}
 						drawnWidth += rtlBlockStart + blockSpace;
 						tmp_brect.Width = blockWidth;
-						blocksDrawn2++;
+						blocksDrawn++;
 					}
-					while (blocksDrawn2 < nbBlocks)
+					while (blocksDrawn < nbBlocks)
 					{
 						tmp_brect.X = drawRect.Left + drawnWidth;
 						if (drawnWidth + blockWidth < drawRect.Width)
@@ -1001,7 +1001,7 @@ namespace Renvaren.Controls.ProgressBar
 							drawnWidth = drawRect.Width;
 						}
 
-						blocksDrawn2++;
+						blocksDrawn++;
 					}
 				}
 				else
@@ -1065,7 +1065,7 @@ namespace Renvaren.Controls.ProgressBar
 
 					// The caller's clip is saved and restored, so later drawing on the shared
 					// Graphics is not limited to the blocks.
-					clipRegion2 = gr.Clip;
+					clipRegion = gr.Clip;
 					gr.Clip = _usefulRegion;
 					if (_barFillStyle == ProgressBarBarFillStyle.FixedToControl)
 					{
@@ -1082,14 +1082,14 @@ namespace Renvaren.Controls.ProgressBar
 					{
 						_barGradientColor.DrawGradient(gr, drawRect);
 					}
-					gr.Clip = clipRegion2;
+					gr.Clip = clipRegion;
 				}
 			}
 			else
 			{
 				SolidBrush brush = GetBrush(_barColor);
-				int blocksDrawn2;
-				blocksDrawn2 = 0;
+				int blocksDrawn;
+				blocksDrawn = 0;
 				if (rtl)
 				{
 					if (rtlBlockWidth > 0)
@@ -1104,9 +1104,9 @@ namespace Renvaren.Controls.ProgressBar
 					}
 					drawnWidth += rtlBlockStart + blockSpace;
 					tmp_brect.Width = blockWidth;
-					blocksDrawn2++;
+					blocksDrawn++;
 				}
-				while (blocksDrawn2 < nbBlocks)
+				while (blocksDrawn < nbBlocks)
 				{
 					tmp_brect.X = drawRect.Left + drawnWidth;
 					if (drawRect.Width - drawnWidth > blockWidth)
@@ -1128,7 +1128,7 @@ namespace Renvaren.Controls.ProgressBar
 						gr.FillRectangle(brush, tmp_brect);
 						drawnWidth = drawRect.Width;
 					}
-					blocksDrawn2++;
+					blocksDrawn++;
 				}
 			}
 		}
