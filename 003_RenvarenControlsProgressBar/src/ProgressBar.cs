@@ -704,12 +704,12 @@ namespace Renvaren.Controls.ProgressBar
 
 		private void DoDrawBorder(Graphics gr)
 		{
-			int bbrx = Width - 1;
-			int bbry = Height - 1;
+			int rightX = Width - 1;
+			int bottomY = Height - 1;
 
 			Pen pen = GetPen(_borderColor);
 
-			gr.DrawRectangle(pen, 0, 0, bbrx, bbry);
+			gr.DrawRectangle(pen, 0, 0, rightX, bottomY);
 
 			if (_borderStyle == ProgressBarBorderStyle.Rounded)
 			{
@@ -728,9 +728,9 @@ namespace Renvaren.Controls.ProgressBar
 				// parent. Each line runs from one pixel outside the control to the corner, so only
 				// the corner pixel is covered.
 				gr.DrawLine(pen, -1, 0, 0, 0);
-				gr.DrawLine(pen, bbrx, 0, bbrx + 1, 0);
-				gr.DrawLine(pen, -1, bbry, 0, bbry);
-				gr.DrawLine(pen, bbrx, bbry, bbrx + 1, bbry);
+				gr.DrawLine(pen, rightX, 0, rightX + 1, 0);
+				gr.DrawLine(pen, -1, bottomY, 0, bottomY);
+				gr.DrawLine(pen, rightX, bottomY, rightX + 1, bottomY);
 			}
 		}
 
