@@ -423,7 +423,6 @@ namespace Renvaren.Location {
             int iLength = str.Length;
             double[] val = new double[3];
             char chHem = ' ';
-            double result = 0;
             double dVal = 0;
             // -1 means no separator has been seen yet. The outer loop stops as soon as a separator
             // sets it.
@@ -513,8 +512,7 @@ namespace Renvaren.Location {
             }
             // Combines the parts as degrees + minutes / 60 + seconds / 3600. For example, 12, 15
             // and 45.4 give about 12.2626.
-            result = iHem * (val[0] + val[1] / 60 + val[2] / 3600);
-            return result;
+            return iHem * (val[0] + val[1] / 60 + val[2] / 3600);
         }
     }
 }
