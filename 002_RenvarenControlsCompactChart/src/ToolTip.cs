@@ -39,8 +39,7 @@ namespace Renvaren.Controls.CompactChart
 			// The width is capped below the parent width.
 			int maxWidth = Parent.Width - 20;   // don't know why it is necessary to decrease
 			Graphics gr = CreateGraphics();
-			string txt = Text;
-            string[] lines = txt.Split('\n');
+            string[] lines = Text.Split('\n');
 			// These starting sizes cover the border and the text offset used in OnPaint.
 			int height = 6;
 			int width = 8;
