@@ -51,9 +51,9 @@ namespace Renvaren.Location {
         /// <summary>
         /// Initializes a new instance of the GeoArea class with another GeoArea object.
         /// </summary>
-        public GeoArea(GeoArea b) {
-            SouthWest = new GeoPoint(b.SouthWest);
-            NorthEast = new GeoPoint(b.NorthEast);
+        public GeoArea(GeoArea area) {
+            SouthWest = new GeoPoint(area.SouthWest);
+            NorthEast = new GeoPoint(area.NorthEast);
         }
 
         /// <summary>
@@ -167,14 +167,14 @@ namespace Renvaren.Location {
         /// <summary>
         /// Enlarges the area so area entirely enclosed other GeoArea.
         /// </summary>
-        /// <param name="p">The GeoArea to enlarge the area if it was not entirely enclosed within the area.</param>
-        public void EnlargeArea(GeoArea p) {
-            if (!p.IsValid) {
+        /// <param name="area">The GeoArea to enlarge the area if it was not entirely enclosed within the area.</param>
+        public void EnlargeArea(GeoArea area) {
+            if (!area.IsValid) {
                 return;
             }
 
-            EnlargeArea(p.SouthWest);
-            EnlargeArea(p.NorthEast);
+            EnlargeArea(area.SouthWest);
+            EnlargeArea(area.NorthEast);
         }
 
         /// <summary>
