@@ -24,9 +24,9 @@ namespace Renvaren.Location.Services.Map
 		{
 			get
 			{
-				Stream tmp = ImageStream;
+				Stream stream = ImageStream;
 				// Builds a new Bitmap on each read from the same stream.
-				return tmp == null ? null : new Bitmap(tmp);
+				return stream == null ? null : new Bitmap(stream);
 			}
 		}
 	
