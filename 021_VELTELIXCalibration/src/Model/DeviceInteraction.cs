@@ -129,16 +129,16 @@ namespace VELTELIX.Calibration.Model
             // Rows with no comma are dropped, which also drops the empty strings left by CRLF
             // splitting and any single-field title lines, so row indices count only
             // comma-separated rows.
-            List<string[]> tmp = new List<string[]>();
+            List<string[]> rows = new List<string[]>();
 
             foreach (string line in textToBeTransform.Split('\n', '\r'))
             {
                 string[] values = line.Split(',');
 
                 if (values.Length > 1)
-                    tmp.Add(values);
+                    rows.Add(values);
             }
-            return tmp.ToArray();
+            return rows.ToArray();
         }
     }
 
