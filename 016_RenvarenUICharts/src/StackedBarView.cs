@@ -67,25 +67,25 @@ namespace Renvaren.UICharts
 			int x = p.X;
 			if (points != null)
 			{
-				int num = points.Length;
-				if (num != 0)
+				int pointCount = points.Length;
+				if (pointCount != 0)
 				{
-					int num2 = 0;
-					while (num2 < num)
+					int pointIndex = 0;
+					while (pointIndex < pointCount)
 					{
 						// Point X values are taken to increase, so the first left edge past the
 						// tap ends the search early.
-						int num3 = points[num2].X + m_xPointShift - m_origin.X;
-						if (num3 > x)
+						int barLeft = points[pointIndex].X + m_xPointShift - m_origin.X;
+						if (barLeft > x)
 						{
 							return -1;
 						}
-						if (x >= num3 && x <= num3 + m_barWidth)
+						if (x >= barLeft && x <= barLeft + m_barWidth)
 						{
 							// Turns the position within Points into a series data index.
-							return YFirstSeriesIndex + num2;
+							return YFirstSeriesIndex + pointIndex;
 						}
-						num2++;
+						pointIndex++;
 					}
 					return -1;
 				}
@@ -97,54 +97,54 @@ namespace Renvaren.UICharts
 		{
 			Rectangle clip = e.Clip.Rectangle;
 			int count = m_seriesGroup.Count;
-			int num = chartArea.Bottom;
+			int zeroY = chartArea.Bottom;
 			int left = clip.Left;
 			int right = clip.Right;
 			int x = left;
 			int viewSelection = GetViewSelection();
 			// The stack starts at the pixel for zero, clamped to the chart bottom when zero lies
 			// below the visible range.
-			num = ValueToPixelY(0.0);
-			if (num > chartArea.Bottom)
+			zeroY = ValueToPixelY(0.0);
+			if (zeroY > chartArea.Bottom)
 			{
-				num = chartArea.Bottom;
+				zeroY = chartArea.Bottom;
 			}
 			m_barWidth = BarWidth;
 			// Centres the bar on its argument; for a width of 10, -(int)(10.5 / 2.0) gives -5.
 			m_xPointShift = -(int)((0.5 + (float)m_barWidth) / 2.0);
 			if (InitBrushes(e, m_seriesGroup, m_barWidth))
 			{
-				int num2 = m_arguments.VisibleCount;
+				int pointCount = m_arguments.VisibleCount;
 				m_index = m_arguments.FirstVisibleIndex;
 				for (int i = 0; i < count; i++)
 				{
 					int visibleCount = m_seriesGroup[i].VisibleCount;
-					if (num2 > visibleCount)
+					if (pointCount > visibleCount)
 					{
-						num2 = visibleCount;
+						pointCount = visibleCount;
 					}
 				}
 				try
 				{
-					for (int j = 0; j < num2 && x < right; j++)
+					for (int j = 0; j < pointCount && x < right; j++)
 					{
-						double num3 = 0.0;
+						double stackTotal = 0.0;
 						bool selected = viewSelection == j;
 						x = ArgumentByIndexToPixelX(m_index) + m_xPointShift;
-						m_y0 = num;
+						m_y0 = zeroY;
 						for (int k = 0; k < count; k++)
 						{
-							double num4 = m_seriesGroup[k].ToDouble(m_index);
+							double value = m_seriesGroup[k].ToDouble(m_index);
 							// Negative values are stacked by their magnitude, so the stack only
 							// grows upward.
-							num3 += ((num4 < 0.0) ? (-num4) : num4);
-							int num5 = ValueToPixelY(num3);
+							stackTotal += ((value < 0.0) ? (-value) : value);
+							int stackTop = ValueToPixelY(stackTotal);
 							// A segment is drawn only when it rises at least one pixel, which
 							// skips zero values and those too small to show.
-							if (num5 < m_y0)
+							if (stackTop < m_y0)
 							{
-								m_barFunctions[k](e, x, num5, m_y0 - num5, selected);
-								m_y0 = num5;
+								m_barFunctions[k](e, x, stackTop, m_y0 - stackTop, selected);
+								m_y0 = stackTop;
 							}
 						}
 						m_index++;
