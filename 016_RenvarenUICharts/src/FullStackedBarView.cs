@@ -19,65 +19,65 @@ namespace Renvaren.UICharts
 		protected internal override void OnPaint(UIChartPaintEventArgs e, List<Series> m_seriesGroup, Rectangle chartArea)
 		{
 			int count = m_seriesGroup.Count;
-			double[] array = new double[count];
+			double[] values = new double[count];
 			Point[] points = Points;
 			int top = chartArea.Top;
-			int num = chartArea.Bottom;
+			int barBottom = chartArea.Bottom;
 			int height = chartArea.Height;
-			int num2 = YFirstSeriesIndex;
+			int dataIndex = YFirstSeriesIndex;
 			// Fixed at -1, so no bar is ever drawn as selected.
 			int viewSelection = -1;
 			if (points == null)
 			{
 				return;
 			}
-			int num3 = points.Length;
-			if (num3 == 0)
+			int pointCount = points.Length;
+			if (pointCount == 0)
 			{
 				return;
 			}
 			m_barWidth = BarWidth;
 			m_xPointShift = -(int)((0.5 + (float)m_barWidth) / 2.0);
 			InitBrushes(e, m_seriesGroup, m_barWidth);
-			for (int i = 0; i < num3; i++)
+			for (int i = 0; i < pointCount; i++)
 			{
-				double num4 = 0.0;
+				double total = 0.0;
 				int x = points[i].X + m_xPointShift;
-				num = chartArea.Bottom;
+				barBottom = chartArea.Bottom;
 				for (int j = 0; j < count; j++)
 				{
-					double num5 = m_seriesGroup[j].ToDouble(num2);
-					if (num5 < 0.0)
+					double value = m_seriesGroup[j].ToDouble(dataIndex);
+					if (value < 0.0)
 					{
 						// Negative values count as zero, so they take no share and cannot reduce
 						// the total.
-						num5 = 0.0;
+						value = 0.0;
 					}
-					array[j] = num5;
-					num4 += num5;
+					values[j] = value;
+					total += value;
 				}
 				// A total of zero has no shares and leaves the slot empty.
-				if (num4 > 0.0)
+				if (total > 0.0)
 				{
 					bool selected = i == viewSelection;
 					int k = 0;
 					for (; k < count - 1; k++)
 					{
-						double num6 = array[k];
+						double value = values[k];
 						// Truncates each share; for example with height 200 and values 1 and 2,
 						// the first gets (int)(1 * 200 / 3) = 66.
-						int num7 = (int)(num6 * (double)height / num4);
-						if (num7 > 0)
+						int shareHeight = (int)(value * (double)height / total);
+						if (shareHeight > 0)
 						{
-							m_barFunctions[k](e, x, num - num7, num7, selected);
-							num -= num7;
+							m_barFunctions[k](e, x, barBottom - shareHeight, shareHeight, selected);
+							barBottom -= shareHeight;
 						}
 					}
 					// The last series fills whatever remains up to the top, so truncation never
 					// leaves a gap and the stack always reaches the top.
-					m_barFunctions[k](e, x, top, num - top, selected);
+					m_barFunctions[k](e, x, top, barBottom - top, selected);
 				}
-				num2++;
+				dataIndex++;
 			}
 		}
 	}
