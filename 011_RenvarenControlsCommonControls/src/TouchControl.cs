@@ -260,10 +260,10 @@ namespace Renvaren.Controls.CommonControls
 					{
 						// Zoom picks the smaller ratio so the whole image fits. For example a
 						// 200x100 image in a 100x100 area scales by 0.5 to 100x50, at y 25.
-						float num5 = ((float)clientSize.Width) / ((float)rect.Width);
-						float num6 = ((float)clientSize.Height) / ((float)rect.Height);
-						float num7 = (num5 < num6) ? num5 : num6;
-						rectangle = new Rectangle(0, 0, (int)(rect.Width * num7), (int)(rect.Height * num7));
+						float widthRatio = ((float)clientSize.Width) / ((float)rect.Width);
+						float heightRatio = ((float)clientSize.Height) / ((float)rect.Height);
+						float scale = (widthRatio < heightRatio) ? widthRatio : heightRatio;
+						rectangle = new Rectangle(0, 0, (int)(rect.Width * scale), (int)(rect.Height * scale));
 						rectangle.X += (clientSize.Width - rectangle.Width) / 2;
 						rectangle.Y += (clientSize.Height - rectangle.Height) / 2;
 						return rectangle;
