@@ -2833,23 +2833,23 @@ namespace Renvaren.Controls.CommonControls
 		{
 			string text = this.Text;
 			// Deletion starts at the left edge of the selection, whichever way it was made.
-			int num = this.SelectionStart + ((this.SelectionLength < 0) ? this.SelectionLength : 0);
-			if (num < text.Length)
+			int start = this.SelectionStart + ((this.SelectionLength < 0) ? this.SelectionLength : 0);
+			if (start < text.Length)
 			{
 				int n = Math.Abs(SelectionLength);
 				if (n == 0)
 				{
 					n++;
 					// Forward delete also removes a two-character line break as one unit.
-					if (num + 1 < text.Length
-						&& (text[num] == '\r' && text[num + 1] == '\n'
-							|| text[num] == '\n' && text[num + 1] == '\r'))
+					if (start + 1 < text.Length
+						&& (text[start] == '\r' && text[start + 1] == '\n'
+							|| text[start] == '\n' && text[start + 1] == '\r'))
 					{
 						n++;
 					}
 				}
-                this.Text = text.Remove(num, (n > 0) ? n : 1);
-                this.Select(num, 0);
+                this.Text = text.Remove(start, (n > 0) ? n : 1);
+                this.Select(start, 0);
 
                 if (this.Focused)
                 {
@@ -2928,19 +2928,19 @@ namespace Renvaren.Controls.CommonControls
 				return;
 			}
 
-			int num = this.SelectionStart + ((this.SelectionLength < 0) ? this.SelectionLength : 0);
+			int start = this.SelectionStart + ((this.SelectionLength < 0) ? this.SelectionLength : 0);
 			// A MaxLength of zero or less falls back to Int16.MaxValue, which is 32767.
-			int num2 = (this.MaxLength > 0 ? this.MaxLength : Int16.MaxValue);
-			if (this.Text.Length < num2)
+			int maxLength = (this.MaxLength > 0 ? this.MaxLength : Int16.MaxValue);
+			if (this.Text.Length < maxLength)
 			{
-				int num3 = num2 - this.Text.Length;
+				int insertLength = maxLength - this.Text.Length;
 				// Input past MaxLength is cut off. For example, 8 of 10 characters used plus a
 				// paste of "abcd" inserts only "ab".
-				num3 = ((num3 < str.Length) ? num3 : str.Length);
-				this.Text = this.Text.Insert(num, str.Substring(0, num3));
+				insertLength = ((insertLength < str.Length) ? insertLength : str.Length);
+				this.Text = this.Text.Insert(start, str.Substring(0, insertLength));
 				// With selectStr the inserted text is left selected. Otherwise the caret goes
 				// after it.
-				this.Select(num + (selectStr ? 0 : num3), (selectStr ? num3 : 0));
+				this.Select(start + (selectStr ? 0 : insertLength), (selectStr ? insertLength : 0));
 			}
 		}
 		#endregion
