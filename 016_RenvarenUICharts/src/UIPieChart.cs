@@ -95,7 +95,7 @@ namespace Renvaren.UICharts
 
 		internal override Renvaren.UIElements.ElementInternalFlags DefaultFlags()
 		{
-			Renvaren.UIElements.ElementInternalFlags f = (Renvaren.UIElements.ElementInternalFlags)0xA0;
+			Renvaren.UIElements.ElementInternalFlags f = Renvaren.UIElements.ElementInternalFlags.IsFocusable | Renvaren.UIElements.ElementInternalFlags.ClipContent;
 
 			return f;
 		}
@@ -369,7 +369,7 @@ namespace Renvaren.UICharts
 			{
 				UpdateLayout();
 			}
-			else if ((flags & PropertyChangedFlags.ViewChange) != (PropertyChangedFlags)0)
+			else if ((flags & PropertyChangedFlags.ViewChange) != PropertyChangedFlags.NoChange)
 			{
 				Invalidate();
 			}
@@ -392,7 +392,7 @@ namespace Renvaren.UICharts
 			{
 				UpdateLayout();
 			}
-			else if ((change & PropertyChangedFlags.ViewChange) != (PropertyChangedFlags)0)
+			else if ((change & PropertyChangedFlags.ViewChange) != PropertyChangedFlags.NoChange)
 			{
 				Invalidate();
 			}
