@@ -78,8 +78,7 @@ namespace Renvaren.UICharts
 		#region override
 		internal override Renvaren.UIElements.ElementInternalFlags DefaultFlags()
 		{
-			Renvaren.UIElements.ElementInternalFlags f = Renvaren.UIElements.ElementInternalFlags.IsFocusable | Renvaren.UIElements.ElementInternalFlags.ClipRoundedBounds | Renvaren.UIElements.ElementInternalFlags.IsTabStop;
-			return f;
+			return Renvaren.UIElements.ElementInternalFlags.IsFocusable | Renvaren.UIElements.ElementInternalFlags.ClipRoundedBounds | Renvaren.UIElements.ElementInternalFlags.IsTabStop;
 		}
 		#endregion 
 

@@ -95,9 +95,7 @@ namespace Renvaren.UICharts
 
 		internal override Renvaren.UIElements.ElementInternalFlags DefaultFlags()
 		{
-			Renvaren.UIElements.ElementInternalFlags f = Renvaren.UIElements.ElementInternalFlags.IsFocusable | Renvaren.UIElements.ElementInternalFlags.ClipContent;
-
-			return f;
+			return Renvaren.UIElements.ElementInternalFlags.IsFocusable | Renvaren.UIElements.ElementInternalFlags.ClipContent;
 		}
 		#endregion 
 
