@@ -189,7 +189,7 @@ namespace Renvaren.Controls.CommonControls
 				PropertyInfo pi = thisType.GetProperty("IBeam", typeof(Cursor), new Type[] { });
 				if (pi != null)
 				{
-					object ibeamCursor = (object)pi.GetValue(null, null);
+					object ibeamCursor = pi.GetValue(null, null);
 					if (ibeamCursor != null)
 					{
 						pi = this.GetType().GetProperty("Cursor", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, typeof(Cursor), new Type[] { }, null);

@@ -31,7 +31,7 @@ namespace Renvaren.Controls.RichTextBox {
                 return result;
             }
             set {
-                FontStyle style = (FontStyle)value;
+                FontStyle style = value;
                 bool b;
                 // Each flag is assigned only when it changes, so unchanged attributes are not
                 // marked in risDiff.

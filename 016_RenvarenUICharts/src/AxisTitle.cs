@@ -193,7 +193,7 @@ namespace Renvaren.UICharts
 				{
 					// Without its own font, the title uses the labels' height. A measured height
 					// is cached until Font or Copy clears it.
-					if ((object)m_font == null)
+					if (m_font == null)
 						m_fontHeight = m_axis.Labels.FontHeight;
 					else
 					{

@@ -47,7 +47,7 @@ namespace Renvaren.UICharts
 			{
 				// The comparison is by reference. Setting a new font clears the cached height so
 				// that it is measured again.
-				if ((object)m_font != (object)value)
+				if (m_font != value)
 				{
 					m_font = value;
 					m_fontHeight = 0;					

@@ -181,7 +181,7 @@ namespace Renvaren.UICharts
                 {
                     // The colours may share one instance with the defaults. In that case copy them
                     // before changing, so the defaults are left as they were.
-                    if (((object)m_defaultColors == (object)m_colors))
+                    if (m_defaultColors == m_colors)
                         m_colors = new SeriesColor(m_colors);
                     m_colors.Color = value;
                     OnColorChanged();
@@ -223,7 +223,7 @@ namespace Renvaren.UICharts
             {
                 if (value != m_colors.SelectedColor)
                 {
-                    if ((object)m_defaultColors == (object)m_colors)
+                    if (m_defaultColors == m_colors)
                         m_colors = new SeriesColor(m_colors);
                     m_colors.SelectedColor = value;
                     OnColorChanged();
@@ -362,7 +362,7 @@ namespace Renvaren.UICharts
             }
             set
             {
-                if ((object)m_view != (object)value)
+                if (m_view != value)
                 {
                     m_view = value;
                     m_viewType = ViewType.Custom;
