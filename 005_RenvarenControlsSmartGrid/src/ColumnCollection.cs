@@ -216,7 +216,7 @@ namespace Renvaren.Controls.SmartGrid
 
 					if (c.CellEdit == CellEditType.TextBox && grid.EditingTextBox != null)
 					{	
-						grid.Controls.Remove(grid.EditingTextBox as Control);
+						grid.Controls.Remove(grid.EditingTextBox);
 						grid.DeleteEditingTextBox();
 					}
 				}

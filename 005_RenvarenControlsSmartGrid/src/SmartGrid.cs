@@ -2604,7 +2604,7 @@ namespace Renvaren.Controls.SmartGrid
 						// Until the drag passes the sensitivity in both axes it is not a gesture.
 						// The limit is scaled by the display factor so it stays the same physical
 						// distance.
-						if (Math.Abs(m_TouchScrollDiffX) < m_touchSensitivity * ((SizeF)ScaleFactor).Width && Math.Abs(m_TouchScrollDiffY) < m_touchSensitivity * ((SizeF)ScaleFactor).Height)
+						if (Math.Abs(m_TouchScrollDiffX) < m_touchSensitivity * ScaleFactor.Width && Math.Abs(m_TouchScrollDiffY) < m_touchSensitivity * ScaleFactor.Height)
 							return;
 						// The larger axis sets the direction once per gesture; it does not change
 						// until the finger is lifted.
@@ -2728,7 +2728,7 @@ namespace Renvaren.Controls.SmartGrid
 						// BeginInit holds back layout updates between the remove and the insert so
 						// the grid is not redrawn with one column missing.
 						BeginInit();
-						column = (Column)m_colColumns[m_dragDropColumn.columnIndexStart];
+						column = m_colColumns[m_dragDropColumn.columnIndexStart];
 						m_colColumns.RemoveAt(m_dragDropColumn.columnIndexStart);
 						m_colColumns.Insert(m_dragDropColumn.columnIndexEnd, column);
 
@@ -5015,7 +5015,7 @@ namespace Renvaren.Controls.SmartGrid
 					{
 						// A moved item swaps the two Row objects, so their positions follow the
 						// list.
-						Row doc = (Row)m_colRows[args.NewIndex];
+						Row doc = m_colRows[args.NewIndex];
 						m_colRows[args.NewIndex] = m_colRows[args.OldIndex];
 						m_colRows[args.OldIndex] = doc;
 					}
