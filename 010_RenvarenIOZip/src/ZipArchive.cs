@@ -301,7 +301,7 @@ namespace Renvaren.IO.Zip
 
 			// The entry is told when its stream closes, and Delete refuses while it is open.
 			stream.Closed += new EventHandler(entry.OnClose);
-			entry.OnOpen((ZipStream)stream);
+			entry.OnOpen(stream);
 			return stream;
 		}
 		
