@@ -76,7 +76,7 @@ namespace Renvaren.Controls.CommonControls
 				if (m_TextBoxPen != null)
 					m_TextBoxPen.Dispose();
 				if (m_ImageAttributes != null)
-					((IDisposable)m_ImageAttributes).Dispose();
+					m_ImageAttributes.Dispose();
 				if (m_TextFormat != null)
 					m_TextFormat.Dispose();
 			}

@@ -962,7 +962,7 @@ namespace Renvaren.Controls.CommonControls
 				m_touchScrollTime = 50;
 			}
 			int newX = 0, newY = 0;
-			newX = (int)this.TouchScrollPosition.X;
+			newX = this.TouchScrollPosition.X;
 			if ((m_touchScrollRecognizedMode & TouchScrollMode.Horizontal) == TouchScrollMode.Horizontal)
 			{
 				m_touchAutoScrollDiff.Width = TouchScrollComputeValue(
@@ -974,7 +974,7 @@ namespace Renvaren.Controls.CommonControls
 			{
 				m_touchAutoScrollDiff.Width = 0;
 			}
-			newY = (int)this.TouchScrollPosition.Y;
+			newY = this.TouchScrollPosition.Y;
 			if ((m_touchScrollRecognizedMode & TouchScrollMode.Vertical) == TouchScrollMode.Vertical)
 			{
 				m_touchAutoScrollDiff.Height = TouchScrollComputeValue(

@@ -115,7 +115,7 @@ namespace Renvaren.Controls.CommonControls
 			get { return m_image;	}
 			set
 			{
-				if( m_image != (Image)value )
+				if( m_image != value )
 				{
 					m_image	= value;
 					OnChanged(EventArgs.Empty);
@@ -128,7 +128,7 @@ namespace Renvaren.Controls.CommonControls
 			get { return m_imagePushed; }
 			set
 			{
-				if( m_imagePushed != (Image)value )
+				if( m_imagePushed != value )
 				{
 					m_imagePushed = value;
 					OnChanged(EventArgs.Empty);
