@@ -106,7 +106,7 @@ namespace Renvaren.Drawing
 				m_size.Width > m_bmpBackBuffer.Width || m_size.Height > m_bmpBackBuffer.Height)
 			{
 				if (m_bmpBackBuffer != null)
-                    ((System.Drawing.Image)m_bmpBackBuffer).Dispose();
+                    m_bmpBackBuffer.Dispose();
 				if (m_grBackBuffer != null)
 					m_grBackBuffer.Dispose();
 			

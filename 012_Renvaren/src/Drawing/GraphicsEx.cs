@@ -88,7 +88,7 @@ namespace Renvaren.Drawing
                 POINT p1 = new POINT(srcPos1);
                 POINT p2 = new POINT(srcPos2);
 
-                NativeHelper.BlendVirtualBitmap16(dstImage.Stride, srcImage1.Stride, srcImage2.Stride, (IntPtr)dstImage.Scan0, (IntPtr)srcImage1.Scan0, (IntPtr)srcImage2.Scan0, ref rc, ref p1, ref p2, opacity);
+                NativeHelper.BlendVirtualBitmap16(dstImage.Stride, srcImage1.Stride, srcImage2.Stride, dstImage.Scan0, srcImage1.Scan0, srcImage2.Scan0, ref rc, ref p1, ref p2, opacity);
             }
             else
             {

@@ -25,7 +25,7 @@ namespace Renvaren.Drawing.Imaging
 			uint uColorKey;
 			bool bColorKey = GetColorKey(imageAttr, out uColorKey);
 
-			return (IImagePrimitives)new AlphaImage32Primitives(dstBD.Scan0, srcBD.Scan0, 
+			return new AlphaImage32Primitives(dstBD.Scan0, srcBD.Scan0, 
 				dstBD.Stride, srcBD.Stride, dstBD.Height, bColorKey, uColorKey);
 		}
 		public static IImagePrimitives GetAlphaImageDraw(VirtualBitmap dstImage, BitmapData srcBD, ImageAttributes imageAttr)
@@ -33,7 +33,7 @@ namespace Renvaren.Drawing.Imaging
 			uint uColorKey;
 			bool bColorKey = GetColorKey(imageAttr, out uColorKey);
 
-			return (IImagePrimitives)new AlphaImage32Primitives(dstImage.Scan0, srcBD.Scan0, 
+			return new AlphaImage32Primitives(dstImage.Scan0, srcBD.Scan0, 
 				dstImage.Stride, srcBD.Stride, dstImage.Height, bColorKey, uColorKey);
 		}
 
@@ -195,13 +195,13 @@ namespace Renvaren.Drawing.Imaging
 			if (dstX<0)
 			{
 				srcRect.X -= dstX;
-				width += (int)dstX;
+				width += dstX;
 				dstX = 0;
 			}
 			if (dstY <0)
 			{
-				srcRect.Y -= (int)dstY;
-				height += (int)dstY;
+				srcRect.Y -= dstY;
+				height += dstY;
 				dstY = 0;
 			}
 
