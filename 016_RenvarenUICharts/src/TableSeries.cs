@@ -185,7 +185,7 @@ namespace Renvaren.UICharts
                 if (m_ownArguments == null)
                 {
                     FinancialSeries financial = series as FinancialSeries;
-                    if (financial != null && (Series)financial != m_ownArguments)
+                    if (financial != null && financial != m_ownArguments)
                     {
                         if ((m_ownArguments = financial.Arguments) != null)
                         {
@@ -629,7 +629,7 @@ namespace Renvaren.UICharts
                 else if (s.m_displayType == DisplayType.Arguments)
                 {
                     m_ownArguments = s;
-                    if ((Series)m_arguments != s)
+                    if (m_arguments != s)
                         SetArguments(s);
                 }
             }

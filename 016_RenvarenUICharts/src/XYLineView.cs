@@ -214,7 +214,7 @@ namespace Renvaren.UICharts
                         float k = (float)(prevY - curY) / (float)(prevX - curX);
                         float n = prevY - k * prevX;
                         int rx = p.Y - (int)(n + k * p.X);
-                        if (System.Math.Abs((int)rx) < m_hitDelta)
+                        if (System.Math.Abs(rx) < m_hitDelta)
                             return YFirstSeriesIndex + i + ((System.Math.Abs(x - prevX) < System.Math.Abs(x - curX)) ? -1 : 0);
                     }
                     return -1;

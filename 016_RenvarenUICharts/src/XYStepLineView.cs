@@ -170,7 +170,7 @@ namespace Renvaren.UICharts
 
 			// Adding 0.5 before the int cast rounds non-negative pixels to the nearest value; X
 			// also moves to the slot's left edge.
-			double dblX = (double)m_xA + 0.5 + m_pointShift - xOff, dblY = (double)m_yA + 0.5;
+			double dblX = m_xA + 0.5 + m_pointShift - xOff, dblY = m_yA + 0.5;
 
 			for (int i = 0; i < count; i++)
 			{
