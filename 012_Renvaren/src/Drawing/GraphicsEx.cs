@@ -79,7 +79,7 @@ namespace Renvaren.Drawing
                 throw new System.ArgumentException("All bitmaps must have the some PixelFormat");
             // Only this exact PixelFormat value is accepted, since both blend paths read pixels as
             // ushort.
-            if (((int)format) != 135174)
+            if (format != PixelFormat.Format16bppRgb565)
                 throw new System.ArgumentException("Bitmaps must have 16 bits per pixel");
 
             if (NativeHelper.HasNative)
