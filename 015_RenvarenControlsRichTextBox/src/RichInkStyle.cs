@@ -23,7 +23,7 @@ namespace Renvaren.Controls.RichTextBox {
         }
         public FontStyle FontStyle {
             get {
-                FontStyle result = (FontStyle)0;
+                FontStyle result = FontStyle.Regular;
                 if( FontBold ) { result |= FontStyle.Bold; }
                 if( FontItalic ) { result |= FontStyle.Italic; }
                 if( FontUnderline ) { result |= FontStyle.Underline; }
