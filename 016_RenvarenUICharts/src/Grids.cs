@@ -262,7 +262,7 @@ namespace Renvaren.UICharts
 				GridHelper[] gridHelper = m_axis.m_axisGridHelper.m_gridHelper;
 				int gridCount = gridHelper.Length;
 				int currPos;
-				int tmp = 0;
+				int gridIndex = 0;
 				int minorCount = m_axis.Tickmarks.GetActualMinorCount();
 				
 				if (minorCount > 1 && m_displayType == MarksDisplay.MajorAndMinors)
@@ -275,26 +275,26 @@ namespace Renvaren.UICharts
 						// Pixel distance between minor lines; e.g. step 10, scale 3 and 5 minors
 						// give 6 pixels.
 						double gridStep = m_axis.m_axisGridHelper.m_gridStep * m_axis.Scale / minorCount;
-						double i3 = gridHelper[tmp++].Position;
+						double minorPos = gridHelper[gridIndex++].Position;
 						do
 						{
-							currPos = gridHelper[tmp++].Position;
+							currPos = gridHelper[gridIndex++].Position;
 							// Stops one pixel short of the next major position so a minor line
 							// never overdraws the major line.
-							while((int)(i3 += gridStep) < currPos - 1)
+							while((int)(minorPos += gridStep) < currPos - 1)
 							{
-								if(i3 >= x1)
-									g.DrawLine(m_minorGridPen, (int)i3, y1, (int)i3, y2);
+								if(minorPos >= x1)
+									g.DrawLine(m_minorGridPen, (int)minorPos, y1, (int)minorPos, y2);
 							}
-							i3 = currPos;
-						}while(tmp < gridCount && i3 + gridStep < x2);
+							minorPos = currPos;
+						}while(gridIndex < gridCount && minorPos + gridStep < x2);
 					}
 				}
-				tmp = 0;
+				gridIndex = 0;
 				// Skip major positions left of the clip, then draw up to and including x2.
-				while(tmp < gridCount && (currPos = gridHelper[tmp].Position) < x1)
-					tmp++;
-				while(tmp < gridCount && (currPos = gridHelper[tmp++].Position) <= x2)
+				while(gridIndex < gridCount && (currPos = gridHelper[gridIndex].Position) < x1)
+					gridIndex++;
+				while(gridIndex < gridCount && (currPos = gridHelper[gridIndex++].Position) <= x2)
 					g.DrawLine(m_majorGridPen, currPos, y1, currPos, y2);
 			}
 		}
@@ -350,7 +350,7 @@ namespace Renvaren.UICharts
 				GridHelper[] gridHelper = m_axis.m_axisGridHelper.m_gridHelper;
 				int gridCount = gridHelper.Length;
 				int currPos;
-				int tmp = 0;
+				int gridIndex = 0;
 				int minorCount = m_axis.Tickmarks.GetActualMinorCount();
 				
 				if (minorCount > 1 && m_displayType == MarksDisplay.MajorAndMinors)
@@ -358,25 +358,25 @@ namespace Renvaren.UICharts
 					if (m_minorGridPen.Color.A > 0 && gridCount > 1 && m_axis.m_axisGridHelper.m_gridStep == m_axis.ActualGridSpacing)
 					{			
 						double gridStep = m_axis.m_axisGridHelper.m_gridStep * m_axis.Scale / minorCount;
-						double i3 = gridHelper[tmp++].Position;
+						double minorPos = gridHelper[gridIndex++].Position;
 						do
 						{
-							currPos = gridHelper[tmp++].Position;
+							currPos = gridHelper[gridIndex++].Position;
 							// Vertical minor lines walk upwards by decreasing the pixel value.
-							while((int)(i3 -= gridStep) > currPos - 1)
+							while((int)(minorPos -= gridStep) > currPos - 1)
 							{
-								if(i3 < y2)
-									g.DrawLine(m_minorGridPen, x1, (int)i3, x2, (int)i3);
+								if(minorPos < y2)
+									g.DrawLine(m_minorGridPen, x1, (int)minorPos, x2, (int)minorPos);
 							}
-							i3 = currPos;
-						}while(tmp < gridCount && i3 - gridStep > y1);
+							minorPos = currPos;
+						}while(gridIndex < gridCount && minorPos - gridStep > y1);
 					}
 				}
 
-				tmp = 0;
-				while(tmp < gridCount && (currPos = gridHelper[tmp].Position) > y2)
-					tmp++;
-				while(tmp < gridCount && (currPos = gridHelper[tmp++].Position) >= y1)
+				gridIndex = 0;
+				while(gridIndex < gridCount && (currPos = gridHelper[gridIndex].Position) > y2)
+					gridIndex++;
+				while(gridIndex < gridCount && (currPos = gridHelper[gridIndex++].Position) >= y1)
 					g.DrawLine(m_majorGridPen, x1, currPos, x2, currPos);
 			}
 		}
