@@ -3539,13 +3539,13 @@ namespace Renvaren.Controls.SmartGrid
 								nFirstVisibleRowIndex--;
 							nDynamicDockedRowsHeight += Rows[nFirstVisibleRowIndex].Height;
 						}
-						Rectangle d1 = new Rectangle(cr.X, cr.Y + nDHeight, nWidth, nHeight - nDHeight - nHScrollBarHeight - nDynamicDockedRowsHeight);
-						Rectangle s1 = new Rectangle(cr.X, cr.Y + nDHeight + nDynamicDockedRowsHeight, nWidth, d1.Height);
+						Rectangle destRect = new Rectangle(cr.X, cr.Y + nDHeight, nWidth, nHeight - nDHeight - nHScrollBarHeight - nDynamicDockedRowsHeight);
+						Rectangle srcRect = new Rectangle(cr.X, cr.Y + nDHeight + nDynamicDockedRowsHeight, nWidth, destRect.Height);
 
 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE)
-							grBF.DrawImage(bfTE, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfTE, destRect, srcRect, GraphicsUnit.Pixel);
 						else
-							grBF.DrawImage(bfBF, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfBF, destRect, srcRect, GraphicsUnit.Pixel);
 						nResult = iPrevLastVisibleRowIndex - iPrevFirstVisibleRowIndex + (ColumnHeadersVisible ? 1 : 0) + nDockedRows - iScrollDifV;
 					}
 					else
@@ -3563,13 +3563,13 @@ namespace Renvaren.Controls.SmartGrid
 							for (; (i < -iScrollDifV - 1 && Rows[j].Height <= 0); j--) ;
 						}
 
-						Rectangle d1 = new Rectangle(cr.X, cr.Y + nDHeight + nDynamicDockedRowsHeight, nWidth, nHeight - nDHeight - nHScrollBarHeight - nDynamicDockedRowsHeight);
-						Rectangle s1 = new Rectangle(cr.X, cr.Y + nDHeight, nWidth, d1.Height);
+						Rectangle destRect = new Rectangle(cr.X, cr.Y + nDHeight + nDynamicDockedRowsHeight, nWidth, nHeight - nDHeight - nHScrollBarHeight - nDynamicDockedRowsHeight);
+						Rectangle srcRect = new Rectangle(cr.X, cr.Y + nDHeight, nWidth, destRect.Height);
 
 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE)
-							grBF.DrawImage(bfTE, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfTE, destRect, srcRect, GraphicsUnit.Pixel);
 						else
-							grBF.DrawImage(bfBF, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfBF, destRect, srcRect, GraphicsUnit.Pixel);
 
 						nResult = iScrollDifV - nDockedRows - (ColumnHeadersVisible ? 1 : 0);
 					}
@@ -3606,13 +3606,13 @@ namespace Renvaren.Controls.SmartGrid
 					int nX = cr.X + nVSHeaderW;
 					if (iScrollDifH > 0)
 					{
-						Rectangle d1 = new Rectangle(nX + nDockedColumnsWidth, cr.Y, cr.Width - nDockedColumnsWidth - iScrollDifH, cr.Height);
-						Rectangle s1 = new Rectangle(nX + nDockedColumnsWidth + iScrollDifH, cr.Y, cr.Width - nDockedColumnsWidth - iScrollDifH, cr.Height);
+						Rectangle destRect = new Rectangle(nX + nDockedColumnsWidth, cr.Y, cr.Width - nDockedColumnsWidth - iScrollDifH, cr.Height);
+						Rectangle srcRect = new Rectangle(nX + nDockedColumnsWidth + iScrollDifH, cr.Y, cr.Width - nDockedColumnsWidth - iScrollDifH, cr.Height);
 
 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE)
-							grBF.DrawImage(bfTE, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfTE, destRect, srcRect, GraphicsUnit.Pixel);
 						else
-							grBF.DrawImage(bfBF, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfBF, destRect, srcRect, GraphicsUnit.Pixel);
 
 						int nXCompare = cr.X + cr.Width - iScrollDifH;
 						int nColCount = m_colCells.m_Cells.GetLength(1);
@@ -3632,13 +3632,13 @@ namespace Renvaren.Controls.SmartGrid
 					}
 					else
 					{
-						Rectangle d1 = new Rectangle(nX + nDockedColumnsWidth - iScrollDifH, cr.Y, cr.Width - nDockedColumnsWidth, cr.Height);
-						Rectangle s1 = new Rectangle(nX + nDockedColumnsWidth, cr.Y, cr.Width - nDockedColumnsWidth, cr.Height);
+						Rectangle destRect = new Rectangle(nX + nDockedColumnsWidth - iScrollDifH, cr.Y, cr.Width - nDockedColumnsWidth, cr.Height);
+						Rectangle srcRect = new Rectangle(nX + nDockedColumnsWidth, cr.Y, cr.Width - nDockedColumnsWidth, cr.Height);
 
 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE)
-							grBF.DrawImage(bfTE, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfTE, destRect, srcRect, GraphicsUnit.Pixel);
 						else
-							grBF.DrawImage(bfBF, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfBF, destRect, srcRect, GraphicsUnit.Pixel);
 
 						// kudy bude ist nova bunka po scrollbare
 						int nXCompare = nX + nDockedColumnsWidth - iScrollDifH;
