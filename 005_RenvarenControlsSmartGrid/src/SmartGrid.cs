@@ -2604,7 +2604,7 @@ namespace Renvaren.Controls.SmartGrid
 						// Until the drag passes the sensitivity in both axes it is not a gesture.
 						// The limit is scaled by the display factor so it stays the same physical
 						// distance.
-						if (Math.Abs(m_TouchScrollDiffX) < m_touchSensitivity * ((SizeF)ScaleFactor).Width && Math.Abs(m_TouchScrollDiffY) < m_touchSensitivity * ((SizeF)ScaleFactor).Height)
+						if (Math.Abs(m_TouchScrollDiffX) < m_touchSensitivity * ScaleFactor.Width && Math.Abs(m_TouchScrollDiffY) < m_touchSensitivity * ScaleFactor.Height)
 							return;
 						// The larger axis sets the direction once per gesture; it does not change
 						// until the finger is lifted.
@@ -2728,7 +2728,7 @@ namespace Renvaren.Controls.SmartGrid
 						// BeginInit holds back layout updates between the remove and the insert so
 						// the grid is not redrawn with one column missing.
 						BeginInit();
-						column = (Column)m_colColumns[m_dragDropColumn.columnIndexStart];
+						column = m_colColumns[m_dragDropColumn.columnIndexStart];
 						m_colColumns.RemoveAt(m_dragDropColumn.columnIndexStart);
 						m_colColumns.Insert(m_dragDropColumn.columnIndexEnd, column);
 
@@ -3539,13 +3539,13 @@ namespace Renvaren.Controls.SmartGrid
 								nFirstVisibleRowIndex--;
 							nDynamicDockedRowsHeight += Rows[nFirstVisibleRowIndex].Height;
 						}
-						Rectangle d1 = new Rectangle(cr.X, cr.Y + nDHeight, nWidth, nHeight - nDHeight - nHScrollBarHeight - nDynamicDockedRowsHeight);
-						Rectangle s1 = new Rectangle(cr.X, cr.Y + nDHeight + nDynamicDockedRowsHeight, nWidth, d1.Height);
+						Rectangle destRect = new Rectangle(cr.X, cr.Y + nDHeight, nWidth, nHeight - nDHeight - nHScrollBarHeight - nDynamicDockedRowsHeight);
+						Rectangle srcRect = new Rectangle(cr.X, cr.Y + nDHeight + nDynamicDockedRowsHeight, nWidth, destRect.Height);
 
 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE)
-							grBF.DrawImage(bfTE, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfTE, destRect, srcRect, GraphicsUnit.Pixel);
 						else
-							grBF.DrawImage(bfBF, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfBF, destRect, srcRect, GraphicsUnit.Pixel);
 						nResult = iPrevLastVisibleRowIndex - iPrevFirstVisibleRowIndex + (ColumnHeadersVisible ? 1 : 0) + nDockedRows - iScrollDifV;
 					}
 					else
@@ -3563,13 +3563,13 @@ namespace Renvaren.Controls.SmartGrid
 							for (; (i < -iScrollDifV - 1 && Rows[j].Height <= 0); j--) ;
 						}
 
-						Rectangle d1 = new Rectangle(cr.X, cr.Y + nDHeight + nDynamicDockedRowsHeight, nWidth, nHeight - nDHeight - nHScrollBarHeight - nDynamicDockedRowsHeight);
-						Rectangle s1 = new Rectangle(cr.X, cr.Y + nDHeight, nWidth, d1.Height);
+						Rectangle destRect = new Rectangle(cr.X, cr.Y + nDHeight + nDynamicDockedRowsHeight, nWidth, nHeight - nDHeight - nHScrollBarHeight - nDynamicDockedRowsHeight);
+						Rectangle srcRect = new Rectangle(cr.X, cr.Y + nDHeight, nWidth, destRect.Height);
 
 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE)
-							grBF.DrawImage(bfTE, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfTE, destRect, srcRect, GraphicsUnit.Pixel);
 						else
-							grBF.DrawImage(bfBF, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfBF, destRect, srcRect, GraphicsUnit.Pixel);
 
 						nResult = iScrollDifV - nDockedRows - (ColumnHeadersVisible ? 1 : 0);
 					}
@@ -3606,13 +3606,13 @@ namespace Renvaren.Controls.SmartGrid
 					int nX = cr.X + nVSHeaderW;
 					if (iScrollDifH > 0)
 					{
-						Rectangle d1 = new Rectangle(nX + nDockedColumnsWidth, cr.Y, cr.Width - nDockedColumnsWidth - iScrollDifH, cr.Height);
-						Rectangle s1 = new Rectangle(nX + nDockedColumnsWidth + iScrollDifH, cr.Y, cr.Width - nDockedColumnsWidth - iScrollDifH, cr.Height);
+						Rectangle destRect = new Rectangle(nX + nDockedColumnsWidth, cr.Y, cr.Width - nDockedColumnsWidth - iScrollDifH, cr.Height);
+						Rectangle srcRect = new Rectangle(nX + nDockedColumnsWidth + iScrollDifH, cr.Y, cr.Width - nDockedColumnsWidth - iScrollDifH, cr.Height);
 
 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE)
-							grBF.DrawImage(bfTE, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfTE, destRect, srcRect, GraphicsUnit.Pixel);
 						else
-							grBF.DrawImage(bfBF, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfBF, destRect, srcRect, GraphicsUnit.Pixel);
 
 						int nXCompare = cr.X + cr.Width - iScrollDifH;
 						int nColCount = m_colCells.m_Cells.GetLength(1);
@@ -3632,13 +3632,13 @@ namespace Renvaren.Controls.SmartGrid
 					}
 					else
 					{
-						Rectangle d1 = new Rectangle(nX + nDockedColumnsWidth - iScrollDifH, cr.Y, cr.Width - nDockedColumnsWidth, cr.Height);
-						Rectangle s1 = new Rectangle(nX + nDockedColumnsWidth, cr.Y, cr.Width - nDockedColumnsWidth, cr.Height);
+						Rectangle destRect = new Rectangle(nX + nDockedColumnsWidth - iScrollDifH, cr.Y, cr.Width - nDockedColumnsWidth, cr.Height);
+						Rectangle srcRect = new Rectangle(nX + nDockedColumnsWidth, cr.Y, cr.Width - nDockedColumnsWidth, cr.Height);
 
 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE)
-							grBF.DrawImage(bfTE, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfTE, destRect, srcRect, GraphicsUnit.Pixel);
 						else
-							grBF.DrawImage(bfBF, d1, s1, GraphicsUnit.Pixel);
+							grBF.DrawImage(bfBF, destRect, srcRect, GraphicsUnit.Pixel);
 
 						// kudy bude ist nova bunka po scrollbare
 						int nXCompare = nX + nDockedColumnsWidth - iScrollDifH;
@@ -5015,7 +5015,7 @@ namespace Renvaren.Controls.SmartGrid
 					{
 						// A moved item swaps the two Row objects, so their positions follow the
 						// list.
-						Row doc = (Row)m_colRows[args.NewIndex];
+						Row doc = m_colRows[args.NewIndex];
 						m_colRows[args.NewIndex] = m_colRows[args.OldIndex];
 						m_colRows[args.OldIndex] = doc;
 					}

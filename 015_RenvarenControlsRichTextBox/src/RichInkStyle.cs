@@ -23,7 +23,7 @@ namespace Renvaren.Controls.RichTextBox {
         }
         public FontStyle FontStyle {
             get {
-                FontStyle result = (FontStyle)0;
+                FontStyle result = FontStyle.Regular;
                 if( FontBold ) { result |= FontStyle.Bold; }
                 if( FontItalic ) { result |= FontStyle.Italic; }
                 if( FontUnderline ) { result |= FontStyle.Underline; }
@@ -31,7 +31,7 @@ namespace Renvaren.Controls.RichTextBox {
                 return result;
             }
             set {
-                FontStyle style = (FontStyle)value;
+                FontStyle style = value;
                 bool b;
                 // Each flag is assigned only when it changes, so unchanged attributes are not
                 // marked in risDiff.

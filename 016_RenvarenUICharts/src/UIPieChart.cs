@@ -95,9 +95,7 @@ namespace Renvaren.UICharts
 
 		internal override Renvaren.UIElements.ElementInternalFlags DefaultFlags()
 		{
-			Renvaren.UIElements.ElementInternalFlags f = (Renvaren.UIElements.ElementInternalFlags)0xA0;
-
-			return f;
+			return Renvaren.UIElements.ElementInternalFlags.IsFocusable | Renvaren.UIElements.ElementInternalFlags.ClipContent;
 		}
 		#endregion 
 
@@ -369,7 +367,7 @@ namespace Renvaren.UICharts
 			{
 				UpdateLayout();
 			}
-			else if ((flags & PropertyChangedFlags.ViewChange) != (PropertyChangedFlags)0)
+			else if ((flags & PropertyChangedFlags.ViewChange) != PropertyChangedFlags.NoChange)
 			{
 				Invalidate();
 			}
@@ -392,7 +390,7 @@ namespace Renvaren.UICharts
 			{
 				UpdateLayout();
 			}
-			else if ((change & PropertyChangedFlags.ViewChange) != (PropertyChangedFlags)0)
+			else if ((change & PropertyChangedFlags.ViewChange) != PropertyChangedFlags.NoChange)
 			{
 				Invalidate();
 			}
