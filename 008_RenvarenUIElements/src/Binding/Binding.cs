@@ -345,17 +345,17 @@ namespace Renvaren.UIElements.Binding
 
 		internal void SetValue(object value)
 		{
-			object obj2 = null;
+			object currentItem = null;
 			if (this.fieldInfo != null)
 			{
-				obj2 = this.bindingManager.Current;
-				if (obj2 is IEditableObject)
+				currentItem = this.bindingManager.Current;
+				if (currentItem is IEditableObject)
 				{
-					((IEditableObject)obj2).BeginEdit();
+					((IEditableObject)currentItem).BeginEdit();
 				}
 				if (!this.fieldInfo.IsReadOnly)
 				{
-					this.fieldInfo.SetValue(obj2, value);
+					this.fieldInfo.SetValue(currentItem, value);
 				}
 			}
 			else
@@ -365,11 +365,11 @@ namespace Renvaren.UIElements.Binding
 				{
 					// Without a field, the whole list entry at the current position is replaced.
 					listClass.List[listClass.Position] = value;
-					obj2 = value;
+					currentItem = value;
 				}
 			}
 
-			this.errorText = GetErrorText(obj2);
+			this.errorText = GetErrorText(currentItem);
 		}
 
 		internal BindingManagerBase BindingManagerBase
