@@ -875,13 +875,13 @@ namespace Renvaren.UIElements
                 return DataSourceNullValue;
             }
 
-            object obj1 = this.propInfo.GetValue(this.propObject);
-            if (obj1 == null)
+            object propValue = this.propInfo.GetValue(this.propObject);
+            if (propValue == null)
             {
-                obj1 = this.DataSourceNullValue;
+                propValue = this.DataSourceNullValue;
             }
 
-            return obj1;
+            return propValue;
         }
 
         void SetPropValue(object value)
