@@ -895,11 +895,11 @@ namespace Renvaren.UIElements
 				}
 				// The selected row with a non-stretched template is measured each time and is
 				// never stored, so its expanded height does not replace the cached one.
-				bool flag = iIndex == this.m_listView.SelectedIndex && tmp.VerticalAlignment != VAlignment.Stretch;
-				if ((n & DynamicRowsList.CustomHeight) != DynamicRowsList.CustomHeight || flag)
+				bool isSelectedUnstretched = iIndex == this.m_listView.SelectedIndex && tmp.VerticalAlignment != VAlignment.Stretch;
+				if ((n & DynamicRowsList.CustomHeight) != DynamicRowsList.CustomHeight || isSelectedUnstretched)
 				{
 					n = (ushort)this.m_listView.MeasureTemplateHeight(gx, tmp);
-					if (!flag)
+					if (!isSelectedUnstretched)
 					{
 						this.m_height[iIndex] = (ushort)(n | DynamicRowsList.MeasuredHeight);
 					}
