@@ -181,24 +181,24 @@ namespace Renvaren.UIElements.Internals
 			if (m_lastMousePos.X != x || m_lastMousePos.Y != y)
 			{
 				m_lastMousePos.Set(x, y, bMouseDown);
-				int num;
+				int slot;
 				// The buffer fills in order first. After that historyHead points to the oldest
 				// entry, which is overwritten.
 				if (historyCount < DEFAULT_CAPACITY)
 				{
-					num = historyCount;
+					slot = historyCount;
 					historyCount++;
 				}
 				else
 				{
-					num = historyHead;
+					slot = historyHead;
 					historyHead++;
 					if (historyHead == DEFAULT_CAPACITY)
 					{
 						historyHead = 0;
 					}
 				}
-				history[num] = m_lastMousePos;
+				history[slot] = m_lastMousePos;
 			}
 		}
 
@@ -209,10 +209,10 @@ namespace Renvaren.UIElements.Internals
 
 		private TouchInfo GetAtIndex(int index)
 		{
-			var num = historyHead + index;
-			if (num >= DEFAULT_CAPACITY)
-				num -= DEFAULT_CAPACITY;
-			return history[num];
+			var slot = historyHead + index;
+			if (slot >= DEFAULT_CAPACITY)
+				slot -= DEFAULT_CAPACITY;
+			return history[slot];
 		}
 
 		internal TouchInfo GetPrev(ref int idx, ref int count)
