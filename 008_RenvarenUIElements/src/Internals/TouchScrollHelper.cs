@@ -266,8 +266,8 @@ namespace Renvaren.UIElements.Internals
 			if(m_autoscroll.AutoThread != null && IsScrolling) 
 			{
 				UIElement call;
-				var flag = TestMoveChange(e, out call);
-				if (flag == ScrollDirection)
+				var moveDirection = TestMoveChange(e, out call);
+				if (moveDirection == ScrollDirection)
 				{
 					m_continueTimeout = UIElementControl.MouseGesture.LastPositionTime;
 					return;
