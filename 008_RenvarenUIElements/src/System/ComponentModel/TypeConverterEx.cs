@@ -145,8 +145,8 @@ namespace System.ComponentModel
 					break;
 				}
 			}
-			float num3 = Convert.ToSingle(emSize.Substring(0, index).Trim(), NumberFormatInfo.InvariantInfo);
-			FontStyle regular = FontStyle.Regular;
+			float fontSize = Convert.ToSingle(emSize.Substring(0, index).Trim(), NumberFormatInfo.InvariantInfo);
+			FontStyle fontStyle = FontStyle.Regular;
 			if (value.Length > 0)
 			{
 				if (value.StartsWith("style"))
@@ -164,16 +164,16 @@ namespace System.ComponentModel
 				}
 				if (index >= 0)
 				{
-					string[] str3 = value.Split(new char[] { ',' });
-					foreach (string str2 in str3)
+					string[] styleNames = value.Split(new char[] { ',' });
+					foreach (string styleName in styleNames)
 					{
 						// Each comma-separated part is combined into the style flags; an unknown
 						// name throws in EnumFromString.
-						regular |= (FontStyle)TypeConverterEx.EnumFromString(typeof(FontStyle), str2);
+						fontStyle |= (FontStyle)TypeConverterEx.EnumFromString(typeof(FontStyle), styleName);
 					}
 				}
 			}
-			return new Font(name, num3, regular);
+			return new Font(name, fontSize, fontStyle);
 		}
 
 		public static string FontToString(object value)
