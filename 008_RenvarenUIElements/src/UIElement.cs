@@ -1424,12 +1424,12 @@ namespace Renvaren.UIElements
 					// this collection.
 					if (targetElement is UIPanel)
 					{
-						var element2 = (targetElement as UIPanel).Children.GetNextByTabIndex(null, forward, tabStopOnly, nested);
-						if (element2 == null)
+						var nextElement = (targetElement as UIPanel).Children.GetNextByTabIndex(null, forward, tabStopOnly, nested);
+						if (nextElement == null)
 						{
-							element2 = this.GetNextByTabIndex(targetElement, forward, tabStopOnly, nested);
+							nextElement = this.GetNextByTabIndex(targetElement, forward, tabStopOnly, nested);
 						}
-						return element2;
+						return nextElement;
 					}
 				}
 				return targetElement;
