@@ -901,7 +901,7 @@ namespace Renvaren.UIElements.Internals
 		{
 			NativeMethods.MSG keyMsg = new NativeMethods.MSG();
 			// peek message
-			if (NativeMethods.PeekMessage(ref keyMsg, hWnd, (uint)0x100, 0x101, 0) == 0)
+			if (NativeMethods.PeekMessage(ref keyMsg, hWnd, (uint)WM.WM_KEYDOWN, (uint)WM.WM_KEYUP, 0) == 0)
 				return Keys.None;
 			// For key messages wParam carries the virtual-key code, which maps directly onto Keys.
 			return (Keys)(int)keyMsg.wParam;
