@@ -211,7 +211,7 @@ namespace Renvaren.UIElements
 		{			
 			text = text ?? string.Empty;
 
-			return (object)text.GetHashCode();
+			return text.GetHashCode();
 		}
 
 		/// <summary>
@@ -389,7 +389,7 @@ namespace Renvaren.UIElements
 						// With no newline the whole text is one row, and the width already
 						// measured is reused.
 						rowHeight = size.Height;
-						rows.Add(new DrawLineData(0, length, (int)size.Width));
+						rows.Add(new DrawLineData(0, length, size.Width));
 					}
 					else
 					{
@@ -405,7 +405,7 @@ namespace Renvaren.UIElements
 							// The row height is the tallest row measured. Every output line is
 							// later given this same height.
 							rowHeight = System.Math.Max(rowHeight, subSize.Height);
-							rows.Add(new DrawLineData(j, pos, (int)subSize.Width));
+							rows.Add(new DrawLineData(j, pos, subSize.Width));
 
 
 							j = n + 1;
@@ -441,7 +441,7 @@ namespace Renvaren.UIElements
 							subSize = MeasureString(gr, subText, scaledFont);
 
 							rowHeight = System.Math.Max(rowHeight, subSize.Height);
-							rows.Add(new DrawLineData(j, pos, (int)subSize.Width));
+							rows.Add(new DrawLineData(j, pos, subSize.Width));
 						}
 					}
 					#endregion
