@@ -132,7 +132,7 @@ namespace Renvaren.UIElements.Themes
                             if (prop != null)
                             {
                                 object[] idx = null;
-                                prop.SetValue(this, (object)fObj, idx);
+                                prop.SetValue(this, fObj, idx);
                             }
                         }
                     }
