@@ -719,7 +719,7 @@ namespace Renvaren.UIElements.Themes
 						{
 							// The resolved property handler is cached on the style value, so
 							// lookup in the theme happens once per value.
-							sv.Property = m_theme.StyledProperties[(object)sv.Name] as UIStyledProperty;
+							sv.Property = m_theme.StyledProperties[sv.Name] as UIStyledProperty;
 							if (sv.Property == null)
 							{
 								sv.Property = UITheme.DefaultStyledProperty;
