@@ -44,7 +44,7 @@ namespace Renvaren.UIElements.Themes
 		{
 			for (int i = m_lastDecodedIndex; i < m_styleValues.Count; i++)
 			{
-				StyleValue value = (StyleValue)m_styleValues[i];
+				StyleValue value = m_styleValues[i];
 				switch (value.Name)
 				{
 					case "ForeColor":
@@ -136,7 +136,7 @@ namespace Renvaren.UIElements.Themes
 		{
 			for (int i = m_lastDecodedIndex; i < m_styleValues.Count; i++)
 			{
-				StyleValue value = (StyleValue)m_styleValues[i];
+				StyleValue value = m_styleValues[i];
 				switch (value.Name)
 				{
 					case "BackColor":
