@@ -306,7 +306,7 @@ namespace Renvaren.UIElements
                 // trigger a push when it is already empty.
                 if (!value.Equals(m_formatString))
                 {
-                    m_formatString = (string)value;
+                    m_formatString = value;
                     if (this.IsBinding)
                     {
                         this.PushData();
