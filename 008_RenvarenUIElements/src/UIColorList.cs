@@ -203,7 +203,7 @@ namespace Renvaren.UIElements
 
 				// The interface is rebuilt before the data source is assigned, so binding events
 				// already see the new list.
-				m_colorInterface = new ColorInterface(this, (ColorList)value, m_colorInterface.ColorBoxSize);
+				m_colorInterface = new ColorInterface(this, value, m_colorInterface.ColorBoxSize);
 				base.DataSource = value;
 			}
 		}
