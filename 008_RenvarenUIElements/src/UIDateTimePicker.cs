@@ -256,7 +256,7 @@ namespace Renvaren.UIElements
 		{
 			get 
 			{
-				UIControl control = this.ContentElement as UIControl;
+				UIControl control = this.ContentElement;
 				if (control == null)
 					return null;
 				return control; 
