@@ -2308,7 +2308,7 @@ namespace Renvaren.UIElements
 		protected internal override void OnWriteXml(UIWriter writer)
 		{
 			// get properties
-			PropertyCache props = writer.GetProperties((UIElement)this);
+			PropertyCache props = writer.GetProperties(this);
 
 			// write properties which have no attribute
 			// layoutRules need layout
