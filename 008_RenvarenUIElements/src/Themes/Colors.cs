@@ -308,7 +308,7 @@ namespace Renvaren.UIElements.Themes
         {
             // BorderThickness is flagged only when it really changes, and the flags are taken
             // before Set overwrites the brush.
-            BrushProperty flags = (BrushProperty)(BrushProperty.BackColor | BrushProperty.ForeColor | (border != a.m_brush.BorderThickness ? BrushProperty.BorderThickness : 0));
+            BrushProperty flags = BrushProperty.BackColor | BrushProperty.ForeColor | (border != a.m_brush.BorderThickness ? BrushProperty.BorderThickness : 0);
             a.Set(Window, Border, WindowText, border);
             // A border of -1 is the value passed for states that keep the normal border.
             UIAppearance.Set(ref a.Disabled, Color.Transparent, DisabledBorder, DisabledText, -1);
@@ -320,7 +320,7 @@ namespace Renvaren.UIElements.Themes
 
         internal void DefaultEditableAppearance(UIElementAppearance a)
         {
-            BrushProperty flags = (BrushProperty)(BrushProperty.BackColor | BrushProperty.ForeColor | (a.m_brush.BorderThickness != 1 ? BrushProperty.BorderThickness : 0));
+            BrushProperty flags = BrushProperty.BackColor | BrushProperty.ForeColor | (a.m_brush.BorderThickness != 1 ? BrushProperty.BorderThickness : 0);
             a.Set(EditableControl, Border, EditableText, 1);
             UIAppearance.Set(ref a.Disabled, Color.Transparent, DisabledBorder, DisabledText, -1);
             UIAppearance.Set(ref a.Focused, Color.Transparent, FocusedBorder, Color.Transparent, m_focusedBorderMultiplier);
@@ -330,7 +330,7 @@ namespace Renvaren.UIElements.Themes
 
         internal void DefaultControlAppearance(UIElementAppearance a, int border, bool bFocusable)
         {
-            BrushProperty flags = (BrushProperty)(BrushProperty.BackColor | BrushProperty.ForeColor | (border != a.m_brush.BorderThickness ? BrushProperty.BorderThickness : 0));
+            BrushProperty flags = BrushProperty.BackColor | BrushProperty.ForeColor | (border != a.m_brush.BorderThickness ? BrushProperty.BorderThickness : 0);
             a.Set(Control, Border, Text, border);
             UIAppearance.Set(ref a.Disabled, DisabledBkgnd, DisabledBorder, DisabledText, border);
             if (bFocusable)
