@@ -510,7 +510,7 @@ namespace Renvaren.UIElements.Internals
 		private void DoScrollLoop(AutoScrollFlags mode)
 		{
 			m_flags &= ~AutoScrollFlags.THREAD_MOVE_MASK; //remove thread flags
-			m_flags |= (AutoScrollFlags)(mode & AutoScrollFlags.THREAD_MOVE_MASK);
+			m_flags |= mode & AutoScrollFlags.THREAD_MOVE_MASK;
 			// The bounce-back always takes BoundsFinishing (300 ms) from now.
 			if ((m_flags & AutoScrollFlags.THREAD_FINISHING) == AutoScrollFlags.THREAD_FINISHING)
 				m_autoscroll.EndTime = (uint)(Environment.TickCount + BoundsFinishing);
