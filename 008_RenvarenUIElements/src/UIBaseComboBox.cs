@@ -293,7 +293,7 @@ namespace Renvaren.UIElements
                         oldContent.Visible = false;
                         oldContent.Dispose();
                     }
-                    UIControl newContent = (UIControl)(m_templates[(int)Template.Content] = value);
+                    UIControl newContent = m_templates[(int)Template.Content] = value;
                     if (newContent != null)
                     {
                         newContent.ResetFont();
