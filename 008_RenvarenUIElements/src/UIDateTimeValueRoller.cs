@@ -386,7 +386,7 @@ namespace Renvaren.UIElements
 				case DateTimeValueType.AMPM:
 					{
 						// Hours 0..11 give index 0 (AM) and hours 12..23 give index 1 (PM).
-						return (int)(tm.Hour/12) % 2;
+						return (tm.Hour/12) % 2;
 					}
 				case DateTimeValueType.Minute:
 					return tm.Minute / m_dateTimeList.Step;
@@ -540,8 +540,8 @@ namespace Renvaren.UIElements
 					break;
 				case DateTimeValueType.AMPM:
 					res = m_dateTimeList.SetItemCount(0, 2, 1);
-					itemIndex = (int)(date.Hour/12) % 2;
-					m_defaultValue = (int)(defaultDate.Hour/12) % 2;
+					itemIndex = (date.Hour/12) % 2;
+					m_defaultValue = (defaultDate.Hour/12) % 2;
 					break;
 				case DateTimeValueType.Day:
 					int dayFirst = 1;
