@@ -145,7 +145,7 @@ namespace Renvaren.UIElements.Templates
 			x += Bounds.Left + Padding.Left;
 			y += Bounds.Top + Padding.Top;
 			if (pX >= x && pX < (x + ((count) * colorBoxWidth)) && pY >= y && pY < y + colorBoxHeight)
-				return (int)((pX - x) / colorBoxWidth);
+				return (pX - x) / colorBoxWidth;
 			return -1;
 		}
 
