@@ -59,7 +59,7 @@ namespace Renvaren.UIElements.Effects
 			if(perc > m_perc)
 			{
 				Rectangle rect = m_animationArea;
-				int alpha = (int)(m_perc * 0xFF / 100);
+				int alpha = m_perc * 0xFF / 100;
 
 				rect.X = rect.Y = 0;
 
