@@ -661,13 +661,13 @@ namespace Renvaren.UIElements
 					if (flags == null)
 						flags = 0x10000000;
 
-					System.Reflection.MethodInfo drawString = type.GetMethod("MeasureText", 
+					System.Reflection.MethodInfo measureText = type.GetMethod("MeasureText", 
 						new Type[] { idc, typeof(string), typeof(Font), typeof(Size), tft });
-					if (drawString != null)
+					if (measureText != null)
 					{
 						// The size from TextRenderer is returned as it is. Only the MeasureString
 						// result needs rounding up.
-						Size tsize = (Size)drawString.Invoke(null, new object[]{ gr, text, font, Size.Empty, flags });
+						Size tsize = (Size)measureText.Invoke(null, new object[]{ gr, text, font, Size.Empty, flags });
 						return tsize;
 					}
 				}
