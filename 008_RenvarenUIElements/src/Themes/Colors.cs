@@ -416,11 +416,11 @@ namespace Renvaren.UIElements.Themes
                         object value = prop.GetValue(this, idx);
                         if (value != null)
                         {
-                            string name2 = getter.Name;
-                            name2 = name2.Substring(4);
+                            string colorName = getter.Name;
+                            colorName = colorName.Substring(4);
 
                             writer.WriteStartElement("Color");
-                            writer.WriteAttributeString("Name", name2);
+                            writer.WriteAttributeString("Name", colorName);
                             writer.WriteAttributeString("Value", TypeConverterEx.ColorToString((Color)value));
                             writer.WriteEndElement();
                         }
@@ -440,7 +440,7 @@ namespace Renvaren.UIElements.Themes
             Dictionary<string, object> stockObjects = reader.StockObjects;
 
             object value;
-            Type frameAppearanceType = this.GetType();
+            Type thisType = this.GetType();
             while (reader.Read())
             {
                 if (reader.NodeType == XmlNodeType.Element)
@@ -450,7 +450,7 @@ namespace Renvaren.UIElements.Themes
                         value = TypeConverterEx.ToColor(reader["Value"]);
                         if (value != null)
                         {
-                            PropertyInfo prop = frameAppearanceType.GetProperty(reader["Name"]);
+                            PropertyInfo prop = thisType.GetProperty(reader["Name"]);
                             if (prop != null && prop.Name != "HighlightColorMask")
                             {
                                 object[] idx = null;
