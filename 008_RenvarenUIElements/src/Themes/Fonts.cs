@@ -96,10 +96,10 @@ namespace Renvaren.UIElements.Themes
                         Font f = prop.GetValue(this, idx) as Font;
                         if (f != null)
                         {
-                            string name2 = getter.Name;
+                            string getterName = getter.Name;
 
                             writer.WriteStartElement("Font");
-                            writer.WriteAttributeString("Name", name2.Substring(4));
+                            writer.WriteAttributeString("Name", getterName.Substring(4));
                             writer.WriteAttributeString("Value", TypeConverterEx.FontToString(f));
                             writer.WriteEndElement();
                         }
@@ -118,7 +118,7 @@ namespace Renvaren.UIElements.Themes
             Dictionary<string, object> stockObjects = reader.StockObjects;
 
             object fObj;
-            Type frameAppearanceType = this.GetType();
+            Type thisType = this.GetType();
             while (reader.Read())
             {
                 if (reader.NodeType == XmlNodeType.Element)
@@ -128,7 +128,7 @@ namespace Renvaren.UIElements.Themes
                         fObj = TypeConverterEx.ToFont(reader["Value"]);
                         if (fObj != null)
                         {
-                            PropertyInfo prop = frameAppearanceType.GetProperty(reader["Name"]);
+                            PropertyInfo prop = thisType.GetProperty(reader["Name"]);
                             if (prop != null)
                             {
                                 object[] idx = null;
