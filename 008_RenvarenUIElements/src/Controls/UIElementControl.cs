@@ -499,25 +499,25 @@ namespace Renvaren.UIElements.Controls
 			{ 
 				// Adds or removes the handler with compare-and-swap without a lock; the loop
 				// retries if another thread changed the delegate between the read and the swap.
-				UITemplateActionEventHandler temp1 = this.m_elementActionHandler;
-				UITemplateActionEventHandler temp2;
+				UITemplateActionEventHandler current = this.m_elementActionHandler;
+				UITemplateActionEventHandler expected;
 				do
 				{
-					temp2 = temp1;
-					UITemplateActionEventHandler temp3 = (UITemplateActionEventHandler)Delegate.Combine(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_elementActionHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					expected = current;
+					UITemplateActionEventHandler updated = (UITemplateActionEventHandler)Delegate.Combine(expected, value);
+					current = Interlocked.CompareExchange(ref this.m_elementActionHandler, updated, expected);
+				}while(current != expected);
 			}
 			remove 
 			{ 
-				UITemplateActionEventHandler temp1 = this.m_elementActionHandler;
-				UITemplateActionEventHandler temp2;
+				UITemplateActionEventHandler current = this.m_elementActionHandler;
+				UITemplateActionEventHandler expected;
 				do
 				{
-					temp2 = temp1;
-					UITemplateActionEventHandler temp3 = (UITemplateActionEventHandler)Delegate.Remove(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_elementActionHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					expected = current;
+					UITemplateActionEventHandler updated = (UITemplateActionEventHandler)Delegate.Remove(expected, value);
+					current = Interlocked.CompareExchange(ref this.m_elementActionHandler, updated, expected);
+				}while(current != expected);
 			}
 		}
 
@@ -1017,25 +1017,25 @@ namespace Renvaren.UIElements.Controls
 		{
 			add 
 			{ 
-				EventHandler temp1 = m_gotElementFocusHandler;
-				EventHandler temp2;
+				EventHandler current = m_gotElementFocusHandler;
+				EventHandler expected;
 				do
 				{
-					temp2 = temp1;
-					EventHandler temp3 = (EventHandler)Delegate.Combine(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					expected = current;
+					EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+					current = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, updated, expected);
+				}while(current != expected);
 			}
 			remove 
 			{ 
-				EventHandler temp1 = m_gotElementFocusHandler;
-				EventHandler temp2;
+				EventHandler current = m_gotElementFocusHandler;
+				EventHandler expected;
 				do
 				{
-					temp2 = temp1;
-					EventHandler temp3 = (EventHandler)Delegate.Remove(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					expected = current;
+					EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+					current = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, updated, expected);
+				}while(current != expected);
 			}
 
 		}
@@ -1043,25 +1043,25 @@ namespace Renvaren.UIElements.Controls
 		{
 			add 
 			{ 
-				EventHandler temp1 = m_lostElementFocusHandler;
-				EventHandler temp2;
+				EventHandler current = m_lostElementFocusHandler;
+				EventHandler expected;
 				do
 				{
-					temp2 = temp1;
-					EventHandler temp3 = (EventHandler)Delegate.Combine(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					expected = current;
+					EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+					current = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, updated, expected);
+				}while(current != expected);
 			}
 			remove 
 			{ 
-				EventHandler temp1 = m_lostElementFocusHandler;
-				EventHandler temp2;
+				EventHandler current = m_lostElementFocusHandler;
+				EventHandler expected;
 				do
 				{
-					temp2 = temp1;
-					EventHandler temp3 = (EventHandler)Delegate.Remove(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					expected = current;
+					EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+					current = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, updated, expected);
+				}while(current != expected);
 			}
 		}
 
