@@ -1143,30 +1143,30 @@ namespace Renvaren.UIElements
 
 
 
-            ConvertEventArgs cevent2 = new ConvertEventArgs(value, bindingType);
-            this.OnParse(cevent2);
-            Type binding = Formatter.NullableUnwrap(bindingType);
-            if (cevent2.Value != null)
+            ConvertEventArgs parseEvent = new ConvertEventArgs(value, bindingType);
+            this.OnParse(parseEvent);
+            Type unwrappedType = Formatter.NullableUnwrap(bindingType);
+            if (parseEvent.Value != null)
             {
                 // A value that already matches the unwrapped target type, or is DBNull, is
                 // returned without conversion. For int?, an int result passes.
-                if (cevent2.Value.GetType().IsSubclassOf(binding) || cevent2.Value.GetType() == binding || cevent2.Value is DBNull)
+                if (parseEvent.Value.GetType().IsSubclassOf(unwrappedType) || parseEvent.Value.GetType() == unwrappedType || parseEvent.Value is DBNull)
                 {
-                    return cevent2.Value;
+                    return parseEvent.Value;
                 }
             }
             // This tests the parsed value and the desired type: an empty string for a nullable
             // target becomes null. Example: "" bound to int? stores null.
-            if (value is string && string.IsNullOrEmpty((string)cevent2.Value) && Formatter.IsNullable(cevent2.DesiredType))
+            if (value is string && string.IsNullOrEmpty((string)parseEvent.Value) && Formatter.IsNullable(parseEvent.DesiredType))
                 return null;
 
             if (value is IConvertible)
             {
                 CultureInfo culture = m_cultureInfo != null ? m_cultureInfo : CultureInfo.CurrentCulture;
-                value = Convert.ChangeType(value, binding, culture);
+                value = Convert.ChangeType(value, unwrappedType, culture);
                 if (value != null)
                 {
-                    if (value.GetType().IsSubclassOf(binding) || value.GetType() == binding)
+                    if (value.GetType().IsSubclassOf(unwrappedType) || value.GetType() == unwrappedType)
                     {
                         return value;
                     }
