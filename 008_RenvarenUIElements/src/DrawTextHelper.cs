@@ -667,8 +667,7 @@ namespace Renvaren.UIElements
 					{
 						// The size from TextRenderer is returned as it is. Only the MeasureString
 						// result needs rounding up.
-						Size tsize = (Size)measureText.Invoke(null, new object[]{ gr, text, font, Size.Empty, flags });
-						return tsize;
+						return (Size)measureText.Invoke(null, new object[]{ gr, text, font, Size.Empty, flags });
 					}
 				}
 
