@@ -323,8 +323,7 @@ namespace System.ComponentModel
 			// here.
 			byte[] data = Convert.FromBase64String(value);
 			MemoryStream stream = new MemoryStream(data);
-			Bitmap img = new Bitmap(stream);
-			return img;
+			return new Bitmap(stream);
 		}
 
 		//Arrays
