@@ -183,7 +183,7 @@ namespace Renvaren.UIElements
 			{ 
 				// Only the low byte holds the "parameter set" flags. The high byte holds state
 				// that Reset keeps, so it does not count toward emptiness.
-				return ((m_flags & (BrushFlags)0xFF) == BrushFlags.None); 
+				return ((m_flags & BrushFlags.BrushMask) == BrushFlags.None); 
 			}
 		}
 
