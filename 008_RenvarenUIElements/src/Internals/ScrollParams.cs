@@ -194,7 +194,7 @@ namespace Renvaren.UIElements.Internals
 		/// </summary>
 		public bool RecalculateOrigin(ref int iPos, int delay)
 		{
-			int frames = delay / 25;
+			int frames = delay / TouchScrollHelper.FrameDelay;
 			if (delay <= 0 || frames == 0)
 			{
 				iPos = this.FinishPos;
