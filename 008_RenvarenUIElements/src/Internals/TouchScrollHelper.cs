@@ -566,19 +566,17 @@ namespace Renvaren.UIElements.Internals
 					{
 						Point curFPos = m_ScrollView.ScrollPosition;
 						var time = (uint)Environment.TickCount;
-						// dY holds X and dX holds Y; the names are swapped, and the Point is built
-						// in the matching order.
-						int dY = curFPos.X,
-							dX = curFPos.Y;
+						int posX = curFPos.X,
+							posY = curFPos.Y;
 						int rtime = (int)(m_autoscroll.EndTime - time);
 
-						bool finishingY = m_vSizes.RecalculateOrigin(ref dX, rtime);
-						bool finishingX = m_hSizes.RecalculateOrigin(ref dY, rtime);
+						bool finishingY = m_vSizes.RecalculateOrigin(ref posY, rtime);
+						bool finishingX = m_hSizes.RecalculateOrigin(ref posX, rtime);
 						
 						if (finishingX || finishingY)
 						{
 							m_flags |= AutoScrollFlags.THREAD_FINISHING;
-							SetScrollPos(new Point(dY, dX), ScrollType.Scroll);
+							SetScrollPos(new Point(posX, posY), ScrollType.Scroll);
 						}
 						else
 							Close(false);
