@@ -499,25 +499,25 @@ namespace Renvaren.UIElements.Controls
 			{ 
 				// Adds or removes the handler with compare-and-swap without a lock; the loop
 				// retries if another thread changed the delegate between the read and the swap.
-				UITemplateActionEventHandler current = this.m_elementActionHandler;
-				UITemplateActionEventHandler expected;
+				UITemplateActionEventHandler handler = this.m_elementActionHandler;
+				UITemplateActionEventHandler oldHandler;
 				do
 				{
-					expected = current;
-					UITemplateActionEventHandler updated = (UITemplateActionEventHandler)Delegate.Combine(expected, value);
-					current = Interlocked.CompareExchange(ref this.m_elementActionHandler, updated, expected);
-				}while(current != expected);
+					oldHandler = handler;
+					UITemplateActionEventHandler newHandler = (UITemplateActionEventHandler)Delegate.Combine(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_elementActionHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 			remove 
 			{ 
-				UITemplateActionEventHandler current = this.m_elementActionHandler;
-				UITemplateActionEventHandler expected;
+				UITemplateActionEventHandler handler = this.m_elementActionHandler;
+				UITemplateActionEventHandler oldHandler;
 				do
 				{
-					expected = current;
-					UITemplateActionEventHandler updated = (UITemplateActionEventHandler)Delegate.Remove(expected, value);
-					current = Interlocked.CompareExchange(ref this.m_elementActionHandler, updated, expected);
-				}while(current != expected);
+					oldHandler = handler;
+					UITemplateActionEventHandler newHandler = (UITemplateActionEventHandler)Delegate.Remove(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_elementActionHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 		}
 
@@ -1017,25 +1017,25 @@ namespace Renvaren.UIElements.Controls
 		{
 			add 
 			{ 
-				EventHandler current = m_gotElementFocusHandler;
-				EventHandler expected;
+				EventHandler handler = m_gotElementFocusHandler;
+				EventHandler oldHandler;
 				do
 				{
-					expected = current;
-					EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
-					current = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, updated, expected);
-				}while(current != expected);
+					oldHandler = handler;
+					EventHandler newHandler = (EventHandler)Delegate.Combine(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 			remove 
 			{ 
-				EventHandler current = m_gotElementFocusHandler;
-				EventHandler expected;
+				EventHandler handler = m_gotElementFocusHandler;
+				EventHandler oldHandler;
 				do
 				{
-					expected = current;
-					EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
-					current = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, updated, expected);
-				}while(current != expected);
+					oldHandler = handler;
+					EventHandler newHandler = (EventHandler)Delegate.Remove(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 
 		}
@@ -1043,25 +1043,25 @@ namespace Renvaren.UIElements.Controls
 		{
 			add 
 			{ 
-				EventHandler current = m_lostElementFocusHandler;
-				EventHandler expected;
+				EventHandler handler = m_lostElementFocusHandler;
+				EventHandler oldHandler;
 				do
 				{
-					expected = current;
-					EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
-					current = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, updated, expected);
-				}while(current != expected);
+					oldHandler = handler;
+					EventHandler newHandler = (EventHandler)Delegate.Combine(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 			remove 
 			{ 
-				EventHandler current = m_lostElementFocusHandler;
-				EventHandler expected;
+				EventHandler handler = m_lostElementFocusHandler;
+				EventHandler oldHandler;
 				do
 				{
-					expected = current;
-					EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
-					current = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, updated, expected);
-				}while(current != expected);
+					oldHandler = handler;
+					EventHandler newHandler = (EventHandler)Delegate.Remove(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 		}
 
