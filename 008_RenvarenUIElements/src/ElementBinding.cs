@@ -787,17 +787,17 @@ namespace Renvaren.UIElements
                 }
                 if (this.FormattingEnabled)
                 {
-                    ElementBindingCompleteEventArgs bindingCompleteEventArgs1 = this.CreateBindingCompleteEventArgs(BindingCompleteContext.DataSourceUpdate, ex);
-                    this.OnBindingComplete(bindingCompleteEventArgs1);
+                    ElementBindingCompleteEventArgs bindingCompleteEventArgs = this.CreateBindingCompleteEventArgs(BindingCompleteContext.DataSourceUpdate, ex);
+                    this.OnBindingComplete(bindingCompleteEventArgs);
                     // The edit counts as committed only if handlers neither cancelled nor saw an
                     // error; otherwise modified stays set and the next pull tries again.
-                    if (bindingCompleteEventArgs1.BindingCompleteState == BindingCompleteState.Success && !bindingCompleteEventArgs1.Cancel)
+                    if (bindingCompleteEventArgs.BindingCompleteState == BindingCompleteState.Success && !bindingCompleteEventArgs.Cancel)
                     {
                         this.modified = false;
                     }
                     // True tells Target_Validate to cancel validation, keeping focus on the
                     // element.
-                    return bindingCompleteEventArgs1.Cancel;
+                    return bindingCompleteEventArgs.Cancel;
                 }
                 modified = false;
             }
@@ -851,9 +851,9 @@ namespace Renvaren.UIElements
                 }
                 if (this.FormattingEnabled)
                 {
-                    ElementBindingCompleteEventArgs bindingCompleteEventArgs1 = this.CreateBindingCompleteEventArgs(BindingCompleteContext.ControlUpdate, ex);
-                    this.OnBindingComplete(bindingCompleteEventArgs1);
-                    return bindingCompleteEventArgs1.Cancel;
+                    ElementBindingCompleteEventArgs bindingCompleteEventArgs = this.CreateBindingCompleteEventArgs(BindingCompleteContext.ControlUpdate, ex);
+                    this.OnBindingComplete(bindingCompleteEventArgs);
+                    return bindingCompleteEventArgs.Cancel;
                 }
             }
             return false;
