@@ -48,7 +48,7 @@ namespace Renvaren.UIElements.Controls
 
 				if (m_mouseTimer != null)
 				{
-					((Component)m_mouseTimer).Dispose();
+					m_mouseTimer.Dispose();
 					m_mouseTimer = null;
 				}
 
@@ -569,7 +569,7 @@ namespace Renvaren.UIElements.Controls
 			{
 				if (m_mouseTimer != null)
 				{
-					((Component)m_mouseTimer).Dispose();
+					m_mouseTimer.Dispose();
 					m_mouseTimer = null;
 				}
 			}
@@ -600,7 +600,7 @@ namespace Renvaren.UIElements.Controls
 		{
 			if (m_mouseTimer != null)
 			{
-				((Component)m_mouseTimer).Dispose();
+				m_mouseTimer.Dispose();
 				m_mouseTimer = null;
 			}
 			if (m_mouseEvent != null)
@@ -645,7 +645,7 @@ namespace Renvaren.UIElements.Controls
 		{
 			if (m_mouseTimer != null)
 			{
-				((Component)m_mouseTimer).Dispose();
+				m_mouseTimer.Dispose();
 				m_mouseTimer = null;
 			}
 			if (m_mouseEvent != null && m_mouseEvent.m_element != null)
@@ -690,7 +690,7 @@ namespace Renvaren.UIElements.Controls
 
 			if (m_mouseTimer != null)
 			{
-				((Component)m_mouseTimer).Dispose();
+				m_mouseTimer.Dispose();
 				m_mouseTimer = null;
 			}
 
