@@ -667,14 +667,14 @@ namespace Renvaren.UIElements
                         // A new delegate is used for removal as well. Delegates to the same method
                         // on the same instance compare equal, so RemoveValueChanged still finds
                         // the one that was added.
-                        EventHandler evvh = new EventHandler(this.Target_PropertyChanged);
-                        this.propInfo.AddValueChanged(this.propObject, evvh);
+                        EventHandler propertyChangedHandler = new EventHandler(this.Target_PropertyChanged);
+                        this.propInfo.AddValueChanged(this.propObject, propertyChangedHandler);
                     }
 
                     if (this.validateInfo != null)
                     {
-                        CancelEventHandler cevh = new CancelEventHandler(this.Target_Validate);
-                        this.validateInfo.AddEventHandler(this.m_element, cevh);
+                        CancelEventHandler validateHandler = new CancelEventHandler(this.Target_Validate);
+                        this.validateInfo.AddEventHandler(this.m_element, validateHandler);
                     }
                 }
                 return;
@@ -682,14 +682,14 @@ namespace Renvaren.UIElements
 
             if (this.propInfo != null && this.m_element != null && this.propObject != null)
             {
-                EventHandler evvh1 = new EventHandler(this.Target_PropertyChanged);
-                this.propInfo.RemoveValueChanged(this.propObject, evvh1);
+                EventHandler propertyChangedHandler = new EventHandler(this.Target_PropertyChanged);
+                this.propInfo.RemoveValueChanged(this.propObject, propertyChangedHandler);
             }
 
             if (this.validateInfo != null)
             {
-                CancelEventHandler cevh1 = new CancelEventHandler(this.Target_Validate);
-                this.validateInfo.RemoveEventHandler(this.m_element, cevh1);
+                CancelEventHandler validateHandler = new CancelEventHandler(this.Target_Validate);
+                this.validateInfo.RemoveEventHandler(this.m_element, validateHandler);
             }
         }
         internal bool PullData(bool reformat)
