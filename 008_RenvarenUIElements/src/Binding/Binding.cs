@@ -360,11 +360,11 @@ namespace Renvaren.UIElements.Binding
 			}
 			else
 			{
-				CurrencyManager listClass = this.bindingManager as CurrencyManager;
-				if (listClass != null)
+				CurrencyManager currencyManager = this.bindingManager as CurrencyManager;
+				if (currencyManager != null)
 				{
 					// Without a field, the whole list entry at the current position is replaced.
-					listClass.List[listClass.Position] = value;
+					currencyManager.List[currencyManager.Position] = value;
 					currentItem = value;
 				}
 			}
