@@ -306,7 +306,7 @@ namespace Renvaren.UIElements
                 // trigger a push when it is already empty.
                 if (!value.Equals(m_formatString))
                 {
-                    m_formatString = (string)value;
+                    m_formatString = value;
                     if (this.IsBinding)
                     {
                         this.PushData();
@@ -667,14 +667,14 @@ namespace Renvaren.UIElements
                         // A new delegate is used for removal as well. Delegates to the same method
                         // on the same instance compare equal, so RemoveValueChanged still finds
                         // the one that was added.
-                        EventHandler evvh = new EventHandler(this.Target_PropertyChanged);
-                        this.propInfo.AddValueChanged(this.propObject, evvh);
+                        EventHandler propertyChangedHandler = new EventHandler(this.Target_PropertyChanged);
+                        this.propInfo.AddValueChanged(this.propObject, propertyChangedHandler);
                     }
 
                     if (this.validateInfo != null)
                     {
-                        CancelEventHandler cevh = new CancelEventHandler(this.Target_Validate);
-                        this.validateInfo.AddEventHandler(this.m_element, cevh);
+                        CancelEventHandler validateHandler = new CancelEventHandler(this.Target_Validate);
+                        this.validateInfo.AddEventHandler(this.m_element, validateHandler);
                     }
                 }
                 return;
@@ -682,14 +682,14 @@ namespace Renvaren.UIElements
 
             if (this.propInfo != null && this.m_element != null && this.propObject != null)
             {
-                EventHandler evvh1 = new EventHandler(this.Target_PropertyChanged);
-                this.propInfo.RemoveValueChanged(this.propObject, evvh1);
+                EventHandler propertyChangedHandler = new EventHandler(this.Target_PropertyChanged);
+                this.propInfo.RemoveValueChanged(this.propObject, propertyChangedHandler);
             }
 
             if (this.validateInfo != null)
             {
-                CancelEventHandler cevh1 = new CancelEventHandler(this.Target_Validate);
-                this.validateInfo.RemoveEventHandler(this.m_element, cevh1);
+                CancelEventHandler validateHandler = new CancelEventHandler(this.Target_Validate);
+                this.validateInfo.RemoveEventHandler(this.m_element, validateHandler);
             }
         }
         internal bool PullData(bool reformat)
@@ -787,17 +787,17 @@ namespace Renvaren.UIElements
                 }
                 if (this.FormattingEnabled)
                 {
-                    ElementBindingCompleteEventArgs bindingCompleteEventArgs1 = this.CreateBindingCompleteEventArgs(BindingCompleteContext.DataSourceUpdate, ex);
-                    this.OnBindingComplete(bindingCompleteEventArgs1);
+                    ElementBindingCompleteEventArgs bindingCompleteEventArgs = this.CreateBindingCompleteEventArgs(BindingCompleteContext.DataSourceUpdate, ex);
+                    this.OnBindingComplete(bindingCompleteEventArgs);
                     // The edit counts as committed only if handlers neither cancelled nor saw an
                     // error; otherwise modified stays set and the next pull tries again.
-                    if (bindingCompleteEventArgs1.BindingCompleteState == BindingCompleteState.Success && !bindingCompleteEventArgs1.Cancel)
+                    if (bindingCompleteEventArgs.BindingCompleteState == BindingCompleteState.Success && !bindingCompleteEventArgs.Cancel)
                     {
                         this.modified = false;
                     }
                     // True tells Target_Validate to cancel validation, keeping focus on the
                     // element.
-                    return bindingCompleteEventArgs1.Cancel;
+                    return bindingCompleteEventArgs.Cancel;
                 }
                 modified = false;
             }
@@ -851,9 +851,9 @@ namespace Renvaren.UIElements
                 }
                 if (this.FormattingEnabled)
                 {
-                    ElementBindingCompleteEventArgs bindingCompleteEventArgs1 = this.CreateBindingCompleteEventArgs(BindingCompleteContext.ControlUpdate, ex);
-                    this.OnBindingComplete(bindingCompleteEventArgs1);
-                    return bindingCompleteEventArgs1.Cancel;
+                    ElementBindingCompleteEventArgs bindingCompleteEventArgs = this.CreateBindingCompleteEventArgs(BindingCompleteContext.ControlUpdate, ex);
+                    this.OnBindingComplete(bindingCompleteEventArgs);
+                    return bindingCompleteEventArgs.Cancel;
                 }
             }
             return false;
@@ -875,13 +875,13 @@ namespace Renvaren.UIElements
                 return DataSourceNullValue;
             }
 
-            object obj1 = this.propInfo.GetValue(this.propObject);
-            if (obj1 == null)
+            object propValue = this.propInfo.GetValue(this.propObject);
+            if (propValue == null)
             {
-                obj1 = this.DataSourceNullValue;
+                propValue = this.DataSourceNullValue;
             }
 
-            return obj1;
+            return propValue;
         }
 
         void SetPropValue(object value)
@@ -1143,30 +1143,30 @@ namespace Renvaren.UIElements
 
 
 
-            ConvertEventArgs cevent2 = new ConvertEventArgs(value, bindingType);
-            this.OnParse(cevent2);
-            Type binding = Formatter.NullableUnwrap(bindingType);
-            if (cevent2.Value != null)
+            ConvertEventArgs parseEvent = new ConvertEventArgs(value, bindingType);
+            this.OnParse(parseEvent);
+            Type unwrappedType = Formatter.NullableUnwrap(bindingType);
+            if (parseEvent.Value != null)
             {
                 // A value that already matches the unwrapped target type, or is DBNull, is
                 // returned without conversion. For int?, an int result passes.
-                if (cevent2.Value.GetType().IsSubclassOf(binding) || cevent2.Value.GetType() == binding || cevent2.Value is DBNull)
+                if (parseEvent.Value.GetType().IsSubclassOf(unwrappedType) || parseEvent.Value.GetType() == unwrappedType || parseEvent.Value is DBNull)
                 {
-                    return cevent2.Value;
+                    return parseEvent.Value;
                 }
             }
             // This tests the parsed value and the desired type: an empty string for a nullable
             // target becomes null. Example: "" bound to int? stores null.
-            if (value is string && string.IsNullOrEmpty((string)cevent2.Value) && Formatter.IsNullable(cevent2.DesiredType))
+            if (value is string && string.IsNullOrEmpty((string)parseEvent.Value) && Formatter.IsNullable(parseEvent.DesiredType))
                 return null;
 
             if (value is IConvertible)
             {
                 CultureInfo culture = m_cultureInfo != null ? m_cultureInfo : CultureInfo.CurrentCulture;
-                value = Convert.ChangeType(value, binding, culture);
+                value = Convert.ChangeType(value, unwrappedType, culture);
                 if (value != null)
                 {
-                    if (value.GetType().IsSubclassOf(binding) || value.GetType() == binding)
+                    if (value.GetType().IsSubclassOf(unwrappedType) || value.GetType() == unwrappedType)
                     {
                         return value;
                     }

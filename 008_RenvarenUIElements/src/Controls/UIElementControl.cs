@@ -48,7 +48,7 @@ namespace Renvaren.UIElements.Controls
 
 				if (m_mouseTimer != null)
 				{
-					((Component)m_mouseTimer).Dispose();
+					m_mouseTimer.Dispose();
 					m_mouseTimer = null;
 				}
 
@@ -499,25 +499,25 @@ namespace Renvaren.UIElements.Controls
 			{ 
 				// Adds or removes the handler with compare-and-swap without a lock; the loop
 				// retries if another thread changed the delegate between the read and the swap.
-				UITemplateActionEventHandler temp1 = this.m_elementActionHandler;
-				UITemplateActionEventHandler temp2;
+				UITemplateActionEventHandler handler = this.m_elementActionHandler;
+				UITemplateActionEventHandler oldHandler;
 				do
 				{
-					temp2 = temp1;
-					UITemplateActionEventHandler temp3 = (UITemplateActionEventHandler)Delegate.Combine(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_elementActionHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					oldHandler = handler;
+					UITemplateActionEventHandler newHandler = (UITemplateActionEventHandler)Delegate.Combine(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_elementActionHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 			remove 
 			{ 
-				UITemplateActionEventHandler temp1 = this.m_elementActionHandler;
-				UITemplateActionEventHandler temp2;
+				UITemplateActionEventHandler handler = this.m_elementActionHandler;
+				UITemplateActionEventHandler oldHandler;
 				do
 				{
-					temp2 = temp1;
-					UITemplateActionEventHandler temp3 = (UITemplateActionEventHandler)Delegate.Remove(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_elementActionHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					oldHandler = handler;
+					UITemplateActionEventHandler newHandler = (UITemplateActionEventHandler)Delegate.Remove(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_elementActionHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 		}
 
@@ -569,7 +569,7 @@ namespace Renvaren.UIElements.Controls
 			{
 				if (m_mouseTimer != null)
 				{
-					((Component)m_mouseTimer).Dispose();
+					m_mouseTimer.Dispose();
 					m_mouseTimer = null;
 				}
 			}
@@ -600,7 +600,7 @@ namespace Renvaren.UIElements.Controls
 		{
 			if (m_mouseTimer != null)
 			{
-				((Component)m_mouseTimer).Dispose();
+				m_mouseTimer.Dispose();
 				m_mouseTimer = null;
 			}
 			if (m_mouseEvent != null)
@@ -645,7 +645,7 @@ namespace Renvaren.UIElements.Controls
 		{
 			if (m_mouseTimer != null)
 			{
-				((Component)m_mouseTimer).Dispose();
+				m_mouseTimer.Dispose();
 				m_mouseTimer = null;
 			}
 			if (m_mouseEvent != null && m_mouseEvent.m_element != null)
@@ -690,7 +690,7 @@ namespace Renvaren.UIElements.Controls
 
 			if (m_mouseTimer != null)
 			{
-				((Component)m_mouseTimer).Dispose();
+				m_mouseTimer.Dispose();
 				m_mouseTimer = null;
 			}
 
@@ -1017,25 +1017,25 @@ namespace Renvaren.UIElements.Controls
 		{
 			add 
 			{ 
-				EventHandler temp1 = m_gotElementFocusHandler;
-				EventHandler temp2;
+				EventHandler handler = m_gotElementFocusHandler;
+				EventHandler oldHandler;
 				do
 				{
-					temp2 = temp1;
-					EventHandler temp3 = (EventHandler)Delegate.Combine(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					oldHandler = handler;
+					EventHandler newHandler = (EventHandler)Delegate.Combine(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 			remove 
 			{ 
-				EventHandler temp1 = m_gotElementFocusHandler;
-				EventHandler temp2;
+				EventHandler handler = m_gotElementFocusHandler;
+				EventHandler oldHandler;
 				do
 				{
-					temp2 = temp1;
-					EventHandler temp3 = (EventHandler)Delegate.Remove(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					oldHandler = handler;
+					EventHandler newHandler = (EventHandler)Delegate.Remove(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_gotElementFocusHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 
 		}
@@ -1043,25 +1043,25 @@ namespace Renvaren.UIElements.Controls
 		{
 			add 
 			{ 
-				EventHandler temp1 = m_lostElementFocusHandler;
-				EventHandler temp2;
+				EventHandler handler = m_lostElementFocusHandler;
+				EventHandler oldHandler;
 				do
 				{
-					temp2 = temp1;
-					EventHandler temp3 = (EventHandler)Delegate.Combine(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					oldHandler = handler;
+					EventHandler newHandler = (EventHandler)Delegate.Combine(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 			remove 
 			{ 
-				EventHandler temp1 = m_lostElementFocusHandler;
-				EventHandler temp2;
+				EventHandler handler = m_lostElementFocusHandler;
+				EventHandler oldHandler;
 				do
 				{
-					temp2 = temp1;
-					EventHandler temp3 = (EventHandler)Delegate.Remove(temp2, value);
-					temp1 = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, temp3, temp2);
-				}while(temp1 != temp2);
+					oldHandler = handler;
+					EventHandler newHandler = (EventHandler)Delegate.Remove(oldHandler, value);
+					handler = Interlocked.CompareExchange(ref this.m_lostElementFocusHandler, newHandler, oldHandler);
+				}while(handler != oldHandler);
 			}
 		}
 

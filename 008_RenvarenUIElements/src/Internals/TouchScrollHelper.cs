@@ -266,8 +266,8 @@ namespace Renvaren.UIElements.Internals
 			if(m_autoscroll.AutoThread != null && IsScrolling) 
 			{
 				UIElement call;
-				var flag = TestMoveChange(e, out call);
-				if (flag == ScrollDirection)
+				var moveDirection = TestMoveChange(e, out call);
+				if (moveDirection == ScrollDirection)
 				{
 					m_continueTimeout = UIElementControl.MouseGesture.LastPositionTime;
 					return;
@@ -510,7 +510,7 @@ namespace Renvaren.UIElements.Internals
 		private void DoScrollLoop(AutoScrollFlags mode)
 		{
 			m_flags &= ~AutoScrollFlags.THREAD_MOVE_MASK; //remove thread flags
-			m_flags |= (AutoScrollFlags)(mode & AutoScrollFlags.THREAD_MOVE_MASK);
+			m_flags |= mode & AutoScrollFlags.THREAD_MOVE_MASK;
 			// The bounce-back always takes BoundsFinishing (300 ms) from now.
 			if ((m_flags & AutoScrollFlags.THREAD_FINISHING) == AutoScrollFlags.THREAD_FINISHING)
 				m_autoscroll.EndTime = (uint)(Environment.TickCount + BoundsFinishing);
@@ -566,19 +566,17 @@ namespace Renvaren.UIElements.Internals
 					{
 						Point curFPos = m_ScrollView.ScrollPosition;
 						var time = (uint)Environment.TickCount;
-						// dY holds X and dX holds Y; the names are swapped, and the Point is built
-						// in the matching order.
-						int dY = curFPos.X,
-							dX = curFPos.Y;
+						int posX = curFPos.X,
+							posY = curFPos.Y;
 						int rtime = (int)(m_autoscroll.EndTime - time);
 
-						bool finishingY = m_vSizes.RecalculateOrigin(ref dX, rtime);
-						bool finishingX = m_hSizes.RecalculateOrigin(ref dY, rtime);
+						bool finishingY = m_vSizes.RecalculateOrigin(ref posY, rtime);
+						bool finishingX = m_hSizes.RecalculateOrigin(ref posX, rtime);
 						
 						if (finishingX || finishingY)
 						{
 							m_flags |= AutoScrollFlags.THREAD_FINISHING;
-							SetScrollPos(new Point(dY, dX), ScrollType.Scroll);
+							SetScrollPos(new Point(posX, posY), ScrollType.Scroll);
 						}
 						else
 							Close(false);

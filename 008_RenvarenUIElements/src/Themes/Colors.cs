@@ -308,7 +308,7 @@ namespace Renvaren.UIElements.Themes
         {
             // BorderThickness is flagged only when it really changes, and the flags are taken
             // before Set overwrites the brush.
-            BrushProperty flags = (BrushProperty)(BrushProperty.BackColor | BrushProperty.ForeColor | (border != a.m_brush.BorderThickness ? BrushProperty.BorderThickness : 0));
+            BrushProperty flags = BrushProperty.BackColor | BrushProperty.ForeColor | (border != a.m_brush.BorderThickness ? BrushProperty.BorderThickness : 0);
             a.Set(Window, Border, WindowText, border);
             // A border of -1 is the value passed for states that keep the normal border.
             UIAppearance.Set(ref a.Disabled, Color.Transparent, DisabledBorder, DisabledText, -1);
@@ -320,7 +320,7 @@ namespace Renvaren.UIElements.Themes
 
         internal void DefaultEditableAppearance(UIElementAppearance a)
         {
-            BrushProperty flags = (BrushProperty)(BrushProperty.BackColor | BrushProperty.ForeColor | (a.m_brush.BorderThickness != 1 ? BrushProperty.BorderThickness : 0));
+            BrushProperty flags = BrushProperty.BackColor | BrushProperty.ForeColor | (a.m_brush.BorderThickness != 1 ? BrushProperty.BorderThickness : 0);
             a.Set(EditableControl, Border, EditableText, 1);
             UIAppearance.Set(ref a.Disabled, Color.Transparent, DisabledBorder, DisabledText, -1);
             UIAppearance.Set(ref a.Focused, Color.Transparent, FocusedBorder, Color.Transparent, m_focusedBorderMultiplier);
@@ -330,7 +330,7 @@ namespace Renvaren.UIElements.Themes
 
         internal void DefaultControlAppearance(UIElementAppearance a, int border, bool bFocusable)
         {
-            BrushProperty flags = (BrushProperty)(BrushProperty.BackColor | BrushProperty.ForeColor | (border != a.m_brush.BorderThickness ? BrushProperty.BorderThickness : 0));
+            BrushProperty flags = BrushProperty.BackColor | BrushProperty.ForeColor | (border != a.m_brush.BorderThickness ? BrushProperty.BorderThickness : 0);
             a.Set(Control, Border, Text, border);
             UIAppearance.Set(ref a.Disabled, DisabledBkgnd, DisabledBorder, DisabledText, border);
             if (bFocusable)
@@ -416,11 +416,11 @@ namespace Renvaren.UIElements.Themes
                         object value = prop.GetValue(this, idx);
                         if (value != null)
                         {
-                            string name2 = getter.Name;
-                            name2 = name2.Substring(4);
+                            string colorName = getter.Name;
+                            colorName = colorName.Substring(4);
 
                             writer.WriteStartElement("Color");
-                            writer.WriteAttributeString("Name", name2);
+                            writer.WriteAttributeString("Name", colorName);
                             writer.WriteAttributeString("Value", TypeConverterEx.ColorToString((Color)value));
                             writer.WriteEndElement();
                         }
@@ -440,7 +440,7 @@ namespace Renvaren.UIElements.Themes
             Dictionary<string, object> stockObjects = reader.StockObjects;
 
             object value;
-            Type frameAppearanceType = this.GetType();
+            Type thisType = this.GetType();
             while (reader.Read())
             {
                 if (reader.NodeType == XmlNodeType.Element)
@@ -450,7 +450,7 @@ namespace Renvaren.UIElements.Themes
                         value = TypeConverterEx.ToColor(reader["Value"]);
                         if (value != null)
                         {
-                            PropertyInfo prop = frameAppearanceType.GetProperty(reader["Name"]);
+                            PropertyInfo prop = thisType.GetProperty(reader["Name"]);
                             if (prop != null && prop.Name != "HighlightColorMask")
                             {
                                 object[] idx = null;
