@@ -44,9 +44,9 @@ extern char wex_limit_name[64];
 #define WM_OK1 0
 #define WM_OPEN36_1 3
 #define WM_TRANSPOSE1236 37
-/* CrossOverOptions.CrossOverType1 (006 Data/CrossOverOptions.cs): the crossover menu's 1-2/3-6 cross */
+/* CrossOverOptions.CrossOverType1 (Sigma.Model Data/CrossOverOptions.cs): the crossover menu's 1-2/3-6 cross */
 #define COW_1236_CROSS 0x02
-/* CopperCalPlug.SET_REFERENCE_TEST (006 Data/CopperCalPlug.cs) */
+/* CopperCalPlug.SET_REFERENCE_TEST (Sigma.Model Data/CopperCalPlug.cs) */
 #define CAL_SET_REFERENCE_TEST 6
 #define CAL_SET_REFERENCE_PROCESS 7
 
@@ -142,7 +142,7 @@ static double rf_test(void *r, const char *name, const char *array, int nplots, 
     return worst;
 }
 
-/* The grades (006 Data/TestLimitGrade.cs) a limit's name carries ("TIA - Cat 6A Channel",
+/* The grades (Sigma.Model Data/TestLimitGrade.cs) a limit's name carries ("TIA - Cat 6A Channel",
  * "ISO - Class E Channel"); a name that carries none reports 0, LIMIT_CAT_3. */
 static const struct { const char *word, *name; int grade; } limit_grades[] = {
     { "Cat 3", "LIMIT_CAT_3", 0 }, { "Cat 5", "LIMIT_CAT_5", 1 }, { "Cat 5e", "LIMIT_CAT_5E", 2 },

@@ -14,7 +14,7 @@
 typedef int32_t BOOL32;      /* Win32 BOOL, what a bare C# bool marshals to */
 typedef uint16_t WCHAR16;    /* UTF-16 code unit, what LPWStr/PtrToStringUni use */
 
-/* SynelorError (006 Data/SynelorError.cs) values the stand-in returns. */
+/* SynelorError (Sigma.Model Data/SynelorError.cs) values the stand-in returns. */
 #define SYNELOR_NO_ERROR 0
 #define ERROR_NO_USB 16
 #define ERROR_UPGRADE_FAIL 17
@@ -23,7 +23,7 @@ typedef uint16_t WCHAR16;    /* UTF-16 code unit, what LPWStr/PtrToStringUni use
 enum { WEX_UNIT_COPPER = 1, WEX_UNIT_FIBER = 2, WEX_UNIT_MPO = 3 };
 int wex_unit(void);
 
-/* SYNELOR_ProbeType values (006 Data/SYNELOR_ProbeType.cs). */
+/* SYNELOR_ProbeType values (Sigma.Model Data/SYNELOR_ProbeType.cs). */
 #define PROBE_NO_PROBE 0
 #define PROBE_CAT6A_CHANNEL 1
 #define PROBE_CAT6A_LINK 2
@@ -32,7 +32,7 @@ int wex_unit(void);
 #define PROBE_MPO_RX 81
 int wex_probe_type(int remote);
 
-/* Events (DalrovoEventId numbers, 006 Data/ModelEnums.cs). */
+/* Events (DalrovoEventId numbers, Sigma.Model Data/ModelEnums.cs). */
 int wex_reads_events(void);                          /* per library: is it the unit's event source */
 void wex_post(int event_id, int delay_ms);          /* raise event_id after delay_ms */
 void wex_post_repeating(int event_id, int period_ms, int tag); /* every period_ms until stopped */

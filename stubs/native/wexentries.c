@@ -10,7 +10,7 @@
 /* Each library names itself (version text) and says which SynelorError its Init answers. */
 extern const char *wex_lib_name;
 
-/* SIG_PTOV_* event numbers used here (006 Data/ModelEnums.cs DalrovoEventId). */
+/* SIG_PTOV_* event numbers used here (Sigma.Model Data/ModelEnums.cs DalrovoEventId). */
 #define EV_FAREND_CONNECTED 7
 #define EV_AUTOTEST_RESULT_SAVED 23
 #define EV_TALKSET_CALL_STARTED 48

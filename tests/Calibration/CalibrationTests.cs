@@ -7,7 +7,7 @@ using Xunit;
 namespace BelnoLor.Calibration.Tests
 {
     /// <summary>
-    /// The factory probe calibration (021's screen and presenter) on the device stand-in.
+    /// The factory probe calibration (VELTELIX.Calibration's screen and presenter) on the device stand-in.
     /// </summary>
     public class CalibrationTests
     {

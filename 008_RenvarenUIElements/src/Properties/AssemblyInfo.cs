@@ -1,5 +1,0 @@
-using System.Runtime.CompilerServices;
-
-// The charts (016) derive their elements from this library's elements and override its internal
-// members (DefaultFlags, SetDefaultAppearance, ElementInternalFlags).
-[assembly: InternalsVisibleTo("Renvaren.UICharts")]
