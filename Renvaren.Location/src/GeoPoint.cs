@@ -294,10 +294,10 @@ namespace Renvaren.Location {
             double longitude;
             char northHemisphere = 'N';
             char eastHemisphere = 'E';
-            int longitudeDegrees;
             int latitudeDegrees;
-            int longitudeSeconds;
+            int longitudeDegrees;
             int latitudeSeconds;
+            int longitudeSeconds;
 
             // URL format uses the signed decimal values with a fixed comma, and ignores delimiter
             // and hemisphere letters.
@@ -325,50 +325,48 @@ namespace Renvaren.Location {
             }
 
             // Rounds to whole arc seconds, adding 0.5 before truncation because the value is
-            // already non-negative. Despite the names, longitudeSeconds and longitudeDegrees hold
-            // latitude values and the latitude ones hold longitude. For example, 49.1874562 gives
-            // 177075 s and 49 degrees.
-            longitudeSeconds = (int)((latitude * 3600) + 0.5);
-            latitudeSeconds = (int)((longitude * 3600) + 0.5);
+            // already non-negative. For example, 49.1874562 gives 177075 s and 49 degrees.
+            latitudeSeconds = (int)((latitude * 3600) + 0.5);
+            longitudeSeconds = (int)((longitude * 3600) + 0.5);
 
-            longitudeDegrees = longitudeSeconds / 3600;
             latitudeDegrees = latitudeSeconds / 3600;
+            longitudeDegrees = longitudeSeconds / 3600;
 
             if (fmt == eGPSFormat.GPS1) {
                 // Degrees followed by decimal minutes from the rounded seconds. For example,
                 // 177075 - 176400 = 675 s, which is 11.25 minutes.
-                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2}{3}{4} {5} {6}", northHemisphere, longitudeDegrees,
-                    ((float)(longitudeSeconds - 3600 * longitudeDegrees)) / 60.0, delimiter, eastHemisphere, latitudeDegrees, ((float)(latitudeSeconds - 3600 * latitudeDegrees)) / 60.0);
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2}{3}{4} {5} {6}", northHemisphere, latitudeDegrees,
+                    ((float)(latitudeSeconds - 3600 * latitudeDegrees)) / 60.0, delimiter, eastHemisphere, longitudeDegrees, ((float)(longitudeSeconds - 3600 * longitudeDegrees)) / 60.0);
             }
 
             if (fmt == eGPSFormat.GPS2) {
-                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1}{2}{3}{4} {5}{6}", longitudeDegrees, ((float)(longitudeSeconds - 3600 * longitudeDegrees)) / 60.0,
-                    northHemisphere, delimiter, latitudeDegrees, ((float)(latitudeSeconds - 3600 * latitudeDegrees)) / 60.0, eastHemisphere);
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1}{2}{3}{4} {5}{6}", latitudeDegrees, ((float)(latitudeSeconds - 3600 * latitudeDegrees)) / 60.0,
+                    northHemisphere, delimiter, longitudeDegrees, ((float)(longitudeSeconds - 3600 * longitudeDegrees)) / 60.0, eastHemisphere);
             }
 
             if (fmt == eGPSFormat.DDMMSS1) {
                 // The third value is total seconds modulo 60, i.e. the seconds within the minute.
                 // For 177075 it is 15, so the output is 49:11:15.
-                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}:{1:00}:{2:00}{3}{4}{5}:{6:00}:{7:00}{8}", longitudeDegrees, (longitudeSeconds - 3600 * longitudeDegrees) / 60,
-                    longitudeSeconds - 60 * (longitudeSeconds / 60), northHemisphere, delimiter, latitudeDegrees, (latitudeSeconds - 3600 * latitudeDegrees) / 60,
-                    latitudeSeconds - 60 * (latitudeSeconds / 60), eastHemisphere);
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}:{1:00}:{2:00}{3}{4}{5}:{6:00}:{7:00}{8}", latitudeDegrees, (latitudeSeconds - 3600 * latitudeDegrees) / 60,
+                    latitudeSeconds - 60 * (latitudeSeconds / 60), northHemisphere, delimiter, longitudeDegrees, (longitudeSeconds - 3600 * longitudeDegrees) / 60,
+                    longitudeSeconds - 60 * (longitudeSeconds / 60), eastHemisphere);
             }
             if (fmt == eGPSFormat.DDMMSS2) {
-                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}°{1:00}\'{2:00}\"{3}{4}{5}°{6:00}\'{7:00}\"{8}", longitudeDegrees, (longitudeSeconds - 3600 * longitudeDegrees) / 60,
-                    longitudeSeconds - 60 * (longitudeSeconds / 60), northHemisphere, delimiter, latitudeDegrees, (latitudeSeconds - 3600 * latitudeDegrees) / 60,
-                    latitudeSeconds - 60 * (latitudeSeconds / 60), eastHemisphere);
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}°{1:00}\'{2:00}\"{3}{4}{5}°{6:00}\'{7:00}\"{8}", latitudeDegrees, (latitudeSeconds - 3600 * latitudeDegrees) / 60,
+                    latitudeSeconds - 60 * (latitudeSeconds / 60), northHemisphere, delimiter, longitudeDegrees, (longitudeSeconds - 3600 * longitudeDegrees) / 60,
+                    longitudeSeconds - 60 * (longitudeSeconds / 60), eastHemisphere);
             }
             if (fmt == eGPSFormat.DDMMSS3) {
-                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}d {1:00}\' {2:00}\" {3}{4}{5}° {6:00}\' {7:00}\" {8}", longitudeDegrees, (longitudeSeconds - 3600 * longitudeDegrees) / 60,
-                    longitudeSeconds - 60 * (longitudeSeconds / 60), northHemisphere, delimiter, latitudeDegrees, (latitudeSeconds - 3600 * latitudeDegrees) / 60,
-                    latitudeSeconds - 60 * (latitudeSeconds / 60), eastHemisphere);
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}d {1:00}\' {2:00}\" {3}{4}{5}° {6:00}\' {7:00}\" {8}", latitudeDegrees, (latitudeSeconds - 3600 * latitudeDegrees) / 60,
+                    latitudeSeconds - 60 * (latitudeSeconds / 60), northHemisphere, delimiter, longitudeDegrees, (longitudeSeconds - 3600 * longitudeDegrees) / 60,
+                    longitudeSeconds - 60 * (longitudeSeconds / 60), eastHemisphere);
             }
 
             // Any format not matched above falls through to this hemisphere-first degrees, minutes
             // and seconds layout.
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1} {2:00} {3:00}{4}{5}{6} {7:00} {8:00}", northHemisphere, longitudeDegrees, (longitudeSeconds - 3600 * longitudeDegrees) / 60, 
-                 longitudeSeconds - 60 * (longitudeSeconds / 60), delimiter, eastHemisphere,
-                 latitudeDegrees, (latitudeSeconds - 3600 * latitudeDegrees) / 60, latitudeSeconds - 60 * (latitudeSeconds / 60));
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1} {2:00} {3:00}{4}{5}{6} {7:00} {8:00}", northHemisphere, latitudeDegrees, (latitudeSeconds - 3600 * latitudeDegrees) / 60, 
+                 latitudeSeconds - 60 * (latitudeSeconds / 60), delimiter, eastHemisphere,
+                 longitudeDegrees, (longitudeSeconds - 3600 * longitudeDegrees) / 60, longitudeSeconds - 60 * (longitudeSeconds / 60));
         }
 
         /// <summary>
@@ -417,7 +415,6 @@ namespace Renvaren.Location {
         /// <returns>The value in degrees of converted geocordinates.</returns>
         private double Convert(string str, int iIndex, out int iEnd) {
             // iHem collects the sign from '-', 'S' or 'W' and is applied to the combined value.
-            // valueCount counts the numbers stored in val.
             int iHem = 1;
             int valueCount = 0;
             int iLength = str.Length;
