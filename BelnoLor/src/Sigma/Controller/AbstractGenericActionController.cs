@@ -1599,7 +1599,6 @@ namespace Sigma.Controller
 
             public override void setReferenceCompleted(SetReferenceCompletedE s)
             {
-                DelegateVoidReturnVoidParam showModal;
                 DelegateVoidReturnVoidParam showNearEndPassModal = null;
                 DelegateVoidReturnVoidParam showProcedureContinueModal = null;
 
@@ -1618,10 +1617,9 @@ namespace Sigma.Controller
                                 this.mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowModalMode(this.mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.setref_proc_2));
                             });
                         }
-                        showModal = showNearEndPassModal;
                         // The modal box is shown on its own thread so this call does not block.
                         // CloseAsync(2000) then closes it.
-                        Thread thread = ThreadHelper.CreateThread(showModal,true);
+                        Thread thread = ThreadHelper.CreateThread(showNearEndPassModal,true);
                         thread.Start();
                         this.mAbstractController.ModelMediatorFacade.SigmaMessageBox.CloseAsync(2000);
                         
@@ -1641,8 +1639,7 @@ namespace Sigma.Controller
                                 mAbstractController.ModelMediatorFacade.SigmaMessageBox.ShowModalMode(mAbstractController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.setref_proc_2));
                             });
                         }
-                        showModal = showProcedureContinueModal;
-                        ThreadHelper.CreateThread(showModal,true).Start();
+                        ThreadHelper.CreateThread(showProcedureContinueModal,true).Start();
                         mAbstractController.ModelMediatorFacade.SigmaMessageBox.CloseAsync(2000);
                         break;
                     case SetReferenceCompletedE.ManyCalibration:
