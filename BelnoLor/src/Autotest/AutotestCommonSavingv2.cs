@@ -750,9 +750,7 @@ namespace BelnoLor.Autotest
                                     if (!cancelled)
                                     {
                                         saveResult.autotestInfoCommonManaged.CableLabel = label;
-                                        // This flag marks that the save should
-                                        // go ahead: it is set here for an accepted label and below
-                                        // for the autosave path.
+                                        // Set here for an accepted label and below for the autosave path.
                                         proceedWithSave = true;
 
                                         if (isLocal && (isNone || mind.isSimpleLabel || mind.isTemplateBasedLabel))
