@@ -48,6 +48,9 @@ namespace Sigma.Model.Mediator
                 if (System.IO.File.Exists("\\ResidentFlash2\\Sigma\\LIMIT_FLAG.TXT"))
                 {
                     mSigmaModelMediatorFacade.SigmaMessageBox.ShowMessageBoxOk(mSigmaModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.SYNELOR_CU_LIMITOPS_SHOW_DELETED_FILE_ERROR));
+                    // The flag is deleted before the fallback reload, and even when no default profile
+                    // was found, so the fallback is tried only once per flag.
+                    FileHelper.DeleteUnconditional("\\ResidentFlash2\\Sigma\\LIMIT_FLAG.TXT");
                     ProfileData copper_cat5edefault_ProfileData = mSigmaModelMediatorFacade.ProfileControllerOps.GetProfileDataBasedFromString("CAT 5e", CableType.UTP, SYNELOR_ProbeType.PROBE_NO_PROBE);
                     if (copper_cat5edefault_ProfileData != null)
                     {
@@ -65,13 +68,10 @@ namespace Sigma.Model.Mediator
                         mSigmaModelMediatorFacade.PushMessageController.PushSettingsToRemote();
 
                         mSigmaModelMediatorFacade.StateMachineController.BackPrevUIState();
-                        // This reload runs in a nested call while the flag file still exists; if
-                        // the default limit also fails, it recurses again.
+                        // The flag file is gone, so if the default limit also fails, this nested
+                        // reload only shows the error code.
                         mSigmaModelMediatorFacade.LimitLoader.LoadLimitFile();
                     }
-                    // The flag is deleted even when no default profile was found, so the fallback
-                    // is tried only once per flag.
-                    FileHelper.DeleteUnconditional("\\ResidentFlash2\\Sigma\\LIMIT_FLAG.TXT");
                 }
                 else
                 {
