@@ -63,6 +63,8 @@ namespace BelnoLor.Tests
                     string json = new JsonCopperTestResultWriter().GetStringJsonTestResult(result, new OrioleDbDataElement { KeyName = "Job", ProjectId = 7 });
                     Assert.Contains("\"label\":\"A" + (i + 1) + "\"", json);
                     Assert.Contains("\"projectId\":7", json);
+                    var delay = result.cuTestResultFullManaged.MeasData.misMeasData.RoundtripDelay;
+                    Assert.Contains("\"propagationDelay\":" + Math.Max(Math.Max(delay.uPair12, delay.uPair36), Math.Max(delay.uPair45, delay.uPair78)) + ",", json);
                 }
 
                 var manager = c.ModelMediatorFacade.DataViewDataManager;
@@ -73,6 +75,33 @@ namespace BelnoLor.Tests
                 DataRow[] rows = manager.GetFilteredAndSortedDataRows(DataViewFilteringE.Copper, DataViewSortingE.CableLabel, false);
                 Assert.Equal(new[] { "A3", "A2", "A1" }, Array.ConvertAll(rows, r => r["Cable_Label"].ToString()));
                 Assert.Empty(manager.GetFilteredAndSortedDataRows(DataViewFilteringE.Fiber, DataViewSortingE.CableLabel, true));
+            });
+        }
+
+        [Fact]
+        public void ACopperResultWaitingForItsSweepDataHoldsUpNoOtherDatabaseCall()
+        {
+            TheUnit.Run(() =>
+            {
+                var c = TheUnit.Controller;
+                var db = c.ModelMediatorFacade.Db;
+                Pump(() => c.ControllerOps.IsControllerReady());
+                c.AutoTestOps.DiscardTestResult();
+                OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
+                Pump(() => c.ControllerOps.IsControllerReady());
+                var result = c.ModelMediatorFacade.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                Pump(() => result.cuTestResultFullManaged.AlreadySaved);
+                // saved before its sweep data is in
+                result.cuTestResultFullManaged.AlreadySaved = false;
+                bool inserted = false;
+                ThreadPool.QueueUserWorkItem(_ => { db.insertCopperResult(result, "waiting"); inserted = true; });
+                Thread.Sleep(200);
+                var other = System.Threading.Tasks.Task.Run(() => db.CheckIfLabelIdExist("none"));
+                bool answered = other.Wait(5000);
+                result.cuTestResultFullManaged.AlreadySaved = true;
+                Pump(() => inserted);
+                db.removeAllTestResults();
+                Assert.True(answered);
             });
         }
 

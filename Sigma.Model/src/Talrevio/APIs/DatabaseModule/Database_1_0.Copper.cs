@@ -15,6 +15,13 @@ namespace Talrevio.APIs.DatabaseModule
         /// </summary>
         public ErrorCodeDB insertCopperResult(SigmaTestResult testrest, string id)
         {
+            // Blocks until the producer marks the result as saved, checking every 50 ms before
+            // lockobj is taken, so other database calls go on meanwhile.
+            while (!testrest.cuTestResultFullManaged.AlreadySaved)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+
             // All database access in this class serializes on lockobj, so one insert or read runs
             // at a time.
             lock (lockobj)
@@ -31,14 +38,6 @@ namespace Talrevio.APIs.DatabaseModule
 
               String resultId = id;
           
-              // Blocks until the producer marks the result as saved, checking every 50 ms while
-              // still holding lockobj. If AlreadySaved never becomes true, this thread never
-              // returns and every other caller waiting on lockobj stays blocked.
-              while (!tfmStored.AlreadySaved)
-              {
-                  System.Threading.Thread.Sleep(50);
-              }
-                              
 
               // The sweep point count sets the length of every frequency-domain array written
               // below, including the phase arrays inside the GACK_RL branch. When it is zero, no
