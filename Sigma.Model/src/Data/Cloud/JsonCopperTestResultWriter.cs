@@ -35,8 +35,9 @@ namespace Sigma.Model.Data.Cloud
             jsonCopper.wiremap.length = s.cuTestResultFullManaged.SummaryResults.Length.fOverallLength;
             jsonCopper.wiremap.nvp = s.autotestInfoCommonManaged.cableDbData.NVP;
             jsonCopper.wiremap.lengthMargin = System.Math.Abs(s.cuTestResultFullManaged.limitLDI.Limit_length - jsonCopper.wiremap.length);
-            // This is read from the same source field as delaySkew above.
-            jsonCopper.wiremap.propagationDelay = (float)s.cuTestResultFullManaged.MeasData.misMeasData.RoundtripDelay.uDelaySkew;
+            // The propagation delay is the longest of the pairs' delays.
+            RoundtripDelayManaged delay = s.cuTestResultFullManaged.MeasData.misMeasData.RoundtripDelay;
+            jsonCopper.wiremap.propagationDelay = System.Math.Max(System.Math.Max(delay.uPair12, delay.uPair36), System.Math.Max(delay.uPair45, delay.uPair78));
             jsonCopper.wiremap.propDelayMargin = System.Math.Abs(s.cuTestResultFullManaged.limitLDI.Limit_delay - jsonCopper.wiremap.propagationDelay);
             #endregion
 
