@@ -726,6 +726,19 @@ namespace Renvaren.UIElements
 			IDrawText drawText = null;
 
 
+			#region 3. Measure font scale
+			// The font is scaled before the drawer below is made, so that the text is drawn with
+			// the same font it is wrapped and measured with.
+			if (scaleFactor != null && scaleFactor.HasValue)
+			{
+				if (scaleFactor.Value.Height != 1)
+				{
+					scaledFont = new Font(textFont.Name, textFont.Size * scaleFactor.Value.Height / 96, textFont.Style);
+					isNewFont = true;
+				}
+			}
+			#endregion
+
 			// Off Windows CE, drawing goes through TextRenderer.DrawText with NoPadding and
 			// PreserveGraphicsClipping, so that the clip set below still applies.
 			if (Environment.OSVersion.Platform != PlatformID.WinCE)
@@ -765,17 +778,6 @@ namespace Renvaren.UIElements
 					clip = new UIClip(layoutRectangle);
 					clip.Region.Intersect(oldClip.Region);
 					e.SetClip(clip);
-				}
-				#endregion
-
-				#region 3. Measure font scale
-				if (scaleFactor != null && scaleFactor.HasValue)
-				{
-					if (scaleFactor.Value.Height != 1)
-					{
-						scaledFont = new Font(textFont.Name, textFont.Size * scaleFactor.Value.Height / 96, textFont.Style);
-						isNewFont = true;
-					}
 				}
 				#endregion
 
