@@ -252,6 +252,11 @@ namespace Renvaren.Drawing
             else if (vertical == 4)
                 y += layoutRectangle.Height - totalHeight;
 
+            // The lines are drawn with the font scaled as WrapText measured them.
+            Font drawFont = font;
+            if (scaleFactor.HasValue && scaleFactor.Value.Height != 1)
+                drawFont = new Font(font.FontFamily, font.Size * scaleFactor.Value.Height, font.Style, font.Unit);
+
             Region saveClip = null;
             if ((options & DrawStringOptions.NoClip) == 0)
             {
@@ -271,10 +276,10 @@ namespace Renvaren.Drawing
                         {
                             // Characters are dropped from the end until the line and "..." fit.
                             const string dots = "...";
-                            int dotsWidth = Width(gr, dots, font, sf);
-                            while (line.Length > 0 && Width(gr, line, font, sf) + dotsWidth > layoutRectangle.Width)
+                            int dotsWidth = Width(gr, dots, drawFont, sf);
+                            while (line.Length > 0 && Width(gr, line, drawFont, sf) + dotsWidth > layoutRectangle.Width)
                                 line = line.Substring(0, line.Length - 1);
-                            lineWidth = Width(gr, line, font, sf);
+                            lineWidth = Width(gr, line, drawFont, sf);
                             int dotsX = AlignX(layoutRectangle, lineWidth + dotsWidth, horizontal) + lineWidth;
                             ellipsisArea = new Rectangle(dotsX, y, dotsWidth, lineHeight);
                             line += dots;
@@ -283,8 +288,8 @@ namespace Renvaren.Drawing
                         int x = AlignX(layoutRectangle, lineWidth, horizontal);
 
                         if (shadowBrush != null)
-                            DrawLine(gr, line, font, shadowBrush, x + ShadowOffset, y + ShadowOffset, lineWidth, lineHeight, lineData.Index, sf, drawTextLineDelegate);
-                        DrawLine(gr, line, font, brush, x, y, lineWidth, lineHeight, lineData.Index, sf, drawTextLineDelegate);
+                            DrawLine(gr, line, drawFont, shadowBrush, x + ShadowOffset, y + ShadowOffset, lineWidth, lineHeight, lineData.Index, sf, drawTextLineDelegate);
+                        DrawLine(gr, line, drawFont, brush, x, y, lineWidth, lineHeight, lineData.Index, sf, drawTextLineDelegate);
 
                         // The selected part of this line is drawn again over its background.
                         if (selection.StartIndex >= 0 && selection.Length > 0)
@@ -297,11 +302,11 @@ namespace Renvaren.Drawing
                                 if (selEnd > selStart)
                                 {
                                     string selected = line.Substring(selStart, selEnd - selStart);
-                                    int selX = x + Width(gr, line.Substring(0, selStart), font, sf);
-                                    int selWidth = Width(gr, selected, font, sf);
+                                    int selX = x + Width(gr, line.Substring(0, selStart), drawFont, sf);
+                                    int selWidth = Width(gr, selected, drawFont, sf);
                                     if (selection.BackBrush != null)
                                         gr.FillRectangle(selection.BackBrush, selX, y, selWidth, lineHeight);
-                                    DrawLine(gr, selected, font, selection.ForeBrush ?? brush, selX, y, selWidth, lineHeight, lineData.Index + selStart, sf, drawTextLineDelegate);
+                                    DrawLine(gr, selected, drawFont, selection.ForeBrush ?? brush, selX, y, selWidth, lineHeight, lineData.Index + selStart, sf, drawTextLineDelegate);
                                 }
                             }
                         }
@@ -310,6 +315,8 @@ namespace Renvaren.Drawing
             }
             finally
             {
+                if (drawFont != font)
+                    drawFont.Dispose();
                 if (saveClip != null)
                 {
                     gr.Clip = saveClip;
