@@ -208,12 +208,12 @@ namespace Renvaren.UIElements
 		}
 
 		/// <summary>
-		/// The selected template takes precedence. The alternate template applies to odd indices
-		/// only when one is set. Negative indices always get DataTemplate.
+		/// The selected template takes precedence when there is one. The alternate template applies
+		/// to odd indices only when one is set. Negative indices always get DataTemplate.
 		/// </summary>
 		internal UIControl SelectDefaultTemplate(object item, int itemIndex)
 		{
-			if (itemIndex >= 0 && itemIndex == SelectedIndex)
+			if (itemIndex >= 0 && itemIndex == SelectedIndex && SelectedDataTemplate != null)
 				return SelectedDataTemplate;
 
 			if (m_templates[1] != null && (itemIndex % 2) == 1)
