@@ -287,6 +287,7 @@ namespace Renvaren.Location.Services.Map
 							int bytesRead;
 							while ((bytesRead = internetStream.Read(buffer, 0, buffer.Length)) > 0)
 								bufferStream.Write(buffer, 0, bytesRead);
+							bufferStream.Position = 0;
 						}
 					}
 				}
