@@ -1221,8 +1221,8 @@ namespace Renvaren.UICharts
 		}
 
 		/// <summary>
-		/// Picks the time unit for axis ticks. With more than ten series the range is divided by
-		/// the series count, otherwise a fixed 60 is used as the per-tick span; the first unit that
+		/// Picks the time unit for axis ticks. With more than ten points the range is divided by
+		/// the point count, otherwise by 60, to give the per-tick span; the first unit that
 		/// keeps the span under its threshold wins. Each comparison divides by the enum value, so
 		/// the enum values must be unit lengths in the same scale as dateRange.
 		/// </summary>
@@ -1232,7 +1232,7 @@ namespace Renvaren.UICharts
 			// otherwise the stored unit is returned as is.
 			if(this.AutoUnitMode || m_dateTimeMeasurementUnit == DateTimeMeasurementUnit.Undefined)
 			{
-				double dTickscount = m_axis.m_series.Count > 10 ? dateRange / m_axis.m_series.Count : 60;
+				double dTickscount = m_axis.m_series.Count > 10 ? dateRange / m_axis.m_series.Count : dateRange / 60;
 				if(dTickscount / (double) DateTimeMeasurementUnit.Second < 60)
 					return (double) DateTimeMeasurementUnit.Second;
 				if(dTickscount / (double) DateTimeMeasurementUnit.Minute < 60)
