@@ -216,6 +216,25 @@ namespace BelnoLor.Tests
             });
         }
 
+        [Fact]
+        public void FiberLightSourceSwitchShowsOffWhenTheScreenIsShownAgain()
+        {
+            TheUnit.Run(() =>
+            {
+                Assert.NotNull(TheUnit.Form);
+                // the fiber unit's screen (the copper unit builds none)
+                var screen = new ToolsFiberLightSource();
+                var lambda1 = Field<UISwitchButton>(screen, "uiSwitchButtonLightSourceLambda1");
+                screen.SetupBeforeShow();
+                // turned on as a tap turns it on, then the screen is left (its outputs go off) and shown again
+                lambda1.Checked = true;
+                screen.ProcessBeforeHide();
+                screen.SetupBeforeShow();
+                Assert.False(lambda1.Checked);
+                screen.ProcessBeforeHide();
+            });
+        }
+
         static byte[] Pixels(Image i)
         {
             using (var s = new MemoryStream())

@@ -121,9 +121,8 @@ namespace BelnoLor.Tools
 
     public void SetupBeforeShow()
     {
-      // Light-source mode is started with C850 before the labels are set; the switches themselves
-      // are not reset here, so their Checked state carries over from the last time the screen was
-      // shown.
+      // Light-source mode is started with C850 before the labels are set; the switches are off
+      // here, as ProcessBeforeHide left them with their outputs.
       mAbstractActionController.ModelMediatorFacade.PowerMeterOps.startLightSourceMode(WavelengthType.WvLow);
 
       // Labels follow the fitted probe: single-mode strings when IsFiberSMProbe() is true,
@@ -142,8 +141,11 @@ namespace BelnoLor.Tools
 
     public void ProcessBeforeHide()
     {
-      // Both outputs are switched off before light-source mode is stopped, so no wavelength is
-      // left lit after leaving the screen. This also runs when the switches were already off.
+      // Both switches and outputs are switched off before light-source mode is stopped, so no
+      // wavelength is left lit after leaving the screen and the switches show off when it is shown
+      // again. The outputs are also switched off when the switches were already off.
+      uiSwitchButtonLightSourceLambda1.Checked = false;
+      uiSwitchButtonLightSourceLambda2.Checked = false;
       mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.WvLow, false);
       mAbstractActionController.ModelMediatorFacade.PowerMeterOps.turnOnOpticalPower(WavelengthType.WvHigh, false);
       mAbstractActionController.ModelMediatorFacade.PowerMeterOps.stopLightSourceMode();
