@@ -106,8 +106,7 @@ namespace BelnoLor.Tools
          }
          else
          {
-            // Non-multimode probes still test against WAVELENGTH_850 and only the label text
-            // differs.
+            // For non-multimode probes WvLow is the 1310 wavelength and WvHigh the one above it.
             if (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.WvLow)
             {
                this.uiLabelWavelength.Text = mAbstractActionController.ModelMediatorFacade.LanguageMgrController.GetString(LanguageKey.Ftth_1310Under1310);
