@@ -227,11 +227,9 @@ namespace BelnoLor.Autotest
                 oic.Add(optionBasePagePSACRF);
 
 
-            // Locator needs a locator rule, a local unit, and the Enabled flag that
-            // SetupBeforeShow sets from LocatorUtility before the view is shown. That method calls
-            // this one first, so the flag seen here comes from the previous time the view was
-            // shown.
-            if ((copperRules.NextLocator || copperRules.RLLocator) && optionBasePageLocaltor.Enabled && local)
+            // Locator needs a locator rule, a local unit, and locator data in this result, as
+            // LocatorUtility reports it.
+            if ((copperRules.NextLocator || copperRules.RLLocator) && LocatorUtility.isLocatorEnabled(sigmaTestRes) && local)
                 oic.Add(optionBasePageLocaltor);
 
 
