@@ -210,7 +210,7 @@ namespace BelnoLor.Autotest
       FiberTestResultDetailManaged loFiberTestResultDetailManaged = loSigmaTestResult.fxTestResultFullManaged.fiber_test_result_Detail;
 
       //For Power Meter only
-      loSigmaTestResult.fxTestResultFullManaged.fiber_test_result_summary.overallResult = (mAbstractActionController.ModelMediatorFacade.PowerMeterOps.getWavelengthType() == WavelengthType.WvHigh) ? loFiberTestResultDetailManaged.powerMeter.PowerMeterResultLambda2.resultPassFailType : loFiberTestResultDetailManaged.powerMeter.PowerMeterResultLambda1.resultPassFailType;
+      loSigmaTestResult.fxTestResultFullManaged.fiber_test_result_summary.overallResult = lbIsWaveLenHi ? loFiberTestResultDetailManaged.powerMeter.PowerMeterResultLambda2.resultPassFailType : loFiberTestResultDetailManaged.powerMeter.PowerMeterResultLambda1.resultPassFailType;
 
       LossTestResultManaged loPowerMeterResult;
 
