@@ -76,6 +76,62 @@ namespace BelnoLor.Tests
             });
         }
 
+        [Fact]
+        public void ASaveThatFailsKeepsTheLabelsStoredResult()
+        {
+            TheUnit.Run(() =>
+            {
+                var c = TheUnit.Controller;
+                var f = c.ModelMediatorFacade;
+                f.Db.removeAllTestResults();
+                Pump(() => c.ControllerOps.IsControllerReady());
+                c.AutoTestOps.DiscardTestResult();
+                OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
+                Pump(() => c.ControllerOps.IsControllerReady());
+                var result = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                result.autotestInfoCommonManaged.CableLabel = "KEEP1";
+                OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
+                // the same label saved again from a view whose test type has no store
+                TestType type = f.TestViewMind.TestType;
+                f.TestViewMind.TestType = TestType.OTDR;
+                try
+                {
+                    c.AutoTestOps.SetResultToUnSaved();
+                    OnPool(() => Assert.Equal(ErrorCodeDB.SQL_ERROR, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
+                    Assert.True(f.Db.CheckIfLabelIdExist("KEEP1"));
+                }
+                finally
+                {
+                    f.TestViewMind.TestType = type;
+                    c.AutoTestOps.DiscardTestResult();
+                    c.SigmaMessageBox.CloseAsync();
+                }
+            });
+        }
+
+        [Fact]
+        public void CopyingNoSiteToTheNetworkLeavesTheDatabaseOpen()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                var states = TheUnit.States;
+                UIStates before = states.GetCurrentState();
+                try
+                {
+                    // Tools, network, test results: Copy with no site ticked
+                    states.SetCurrentState(UIStates.Tools_Network_TestResultsCopy);
+                    Press(TheUnit.Field<object>("uiCheckBoxList"), "uiBtnCopyLbtToDevice_Click");
+                    Assert.False(f.Db.CheckIfLabelIdExist("NO-SUCH-LABEL"));
+                }
+                finally
+                {
+                    states.SetCurrentState(before);
+                    f.Db.ReOpenDbAndCheckForVersion();
+                }
+            });
+        }
+
         static void Press(object view, string handler, params object[] args)
         {
             view.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, args.Length > 0 ? args : new object[] { null, null });

@@ -99,6 +99,76 @@ namespace BelnoLor.Tests
             });
         }
 
+        class SentMessages : Sigma.Model.Communications.ISigmaComm
+        {
+            public int Count;
+            public void SendSigmaMessage(SigmaMsgData msg) { System.Threading.Interlocked.Increment(ref Count); }
+            public SigmaMsgData GetSigmaMessage() { return null; }
+            public void SetReceiveStatus(bool enabled) { }
+            public void FlushMessagesAndEnableNewRxReception() { }
+        }
+
+        // A network limit chosen in the MPO list goes to the remote unit, as the other lists' choices do.
+        [Fact]
+        public void MpoNetworkLimitChoiceIsSentToTheRemote()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                TestSettingsDataMPO before = Copy(f.ManagedTestSetting.FetchData().TestSettingsMPO);
+                TheUnit.States.SetCurrentState(UIStates.TouchLens_Setup, true);
+                AbstractListControlTypeBStrategy.SetAbstractGenericActionController(TheUnit.Controller);
+                var sent = new SentMessages();
+                f.PushMessageController.SetISigmaComm(sent);
+                try
+                {
+                    var list = new MPONetworkLimitList();
+                    list.SetSelectedItem(list.Item_List.IndexOf("40GBASE-SR4 OM3"));
+                    Assert.True(TheUnit.PumpUntil(() => sent.Count > 0, 3000));
+                }
+                finally
+                {
+                    f.PushMessageController.SetISigmaComm(f.SigmaComms);
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsMPO = before;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                }
+            });
+        }
+
+        // Link validation stored on and switched off on its screen is stored off.
+        [Fact]
+        public void LinkValidationSwitchedOffIsStoredOff()
+        {
+            TheUnit.Run(() =>
+            {
+                var f = TheUnit.Controller.ModelMediatorFacade;
+                TestSettingsDataFx before = Copy(f.ManagedTestSetting.FetchData().TestSettingsFx);
+                TheUnit.States.SetCurrentState(UIStates.TouchLens_Setup, true);
+                try
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsFx.IsLinkValidation = true;
+                    cs.TestSettingsFx.fiber_limit_data.Name = "";
+                    cs.TestSettingsFx.fiber_limit_data.StandardType = FiberStandardType.Unspecified;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                    var menu = new BelnoLor.Setup.TestSettings.LinkValidationMenu();
+                    menu.SetupBeforeShow();
+                    var sw = (UISwitchButton)menu.GetType().GetField("uiSwitchButtonLinkValidation", ANY).GetValue(menu);
+                    Assert.True(sw.Checked);
+                    sw.Checked = false;
+                    Press(menu, "uiButtonConfirm_Click");
+                    Assert.False(f.ManagedTestSetting.FetchData().TestSettingsFx.IsLinkValidation);
+                }
+                finally
+                {
+                    ConsolidatedSettings cs = f.ManagedTestSetting.FetchData();
+                    cs.TestSettingsFx = before;
+                    f.ManagedTestSetting.PushDataToMemoryAndFile(cs);
+                }
+            });
+        }
+
         // A limit of two decimals is stored as entered and shown with both of them again.
         [Fact]
         public void MpoCustomLimitKeepsItsHundredths()

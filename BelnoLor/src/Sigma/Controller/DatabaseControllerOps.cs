@@ -114,6 +114,7 @@ namespace Sigma.Controller
             // including the null return.
             if (interlockerDbSaving.CheckLockAndSetIfFree())
             {
+                string oldResultLabel = null;
                 try
                 {
 
@@ -134,11 +135,13 @@ namespace Sigma.Controller
 
                     string labelid = StringHelper.SafeTrimmer(data.autotestInfoCommonManaged.CableLabel);
 
-                    // A label holds only one result: an existing result for it is removed before
-                    // the new one goes in.
+                    // A label holds only one result: an existing result for it is moved aside
+                    // under a label of its own, removed once the new one is stored and given its
+                    // label back (in the finally below) if the new one is not stored.
                     if (mAbstractController.ModelMediatorFacade.Db.CheckIfLabelIdExist(labelid))
                     {
-                        mAbstractController.ModelMediatorFacade.Db.removeTestResultsBasedFromLabel(labelid);
+                        oldResultLabel = labelid + random;
+                        mAbstractController.ModelMediatorFacade.Db.renameTestResult(labelid, oldResultLabel);
                     }
                     // default value if not assigned
                     ResultType dResultType = ResultType.PASS;
@@ -221,6 +224,17 @@ namespace Sigma.Controller
                 }
                 finally
                 {
+                    if (oldResultLabel != null)
+                    {
+                        if (err == ErrorCodeDB.SUCCESSFUL)
+                        {
+                            mAbstractController.ModelMediatorFacade.Db.removeTestResultsBasedFromLabel(oldResultLabel);
+                        }
+                        else
+                        {
+                            mAbstractController.ModelMediatorFacade.Db.renameTestResult(oldResultLabel, StringHelper.SafeTrimmer(data.autotestInfoCommonManaged.CableLabel));
+                        }
+                    }
                     this.interlockerDbSaving.ReleaseLock();
                     // Collects right after every save attempt, because each save allocates result
                     // data.
