@@ -36,11 +36,10 @@ namespace BelnoLor.Common
             // stored loss can differ from mpoProperty.Loss.
             cSettings.TestSettingsMPO.loss_limit.ChangeLossIfPerformanceGradeIsOM4(mpoProperty.Loss, cSettings.TestSettingsMPO.cable.PerformanceGrade);
             cSettings.TestSettingsMPO.loss_limit.channelUnderTest = mpoProperty.channelUnderTest;
-            // Saves settings and goes back without calling the remote push used by the other
-            // lists.
+            // Saves settings, goes back and pushes them to the remote, as the other lists do.
             AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.PushDataToMemoryAndFile(cSettings);
 
-            AbstractListControlTypeBStrategy.mAbstractActionController.ModelMediatorFacade.StateMachineController.BackPrevUIState();
+            protGoBackAndPushMessageToRemote();
         }
 
         public override string GetItemSelected()

@@ -117,9 +117,10 @@ namespace BelnoLor.Setup.SystemSettings
             // polarity setting unchanged.
             consolidatedSettings.TestSettingsMPO.IsPolarityChecked = this.uiCheckBoxPolarity.Checked;
             // The settings are persisted before the view goes back, so the previous screen sees
-            // the new values.
+            // the new values, and are then pushed to the remote.
             mAbstractActionController.ModelMediatorFacade.ManagedTestSetting.PushDataToMemoryAndFile(consolidatedSettings);
             mIStateMachineController.BackPrevUIState();
+            mAbstractActionController.ModelMediatorFacade.PushMessageController.PushSettingsToRemote();
         }
 
         public void SetupBeforeShow()
