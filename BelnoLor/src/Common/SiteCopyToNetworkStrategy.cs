@@ -36,9 +36,6 @@ namespace BelnoLor.Common {
         }
 
         public override void CopyFiles() {
-            // The database is closed even when nothing is ticked; it is reopened only in Done,
-            // which runs only after an upload starts.
-            mAbstractController.ModelMediatorFacade.Db.closeAndDiposeDbConnection();
             List<string> selectedFilepath = new List<string>();
             foreach (var item in mUiOptionSection.Items)
             {
@@ -50,10 +47,12 @@ namespace BelnoLor.Common {
 
                 }
             }
-            // With no ticks nothing is uploaded, restrictions are left on and the progress bar
-            // does not start.
+            // With no ticks nothing is uploaded, restrictions are left on, the database stays
+            // open and the progress bar does not start.
             if (selectedFilepath.Count > 0) {
                 mAbstractController.ModelMediatorFacade.AutotestRestrictions.SetTouchlensAndEventRestrictionFlag(false);
+                // The database is closed for the upload; Done reopens it.
+                mAbstractController.ModelMediatorFacade.Db.closeAndDiposeDbConnection();
                 List<string> srcFiles = new List<string>();
                 List<string> destFiles = new List<string>();
                 for (int i = 0; i < selectedFilepath.Count; i++) {
