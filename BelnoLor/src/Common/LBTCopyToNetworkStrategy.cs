@@ -18,10 +18,10 @@ namespace BelnoLor.Common {
             mCheckBoxList.SetProgressBarInit();
             mCheckBoxList.SetText("Fetching...", "Fetching...", "Fetching...");
             ClearCheckBoxItems();
-            // The file list request starts before restrictions are turned off, and the callback
+            // Restrictions are turned off before the file list request starts, and the callback
             // turns them back on.
-            mAbstractController.ModelMediatorFacade.NetworkViewMind.NetworkFileTransfer.GetFiles(this, mAbstractController.ModelMediatorFacade.NetworkViewMind.GetLbtFullPath());
                 mAbstractController.ModelMediatorFacade.AutotestRestrictions.SetTouchlensAndEventRestrictionFlag(false);         
+            mAbstractController.ModelMediatorFacade.NetworkViewMind.NetworkFileTransfer.GetFiles(this, mAbstractController.ModelMediatorFacade.NetworkViewMind.GetLbtFullPath());
         }
         protected override bool protActualFileCopy(IUsbStorage iUsb, string optionCheckBoxText) {
             // we cannot use this.
