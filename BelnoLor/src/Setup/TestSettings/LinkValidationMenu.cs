@@ -110,8 +110,15 @@ namespace BelnoLor.Setup.TestSettings
             {
                 lConsolidatedSetting.TestSettingsFx.IsLinkValidation = true;
                 // Turning validation on clears the stored fiber limit name. With the switch off,
-                // the name and the IsLinkValidation flag keep their stored values.
+                // the name keeps its stored value.
                 lConsolidatedSetting.TestSettingsFx.fiber_limit_data.Name = "";
+            }
+            // With the switch off, validation is turned off where the switch shows it (see
+            // SetupBeforeShow); a standard that validates on its own, which the switch shows as
+            // off, keeps its flag.
+            else if (FiberLimitOpsFactory.DefaultFiberLimitOps.ShowNextFiberStandardPage(lConsolidatedSetting.TestSettingsFx.fiber_limit_data.Name, lConsolidatedSetting.TestSettingsFx.fiber_limit_data.StandardType))
+            {
+                lConsolidatedSetting.TestSettingsFx.IsLinkValidation = false;
             }
             // Settings are written to memory and file before the view returns to the previous
             // state and before they are pushed to the remote unit.
