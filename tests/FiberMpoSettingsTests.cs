@@ -125,6 +125,10 @@ namespace BelnoLor.Tests
                     var list = new MPONetworkLimitList();
                     list.SetSelectedItem(list.Item_List.IndexOf("40GBASE-SR4 OM3"));
                     Assert.True(TheUnit.PumpUntil(() => sent.Count > 0, 3000));
+                    // and so does a custom limit
+                    sent.Count = 0;
+                    Press(new MPOCustomLimitMenu(), "uiButtonConfirm_Click");
+                    Assert.True(TheUnit.PumpUntil(() => sent.Count > 0, 3000));
                 }
                 finally
                 {
