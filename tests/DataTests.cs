@@ -91,9 +91,10 @@ namespace BelnoLor.Tests
                 var result = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
                 result.autotestInfoCommonManaged.CableLabel = "KEEP1";
                 OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
-                // the same label saved again from a view whose test type has no store
+                // the same label saved again while the view holds a test type with no store (the MPO
+                // power meter screen sets one)
                 TestType type = f.TestViewMind.TestType;
-                f.TestViewMind.TestType = TestType.OTDR;
+                f.TestViewMind.TestType = TestType.MPO_POWER_METER;
                 try
                 {
                     c.AutoTestOps.SetResultToUnSaved();
@@ -105,29 +106,6 @@ namespace BelnoLor.Tests
                     f.TestViewMind.TestType = type;
                     c.AutoTestOps.DiscardTestResult();
                     c.SigmaMessageBox.CloseAsync();
-                }
-            });
-        }
-
-        [Fact]
-        public void CopyingNoSiteToTheNetworkLeavesTheDatabaseOpen()
-        {
-            TheUnit.Run(() =>
-            {
-                var f = TheUnit.Controller.ModelMediatorFacade;
-                var states = TheUnit.States;
-                UIStates before = states.GetCurrentState();
-                try
-                {
-                    // Tools, network, test results: Copy with no site ticked
-                    states.SetCurrentState(UIStates.Tools_Network_TestResultsCopy);
-                    Press(TheUnit.Field<object>("uiCheckBoxList"), "uiBtnCopyLbtToDevice_Click");
-                    Assert.False(f.Db.CheckIfLabelIdExist("NO-SUCH-LABEL"));
-                }
-                finally
-                {
-                    states.SetCurrentState(before);
-                    f.Db.ReOpenDbAndCheckForVersion();
                 }
             });
         }

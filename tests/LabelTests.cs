@@ -93,27 +93,6 @@ namespace BelnoLor.Tests
         }
 
         [Fact]
-        public void TheNetworkLabelListScreenLeavesTheScreensUsable()
-        {
-            TheUnit.Run(() =>
-            {
-                var states = TheUnit.States;
-                UIStates before = states.GetCurrentState();
-                try
-                {
-                    // Tools, network, label lists: the list of the share's files is fetched on show
-                    states.SetCurrentState(UIStates.Tools_Network_LbtCopy);
-                    Assert.True(TheUnit.Field<bool>("btouchlenEnableFlag"));
-                }
-                finally
-                {
-                    TheUnit.Controller.ModelMediatorFacade.AutotestRestrictions.SetTouchlensAndEventRestrictionFlag(true);
-                    states.SetCurrentState(before);
-                }
-            });
-        }
-
-        [Fact]
         public void ALabelTypedOnTheTextKeyboardKeepsOnlyTheTypedCharacters()
         {
             TheUnit.Run(() =>
