@@ -105,6 +105,40 @@ namespace BelnoLor.Tests
             });
         }
 
+        [Fact]
+        public void ASaveThatFailsKeepsTheLabelsStoredResult()
+        {
+            TheUnit.Run(() =>
+            {
+                var c = TheUnit.Controller;
+                var f = c.ModelMediatorFacade;
+                f.Db.removeAllTestResults();
+                Pump(() => c.ControllerOps.IsControllerReady());
+                c.AutoTestOps.DiscardTestResult();
+                OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
+                Pump(() => c.ControllerOps.IsControllerReady());
+                var result = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                result.autotestInfoCommonManaged.CableLabel = "KEEP1";
+                OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
+                // the same label saved again while the view holds a test type with no store (the MPO
+                // power meter screen sets one)
+                TestType type = f.TestViewMind.TestType;
+                f.TestViewMind.TestType = TestType.MPO_POWER_METER;
+                try
+                {
+                    c.AutoTestOps.SetResultToUnSaved();
+                    OnPool(() => Assert.Equal(ErrorCodeDB.SQL_ERROR, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
+                    Assert.True(f.Db.CheckIfLabelIdExist("KEEP1"));
+                }
+                finally
+                {
+                    f.TestViewMind.TestType = type;
+                    c.AutoTestOps.DiscardTestResult();
+                    c.SigmaMessageBox.CloseAsync();
+                }
+            });
+        }
+
         static void Press(object view, string handler, params object[] args)
         {
             view.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, args.Length > 0 ? args : new object[] { null, null });
