@@ -26,6 +26,16 @@ namespace BelnoLor.Tests
             Assert.True(TheUnit.PumpUntil(done, 60000));
         }
 
+        // One copper autotest, as the autotest key starts it, and its result.
+        static SigmaTestResult Autotest(AbstractGenericActionController c)
+        {
+            Pump(() => c.ControllerOps.IsControllerReady());
+            c.AutoTestOps.DiscardTestResult();
+            OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
+            Pump(() => c.ControllerOps.IsControllerReady());
+            return c.ModelMediatorFacade.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+        }
+
         static void OnPool(Action a)
         {
             bool finished = false;
@@ -53,11 +63,7 @@ namespace BelnoLor.Tests
                 File.WriteAllText(@"\ResidentFlash2\SigmaData\OrioleConfJson\Job.json", "{\"info\":{\"media\":\"TwistedPair\",\"workflowId\":7}}");
                 for (int i = 0; i < 3; i++)
                 {
-                    Pump(() => c.ControllerOps.IsControllerReady());
-                    c.AutoTestOps.DiscardTestResult();
-                    OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
-                    Pump(() => c.ControllerOps.IsControllerReady());
-                    var result = c.ModelMediatorFacade.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                    var result = Autotest(c);
                     OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
                     // the cloud's JSON of the saved result
                     string json = new JsonCopperTestResultWriter().GetStringJsonTestResult(result, new OrioleDbDataElement { KeyName = "Job", ProjectId = 7 });
@@ -85,11 +91,7 @@ namespace BelnoLor.Tests
             {
                 var c = TheUnit.Controller;
                 var db = c.ModelMediatorFacade.Db;
-                Pump(() => c.ControllerOps.IsControllerReady());
-                c.AutoTestOps.DiscardTestResult();
-                OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
-                Pump(() => c.ControllerOps.IsControllerReady());
-                var result = c.ModelMediatorFacade.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                var result = Autotest(c);
                 Pump(() => result.cuTestResultFullManaged.AlreadySaved);
                 // saved before its sweep data is in
                 result.cuTestResultFullManaged.AlreadySaved = false;
@@ -113,11 +115,7 @@ namespace BelnoLor.Tests
                 var c = TheUnit.Controller;
                 var f = c.ModelMediatorFacade;
                 f.Db.removeAllTestResults();
-                Pump(() => c.ControllerOps.IsControllerReady());
-                c.AutoTestOps.DiscardTestResult();
-                OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
-                Pump(() => c.ControllerOps.IsControllerReady());
-                var result = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                var result = Autotest(c);
                 result.autotestInfoCommonManaged.CableLabel = "KEEP1";
                 OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
                 // the same label saved again while the view holds a test type with no store (the MPO
@@ -197,11 +195,7 @@ namespace BelnoLor.Tests
                     st.TestSettingsCu.limitDbData = limit;
                     f.ManagedTestSetting.PushDataToMemoryAndFile(st);
                     f.LimitLoader.LoadLimitFile();
-                    Pump(() => c.ControllerOps.IsControllerReady());
-                    c.AutoTestOps.DiscardTestResult();
-                    OnPool(() => c.AutoTestOps.PerformAutoTest(AutoTestInitiator.Button));
-                    Pump(() => c.ControllerOps.IsControllerReady());
-                    var result = f.TestResultsContainer.GetTestResult(TestResultContainerOriginE.Autotest);
+                    var result = Autotest(c);
                     result.autotestInfoCommonManaged.CableLabel = limit.LimitName;
                     OnPool(() => Assert.Equal(ErrorCodeDB.SUCCESSFUL, c.DatabaseControllerOps.PerformDatabaseResultSaving(result)));
                 }
