@@ -115,8 +115,9 @@ namespace BelnoLor.Base
             CloseAsync(0);
         }
         /// <summary>
-        /// The choice box is cancelled at once whatever timeinMsec is. Only the message-box close
-        /// is delayed, and it always runs on a pool thread, so the caller never waits.
+        /// The choice box is cancelled at once whatever timeinMsec is. A value of 0 closes the
+        /// message boxes on the calling thread before returning; any other value closes them on a
+        /// pool thread after that delay, so the caller doesn't wait.
         /// </summary>
         public void CloseAsync(int timeinMsec)
         {
@@ -156,7 +157,7 @@ namespace BelnoLor.Base
             }
             else
             {
-                ThreadPoolHelper.StaticStart(d1);
+                d1();
             }
 
         }
@@ -263,8 +264,8 @@ namespace BelnoLor.Base
             bool bError = false;
             if (mShowDialogBox.isFormVisible() == false)
             {
-                // CloseAsync closes on a pool thread under the same lock. The sleep and DoEvents
-                // give it time to finish before the lock check here.
+                // CloseAsync closes on this thread under the same lock, so the lock is free again
+                // before the check here. The sleep and DoEvents let the close settle.
                 CloseAsync();
                 Application.DoEvents();
 
