@@ -506,7 +506,7 @@ namespace Renvaren.UICharts
                 for (int i = 1; i < m_columns; i++)
                 {
                     int c = m_column[i].Count;
-                    if (c > 0 && m_count > c)
+                    if (c > 0 && (m_count == 0 || m_count > c))
                         m_count = c;
                 }
             }
