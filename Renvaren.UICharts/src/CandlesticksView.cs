@@ -481,7 +481,7 @@ namespace Renvaren.UICharts
 
 			bool valuePerDate = Arguments.ActualScaleType == ScaleType.DateTime;
 			// The step line starts half a point-width to the left of the first bar. It adds a
-			// horizontal-then-vertical corner only when the pixel Y changes, and it ends one
+			// horizontal-then-vertical corner only when the pixel Y changes, and it ends half a
 			// point-width to the right of the last bar. Each bar adds at most two points, plus the
 			// start, the last X and the end cap, so 2*count+3 slots are always enough.
 			if (m_candlestickType == CandlestickType.StepLine)
@@ -490,10 +490,8 @@ namespace Renvaren.UICharts
 				int previousX = valuePerDate ? ArgumentToPixelX(((FinancialBarItem)bars[i]).Time) : ArgumentToPixelX(i);
 				int previousY = ValueToPixelY(((FinancialBarItem)bars[i++]).Close);
 				int j = 0;
-				// Both shift and pointWidthHelf take the whole PointWidth; neither value is
-				// halved.
 				int shift = PointWidth;
-				int pointWidthHelf = shift;
+				int pointWidthHelf = shift / 2;
 
 				int dx;
 				int dy;
