@@ -400,7 +400,7 @@ namespace Renvaren.UICharts
 				if (dd != lastx_x)
 				{
 					static_countx = lastx_x - firstx;
-					resPts[static_countx].X = dd;
+					resPts[static_countx].X = lastx_x;
 					if (cd > 0)
 					{
 						// The sign here is the same as in the final flush after the loop.
