@@ -490,8 +490,10 @@ namespace Renvaren.UICharts
 				int previousX = valuePerDate ? ArgumentToPixelX(((FinancialBarItem)bars[i]).Time) : ArgumentToPixelX(i);
 				int previousY = ValueToPixelY(((FinancialBarItem)bars[i++]).Close);
 				int j = 0;
+				// Both take the whole PointWidth: ArgumentToPixelX adds the half point spacing of
+				// BetweenTickmarks that the bars are drawn without, so each step centres on its bar.
 				int shift = PointWidth;
-				int pointWidthHelf = shift / 2;
+				int pointWidthHelf = shift;
 
 				int dx;
 				int dy;
