@@ -400,7 +400,7 @@ namespace Renvaren.UICharts
 				if (dd != lastx_x)
 				{
 					static_countx = lastx_x - firstx;
-					resPts[static_countx].X = dd;
+					resPts[static_countx].X = lastx_x;
 					if (cd > 0)
 					{
 						// The sign here is the same as in the final flush after the loop.
@@ -481,7 +481,7 @@ namespace Renvaren.UICharts
 
 			bool valuePerDate = Arguments.ActualScaleType == ScaleType.DateTime;
 			// The step line starts half a point-width to the left of the first bar. It adds a
-			// horizontal-then-vertical corner only when the pixel Y changes, and it ends one
+			// horizontal-then-vertical corner only when the pixel Y changes, and it ends half a
 			// point-width to the right of the last bar. Each bar adds at most two points, plus the
 			// start, the last X and the end cap, so 2*count+3 slots are always enough.
 			if (m_candlestickType == CandlestickType.StepLine)
@@ -490,8 +490,8 @@ namespace Renvaren.UICharts
 				int previousX = valuePerDate ? ArgumentToPixelX(((FinancialBarItem)bars[i]).Time) : ArgumentToPixelX(i);
 				int previousY = ValueToPixelY(((FinancialBarItem)bars[i++]).Close);
 				int j = 0;
-				// Both shift and pointWidthHelf take the whole PointWidth; neither value is
-				// halved.
+				// Both take the whole PointWidth: ArgumentToPixelX adds the half point spacing of
+				// BetweenTickmarks that the bars are drawn without, so each step centres on its bar.
 				int shift = PointWidth;
 				int pointWidthHelf = shift;
 
