@@ -37,6 +37,11 @@ namespace Renvaren.UIElements
 		protected override void Dispose(bool disposing)
 		{
 			m_isDisposed = true;
+			if (m_bindingManager != null)
+				HookBindingManager(m_bindingManager, false);
+			m_bindingManager = null;
+			HookDataContextBindingManager(m_dataContextBindingManager, false);
+			m_dataContextBindingManager = null;
 			if (m_rowLineBrush != null)
 			{
 				m_rowLineBrush.Dispose();
