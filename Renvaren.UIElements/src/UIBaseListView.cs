@@ -1973,7 +1973,7 @@ namespace Renvaren.UIElements
 					int height = ContentSize.Height;
 					int index = m_viewY.StartIndex;
 					// A start index past the end of the list is moved to the last item.
-					if (index > iCount)
+					if (index >= iCount)
 						index = (iCount > 0) ? iCount - 1 : 0;
 					for (int i = index; i < iCount && iMinWidth < height; i++)
 					{
