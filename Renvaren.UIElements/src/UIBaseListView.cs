@@ -345,8 +345,8 @@ namespace Renvaren.UIElements
 			int iRow, iCol;
 			if (TouchScrollDirection == ScrollDirection.Horizontal)
 			{
-				iRow = iIndex / m_rows;
-				iCol = iIndex % m_rows;
+				iCol = iIndex / m_rows;
+				iRow = iIndex % m_rows;
 			}
 			else
 			{
@@ -1116,8 +1116,8 @@ namespace Renvaren.UIElements
 			int r, c;
 			if (TouchScrollDirection == ScrollDirection.Horizontal)
 			{
-				r = iIndex / m_rows;
-				c = iIndex % m_rows;
+				c = iIndex / m_rows;
+				r = iIndex % m_rows;
 			}
 			else
 			{
@@ -2089,8 +2089,8 @@ namespace Renvaren.UIElements
 			int row, col;
 			if (TouchScrollDirection == ScrollDirection.Horizontal)
 			{
-				row = iIndex / m_rows;
-				col = iIndex % m_rows;
+				col = iIndex / m_rows;
+				row = iIndex % m_rows;
 			}
 			else
 			{
