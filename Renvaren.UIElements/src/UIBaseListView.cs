@@ -408,7 +408,7 @@ namespace Renvaren.UIElements
 					return index * cellSize;
 				else if (index > lastVisible || ((index + 1) * cellSize - y - 1) > contentSize)
 				{
-					int h = lastVisible - firstVisible;
+					int h = Math.Max(1, contentSize / cellSize);
 					index = index - (h - 1);
 					if (index < 0)
 						index = 0;
