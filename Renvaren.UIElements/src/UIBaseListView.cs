@@ -37,6 +37,11 @@ namespace Renvaren.UIElements
 		protected override void Dispose(bool disposing)
 		{
 			m_isDisposed = true;
+			if (m_bindingManager != null)
+				HookBindingManager(m_bindingManager, false);
+			m_bindingManager = null;
+			HookDataContextBindingManager(m_dataContextBindingManager, false);
+			m_dataContextBindingManager = null;
 			if (m_rowLineBrush != null)
 			{
 				m_rowLineBrush.Dispose();
@@ -340,8 +345,8 @@ namespace Renvaren.UIElements
 			int iRow, iCol;
 			if (TouchScrollDirection == ScrollDirection.Horizontal)
 			{
-				iRow = iIndex / m_rows;
-				iCol = iIndex % m_rows;
+				iCol = iIndex / m_rows;
+				iRow = iIndex % m_rows;
 			}
 			else
 			{
@@ -403,7 +408,7 @@ namespace Renvaren.UIElements
 					return index * cellSize;
 				else if (index > lastVisible || ((index + 1) * cellSize - y - 1) > contentSize)
 				{
-					int h = lastVisible - firstVisible;
+					int h = Math.Max(1, contentSize / cellSize);
 					index = index - (h - 1);
 					if (index < 0)
 						index = 0;
@@ -1111,8 +1116,8 @@ namespace Renvaren.UIElements
 			int r, c;
 			if (TouchScrollDirection == ScrollDirection.Horizontal)
 			{
-				r = iIndex / m_rows;
-				c = iIndex % m_rows;
+				c = iIndex / m_rows;
+				r = iIndex % m_rows;
 			}
 			else
 			{
@@ -1968,7 +1973,7 @@ namespace Renvaren.UIElements
 					int height = ContentSize.Height;
 					int index = m_viewY.StartIndex;
 					// A start index past the end of the list is moved to the last item.
-					if (index > iCount)
+					if (index >= iCount)
 						index = (iCount > 0) ? iCount - 1 : 0;
 					for (int i = index; i < iCount && iMinWidth < height; i++)
 					{
@@ -2084,8 +2089,8 @@ namespace Renvaren.UIElements
 			int row, col;
 			if (TouchScrollDirection == ScrollDirection.Horizontal)
 			{
-				row = iIndex / m_rows;
-				col = iIndex % m_rows;
+				col = iIndex / m_rows;
+				row = iIndex % m_rows;
 			}
 			else
 			{
