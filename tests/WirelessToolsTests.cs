@@ -1,10 +1,13 @@
+using System;
 using System.IO;
 using System.Reflection;
 using System.Threading;
 using Microsoft.Win32;
+using Renvaren.UIElements;
 using Sigma.Controller;
 using Sigma.Model.Communications;
 using Sigma.Model.Data;
+using Sigma.Model.Network;
 using Xunit;
 
 namespace BelnoLor.Tests
@@ -12,7 +15,8 @@ namespace BelnoLor.Tests
     /// <summary>
     /// The wireless ad-hoc and Bluetooth tools: the controller shows the Tools button of the USB
     /// dongle that is there (the stand-ins' default dongle is the wireless card), and the ad-hoc
-    /// network is written to the wireless card and its address to the unit's registry.
+    /// network is written to the wireless card and its address to the unit's registry; the WiFi
+    /// screen joins an open network.
     /// </summary>
     public class WirelessToolsTests
     {
@@ -64,6 +68,59 @@ namespace BelnoLor.Tests
                 d.loggedin = loggedin;
                 store.PushDataToMemoryAndFile(d);
             });
+        }
+
+        [Fact]
+        public void AnOpenNetworkThatIsNotConnectedIsConfirmedAndConnects()
+        {
+            string wifi = Environment.GetEnvironmentVariable("WEX_WIFI");
+            Environment.SetEnvironmentVariable("WEX_WIFI", "Open1,Secure1:key123");
+            try
+            {
+                TheUnit.Run(() =>
+                {
+                    var sm = TheUnit.States;
+                    var net = TheUnit.Controller.ModelMediatorFacade.NetworkViewMind;
+                    NetworkCredentialData d = net.NetworkCredentialStorage.FetchData();
+                    bool rem = d.RemAssocNetw, loggedin = d.loggedin;
+                    try
+                    {
+                        sm.SetCurrentState(UIStates.Tools_WirelessNetworkSetup);
+                        object view = TheUnit.Field<object>("uiToolsWirelessNetworkSetup");
+                        Func<string, object> field = n => view.GetType().GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                        var list = (UIListView)field("uiListViewNetworks");
+                        Assert.True(TheUnit.PumpUntil(() => list.StringData != null && Array.IndexOf(list.StringData, "Open1") >= 0, 15000));
+                        list.SelectedIndex = Array.IndexOf(list.StringData, "Open1");
+                        var confirm = (UIButton)field("uiButtonConfirm");
+                        Assert.True(confirm.Enabled);
+                        Assert.False(((UITextBox)field("uiTextBoxWifiKey")).Visible);
+                        confirm.PerformClick();
+                        Assert.True(net.NetworkSetup.IsConnectedto("Open1"));
+                        // the remember box, left as shown, keeps the stored choice
+                        Assert.Equal(rem, net.NetworkCredentialStorage.FetchData().RemAssocNetw);
+                        Assert.True(TheUnit.PumpUntil(() => net.NetworkSetup.GetConnectToNetworkProgress() == wificonnstatus.Connected && TheUnit.Form.Enabled, 5000));
+                    }
+                    finally
+                    {
+                        // the connect's 20 s timeout would take the disconnect for a failed connect
+                        object setup = net.NetworkSetup;
+                        (setup.GetType().GetField("timeoutModal", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(setup) as IDisposable)?.Dispose();
+                        net.NetworkSetup.DisconnectfromNetwork();
+                        // the radio's watch (once a second) sees the network go and clears the cloud login flag
+                        TheUnit.PumpUntil(() => false, 2500);
+                        d = net.NetworkCredentialStorage.FetchData();
+                        d.RemAssocNetw = rem;
+                        d.loggedin = loggedin;
+                        net.NetworkCredentialStorage.PushDataToMemoryAndFile(d);
+                        // Back, as the screen's back button, leaves the states as they were
+                        sm.BackPrevUIState();
+                    }
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WEX_WIFI", wifi);
+            }
         }
     }
 }

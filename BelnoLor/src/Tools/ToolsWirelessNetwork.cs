@@ -86,10 +86,12 @@ namespace BelnoLor.Tools
                 string ssid = this.uiListViewNetworks.SelectedItem.ToString();
                 bool isopen = mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkSetup.IsSsidOpenNetwork(ssid);
                 bool isconnectedto = mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkSetup.IsConnectedto(ssid);
-                // The passkey is asked for only on a secured network that is not the current one.
-                // In every other case the confirm button is disabled and the checkbox switches to
-                // its auto-connect meaning.
-                setUserPasskeyVisibility(!isopen && !isconnectedto);
+                // Any network but the current one can be confirmed, with the checkbox in its
+                // remember-network meaning; the passkey is asked for only on a secured one. For the
+                // current network the confirm button is disabled and the checkbox switches to its
+                // auto-connect meaning.
+                setUserPasskeyVisibility(!isconnectedto);
+                if (isopen) this.uiLabelPassword.Visible = this.uiTextBoxWifiKey.Visible = false;
                 this.uiBtnForgetNtw.Visible = isconnectedto;
             }
         }
@@ -187,8 +189,9 @@ namespace BelnoLor.Tools
                     // The progress state is set before the blocking connect call, so other code
                     // that reads it can see the connect is under way.
                     mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkSetup.SetConnectToNetworkProgress(wificonnstatus.Connecting);
-                    // The typed key is passed even when the passkey box is hidden, in which case
-                    // it is the empty string set in SetupBeforeShow.
+                    // The typed key is passed even when the passkey box is hidden (an open
+                    // network), in which case it is the empty string set in SetupBeforeShow or a
+                    // key typed before for a secured network.
                     bool success = mAbstractActionController.ModelMediatorFacade.NetworkViewMind.NetworkSetup.ConnectToNetwork(ssid, this.uiTextBoxWifiKey.Text, networkCredentialData.RemAssocNetw);
                     if (success)
                     {
