@@ -27,6 +27,11 @@ namespace BelnoLor.Tests
             public void SetBluetoothButtonVisibility(bool v) { Bluetooth = v; }
         }
 
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
         [Fact]
         public void TheUsbEventShowsTheDongleButtonAndTheAdhocNetworkIsWritten()
         {
@@ -87,13 +92,12 @@ namespace BelnoLor.Tests
                     {
                         sm.SetCurrentState(UIStates.Tools_WirelessNetworkSetup);
                         object view = TheUnit.Field<object>("uiToolsWirelessNetworkSetup");
-                        Func<string, object> field = n => view.GetType().GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-                        var list = (UIListView)field("uiListViewNetworks");
+                        var list = Field<UIListView>(view, "uiListViewNetworks");
                         Assert.True(TheUnit.PumpUntil(() => list.StringData != null && Array.IndexOf(list.StringData, "Open1") >= 0, 15000));
                         list.SelectedIndex = Array.IndexOf(list.StringData, "Open1");
-                        var confirm = (UIButton)field("uiButtonConfirm");
+                        var confirm = Field<UIButton>(view, "uiButtonConfirm");
                         Assert.True(confirm.Enabled);
-                        Assert.False(((UITextBox)field("uiTextBoxWifiKey")).Visible);
+                        Assert.False(Field<UITextBox>(view, "uiTextBoxWifiKey").Visible);
                         confirm.PerformClick();
                         Assert.True(net.NetworkSetup.IsConnectedto("Open1"));
                         // the remember box, left as shown, keeps the stored choice
@@ -103,8 +107,7 @@ namespace BelnoLor.Tests
                     finally
                     {
                         // the connect's 20 s timeout would take the disconnect for a failed connect
-                        object setup = net.NetworkSetup;
-                        (setup.GetType().GetField("timeoutModal", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(setup) as IDisposable)?.Dispose();
+                        Field<IDisposable>(net.NetworkSetup, "timeoutModal")?.Dispose();
                         net.NetworkSetup.DisconnectfromNetwork();
                         // the radio's watch (once a second) sees the network go and clears the cloud login flag
                         TheUnit.PumpUntil(() => false, 2500);
